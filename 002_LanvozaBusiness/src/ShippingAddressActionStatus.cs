@@ -1,0 +1,9 @@
+namespace Lanvoza.Business
+{
+	public enum ShippingAddressActionStatus
+	{
+		Success = 0,
+		DuplicateRegion = 1,
+		UnknowError = 99
+	}
+}

@@ -1,0 +1,17 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// Values 0 to 6 follow declaration order; UnknowError is fixed at 99.
+    /// </summary>
+    public enum AgentialRankActionStatus
+    {
+        Success,
+        DuplicateName,
+        DeleteDenied,
+        OutofNumber,
+        AgentialRankNumberOutRange,
+        MemberRankNumberOutRange,
+        PriceTempletNumberOutRange,
+        UnknowError = 99
+    }
+}

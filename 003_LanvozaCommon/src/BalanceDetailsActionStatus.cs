@@ -1,0 +1,11 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// 0x63 is 99, the same failure code as the decimal enums.
+    /// </summary>
+    public enum BalanceDetailsActionStatus
+    {
+        Success = 0x0,
+        UnknowError = 0x63
+    }
+}

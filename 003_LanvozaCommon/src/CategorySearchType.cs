@@ -1,0 +1,11 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// CategoryId is 0 and so the default; ParentId is 1.
+    /// </summary>
+    public enum CategorySearchType
+    {
+        CategoryId,
+        ParentId
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// Amount is 0 and so the default discount value type.
+    /// </summary>
+    public enum DiscountValueType
+    {
+        Amount,
+        Percent
+    }
+}

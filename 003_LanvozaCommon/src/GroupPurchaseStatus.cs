@@ -1,0 +1,12 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// Start is 1, so Success is 2 and Failure 3.
+    /// </summary>
+    public enum GroupPurchaseStatus
+    {
+        Start = 1,
+        Success,
+        Failure
+    }
+}

@@ -1,0 +1,13 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// Hex values; 0x63 is 99, the shared failure code.
+    /// </summary>
+    public enum PaymentModeActionStatus
+    {
+        Success = 0x0,
+        DuplicateName = 0x1,
+        OutofNumber = 0x2,
+        UnknowError = 0x63
+    }
+}

@@ -1,0 +1,12 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// Values are explicitly 1 to 3; 0 is undefined.
+    /// </summary>
+    public enum SaleStatisticsType
+    {
+        SaleCounts = 1,
+        SaleTotal = 2,
+        Profits = 3
+    }
+}

@@ -1,0 +1,12 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// DuplicateName is 1, and 99 is the failure code.
+    /// </summary>
+    public enum SupplierActionStatus
+    {
+        Success = 0,
+        DuplicateName = 1,
+        UnknowError = 99
+    }
+}

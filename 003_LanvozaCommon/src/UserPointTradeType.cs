@@ -1,0 +1,11 @@
+namespace Lanvoza.Common
+{
+    /// <summary>
+    /// Change is 1 and Bounty 2; 0 is undefined.
+    /// </summary>
+    public enum UserPointTradeType
+    {
+        Change = 1,
+        Bounty
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using Lanvoza.Common;
+using Lanvoza.Controls;
+using Lanvoza.CoreService;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Calendar = Lanvoza.Controls.Calendar;
+
+namespace Lanvoza.Business.Controls {
+    [ParseChildren(true)]
+    public class AgentSearchMemberBalanceDrawDetails :  AgentTemplatedWebControl {
+        private int userId;
+        private Repeater rptListItems;
+        private Pager pager;
+        private CurrentPage currentPage;
+        private Literal litUser;        
+        private Calendar calendarStart;
+        private Calendar calendarEnd;
+        private Common_Advance_RequestMoneySelect dropBanlanceDrawRequestStatus;
+        private IButton btnSearch;
+
+        protected override void OnInit(EventArgs e) {
+            if (SkinName == null) {
+                this.ExternalSkinFileName = "Agent/Skin-AgentSearchMemberBalanceDrawDetails.ascx";
+            } else {
+                this.ExternalSkinFileName = base.SkinName;
+            }
+            base.OnInit(e);
+        }
+
+        protected override void AttachChildControls() {
+            this.userId = Globals.SafeInt(Page.Request.QueryString["userId"], 0);
+            this.rptListItems = (Repeater)this.FindControl("rptListItems");
+            this.pager = (Pager)this.FindControl("pager");
+            this.currentPage = (CurrentPage)this.FindControl("currentPage");
+            this.litUser = (Literal)this.FindControl("litUser");            
+            this.calendarStart = (Calendar)this.FindControl("calendarStart");
+            this.calendarEnd = (Calendar)this.FindControl("calendarEnd");
+            this.btnSearch = ButtonManager.Create(this.FindControl("btnSearch"));
+            this.dropBanlanceDrawRequestStatus = (Common_Advance_RequestMoneySelect)this.FindControl("drop_Common_Advance_RequestMoneySelect");
+            PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("MyBalanceDrawRequest","IDS_PageTitle"), HiContext.Current.Context);
+            if (this.btnSearch != null) {
+                this.btnSearch.Click += new EventHandler(this.btnSearch_Click);
+            }
+            if (this.pager != null) {
+                this.pager.IndexChanged += new EventHandler(this.pager_IndexChanged);
+            }
+            if (!this.Page.IsPostBack) {                
+                UserMember UserMemberInfo = Users.GetUserMember(userId, false);           
+                if (UserMemberInfo != null) {
+                    MemberRankInfo memberRank = Member.GetMemberRank(Globals.SafeInt(UserMemberInfo.UserRank.ToString(), 0));
+                    this.litUser.Text = Globals.HtmlDecode(UserMemberInfo.Username) + "(" + memberRank.Name.ToString() + ")";
+                this.GetBalanceDrawRequest(this.userId);
+                } else {
+                    HttpContext.Current.Response.Redirect((Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentManageMembers")));
+                }
+            }
+        }
+
+        private void pager_IndexChanged(object sender, EventArgs e) {
+            this.GetBalanceDrawRequest(this.userId);
+        }
+
+        private void btnSearch_Click(object sender, EventArgs e) {
+            this.pager.PageIndex = 0;
+            this.GetBalanceDrawRequest(this.userId);
+        }
+
+        public void GetBalanceDrawRequest(int userId) {
+            BalanceDrawRequestQuery query = new BalanceDrawRequestQuery();            
+            query.FromDate = this.calendarStart.SelectedDate;
+            query.ToDate = this.calendarEnd.SelectedDate;
+            query.DealResult = this.dropBanlanceDrawRequestStatus.SelectedValue;
+            query.Page.PageIndex = this.pager.PageIndex;
+            RecordTable banlanceDrawRequests = UserControlPanel.GetBalanceDrawRequests(query,userId);
+            this.rptListItems.DataSource = banlanceDrawRequests.Items;
+            this.rptListItems.DataBind();
+            this.pager.TotalRecords = this.currentPage.TotalRecords = banlanceDrawRequests.TotalRecords;
+            this.currentPage.TotalPages = this.pager.CalculateTotalPages();
+            this.currentPage.PageIndex = this.pager.PageIndex;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+namespace Lanvoza.Business.Controls
+{
+    using Lanvoza.Controls;
+    using System.Web;
+    using System.Web.UI;
+
+    /// <summary>
+    /// Same label rule and same ID as the Button variant, so only one of them can sit in a naming
+    /// container.
+    /// </summary>
+    public class Common_Advance_AccountListImageLinkButton : ImageLinkButton
+    {
+        public const string TagID = "btn_Common_Advance_AccountListButton";
+
+        public Common_Advance_AccountListImageLinkButton()
+        {
+            base.ID = "btn_Common_Advance_AccountListButton";
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (string.IsNullOrEmpty(this.Text))
+            {
+                this.Text = (string) HttpContext.GetGlobalResourceObject("MyBalanceDetails", "IDS_Button_QueryBalanceDetails_OK");
+            }
+            base.Render(writer);
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Lanvoza.Business.Controls
+{
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Text box with a fixed ID. ID assignments are ignored, so TagID always finds it.
+    /// </summary>
+    public class Common_Advance_AddRequestTradePassword : TextBox
+    {
+        public const string TagID = "txt_Common_Advance_AddRequestTradePassword";
+
+        public Common_Advance_AddRequestTradePassword()
+        {
+            base.ID = "txt_Common_Advance_AddRequestTradePassword";
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace Lanvoza.Business.Controls
+{
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Top-up button. Text from markup is kept; the resource label fills in only when empty.
+    /// </summary>
+    public class Common_Advance_InpourButton : Button
+    {
+        public const string TagID = "btn_Common_Advance_InpourButton";
+
+        public Common_Advance_InpourButton()
+        {
+            base.ID = "btn_Common_Advance_InpourButton";
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (string.IsNullOrEmpty(this.Text))
+            {
+                this.Text = (string) HttpContext.GetGlobalResourceObject("RechargeRequest", "IDS_Button_InpourRequest");
+            }
+            base.Render(writer);
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Web.UI.WebControls;
+using System.Web.UI;
+using System.Web;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Common_Article_Content : Literal
+    {
+        public const string TagID = "lit_Common_Article_Content";
+        public Common_Article_Content()
+        {
+            base.ID = TagID;
+        }
+
+        /// <summary>
+        /// The setter discards its value, so this literal keeps TagID.
+        /// </summary>
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+    }
+}

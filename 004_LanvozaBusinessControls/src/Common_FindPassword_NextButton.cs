@@ -1,0 +1,53 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Xml.Serialization;
+using System.Drawing.Imaging;
+using System.Security.Cryptography;
+using Lanvoza.CoreService;
+using Lanvoza.Controls;
+using Lanvoza.Common;
+
+
+namespace Lanvoza.Business.Controls
+{
+	public class Common_FindPassword_NextButton : Button
+	{
+		/// <summary>
+		/// Same value as the LinkButton and ImageLinkButton next variants.
+		/// </summary>
+		public const string TagID = "btn_Common_FindPassword_NextButton";
+
+		public Common_FindPassword_NextButton()
+		{
+			this.ID = TagID;
+		}
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+
+		/// <summary>
+		/// Only a null or empty Text is replaced, so text set in markup or code before rendering is
+		/// kept.
+		/// </summary>
+		protected override void Render(HtmlTextWriter writer)
+		{
+			if (String.IsNullOrEmpty(this.Text))
+			{
+				this.Text = (string)HttpContext.GetGlobalResourceObject("ForgotPassword", "IDS_Button_Next");
+			}
+			base.Render(writer);
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Xml.Serialization;
+using System.Drawing.Imaging;
+using System.Security.Cryptography;
+using Lanvoza.CoreService;
+using Lanvoza.Controls;
+using Lanvoza.Common;
+
+
+namespace Lanvoza.Business.Controls
+{
+	/// <summary>
+	/// Adds nothing to TextBox beyond the TagID name; the typed user name is read back through
+	/// Text.
+	/// </summary>
+	public class Common_FindPassword_UserName : TextBox
+	{
+		public const string TagID = "txt_Common_FindPassword_UserName";
+
+		public Common_FindPassword_UserName()
+		{
+			this.ID = TagID;
+		}
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+	}
+}

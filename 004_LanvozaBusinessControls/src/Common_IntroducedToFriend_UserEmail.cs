@@ -1,0 +1,25 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.Controls;
+
+namespace Lanvoza.Business.Controls
+{
+    /// <summary>
+    /// Sender email box whose ID always stays TagID; setting ID has no effect.
+    /// </summary>
+    public class Common_IntroducedToFriend_UserEmail : TextBox
+    {
+        public const string TagID = "txt_Common_IntroducedToFriend_UserEmail";
+
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+        public Common_IntroducedToFriend_UserEmail()
+        {
+            base.ID = TagID;
+        }
+    }
+}

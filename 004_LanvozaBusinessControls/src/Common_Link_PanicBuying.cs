@@ -1,0 +1,37 @@
+namespace Lanvoza.Business.Controls
+{
+    using Lanvoza.CoreService;
+    using System;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Flash sales link. Images follow the skin path rules. Text and URL always come from the
+    /// resource and the "PanicBuying" entry, replacing markup values.
+    /// </summary>
+    public class Common_Link_PanicBuying : HyperLink
+    {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (!string.IsNullOrEmpty(this.ImageUrl))
+            {
+                if (this.ImageUrl.StartsWith("~"))
+                {
+                    this.ImageUrl = this.ResolveUrl(this.ImageUrl);
+                }
+                else if (this.ImageUrl.StartsWith("/"))
+                {
+                    this.ImageUrl = Globals.GetSkinPath() + this.ImageUrl;
+                }
+                else
+                {
+                    this.ImageUrl = Globals.GetSkinPath() + "/" + this.ImageUrl;
+                }
+            }
+            this.Text = (string) HttpContext.GetGlobalResourceObject("MasterPage", "IDS_Label_BoundTimes");
+            this.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("PanicBuying", new object[0]);
+            base.Render(writer);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.Controls;
+
+namespace Lanvoza.Business.Controls
+{
+    /// <summary>
+    /// Link variant of the login button with the shared login button TagID.
+    /// </summary>
+    public class Common_Login_LinkButton : LinkButton
+    {
+        public const string TagID = "btn_Common_Login_Button";
+
+        public Common_Login_LinkButton()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            // Resource text is used only when Text is empty, so text set in markup wins.
+            if (string.IsNullOrEmpty(this.Text))
+            {
+                this.Text = HttpContext.GetGlobalResourceObject("Login", "IDS_Button_Login") as string;
+            }
+            base.Render(writer);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.Controls;
+using Lanvoza.CoreService;
+namespace Lanvoza.Business.Controls
+{
+    public class Common_OrderManage_OrderTime1 : Lanvoza.Controls.Calendar
+    {
+        public const string TagID = "calendar_Common_OrderManage_OrderTime1";
+        /// <summary>
+        /// The setter ignores values, so this calendar is always found by its fixed TagID, distinct
+        /// from OrderTime2.
+        /// </summary>
+        public override string ID
+        {
+            get { return base.ID; }
+            set
+            {
+            }
+        }
+
+        public Common_OrderManage_OrderTime1()
+        {
+            base.ID = TagID;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Web.UI.WebControls;
+namespace Lanvoza.Business.Controls
+{
+    public class Common_ProductConsultation_UserName : TextBox
+    {
+        public const string TagID = "txt_Common_ProductConsultation_UserName";
+
+        /// <summary>
+        /// The setter ignores values, so the name box always keeps its TagID for lookup.
+        /// </summary>
+        public override string ID
+        {
+            get { return base.ID; }
+            set
+            {
+            }
+        }
+
+        public Common_ProductConsultation_UserName()
+        {
+            base.ID = TagID;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Web.UI.WebControls;
+namespace Lanvoza.Business.Controls
+{
+    public class Common_RefundOrder_OrderStatusShow : Literal
+    {
+        public const string TagID = "lit_Common_RefundOrder_OrderStatusShow";
+
+        /// <summary>
+        /// The setter ignores values, so this status literal is always found by TagID.
+        /// </summary>
+        public override string ID
+        {
+            get { return base.ID; }
+            set
+            {
+            }
+        }
+
+        public Common_RefundOrder_OrderStatusShow()
+        {
+            base.ID = TagID;
+        }
+    }
+}

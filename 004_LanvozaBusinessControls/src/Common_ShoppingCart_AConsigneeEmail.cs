@@ -1,0 +1,29 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Business.Controls
+{
+    /// <summary>
+    /// Consignee email text. Its ID always equals TagID, because the ID setter discards
+    /// assignments.
+    /// </summary>
+    public class Common_ShoppingCart_AConsigneeEmail : Literal
+    {
+        public const string TagID = "lit_Common_ShoppingCart_AConsigneeEmail";
+
+        public Common_ShoppingCart_AConsigneeEmail()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+    }
+}

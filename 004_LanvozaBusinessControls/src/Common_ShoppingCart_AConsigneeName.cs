@@ -1,0 +1,28 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Business.Controls
+{
+    /// <summary>
+    /// Consignee name text. Its ID always equals TagID, because the ID setter discards assignments.
+    /// </summary>
+    public class Common_ShoppingCart_AConsigneeName : Literal
+    {
+        public const string TagID = "lit_Common_ShoppingCart_AConsigneeName";
+
+        public Common_ShoppingCart_AConsigneeName()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Common_ShoppingCart_Subtotal : Literal
+    {
+        /// <summary>
+        /// Fixed ID. The empty ID setter ignores any ID given in markup or code.
+        /// </summary>
+        public const string TagID = "lit_Common_ShoppingCart_Subtotal";
+
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+        
+        public Common_ShoppingCart_Subtotal()
+        {
+            base.ID = TagID;
+        }
+    }
+}

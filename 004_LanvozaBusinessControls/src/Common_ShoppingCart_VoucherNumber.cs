@@ -1,0 +1,23 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Common_ShoppingCart_VoucherNumber : TextBox
+    {
+        /// <summary>
+        /// Fixed ID. The empty ID setter ignores any ID given in markup or code.
+        /// </summary>
+        public const string TagID = "txt_Common_ShoppingCart_VoucherNumber";
+
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+
+        public Common_ShoppingCart_VoucherNumber()
+        {
+            base.ID = TagID;
+        }
+    }
+}

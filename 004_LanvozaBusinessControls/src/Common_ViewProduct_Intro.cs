@@ -1,0 +1,26 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Common_ViewProduct_Intro : Literal
+    {
+        public const string TagID = "lit_Common_ViewProduct_Intro";
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        public Common_ViewProduct_Intro()
+        {
+            base.ID = TagID;
+        }
+    }
+}

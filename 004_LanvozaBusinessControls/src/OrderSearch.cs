@@ -1,0 +1,39 @@
+using System;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Lanvoza.Controls;
+using Lanvoza.CoreService;
+using Lanvoza.Common;
+
+namespace Lanvoza.Business.Controls
+{
+    public class OrderSearch : TemplatedWebControl
+    {
+        /// <summary>
+        /// Only picks the template. AttachChildControls does nothing, so the behaviour comes
+        /// entirely from the skin.
+        /// </summary>
+        protected override void OnInit(EventArgs e)
+        {
+            if (this.SkinName == null)
+            {
+                this.ExternalSkinFileName = "Tags/Skin-OrderSearch.ascx";
+            }
+            else
+            {
+                this.ExternalSkinFileName = this.SkinName;
+            }
+            base.OnInit(e);
+        }
+
+        protected override void AttachChildControls()
+        {
+           
+            
+        }
+
+        
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web;
+using Lanvoza.CoreService;
+
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_BrowseNum : Literal
+    {
+        protected override void OnDataBinding(EventArgs e)
+        {
+            // Shows the item's "VistiCounts" field. A null or DBNull value leaves Text unchanged.
+            object temp = DataBinder.Eval(this.Page.GetDataItem(), "VistiCounts");
+
+            if (temp != null && temp != DBNull.Value)
+            {
+                Text = temp.ToString();
+            }
+
+            base.OnDataBinding(e);
+        }
+
+    }
+}

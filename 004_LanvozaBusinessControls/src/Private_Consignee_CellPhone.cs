@@ -1,0 +1,69 @@
+using System.Web.UI.WebControls;
+using System.Web.UI;
+
+namespace Lanvoza.Business.Controls
+{
+	/// <summary>
+	/// Shows the bound item's CellPhone, HTML-encoded, and cut to Length characters plus TextDot.
+	/// </summary>
+	public class Private_Consignee_CellPhone : Literal
+	{
+		public const string TagID = "lit_Private_Consignee_CellPhone";
+		private int length;
+		private string textDot = "...";
+
+		public Private_Consignee_CellPhone()
+		{
+			base.ID = TagID;
+			base.Mode = LiteralMode.Encode;
+		}
+
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+				// nothing
+			}
+		}
+
+		protected override void OnDataBinding(System.EventArgs e)
+		{
+			object obj = DataBinder.Eval(this.Page.GetDataItem(), "CellPhone");
+			// Null and DBNull leave Text unchanged. Any other non-string value throws on the cast.
+			if (((obj != null) && (obj != System.DBNull.Value)))
+			{
+				base.Text = (string)obj;
+			}
+
+			base.OnDataBinding(e);
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			// A Length of zero or less turns truncation off. For example, Length 4 turns
+			// "0123456789" into "0123...".
+			if (Length > 0 && Length < base.Text.Length)
+			{
+				base.Text = base.Text.Substring(0, length) + TextDot;
+			}
+
+			base.Render (writer);
+		}
+		public int Length
+		{
+			get { return length; }
+			set { length = value; }
+		}
+
+		public string TextDot
+		{
+			get { return textDot; }
+			set { textDot = value;}
+		}
+	}
+}

@@ -1,0 +1,42 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web;
+
+namespace Lanvoza.Business.Controls
+{
+	/// <summary>
+	/// Its TagID is the same as the other CutdownSearch button classes, so any of them is found as
+	/// the search button.
+	/// </summary>
+	public class Private_CutdownSearch_Button : Button
+	{
+		public const string TagID = "btn_Private_CutdownSearch_Button";
+
+		public Private_CutdownSearch_Button() { 
+			base.ID = TagID;
+		}
+
+		public override string ID
+		{
+			get
+			{
+ 				 return base.ID;
+			}
+			set
+			{
+				// do nothing
+			}
+		}
+
+	protected override void Render(HtmlTextWriter writer)
+	{
+		// The resource text is used only when no Text was set.
+		if (string.IsNullOrEmpty(Text))
+		{
+			Text = (string)HttpContext.GetGlobalResourceObject("SubCategory", "IDS_Button_Search");
+		}
+
+		base.Render(writer);
+	}
+	}
+}

@@ -1,0 +1,40 @@
+using Lanvoza.Common;
+using System;
+
+namespace Lanvoza.Business.Controls
+{
+	public class Private_Favorite_Price2 : FormatedMoneyLabel
+	{
+		public const string TagID = "lit_Private_Favorite_Price2";
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+
+		public Private_Favorite_Price2()
+		{
+			this.ID = TagID;
+		}
+
+		/// <summary>
+		/// A null or DBNull SalePrice leaves Text unchanged, and any other non-string value throws
+		/// on the cast.
+		/// </summary>
+		protected override void OnDataBinding(EventArgs e)
+		{
+			object obj2 = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "SalePrice");
+			if (obj2 != null && !DBNull.Value.Equals(obj2))
+			{
+				this.Text = (string)obj2;
+			}
+			base.OnDataBinding(e);
+		}
+	}
+}

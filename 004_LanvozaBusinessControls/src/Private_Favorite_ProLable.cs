@@ -1,0 +1,76 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Xml.Serialization;
+using Lanvoza.Common;
+
+
+namespace Lanvoza.Business.Controls
+{
+	public class Private_Favorite_ProLable : Literal
+	{
+		public const string TagID = "lit_Private_Favorite_ProLable";
+
+		private int length;
+
+		public int Length
+		{
+			get { return length; }
+			set { length = value; }
+		}
+
+		private string textDot = "...";
+
+		public string TextDot
+		{
+			get { return textDot; }
+			set { textDot = value; }
+		}
+
+		public Private_Favorite_ProLable()
+		{
+			this.ID = TagID;
+		}
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+		/// <summary>
+		/// A null or DBNull Tags value keeps the current Text, and any other non-string value
+		/// throws on the cast.
+		/// </summary>
+		protected override void OnDataBinding(EventArgs e)
+		{
+			object obj2 = DataBinder.Eval(Page.GetDataItem(), "Tags");
+			if (obj2 != null && !DBNull.Value.Equals(obj2))
+			{
+				this.Text = (string)obj2;
+			}
+			base.OnDataBinding(e);
+		}
+
+		/// <summary>
+		/// A Length of zero or less turns cutting off. With Length 4, "red,blue" renders as
+		/// "red,...", so the output is Length plus TextDot characters.
+		/// </summary>
+		protected override void Render(HtmlTextWriter writer)
+		{
+			if (Length > 0 && Length < this.Text.Length)
+			{
+				this.Text = Text.Substring(0, length) + TextDot;
+			}
+			base.Render(writer);
+		}
+
+	}
+}

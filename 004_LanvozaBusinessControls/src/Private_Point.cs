@@ -1,0 +1,26 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web;
+using Lanvoza.CoreService;
+
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_Point : Literal
+    {
+        protected override void OnDataBinding(EventArgs e)
+        {
+            // Shows the item's Points field. A null or DBNull value leaves Text unchanged.
+            object temp = DataBinder.Eval(this.Page.GetDataItem(), "Points");
+
+            if (temp != null && temp != DBNull.Value)
+            {
+                Text = temp.ToString();
+            }
+
+            base.OnDataBinding(e);
+        }
+
+    }
+}

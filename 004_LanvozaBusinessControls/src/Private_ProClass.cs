@@ -1,0 +1,27 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web;
+using Lanvoza.CoreService;
+
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_ProClass : Literal
+    {
+        protected override void OnDataBinding(EventArgs e)
+        {
+            // Shows the item's CategoryName field as is. A null or DBNull value leaves Text
+            // unchanged.
+            object temp =DataBinder.Eval(this.Page.GetDataItem(), "CategoryName");
+               
+            if (temp != null && temp != DBNull.Value)
+            {
+                Text = temp.ToString();
+            }
+
+            base.OnDataBinding(e);
+        }
+
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace Lanvoza.Business.Controls
+{
+    /// <summary>
+    /// 用户中心商品咨询管理(无回复的商品咨询内容)
+    /// </summary>
+    public class Private_ReferAndRevert_NoRefer : System.Web.UI.WebControls.Literal
+    {
+        public const string TagID = "lit_Private_ReferAndRevert_NoRefer";
+
+        public Private_ReferAndRevert_NoRefer()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        protected override void OnDataBinding(EventArgs e)
+        {
+            object obj2 = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), "ConsultationText");
+            if ((obj2 != null) && (obj2 != DBNull.Value))
+            {
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)obj2);
+            }
+            base.OnDataBinding(e);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web;
+using Lanvoza.CoreService;
+
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_Scanty : Literal
+    {
+        protected override void OnDataBinding(EventArgs e)
+        {
+            // Shows SaveMoney scaled to the shopper's currency. The field must hold a decimal, and
+            // a null or DBNull value leaves Text unchanged.
+            object temp = DataBinder.Eval(this.Page.GetDataItem(), "SaveMoney");
+
+            if (temp != null && temp != DBNull.Value)
+            {
+                Text = Formatter.FormatMoney(CurrencyManager.ScaleMoney((decimal)temp));
+            }
+
+            base.OnDataBinding(e);
+        }
+
+    }
+}

@@ -1,0 +1,37 @@
+using System.Web;
+using Lanvoza.Controls;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_ShoppingCart_Check_Out : ImageLinkButton
+    {
+        /// <summary>
+        /// Fixed ID. The empty ID setter ignores any ID assignment.
+        /// </summary>
+        public const string TagID = "btn_Private_ShoppingCart_Check_Out";
+
+
+        public Private_ShoppingCart_Check_Out()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
+        {
+            // Text set during Render is never saved to view state.
+            if (string.IsNullOrEmpty(Text))
+            {
+                Text = (string)HttpContext.GetGlobalResourceObject("ShoppingCart", "IDS_Button_CheckOut");
+            }
+
+
+            base.Render(writer);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Resources;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Lanvoza.CoreService;
+namespace Lanvoza.Business.Controls
+{
+    /// <summary>
+    /// 提交订单成功显示的订单号
+    /// </summary>
+    public class Private_SummitOrder_OrderId : Literal
+    {
+        /// <summary>
+        /// The fixed ID lets the page locate the literal for the submitted order number.
+        /// </summary>
+        public const string TagID = "lit_Private_SummitOrder_OrderId";
+        #region 属性
+        /// <summary>
+        /// The setter ignores any value, keeping the fixed ID.
+        /// </summary>
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+        #endregion
+
+        #region 事件
+
+        public Private_SummitOrder_OrderId()
+        {
+            base.ID = TagID;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,41 @@
+using System.Resources;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Lanvoza.CoreService;
+namespace Lanvoza.Business.Controls
+{
+	/// <summary>
+	/// 提交订单的价格
+	/// </summary>
+	public class Private_SummitOrder_OrderPrice : FormatedMoneyLabel
+	{
+		/// <summary>
+		/// The fixed ID lets the page locate the order total label.
+		/// </summary>
+		public const string TagID = "lit_Private_SummitOrder_OrderPrice";
+		#region 属性
+		/// <summary>
+		/// The setter ignores any value, keeping the fixed ID.
+		/// </summary>
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+		#endregion
+
+        #region 事件
+
+		public Private_SummitOrder_OrderPrice()
+		{
+			base.ID = TagID;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,27 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.Controls;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_ViewProduct_OptionalTitle : Literal
+    {
+        public const string TagID = "lit_Private_ViewProduct_OptionalTitle";
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        public Private_ViewProduct_OptionalTitle()
+        {
+            base.ID = TagID;
+        }
+    }
+}

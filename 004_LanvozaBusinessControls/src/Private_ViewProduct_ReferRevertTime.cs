@@ -1,0 +1,8 @@
+using Lanvoza.Controls;
+
+namespace Lanvoza.Business.Controls
+{
+    public class Private_ViewProduct_ReferRevertTime : FormatedTimeLabel
+    {
+    }
+}

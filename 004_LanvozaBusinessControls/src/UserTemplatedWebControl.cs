@@ -1,0 +1,15 @@
+using System.Web;
+using Lanvoza.Controls;
+using Lanvoza.CoreService;
+
+namespace Lanvoza.Business.Controls
+{
+    public abstract class UserTemplatedWebControl : TemplatedWebControl
+    {
+        protected UserTemplatedWebControl()
+        {
+			if (!HiContext.Current.User.IsMember)
+				Page.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("login", new object[] { Page.Request.RawUrl }), true);
+        }
+    }
+}

@@ -1,0 +1,65 @@
+namespace Resources {
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    public class AddArticle {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal AddArticle() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if ((resourceMan == null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Resources.AddArticle", typeof(AddArticle).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        public static string IDS_ErrorMessage_AddArticle_Error {
+            get {
+                return ResourceManager.GetString("IDS_ErrorMessage_AddArticle_Error", resourceCulture);
+            }
+        }
+        
+        public static string IDS_Message_AddArticle_Success {
+            get {
+                return ResourceManager.GetString("IDS_Message_AddArticle_Success", resourceCulture);
+            }
+        }
+        
+        public static string IDS_Message_ErrorNoContent {
+            get {
+                return ResourceManager.GetString("IDS_Message_ErrorNoContent", resourceCulture);
+            }
+        }
+        
+        public static string IDS_PageDesc {
+            get {
+                return ResourceManager.GetString("IDS_PageDesc", resourceCulture);
+            }
+        }
+        
+        public static string IDS_PageTitle {
+            get {
+                return ResourceManager.GetString("IDS_PageTitle", resourceCulture);
+            }
+        }
+    }
+}

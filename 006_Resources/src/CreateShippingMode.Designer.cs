@@ -1,0 +1,87 @@
+namespace Resources {
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    public class CreateShippingMode {
+
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal CreateShippingMode() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if ((object.ReferenceEquals(resourceMan, null))) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Resources.CreateShippingMode", typeof(CreateShippingMode).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        public static string IDS_Button_Create
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_Button_Create", resourceCulture);
+            }
+        }
+
+        public static string IDS_ErrorMessage_DuplicateName
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_ErrorMessage_DuplicateName", resourceCulture);
+            }
+        }
+
+        public static string IDS_ErrorMessage_UnKownError
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_ErrorMessage_UnKownError", resourceCulture);
+            }
+        }
+
+        public static string IDS_FromField_lblReturn
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_FromField_lblReturn", resourceCulture);
+            }
+        }
+
+        public static string IDS_Message_Create_Success
+        {
+            get
+            {
+                return ResourceManager.GetString("IDS_Message_Create_Success", resourceCulture);
+            }
+        }
+        
+        public static string IDS_PageDesc {
+            get {
+                return ResourceManager.GetString("IDS_PageDesc", resourceCulture);
+            }
+        }
+        
+        public static string IDS_PageTitle {
+            get {
+                return ResourceManager.GetString("IDS_PageTitle", resourceCulture);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+namespace Lanvoza.Backstage.Controls
+{
+    using Lanvoza.Controls;
+    using Lanvoza.CoreService;
+    using Lanvoza.CoreService.Security;
+    using Lanvoza.Validator;
+    using System;
+    using System.Reflection;
+
+    public abstract class AdminTemplatedWebControl : TemplatedWebControl
+    {
+        private StatusMessage status;
+
+        protected AdminTemplatedWebControl()
+        {
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            this.CheckPageAccess();
+            base.OnInit(e);
+        }
+
+        protected virtual void ShowMsg(string msg, bool success)
+        {
+            this.ShowMsg(msg, success, false);
+        }
+
+        protected virtual void ShowMsg(string msg, bool success, bool isWarning)
+        {
+            this.status = (StatusMessage) this.FindControl("Status");
+            if (this.status != null)
+            {
+                this.status.Success = success;
+                this.status.IsWarning = isWarning;
+                this.status.Text = msg;
+                this.status.Visible = true;
+            }
+        }
+
+        private void CheckPageAccess()
+        {
+            User user = HiContext.Current.User;
+            if (!user.IsManager)
+            {
+                throw new AccessDeniedException();
+            }
+            if (!user.IsAdministrator)
+            {
+                AdministerCheckAttribute customAttribute = Attribute.GetCustomAttribute(base.GetType(), typeof(AdministerCheckAttribute)) as AdministerCheckAttribute;
+                if ((customAttribute != null) && customAttribute.AdministratorOnly)
+                {
+                    throw new AccessDeniedException();
+                }
+                PrivilegeCheckAttribute attribute2 = Attribute.GetCustomAttribute(base.GetType(), typeof(PrivilegeCheckAttribute)) as PrivilegeCheckAttribute;
+                if ((attribute2 != null) && !user.HasPrivilege(attribute2.ResourceId, attribute2.OperationId))
+                {
+                    throw new AccessDeniedException();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web;
+using System.Globalization;
+
+namespace Lanvoza.Web.Management
+{
+	/// <summary>
+	/// 计算方式单选框
+	/// </summary>
+	public class CalculateModeRadioButtonList : RadioButtonList
+	{
+        /// <summary>
+        /// 初始化类<see cref="CalculateModeRadioButtonList"/>的新实例。
+        /// </summary>
+		public CalculateModeRadioButtonList()
+		{
+
+			this.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("Resources","Utilty_CalculateMode_Fixedrate"), ((int)1).ToString(CultureInfo.InvariantCulture)));
+			this.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("Resources","Utilty_CalculateMode_Percentage"), ((int)2).ToString(CultureInfo.InvariantCulture)));
+		}
+
+		public new int SelectedValue
+		{
+			get { return int.Parse(base.SelectedValue, CultureInfo.InvariantCulture); }
+			set { base.SelectedIndex = base.Items.IndexOf(base.Items.FindByValue(value.ToString(CultureInfo.InvariantCulture))); }
+		}
+	}
+}

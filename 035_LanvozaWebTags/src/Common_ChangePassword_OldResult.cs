@@ -1,0 +1,27 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+	public class Common_ChangePassword_OldResult : TextBox
+	{
+		/// <summary>
+		/// Fixed ID for skin lookup; assignments to ID are ignored.
+		/// </summary>
+		public const string TagID = "txt_Common_ChangePassword_OldResult";
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+		
+		public Common_ChangePassword_OldResult():base()
+		{
+			base.ID = TagID;
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+	public class Common_ChangePassword_Result : TextBox
+	{
+		/// <summary>
+		/// Fixed ID for skin lookup; assignments to ID are ignored.
+		/// </summary>
+		public const string TagID = "txt_Common_ChangePassword_Result";
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+		
+		public Common_ChangePassword_Result():base()
+		{
+			base.ID = TagID;
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web;
+namespace Lanvoza.Web.Tags
+{
+    /// <summary>
+    /// …Ë÷√¡È—‘¿‡º∞∆‰◊”Ó
+    /// </summary>
+    public class Common_CommentReport_ReplyButton : Button
+    {
+        /// <summary>
+        /// The link and image-link reply variants use this same ID, so a skin should hold only one
+        /// of them.
+        /// </summary>
+        public const string TagID = "txt_Common_CommentReport_ReplyButton";
+        public Common_CommentReport_ReplyButton()
+            : base()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            // An empty caption takes the ProductReviewReply resource text at render time; a
+            // caption from markup is kept.
+            if (string.IsNullOrEmpty(Text))
+            {
+                Text = (string)HttpContext.GetGlobalResourceObject("ProductReviewReply", "IDS_Button_Refer");
+            }
+            base.Render(writer);
+        }
+    }
+}

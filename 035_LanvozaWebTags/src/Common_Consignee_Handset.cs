@@ -1,0 +1,35 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Customers.Components;
+using System.Web;
+using Lanvoza.SystemServices.Core;
+namespace Lanvoza.Web.Tags 
+{
+	/// <summary>
+	/// Handset input box whose ID is fixed to TagID; markup cannot rename it.
+	/// </summary>
+	public class Common_Consignee_Handset : TextBox
+	{
+
+		public const string TagID = "txt_Common_Consignee_Handset";
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+
+		public Common_Consignee_Handset()
+		{
+			base.ID = TagID;
+		}
+
+	}
+}

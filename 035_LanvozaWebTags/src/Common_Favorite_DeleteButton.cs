@@ -1,0 +1,40 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.Web.Controls;
+using System.Web;
+namespace Lanvoza.Web.Tags
+{
+	/// <summary>
+	/// Deletes the selected favourites; the caption comes from resources when the markup gives
+	/// none.
+	/// </summary>
+	public class Common_Favorite_DeleteButton : System.Web.UI.WebControls.Button
+	{
+		public Common_Favorite_DeleteButton()
+		{
+			base.ID = TagID;
+		}
+
+		public const string TagID = "btn_Common_Favorite_DeleteButton";
+
+		public override string ID
+		{
+			get
+			{
+				return base.ID;
+			}
+			set
+			{
+			}
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			if (string.IsNullOrEmpty(base.Text))
+			{
+				base.Text = (string)HttpContext.GetGlobalResourceObject("Favorites", "IDS_Button_DeleteSelect");
+			}
+			base.Render(writer);
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+    /// <summary>
+    /// The ID setter ignores any value, so the page always finds this box by its fixed TagID.
+    /// </summary>
+    public class Common_IntroducedToFriend_FriendEmail : TextBox
+    {
+        public const string TagID = "txt_Common_IntroducedToFriend_FriendEmail";
+
+        /// <summary>
+        /// 重写ID
+        /// </summary>
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            { }
+        }
+
+        /// <summary>
+        /// 构造此控件
+        /// </summary>
+        public Common_IntroducedToFriend_FriendEmail()
+        {
+            base.ID = TagID;
+        }
+    }
+}

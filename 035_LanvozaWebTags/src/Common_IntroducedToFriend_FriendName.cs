@@ -1,0 +1,34 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+    /// <summary>
+    /// The ID setter ignores any value, so the page always finds this box by its fixed TagID.
+    /// </summary>
+    public class Common_IntroducedToFriend_FriendName : TextBox
+    {
+        public const string TagID = "txt_Common_IntroducedToFriend_FriendName";
+
+
+        /// <summary>
+        /// 重写ID
+        /// </summary>
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            { }
+        }
+
+        /// <summary>
+        /// 构造此控件
+        /// </summary>
+        public Common_IntroducedToFriend_FriendName()
+        {
+            base.ID = TagID;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+namespace Lanvoza.Web.Tags
+{
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Controls;
+    using System.Text;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Renders the site logo from the site settings and nothing at all when no logo URL is
+    /// configured.
+    /// </summary>
+    public class Common_Logo : PlaceHolder
+    {
+        private int width;
+        private int height;
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.LogoUrl))
+            {
+                Common_Image image1 = new Common_Image();
+                image1.ImageUrl = HiContext.Current.SiteSettings.LogoUrl;
+                StringBuilder builder1 = new StringBuilder();
+                // The resize script is built only when both dimensions are non-zero, but it is
+                // never attached to the image, so the logo renders at its own size.
+                if ((this.Width != 0) && (this.Height != 0))
+                {
+                    builder1.AppendFormat("ResizeImage(this, {0}, {1});", this.Width, this.Height);
+                }
+                image1.RenderControl(writer);
+            }
+        }
+
+        public int Width
+        {
+            get
+            {
+                return this.width;
+            }
+            set
+            {
+                this.width = value;
+            }
+        }
+
+        public int Height
+        {
+            get
+            {
+                return this.height;
+            }
+            set
+            {
+                this.height = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Lanvoza.Web.Controls;
+using System.Web.UI;
+using System.Web;
+
+namespace Lanvoza.Web.Tags {
+    public class Common_Register_ImageButton : HiImageButton {
+        public const string TagID = "btn_Common_Register_Button";
+        public Common_Register_ImageButton() {
+            base.ID = TagID;
+        }
+        public override string ID {
+            get { return base.ID; }
+            set { }
+        }
+
+        protected override void Render(HtmlTextWriter writer) {
+            if (string.IsNullOrEmpty(this.Text))
+            {
+                Text = (string)HttpContext.GetGlobalResourceObject("Register", "IDS_Button_SubmitRegister");
+            }
+            base.Render(writer);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Lanvoza.Web.Controls;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+    /// <summary>
+    /// 显示收获人邮编
+    /// </summary>
+    public partial class Common_ShoppingCart_AConsigneePostCode : Literal
+    {
+        /// <summary>
+        /// Fixed ID that page code uses to find this literal, which shows the consignee postcode.
+        /// </summary>
+        public const string TagID = "lit_Common_ShoppingCart_AConsigneePostCode";
+        public override string ID
+        {
+            get { return base.ID; }
+            // The setter discards any ID from markup, so the control always keeps TagID.
+            set { }
+        }
+
+        public Common_ShoppingCart_AConsigneePostCode()
+        {
+            base.ID = TagID;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using Lanvoza.Web.Controls;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+    public class Common_ShoppingCart_PayPoundage : Literal
+    {
+        /// <summary>
+        /// Fixed ID for the payment fee literal; the setter below discards markup IDs.
+        /// </summary>
+        public const string TagID = "lit_Common_ShoppingCart_PayPoundage";
+
+        public override string ID
+        {
+            get { return base.ID; }
+            set { }
+        }
+
+        public Common_ShoppingCart_PayPoundage()
+        {
+            base.ID = TagID;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace Lanvoza.Web.Tags
+{
+    using Lanvoza.SystemServices;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Link to the product's consultation page, built from the productId in the current query
+    /// string.
+    /// </summary>
+    public class Common_ViewProduct_Consultation : HyperLink
+    {
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            SiteUrlsData urlData = Globals.GetSiteUrls().UrlData;
+            this.NavigateUrl = urlData.FormatUrl("ProductConsultations", new object[] { this.Page.Request.QueryString["productId"] });
+            base.Render(writer);
+        }
+    }
+}

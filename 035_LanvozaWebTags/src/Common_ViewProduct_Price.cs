@@ -1,0 +1,30 @@
+namespace Lanvoza.Web.Tags
+{
+    using Lanvoza.Web.Controls;
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Money label for the product price; the ID setter is ignored so the control keeps its fixed
+    /// TagID.
+    /// </summary>
+    public class Common_ViewProduct_Price : FormatedMoneyLabel
+    {
+        public Common_ViewProduct_Price()
+        {
+            base.ID = "lit_Common_ViewProduct_Price";
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        public const string TagID = "lit_Common_ViewProduct_Price";
+    }
+}

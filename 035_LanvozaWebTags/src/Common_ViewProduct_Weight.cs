@@ -1,0 +1,29 @@
+namespace Lanvoza.Web.Tags
+{
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Literal for the product weight; the ID setter is ignored so the control keeps its fixed
+    /// TagID.
+    /// </summary>
+    public class Common_ViewProduct_Weight : Literal
+    {
+        public Common_ViewProduct_Weight()
+        {
+            base.ID = "lit_Common_ViewProduct_Weight";
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        public const string TagID = "lit_Common_ViewProduct_Weight";
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.SystemServices;
+
+namespace Lanvoza.Web.Tags
+{
+    public class Private_Article_Class : Literal
+    {
+        protected override void OnDataBinding(EventArgs e)
+        {
+            var text = DataBinder.Eval(Page.GetDataItem(), "CategoryName");
+            if (text != null && text != DBNull.Value)
+            {
+                Text = Globals.HtmlDecode((string)text);
+            }
+            base.OnDataBinding(e);
+        }
+    }
+}

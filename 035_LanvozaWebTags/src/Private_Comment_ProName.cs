@@ -1,0 +1,39 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web.UI;
+namespace Lanvoza.Web.Tags
+{
+    public class Private_Comment_ProName : Literal
+    {
+       public const string TagID = "lit_Private_Comment_ProName";
+       public Private_Comment_ProName()
+            : base()
+        {
+            base.ID = TagID;
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        protected override void OnDataBinding(EventArgs e)
+        {
+            // Must sit inside a data-bound template; the current item must expose ProductName.
+            object obj = DataBinder.Eval(Page.GetDataItem(), "ProductName");
+            if ((obj != null) && (obj != DBNull.Value))
+            {
+                // Unlike the other review fields, the product name is assigned without HTML
+                // encoding.
+                Text = (string)obj;
+            }
+            base.OnDataBinding(e);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lanvoza.SystemServices;
+
+namespace Lanvoza.Web.Tags
+{
+    public class Private_HelpClass_Title : Literal
+    {
+        private string textDot = "...";
+        public int? Length { get; set; }
+        public string TextDot
+        {
+            get { return textDot; }
+            set { textDot = value; }
+        }
+
+        protected override void OnDataBinding(EventArgs e)
+        {
+            var text = (string)DataBinder.Eval(Page.GetDataItem(), "Name");
+            if (Length != null)
+            {
+                if (text.Length > Length.Value)
+                {
+                    text = text.Substring(0, Length.Value) + TextDot;
+                }
+            }
+            Text = Globals.HtmlDecode(text);
+            base.OnDataBinding(e);
+        }       
+       
+    }
+
+}

@@ -1,0 +1,22 @@
+using System.Web.UI.WebControls;
+
+namespace Lanvoza.Web.Tags
+{
+	/// <summary>
+	/// 私有模板标签，用于ProductList，表示购买商品可获得的积分
+	/// </summary>
+	public class Private_Point : Literal
+	{
+		protected override void OnDataBinding(System.EventArgs e)
+		{
+			// Null or DBNull leaves Text unchanged.
+			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Points");
+			if (line != null && line != System.DBNull.Value)
+			{
+				Text = line.ToString();
+			}
+
+			base.OnDataBinding(e);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using System.Web.UI;
+
+namespace Lanvoza.Web.Tags
+{
+    public class TotalLabel : PriceLabel
+    {
+        public TotalLabel()
+            : base("productDetails_Total", "productDetails_Total_v")
+        {
+        }
+
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web.UI;
+using Lanvoza.Web.Controls;
+using ASPNET.WebControls;
+using Lanvoza.SystemServices;
+
+namespace Lanvoza.Web.Tags
+{
+    /// <summary>
+    /// Templated grid of user messages. The skin must contain a Grid with the ID gridUserList.
+    /// </summary>
+    public class Common_Message_UserMessageList : AscxTemplatedWebControl
+    {
+        public const string TagID = "grid_Common_Message_UserMessageList";
+       
+        private Grid gridUserList;
+
+        /// <summary>
+        /// 重写ID
+        /// </summary>
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            { }
+        }
+
+        /// <summary>
+        /// 构造此控件
+        /// </summary>
+        public Common_Message_UserMessageList()
+        {
+            base.ID = TagID;
+        }
+
+
+        protected override void OnInit(EventArgs e)
+        {
+            // The default skin applies only when the page has not set SkinName, and it is set
+            // before base.OnInit runs.
+            if (SkinName == null)
+                SkinName = "/ascx/tags/Common_Messages/Skin-Common_Message_UserMessageList.ascx";
+            base.OnInit(e);
+        }
+
+        protected override void AttachChildControls()
+        {
+            // This cast throws if the skin's gridUserList is not a Grid.
+            this.gridUserList = (Grid)FindControl("gridUserList");
+            
+        }
+
+        /// <summary>
+        /// 重写DataSource
+        /// </summary>
+        [System.ComponentModel.Browsable(false)]
+        public object DataSource
+        {
+            get
+            {
+                return gridUserList.DataSource;
+            }
+            set
+            {
+                // The skin is built first so the grid exists before the source is assigned.
+                EnsureChildControls();
+                gridUserList.DataSource = value;
+            }
+        }
+
+        /// <summary>
+        /// 重写DataBind
+        /// </summary>
+        public override void DataBind()
+        {
+            EnsureChildControls();
+            // Nothing is bound until a source is set. base.DataBind is not called, so other
+            // controls in the skin are not bound here.
+            if (gridUserList.DataSource != null)
+            {
+                gridUserList.DataBind();
+            }
+        }
+    }
+}
+
+namespace Lanvoza.Web.Tags.Common_Message
+{
+    internal class Common_Message_UserMessageList
+    {
+        public Common_Message_UserMessageList()
+        {
+        }
+    }
+}

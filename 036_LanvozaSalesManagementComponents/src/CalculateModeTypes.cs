@@ -1,0 +1,61 @@
+namespace Lanvoza.SalesManagement.Components
+{
+    /// <summary>
+    /// 选择方式类型
+    /// </summary>
+    public enum SelectModeTypes
+    {
+        /// <summary>
+        /// 下拉列表
+        /// </summary>
+        DropDownList = 1,
+
+        /// <summary>
+        /// 单按钮
+        /// </summary>
+        SingleButton
+    }
+
+    /// <summary>
+    /// 计算方式类型
+    /// </summary>
+    public enum CalculateModeTypes
+    {
+        /// <summary>
+        /// 百分比
+        /// </summary>
+        Fixedrate = 1,
+
+        /// <summary>
+        /// 固定金额
+        /// </summary>
+        Percentage,
+    }
+
+    /// <summary>
+    /// 活动状态
+    /// </summary>
+    public enum ActivityStatus
+    {
+        /// <summary>
+        /// 进行中
+        /// </summary>
+        InProgress,
+
+        /// <summary>
+        /// 已结束
+        /// </summary>
+        Closed,
+
+        /// <summary>
+        /// Takes the implicit value 2, right after Closed. Inserting or reordering members above it
+        /// changes this stored value, while All keeps its explicit 99.
+        /// </summary>
+        Successed,
+
+        /// <summary>
+        /// 全部
+        /// </summary>
+        All=99
+    }
+}

@@ -1,0 +1,24 @@
+namespace Lanvoza.SalesManagement.Components
+{
+    /// <summary>
+    /// 买家留言类型
+    /// </summary>
+    public enum LeaveWordUserType
+    {
+        /// <summary>
+        /// 代理商
+        /// </summary>
+        Agent = 1,
+
+        /// <summary>
+        /// 客户
+        /// </summary>
+        Member = 2,
+
+        /// <summary>
+        /// 管理员
+        /// </summary>
+        Admin = 3
+        
+    }
+}

@@ -1,0 +1,32 @@
+namespace Lanvoza.SalesManagement.Components
+{
+	/// <summary>
+    /// 当对支付方式做操作时，返回的状态值
+	/// </summary>
+	public enum PaymentModeActionStatus
+	{
+		/// <summary>
+		/// 成功
+		/// </summary>
+		Success = 0, 
+		/// <summary>
+		/// 重复的记录
+		/// </summary>
+		DuplicateName = 1,
+
+		/// <summary>
+		/// 序号冲突
+		/// </summary>
+		OutofNumber = 2,
+
+		/// <summary>
+		/// 支付方式冲突
+		/// </summary>
+		DuplicateGateway = 3,
+
+		/// <summary>
+		/// 应用程序错误
+		/// </summary>
+		UnknowError = 99
+	}
+}

@@ -1,0 +1,21 @@
+namespace Lanvoza.SalesManagement.Components
+{
+    /// <summary>
+    /// 销售统计数据类型
+    /// </summary>
+    public enum SaleStatisticsType
+    {
+        /// <summary>
+        /// 购买件数
+        /// </summary>
+        SaleCounts=1,
+        /// <summary>
+        /// 购买金额
+        /// </summary>
+        SaleTotal,
+        /// <summary>
+        /// 利润
+        /// </summary>
+        Profits
+    }
+}
