@@ -3,7 +3,8 @@
 set -e
 need=""
 command -v mono >/dev/null || need="$need mono-complete"
-command -v xsp4 >/dev/null || need="$need mono-xsp4"
+command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
+command -v nginx >/dev/null || [ -x /usr/sbin/nginx ] || need="$need nginx-light"
 command -v mariadbd >/dev/null || [ -x /usr/sbin/mariadbd ] || need="$need mariadb-server"
 if [ -n "$need" ]; then
   apt-get update -qq

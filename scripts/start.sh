@@ -1,21 +1,30 @@
 #!/usr/bin/env bash
-# Builds the solution, starts the SQL Server stand-in (with its MariaDB) and the site under xsp4 on 127.0.0.1:8080.
-# Usage: scripts/start.sh [--no-build] [stop]
+# Builds the solution, starts the SQL Server stand-in (with its MariaDB) and the site on 127.0.0.1:8080.
+# The site runs under Mono's ASP.NET FastCGI server behind nginx: Debian's xsp4 4.2 dies at start on Mono 6.8
+# (it needs Mono.Security's TLS classes, which that Mono no longer has).
+# Usage: scripts/start.sh [--no-build] | scripts/start.sh stop
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 RUN="$ROOT/.run"
-mkdir -p "$RUN"
-if [ "$1" = stop ] || [ "$2" = stop ]; then
-  [ -f "$RUN/xsp4.pid" ] && kill "$(cat "$RUN/xsp4.pid")" 2>/dev/null || true
+PORT=${LANVOZA_PORT:-8080}
+mkdir -p "$RUN/nginx"
+up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
+if [ "$1" = stop ]; then
+  [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
+  [ -f "$RUN/nginx/nginx.pid" ] && nginx -c "$RUN/nginx/nginx.conf" -s stop 2>/dev/null || true
   [ -x "$ROOT/stubs/SqlServerStandIn/run.sh" ] && "$ROOT/stubs/SqlServerStandIn/run.sh" stop || true
   exit 0
 fi
 "$ROOT/scripts/install-deps.sh"
 [ "$1" = --no-build ] || dotnet build "$ROOT/Lanvoza.sln" -nologo -v q
 [ -x "$ROOT/stubs/SqlServerStandIn/run.sh" ] && "$ROOT/stubs/SqlServerStandIn/run.sh"
-if ! (exec 3<>/dev/tcp/127.0.0.1/8080) 2>/dev/null; then
-  export MONO_IOMAP=all
-  (cd "$ROOT/site" && nohup xsp4 --address 127.0.0.1 --port 8080 --root "$ROOT/site" --nonstop > "$RUN/xsp4.log" 2>&1 & echo $! > "$RUN/xsp4.pid")
-  for i in $(seq 1 60); do (exec 3<>/dev/tcp/127.0.0.1/8080) 2>/dev/null && break; sleep 1; done
+export MONO_IOMAP=all
+if ! up 9080; then
+  (cd "$ROOT/site" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/site/" /socket=tcp:127.0.0.1:9080 > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
 fi
-echo "site: http://127.0.0.1:8080/"
+if ! up "$PORT"; then
+  sed -e "s#@RUN@#$RUN#g" -e "s#@ROOT@#$ROOT/site#g" -e "s#@PORT@#$PORT#g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx/nginx.conf"
+  nginx -c "$RUN/nginx/nginx.conf"
+fi
+for i in $(seq 1 60); do up 9080 && up "$PORT" && break; sleep 1; done
+echo "site: http://127.0.0.1:$PORT/"

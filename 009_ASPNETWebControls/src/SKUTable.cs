@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using System.Globalization;
+using Lanvoza.Commodities.Components;
 
 namespace ASPNET.WebControls
 {
