@@ -152,7 +152,7 @@ namespace Lanvoza.Web.Controls
                 // them itself.
                 string str3 = "<%@ Control Language=\"C#\" %>" + Environment.NewLine;
                 str3 = str3 + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Components\" Assembly=\"Lanvoza.Web.Components\" %>" + Environment.NewLine;
-                str3 = str3 + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Validator\" Assembly=\"Lanvoza.Web.Validator\" %>" + Environment.NewLine;
+                str3 = str3 + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Validator\" Assembly=\"Lanvoza.Web.Controls\" %>" + Environment.NewLine;
                 str3 = str3 + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Controls\" Assembly=\"Lanvoza.Web.Controls\" %>" + Environment.NewLine;
                 str3 = str3 + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Tags\" Assembly=\"Lanvoza.Web.Tags\" %>" + Environment.NewLine;
                 str3 = str3 + "<%@ Register Assembly=\"FredCK.FCKeditorV2\" Namespace=\"FredCK.FCKeditorV2\" TagPrefix=\"FCKeditorV2\" %>" + Environment.NewLine;

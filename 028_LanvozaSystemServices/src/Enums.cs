@@ -1,0 +1,124 @@
+namespace Lanvoza.SystemServices
+{
+    /// <summary>
+    /// The state of a user account, kept as a smallint in the user profile; All is only a query filter.
+    /// </summary>
+    public enum UserAccountStatus
+    {
+        All = 0,
+        WaitForReview = 1,
+        Normal = 2,
+        Approved = Normal,
+        Banned = 3,
+        Disapproved = 4
+    }
+
+    /// <summary>
+    /// The outcome of creating, updating or deleting a user; the user procedures return it as an int.
+    /// Both versions' names are kept; names that mean the same outcome share one value.
+    /// </summary>
+    public enum CreateUserStatus
+    {
+        UnknownFailure = 0,
+        Success = 1,
+        Created = 1,
+        Updated = 2,
+        Deleted = 3,
+        DeleteSuccess = 3,
+        ProfileUpdated = 4,
+        DuplicateUsername = 5,
+        DuplicateUserName = 5,
+        DuplicateEmail = 6,
+        DuplicateEmailAddress = 6,
+        InvalidPassword = 7,
+        InvalidEmail = 8,
+        DisallowedUsername = 9,
+        InvalidUserName = 10,
+        InvalidQuestionAnswer = 11,
+        ProviderError = 12,
+        UnexpectedError = 13
+    }
+
+    /// <summary>
+    /// The outcome of a sign-in attempt.
+    /// </summary>
+    public enum LoginUserStatus
+    {
+        Unknown = 0,
+        None = 0,
+        Success = 1,
+        InvalidCredentials = 2,
+        InvalidCredential = 2,
+        AccountPending = 3,
+        IsPendingApproval = 3,
+        NotApproved = 3,
+        AccountUnapproved = 3,
+        AccountDisapproved = 4,
+        IsDisapproved = 4,
+        AccountBanned = 5,
+        IsBanned = 5,
+        Banned = 5,
+        Disabled = 6,
+        AccountDeleted = 7,
+        UnknownError = 8,
+        UnknowError = 8,
+        Error = 8
+    }
+
+    /// <summary>
+    /// How a forgotten password is recovered.
+    /// </summary>
+    public enum PasswordRecovery
+    {
+        EmailUID = 0,
+        EmailNewPwd = 1,
+        EmailPassword = 2,
+        EmailLink = 3,
+        Queation = 4,
+        QuestionAndAnswer = 4
+    }
+
+    /// <summary>
+    /// Where uploaded files are kept.
+    /// </summary>
+    public enum UploadSaveType
+    {
+        Local = 0,
+        HttpServer = 0,
+        DataBase = 1,
+        FTP = 2,
+        FtpServer = 2
+    }
+
+    /// <summary>
+    /// The kind of watermark printed on uploaded product images.
+    /// </summary>
+    public enum WarterPrintType
+    {
+        NotPrint = 0,
+        Text = 1,
+        Picture = 2,
+        TextImage = 3,
+        FreeImage = 4
+    }
+
+    /// <summary>
+    /// Where a watermark is placed on an image.
+    /// </summary>
+    public enum WarterPrintPosition
+    {
+        Upper = 0,
+        Middle = 1,
+        Lower = 2
+    }
+
+    public enum ExceptionType
+    {
+        UnknownError = 0,
+        SiteSettingSerializationError = 1,
+        AccessDenied = 2,
+        ResourceNotFound = 3,
+        CreateUser = 4,
+        SqlServerError = 5
+    }
+}

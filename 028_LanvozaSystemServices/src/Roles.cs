@@ -1,0 +1,202 @@
+namespace Lanvoza.SystemServices
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Web;
+    using System.Web.Security;
+
+    /// <summary>
+    /// Roles of the ASP.NET role provider and the privileges granted to them.
+    /// </summary>
+    public static class Roles
+    {
+        public const string Everyone = "Everyone";
+        public const string RegisteredUsers = "RegisteredUsers";
+        public const string SystemAdministrator = "SystemAdministrator";
+        public const string Manager = "Manager";
+        public const string Member = "Member";
+        public const string Agent = "Agent";
+
+        private const string PrivilegesKeyPrefix = "Roles-Privileges-";
+
+        /// <summary>
+        /// True when the current user holds the privilege: a member of SystemAdministrator holds
+        /// all, anybody else those granted to one of the user's roles.
+        /// </summary>
+        public static bool CheckPrivilege(Privilege privilege)
+        {
+            return HasPrivilege(HiContext.Current.User, privilege);
+        }
+
+        public static bool HasPrivilege(User user, Privilege privilege)
+        {
+            if (user == null || user.IsAnonymous)
+            {
+                return false;
+            }
+            if (user.IsAdministrator)
+            {
+                return true;
+            }
+            return Array.IndexOf(GetPrivilegesForUser(user.Username), ((int)privilege).ToString(CultureInfo.InvariantCulture)) >= 0;
+        }
+
+        /// <summary>
+        /// The privilege numbers (as text) granted to the roles of the user; kept for the request.
+        /// </summary>
+        public static string[] GetPrivilegesForUser(string username)
+        {
+            HttpContext context = HttpContext.Current;
+            string key = PrivilegesKeyPrefix + username;
+            string[] privileges = (context == null) ? null : (context.Items[key] as string[]);
+            if (privileges == null)
+            {
+                privileges = CoreDataProvider.Instance().GetPrivilegesForUser(username);
+                if (context != null)
+                {
+                    context.Items[key] = privileges;
+                }
+            }
+            return privileges;
+        }
+
+        /// <summary>
+        /// True for the roles the site itself needs, which may not be deleted or renamed.
+        /// </summary>
+        public static bool IsBuiltInRole(string roleName)
+        {
+            return string.Equals(roleName, Everyone, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(roleName, RegisteredUsers, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(roleName, SystemAdministrator, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(roleName, Manager, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(roleName, Member, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(roleName, Agent, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static Role GetRole(Guid roleId)
+        {
+            return CoreDataProvider.Instance().GetRole(roleId, null);
+        }
+
+        public static Role GetRole(string roleName)
+        {
+            return CoreDataProvider.Instance().GetRole(Guid.Empty, roleName);
+        }
+
+        /// <summary>
+        /// All roles of the site.
+        /// </summary>
+        public static IList<Role> GetRoles()
+        {
+            List<Role> roles = new List<Role>();
+            foreach (string name in System.Web.Security.Roles.GetAllRoles())
+            {
+                Role role = GetRole(name);
+                if (role != null)
+                {
+                    roles.Add(role);
+                }
+            }
+            return roles;
+        }
+
+        /// <summary>
+        /// The roles of the user (by profile id).
+        /// </summary>
+        public static System.Collections.ArrayList GetUserRoles(int userId)
+        {
+            return CoreDataProvider.Instance().GetRoles(userId);
+        }
+
+        public static string[] GetUserRoleNames(string username)
+        {
+            return System.Web.Security.Roles.GetRolesForUser(username);
+        }
+
+        public static bool RoleExists(string roleName)
+        {
+            return System.Web.Security.Roles.RoleExists(roleName);
+        }
+
+        public static void AddRole(string roleName)
+        {
+            System.Web.Security.Roles.CreateRole(roleName);
+        }
+
+        /// <summary>
+        /// Creates the role with its description; returns its id.
+        /// </summary>
+        public static Guid AddRole(Role role)
+        {
+            return CoreDataProvider.Instance().CreateUpdateDeleteRole(role, HiContext.Current.SiteSettings.ApplicationName, DataProviderAction.Create);
+        }
+
+        public static void UpdateRole(Role role)
+        {
+            CoreDataProvider.Instance().CreateUpdateDeleteRole(role, HiContext.Current.SiteSettings.ApplicationName, DataProviderAction.Update);
+        }
+
+        /// <summary>
+        /// Deletes the role; a built-in role is kept.
+        /// </summary>
+        public static void DeleteRole(Role role)
+        {
+            if (role == null || IsBuiltInRole(role.Name))
+            {
+                return;
+            }
+            CoreDataProvider.Instance().CreateUpdateDeleteRole(role, HiContext.Current.SiteSettings.ApplicationName, DataProviderAction.Delete);
+        }
+
+        public static void AddUserToRole(string username, string roleName)
+        {
+            if (!System.Web.Security.Roles.IsUserInRole(username, roleName))
+            {
+                System.Web.Security.Roles.AddUserToRole(username, roleName);
+            }
+        }
+
+        public static void RemoveUserFromRole(string username, string roleName)
+        {
+            if (System.Web.Security.Roles.IsUserInRole(username, roleName))
+            {
+                System.Web.Security.Roles.RemoveUserFromRole(username, roleName);
+            }
+        }
+
+        public static DbQueryResult UsersInRole(Pagination page, Guid roleId, UserAccountStatus accountStatus)
+        {
+            return CoreDataProvider.Instance().UsersInRole(page, roleId, accountStatus);
+        }
+
+        /// <summary>
+        /// Replaces the privileges of the role by those in the comma separated list of numbers.
+        /// </summary>
+        public static void AddPrivilegeInRoles(Guid roleId, string privileges)
+        {
+            CoreDataProvider.Instance().AddDeletePrivilegeInRoles(roleId, privileges);
+        }
+
+        public static IList<int> GetPrivilegeByRoles(Guid roleId)
+        {
+            return CoreDataProvider.Instance().GetPrivilegeByRoles(roleId);
+        }
+
+        public static bool PrivilegeInRoles(Guid roleId, Privilege privilege)
+        {
+            return CoreDataProvider.Instance().PrivilegeInRoles(roleId, (int)privilege);
+        }
+
+        /// <summary>
+        /// Forgets the roles cached for the signed-out user.
+        /// </summary>
+        public static void SignOut()
+        {
+            if (System.Web.Security.Roles.Enabled && System.Web.Security.Roles.CacheRolesInCookie)
+            {
+                System.Web.Security.Roles.DeleteCookie();
+            }
+        }
+    }
+}

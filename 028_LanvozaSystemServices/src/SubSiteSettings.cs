@@ -1,0 +1,62 @@
+namespace Lanvoza.SystemServices
+{
+    using System;
+
+    /// <summary>
+    /// The own site of an agent (its name, logo, footer, url ... as in SiteSettings): bound to SiteUrl
+    /// once approved and until Expires.
+    /// </summary>
+    [Serializable]
+    public class SubSiteSettings : SiteSettings
+    {
+        private int userId;
+        private string userName;
+        private DateTime expires = DateTime.Now;
+        private bool isUrlBindApproved;
+        private string theme;
+        private bool isShowTQServer;
+        private string tqServices;
+
+        public int UserId
+        {
+            get { return this.userId; }
+            set { this.userId = value; }
+        }
+
+        public string UserName
+        {
+            get { return this.userName; }
+            set { this.userName = value; }
+        }
+
+        public DateTime Expires
+        {
+            get { return this.expires; }
+            set { this.expires = value; }
+        }
+
+        public bool IsUrlBindApproved
+        {
+            get { return this.isUrlBindApproved; }
+            set { this.isUrlBindApproved = value; }
+        }
+
+        public string Theme
+        {
+            get { return this.theme; }
+            set { this.theme = value; }
+        }
+
+        public bool IsShowTQServer
+        {
+            get { return this.isShowTQServer; }
+            set { this.isShowTQServer = value; }
+        }
+
+        public string TQServices
+        {
+            get { return this.tqServices; }
+            set { this.tqServices = value; }
+        }
+    }
+}

@@ -1,0 +1,477 @@
+namespace Lanvoza.SystemServices
+{
+    using System;
+    using System.Web.Security;
+
+    /// <summary>
+    /// A user of the site: the membership account (Member) plus the profile kept in Lanvoza_UserProfile.
+    /// </summary>
+    [Serializable]
+    public class User
+    {
+        private int _userId;
+        private string _username;
+        private string _password;
+        private string _passwordQuestion;
+        private string _passwordAnswer;
+        private MembershipPasswordFormat _passwordFormat = MembershipPasswordFormat.Hashed;
+        private string _email;
+        private UserAccountStatus _accountStatus = UserAccountStatus.Normal;
+        private bool _isAnonymous = false;
+        private bool _isIgnored = false;
+        private bool _forceLogin = false;
+        private string _appUserToken;
+        private string _realName;
+        private DateTime? _birthDate;
+        private int _gender = 0;
+        private int? _regionId;
+        private string _address;
+        private string _qQ;
+        private string _mSN;
+        private string _telPhone;
+        private string _cellPhone;
+        private bool _enableDisplayInMemberList = true;
+        private bool _enablePrivateMessages = true;
+        private bool _enableOnlineStatus = true;
+        private bool _enableEmail = true;
+        private bool _enableHtmlEmail = true;
+        private bool _enableAvatar = false;
+        private bool _hasAvatar = false;
+        private bool _isAvatarApproved = false;
+        private bool _enableTradePassword = false;
+        private string _tradePassword;
+        private string _tradePasswordSalt;
+        private MembershipPasswordFormat _tradePasswordFormat = MembershipPasswordFormat.Hashed;
+        private int? _userRank;
+        private int? _parentUserId;
+        private int? _referralUserId;
+        private int? _templetId;
+        private int? _agentRank;
+        private decimal _balance = 0;
+        private int _points = 0;
+        private decimal _expenditure = 0;
+        private DateTime _dateCreated = DateTime.Now;
+        private DateTime _lastLogin = DateTime.Now;
+        private DateTime _lastActivity = DateTime.Now;
+        private bool _isMember = false;
+        private bool _isAgent = false;
+        private bool _isManager = false;
+        private bool _isAdministrator = false;
+        private SubSiteSettings _settings;
+        private IMembershipUser _member;
+        private Profile _profile = new Profile();
+
+        public User()
+        {
+        }
+
+        public User(IMembershipUser member)
+        {
+            this.RefreshMembershipUser(member);
+        }
+
+        /// <summary>
+        /// The profile id (hi_UserId); 0 for a user not yet saved.
+        /// </summary>
+        public int UserId
+        {
+            get { return this._userId; }
+            set { this._userId = value; }
+        }
+
+        public string Username
+        {
+            get { return this._username; }
+            set { this._username = value; }
+        }
+
+        /// <summary>
+        /// The clear password, set only while a user is created or changes password.
+        /// </summary>
+        public string Password
+        {
+            get { return this._password; }
+            set { this._password = value; }
+        }
+
+        public string PasswordQuestion
+        {
+            get { return this._passwordQuestion; }
+            set { this._passwordQuestion = value; }
+        }
+
+        public string PasswordAnswer
+        {
+            get { return this._passwordAnswer; }
+            set { this._passwordAnswer = value; }
+        }
+
+        public MembershipPasswordFormat PasswordFormat
+        {
+            get { return this._passwordFormat; }
+            set { this._passwordFormat = value; }
+        }
+
+        public string Email
+        {
+            get { return this._email; }
+            set { this._email = value; }
+        }
+
+        public UserAccountStatus AccountStatus
+        {
+            get { return this._accountStatus; }
+            set { this._accountStatus = value; }
+        }
+
+        public bool IsAnonymous
+        {
+            get { return this._isAnonymous; }
+            set { this._isAnonymous = value; }
+        }
+
+        public bool IsIgnored
+        {
+            get { return this._isIgnored; }
+            set { this._isIgnored = value; }
+        }
+
+        public bool ForceLogin
+        {
+            get { return this._forceLogin; }
+            set { this._forceLogin = value; }
+        }
+
+        public string AppUserToken
+        {
+            get { return this._appUserToken; }
+            set { this._appUserToken = value; }
+        }
+
+        public string RealName
+        {
+            get { return this._realName; }
+            set { this._realName = value; }
+        }
+
+        public DateTime? BirthDate
+        {
+            get { return this._birthDate; }
+            set { this._birthDate = value; }
+        }
+
+        public int Gender
+        {
+            get { return this._gender; }
+            set { this._gender = value; }
+        }
+
+        public int? RegionId
+        {
+            get { return this._regionId; }
+            set { this._regionId = value; }
+        }
+
+        public string Address
+        {
+            get { return this._address; }
+            set { this._address = value; }
+        }
+
+        public string QQ
+        {
+            get { return this._qQ; }
+            set { this._qQ = value; }
+        }
+
+        public string MSN
+        {
+            get { return this._mSN; }
+            set { this._mSN = value; }
+        }
+
+        public string TelPhone
+        {
+            get { return this._telPhone; }
+            set { this._telPhone = value; }
+        }
+
+        public string CellPhone
+        {
+            get { return this._cellPhone; }
+            set { this._cellPhone = value; }
+        }
+
+        public bool EnableDisplayInMemberList
+        {
+            get { return this._enableDisplayInMemberList; }
+            set { this._enableDisplayInMemberList = value; }
+        }
+
+        public bool EnablePrivateMessages
+        {
+            get { return this._enablePrivateMessages; }
+            set { this._enablePrivateMessages = value; }
+        }
+
+        public bool EnableOnlineStatus
+        {
+            get { return this._enableOnlineStatus; }
+            set { this._enableOnlineStatus = value; }
+        }
+
+        public bool EnableEmail
+        {
+            get { return this._enableEmail; }
+            set { this._enableEmail = value; }
+        }
+
+        public bool EnableHtmlEmail
+        {
+            get { return this._enableHtmlEmail; }
+            set { this._enableHtmlEmail = value; }
+        }
+
+        public bool EnableAvatar
+        {
+            get { return this._enableAvatar; }
+            set { this._enableAvatar = value; }
+        }
+
+        public bool HasAvatar
+        {
+            get { return this._hasAvatar; }
+            set { this._hasAvatar = value; }
+        }
+
+        public bool IsAvatarApproved
+        {
+            get { return this._isAvatarApproved; }
+            set { this._isAvatarApproved = value; }
+        }
+
+        public bool EnableTradePassword
+        {
+            get { return this._enableTradePassword; }
+            set { this._enableTradePassword = value; }
+        }
+
+        public string TradePassword
+        {
+            get { return this._tradePassword; }
+            set { this._tradePassword = value; }
+        }
+
+        public string TradePasswordSalt
+        {
+            get { return this._tradePasswordSalt; }
+            set { this._tradePasswordSalt = value; }
+        }
+
+        public MembershipPasswordFormat TradePasswordFormat
+        {
+            get { return this._tradePasswordFormat; }
+            set { this._tradePasswordFormat = value; }
+        }
+
+        /// <summary>
+        /// The member rank (Lanvoza_MemberRanks) or null.
+        /// </summary>
+        public int? UserRank
+        {
+            get { return this._userRank; }
+            set { this._userRank = value; }
+        }
+
+        /// <summary>
+        /// The agent a member belongs to, or null for a member of the main site.
+        /// </summary>
+        public int? ParentUserId
+        {
+            get { return this._parentUserId; }
+            set { this._parentUserId = value; }
+        }
+
+        /// <summary>
+        /// The member who referred this one, or null.
+        /// </summary>
+        public int? ReferralUserId
+        {
+            get { return this._referralUserId; }
+            set { this._referralUserId = value; }
+        }
+
+        public int? TempletId
+        {
+            get { return this._templetId; }
+            set { this._templetId = value; }
+        }
+
+        public int? AgentRank
+        {
+            get { return this._agentRank; }
+            set { this._agentRank = value; }
+        }
+
+        public decimal Balance
+        {
+            get { return this._balance; }
+            set { this._balance = value; }
+        }
+
+        public int Points
+        {
+            get { return this._points; }
+            set { this._points = value; }
+        }
+
+        public decimal Expenditure
+        {
+            get { return this._expenditure; }
+            set { this._expenditure = value; }
+        }
+
+        public DateTime DateCreated
+        {
+            get { return this._dateCreated; }
+            set { this._dateCreated = value; }
+        }
+
+        public DateTime LastLogin
+        {
+            get { return this._lastLogin; }
+            set { this._lastLogin = value; }
+        }
+
+        public DateTime LastActivity
+        {
+            get { return this._lastActivity; }
+            set { this._lastActivity = value; }
+        }
+
+        /// <summary>
+        /// True for a shop member (role Member).
+        /// </summary>
+        public bool IsMember
+        {
+            get { return this._isMember; }
+            set { this._isMember = value; }
+        }
+
+        /// <summary>
+        /// True for an agent (role Agent); Settings holds the agent's own site.
+        /// </summary>
+        public bool IsAgent
+        {
+            get { return this._isAgent; }
+            set { this._isAgent = value; }
+        }
+
+        /// <summary>
+        /// True for a back-office user (role Manager or SystemAdministrator).
+        /// </summary>
+        public bool IsManager
+        {
+            get { return this._isManager; }
+            set { this._isManager = value; }
+        }
+
+        /// <summary>
+        /// True for a member of the built-in role SystemAdministrator.
+        /// </summary>
+        public bool IsAdministrator
+        {
+            get { return this._isAdministrator; }
+            set { this._isAdministrator = value; }
+        }
+
+        /// <summary>
+        /// The agent's own site; null for other users.
+        /// </summary>
+        public SubSiteSettings Settings
+        {
+            get { return this._settings; }
+            set { this._settings = value; }
+        }
+
+        /// <summary>
+        /// The membership account; null for a user not yet created.
+        /// </summary>
+        public IMembershipUser Member
+        {
+            get { return this._member; }
+        }
+
+        /// <summary>
+        /// The ASP.NET profile values of the user (birth date, time zone ...).
+        /// </summary>
+        public Profile Profile
+        {
+            get { return this._profile; }
+        }
+
+        /// <summary>
+        /// Takes name, email and dates from the membership account.
+        /// </summary>
+        public void RefreshMembershipUser(IMembershipUser member)
+        {
+            this._member = member;
+            if (member != null)
+            {
+                this._username = member.Username;
+                this._email = member.Email;
+                this._passwordQuestion = member.PasswordQuestion;
+                this._dateCreated = member.CreateDate;
+                this._lastLogin = member.LastLoginDate;
+                this._lastActivity = member.LastActivityDate;
+            }
+        }
+
+        public void RefreshUserProfile(Profile profile)
+        {
+            this._profile = profile ?? new Profile();
+        }
+
+        /// <summary>
+        /// Changes the sign-in password through the membership provider; false when the old
+        /// password is wrong or the user has no account.
+        /// </summary>
+        public bool ChangePassword(string oldPassword, string newPassword)
+        {
+            if (this._member == null)
+            {
+                return false;
+            }
+            return this._member.ChangePassword(oldPassword, newPassword);
+        }
+
+        /// <summary>
+        /// Changes the trade (payment) password: the old one must match; the new one is stored
+        /// salted and hashed.
+        /// </summary>
+        public bool ChangeTradePassword(string oldPassword, string newPassword)
+        {
+            if (!Users.ValidTradePassword(this, oldPassword))
+            {
+                return false;
+            }
+            return Users.ChangeTradePassword(this, newPassword);
+        }
+
+        /// <summary>
+        /// True when the user holds the privilege (a member of SystemAdministrator holds all).
+        /// </summary>
+        public bool HasPrivilege(Privilege privilege)
+        {
+            return Roles.HasPrivilege(this, privilege);
+        }
+
+        /// <summary>
+        /// Writes and deletes this user's sign-in cookie.
+        /// </summary>
+        public UserCookie GetUserCookie()
+        {
+            return new UserCookie(this);
+        }
+    }
+}

@@ -1,0 +1,340 @@
+namespace Lanvoza.SystemServices
+{
+    using System;
+    using System.Security.Cryptography;
+    using System.Text;
+    using System.Web;
+    using System.Web.Security;
+
+    /// <summary>
+    /// Reads, creates, updates and signs in users. A user read in a request is kept for the rest
+    /// of that request.
+    /// </summary>
+    public static class Users
+    {
+        private const string AnonymousCacheKey = "Users-AnonymousUser";
+        private const string RequestKeyPrefix = "Users-User-";
+
+        /// <summary>
+        /// The user the request is signed in as, or the anonymous user.
+        /// </summary>
+        public static User GetUser()
+        {
+            HttpContext context = HttpContext.Current;
+            if (context != null && context.User != null && context.User.Identity.IsAuthenticated)
+            {
+                User user = GetUser(0, context.User.Identity.Name, true, true);
+                if (user != null)
+                {
+                    return user;
+                }
+            }
+            return GetAnonymousUser();
+        }
+
+        public static User GetUser(int userId)
+        {
+            return GetUser(userId, null, false, false);
+        }
+
+        public static User GetUser(int userId, bool isEditable)
+        {
+            return GetUser(userId, null, isEditable, false);
+        }
+
+        public static User GetUser(int userId, string username, bool isEditable)
+        {
+            return GetUser(userId, username, isEditable, false);
+        }
+
+        /// <summary>
+        /// The user by id or, when a name is given, by name; null when there is none.
+        /// An editable user is read afresh, not taken from what the request already read.
+        /// </summary>
+        public static User GetUser(int userId, string username, bool isEditable, bool isOnline)
+        {
+            string key = RequestKeyPrefix + (string.IsNullOrEmpty(username) ? ("id:" + userId.ToString(System.Globalization.CultureInfo.InvariantCulture)) : ("name:" + username.ToLowerInvariant()));
+            HttpContext context = HttpContext.Current;
+            if (!isEditable && context != null)
+            {
+                User cached = context.Items[key] as User;
+                if (cached != null)
+                {
+                    return cached;
+                }
+            }
+            User user = CoreDataProvider.Instance().GetUser(userId, username, isOnline, isEditable, string.Empty);
+            if (user != null)
+            {
+                SetRoleFlags(user);
+                if (context != null)
+                {
+                    context.Items[key] = user;
+                }
+            }
+            return user;
+        }
+
+        public static User GetUserWithWriteableProfile(int userId, string username)
+        {
+            return GetUser(userId, username, true, false);
+        }
+
+        public static User FindUserByUsername(string username)
+        {
+            return GetUser(0, username, false, false);
+        }
+
+        /// <summary>
+        /// The user standing for visitors who are not signed in.
+        /// </summary>
+        public static User GetAnonymousUser()
+        {
+            User user = HiCache.Get(AnonymousCacheKey) as User;
+            if (user == null)
+            {
+                user = CoreDataProvider.Instance().GetAnonymousUser();
+                if (user == null)
+                {
+                    user = new User();
+                    user.Username = "Anonymous";
+                }
+                user.IsAnonymous = true;
+                HiCache.Insert(AnonymousCacheKey, user, 1800);
+            }
+            return user;
+        }
+
+        /// <summary>
+        /// Creates the membership account and the profile of the user. A name the site refuses
+        /// ("anonymous") gives DisallowedUsername unless ignoreDisallowNames; other failures throw
+        /// CreateUserException.
+        /// </summary>
+        public static CreateUserStatus Create(User user, bool sendEmail, bool ignoreDisallowNames)
+        {
+            if (user == null || string.IsNullOrEmpty(user.Username))
+            {
+                return CreateUserStatus.InvalidUserName;
+            }
+            if (!ignoreDisallowNames && string.Equals(user.Username, "anonymous", StringComparison.OrdinalIgnoreCase))
+            {
+                return CreateUserStatus.DisallowedUsername;
+            }
+            CreateUserStatus status;
+            CoreDataProvider.Instance().CreateUpdateDeleteUser(user, DataProviderAction.Create, out status);
+            if (status == CreateUserStatus.Created)
+            {
+                SetRoleFlags(user);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Saves the account and profile of the user; true when saved.
+        /// </summary>
+        public static bool UpdateUser(User user)
+        {
+            if (user == null)
+            {
+                return false;
+            }
+            CreateUserStatus status;
+            CoreDataProvider.Instance().CreateUpdateDeleteUser(user, DataProviderAction.Update, out status);
+            ForgetUser(user);
+            return status == CreateUserStatus.Updated;
+        }
+
+        /// <summary>
+        /// Deletes the user; 0 when deleted, -1 otherwise.
+        /// </summary>
+        public static int DeleteUser(int userId)
+        {
+            User user = GetUser(userId, true);
+            int result = CoreDataProvider.Instance().DeleteUser(userId);
+            if (result == 0 && user != null)
+            {
+                ForgetUser(user);
+                if (Membership.Provider != null && Membership.GetUser(user.Username, false) != null)
+                {
+                    Membership.DeleteUser(user.Username, true);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// True when another user than userId already has this email address.
+        /// </summary>
+        public static bool EmailExitis(int userId, string emailAddress)
+        {
+            return CoreDataProvider.Instance().EmailExitis(userId, emailAddress);
+        }
+
+        /// <summary>
+        /// Checks the name and the clear password in user.Password, and that the account may sign in.
+        /// </summary>
+        public static LoginUserStatus ValidUser(User user)
+        {
+            if (user == null || user.IsAnonymous || string.IsNullOrEmpty(user.Username))
+            {
+                return LoginUserStatus.InvalidCredentials;
+            }
+            if (user.AccountStatus == UserAccountStatus.Banned)
+            {
+                return LoginUserStatus.AccountBanned;
+            }
+            if (user.AccountStatus == UserAccountStatus.Disapproved)
+            {
+                return LoginUserStatus.AccountDisapproved;
+            }
+            if (user.AccountStatus == UserAccountStatus.WaitForReview)
+            {
+                return LoginUserStatus.AccountPending;
+            }
+            if (user.Member != null && user.Member.IsLockedOut)
+            {
+                return LoginUserStatus.AccountBanned;
+            }
+            if (!Membership.ValidateUser(user.Username, user.Password ?? string.Empty))
+            {
+                return LoginUserStatus.InvalidCredentials;
+            }
+            return LoginUserStatus.Success;
+        }
+
+        /// <summary>
+        /// True when user.TradePassword (as typed) is the user's stored trade password.
+        /// </summary>
+        public static bool ValidTradePassword(User user)
+        {
+            if (user == null || string.IsNullOrEmpty(user.TradePassword))
+            {
+                return false;
+            }
+            return ValidTradePassword(user, user.TradePassword);
+        }
+
+        public static bool ValidTradePassword(User user, string password)
+        {
+            if (user == null || password == null)
+            {
+                return false;
+            }
+            return CoreDataProvider.Instance().ValidUserTradePassword(user.Username, Encrypt(user.TradePasswordFormat, password, user.TradePasswordSalt));
+        }
+
+        /// <summary>
+        /// Stores a new trade password, hashed with a new salt.
+        /// </summary>
+        public static bool ChangeTradePassword(User user, string newPassword)
+        {
+            if (user == null || string.IsNullOrEmpty(newPassword))
+            {
+                return false;
+            }
+            string salt = CreateSalt();
+            string encoded = Encrypt(MembershipPasswordFormat.Hashed, newPassword, salt);
+            bool changed = CoreDataProvider.Instance().ChangeTradePassword(user.Username, encoded, (int)MembershipPasswordFormat.Hashed, salt);
+            if (changed)
+            {
+                user.TradePassword = encoded;
+                user.TradePasswordSalt = salt;
+                user.TradePasswordFormat = MembershipPasswordFormat.Hashed;
+                ForgetUser(user);
+            }
+            return changed;
+        }
+
+        /// <summary>
+        /// 16 random bytes as Base64.
+        /// </summary>
+        public static string CreateSalt()
+        {
+            byte[] data = new byte[16];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(data);
+            }
+            return Convert.ToBase64String(data);
+        }
+
+        /// <summary>
+        /// The password as stored: Clear as it is, Hashed as Base64 SHA1 of the salt bytes followed
+        /// by the password (UTF-16), Encrypted with the site key.
+        /// </summary>
+        public static string Encrypt(MembershipPasswordFormat format, string password, string salt)
+        {
+            if (password == null)
+            {
+                return null;
+            }
+            switch (format)
+            {
+                case MembershipPasswordFormat.Clear:
+                    return password;
+                case MembershipPasswordFormat.Encrypted:
+                    return Cryptographer.EncryptSymmetric(password);
+                default:
+                    byte[] saltBytes = string.IsNullOrEmpty(salt) ? new byte[0] : Convert.FromBase64String(salt);
+                    byte[] passwordBytes = Encoding.Unicode.GetBytes(password);
+                    byte[] all = new byte[saltBytes.Length + passwordBytes.Length];
+                    Buffer.BlockCopy(saltBytes, 0, all, 0, saltBytes.Length);
+                    Buffer.BlockCopy(passwordBytes, 0, all, saltBytes.Length, passwordBytes.Length);
+                    using (SHA1 sha = SHA1.Create())
+                    {
+                        return Convert.ToBase64String(sha.ComputeHash(all));
+                    }
+            }
+        }
+
+        public static DbQueryResult GetUsers(UserQuery query)
+        {
+            return CoreDataProvider.Instance().GetUsers(query);
+        }
+
+        public static DbQueryResult GetManagers(ManagerQuery query)
+        {
+            return CoreDataProvider.Instance().GetManagers(query);
+        }
+
+        public static DbQueryResult GetUserInRolesManagers(ManagerQuery query)
+        {
+            return CoreDataProvider.Instance().GetUserInRolesManagers(query);
+        }
+
+        /// <summary>
+        /// Sets IsAdministrator, IsManager, IsAgent and IsMember from the user's roles: a registered
+        /// user in none of the roles SystemAdministrator, Manager and Agent is a member.
+        /// </summary>
+        private static void SetRoleFlags(User user)
+        {
+            if (user.IsAnonymous || string.IsNullOrEmpty(user.Username) || !System.Web.Security.Roles.Enabled)
+            {
+                return;
+            }
+            string[] roles = System.Web.Security.Roles.GetRolesForUser(user.Username);
+            bool administrator = Array.Exists(roles, r => string.Equals(r, Roles.SystemAdministrator, StringComparison.OrdinalIgnoreCase));
+            bool manager = administrator || Array.Exists(roles, r => string.Equals(r, Roles.Manager, StringComparison.OrdinalIgnoreCase));
+            bool agent = Array.Exists(roles, r => string.Equals(r, Roles.Agent, StringComparison.OrdinalIgnoreCase));
+            bool member = Array.Exists(roles, r => string.Equals(r, Roles.Member, StringComparison.OrdinalIgnoreCase));
+            user.IsAdministrator = user.IsAdministrator || administrator;
+            user.IsManager = user.IsManager || manager;
+            user.IsAgent = user.IsAgent || agent;
+            user.IsMember = user.IsMember || member || !(user.IsManager || user.IsAgent);
+        }
+
+        private static void ForgetUser(User user)
+        {
+            HttpContext context = HttpContext.Current;
+            if (context == null)
+            {
+                return;
+            }
+            context.Items.Remove(RequestKeyPrefix + "id:" + user.UserId.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            if (!string.IsNullOrEmpty(user.Username))
+            {
+                context.Items.Remove(RequestKeyPrefix + "name:" + user.Username.ToLowerInvariant());
+            }
+        }
+    }
+}

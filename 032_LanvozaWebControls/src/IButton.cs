@@ -1,0 +1,19 @@
+namespace Lanvoza.Web.Controls
+{
+    using System;
+    using System.Web.UI;
+
+    /// <summary>
+    /// What a page needs of a button in a skin, whatever kind of button the skin uses.
+    /// </summary>
+    public interface IButton
+    {
+        event EventHandler Click;
+
+        string Text { get; set; }
+
+        bool Visible { get; set; }
+
+        AttributeCollection Attributes { get; }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using Lanvoza.Web.Controls;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    public class WebControlsTests
+    {
+        [Theory]
+        [InlineData("Skin-Bank.html", "/Templates/default/Skin-Bank.html")]
+        [InlineData("User/Skin-MondifyAddress.html", "/Templates/default/User/Skin-MondifyAddress.html")]
+        [InlineData("/ascx/tags/Common_Article/Skin-Common_Article.ascx", "/Templates/default/ascx/tags/Common_Article/Skin-Common_Article.ascx")]
+        [InlineData("/Templates/default/Tags/Skin-X.html", "/Templates/default/Tags/Skin-X.html")]
+        public void SkinNamesResolveUnderTheThemeFolder(string skinName, string expected)
+        {
+            Assert.Equal(expected, TemplatedWebControl.ResolveSkinPath("/Templates/default", skinName));
+        }
+
+        [Fact]
+        public void TimeLabelUsesSiteDateAndTimeFormats()
+        {
+            DateTime time = new DateTime(2010, 3, 5, 14, 7, 9);
+            Assert.Equal("2010-03-05 14:07:09", FormatedTimeLabel.FormatTime(time, "yyyy-MM-dd", "HH:mm:ss", true));
+            Assert.Equal("2010/03/05", FormatedTimeLabel.FormatTime(time, "yyyy/MM/dd", "HH:mm:ss", false));
+        }
+
+        [Fact]
+        public void GridHeaderClickTogglesSortDirectionOnSameColumn()
+        {
+            Assert.Equal("Asc", CustomGridView.NextSortOrder("Price", "Desc", "Price"));
+            Assert.Equal("Desc", CustomGridView.NextSortOrder("Price", "Asc", "Price"));
+            Assert.Equal("Desc", CustomGridView.NextSortOrder("Price", "Asc", "Name"));
+        }
+    }
+}
