@@ -7,6 +7,7 @@ set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
 RUN="$ROOT/.run"
 PORT=${LANVOZA_PORT:-8080}
+FCGI=${LANVOZA_FASTCGI_PORT:-9080}
 mkdir -p "$RUN/nginx"
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 if [ "$1" = stop ]; then
@@ -19,12 +20,12 @@ fi
 [ "$1" = --no-build ] || dotnet build "$ROOT/Lanvoza.sln" -nologo -v q
 [ -x "$ROOT/stubs/SqlServerStandIn/run.sh" ] && "$ROOT/stubs/SqlServerStandIn/run.sh"
 export MONO_IOMAP=all
-if ! up 9080; then
-  (cd "$ROOT/site" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/site/" /socket=tcp:127.0.0.1:9080 > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
+if ! up "$FCGI"; then
+  (cd "$ROOT/site" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/site/" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
 fi
 if ! up "$PORT"; then
-  sed -e "s#@RUN@#$RUN#g" -e "s#@ROOT@#$ROOT/site#g" -e "s#@PORT@#$PORT#g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx/nginx.conf"
+  sed -e "s#@RUN@#$RUN#g" -e "s#@ROOT@#$ROOT/site#g" -e "s#@PORT@#$PORT#g" -e "s#@FCGI@#$FCGI#g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx/nginx.conf"
   nginx -c "$RUN/nginx/nginx.conf"
 fi
-for i in $(seq 1 60); do up 9080 && up "$PORT" && break; sleep 1; done
+for i in $(seq 1 60); do up "$FCGI" && up "$PORT" && break; sleep 1; done
 echo "site: http://127.0.0.1:$PORT/"
