@@ -11,7 +11,7 @@ FCGI=${LANVOZA_FASTCGI_PORT:-9080}
 mkdir -p "$RUN/nginx"
 up() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 if [ "$1" = stop ]; then
-  [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
+  pkill -f "fastcgi-mono-server4.exe /applications=/:$ROOT/site/" || true
   [ -f "$RUN/nginx/nginx.pid" ] && nginx -c "$RUN/nginx/nginx.conf" -s stop 2>/dev/null || true
   [ -x "$ROOT/stubs/SqlServerStandIn/run.sh" ] && "$ROOT/stubs/SqlServerStandIn/run.sh" stop || true
   exit 0
@@ -21,7 +21,7 @@ fi
 [ -x "$ROOT/stubs/SqlServerStandIn/run.sh" ] && "$ROOT/stubs/SqlServerStandIn/run.sh"
 export MONO_IOMAP=all
 if ! up "$FCGI"; then
-  (cd "$ROOT/site" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/site/" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
+  (cd "$ROOT/site" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/site/" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 &)
 fi
 if ! up "$PORT"; then
   sed -e "s#@RUN@#$RUN#g" -e "s#@ROOT@#$ROOT/site#g" -e "s#@PORT@#$PORT#g" -e "s#@FCGI@#$FCGI#g" "$ROOT/scripts/nginx.conf" > "$RUN/nginx/nginx.conf"
