@@ -54,7 +54,16 @@ namespace Lanvoza.Promotions.Components
 
         Engaged,
 
-        Overdue
+        Overdue,
+
+        /// <summary>
+        /// 后台查询用的名称：未发放（Cupons）、已发放（Binding）、已过期（Expired）
+        /// </summary>
+        Cupons = New,
+
+        Binding = Engaged,
+
+        Expired = Overdue
     }
     
     /// <summary>
@@ -70,7 +79,12 @@ namespace Lanvoza.Promotions.Components
         /// <summary>
         /// 百分比
         /// </summary>
-        Percent
+        Percent,
+
+        /// <summary>
+        /// 减现：与 Amount 相同
+        /// </summary>
+        减现 = Amount
     }
 
     /// <summary>
@@ -231,7 +245,12 @@ namespace Lanvoza.Promotions.Components
         /// <summary>
         /// 排除
         /// </summary>
-        Out
+        Out,
+
+        /// <summary>
+        /// 活动包含的商品：与 In 相同
+        /// </summary>
+        Product = In
     }
 
     /// <summary>
@@ -265,5 +284,20 @@ namespace Lanvoza.Promotions.Components
         /// 数量折扣
         /// </summary>
         QuantityDiscount,
+
+        /// <summary>
+        /// 不限类型（查询用）：与 NotSet 相同
+        /// </summary>
+        All = NotSet,
+
+        /// <summary>
+        /// 免运费：与 Fee 相同
+        /// </summary>
+        FeeFree = Fee,
+
+        /// <summary>
+        /// 按数量折扣：与 QuantityDiscount 相同
+        /// </summary>
+        ReturnQuantityDiscount = QuantityDiscount,
     }
 }

@@ -1194,6 +1194,40 @@ namespace Lanvoza.Promotions.Data
 
 
 		/// <summary>
+		/// 获取优惠卷的领取明细：每个领取码、生成时间、领取的会员（名称）和邮箱，以及已使用的次数
+		/// </summary>
+		/// <param name="couponId">优惠卷ID</param>
+		/// <returns>领取明细表</returns>
+		public override DataTable GetCouponItems(int couponId)
+		{
+			DataTable dt = null;
+			DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT ci.CouponId, ci.ClaimCode, ci.GenerateTime, ci.UserId, ci.EmailAddress, " +
+				"(SELECT UserName FROM vw_Users_FullUser WHERE hi_UserId = ci.UserId) AS UserName, " +
+				"(SELECT COUNT(ClaimCode) FROM Lanvoza_ClaimedCoupons WHERE ClaimCode = ci.ClaimCode) AS UsedCount " +
+				"FROM Lanvoza_CouponItems ci WHERE ci.CouponId = @CouponId ORDER BY ci.GenerateTime DESC");
+			this.database.AddInParameter(dbCommand, "CouponId", DbType.Int32, couponId);
+
+			using (IDataReader reader = this.database.ExecuteReader(dbCommand))
+			{
+				dt = DataHelper.ConverDataReaderToDataTable(reader);
+			}
+			return dt;
+		}
+
+		/// <summary>
+		/// 获取优惠卷已发放（已生成领取码）的数量
+		/// </summary>
+		/// <param name="couponId">优惠卷ID</param>
+		/// <returns>已发放数量</returns>
+		public override int SendCouponsCount(int couponId)
+		{
+			DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT COUNT(ClaimCode) FROM Lanvoza_CouponItems WHERE CouponId = @CouponId");
+			this.database.AddInParameter(dbCommand, "CouponId", DbType.Int32, couponId);
+			object count = this.database.ExecuteScalar(dbCommand);
+			return (count == null || count == DBNull.Value) ? 0 : Convert.ToInt32(count);
+		}
+
+		/// <summary>
 		/// 根据领取码获取优惠卷信息
 		/// </summary>
 		/// <param name="couponCode">领取码</param>

@@ -207,7 +207,7 @@ namespace Lanvoza.SystemServices
             rank.Description = reader["Description"] as string;
             rank.Point = (reader["Point"] == DBNull.Value) ? 0 : (int)reader["Point"];
             rank.IsDefault = (reader["IsDefault"] != DBNull.Value) && (bool)reader["IsDefault"];
-            rank.PriceType = reader["PriceType"] as string;
+            rank.PriceType = (reader["PriceType"] == DBNull.Value) ? null : Convert.ToString(reader["PriceType"], System.Globalization.CultureInfo.InvariantCulture);
             rank.PriceOperations = reader["PriceOperations"] as string;
             rank.PriceValue = (reader["PriceValue"] == DBNull.Value) ? 0m : (decimal)reader["PriceValue"];
             rank.IsAgentRank = (reader["IsAgentRank"] != DBNull.Value) && (bool)reader["IsAgentRank"];

@@ -16,6 +16,20 @@ namespace Lanvoza.SystemServices
     public static class Globals
     {
         /// <summary>
+        /// The kinds of promotion a promotion list shows, numbered as the promotion components
+        /// number their PromoteType.
+        /// </summary>
+        public enum ePromoteType
+        {
+            NotSet = 0,
+            Present = 1,
+            Discount = 2,
+            Fee = 3,
+            Give = 4,
+            QuantityDiscount = 5
+        }
+
+        /// <summary>
         /// The virtual path of the site without a trailing slash: "" at the web root, "/shop" in a
         /// sub folder.
         /// </summary>

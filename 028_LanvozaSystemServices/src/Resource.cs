@@ -120,28 +120,29 @@ namespace Lanvoza.SystemServices
     }
 
     /// <summary>
-    /// What is done on a Resource; IDOP_CREATE, IDOP_UPDATE and IDOP_DELETE are Create, Update and Delete.
+    /// What is done on a Resource (Lanvoza_Operation: 1 view, 2 add, 3 edit, 4 delete); the other
+    /// names of adding, editing and deleting stand for the same operations.
     /// </summary>
     public enum ResourceOperation
     {
-        View = 0,
-        Create = 1,
-        Update = 2,
-        Delete = 3,
-        Add = 4,
-        Edit = 5,
-        Modify = 6,
-        Confirm = 7,
-        ConfirmPay = 8,
-        Close = 9,
-        Deal = 10,
-        Deliveries = 11,
-        Aftersales = 12,
-        SendCoupon = 13,
-        Affiche_Modify = 14,
-        Article_Modify = 15,
-        Help_Modify = 16,
+        View = 1,
+        Create = 2,
+        Update = 3,
+        Delete = 4,
+        Confirm = 5,
+        ConfirmPay = 6,
+        Close = 7,
+        Deal = 8,
+        Deliveries = 9,
+        Aftersales = 10,
+        SendCoupon = 11,
+        Add = Create,
         IDOP_CREATE = Create,
+        Edit = Update,
+        Modify = Update,
+        Affiche_Modify = Update,
+        Article_Modify = Update,
+        Help_Modify = Update,
         IDOP_UPDATE = Update,
         IDOP_DELETE = Delete
     }

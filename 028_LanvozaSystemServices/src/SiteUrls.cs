@@ -143,7 +143,8 @@ namespace Lanvoza.SystemServices
 
         /// <summary>
         /// The url of the given name below the site's ApplicationPath, with {0}, {1} ... replaced
-        /// by the parameters. An unknown name throws ResourceNotFoundException.
+        /// by the parameters; a placeholder no parameter is given for becomes empty. An unknown name
+        /// throws ResourceNotFoundException.
         /// </summary>
         public string FormatUrl(string name)
         {
@@ -157,9 +158,19 @@ namespace Lanvoza.SystemServices
             {
                 throw new ResourceNotFoundException("Unknown url name: " + name);
             }
-            if (parameters != null && parameters.Length > 0)
+            int count = 0;
+            foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(path, @"\{(\d+)\}"))
             {
-                path = string.Format(CultureInfo.InvariantCulture, path, parameters);
+                count = Math.Max(count, int.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture) + 1);
+            }
+            if (count > 0)
+            {
+                object[] values = new object[Math.Max(count, (parameters == null) ? 0 : parameters.Length)];
+                for (int i = 0; i < values.Length; i++)
+                {
+                    values[i] = (parameters != null && i < parameters.Length && parameters[i] != null) ? parameters[i] : string.Empty;
+                }
+                path = string.Format(CultureInfo.InvariantCulture, path, values);
             }
             return Globals.ApplicationPath + path;
         }

@@ -124,7 +124,15 @@ namespace Lanvoza.SystemServices.Configuration
                 switch (provider.Name)
                 {
                     case "add":
-                        table[provider.Attributes["name"].Value] = new Provider(provider.Attributes);
+                        Provider existing = table[provider.Attributes["name"].Value] as Provider;
+                        if (existing != null)
+                        {
+                            existing.AddType(provider.Attributes["type"].Value);
+                        }
+                        else
+                        {
+                            table[provider.Attributes["name"].Value] = new Provider(provider.Attributes);
+                        }
                         break;
                     case "remove":
                         table.Remove(provider.Attributes["name"].Value);

@@ -1,0 +1,86 @@
+namespace Lanvoza.SystemServices
+{
+    using System;
+    using System.Configuration;
+    using System.Web;
+
+    /// <summary>
+    /// The HTTP module of the site (web.config: type="Lanvoza.SystemServices.HiHttpModule,
+    /// Lanvoza.SystemServices"). For each request it makes the HiContext, sends everything but the
+    /// installer to the installer while the app setting "Installer" is present, and serves a
+    /// friendly url (SiteUrls) by its real page. It starts the background jobs once.
+    /// </summary>
+    public class HiHttpModule : IHttpModule
+    {
+        public void Init(HttpApplication application)
+        {
+            application.BeginRequest += new EventHandler(this.Application_BeginRequest);
+            if (ConfigurationManager.AppSettings["Installer"] == null)
+            {
+                Jobs.Instance().Start();
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        private void Application_BeginRequest(object sender, EventArgs e)
+        {
+            HttpApplication application = (HttpApplication)sender;
+            HttpContext context = application.Context;
+            string path = context.Request.Path;
+            string applicationPath = Globals.ApplicationPath;
+            string relativePath = path.StartsWith(applicationPath, StringComparison.OrdinalIgnoreCase) ? path.Substring(applicationPath.Length) : path;
+
+            if (ConfigurationManager.AppSettings["Installer"] != null)
+            {
+                if (!relativePath.StartsWith("/installer/", StringComparison.OrdinalIgnoreCase) && IsPage(relativePath))
+                {
+                    context.Response.Redirect(applicationPath + "/Installer/Default.aspx", false);
+                    application.CompleteRequest();
+                }
+                return;
+            }
+
+            HiContext.Create(context);
+            if (!IsPage(relativePath))
+            {
+                return;
+            }
+            string realPath = RewriteUrl(SiteUrls.Instance().UrlData, relativePath);
+            if (realPath != null)
+            {
+                string query = context.Request.QueryString.ToString();
+                if (query.Length > 0)
+                {
+                    realPath += (realPath.IndexOf('?') >= 0 ? "&" : "?") + query;
+                }
+                context.RewritePath(applicationPath + realPath, false);
+            }
+        }
+
+        /// <summary>
+        /// The real address of a friendly url (path below ApplicationPath), or null when the path is
+        /// no friendly url of the data.
+        /// </summary>
+        public static string RewriteUrl(SiteUrlsData data, string relativePath)
+        {
+            foreach (RewriteRule rule in data.RewriteRules)
+            {
+                string realPath = rule.Rewrite(relativePath);
+                if (realPath != null)
+                {
+                    return realPath;
+                }
+            }
+            return null;
+        }
+
+        private static bool IsPage(string path)
+        {
+            return path.EndsWith(".aspx", StringComparison.OrdinalIgnoreCase) || path.EndsWith(".htm", StringComparison.OrdinalIgnoreCase)
+                || path.EndsWith(".html", StringComparison.OrdinalIgnoreCase) || path.EndsWith("/", StringComparison.Ordinal);
+        }
+    }
+}

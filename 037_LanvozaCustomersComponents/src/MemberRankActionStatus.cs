@@ -1,0 +1,13 @@
+namespace Lanvoza.Customers.Components
+{
+    /// <summary>
+    /// 删除会员等级的结果
+    /// </summary>
+    public enum MemberRankActionStatus
+    {
+        Success,
+        HaveUsedRank,
+        IsDefault,
+        UnknowError
+    }
+}
