@@ -181,16 +181,39 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                 SslMode = MySqlSslMode.None,
                 AllowPublicKeyRetrieval = true,
                 ConnectionTimeout = 15,
+                // The scripts keep BOOLEAN as TINYINT(1) and uniqueidentifier as CHAR(36) (utf8mb4 tables; every CHAR(36) there holds a
+                // GUID). Read as bool / Guid, such columns reach the client as bit / uniqueidentifier (Executor.MapColumn), so
+                // (bool)reader["IsApproved"] and (Guid)reader["UserId"] work. A CHAR(36) value that is no GUID is sent as NULL.
+                TreatTinyAsBoolean = true,
+                GuidFormat = MySqlGuidFormat.Char36,
             };
             try
             {
                 this.db = new MySqlConnection(csb.ConnectionString);
-                await this.db.OpenAsync();
+                try
+                {
+                    await this.db.OpenAsync();
+                }
+                catch (MySqlException ex) when (ex.ErrorCode == MySqlErrorCode.UnknownDatabase)
+                {
+                    // the installer names a database in its connection test and runs its scripts there: create it on first login
+                    await this.db.DisposeAsync();
+                    var bare = new MySqlConnectionStringBuilder(csb.ConnectionString) { Database = "" };
+                    await using (var admin = new MySqlConnection(bare.ConnectionString))
+                    {
+                        await admin.OpenAsync();
+                        await using var create = new MySqlCommand("CREATE DATABASE IF NOT EXISTS `" + this.database.Replace("`", "``") + "` CHARACTER SET utf8mb4", admin);
+                        await create.ExecuteNonQueryAsync();
+                    }
+                    this.db = new MySqlConnection(csb.ConnectionString);
+                    await this.db.OpenAsync();
+                }
                 await this.ExecAsync("SET SESSION sql_mode = '" + SessionSqlMode + "', SESSION wait_timeout = 31536000", CancellationToken.None);
             }
             catch (MySqlException ex)
             {
                 this.db = null;
+                Console.Error.WriteLine("login to " + this.database + " failed: " + ex.Message);
                 int number = ex.ErrorCode == MySqlErrorCode.UnknownDatabase ? 4060 : 18456;
                 string text = number == 4060
                     ? "Cannot open database \"" + this.database + "\" requested by the login. The login failed."
@@ -344,10 +367,10 @@ namespace Lanvoza.Stubs.SqlServerStandIn
         {
             string proc = NormalizeName(name);
             var exec = new Executor(this, ct, rpc: true, new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase), new HashSet<string>(StringComparer.OrdinalIgnoreCase));
-            var formal = new List<(string Name, string Mode)>();
+            var formal = new List<(string Name, string Mode, string Type)>();
             bool exists = false;
             await using (var cmd = new MySqlCommand(
-                "SELECT r.ROUTINE_NAME, p.PARAMETER_NAME, p.PARAMETER_MODE FROM information_schema.ROUTINES r LEFT JOIN information_schema.PARAMETERS p"
+                "SELECT r.ROUTINE_NAME, p.PARAMETER_NAME, p.PARAMETER_MODE, p.DTD_IDENTIFIER FROM information_schema.ROUTINES r LEFT JOIN information_schema.PARAMETERS p"
                 + " ON p.SPECIFIC_SCHEMA = r.ROUTINE_SCHEMA AND p.SPECIFIC_NAME = r.ROUTINE_NAME AND p.ROUTINE_TYPE = 'PROCEDURE' AND p.ORDINAL_POSITION > 0"
                 + " WHERE r.ROUTINE_SCHEMA = DATABASE() AND r.ROUTINE_TYPE = 'PROCEDURE' AND r.ROUTINE_NAME = " + Executor.Literal(proc)
                 + " ORDER BY p.ORDINAL_POSITION", this.db))
@@ -357,7 +380,7 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                 {
                     exists = true;
                     proc = rd.GetString(0);
-                    if (!rd.IsDBNull(1)) formal.Add((rd.GetString(1), rd.GetString(2)));
+                    if (!rd.IsDBNull(1)) formal.Add((rd.GetString(1), rd.GetString(2), rd.IsDBNull(3) ? "" : rd.GetString(3)));
                 }
             }
             if (!exists)
@@ -372,13 +395,14 @@ namespace Lanvoza.Stubs.SqlServerStandIn
             foreach (var f in formal)
             {
                 byName.TryGetValue(f.Name, out RpcParam p);
+                string value = p == null ? "NULL" : Executor.Literal(ConvertForParameter(p.Value, f.Type));
                 if (string.Equals(f.Mode, "IN", StringComparison.OrdinalIgnoreCase))
                 {
-                    args.Add(p == null ? "NULL" : Executor.Literal(p.Value));
+                    args.Add(value);
                 }
                 else
                 {
-                    pre.Append(", @`").Append(f.Name.Replace("`", "``")).Append("` = ").Append(p == null ? "NULL" : Executor.Literal(p.Value));
+                    pre.Append(", @`").Append(f.Name.Replace("`", "``")).Append("` = ").Append(value);
                     args.Add("@`" + f.Name.Replace("`", "``") + "`");
                 }
             }
@@ -436,6 +460,25 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                     t.WriteValue(this.w, null);
                 }
             }
+        }
+
+        /// <summary>
+        /// Text sent for a DATETIME / DATE or TINYINT(1) (bit) procedure parameter is converted the way SQL Server converts it
+        /// (language us_english: month/day/year, 'true' / 'false'); MariaDB would take '12/14/2026 23:06:20' as a zero date.
+        /// </summary>
+        private static object ConvertForParameter(object value, string formalType)
+        {
+            if (value is not string s) return value;
+            string t = formalType.ToLowerInvariant();
+            if (t.StartsWith("datetime", StringComparison.Ordinal) || t.StartsWith("timestamp", StringComparison.Ordinal) || t == "date")
+            {
+                if (DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out DateTime d)) return d;
+            }
+            else if (t == "tinyint(1)" || t.StartsWith("bit", StringComparison.Ordinal))
+            {
+                if (bool.TryParse(s.Trim(), out bool b)) return b;
+            }
+            return value;
         }
 
         private static string NormalizeName(string name)

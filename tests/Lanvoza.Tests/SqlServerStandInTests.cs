@@ -8,11 +8,11 @@ namespace Lanvoza.Tests
     // Talks to the SQL Server stand-in (stubs/SqlServerStandIn/run.sh must have started it) through System.Data.SqlClient.
     public class SqlServerStandInTests
     {
-        private static SqlConnection Open()
+        private static SqlConnection Open(string database = "Lanvoza")
         {
             string port = Environment.GetEnvironmentVariable("LANVOZA_SQL_PORT");
             SqlConnection connection = new SqlConnection("server=127.0.0.1," + (string.IsNullOrEmpty(port) ? "1433" : port)
-                + ";uid=lanvoza;pwd=lanvoza;Trusted_Connection=no;database=Lanvoza");
+                + ";uid=lanvoza;pwd=lanvoza;Trusted_Connection=no;database=" + database);
             connection.Open();
             return connection;
         }
@@ -123,6 +123,48 @@ namespace Lanvoza.Tests
                 SqlException error = Assert.Throws<SqlException>(() => Execute(connection, "SELECT * FROM StandIn_NoSuchTable"));
                 Assert.Equal(208, error.Number);
                 Assert.Equal(5, new SqlCommand("SELECT 5", connection).ExecuteScalar());
+            }
+        }
+    
+
+        [Fact]
+        public void ProcedureCallIsMatchedTheWaySqlServerMatchesIt()
+        {
+            using (SqlConnection connection = Open())
+            {
+                Execute(connection, "DROP TABLE IF EXISTS StandIn_Users");
+                Execute(connection, "CREATE TABLE StandIn_Users (UserId CHAR(36) NOT NULL PRIMARY KEY, IsApproved TINYINT(1) NOT NULL, LastSeen DATETIME) ENGINE InnoDB DEFAULT CHARSET=utf8mb4");
+                Execute(connection, "DROP PROCEDURE IF EXISTS StandIn_Touch");
+                Execute(connection, "CREATE PROCEDURE StandIn_Touch(IN UserId CHAR(36), IN SeenAt DATETIME, OUT IsValid TINYINT(1))\nBEGIN\n"
+                    + " INSERT INTO StandIn_Users VALUES (UserId, 1, SeenAt);\n SELECT UserId, IsApproved, COUNT(*) AS Total FROM StandIn_Users GROUP BY UserId, IsApproved;\n"
+                    + " SET IsValid = 1;\n SET @RETURN_VALUE = (SELECT COUNT(*) FROM StandIn_Users WHERE LastSeen = '2026-12-14 23:06:20');\nEND");
+                Guid id = Guid.NewGuid();
+                SqlCommand command = new SqlCommand("dbo.StandIn_Touch", connection);
+                command.CommandType = CommandType.StoredProcedure;
+                command.Parameters.AddWithValue("userid", id);
+                command.Parameters.AddWithValue("@SEENAT", "12/14/2026 23:06:20");
+                command.Parameters.Add("@isValid", SqlDbType.Bit).Direction = ParameterDirection.Output;
+                command.Parameters.Add("@ReturnVal", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(id, (Guid)reader["UserId"]);
+                    Assert.True((bool)reader["IsApproved"]);
+                    Assert.Equal(1, (int)reader["Total"]);
+                }
+                Assert.Equal(true, command.Parameters["@isValid"].Value);
+                Assert.Equal(1, command.Parameters["@ReturnVal"].Value);
+            }
+        }
+
+        [Fact]
+        public void LoginToAMissingDatabaseCreatesIt()
+        {
+            string database = "StandIn_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (SqlConnection connection = Open(database))
+            {
+                Execute(connection, "CREATE TABLE StandIn_Fresh (Id INT) ENGINE InnoDB");
+                Execute(connection, "DROP DATABASE " + database);
             }
         }
     }
