@@ -395,7 +395,13 @@ namespace Lanvoza.Stubs.SqlServerStandIn
             foreach (var f in formal)
             {
                 byName.TryGetValue(f.Name, out RpcParam p);
-                string value = p == null ? "NULL" : Executor.Literal(ConvertForParameter(p.Value, f.Type));
+                object given = p?.Value;
+                // SQL text handed over as a value ("SqlPopulate" / "sqlPopulate" / "SqlPopulateValue", built by the SqlGenerator
+                // classes) is T-SQL that the procedure runs with PREPARE inside MariaDB, where no rewriting reaches it: translate it
+                // here, as a text batch is translated.
+                if (given is string text && p.Name.TrimStart('@').StartsWith("SqlPopulate", StringComparison.OrdinalIgnoreCase))
+                    given = SqlTranslator.Translate(text);
+                string value = p == null ? "NULL" : Executor.Literal(ConvertForParameter(given, f.Type));
                 if (string.Equals(f.Mode, "IN", StringComparison.OrdinalIgnoreCase))
                 {
                     args.Add(value);

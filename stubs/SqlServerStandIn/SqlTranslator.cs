@@ -376,6 +376,23 @@ namespace Lanvoza.Stubs.SqlServerStandIn
         }
     }
 
+    /// <summary>Translates a whole T-SQL text into MariaDB text, statement by statement, variables left as they are
+    /// (for SQL text that a procedure receives as a value and runs itself).</summary>
+    internal static class SqlTranslator
+    {
+        public static string Translate(string sql)
+        {
+            var rewriter = new Rewriter(name => null, name => name);
+            var parts = new List<string>();
+            foreach (var s in BatchParser.Parse(sql))
+            {
+                if (s is not SqlStmt q) return sql;   // IF / DECLARE / ... : no such text is handed over; leave it as it is
+                parts.Add(rewriter.Statement(q.Toks, out _));
+            }
+            return string.Join("; ", parts);
+        }
+    }
+
     /// <summary>Rewrites the tokens of one statement or expression into MariaDB text.</summary>
     internal sealed class Rewriter
     {
@@ -491,6 +508,7 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                 outp.Add(x);
             }
             ApplyTop(outp);
+            ApplyUnionOrder(outp);
             ApplyConcat(outp);
             return outp;
         }
@@ -687,14 +705,50 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                 toks.RemoveRange(i, end - i + 1);
                 toks.Insert(i, new Tok(TokKind.Ws, " "));
                 if (percent) continue;
-                // the end of this SELECT: the end of the list (this method runs on one parenthesis level)
+                // the end of this SELECT: the end of the list (this method runs on one parenthesis level),
+                // or a UNION after it: then TOP limits this SELECT alone, as (SELECT ... LIMIT n) UNION ...
                 int depth = 0, pos = toks.Count;
+                bool union = false;
                 for (int k = i; k < toks.Count; k++)
                 {
                     if (toks[k].Kind == TokKind.LParen) depth++;
                     else if (toks[k].Kind == TokKind.RParen) { if (depth == 0) { pos = k; break; } depth--; }
+                    else if (depth == 0 && toks[k].IsAny("UNION", "EXCEPT", "INTERSECT")) { pos = k; union = true; break; }
                 }
-                toks.Insert(pos, new Tok(TokKind.Word, " LIMIT " + count + " "));
+                toks.Insert(pos, new Tok(TokKind.Word, " LIMIT " + count + (union ? ") " : " ")));
+                if (union)
+                {
+                    int select = prev;
+                    while (select > 0 && !toks[select].Is("SELECT")) select--;
+                    toks.Insert(select, new Tok(TokKind.LParen, "("));
+                    i++;
+                }
+            }
+        }
+
+        /// <summary>... UNION SELECT ... ORDER BY p.Col -> ORDER BY Col: MariaDB takes no table name in the ORDER BY of a UNION.</summary>
+        private static void ApplyUnionOrder(List<Tok> toks)
+        {
+            int depth = 0, union = -1, order = -1;
+            for (int k = 0; k < toks.Count; k++)
+            {
+                if (toks[k].Kind == TokKind.LParen) depth++;
+                else if (toks[k].Kind == TokKind.RParen) depth--;
+                else if (depth == 0 && toks[k].Is("UNION")) { union = k; order = -1; }
+                else if (depth == 0 && union >= 0 && toks[k].Is("ORDER")) order = k;
+            }
+            if (order < 0) return;
+            depth = 0;
+            for (int k = order; k < toks.Count; k++)
+            {
+                if (toks[k].Kind == TokKind.LParen) depth++;
+                else if (toks[k].Kind == TokKind.RParen) depth--;
+                int dot = NextSig(toks, k + 1);
+                if (depth == 0 && (toks[k].Kind == TokKind.Word || toks[k].Kind == TokKind.Quoted) && dot >= 0 && toks[dot].Kind == TokKind.Dot)
+                {
+                    toks.RemoveRange(k, dot - k + 1);
+                    k--;
+                }
             }
         }
 

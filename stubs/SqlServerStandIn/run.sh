@@ -10,9 +10,11 @@ HERE="$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)"
 ROOT="$(cd "$HERE/../.." && pwd)"
 RUN="$ROOT/.run"
 DATA="${LANVOZA_MARIADB_DIR:-$RUN/mariadb}"
-SOCK="$RUN/mariadb.sock"
 MYPORT="${LANVOZA_MARIADB_PORT:-3306}"
 SQLPORT="${LANVOZA_SQL_PORT:-1433}"
+# an instance on other ports keeps its pid files, socket and logs apart, so start / stop touch only that instance
+if [ "$SQLPORT" != 1433 ] || [ "$MYPORT" != 3306 ]; then RUN="$RUN/$SQLPORT-$MYPORT"; fi
+SOCK="$RUN/mariadb.sock"
 USER_NAME="${LANVOZA_SQL_USER:-lanvoza}"
 USER_PASS="${LANVOZA_SQL_PASSWORD:-lanvoza}"
 DB_NAME="${LANVOZA_SQL_DATABASE:-Lanvoza}"

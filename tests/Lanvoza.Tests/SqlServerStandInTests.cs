@@ -158,6 +158,33 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void SqlPopulateValueIsTranslatedBeforeTheProcedureRunsIt()
+        {
+            using (SqlConnection connection = Open())
+            {
+                Execute(connection, "DROP TABLE IF EXISTS StandIn_Paths");
+                Execute(connection, "CREATE TABLE StandIn_Paths (Id INT PRIMARY KEY, Path VARCHAR(50), Hits INT) ENGINE InnoDB");
+                Execute(connection, "INSERT INTO StandIn_Paths VALUES (1, '1', NULL), (2, '1|2', 5), (3, '1|3', 7), (4, '4', 1)");
+                Execute(connection, "DROP PROCEDURE IF EXISTS StandIn_Populate");
+                Execute(connection, "CREATE PROCEDURE StandIn_Populate(IN Path VARCHAR(50), IN SqlPopulate LONGTEXT)\nBEGIN\n"
+                    + " SET @Path = Path, @s = SqlPopulate;\n PREPARE s FROM @s;\n EXECUTE s;\n DEALLOCATE PREPARE s;\nEND");
+                SqlCommand command = new SqlCommand("StandIn_Populate", connection);
+                command.CommandType = CommandType.StoredProcedure;
+                command.Parameters.AddWithValue("@Path", "1");
+                command.Parameters.AddWithValue("@sqlPopulate", "SELECT TOP 2 Id, ISNULL(Hits, 0) AS Hits FROM StandIn_Paths p (nolock) WHERE Path LIKE @Path + '%' ORDER BY ISNULL(Hits, 0)");
+                using (SqlDataReader reader = command.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(1, reader.GetInt32(0));
+                    Assert.Equal(0, reader.GetInt32(1));
+                    Assert.True(reader.Read());
+                    Assert.Equal(2, reader.GetInt32(0));
+                    Assert.False(reader.Read());
+                }
+            }
+        }
+
+        [Fact]
         public void LoginToAMissingDatabaseCreatesIt()
         {
             string database = "StandIn_" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -1028,6 +1028,7 @@ CREATE TABLE [Lanvoza_PointDetails] (
     [TradeType] INT,
     [UserId] INT,
     [VerifyCode] NVARCHAR(255),
+    [OrderId] NVARCHAR(255),
     PRIMARY KEY ([JournalNumber])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -1135,7 +1136,10 @@ CREATE TABLE [Lanvoza_ProductMemberPrices] (
 GO
 CREATE TABLE [Lanvoza_ProductNotify] (
     [Email] NVARCHAR(255),
-    [ProductId] INT
+    [ProductId] INT,
+    [CellPhone] NVARCHAR(255),
+    [UserId] INT,
+    [SiteUrl] NVARCHAR(255)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 CREATE TABLE [Lanvoza_ProductOptions] (
@@ -1489,16 +1493,6 @@ SELECT f.[hi_UserId], f.[UserId], f.[UserName], f.[Email], f.[CreateDate], f.[La
 FROM [vw_Users_FullUser] f
 INNER JOIN [Lanvoza_Agents] a ON a.[UserId] = f.[hi_UserId]
 GO
-CREATE PROCEDURE lz_PopulateIds(IN SqlText LONGTEXT)
-BEGIN
-    DROP TEMPORARY TABLE IF EXISTS lz_PageIds;
-    CREATE TEMPORARY TABLE lz_PageIds (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Id VARCHAR(64) NOT NULL);
-    SET @lz_sql = CONCAT('INSERT INTO lz_PageIds (Id) ', REGEXP_REPLACE(SqlText, '(?i)^\\s*SET\\s+TRANSACTION\\s+ISOLATION\\s+LEVEL\\s+READ\\s+UNCOMMITTED\\s*;?', ''));
-    PREPARE lz_stmt FROM @lz_sql;
-    EXECUTE lz_stmt;
-    DEALLOCATE PREPARE lz_stmt;
-END
-GO
 CREATE PROCEDURE sp_SiteSettings_Get()
 BEGIN
     SELECT s.[SettingsId], s.[SettingsKey], s.[ApplicationName], s.[SiteUrl], s.[Disabled], s.[SettingsXml]
@@ -1665,11 +1659,11 @@ BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
     SET @SearchText = SearchText;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lz_PageIds t ON t.Id = f.[hi_UserId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lzn_Rows t ON t.[hi_UserId] = f.[hi_UserId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -1678,11 +1672,11 @@ BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
     SET @SearchText = SearchText;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lz_PageIds t ON t.Id = f.[hi_UserId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lzn_Rows t ON t.[hi_UserId] = f.[hi_UserId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -1691,11 +1685,11 @@ BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
     SET @SearchText = SearchText;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT f.* FROM [vw_Users_FullUserMember] f INNER JOIN lz_PageIds t ON t.Id = f.[hi_UserId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+    SELECT f.* FROM [vw_Users_FullUserMember] f INNER JOIN lzn_Rows t ON t.[hi_UserId] = f.[hi_UserId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -1704,11 +1698,11 @@ BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
     SET @SearchText = SearchText;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT f.* FROM [vw_Users_FullUserAgent] f INNER JOIN lz_PageIds t ON t.Id = f.[hi_UserId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+    SELECT f.* FROM [vw_Users_FullUserAgent] f INNER JOIN lzn_Rows t ON t.[hi_UserId] = f.[hi_UserId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -1716,11 +1710,11 @@ CREATE PROCEDURE sp_Users_UsersInRole_Get(IN PageIndex INT, IN PageSize INT, IN 
 BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lz_PageIds t ON t.Id = f.[hi_UserId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lzn_Rows t ON t.[hi_UserId] = f.[hi_UserId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -1930,12 +1924,12 @@ CREATE PROCEDURE sp_ManageLogsQuery_Get(IN PageIndex INT, IN PageSize INT, IN Is
 BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
-    CALL lz_PopulateIds(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT l.* FROM [Lanvoza_Logs] l INNER JOIN lz_PageIds t ON t.Id = l.[LogId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
+    SELECT l.* FROM [Lanvoza_Logs] l INNER JOIN lzn_Rows t ON t.[LogId] = l.[LogId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -1944,12 +1938,12 @@ CREATE PROCEDURE spb_ManageLogsQuery_Get(IN PageIndex INT, IN PageSize INT, IN I
 BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
-    CALL lz_PopulateIds(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT l.* FROM [Lanvoza_Logs] l INNER JOIN lz_PageIds t ON t.Id = l.[LogId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
+    SELECT l.* FROM [Lanvoza_Logs] l INNER JOIN lzn_Rows t ON t.[LogId] = l.[LogId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -2811,36 +2805,9 @@ CREATE TABLE [Lanvoza_TemporaryCustomers] (
 GO
 CREATE FUNCTION lzf_Int(Value DECIMAL(38,4)) RETURNS INT DETERMINISTIC RETURN ROUND(Value)
 GO
-CREATE FUNCTION lzf_FixSql(SqlText LONGTEXT) RETURNS LONGTEXT DETERMINISTIC
-BEGIN
-    DECLARE s LONGTEXT;
-    DECLARE n VARCHAR(16);
-    SET s = REGEXP_REPLACE(IFNULL(SqlText, ''), '(?i)^\\s*SET\\s+TRANSACTION\\s+ISOLATION\\s+LEVEL\\s+READ\\s+UNCOMMITTED\\s*;?', '');
-    SET s = REGEXP_REPLACE(s, '(?i)\\(\\s*nolock\\s*\\)', '');
-    SET s = REGEXP_REPLACE(s, '(@[A-Za-z_]+)\\s*\\+\\s*''%''', 'CONCAT(\\1, ''%'')');
-    SET s = REGEXP_REPLACE(s, '(?i)\\(\\s*SELECT\\s+TOP\\s+([0-9]+)\\s+([^()]*)\\)', '(SELECT \\2 LIMIT \\1)');
-    IF s REGEXP '(?i)^\\s*SELECT\\s+TOP\\s+[0-9]+\\s' THEN
-        SET n = REGEXP_SUBSTR(s, '[0-9]+');
-        SET s = CONCAT(REGEXP_REPLACE(s, '(?i)^\\s*SELECT\\s+TOP\\s+[0-9]+\\s', 'SELECT '), ' LIMIT ', n);
-    END IF;
-    IF s REGEXP '(?i)\\sUNION\\s' THEN
-        SET s = REGEXP_REPLACE(s, '(?i)ORDER\\s+BY\\s+[A-Za-z_]+\\.', 'ORDER BY ');
-    END IF;
-    RETURN s;
-END
-GO
-CREATE PROCEDURE lzf_Populate(IN SqlText LONGTEXT)
-BEGIN
-    DROP TEMPORARY TABLE IF EXISTS lzf_Rows;
-    SET @lzf_sql = CONCAT('CREATE TEMPORARY TABLE lzf_Rows (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY) ', lzf_FixSql(SqlText));
-    PREPARE lzf_stmt FROM @lzf_sql;
-    EXECUTE lzf_stmt;
-    DEALLOCATE PREPARE lzf_stmt;
-END
-GO
 CREATE PROCEDURE lzf_Exec(IN SqlText LONGTEXT, IN MaxRows INT)
 BEGIN
-    SET @lzf_sql = lzf_FixSql(SqlText);
+    SET @lzf_sql = SqlText;
     IF MaxRows IS NOT NULL AND MaxRows > 0 THEN
         SET @lzf_sql = CONCAT(@lzf_sql, ' LIMIT ', MaxRows);
     END IF;
@@ -3185,12 +3152,12 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_BalanceDetails] x INNER JOIN lzf_Rows t ON t.[JournalNumber] = x.[JournalNumber]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.* FROM [Lanvoza_BalanceDetails] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3199,12 +3166,12 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_BalanceDrawRequest] x INNER JOIN lzf_Rows t ON t.[JournalNumber] = x.[JournalNumber]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.* FROM [Lanvoza_BalanceDrawRequest] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3213,12 +3180,12 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_BalanceFreezeDetails] x INNER JOIN lzf_Rows t ON t.[JournalNumber] = x.[JournalNumber]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.* FROM [Lanvoza_BalanceFreezeDetails] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3227,12 +3194,12 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[KidUserId]) AS [KidUserName] FROM [Lanvoza_DeductRequest] x INNER JOIN lzf_Rows t ON t.[DeductId] = x.[DeductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[KidUserId]) AS [KidUserName] FROM [Lanvoza_DeductRequest] x INNER JOIN lzn_Rows t ON t.[DeductId] = x.[DeductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3275,12 +3242,12 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_PriceTemplets] x INNER JOIN lzf_Rows t ON t.[TempletId] = x.[TempletId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.* FROM [Lanvoza_PriceTemplets] x INNER JOIN lzn_Rows t ON t.[TempletId] = x.[TempletId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3297,13 +3264,13 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT x.[ProductId], x.[ProductName], x.[SKU], x.[SalePrice], x.[MarketPrice], x.[CostPrice], x.[Stock], x.[ThumbnailsUrl], x.[AddedDate], TempletId AS [TempletId], (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = TempletId AND tp.[ProductId] = x.[ProductId] LIMIT 1) AS [TempletPrice]
-    FROM [Lanvoza_Products] x INNER JOIN lzf_Rows t ON t.[ProductId] = x.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] x INNER JOIN lzn_Rows t ON t.[ProductId] = x.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3313,13 +3280,13 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT x.[ProductId], x.[ProductName], x.[SKU], x.[SalePrice], x.[MarketPrice], x.[CostPrice], x.[Stock], x.[ThumbnailsUrl], x.[AddedDate], RankId AS [RankId], (SELECT mp.[SalePrice] FROM [Lanvoza_ProductMemberPrices] mp WHERE mp.[RankId] = RankId AND mp.[ProductId] = x.[ProductId] LIMIT 1) AS [MemberPrice]
-    FROM [Lanvoza_Products] x INNER JOIN lzf_Rows t ON t.[ProductId] = x.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] x INNER JOIN lzn_Rows t ON t.[ProductId] = x.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -3345,12 +3312,12 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     DROP TEMPORARY TABLE IF EXISTS lzf_PageProducts;
     CREATE TEMPORARY TABLE lzf_PageProducts (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ProductId INT NOT NULL);
-    INSERT INTO lzf_PageProducts (ProductId) SELECT t.[ProductId] FROM lzf_Rows t GROUP BY t.[ProductId] ORDER BY MIN(t.[IndexId]);
+    INSERT INTO lzf_PageProducts (ProductId) SELECT t.[ProductId] FROM lzn_Rows t GROUP BY t.[ProductId] ORDER BY MIN(t.lzn_Index);
     SELECT COUNT(*) INTO vTotal FROM lzf_PageProducts;
     DELETE FROM lzf_PageProducts WHERE lzf_PageProducts.IndexId <= vStart OR lzf_PageProducts.IndexId > vEnd;
     SELECT x.[ProductId], x.[ProductName], x.[SKU], x.[SalePrice], x.[MarketPrice], x.[Stock]
@@ -3371,12 +3338,12 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     DROP TEMPORARY TABLE IF EXISTS lzf_PageProducts;
     CREATE TEMPORARY TABLE lzf_PageProducts (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ProductId INT NOT NULL);
-    INSERT INTO lzf_PageProducts (ProductId) SELECT t.[ProductId] FROM lzf_Rows t GROUP BY t.[ProductId] ORDER BY MIN(t.[IndexId]);
+    INSERT INTO lzf_PageProducts (ProductId) SELECT t.[ProductId] FROM lzn_Rows t GROUP BY t.[ProductId] ORDER BY MIN(t.lzn_Index);
     SELECT COUNT(*) INTO vTotal FROM lzf_PageProducts;
     DELETE FROM lzf_PageProducts WHERE lzf_PageProducts.IndexId <= vStart OR lzf_PageProducts.IndexId > vEnd;
     SELECT x.[ProductId], x.[ProductName], x.[SKU], x.[SalePrice], x.[MarketPrice], x.[Stock]
@@ -3703,16 +3670,16 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT x.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[UserId]) AS [UserName]
-    FROM [Lanvoza_ProductReviews] x INNER JOIN lzf_Rows t ON t.[ReviewId] = x.[ReviewId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
+    FROM [Lanvoza_ProductReviews] x INNER JOIN lzn_Rows t ON t.[ReviewId] = x.[ReviewId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT r.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = r.[UserId]) AS [UserName]
-    FROM [Lanvoza_ProductReviewReplys] r INNER JOIN lzf_Rows t ON t.[ReviewId] = r.[ReviewId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY r.[ReplyDate];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_ProductReviewReplys] r INNER JOIN lzn_Rows t ON t.[ReviewId] = r.[ReviewId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY r.[ReplyDate];
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SET Total = vTotal;
 END
 GO
@@ -3734,14 +3701,14 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_ProductConsultations] x INNER JOIN lzf_Rows t ON t.[ConsultationId] = x.[ConsultationId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT x.[ConsultationId], x.[ReplyText], x.[ReplyDate], x.[ReplyUserId] FROM [Lanvoza_ProductConsultations] x INNER JOIN lzf_Rows t ON t.[ConsultationId] = x.[ConsultationId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd AND x.[ReplyText] IS NOT NULL ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.* FROM [Lanvoza_ProductConsultations] x INNER JOIN lzn_Rows t ON t.[ConsultationId] = x.[ConsultationId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT x.[ConsultationId], x.[ReplyText], x.[ReplyDate], x.[ReplyUserId] FROM [Lanvoza_ProductConsultations] x INNER JOIN lzn_Rows t ON t.[ConsultationId] = x.[ConsultationId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd AND x.[ReplyText] IS NOT NULL ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SET Total = vTotal;
 END
 GO
@@ -3762,7 +3729,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(UserId, 2, NULL);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT f.[FavoriteId], f.[UserId], IFNULL(f.[Tags], '') AS [Tags], f.[Remark], p.[ProductId], p.[ProductName], p.[ShortDescription], p.[ThumbnailsUrl],
@@ -3770,9 +3737,9 @@ BEGIN
         (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = @TempletId AND tp.[ProductId] = p.[ProductId] LIMIT 1) AS [TemplatePrice],
         (SELECT rp.[SalePrice] FROM [Lanvoza_ProductAgentPrices] rp WHERE rp.[RankId] = @AgentRank AND rp.[ProductId] = p.[ProductId] LIMIT 1) AS [RankPrice],
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice]
-    FROM [Lanvoza_Favorite] f INNER JOIN lzf_Rows t ON t.[FavoriteId] = f.[FavoriteId] INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = f.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Favorite] f INNER JOIN lzn_Rows t ON t.[FavoriteId] = f.[FavoriteId] INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = f.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
     SET TotalFavorites = vTotal;
 END
@@ -3783,7 +3750,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(UserId, 1, NULL);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT f.[FavoriteId], f.[UserId], IFNULL(f.[Tags], '') AS [Tags], f.[Remark], p.[ProductId], p.[ProductName], p.[ShortDescription], p.[ThumbnailsUrl],
@@ -3791,9 +3758,9 @@ BEGIN
         (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = @TempletId AND tp.[ProductId] = p.[ProductId] LIMIT 1) AS [TemplatePrice],
         (SELECT rp.[SalePrice] FROM [Lanvoza_ProductMemberPrices] rp WHERE rp.[RankId] = @AgentRank AND rp.[ProductId] = p.[ProductId] LIMIT 1) AS [RankPrice],
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice]
-    FROM [Lanvoza_Favorite] f INNER JOIN lzf_Rows t ON t.[FavoriteId] = f.[FavoriteId] INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = f.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Favorite] f INNER JOIN lzn_Rows t ON t.[FavoriteId] = f.[FavoriteId] INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = f.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
     SET TotalFavorites = vTotal;
 END
@@ -3855,14 +3822,14 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT x.*, (SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1) AS [OrderStatus],
         IFNULL(x.[Amount], 0) + IFNULL(x.[AdjustedFreight], 0) + IFNULL(x.[AdjustedPayCharge], 0) + IFNULL(x.[OptionPrice], 0) - IFNULL(x.[AdjustedDiscount], 0) AS [OrderTotal]
-    FROM [Lanvoza_Orders] x INNER JOIN lzf_Rows t ON t.[OrderId] = x.[OrderId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY x.[OrderDate] DESC;
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Orders] x INNER JOIN lzn_Rows t ON t.[OrderId] = x.[OrderId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY x.[OrderDate] DESC;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SET TotalUserOrders = vTotal;
 END
 GO
@@ -3928,12 +3895,12 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_PointDetails] x INNER JOIN lzf_Rows t ON t.[JournalNumber] = x.[JournalNumber]
-    WHERE x.[UserId] = UserId AND t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    SELECT x.* FROM [Lanvoza_PointDetails] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
+    WHERE x.[UserId] = UserId AND t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SET Total = vTotal;
 END
 GO
@@ -3942,15 +3909,15 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
-    DELETE FROM lzf_Rows WHERE lzf_Rows.IndexId <= vStart OR lzf_Rows.IndexId > vEnd;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
+    DELETE FROM lzn_Rows WHERE lzn_Rows.lzn_Index <= vStart OR lzn_Rows.lzn_Index > vEnd;
     SELECT p.[ProductId], p.[ProductName], p.[ThumbnailsUrl], p.[SalePrice], p.[MarketPrice]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId] ORDER BY t.[IndexId];
-    SELECT r.* FROM [Lanvoza_ProductReviews] r INNER JOIN lzf_Rows t ON t.[ProductId] = r.[ProductId] WHERE r.[UserId] = UserId ORDER BY r.[ReviewDate] DESC;
-    SELECT rr.* FROM [Lanvoza_ProductReviewReplys] rr INNER JOIN [Lanvoza_ProductReviews] r ON r.[ReviewId] = rr.[ReviewId] INNER JOIN lzf_Rows t ON t.[ProductId] = r.[ProductId]
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId] ORDER BY t.lzn_Index;
+    SELECT r.* FROM [Lanvoza_ProductReviews] r INNER JOIN lzn_Rows t ON t.[ProductId] = r.[ProductId] WHERE r.[UserId] = UserId ORDER BY r.[ReviewDate] DESC;
+    SELECT rr.* FROM [Lanvoza_ProductReviewReplys] rr INNER JOIN [Lanvoza_ProductReviews] r ON r.[ReviewId] = rr.[ReviewId] INNER JOIN lzn_Rows t ON t.[ProductId] = r.[ProductId]
     WHERE r.[UserId] = UserId ORDER BY rr.[ReplyDate];
     SET Total = vTotal;
 END
@@ -4060,15 +4027,15 @@ BEGIN
     DECLARE vStart INT;
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT i.[ItemId], i.[OrderId], i.[ProductId], i.[ItemDescription], i.[ThumbnailsUrl], i.[Quantity], i.[ItemAdjustedPrice], o.[OrderDate],
         r.[RecordId], r.[Numero], r.[Password], r.[DueTime]
-    FROM [Lanvoza_OrderItems] i INNER JOIN lzf_Rows t ON t.[ItemId] = i.[ItemId] INNER JOIN [Lanvoza_Orders] o ON o.[OrderId] = i.[OrderId]
+    FROM [Lanvoza_OrderItems] i INNER JOIN lzn_Rows t ON t.[ItemId] = i.[ItemId] INNER JOIN [Lanvoza_Orders] o ON o.[OrderId] = i.[OrderId]
         LEFT JOIN [Lanvoza_TakeCardRecords] r ON r.[ItemId] = i.[ItemId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4078,7 +4045,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(UserId, 2, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4093,9 +4060,9 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4105,7 +4072,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(UserId, 1, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4120,9 +4087,9 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4132,7 +4099,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4147,9 +4114,9 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4159,7 +4126,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, NULL);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4174,9 +4141,9 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4186,7 +4153,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, NULL);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4201,9 +4168,9 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4213,7 +4180,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, NULL);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4228,12 +4195,12 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT pi.[PackageProductId] AS [ProductId], pi.[ProductId] AS [ItemProductId], pi.[Quantity], ip.[ProductName], ip.[SKU], ip.[SalePrice], ip.[MarketPrice], ip.[ThumbnailsUrl]
-    FROM [Lanvoza_PackageItems] pi INNER JOIN lzf_Rows t ON t.[ProductId] = pi.[PackageProductId] INNER JOIN [Lanvoza_Products] ip ON ip.[ProductId] = pi.[ProductId]
-    WHERE t.[IndexId] > vStart AND t.[IndexId] <= vEnd ORDER BY t.[IndexId];
-    SELECT COUNT(*) INTO vTotal FROM lzf_Rows;
+    FROM [Lanvoza_PackageItems] pi INNER JOIN lzn_Rows t ON t.[ProductId] = pi.[PackageProductId] INNER JOIN [Lanvoza_Products] ip ON ip.[ProductId] = pi.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4451,7 +4418,7 @@ GO
 CREATE PROCEDURE spf_RelatedAutoProducts_GetByAgent(IN ProductId INT, IN UserId INT, IN CategoryId INT, IN SqlPopulate LONGTEXT)
 BEGIN
     CALL lzf_SetPriceVars(UserId, 2, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT 0 AS [RelatedTypeId], '' AS [Name];
     SELECT 0 AS [RelatedTypeId], p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
         p.[Description], p.[ThumbnailsUrl], p.[InFocusImageUrl], p.[Title], p.[Meta_Description], p.[Meta_Keywords], p.[Recommended], p.[Latest], p.[Hotsale],
@@ -4465,8 +4432,8 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.[IndexId];
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
 GO
 CREATE PROCEDURE spf_RelatedProducts_GetByMember(IN ProductId INT, IN UserId INT, IN MaxNum INT)
@@ -4497,7 +4464,7 @@ GO
 CREATE PROCEDURE spf_RelatedAutoProducts_GetByMember(IN ProductId INT, IN UserId INT, IN CategoryId INT, IN SqlPopulate LONGTEXT)
 BEGIN
     CALL lzf_SetPriceVars(UserId, 1, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT 0 AS [RelatedTypeId], '' AS [Name];
     SELECT 0 AS [RelatedTypeId], p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
         p.[Description], p.[ThumbnailsUrl], p.[InFocusImageUrl], p.[Title], p.[Meta_Description], p.[Meta_Keywords], p.[Recommended], p.[Latest], p.[Hotsale],
@@ -4511,8 +4478,8 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.[IndexId];
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
 GO
 CREATE PROCEDURE spf_RelatedProducts_GetByAnonymous(IN ProductId INT, IN MaxNum INT)
@@ -4543,7 +4510,7 @@ GO
 CREATE PROCEDURE spf_RelatedAutoProducts_GetByAnonymous(IN ProductId INT, IN CategoryId INT, IN SqlPopulate LONGTEXT)
 BEGIN
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT 0 AS [RelatedTypeId], '' AS [Name];
     SELECT 0 AS [RelatedTypeId], p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
         p.[Description], p.[ThumbnailsUrl], p.[InFocusImageUrl], p.[Title], p.[Meta_Description], p.[Meta_Keywords], p.[Recommended], p.[Latest], p.[Hotsale],
@@ -4557,17 +4524,17 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzf_Rows t ON t.[ProductId] = p.[ProductId]
-    WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.[IndexId];
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
 GO
 CREATE PROCEDURE spf_ProductTemplets_GetByCategory(IN CategoryId INT, IN SqlPopulate LONGTEXT)
 BEGIN
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT a.[AttributeId], a.[Name], a.[CategoryId], a.[DisplaySequence], a.[AllowSearch], a.[CustomerHelp], a.[LookupListId] FROM [Lanvoza_Attributes] a
     WHERE a.[CategoryId] = CategoryId AND a.[AllowSearch] = 1 ORDER BY a.[DisplaySequence], a.[AttributeId];
-    SELECT DISTINCT pa.[AttributeId], pa.[ValueStr] FROM [Lanvoza_ProductAttributes] pa INNER JOIN lzf_Rows t ON t.[ProductId] = pa.[ProductId]
+    SELECT DISTINCT pa.[AttributeId], pa.[ValueStr] FROM [Lanvoza_ProductAttributes] pa INNER JOIN lzn_Rows t ON t.[ProductId] = pa.[ProductId]
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId]
     WHERE a.[CategoryId] = CategoryId AND a.[AllowSearch] = 1 AND pa.[ValueStr] IS NOT NULL AND pa.[ValueStr] <> '' ORDER BY pa.[AttributeId], pa.[ValueStr];
 END
@@ -4575,22 +4542,12 @@ GO
 CREATE PROCEDURE spf_ProductTemplets_GetByCategoryAndValue(IN CategoryId INT, IN SqlPopulateValue LONGTEXT)
 BEGIN
     CALL lzf_SetPriceVars(NULL, 0, CategoryId);
-    CALL lzf_Populate(SqlPopulateValue);
+    CALL lzn_PopulateRows(SqlPopulateValue);
     SELECT a.[AttributeId], a.[Name], a.[CategoryId], a.[DisplaySequence], a.[AllowSearch], a.[CustomerHelp], a.[LookupListId] FROM [Lanvoza_Attributes] a
-        INNER JOIN lzf_Rows t ON t.[AttributeId] = a.[AttributeId]
+        INNER JOIN lzn_Rows t ON t.[AttributeId] = a.[AttributeId]
     WHERE a.[CategoryId] = CategoryId AND a.[AllowSearch] = 1 ORDER BY a.[DisplaySequence], a.[AttributeId];
     SELECT DISTINCT pa.[AttributeId], pa.[ValueStr] FROM [Lanvoza_ProductAttributes] pa INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId]
     WHERE a.[CategoryId] = CategoryId AND a.[AllowSearch] = 1 AND pa.[ValueStr] IS NOT NULL AND pa.[ValueStr] <> '' ORDER BY pa.[AttributeId], pa.[ValueStr];
-END
-GO
-CREATE PROCEDURE lz_PopulateRows(IN SqlText LONGTEXT)
-BEGIN
-    DROP TEMPORARY TABLE IF EXISTS lz_PageRows;
-    SET @lz_sql = CONCAT('CREATE TEMPORARY TABLE lz_PageRows (lz_RowNo INT NOT NULL AUTO_INCREMENT PRIMARY KEY) ',
-        REGEXP_REPLACE(SqlText, '(?i)^\\s*SET\\s+TRANSACTION\\s+ISOLATION\\s+LEVEL\\s+READ\\s+UNCOMMITTED\\s*;?', ''));
-    PREPARE lz_stmt FROM @lz_sql;
-    EXECUTE lz_stmt;
-    DEALLOCATE PREPARE lz_stmt;
 END
 GO
 CREATE PROCEDURE sp_Articles_Get(IN PageIndex INT, IN PageSize INT, IN IsCount TINYINT(1), IN CategoryId INT)
@@ -4828,11 +4785,11 @@ CREATE PROCEDURE spb_Get_Users(IN PageIndex INT, IN PageSize INT, IN sqlPopulate
 BEGIN
     DECLARE vTotal INT DEFAULT 0;
     DECLARE vStart INT;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
-    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lz_PageIds t ON t.Id = f.[hi_UserId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + IFNULL(PageSize, 10) ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+    SELECT f.* FROM [vw_Users_FullUser] f INNER JOIN lzn_Rows t ON t.[UserId] = f.[UserId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + IFNULL(PageSize, 10) ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
 END
 GO
@@ -4957,10 +4914,10 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(sqlPopulate);
-    SELECT o.* FROM [Lanvoza_Orders] o INNER JOIN lz_PageIds t ON t.Id = o.[OrderId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO TotalOrders FROM lz_PageIds;
+    CALL lzn_PopulateRows(sqlPopulate);
+    SELECT o.* FROM [Lanvoza_Orders] o INNER JOIN lzn_Rows t ON t.[OrderId] = o.[OrderId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO TotalOrders FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_Order_Option(IN OrderId NVARCHAR(255), IN StatusCode NVARCHAR(255), IN StatusMessage LONGTEXT, IN ActionCode NVARCHAR(255),
@@ -4983,10 +4940,10 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(SqlPopulate);
-    SELECT s.* FROM [Lanvoza_PromoteSales] s INNER JOIN lz_PageIds t ON t.Id = s.[ActivityId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO TotalPromotes FROM lz_PageIds;
+    CALL lzn_PopulateRows(SqlPopulate);
+    SELECT s.* FROM [Lanvoza_PromoteSales] s INNER JOIN lzn_Rows t ON t.[ActivityId] = s.[ActivityId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO TotalPromotes FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_Promote_CreateUpdateDelete(IN Action INT, OUT Status INT, INOUT ActivityId INT, IN Name NVARCHAR(255), IN PromoteType INT,
@@ -5037,13 +4994,13 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT p.[ProductId], p.[ProductName], p.[SKU], p.[CategoryId], p.[AuctionType], p.[ProductType], p.[MarketPrice], p.[SalePrice], p.[Stock],
         p.[ThumbnailsUrl], p.[AddedDate]
-    FROM [Lanvoza_Products] p INNER JOIN lz_PageIds t ON t.Id = p.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -5069,11 +5026,11 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT c.*, (SELECT COUNT(*) FROM [Lanvoza_CouponItems] i WHERE i.[CouponId] = c.[CouponId]) AS [CouponItems]
-    FROM [Lanvoza_Coupons] c INNER JOIN lz_PageIds t ON t.Id = c.[CouponId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO TotalCoupons FROM lz_PageIds;
+    FROM [Lanvoza_Coupons] c INNER JOIN lzn_Rows t ON t.[CouponId] = c.[CouponId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO TotalCoupons FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_Coupon_Create(IN Name NVARCHAR(255), IN EnabledTimes INT, IN ClosingTime DATETIME, IN Description LONGTEXT, IN Amount DECIMAL(18,2),
@@ -5273,10 +5230,10 @@ BEGIN
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
     SET @CategoryId = CategoryId;
     SET @Path = (SELECT c.[Path] FROM [Lanvoza_Categories] c WHERE c.[CategoryId] = CategoryId);
-    CALL lz_PopulateRows(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     DROP TEMPORARY TABLE IF EXISTS lz_PageProducts;
     CREATE TEMPORARY TABLE lz_PageProducts (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ProductId INT NOT NULL);
-    INSERT INTO lz_PageProducts (ProductId) SELECT r.ProductId FROM lz_PageRows r GROUP BY r.ProductId ORDER BY MIN(r.lz_RowNo);
+    INSERT INTO lz_PageProducts (ProductId) SELECT r.ProductId FROM lzn_Rows r GROUP BY r.ProductId ORDER BY MIN(r.lzn_Index);
     SELECT p.[ProductId], p.[ProductName], p.[SKU], p.[SalePrice], p.[CategoryId]
     FROM [Lanvoza_Products] p INNER JOIN lz_PageProducts t ON t.ProductId = p.[ProductId]
     WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
@@ -5316,11 +5273,11 @@ BEGIN
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
     SET @CategoryId = CategoryId;
     SET @Path = (SELECT c.[Path] FROM [Lanvoza_Categories] c WHERE c.[CategoryId] = CategoryId);
-    CALL lz_PopulateRows(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT r.*, (SELECT ap.[SalePrice] FROM [Lanvoza_ProductAgentPrices] ap WHERE ap.[ProductId] = r.ProductId AND ap.[RankId] = RankId LIMIT 1) AS [AgentPrice]
-    FROM lz_PageRows r WHERE r.lz_RowNo > vStart AND r.lz_RowNo <= vStart + vSize ORDER BY r.lz_RowNo;
+    FROM lzn_Rows r WHERE r.lzn_Index > vStart AND r.lzn_Index <= vStart + vSize ORDER BY r.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageRows;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -5339,12 +5296,12 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SELECT v.[VoteId], v.[VoteName], v.[IsBackup], v.[MaxCheck],
         (SELECT IFNULL(SUM(i.[ItemCount]), 0) FROM [Lanvoza_VoteItems] i WHERE i.[VoteId] = v.[VoteId]) AS [VoteCounts]
-    FROM [Lanvoza_Votes] v INNER JOIN lz_PageIds t ON t.Id = v.[VoteId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
-    SELECT COUNT(*) INTO TotalVotes FROM lz_PageIds;
+    FROM [Lanvoza_Votes] v INNER JOIN lzn_Rows t ON t.[VoteId] = v.[VoteId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
+    SELECT COUNT(*) INTO TotalVotes FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_Vote_IsBackup(IN VoteId BIGINT)
@@ -5408,10 +5365,10 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateRows(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SELECT r.*, (SELECT p.[ProductName] FROM [Lanvoza_Products] p WHERE p.[ProductId] = r.ProductId) AS [ProductName]
-    FROM lz_PageRows r WHERE r.lz_RowNo > vStart AND r.lz_RowNo <= vStart + vSize ORDER BY r.lz_RowNo;
-    SELECT COUNT(*) INTO TotalProductSales FROM lz_PageRows;
+    FROM lzn_Rows r WHERE r.lzn_Index > vStart AND r.lzn_Index <= vStart + vSize ORDER BY r.lzn_Index;
+    SELECT COUNT(*) INTO TotalProductSales FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_RegionsUsers_Get(IN PageIndex INT, IN PageSize INT, IN IsCount TINYINT(1), IN sqlPopulate LONGTEXT, OUT TotalRegionsUsers INT)
@@ -5420,9 +5377,9 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateRows(sqlPopulate);
-    SELECT r.* FROM lz_PageRows r WHERE r.lz_RowNo > vStart AND r.lz_RowNo <= vStart + vSize ORDER BY r.lz_RowNo;
-    SELECT COUNT(*) INTO TotalRegionsUsers FROM lz_PageRows;
+    CALL lzn_PopulateRows(sqlPopulate);
+    SELECT r.* FROM lzn_Rows r WHERE r.lzn_Index > vStart AND r.lzn_Index <= vStart + vSize ORDER BY r.lzn_Index;
+    SELECT COUNT(*) INTO TotalRegionsUsers FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_UserOrders_Get(IN PageIndex INT, IN PageSize INT, IN IsCount TINYINT(1), IN sqlPopulate LONGTEXT, OUT TotalUserOrders INT)
@@ -5431,10 +5388,10 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateRows(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SELECT r.*, (SELECT f.[UserName] FROM [vw_Users_FullUser] f WHERE f.[hi_UserId] = r.UserId LIMIT 1) AS [UserName]
-    FROM lz_PageRows r WHERE r.lz_RowNo > vStart AND r.lz_RowNo <= vStart + vSize ORDER BY r.lz_RowNo;
-    SELECT COUNT(*) INTO TotalUserOrders FROM lz_PageRows;
+    FROM lzn_Rows r WHERE r.lzn_Index > vStart AND r.lzn_Index <= vStart + vSize ORDER BY r.lzn_Index;
+    SELECT COUNT(*) INTO TotalUserOrders FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_OnlineServiceItem_CreateUpdateDelete(IN Action INT, OUT Status INT, IN ServiceId BIGINT, IN ServiceAccount NVARCHAR(255),
@@ -5522,11 +5479,11 @@ BEGIN
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
     SET @CategoryId = CategoryId;
-    CALL lz_PopulateIds(SqlPopulate);
-    SELECT o.[CLListId], o.[CategoryId], o.[Name] FROM [Lanvoza_Options] o INNER JOIN lz_PageIds t ON t.Id = o.[CLListId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
+    CALL lzn_PopulateRows(SqlPopulate);
+    SELECT o.[CLListId], o.[CategoryId], o.[Name] FROM [Lanvoza_Options] o INNER JOIN lzn_Rows t ON t.[CLListId] = o.[CLListId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -5851,12 +5808,12 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT r.[CardId], r.[GiftId], r.[Numero], r.[Password], r.[WarehousingTime], r.[DueTime], g.[Name] AS [Name]
-    FROM [Lanvoza_Gifts_RechargeableCard] r INNER JOIN lz_PageIds t ON t.Id = r.[CardId] LEFT JOIN [Lanvoza_Gifts] g ON g.[GiftId] = r.[GiftId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
+    FROM [Lanvoza_Gifts_RechargeableCard] r INNER JOIN lzn_Rows t ON t.[CardId] = r.[CardId] LEFT JOIN [Lanvoza_Gifts] g ON g.[GiftId] = r.[GiftId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -5881,12 +5838,12 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(SqlPopulate);
+    CALL lzn_PopulateRows(SqlPopulate);
     SELECT r.[CardId], r.[ProductId], r.[Numero], r.[Password], r.[WarehousingTime], r.[DueTime], p.[ProductName] AS [ProductName]
-    FROM [Lanvoza_RechargeableCards] r INNER JOIN lz_PageIds t ON t.Id = r.[CardId] LEFT JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
+    FROM [Lanvoza_RechargeableCards] r INNER JOIN lzn_Rows t ON t.[CardId] = r.[CardId] LEFT JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -6005,11 +5962,11 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(SqlPopulate);
-    SELECT g.* FROM [Lanvoza_Gifts] g INNER JOIN lz_PageIds t ON t.Id = g.[GiftId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
+    CALL lzn_PopulateRows(SqlPopulate);
+    SELECT g.* FROM [Lanvoza_Gifts] g INNER JOIN lzn_Rows t ON t.[GiftId] = g.[GiftId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
     IF IsCount = 1 THEN
-        SELECT COUNT(*) INTO vTotal FROM lz_PageIds;
+        SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
         SELECT vTotal AS [TotalRecords];
     END IF;
 END
@@ -6025,15 +5982,15 @@ BEGIN
     DECLARE vSize INT;
     SET vSize = IFNULL(PageSize, 10);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     SELECT p.[ProductId], p.[ProductName], p.[SKU], p.[ThumbnailsUrl], p.[SalePrice]
-    FROM [Lanvoza_Products] p INNER JOIN lz_PageIds t ON t.Id = p.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
+    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize ORDER BY t.lzn_Index;
     SELECT c.[ConsultationId], c.[ProductId], c.[UserId], c.[UserName], c.[UserEmail], c.[ConsultationText], c.[ConsultationDate],
         c.[ReplyText], c.[ReplyDate], c.[ReplyUserId]
-    FROM [Lanvoza_ProductConsultations] c INNER JOIN lz_PageIds t ON t.Id = c.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND c.[ReplyText] IS NOT NULL ORDER BY c.[ConsultationDate] DESC;
-    SELECT COUNT(*) INTO Total FROM lz_PageIds;
+    FROM [Lanvoza_ProductConsultations] c INNER JOIN lzn_Rows t ON t.[ProductId] = c.[ProductId]
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vStart + vSize AND c.[ReplyText] IS NOT NULL ORDER BY c.[ConsultationDate] DESC;
+    SELECT COUNT(*) INTO Total FROM lzn_Rows;
 END
 GO
 CREATE PROCEDURE spb_ReviewProducts_Get(IN PageIndex INT, IN PageSize INT, IN IsCount TINYINT(1), IN sqlPopulate LONGTEXT, OUT Total INT, IN Status INT,
@@ -6045,13 +6002,13 @@ BEGIN
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * vSize;
     SET @CategoryId = CategoryId;
     SET @Path = (SELECT c.[Path] FROM [Lanvoza_Categories] c WHERE c.[CategoryId] = CategoryId);
-    CALL lz_PopulateIds(sqlPopulate);
+    CALL lzn_PopulateRows(sqlPopulate);
     DROP TEMPORARY TABLE IF EXISTS lz_ReviewedProducts;
     CREATE TEMPORARY TABLE lz_ReviewedProducts (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ProductId INT NOT NULL);
     INSERT INTO lz_ReviewedProducts (ProductId)
-    SELECT CAST(t.Id AS INT) FROM lz_PageIds t
-    WHERE EXISTS (SELECT 1 FROM [Lanvoza_ProductReviews] r WHERE r.[ProductId] = t.Id AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0))
-    GROUP BY t.Id ORDER BY MIN(t.IndexId);
+    SELECT t.[ProductId] FROM lzn_Rows t
+    WHERE EXISTS (SELECT 1 FROM [Lanvoza_ProductReviews] r WHERE r.[ProductId] = t.[ProductId] AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0))
+    GROUP BY t.[ProductId] ORDER BY MIN(t.lzn_Index);
     SELECT p.[ProductId], p.[ProductName], p.[SKU], p.[ThumbnailsUrl], p.[SalePrice]
     FROM [Lanvoza_Products] p INNER JOIN lz_ReviewedProducts t ON t.ProductId = p.[ProductId]
     WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize ORDER BY t.IndexId;
@@ -6092,11 +6049,12 @@ CREATE TABLE [Lanvoza_GroupBuyCondition] (
     PRIMARY KEY ([GroupBuyId], [Count])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+-- The populate helper of every paging procedure: the rows of the SQL a caller hands in (translated to MariaDB by the SQL Server
+-- stand-in), all selected columns, numbered in order in lzn_Rows.lzn_Index; @lzn_query keeps the SQL for a second run.
 CREATE PROCEDURE lzn_PopulateRows(IN SqlText LONGTEXT)
 BEGIN
     DROP TEMPORARY TABLE IF EXISTS lzn_Rows;
-    SET @lzn_sql = REGEXP_REPLACE(IFNULL(SqlText, ''), '(?i)^\\s*SET\\s+TRANSACTION\\s+ISOLATION\\s+LEVEL\\s+READ\\s+UNCOMMITTED\\s*;?', '');
-    SET @lzn_sql = REGEXP_REPLACE(@lzn_sql, '\\s*\\+\\s*''', ' || ''');
+    SET @lzn_sql = REGEXP_REPLACE(IFNULL(SqlText, ''), '(?i)^\s*SET\s+TRANSACTION\s+ISOLATION\s+LEVEL\s+(READ\s+UNCOMMITTED|READ\s+COMMITTED|REPEATABLE\s+READ|SERIALIZABLE|SNAPSHOT)\s*;?', '');
     SET @lzn_query = @lzn_sql;
     SET @lzn_sql = CONCAT('CREATE TEMPORARY TABLE lzn_Rows (lzn_Index INT NOT NULL AUTO_INCREMENT PRIMARY KEY) ', @lzn_sql);
     PREPARE lzn_stmt FROM @lzn_sql;
