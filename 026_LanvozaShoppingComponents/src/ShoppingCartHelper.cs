@@ -4,6 +4,7 @@ namespace Lanvoza.Shopping.Components
     using System.Collections.Generic;
     using System.Data;
     using System.Text;
+    using System.Xml;
 
     public sealed class ShoppingCartHelper
     {
@@ -153,6 +154,64 @@ namespace Lanvoza.Shopping.Components
             item.Stock = gift.Stock;
             cart.LineItems.Add(item);
             return cart;
+        }
+            /// <summary>
+        /// Fills the cart from the cookie data (&lt;sc&gt;&lt;lis&gt;&lt;l i="line id" s="SKU or gift id" q="quantity" t="CartItemType"/&gt;...):
+        /// products and gifts are loaded through the provider like the saved cart, keyed by line id.
+        /// </summary>
+        public static void LoadCartData(ShoppingCartInfo shoppingCart, XmlDocument docCart)
+        {
+            if (shoppingCart == null || docCart == null)
+            {
+                return;
+            }
+            StringBuilder productSKUString = new StringBuilder();
+            Dictionary<object, int> productItemIdList = new Dictionary<object, int>();
+            Dictionary<object, int> productItemQuantityList = new Dictionary<object, int>();
+            Dictionary<object, string> productItemAttributeFillList = new Dictionary<object, string>();
+            StringBuilder giftIdString = new StringBuilder();
+            Dictionary<int, int> giftItemIdList = new Dictionary<int, int>();
+            Dictionary<int, int> giftItemQuantityList = new Dictionary<int, int>();
+            foreach (XmlNode node in docCart.SelectNodes("//lis/l"))
+            {
+                XmlAttribute lineId = node.Attributes["i"];
+                XmlAttribute identity = node.Attributes["s"];
+                XmlAttribute quantity = node.Attributes["q"];
+                XmlAttribute type = node.Attributes["t"];
+                int cartItemId;
+                int amount;
+                int itemType;
+                if (lineId == null || identity == null || quantity == null || type == null
+                    || !int.TryParse(lineId.Value, out cartItemId) || !int.TryParse(quantity.Value, out amount) || !int.TryParse(type.Value, out itemType))
+                {
+                    continue;
+                }
+                if (itemType == (int)CartItemType.Product)
+                {
+                    if (productItemIdList.ContainsKey(identity.Value))
+                    {
+                        continue;
+                    }
+                    productSKUString.AppendFormat("{0},", identity.Value);
+                    productItemIdList.Add(identity.Value, cartItemId);
+                    productItemQuantityList.Add(identity.Value, amount);
+                    XmlAttribute attributes = node.Attributes["a"];
+                    productItemAttributeFillList.Add(identity.Value, attributes == null ? string.Empty : attributes.Value);
+                }
+                else if (itemType == (int)CartItemType.Gift)
+                {
+                    int giftId;
+                    if (!int.TryParse(identity.Value, out giftId) || giftItemIdList.ContainsKey(giftId))
+                    {
+                        continue;
+                    }
+                    giftIdString.AppendFormat("{0},", giftId);
+                    giftItemIdList.Add(giftId, cartItemId);
+                    giftItemQuantityList.Add(giftId, amount);
+                }
+            }
+            ShoppingDataProvider.Instance().LoadCartProduct(shoppingCart, productItemIdList, productItemQuantityList, productItemAttributeFillList, productSKUString.ToString());
+            ShoppingDataProvider.Instance().LoadCartGift(shoppingCart, giftItemIdList, giftItemQuantityList, giftIdString.ToString());
         }
     }
 }

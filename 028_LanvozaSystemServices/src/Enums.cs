@@ -121,4 +121,14 @@ namespace Lanvoza.SystemServices
         CreateUser = 4,
         SqlServerError = 5
     }
+
+    /// <summary>
+    /// The gender a user gives in the profile (kept as an int).
+    /// </summary>
+    public enum Gender
+    {
+        NotSet = 0,
+        Male = 1,
+        Female = 2
+    }
 }

@@ -19,6 +19,23 @@ namespace Lanvoza.SystemServices
             CoreDataProvider.Instance().WriteOperationLogEntry(entry);
         }
 
+        /// <summary>
+        /// The log call of the older parts: the entry is filed under the resource and operation of
+        /// the calling method's PrivilegeCheck attribute (none when it has no such attribute).
+        /// </summary>
+        public static void WriteOperationLog(string description)
+        {
+            OperationLogEntry entry = CreateEntry(description);
+            PrivilegeCheckAttribute attribute = Roles.FindCallerPrivilege();
+            int resourceId = (attribute == null) ? 0 : attribute.ResourceId;
+            int operationId = (attribute == null) ? 0 : attribute.OperationId;
+            if (attribute != null)
+            {
+                entry.Privilege = attribute.Privilege;
+            }
+            CoreServiceDataProvider.Instance().WriteOperationLogEntry(resourceId, operationId, entry);
+        }
+
         public static DbQueryResult GetLogs(OperationLogQuery query)
         {
             return CoreDataProvider.Instance().GetLogs(query);

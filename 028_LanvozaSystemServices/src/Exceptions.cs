@@ -9,6 +9,16 @@ namespace Lanvoza.SystemServices
     public class HiException : ApplicationException
     {
         private ExceptionType exceptionType;
+        private int exceptionID;
+        private string loggedException;
+        private string userAgent;
+        private string ipAddress;
+        private string httpReferrer;
+        private string httpVerb;
+        private string httpPathAndQuery;
+        private DateTime dateCreated = DateTime.Now;
+        private DateTime dateLastOccurred = DateTime.Now;
+        private int frequency;
 
         public HiException()
         {
@@ -34,6 +44,77 @@ namespace Lanvoza.SystemServices
         public ExceptionType ExceptionType
         {
             get { return this.exceptionType; }
+        }
+
+        /// <summary>
+        /// The kind of error as the exception log (Lanvoza_Exceptions.Category) keeps it.
+        /// </summary>
+        public int Category
+        {
+            get { return (int)this.exceptionType; }
+        }
+
+        public int ExceptionID
+        {
+            get { return this.exceptionID; }
+            set { this.exceptionID = value; }
+        }
+
+        /// <summary>
+        /// The logged text of the exception (read back from the exception log).
+        /// </summary>
+        public string LoggedException
+        {
+            get { return this.loggedException; }
+            set { this.loggedException = value; }
+        }
+
+        public string UserAgent
+        {
+            get { return this.userAgent; }
+            set { this.userAgent = value; }
+        }
+
+        public string IPAddress
+        {
+            get { return this.ipAddress; }
+            set { this.ipAddress = value; }
+        }
+
+        public string HttpReferrer
+        {
+            get { return this.httpReferrer; }
+            set { this.httpReferrer = value; }
+        }
+
+        public string HttpVerb
+        {
+            get { return this.httpVerb; }
+            set { this.httpVerb = value; }
+        }
+
+        public string HttpPathAndQuery
+        {
+            get { return this.httpPathAndQuery; }
+            set { this.httpPathAndQuery = value; }
+        }
+
+        public DateTime DateCreated
+        {
+            get { return this.dateCreated; }
+            set { this.dateCreated = value; }
+        }
+
+        public DateTime DateLastOccurred
+        {
+            get { return this.dateLastOccurred; }
+            set { this.dateLastOccurred = value; }
+        }
+
+        public int Frequency
+        {
+            get { return this.frequency; }
+            set { this.frequency = value; }
         }
     }
 

@@ -40,6 +40,14 @@ namespace Lanvoza.SystemServices
             }
         }
 
+        public static void Insert(string key, object obj, int seconds, CacheItemPriority priority)
+        {
+            if (obj != null)
+            {
+                cache.Insert(key, obj, null, DateTime.Now.AddSeconds((double)seconds), Cache.NoSlidingExpiration, priority, null);
+            }
+        }
+
         public static void Max(string key, object obj)
         {
             Max(key, obj, null);

@@ -11,6 +11,7 @@ namespace Lanvoza.SystemServices
     {
         private static readonly MemberRoleProfileProvider instance = new MemberRoleProfileProvider();
         private readonly MembersProvider members = new MembersProvider();
+        private readonly ProfilesProvider profiles = new ProfilesProvider();
 
         private MemberRoleProfileProvider()
         {
@@ -24,6 +25,11 @@ namespace Lanvoza.SystemServices
         public MembersProvider Members
         {
             get { return this.members; }
+        }
+
+        public ProfilesProvider Profiles
+        {
+            get { return this.profiles; }
         }
 
         public MembershipProvider Membership
@@ -113,6 +119,17 @@ namespace Lanvoza.SystemServices
                 default:
                     return CreateUserStatus.UnknownFailure;
             }
+        }
+    }
+
+    /// <summary>
+    /// Makes the ASP.NET profile of a user (web.config system.web/profile).
+    /// </summary>
+    public class ProfilesProvider
+    {
+        public IProfileBase Create(string username, bool isAuthenticated)
+        {
+            return new ProfileBaseWrapper(System.Web.Profile.ProfileBase.Create(username, isAuthenticated));
         }
     }
 }

@@ -29,6 +29,78 @@ namespace Lanvoza.SystemServices
             return HasPrivilege(HiContext.Current.User, privilege);
         }
 
+        /// <summary>
+        /// The check of the older parts: the calling method's PrivilegeCheck attribute names the
+        /// right it needs (a Privilege, or a Resource and ResourceOperation); a current user who
+        /// lacks it gets AccessDeniedException. A caller without the attribute needs no right.
+        /// </summary>
+        public static void CheckPrivilege()
+        {
+            PrivilegeCheckAttribute attribute = FindCallerPrivilege();
+            if (attribute == null)
+            {
+                return;
+            }
+            User user = HiContext.Current.User;
+            bool allowed = attribute.Resource != 0 ? user.HasPrivilege(attribute.ResourceId, attribute.OperationId) : user.HasPrivilege(attribute.Privilege);
+            if (!allowed)
+            {
+                throw new AccessDeniedException();
+            }
+        }
+
+        /// <summary>
+        /// The PrivilegeCheck attribute of the nearest calling method that has one, or null.
+        /// </summary>
+        internal static PrivilegeCheckAttribute FindCallerPrivilege()
+        {
+            System.Diagnostics.StackTrace trace = new System.Diagnostics.StackTrace(1, false);
+            for (int i = 0; i < trace.FrameCount; i++)
+            {
+                System.Reflection.MethodBase method = trace.GetFrame(i).GetMethod();
+                if (method == null || method.DeclaringType == typeof(Roles) || method.DeclaringType == typeof(EventLogs))
+                {
+                    continue;
+                }
+                PrivilegeCheckAttribute attribute = Attribute.GetCustomAttribute(method, typeof(PrivilegeCheckAttribute)) as PrivilegeCheckAttribute;
+                if (attribute != null)
+                {
+                    return attribute;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// True when the user holds the right on the resource in the older back office: a member of
+        /// SystemAdministrator holds all, anybody else the "resource:operation" pairs granted to the
+        /// user's roles.
+        /// </summary>
+        public static bool HasPrivilege(User user, int resourceId, int operationId)
+        {
+            if (user == null || user.IsAnonymous)
+            {
+                return false;
+            }
+            if (user.IsAdministrator)
+            {
+                return true;
+            }
+            HttpContext context = HttpContext.Current;
+            string key = PrivilegesKeyPrefix + "Resource-" + user.Username;
+            string[] privileges = (context == null) ? null : (context.Items[key] as string[]);
+            if (privileges == null)
+            {
+                privileges = CoreServiceDataProvider.Instance().GetPrivilegesForUser(user.Username);
+                if (context != null)
+                {
+                    context.Items[key] = privileges;
+                }
+            }
+            string wanted = resourceId.ToString(CultureInfo.InvariantCulture) + ":" + operationId.ToString(CultureInfo.InvariantCulture);
+            return Array.IndexOf(privileges, wanted) >= 0;
+        }
+
         public static bool HasPrivilege(User user, Privilege privilege)
         {
             if (user == null || user.IsAnonymous)

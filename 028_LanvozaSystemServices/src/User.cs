@@ -459,11 +459,42 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
+        /// The profile values kept with the user (PropertyNames / PropertyValues).
+        /// </summary>
+        public Lanvoza.SystemServices.Core.SerializerData GetSerializerData()
+        {
+            System.Collections.Specialized.NameValueCollection items = new System.Collections.Specialized.NameValueCollection();
+            items["DateFormat"] = this._profile.DateFormat;
+            items["FontSize"] = this._profile.FontSize.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            items["PublicEmail"] = this._profile.PublicEmail;
+            items["Language"] = this._profile.Language;
+            return Lanvoza.SystemServices.Core.SerializerData.Create(items);
+        }
+
+        /// <summary>
         /// True when the user holds the privilege (a member of SystemAdministrator holds all).
         /// </summary>
         public bool HasPrivilege(Privilege privilege)
         {
             return Roles.HasPrivilege(this, privilege);
+        }
+
+        /// <summary>
+        /// True when the user holds the right on a resource of the older back office.
+        /// </summary>
+        public bool HasPrivilege(int resourceId, int operationId)
+        {
+            return Roles.HasPrivilege(this, resourceId, operationId);
+        }
+
+        /// <summary>
+        /// The site time shown in the user's time zone: shifted by the user's Profile.Timezone less
+        /// the site's TimezoneOffset (hours).
+        /// </summary>
+        public DateTime GetTimezone(DateTime date)
+        {
+            double hours = this._profile.Timezone - HiContext.Current.SiteSettings.TimezoneOffset;
+            return date.AddHours(hours);
         }
 
         /// <summary>

@@ -9,6 +9,9 @@ namespace Lanvoza.SystemServices
     public class UserQuery : Pagination
     {
         private string searchText;
+        private bool searchUsername = true;
+        private bool searchEmail;
+        private bool searchRealname;
         private UserAccountStatus status = UserAccountStatus.All;
         private bool includeRecordCount = true;
         private bool includeHiddenUsers;
@@ -24,6 +27,27 @@ namespace Lanvoza.SystemServices
         {
             get { return this.searchText; }
             set { this.searchText = value; }
+        }
+
+        /// <summary>
+        /// Whether SearchText is looked for in the user name, the email and the real name.
+        /// </summary>
+        public bool SearchUsername
+        {
+            get { return this.searchUsername; }
+            set { this.searchUsername = value; }
+        }
+
+        public bool SearchEmail
+        {
+            get { return this.searchEmail; }
+            set { this.searchEmail = value; }
+        }
+
+        public bool SearchRealname
+        {
+            get { return this.searchRealname; }
+            set { this.searchRealname = value; }
         }
 
         public UserAccountStatus Status

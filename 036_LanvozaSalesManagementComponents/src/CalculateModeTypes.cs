@@ -43,6 +43,15 @@ namespace Lanvoza.SalesManagement.Components
         InProgress,
 
         /// <summary>
+        /// 进行中（订单仍可操作）：与 InProgress 相同
+        /// </summary>
+        Active = InProgress,
+
+        NoAction = InProgress,
+
+        NoProcess = InProgress,
+
+        /// <summary>
         /// 已结束
         /// </summary>
         Closed,
@@ -52,6 +61,13 @@ namespace Lanvoza.SalesManagement.Components
         /// changes this stored value, while All keeps its explicit 99.
         /// </summary>
         Successed,
+
+        /// <summary>
+        /// 团购成功、团购失败（后台订单按团购结果筛选）
+        /// </summary>
+        GroupBuyAccess = 3,
+
+        GroupBuyFaild = 4,
 
         /// <summary>
         /// 全部

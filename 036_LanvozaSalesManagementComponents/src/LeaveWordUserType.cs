@@ -18,7 +18,12 @@ namespace Lanvoza.SalesManagement.Components
         /// <summary>
         /// 管理员
         /// </summary>
-        Admin = 3
+        Admin = 3,
+
+        /// <summary>
+        /// 后台用户：与 Admin 相同
+        /// </summary>
+        BackUser = Admin
         
     }
 }

@@ -85,10 +85,10 @@ namespace Lanvoza.SalesManagement.Components
         public abstract bool GatewayPayForOrder(OrderInfo order);
 
         /// <summary>
-        /// Marked obsolete with error set to true, so any call to it fails to compile; overrides
-        /// still have to implement it.
+        /// Marked obsolete: a call compiles with a warning (Orders.AgentPayForMember still calls
+        /// it); overrides still have to implement it.
         /// </summary>
-        [Obsolete("该方法已经过时，要从新兼容时在调用!", true)]
+        [Obsolete("该方法已经过时，要从新兼容时在调用!", false)]
         public abstract bool AgentPayForMember(OrderInfo order, int agentId);
 
         public abstract decimal GetAgentProfit(int productId, int memberRankId, int agentRnakId);

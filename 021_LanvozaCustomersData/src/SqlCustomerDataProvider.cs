@@ -1,0 +1,276 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using Lanvoza.Customers.Components;
+using Lanvoza.SystemServices;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+
+namespace Lanvoza.Customers.Data
+{
+    /// <summary>
+    /// 基于Sql的会员、代理商账户数据提供者类
+    /// </summary>
+    public class SqlCustomerDataProvider : CustomerDataProvider
+    {
+        private Database database;
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public SqlCustomerDataProvider()
+        {
+            this.database = DatabaseFactory.CreateDatabase();
+        }
+
+        private int ExecuteNonQuery(DbCommand sqlCommand, DbTransaction dbTran)
+        {
+            if (dbTran != null)
+                return this.database.ExecuteNonQuery(sqlCommand, dbTran);
+            else
+                return this.database.ExecuteNonQuery(sqlCommand);
+        }
+
+        public override int GetUserPoint(int userId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 Points FROM Lanvoza_PointDetails WHERE UserId = @UserId ORDER BY JournalNumber DESC");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            object obj = this.database.ExecuteScalar(sqlCommand);
+            if (obj == null || obj == DBNull.Value)
+                return 0;
+            return Convert.ToInt32(obj);
+        }
+
+        public override int GetHistoryPoint(int userId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT ISNULL(SUM(Increased), 0) FROM Lanvoza_PointDetails WHERE UserId = @UserId");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            object obj = this.database.ExecuteScalar(sqlCommand);
+            if (obj == null || obj == DBNull.Value)
+                return 0;
+            return Convert.ToInt32(obj);
+        }
+
+        public override bool AddUserPoint(UserPointInfo userPoint, DbTransaction dbTran)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_PointDetails (OrderId, UserId, TradeDate, TradeType, Increased, Reduced, Points) VALUES (@OrderId, @UserId, @TradeDate, @TradeType, @Increased, @Reduced, @Points)");
+            this.database.AddInParameter(sqlCommand, "OrderId", DbType.String, userPoint.OrderId);
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userPoint.UserId);
+            this.database.AddInParameter(sqlCommand, "TradeDate", DbType.DateTime, userPoint.TradeDate);
+            this.database.AddInParameter(sqlCommand, "TradeType", DbType.Int32, (int)userPoint.TradeType);
+            this.database.AddInParameter(sqlCommand, "Increased", DbType.Int32, userPoint.Increased.HasValue ? (object)userPoint.Increased.Value : DBNull.Value);
+            this.database.AddInParameter(sqlCommand, "Reduced", DbType.Int32, userPoint.Reduced.HasValue ? (object)userPoint.Reduced.Value : DBNull.Value);
+            this.database.AddInParameter(sqlCommand, "Points", DbType.Int32, userPoint.Points);
+            if (this.ExecuteNonQuery(sqlCommand, dbTran) != 1)
+                return false;
+
+            // 会员的积分即明细中的积分余额
+            DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET Points = @Points WHERE UserId = @UserId");
+            this.database.AddInParameter(updateCommand, "Points", DbType.Int32, userPoint.Points);
+            this.database.AddInParameter(updateCommand, "UserId", DbType.Int32, userPoint.UserId);
+            this.ExecuteNonQuery(updateCommand, dbTran);
+            return true;
+        }
+
+        public override bool UpdateUserAccount(decimal orderTotal, int points, int userId, DbTransaction dbTran)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET Expenditure = ISNULL(Expenditure, 0) + @OrderTotal, OrderNumber = ISNULL(OrderNumber, 0) + 1, Points = @Points WHERE UserId = @UserId");
+            this.database.AddInParameter(sqlCommand, "OrderTotal", DbType.Currency, orderTotal);
+            this.database.AddInParameter(sqlCommand, "Points", DbType.Int32, points);
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            return this.ExecuteNonQuery(sqlCommand, dbTran) == 1;
+        }
+
+        public override int GetCreaterUserId(int userId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT ISNULL(r.CreatorUserId, 0) FROM Lanvoza_UserRanks r INNER JOIN Lanvoza_UserProfile p ON p.UserRank = r.RankId WHERE p.UserId = @UserId");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            object obj = this.database.ExecuteScalar(sqlCommand);
+            if (obj == null || obj == DBNull.Value)
+                return 0;
+            return Convert.ToInt32(obj);
+        }
+
+        public override void ChangeMemberRank(int userId, int currentRankId, int historyPoints, int createrUserId, DbTransaction dbTran)
+        {
+            // 同一创建者的会员等级中，积分不超过累计积分且高于当前等级积分的最高一级
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 RankId FROM Lanvoza_UserRanks WHERE IsAgentRank = 0 AND ISNULL(CreatorUserId, 0) = @CreatorUserId AND Point <= @HistoryPoints"
+                + " AND Point > ISNULL((SELECT Point FROM Lanvoza_UserRanks WHERE RankId = @CurrentRankId), 0) ORDER BY Point DESC");
+            this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, createrUserId);
+            this.database.AddInParameter(sqlCommand, "HistoryPoints", DbType.Int32, historyPoints);
+            this.database.AddInParameter(sqlCommand, "CurrentRankId", DbType.Int32, currentRankId);
+            object obj = (dbTran != null) ? this.database.ExecuteScalar(sqlCommand, dbTran) : this.database.ExecuteScalar(sqlCommand);
+            if (obj == null || obj == DBNull.Value)
+                return;
+
+            DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET UserRank = @UserRank WHERE UserId = @UserId");
+            this.database.AddInParameter(updateCommand, "UserRank", DbType.Int32, Convert.ToInt32(obj));
+            this.database.AddInParameter(updateCommand, "UserId", DbType.Int32, userId);
+            this.ExecuteNonQuery(updateCommand, dbTran);
+        }
+
+        public override AccountSummaryInfo GetAccountSummary(int userId)
+        {
+            AccountSummaryInfo summary = null;
+            DbCommand storedProcCommand = this.database.GetStoredProcCommand("sp_AccountSummary_Get");
+            this.database.AddInParameter(storedProcCommand, "UserId", DbType.Int32, userId);
+            using (IDataReader reader = this.database.ExecuteReader(storedProcCommand))
+            {
+                if (reader.Read())
+                {
+                    summary = CustomerDataProvider.PopupAccountSummary(reader);
+                }
+            }
+            return summary;
+        }
+
+        public override bool InsertBalanceDetail(BalanceDetailInfo balanceDetail, DbTransaction dbTran)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_BalanceDetails (UserId, TradeDate, TradeType, Income, Expenses, Balance, Payer, Payee, Remark) VALUES (@UserId, @TradeDate, @TradeType, @Income, @Expenses, @Balance, @Payer, @Payee, @Remark)");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, balanceDetail.UserId);
+            this.database.AddInParameter(sqlCommand, "TradeDate", DbType.DateTime, balanceDetail.TradeDate);
+            this.database.AddInParameter(sqlCommand, "TradeType", DbType.Int32, (int)balanceDetail.TradeType);
+            this.database.AddInParameter(sqlCommand, "Income", DbType.Currency, balanceDetail.Income.HasValue ? (object)balanceDetail.Income.Value : DBNull.Value);
+            this.database.AddInParameter(sqlCommand, "Expenses", DbType.Currency, balanceDetail.Expenses.HasValue ? (object)balanceDetail.Expenses.Value : DBNull.Value);
+            this.database.AddInParameter(sqlCommand, "Balance", DbType.Currency, balanceDetail.Balance);
+            this.database.AddInParameter(sqlCommand, "Payer", DbType.Int32, balanceDetail.Payer.HasValue ? (object)balanceDetail.Payer.Value : DBNull.Value);
+            this.database.AddInParameter(sqlCommand, "Payee", DbType.Int32, balanceDetail.Payee.HasValue ? (object)balanceDetail.Payee.Value : DBNull.Value);
+            this.database.AddInParameter(sqlCommand, "Remark", DbType.String, balanceDetail.Remark);
+            if (this.ExecuteNonQuery(sqlCommand, dbTran) != 1)
+                return false;
+
+            // 账户余额即明细中的余额
+            DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET Balance = @Balance WHERE UserId = @UserId");
+            this.database.AddInParameter(updateCommand, "Balance", DbType.Currency, balanceDetail.Balance);
+            this.database.AddInParameter(updateCommand, "UserId", DbType.Int32, balanceDetail.UserId);
+            return this.ExecuteNonQuery(updateCommand, dbTran) == 1;
+        }
+
+        public override bool InsertDeduct(DeductRequestInfo deduct, DbTransaction dbTran)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_DeductRequest (DeductType, UserId, KidUserId, OrderId, DeductDate, DeductValues) VALUES (@DeductType, @UserId, @KidUserId, @OrderId, @DeductDate, @DeductValues)");
+            this.database.AddInParameter(sqlCommand, "DeductType", DbType.Int32, (int)deduct.DeductType);
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, deduct.UserId);
+            this.database.AddInParameter(sqlCommand, "KidUserId", DbType.Int32, deduct.KidUserId);
+            this.database.AddInParameter(sqlCommand, "OrderId", DbType.String, deduct.OrderId);
+            this.database.AddInParameter(sqlCommand, "DeductDate", DbType.DateTime, deduct.DeductDate);
+            this.database.AddInParameter(sqlCommand, "DeductValues", DbType.Currency, deduct.DeductValues);
+            return this.ExecuteNonQuery(sqlCommand, dbTran) == 1;
+        }
+
+        public override bool UpdateUserRankInfo(UserRankInfo userRank)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, Point = @Point, IsDefault = @IsDefault WHERE RankId = @RankId");
+            this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
+            this.database.AddInParameter(sqlCommand, "Description", DbType.String, userRank.Description);
+            this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, userRank.Point);
+            this.database.AddInParameter(sqlCommand, "IsDefault", DbType.Boolean, userRank.IsDefault);
+            this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+            return this.database.ExecuteNonQuery(sqlCommand) > 0;
+        }
+
+        public override bool CreateUpdateDeleteUserRank(UserRankInfo userRank, int? categoryId, DataProviderAction action)
+        {
+            if (userRank == null)
+                return false;
+
+            using (DbConnection connection = this.database.CreateConnection())
+            {
+                connection.Open();
+                DbTransaction dbTran = connection.BeginTransaction();
+                try
+                {
+                    DbCommand sqlCommand;
+                    if (action == DataProviderAction.Delete)
+                    {
+                        sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE RankId = @RankId; DELETE FROM Lanvoza_CategoryRankPrice WHERE RankId = @RankId; DELETE FROM Lanvoza_UserRanks WHERE RankId = @RankId");
+                        this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                        this.database.ExecuteNonQuery(sqlCommand, dbTran);
+                        dbTran.Commit();
+                        return true;
+                    }
+
+                    // 同一创建者只有一个默认等级
+                    if (userRank.IsDefault)
+                    {
+                        sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET IsDefault = 0 WHERE IsAgentRank = @IsAgentRank AND IsMemberCreated = @IsMemberCreated AND ISNULL(CreatorUserId, 0) = @CreatorUserId");
+                        this.database.AddInParameter(sqlCommand, "IsAgentRank", DbType.Boolean, userRank.IsAgentRank);
+                        this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, userRank.IsMemberCreated);
+                        this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, userRank.CreatorUserId ?? 0);
+                        this.database.ExecuteNonQuery(sqlCommand, dbTran);
+                    }
+
+                    if (action == DataProviderAction.Create)
+                    {
+                        sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_UserRanks (Name, Description, IsAgentRank, IsMemberCreated, CreatorUserId, IsDefault, Point, PriceType, PriceOperations, PriceValue) VALUES (@Name, @Description, @IsAgentRank, @IsMemberCreated, @CreatorUserId, @IsDefault, @Point, @PriceType, @PriceOperations, @PriceValue); SELECT @@IDENTITY");
+                    }
+                    else
+                    {
+                        sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
+                        this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                    }
+                    this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
+                    this.database.AddInParameter(sqlCommand, "Description", DbType.String, userRank.Description);
+                    this.database.AddInParameter(sqlCommand, "IsAgentRank", DbType.Boolean, userRank.IsAgentRank);
+                    this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, userRank.IsMemberCreated);
+                    this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, userRank.CreatorUserId.HasValue ? (object)userRank.CreatorUserId.Value : DBNull.Value);
+                    this.database.AddInParameter(sqlCommand, "IsDefault", DbType.Boolean, userRank.IsDefault);
+                    this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, userRank.Point);
+                    this.database.AddInParameter(sqlCommand, "PriceType", DbType.String, userRank.PriceType);
+                    this.database.AddInParameter(sqlCommand, "PriceOperations", DbType.String, userRank.PriceOperations);
+                    this.database.AddInParameter(sqlCommand, "PriceValue", DbType.Currency, userRank.PriceValue);
+                    object obj = this.database.ExecuteScalar(sqlCommand, dbTran);
+                    if (obj == null || obj == DBNull.Value)
+                    {
+                        dbTran.Rollback();
+                        return false;
+                    }
+                    userRank.RankId = Convert.ToInt32(obj);
+
+                    // 按等级的价格设置重算该等级的商品价格（categoryId 为空时为全部商品）
+                    if (!string.IsNullOrEmpty(userRank.PriceType) && !string.IsNullOrEmpty(userRank.PriceOperations))
+                    {
+                        string productQuery = SqlGenerator.BuildSetPriceProductQuery(userRank, categoryId);
+                        sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE RankId = @RankId AND ProductId IN (SELECT ProductId FROM (" + productQuery + ") sp);"
+                            + " INSERT INTO Lanvoza_ProductPrices (ProductId, RankId, SalePrice) SELECT ProductId, @RankId, SalePrice FROM (" + productQuery + ") sp");
+                        this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                        this.database.ExecuteNonQuery(sqlCommand, dbTran);
+                    }
+                    dbTran.Commit();
+                    return true;
+                }
+                catch
+                {
+                    dbTran.Rollback();
+                    return false;
+                }
+            }
+        }
+
+        public override int GetDefaultMemberRank(bool isAgentCreated, int agentId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 RankId FROM Lanvoza_UserRanks WHERE IsAgentRank = 0 AND IsDefault = 1 AND IsMemberCreated = @IsMemberCreated AND ISNULL(CreatorUserId, 0) = @CreatorUserId ORDER BY RankId");
+            this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, isAgentCreated);
+            this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, isAgentCreated ? agentId : 0);
+            object obj = this.database.ExecuteScalar(sqlCommand);
+            if (obj == null || obj == DBNull.Value)
+                return 0;
+            return Convert.ToInt32(obj);
+        }
+
+        public override bool HasSamePointsRank(int rankId, int point, int? creatorUserId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM Lanvoza_UserRanks WHERE IsAgentRank = 0 AND Point = @Point AND RankId <> @RankId AND ISNULL(CreatorUserId, 0) = @CreatorUserId");
+            this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, point);
+            this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, rankId);
+            this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, creatorUserId ?? 0);
+            return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand)) > 0;
+        }
+
+        public override int GetMemberCount(int rankId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE UserRank = @UserRank");
+            this.database.AddInParameter(sqlCommand, "UserRank", DbType.Int32, rankId);
+            return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand));
+        }
+    }
+}
