@@ -25,6 +25,24 @@ namespace Lanvoza.SalesManagement.Data
 
      
         /// <summary>
+        /// The options chosen on the order, in the order they were saved.
+        /// </summary>
+        public override IList<OrderOptionInfo> GetOrderOptions(string orderId)
+        {
+            IList<OrderOptionInfo> options = new List<OrderOptionInfo>();
+            DbCommand sqlStringCommand = database.GetSqlStringCommand("SELECT * FROM Lanvoza_OrderOptions WHERE OrderId = @OrderId ORDER BY LookupListId, LookupItemId");
+            database.AddInParameter(sqlStringCommand, "OrderId", DbType.String, orderId);
+            using (IDataReader reader = database.ExecuteReader(sqlStringCommand))
+            {
+                while (reader.Read())
+                {
+                    options.Add(PopupOrderOption(reader));
+                }
+            }
+            return options;
+        }
+
+        /// <summary>
         /// Reads the order and its child rows from one procedure. The result sets must come back in
         /// this order: order header, options, gifts, line items.
         /// </summary>

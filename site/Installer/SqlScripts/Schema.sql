@@ -251,6 +251,28 @@ CREATE TABLE [Lanvoza_Operation] (
     PRIMARY KEY ([OperationId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+CREATE TABLE [Lanvoza_Shippers] (
+    [ShipperId] INT NOT NULL AUTO_INCREMENT,
+    [IsDefault] TINYINT(1) NOT NULL DEFAULT 0,
+    [ShipperTag] NVARCHAR(64),
+    [ShipperName] NVARCHAR(64),
+    [RegionId] INT NOT NULL DEFAULT 0,
+    [Address] NVARCHAR(512),
+    [CellPhone] NVARCHAR(64),
+    [TelPhone] NVARCHAR(64),
+    [Zipcode] NVARCHAR(32),
+    [Remark] NVARCHAR(1024),
+    PRIMARY KEY ([ShipperId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+CREATE TABLE [Lanvoza_ExpressTemplates] (
+    [ExpressId] INT NOT NULL AUTO_INCREMENT,
+    [ExpressName] NVARCHAR(128),
+    [XmlFile] NVARCHAR(256),
+    [IsUse] TINYINT(1) NOT NULL DEFAULT 1,
+    PRIMARY KEY ([ExpressId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
 CREATE TABLE [Lanvoza_Logs] (
     [LogId] BIGINT NOT NULL AUTO_INCREMENT,
     [PageUrl] NVARCHAR(1024),
@@ -414,6 +436,7 @@ CREATE TABLE [Lanvoza_Advertisements] (
     [ImageUrl] NVARCHAR(255),
     [Impressions] INT,
     [NavigateUrl] NVARCHAR(255),
+    [UserId] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([AdvertisementId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -443,6 +466,9 @@ CREATE TABLE [Lanvoza_Articles] (
     [Description] LONGTEXT,
     [Title] NVARCHAR(255),
     [UserId] INT,
+    [IconUrl] NVARCHAR(255),
+    [Meta_Description] LONGTEXT,
+    [Meta_Keywords] LONGTEXT,
     PRIMARY KEY ([ArticleId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -634,6 +660,8 @@ CREATE TABLE [Lanvoza_FriendlyLinks] (
     [ImageUrl] NVARCHAR(255),
     [LinkUrl] NVARCHAR(255),
     [Title] NVARCHAR(255),
+    [IsMemberCreated] TINYINT(1) NOT NULL DEFAULT 0,
+    [UserId] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([LinkId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -708,6 +736,8 @@ CREATE TABLE [Lanvoza_HelpCategories] (
     [Name] NVARCHAR(255),
     [IndexChar] NVARCHAR(255),
     [IsShowFooter] TINYINT(1) DEFAULT 0,
+    [IsMemberCreated] TINYINT(1) NOT NULL DEFAULT 0,
+    [UserId] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([CategoryId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -720,6 +750,8 @@ CREATE TABLE [Lanvoza_Helps] (
     [IsShowFooter] TINYINT(1) DEFAULT 0,
     [Title] NVARCHAR(255),
     [UserId] INT,
+    [Meta_Description] LONGTEXT,
+    [Meta_Keywords] LONGTEXT,
     PRIMARY KEY ([HelpId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -728,6 +760,7 @@ CREATE TABLE [Lanvoza_Hotkeywords] (
     [Keywords] LONGTEXT,
     [Frequency] INT NOT NULL DEFAULT 0,
     [SearchTime] DATETIME,
+    [UserId] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([Hid])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -748,6 +781,7 @@ CREATE TABLE [Lanvoza_OnlineServiceItem] (
     [ServiceAccount] NVARCHAR(255),
     [ServiceName] NVARCHAR(255),
     [ServiceType] INT,
+    [UserId] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([ServiceId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -1180,6 +1214,8 @@ CREATE TABLE [Lanvoza_ProductReviews] (
     [ReviewTitle] NVARCHAR(255),
     [ReviewType] INT,
     [UserId] INT,
+    [UserName] NVARCHAR(255),
+    [UserEmail] NVARCHAR(255),
     PRIMARY KEY ([ReviewId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
