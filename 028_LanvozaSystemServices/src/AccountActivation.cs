@@ -10,6 +10,10 @@ namespace Lanvoza.SystemServices
     {
         Automatic,
         Email,
-        AdminApproval
+        AdminApproval,
+        Auto = Automatic,
+        EmailAuto = Email,
+        Manual = AdminApproval,
+        Admin = AdminApproval
     }
 }

@@ -103,13 +103,23 @@ namespace Lanvoza.SystemServices
     }
 
     /// <summary>
-    /// Where a watermark is placed on an image.
+    /// Where a watermark is placed on an image: Upper, Middle and Lower centred across, the other
+    /// names at that row and column.
     /// </summary>
     public enum WarterPrintPosition
     {
         Upper = 0,
         Middle = 1,
-        Lower = 2
+        Lower = 2,
+        Upper_Left = 3,
+        Upper_Center = 4,
+        Upper_Right = 5,
+        Middle_Left = 6,
+        Middle_Center = 7,
+        Middle_Right = 8,
+        Lower_Left = 9,
+        Lower_Center = 10,
+        Lower_Right = 11
     }
 
     public enum ExceptionType

@@ -36,6 +36,14 @@ namespace Lanvoza.SystemServices
             CoreServiceDataProvider.Instance().WriteOperationLogEntry(resourceId, operationId, entry);
         }
 
+        /// <summary>
+        /// The entries of the system event log.
+        /// </summary>
+        public static IList<EventLogEntry> GetEventLogEntries()
+        {
+            return CoreServiceDataProvider.Instance().GetEventLogEntries();
+        }
+
         public static DbQueryResult GetLogs(OperationLogQuery query)
         {
             return CoreDataProvider.Instance().GetLogs(query);

@@ -116,6 +116,42 @@ namespace Lanvoza.SystemServices
             get { return this.frequency; }
             set { this.frequency = value; }
         }
+
+        /// <summary>
+        /// A page of the exception log (Lanvoza_Exceptions).
+        /// </summary>
+        public static RecordSet<int, HiException> GetExceptions(Pagination pagination)
+        {
+            return CoreServiceDataProvider.Instance().GetExceptions(pagination);
+        }
+
+        public static void DeleteExceptions(System.Collections.Generic.IList<int> deleteList)
+        {
+            CoreServiceDataProvider.Instance().DeleteExceptions(deleteList);
+        }
+
+        /// <summary>
+        /// Writes the exception to the exception log with the request it happened in.
+        /// </summary>
+        public void Log()
+        {
+            System.Web.HttpContext context = System.Web.HttpContext.Current;
+            if (context != null)
+            {
+                this.userAgent = context.Request.UserAgent;
+                this.ipAddress = context.Request.UserHostAddress;
+                this.httpReferrer = (context.Request.UrlReferrer == null) ? null : context.Request.UrlReferrer.ToString();
+                this.httpVerb = context.Request.HttpMethod;
+                this.httpPathAndQuery = context.Request.Url.PathAndQuery;
+            }
+            this.dateCreated = DateTime.Now;
+            this.dateLastOccurred = DateTime.Now;
+            CoreServiceDataProvider provider = CoreServiceDataProvider.Instance();
+            if (provider != null)
+            {
+                provider.LogException(this);
+            }
+        }
     }
 
     /// <summary>

@@ -7,14 +7,16 @@ namespace Lanvoza.SystemServices
     /// <summary>
     /// The HTTP module of the site (web.config: type="Lanvoza.SystemServices.HiHttpModule,
     /// Lanvoza.SystemServices"). For each request it makes the HiContext, sends everything but the
-    /// installer to the installer while the app setting "Installer" is present, and serves a
-    /// friendly url (SiteUrls) by its real page. It starts the background jobs once.
+    /// installer to the installer while the app setting "Installer" is present, turns away banned
+    /// client addresses (403) and serves a friendly url (SiteUrls) by its real page. It starts the
+    /// background jobs once.
     /// </summary>
     public class HiHttpModule : IHttpModule
     {
         public void Init(HttpApplication application)
         {
             application.BeginRequest += new EventHandler(this.Application_BeginRequest);
+            application.Error += new EventHandler(this.Application_Error);
             if (ConfigurationManager.AppSettings["Installer"] == null)
             {
                 Jobs.Instance().Start();
@@ -48,6 +50,12 @@ namespace Lanvoza.SystemServices
             {
                 return;
             }
+            if (IPBanningData.IsBanned(context.Request.UserHostAddress))
+            {
+                context.Response.StatusCode = 403;
+                application.CompleteRequest();
+                return;
+            }
             string realPath = RewriteUrl(SiteUrls.Instance().UrlData, relativePath);
             if (realPath != null)
             {
@@ -57,6 +65,35 @@ namespace Lanvoza.SystemServices
                     realPath += (realPath.IndexOf('?') >= 0 ? "&" : "?") + query;
                 }
                 context.RewritePath(applicationPath + realPath, false);
+            }
+        }
+
+        /// <summary>
+        /// Writes an unhandled error of a page to the exception log (once the site is installed).
+        /// </summary>
+        private void Application_Error(object sender, EventArgs e)
+        {
+            if (ConfigurationManager.AppSettings["Installer"] != null)
+            {
+                return;
+            }
+            Exception error = ((HttpApplication)sender).Server.GetLastError();
+            if (error is HttpUnhandledException && error.InnerException != null)
+            {
+                error = error.InnerException;
+            }
+            if (error == null || error is HttpException)
+            {
+                return;
+            }
+            HiException exception = error as HiException ?? new HiException(ExceptionType.UnknownError, error.Message, error);
+            try
+            {
+                exception.Log();
+            }
+            catch (Exception)
+            {
+                // The log is best effort: a failing database must not hide the original error.
             }
         }
 

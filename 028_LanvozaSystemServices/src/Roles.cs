@@ -181,6 +181,22 @@ namespace Lanvoza.SystemServices
             return CoreDataProvider.Instance().GetRoles(userId);
         }
 
+        /// <summary>
+        /// The names of the roles the user is not in.
+        /// </summary>
+        public static System.Collections.ArrayList GetRolesWithOutUser(string username)
+        {
+            System.Collections.ArrayList roles = new System.Collections.ArrayList();
+            foreach (string role in System.Web.Security.Roles.GetAllRoles())
+            {
+                if (!System.Web.Security.Roles.IsUserInRole(username, role))
+                {
+                    roles.Add(role);
+                }
+            }
+            return roles;
+        }
+
         public static string[] GetUserRoleNames(string username)
         {
             return System.Web.Security.Roles.GetRolesForUser(username);

@@ -100,6 +100,10 @@ namespace Lanvoza.SystemServices
         private string _namePrice;
         private string _assistantKey;
         private string _assistantIv;
+        private string _seller_id;
+        private DateTime _expires = DateTime.Now;
+        private bool _isUrlBindApproved;
+        private string _applicationPath;
 
         public SiteSettings()
         {
@@ -637,6 +641,42 @@ namespace Lanvoza.SystemServices
         {
             get { return this._assistantIv; }
             set { this._assistantIv = value; }
+        }
+
+        /// <summary>
+        /// The seller id of the site at the product search service its feed is sent to.
+        /// </summary>
+        public string Seller_id
+        {
+            get { return this._seller_id; }
+            set { this._seller_id = value; }
+        }
+
+        /// <summary>
+        /// The virtual path the site ran under when the settings were last saved from the back office.
+        /// </summary>
+        public string ApplicationPath
+        {
+            get { return this._applicationPath; }
+            set { this._applicationPath = value; }
+        }
+
+        /// <summary>
+        /// For an agent's own site: until when it runs.
+        /// </summary>
+        public DateTime Expires
+        {
+            get { return this._expires; }
+            set { this._expires = value; }
+        }
+
+        /// <summary>
+        /// For an agent's own site: whether its domain name binding is approved.
+        /// </summary>
+        public bool IsUrlBindApproved
+        {
+            get { return this._isUrlBindApproved; }
+            set { this._isUrlBindApproved = value; }
         }
     }
 }

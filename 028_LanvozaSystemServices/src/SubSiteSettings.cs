@@ -4,15 +4,13 @@ namespace Lanvoza.SystemServices
 
     /// <summary>
     /// The own site of an agent (its name, logo, footer, url ... as in SiteSettings): bound to SiteUrl
-    /// once approved and until Expires.
+    /// once approved (IsUrlBindApproved) and until Expires, both kept in SiteSettings.
     /// </summary>
     [Serializable]
     public class SubSiteSettings : SiteSettings
     {
         private int userId;
         private string userName;
-        private DateTime expires = DateTime.Now;
-        private bool isUrlBindApproved;
         private string theme;
         private bool isShowTQServer;
         private string tqServices;
@@ -27,18 +25,6 @@ namespace Lanvoza.SystemServices
         {
             get { return this.userName; }
             set { this.userName = value; }
-        }
-
-        public DateTime Expires
-        {
-            get { return this.expires; }
-            set { this.expires = value; }
-        }
-
-        public bool IsUrlBindApproved
-        {
-            get { return this.isUrlBindApproved; }
-            set { this.isUrlBindApproved = value; }
         }
 
         public string Theme

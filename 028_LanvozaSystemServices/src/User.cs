@@ -58,6 +58,7 @@ namespace Lanvoza.SystemServices
         private bool _isManager = false;
         private bool _isAdministrator = false;
         private SubSiteSettings _settings;
+        private string _avatarUrl;
         private IMembershipUser _member;
         private Profile _profile = new Profile();
 
@@ -392,6 +393,27 @@ namespace Lanvoza.SystemServices
         {
             get { return this._settings; }
             set { this._settings = value; }
+        }
+
+        /// <summary>
+        /// The url the user's avatar is shown from.
+        /// </summary>
+        public string AvatarUrl
+        {
+            get { return this._avatarUrl; }
+            set { this._avatarUrl = value; }
+        }
+
+        /// <summary>
+        /// Changes the password question and answer; false when the password is wrong.
+        /// </summary>
+        public bool ChangePasswordAnswer(string password, string newQuestion, string newAnswer)
+        {
+            if (this._member == null)
+            {
+                return false;
+            }
+            return this._member.ChangePasswordQuestionAndAnswer(password, newQuestion, newAnswer);
         }
 
         /// <summary>

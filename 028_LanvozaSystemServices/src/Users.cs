@@ -107,8 +107,8 @@ namespace Lanvoza.SystemServices
 
         /// <summary>
         /// Creates the membership account and the profile of the user. A name the site refuses
-        /// ("anonymous") gives DisallowedUsername unless ignoreDisallowNames; other failures throw
-        /// CreateUserException.
+        /// ("anonymous" or one of DisallowedNames) gives DisallowedUsername unless
+        /// ignoreDisallowNames; other failures throw CreateUserException.
         /// </summary>
         public static CreateUserStatus Create(User user, bool sendEmail, bool ignoreDisallowNames)
         {
@@ -116,7 +116,7 @@ namespace Lanvoza.SystemServices
             {
                 return CreateUserStatus.InvalidUserName;
             }
-            if (!ignoreDisallowNames && string.Equals(user.Username, "anonymous", StringComparison.OrdinalIgnoreCase))
+            if (!ignoreDisallowNames && DisallowedNames.IsDisallowed(user.Username))
             {
                 return CreateUserStatus.DisallowedUsername;
             }
@@ -300,6 +300,118 @@ namespace Lanvoza.SystemServices
         public static DbQueryResult GetUserInRolesManagers(ManagerQuery query)
         {
             return CoreDataProvider.Instance().GetUserInRolesManagers(query);
+        }
+
+        /// <summary>
+        /// The member (with its Lanvoza_Members row), or null.
+        /// </summary>
+        public static UserMember GetUserMember(int userId, bool isEditable)
+        {
+            UserMember member = CoreServiceDataProvider.Instance().GetUserMember(userId, null, false, isEditable, string.Empty);
+            if (member != null)
+            {
+                SetRoleFlags(member);
+                member.IsMember = true;
+            }
+            return member;
+        }
+
+        public static UserAgent GetUserAgent(int userId)
+        {
+            return GetUserAgent(userId, false);
+        }
+
+        /// <summary>
+        /// The agent (with its Lanvoza_Agents row), or null.
+        /// </summary>
+        public static UserAgent GetUserAgent(int userId, bool isEditable)
+        {
+            UserAgent agent = CoreServiceDataProvider.Instance().GetUserAgent(userId, null, false, isEditable, string.Empty);
+            if (agent != null)
+            {
+                SetRoleFlags(agent);
+                agent.IsAgent = true;
+            }
+            return agent;
+        }
+
+        public static UserAgent GetUserAgentWithWriteableProfile(int userId, string username)
+        {
+            UserAgent agent = CoreServiceDataProvider.Instance().GetUserAgent(userId, username, false, true, string.Empty);
+            if (agent != null)
+            {
+                SetRoleFlags(agent);
+                agent.IsAgent = true;
+            }
+            return agent;
+        }
+
+        /// <summary>
+        /// Creates the member's account, profile and Lanvoza_Members row (rank, agent, referrer).
+        /// </summary>
+        public static CreateUserStatus CreateUserMember(UserMember member, bool sendEmail, bool ignoreDisallowNames)
+        {
+            if (member == null || string.IsNullOrEmpty(member.Username))
+            {
+                return CreateUserStatus.InvalidUserName;
+            }
+            if (!ignoreDisallowNames && DisallowedNames.IsDisallowed(member.Username))
+            {
+                return CreateUserStatus.DisallowedUsername;
+            }
+            CreateUserStatus status;
+            CoreServiceDataProvider.Instance().CreateUserMember(member, out status);
+            if (status == CreateUserStatus.Created && Roles.RoleExists(Roles.Member))
+            {
+                Roles.AddUserToRole(member.Username, Roles.Member);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Creates the agent's account, profile and Lanvoza_Agents row (rank and own site).
+        /// </summary>
+        public static CreateUserStatus CreateUserAgent(UserAgent agent, bool sendEmail, bool ignoreDisallowNames)
+        {
+            if (agent == null || string.IsNullOrEmpty(agent.Username))
+            {
+                return CreateUserStatus.InvalidUserName;
+            }
+            if (!ignoreDisallowNames && DisallowedNames.IsDisallowed(agent.Username))
+            {
+                return CreateUserStatus.DisallowedUsername;
+            }
+            CreateUserStatus status;
+            CoreServiceDataProvider.Instance().CreateUserAgent(agent, out status);
+            if (status == CreateUserStatus.Created && Roles.RoleExists(Roles.Agent))
+            {
+                Roles.AddUserToRole(agent.Username, Roles.Agent);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Saves the agent's account, profile and own site; true when saved.
+        /// </summary>
+        public static bool UpdateUserAgent(UserAgent agent)
+        {
+            if (agent == null)
+            {
+                return false;
+            }
+            CreateUserStatus status = CoreServiceDataProvider.Instance().UpdateUserAgent(agent);
+            ForgetUser(agent);
+            return status == CreateUserStatus.Updated;
+        }
+
+        public static RecordSet<int, UserMember> GetMembers(MemberQuery query)
+        {
+            return CoreServiceDataProvider.Instance().GetMembers(query);
+        }
+
+        public static RecordSet<int, UserAgent> GetAgents(AgentQuery query)
+        {
+            return CoreServiceDataProvider.Instance().GetAgents(query);
         }
 
         /// <summary>

@@ -14,6 +14,15 @@ namespace Lanvoza.CoreService
         private string symbol;
         private decimal exchangeRate = 1m;
 
+        public CurrencyInfo()
+        {
+        }
+
+        public CurrencyInfo(string code)
+        {
+            this.code = code;
+        }
+
         public string Code
         {
             get { return this.code; }

@@ -125,6 +125,7 @@ namespace Lanvoza.SystemServices
             UserMember member = new UserMember();
             CoreDataProvider.PopulateUser(member, reader);
             member.IsMember = true;
+            if (HasValue(reader, "OrderNumber")) member.OrderNumber = Convert.ToInt32(reader["OrderNumber"], CultureInfo.InvariantCulture);
             return member;
         }
 

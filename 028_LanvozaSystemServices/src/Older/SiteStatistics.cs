@@ -8,6 +8,12 @@ namespace Lanvoza.SystemServices
     [Serializable]
     public class SiteStatistics
     {
+        /// <summary>
+        /// The version of this program (the newer parts name themselves 5.4.2, e.g. in the export to
+        /// other shop formats).
+        /// </summary>
+        public const string LanvozaVersionInfo = "5.4.2";
+
         private int totalUsers;
         private int newestUserId;
         private string newestUser;

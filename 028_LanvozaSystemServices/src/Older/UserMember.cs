@@ -8,5 +8,15 @@ namespace Lanvoza.SystemServices
     [Serializable]
     public class UserMember : User
     {
+        private int orderNumber;
+
+        /// <summary>
+        /// How many orders the member has placed.
+        /// </summary>
+        public int OrderNumber
+        {
+            get { return this.orderNumber; }
+            set { this.orderNumber = value; }
+        }
     }
 }
