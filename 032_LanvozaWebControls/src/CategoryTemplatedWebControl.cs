@@ -1,5 +1,6 @@
 namespace Lanvoza.Web.Controls
 {
+    using Lanvoza.Common.BaseStationService.ServiceAuthorization;
     using Lanvoza.Commodities.Components;
     using Lanvoza.SystemServices;
     using System;

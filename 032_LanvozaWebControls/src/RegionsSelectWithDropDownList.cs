@@ -6,6 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing.Design;
 using Lanvoza.SalesManagement.Components;
+using RegionInfo = Lanvoza.SalesManagement.Components.RegionInfo;
 
 
 namespace Lanvoza.Web.Controls

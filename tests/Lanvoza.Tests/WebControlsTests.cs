@@ -31,5 +31,25 @@ namespace Lanvoza.Tests
             Assert.Equal("Desc", CustomGridView.NextSortOrder("Price", "Asc", "Price"));
             Assert.Equal("Desc", CustomGridView.NextSortOrder("Price", "Asc", "Name"));
         }
+            [Fact]
+        public void InstallerCurrencyDefaultsToYuanAndGivesTheChosenSymbol()
+        {
+            SupportedCurrencyDropDownList currencies = new SupportedCurrencyDropDownList();
+            Assert.Equal("CNY", currencies.SelectedValue);
+            Assert.Equal("人民币", currencies.SelectedItem.Text);
+            Assert.Equal("￥", currencies.SelectedCurrencySymbol);
+            currencies.SelectedValue = "USD";
+            Assert.Equal("$", currencies.SelectedCurrencySymbol);
+        }
+
+        [Theory]
+        [InlineData("/Storage/a.jpg", "/shop", "/shop/Storage/a.jpg")]
+        [InlineData("/shop/Storage/a.jpg", "/shop", "/shop/Storage/a.jpg")]
+        [InlineData("/Storage/a.jpg", "", "/Storage/a.jpg")]
+        [InlineData("http://img.example/a.jpg", "/shop", "http://img.example/a.jpg")]
+        public void StoredImageUrlsFollowTheSiteFolder(string imageUrl, string applicationPath, string expected)
+        {
+            Assert.Equal(expected, Common_Image.ResolveImageUrl(imageUrl, applicationPath));
+        }
     }
 }
