@@ -7,7 +7,7 @@ namespace Lanvoza.SqlCommonDataProvider
     using System.Data.Common;
     using System.Text;
     using Lanvoza.Common;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
     using System.Data.SqlClient;
     /// <summary>
     /// Microsoft Sql Server 数据库在线订单数据访问类

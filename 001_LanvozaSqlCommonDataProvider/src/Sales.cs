@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Text;
 using Lanvoza.Common;
-using Lanvoza.Enumerations;
-using Lanvoza.SqlCoreDataProvider;
+using Lanvoza.SystemServices;
+using Lanvoza.CoreService.Data;
 using Lanvoza.SqlCommonDataProvider;
 
 namespace Lanvoza.SqlCommonDataProvider

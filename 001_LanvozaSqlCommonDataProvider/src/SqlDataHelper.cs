@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using Lanvoza.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Text.RegularExpressions;
-using Lanvoza.SqlCoreDataProvider;
+using Lanvoza.CoreService.Data;
 using System.Globalization;
 
 namespace Lanvoza.SqlCommonDataProvider

@@ -1,6 +1,8 @@
 namespace Lanvoza.SqlCommonDataProvider
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
+    using UserStatus = Lanvoza.SystemServices.UserAccountStatus;
+    using ManagerQuery = Lanvoza.Common.ManagerQuery;
     using Lanvoza.CoreService.Data;
     using Lanvoza.Common;
     using System;

@@ -1,9 +1,9 @@
 namespace Lanvoza.Business
 {
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.Configuration;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices.Configuration;
+    using Lanvoza.SystemServices;
     using System;
     using System.Collections;
     using System.Collections.Generic;

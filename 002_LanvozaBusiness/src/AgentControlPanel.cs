@@ -1,13 +1,14 @@
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.Messages;
+using Lanvoza.SystemServices;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Business

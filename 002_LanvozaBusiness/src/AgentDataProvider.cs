@@ -1,8 +1,8 @@
 namespace Lanvoza.Business
 {
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.Configuration;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices.Configuration;
     using System;
     using System.Data;
 

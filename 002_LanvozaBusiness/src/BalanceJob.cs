@@ -1,6 +1,6 @@
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 using System.Xml;
 
 namespace Lanvoza.Business
@@ -32,7 +32,7 @@ namespace Lanvoza.Business
                         balanceDetails.UserId = item.UserId; //会员Id
                         balanceDetails.Payer = item.UserId; //付款人ID
                         balanceDetails.TradeDate = item.TradeTime; //交易时间
-                        balanceDetails.VerifyCode = Security.Cryptographer.CreateHash(balance.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                        balanceDetails.VerifyCode = Lanvoza.SystemServices.Cryptographer.CreateHash(balance.ToString(System.Globalization.CultureInfo.InvariantCulture));
                         MemberDataProvider.Instance().InsertBalanceDetail(balanceDetails);
                     }
                     //删除冻结表内的数据

@@ -1,6 +1,6 @@
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 using System.Xml;
 
 namespace Lanvoza.Business

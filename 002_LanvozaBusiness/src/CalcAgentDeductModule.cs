@@ -1,7 +1,7 @@
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Globalization;
 using System.Xml;

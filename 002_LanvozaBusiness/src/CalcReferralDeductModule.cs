@@ -1,8 +1,8 @@
 namespace Lanvoza.Business
 {
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Xml;

@@ -4,10 +4,11 @@ using System.Data;
 using System.Net.Mail;
 using System.Security.Cryptography;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.Messages;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business
 {
@@ -119,9 +120,9 @@ namespace Lanvoza.Business
 			}
 			PaymentModeActionStatus status = PaymentModeActionStatus.UnknowError;
 			IList<PaymentModeInfo> paymentModes = null;
-			Lanvoza.CoreService.User currentuser = HiContext.Current.User;
+			Lanvoza.SystemServices.User currentuser = HiContext.Current.User;
 			paymentModes = GetPaymentModes();
-			if (paymentModes.Count >= Lanvoza.CoreService.HiContext.Current.SiteSettings.MemberPaymentModeQuantity)
+			if (paymentModes.Count >= Lanvoza.SystemServices.HiContext.Current.SiteSettings.MemberPaymentModeQuantity)
 			{
 				return PaymentModeActionStatus.PaymentQuantityLimit;
 			}
@@ -142,7 +143,7 @@ namespace Lanvoza.Business
 				return PaymentModeActionStatus.UnknowError;
 			}
 			PaymentModeActionStatus status = PaymentModeActionStatus.UnknowError;
-			Lanvoza.CoreService.User currentuser = HiContext.Current.User;
+			Lanvoza.SystemServices.User currentuser = HiContext.Current.User;
 			EncryptPaymentMode(paymentMode);
 			status = AccountDataProvider.Instance().CreateUpdateDeletePaymentMode(paymentMode, DataProviderAction.Update);
 			
@@ -153,7 +154,7 @@ namespace Lanvoza.Business
 		{
 			PaymentModeActionStatus status = PaymentModeActionStatus.UnknowError;
 			PaymentModeInfo paymentMode = GetPaymentMode(modeId);
-			Lanvoza.CoreService.User currentuser = HiContext.Current.User;
+			Lanvoza.SystemServices.User currentuser = HiContext.Current.User;
 			status = AccountDataProvider.Instance().CreateUpdateDeletePaymentMode(paymentMode, DataProviderAction.Delete);
 			
 			return status == PaymentModeActionStatus.Success;
@@ -161,7 +162,7 @@ namespace Lanvoza.Business
 
 		public static IList<PaymentModeInfo> GetPaymentModes()
 		{
-			return AccountDataProvider.Instance().GetPaymentModes(Lanvoza.CoreService.HiContext.Current.User.UserId);
+			return AccountDataProvider.Instance().GetPaymentModes(Lanvoza.SystemServices.HiContext.Current.User.UserId);
 		}
 
 		public static PaymentModeInfo GetPaymentMode(int modeId)
@@ -180,22 +181,22 @@ namespace Lanvoza.Business
 
 			if (!string.IsNullOrEmpty(paymentMode.SecretKey))
 			{
-				paymentMode.SecretKey = Lanvoza.CoreService.Security.Cryptographer.EncryptSymmetric(paymentMode.SecretKey);
+				paymentMode.SecretKey = Lanvoza.SystemServices.Cryptographer.EncryptSymmetric(paymentMode.SecretKey);
 			}
 
 			if (!string.IsNullOrEmpty(paymentMode.SecondKey))
 			{
-				paymentMode.SecondKey = Lanvoza.CoreService.Security.Cryptographer.EncryptSymmetric(paymentMode.SecondKey);
+				paymentMode.SecondKey = Lanvoza.SystemServices.Cryptographer.EncryptSymmetric(paymentMode.SecondKey);
 			}
 
 			if (!string.IsNullOrEmpty(paymentMode.Password))
 			{
-				paymentMode.Password = Lanvoza.CoreService.Security.Cryptographer.EncryptSymmetric(paymentMode.Password);
+				paymentMode.Password = Lanvoza.SystemServices.Cryptographer.EncryptSymmetric(paymentMode.Password);
 			}
 
 			if (!string.IsNullOrEmpty(paymentMode.Partner))
 			{
-				paymentMode.Partner = Lanvoza.CoreService.Security.Cryptographer.EncryptSymmetric(paymentMode.Partner);
+				paymentMode.Partner = Lanvoza.SystemServices.Cryptographer.EncryptSymmetric(paymentMode.Partner);
 			}
 			
 		}
@@ -209,22 +210,22 @@ namespace Lanvoza.Business
 
 			if (!string.IsNullOrEmpty(paymentMode.SecretKey))
 			{
-				paymentMode.SecretKey = Lanvoza.CoreService.Security.Cryptographer.DecryptSymmetric(paymentMode.SecretKey);
+				paymentMode.SecretKey = Lanvoza.SystemServices.Cryptographer.DecryptSymmetric(paymentMode.SecretKey);
 			}
 
 			if (!string.IsNullOrEmpty(paymentMode.SecondKey))
 			{
-				paymentMode.SecondKey = Lanvoza.CoreService.Security.Cryptographer.DecryptSymmetric(paymentMode.SecondKey);
+				paymentMode.SecondKey = Lanvoza.SystemServices.Cryptographer.DecryptSymmetric(paymentMode.SecondKey);
 			}
 
 			if (!string.IsNullOrEmpty(paymentMode.Password))
 			{
-				paymentMode.Password = Lanvoza.CoreService.Security.Cryptographer.DecryptSymmetric(paymentMode.Password);
+				paymentMode.Password = Lanvoza.SystemServices.Cryptographer.DecryptSymmetric(paymentMode.Password);
 			}
 
 			if (!string.IsNullOrEmpty(paymentMode.Partner))
 			{
-				paymentMode.Partner = Lanvoza.CoreService.Security.Cryptographer.DecryptSymmetric(paymentMode.Partner);
+				paymentMode.Partner = Lanvoza.SystemServices.Cryptographer.DecryptSymmetric(paymentMode.Partner);
 			}
 		}
 
@@ -272,7 +273,7 @@ namespace Lanvoza.Business
 				Provider defaultProvider = (Provider)config.Providers["DataHelperProvider"];
 				using (System.Data.Common.DbConnection myConnection = DataHelperProvider.Instance(defaultProvider).Database.CreateConnection())
 				{
-					Lanvoza.CoreService.User currentuser = HiContext.Current.User;
+					Lanvoza.SystemServices.User currentuser = HiContext.Current.User;
 					myConnection.Open();
 					System.Data.Common.DbTransaction myTrans = myConnection.BeginTransaction();
 					try
@@ -332,7 +333,7 @@ namespace Lanvoza.Business
 				Provider defaultProvider = (Provider)config.Providers["DataHelperProvider"];
 				using (System.Data.Common.DbConnection myConnection = DataHelperProvider.Instance(defaultProvider).Database.CreateConnection())
 				{
-					Lanvoza.CoreService.User currentuser = HiContext.Current.User;
+					Lanvoza.SystemServices.User currentuser = HiContext.Current.User;
 					myConnection.Open();
 					System.Data.Common.DbTransaction myTrans = myConnection.BeginTransaction();
 					try
@@ -394,7 +395,7 @@ namespace Lanvoza.Business
 			string statusCode = Order.GetCurrentOrderStatu(order.OrderId);
 			if (StatusToActionMapper.IsAllowBuyerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), statusCode), OrderActions.BUYER_PAY) && AccountDataProvider.Instance().PayForOrder(order))
 			{
-				if (!string.IsNullOrEmpty(Lanvoza.CoreService.HiContext.Current.SiteSettings.AdminEmailAddress))
+				if (!string.IsNullOrEmpty(Lanvoza.SystemServices.HiContext.Current.SiteSettings.AdminEmailAddress))
 				{
 					MailMessage message = BizEmails.OrderPay("OrderPay", order);
 					Emails.EnqueuEmail(message);
@@ -414,7 +415,7 @@ namespace Lanvoza.Business
 				if (result)
 				{
 					OrderInfo orderInfo = OrderDataProvider.Instance().GetOrderInfo(orderId);
-					if (!string.IsNullOrEmpty(Lanvoza.CoreService.HiContext.Current.SiteSettings.AdminEmailAddress))
+					if (!string.IsNullOrEmpty(Lanvoza.SystemServices.HiContext.Current.SiteSettings.AdminEmailAddress))
 					{
 						MailMessage message = BizEmails.OrderPay("OrderPay", orderInfo);
 						Emails.EnqueuEmail(message);

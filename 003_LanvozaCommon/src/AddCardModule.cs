@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Xml;
 
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

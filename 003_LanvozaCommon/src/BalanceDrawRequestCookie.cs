@@ -1,5 +1,5 @@
 using System.Web;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 namespace Lanvoza.Common

@@ -2,9 +2,9 @@ namespace Lanvoza.Common
 {
     using System.Globalization;
     using System.Web;
-    using Lanvoza.APIs.Payment;
-    using Lanvoza.Configuration;
-    using Lanvoza.CoreService;
+    using Lanvoza.API.Payment;
+    using Lanvoza.SystemServices.Configuration;
+    using Lanvoza.SystemServices;
 
     public class BankRequest : PaymentRequest
     {

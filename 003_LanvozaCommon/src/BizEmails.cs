@@ -1,6 +1,8 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Messages;
+    using EmailTemplateProvider = Lanvoza.SystemServices.EmailQueueProvider;
     using System;
     using System.Globalization;
     using System.Net.Mail;

@@ -1,7 +1,7 @@
 using System;
 using System.Data.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Configuration;
 
 namespace Lanvoza.Common
 {

@@ -1,6 +1,6 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
 
     /// <summary>
     /// Coupon search filter. Either bound and Name may be left null. Nothing here checks that

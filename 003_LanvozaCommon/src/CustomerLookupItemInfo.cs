@@ -1,5 +1,5 @@
 using std=System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using IList=System.Collections.IList;
 using FieldInfo=System.Reflection.FieldInfo;
 using BindingFlags=System.Reflection.BindingFlags;

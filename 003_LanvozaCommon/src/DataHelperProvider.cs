@@ -1,7 +1,7 @@
 using System;
 using System.Data;
-using Lanvoza.CoreService;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Configuration;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

@@ -1,9 +1,9 @@
 using System;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {
-	public class ManagerQuery : Lanvoza.CoreService.Pagination
+	public class ManagerQuery : Lanvoza.SystemServices.Pagination
 	{
 
 		private string searchText = string.Empty;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

@@ -2,9 +2,9 @@ using System;
 using System.Collections;
 using System.Data.Common;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
-using Lanvoza.Configuration;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

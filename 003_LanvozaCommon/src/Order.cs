@@ -1,8 +1,8 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System.Collections.Generic;
     using System.Globalization;
     using System.Web;
@@ -295,7 +295,7 @@ namespace Lanvoza.Common
             string orderId = string.Empty;
             bool bln_result_val = false;
             //创建订单事务
-            using (System.Data.Common.DbConnection conn = DataHelperProvider.Instance((Lanvoza.Configuration.Provider)Lanvoza.Configuration.HiConfiguration.GetConfig().Providers["DataHelperProvider"]).Database.CreateConnection())
+            using (System.Data.Common.DbConnection conn = DataHelperProvider.Instance((Lanvoza.SystemServices.Configuration.Provider)Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig().Providers["DataHelperProvider"]).Database.CreateConnection())
             {
                 conn.Open();
                 // Line items, gifts and options are all written under this one transaction, so
@@ -343,7 +343,7 @@ namespace Lanvoza.Common
         {
             string orderId = string.Empty;
             //创建订单事务
-            using (System.Data.Common.DbConnection conn = DataHelperProvider.Instance((Lanvoza.Configuration.Provider)Lanvoza.Configuration.HiConfiguration.GetConfig().Providers["DataHelperProvider"]).Database.CreateConnection())
+            using (System.Data.Common.DbConnection conn = DataHelperProvider.Instance((Lanvoza.SystemServices.Configuration.Provider)Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig().Providers["DataHelperProvider"]).Database.CreateConnection())
             {
                 conn.Open();
                 // Same single-transaction rule as CreateOrder: every insert below shares trans and

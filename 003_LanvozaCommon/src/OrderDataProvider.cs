@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Data.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Configuration;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

@@ -1,4 +1,4 @@
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 using System;
 using System.Collections.Generic;
 namespace Lanvoza.Common

@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {
@@ -23,7 +23,7 @@ namespace Lanvoza.Common
             this.creatorUserId = creatorUserId;
         }
 
-        public Lanvoza.CoreService.Pagination Page
+        public Lanvoza.SystemServices.Pagination Page
         {
             get { return page; }
             set { page = value; }

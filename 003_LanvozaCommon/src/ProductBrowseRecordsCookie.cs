@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Web;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

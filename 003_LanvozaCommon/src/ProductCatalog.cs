@@ -1,6 +1,6 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -44,7 +44,7 @@ namespace Lanvoza.Common
         /// RecordTable.Records：品牌信息列表
         /// RecordTable.Counts：满足条件的品牌总数
         /// </returns>
-        public abstract Lanvoza.CoreService.RecordTable GetBrandCategories(Lanvoza.CoreService.Pagination pagin);
+        public abstract Lanvoza.SystemServices.RecordTable GetBrandCategories(Lanvoza.SystemServices.Pagination pagin);
 
         /// <summary>
         /// 查询给定品牌下是否有商品
@@ -61,7 +61,7 @@ namespace Lanvoza.Common
         /// Lanvoza.CoreService.RecordTable.Records:商品列表
         /// Lanvoza.CoreService.RecordTable.Tables[1]:满足条件的商品总数
         /// </returns>
-        public abstract Lanvoza.CoreService.RecordTable GetProductToCreateOrder(Lanvoza.Common.ProductQuery query);
+        public abstract Lanvoza.SystemServices.RecordTable GetProductToCreateOrder(Lanvoza.Common.ProductQuery query);
 
         /// <summary>
         /// 查询赠品信息
@@ -155,7 +155,7 @@ namespace Lanvoza.Common
         /// Lanvoza.CoreService.RecordTable.Records:商品列表
         /// Lanvoza.CoreService.RecordTable.Tables[1]:满足条件的商品总数
         /// </returns>
-        public abstract Lanvoza.CoreService.RecordTable GetProducts(ProductQuery query);
+        public abstract Lanvoza.SystemServices.RecordTable GetProducts(ProductQuery query);
 
         /// <summary>
         /// 查询商品图标
@@ -372,7 +372,7 @@ namespace Lanvoza.Common
         /// Tables[0]:评论
         /// Tables[1]:回复
         /// </remarks>
-        public abstract Lanvoza.CoreService.RecordTable GetProductReviews(int productId, Lanvoza.CoreService.Pagination page);
+        public abstract Lanvoza.SystemServices.RecordTable GetProductReviews(int productId, Lanvoza.SystemServices.Pagination page);
 
         /// <summary>
         /// 查询商品评论和回复
@@ -481,7 +481,7 @@ namespace Lanvoza.Common
         /// </summary>
         /// <param name="dataProvider"></param>
         /// <returns></returns>
-        public static ProductCatalogDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static ProductCatalogDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             // Checked first because the provider's Name is the cache key below.
             if (dataProvider == null)
@@ -491,15 +491,15 @@ namespace Lanvoza.Common
             // Instances are cached by provider Name, so two Provider objects with the same Name
             // share one instance. The as cast yields null when the entry under that name is
             // missing or of another type, and in both cases a new instance is built.
-            ProductCatalogDataProvider dataProvider2 = Lanvoza.CoreService.HiCache.Get(dataProvider.Name) as ProductCatalogDataProvider;
+            ProductCatalogDataProvider dataProvider2 = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as ProductCatalogDataProvider;
             if (dataProvider2 == null)
             {
                 // Built through Invoke, whereas the default instance comes from CreateInstance.
-                dataProvider2 = (Lanvoza.CoreService.DataProviders.Invoke(dataProvider) as ProductCatalogDataProvider);
+                dataProvider2 = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as ProductCatalogDataProvider);
                 // Stored under the key read above, so later calls with this name skip creation. If
                 // Invoke returned an object of another type, the value passed here is null and
                 // every later call tries creation again.
-                Lanvoza.CoreService.HiCache.Max(dataProvider.Name, dataProvider2);
+                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, dataProvider2);
             }
             return dataProvider2;
         }
@@ -511,11 +511,11 @@ namespace Lanvoza.Common
         {
             // Configuration is read only during type initialization, so changes made after first
             // use never reach the default instance.
-            Lanvoza.Configuration.HiConfiguration config = Lanvoza.Configuration.HiConfiguration.GetConfig();
-            Lanvoza.Configuration.Provider p = (Lanvoza.Configuration.Provider)config.Providers[ProductCatalogDataProvider.ProductCatalogDataProviderName];
+            Lanvoza.SystemServices.Configuration.HiConfiguration config = Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig();
+            Lanvoza.SystemServices.Configuration.Provider p = (Lanvoza.SystemServices.Configuration.Provider)config.Providers[ProductCatalogDataProvider.ProductCatalogDataProviderName];
             // A configured type that does not derive from this class gives null here rather than
             // an exception.
-            ProductCatalogDataProvider._defaultInstance = (Lanvoza.CoreService.DataProviders.CreateInstance(p) as ProductCatalogDataProvider);
+            ProductCatalogDataProvider._defaultInstance = (Lanvoza.SystemServices.DataProviders.CreateInstance(p) as ProductCatalogDataProvider);
         }
 
 
@@ -571,7 +571,7 @@ namespace Lanvoza.Common
                 // values stored only in the XML are silently lost when it is malformed.
                 try
                 {
-                    product = Lanvoza.CoreService.Serializer.ConvertToObject(arrtibuteStr, typeof(ProductInfo)) as ProductInfo;
+                    product = Lanvoza.SystemServices.Serializer.ConvertToObject(arrtibuteStr, typeof(ProductInfo)) as ProductInfo;
                 }
                 catch
                 {

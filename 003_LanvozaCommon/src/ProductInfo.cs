@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Common
 {
 

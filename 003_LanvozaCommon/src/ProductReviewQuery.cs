@@ -1,6 +1,6 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
 
     public class ProductReviewQuery
     {

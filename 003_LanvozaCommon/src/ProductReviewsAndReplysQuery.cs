@@ -1,6 +1,6 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
 
     /// <summary>
     /// Filter for reviews together with their replies. ReviewType is the enum's zero value unless

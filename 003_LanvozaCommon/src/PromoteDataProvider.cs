@@ -167,7 +167,7 @@ namespace Lanvoza.Common
         /// </summary>
         /// <param name="dataProvider"></param>
         /// <returns></returns>
-        public static PromoteDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static PromoteDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             if (dataProvider == null)
             {
@@ -175,13 +175,13 @@ namespace Lanvoza.Common
             }
             // Cache key is the provider Name. The entry is reused only when it is a
             // PromoteDataProvider, and is otherwise rebuilt.
-            PromoteDataProvider dataProvider2 = Lanvoza.CoreService.HiCache.Get(dataProvider.Name) as PromoteDataProvider;
+            PromoteDataProvider dataProvider2 = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as PromoteDataProvider;
             if (dataProvider2 == null)
             {
-                dataProvider2 = (Lanvoza.CoreService.DataProviders.Invoke(dataProvider) as PromoteDataProvider);
+                dataProvider2 = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as PromoteDataProvider);
                 // Kept under the same Name, so subsequent calls skip Invoke. A null result from
                 // the cast is passed on as is.
-                Lanvoza.CoreService.HiCache.Max(dataProvider.Name, dataProvider2);
+                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, dataProvider2);
             }
             return dataProvider2;
         }
@@ -191,12 +191,12 @@ namespace Lanvoza.Common
         /// </summary>
         private static void CreateDefaultCommonProvider()
         {
-            Lanvoza.Configuration.HiConfiguration config = Lanvoza.Configuration.HiConfiguration.GetConfig();
+            Lanvoza.SystemServices.Configuration.HiConfiguration config = Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig();
             // Configuration is read only once, at type initialization.
-            Lanvoza.Configuration.Provider p = (Lanvoza.Configuration.Provider)config.Providers[PromoteDataProvider.PromoteDataProviderName];
+            Lanvoza.SystemServices.Configuration.Provider p = (Lanvoza.SystemServices.Configuration.Provider)config.Providers[PromoteDataProvider.PromoteDataProviderName];
             // A configured type that does not derive from this class yields null rather than an
             // exception.
-            PromoteDataProvider._defaultInstance = (Lanvoza.CoreService.DataProviders.CreateInstance(p) as PromoteDataProvider);
+            PromoteDataProvider._defaultInstance = (Lanvoza.SystemServices.DataProviders.CreateInstance(p) as PromoteDataProvider);
         }
     }
 }

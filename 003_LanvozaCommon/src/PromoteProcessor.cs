@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Data;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

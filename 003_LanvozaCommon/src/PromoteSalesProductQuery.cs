@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {
@@ -10,7 +10,7 @@ namespace Lanvoza.Common
     {
         Pagination page = new Pagination();
 
-        public Lanvoza.CoreService.Pagination Page
+        public Lanvoza.SystemServices.Pagination Page
         {
             get { return page; }
             set { page = value; }

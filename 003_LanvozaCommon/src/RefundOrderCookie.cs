@@ -9,10 +9,10 @@ namespace Lanvoza.Common
 		public static RefundOrderInfo LoadFromCookie()
 		{
 			RefundOrderInfo refundOrderInfo = null;
-			HttpCookie httpCookie = Lanvoza.CoreService.HiContext.Current.Context.Request.Cookies["RefundOrder"];
+			HttpCookie httpCookie = Lanvoza.SystemServices.HiContext.Current.Context.Request.Cookies["RefundOrder"];
 			if (httpCookie != null && !string.IsNullOrEmpty(httpCookie.Value))
 			{
-				refundOrderInfo = (Lanvoza.CoreService.Serializer.ConvertToObject(Lanvoza.CoreService.HiContext.Current.Context.Server.UrlDecode(httpCookie.Value), typeof(RefundOrderInfo)) as RefundOrderInfo);
+				refundOrderInfo = (Lanvoza.SystemServices.Serializer.ConvertToObject(Lanvoza.SystemServices.HiContext.Current.Context.Server.UrlDecode(httpCookie.Value), typeof(RefundOrderInfo)) as RefundOrderInfo);
 			}
 			if (httpCookie == null)
 			{
@@ -35,12 +35,12 @@ namespace Lanvoza.Common
 		}
 		private static void Save(RefundOrderInfo refundOrder)
 		{
-			HttpCookie httpCookie = Lanvoza.CoreService.HiContext.Current.Context.Request.Cookies["RefundOrder"];
+			HttpCookie httpCookie = Lanvoza.SystemServices.HiContext.Current.Context.Request.Cookies["RefundOrder"];
 			if (httpCookie == null)
 			{
 				httpCookie = new HttpCookie("RefundOrder");
 			}
-			httpCookie.Value = HttpContext.Current.Server.UrlEncode(Lanvoza.CoreService.Serializer.ConvertToString(refundOrder));
+			httpCookie.Value = HttpContext.Current.Server.UrlEncode(Lanvoza.SystemServices.Serializer.ConvertToString(refundOrder));
 			HttpContext.Current.Response.Cookies.Add(httpCookie);
 		}
 	}

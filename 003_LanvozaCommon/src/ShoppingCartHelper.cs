@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web;
 
 namespace Lanvoza.Common

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Globalization;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Common
 {

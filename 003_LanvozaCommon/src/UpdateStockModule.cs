@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Xml;
 
 namespace Lanvoza.Common

@@ -1,6 +1,6 @@
 namespace Lanvoza.Common
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
 
     /// <summary>
     /// Filters by product only, with paging. Page starts as a new Pagination rather than null.

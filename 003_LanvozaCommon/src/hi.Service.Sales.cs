@@ -71,7 +71,7 @@ namespace Lanvoza.Common
         /// <param name="priceTemplet">模板</param>
         /// <param name="action">动作</param>
         /// <returns></returns>
-        public abstract PriceTempletActionStatus CreateUpdateDeletePriceTemplet(PriceTempletInfo priceTemplet, Lanvoza.Enumerations.DataProviderAction action);
+        public abstract PriceTempletActionStatus CreateUpdateDeletePriceTemplet(PriceTempletInfo priceTemplet, Lanvoza.SystemServices.DataProviderAction action);
 
         /// <summary>
         /// 删除商品价格模版
@@ -88,7 +88,7 @@ namespace Lanvoza.Common
         /// Lanvoza.CoreService.RecordTable.Records:满足条件的价格模版列表
         /// Lanvoza.CoreService.RecordTable.Count:满足条件的价格模版总数
         /// </returns>
-        public abstract Lanvoza.CoreService.RecordTable GetPriceTemplets(PriceTempletQuery query);
+        public abstract Lanvoza.SystemServices.RecordTable GetPriceTemplets(PriceTempletQuery query);
 
         /// <summary>
         /// 查询价格模版
@@ -114,7 +114,7 @@ namespace Lanvoza.Common
         /// Lanvoza.CoreService.RecordTable.Records:满足条件的模版价格列表
         /// Lanvoza.CoreService.RecordTable.Count:满足条件的模版价格总数
         /// </returns>
-        public abstract Lanvoza.CoreService.RecordTable GetProductTempletPriceSettings(int templetId, ProductQuery query);
+        public abstract Lanvoza.SystemServices.RecordTable GetProductTempletPriceSettings(int templetId, ProductQuery query);
 
         /// <summary>
         /// 保存商品模板价格设置
@@ -149,7 +149,7 @@ namespace Lanvoza.Common
         /// Lanvoza.CoreService.RecordTable.Records:满足条件的会员价格列表
         /// Lanvoza.CoreService.RecordTable.Count:满足条件的会员价格总数
         /// </returns>
-        public abstract Lanvoza.CoreService.RecordTable GetProductMemberPriceSettings(int rankId, ProductQuery query);
+        public abstract Lanvoza.SystemServices.RecordTable GetProductMemberPriceSettings(int rankId, ProductQuery query);
 
         /// <summary>
         /// 保存商品会员价格设置
@@ -237,7 +237,7 @@ namespace Lanvoza.Common
         /// </summary>
         /// <param name="dataProvider"></param>
         /// <returns></returns>
-        public static SalesDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static SalesDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             // The provider's Name is the cache key, so a null provider is rejected before any
             // lookup.
@@ -248,14 +248,14 @@ namespace Lanvoza.Common
             // Instances are shared per provider Name. Two Provider objects with the same Name get
             // the same instance even if their other settings differ. An entry of another type
             // under that name yields null and triggers creation.
-            SalesDataProvider dataProvider2 = Lanvoza.CoreService.HiCache.Get(dataProvider.Name) as SalesDataProvider;
+            SalesDataProvider dataProvider2 = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as SalesDataProvider;
             if (dataProvider2 == null)
             {
                 // Created through Invoke, not CreateInstance as the default instance is.
-                dataProvider2 = (Lanvoza.CoreService.DataProviders.Invoke(dataProvider) as SalesDataProvider);
+                dataProvider2 = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as SalesDataProvider);
                 // Stored under the key read above. When the created object is not a
                 // SalesDataProvider, null is passed here and each later call repeats the creation.
-                Lanvoza.CoreService.HiCache.Max(dataProvider.Name, dataProvider2);
+                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, dataProvider2);
             }
             return dataProvider2;
         }
@@ -267,11 +267,11 @@ namespace Lanvoza.Common
         {
             // Read at type initialization only, so later configuration changes do not affect the
             // default instance.
-            Lanvoza.Configuration.HiConfiguration config = Lanvoza.Configuration.HiConfiguration.GetConfig();
-            Lanvoza.Configuration.Provider p = (Lanvoza.Configuration.Provider)config.Providers[SalesDataProvider.SalesDataProviderName];
+            Lanvoza.SystemServices.Configuration.HiConfiguration config = Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig();
+            Lanvoza.SystemServices.Configuration.Provider p = (Lanvoza.SystemServices.Configuration.Provider)config.Providers[SalesDataProvider.SalesDataProviderName];
             // A configured type that does not derive from this class gives null here instead of an
             // exception.
-            SalesDataProvider._defaultInstance = (Lanvoza.CoreService.DataProviders.CreateInstance(p) as SalesDataProvider);
+            SalesDataProvider._defaultInstance = (Lanvoza.SystemServices.DataProviders.CreateInstance(p) as SalesDataProvider);
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System.Web;
 using System.Globalization;

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Collections;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Backstage
 {
     /// <summary>
@@ -48,7 +48,7 @@ namespace Lanvoza.Backstage
         /// </summary>
         /// <param name="dataProvider">文章类配置文件对象</param>
         /// <returns>文章类</returns>
-        public static ArticleManagerDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static ArticleManagerDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             if (dataProvider == null)
                 throw new ArgumentNullException("dataProvider");
@@ -111,7 +111,7 @@ namespace Lanvoza.Backstage
         #endregion
 
         #region 帮助分类
-        public abstract Lanvoza.Common.HelpActionStatus CreateUpdateDeleteHelpCategory(Lanvoza.Common.HelpCategoryInfo helpCategory, Lanvoza.Enumerations.DataProviderAction action);
+        public abstract Lanvoza.Common.HelpActionStatus CreateUpdateDeleteHelpCategory(Lanvoza.Common.HelpCategoryInfo helpCategory, Lanvoza.SystemServices.DataProviderAction action);
 
         public abstract Lanvoza.Common.HelpCategoryInfo GetHelpCategory(int categoryId);
         #endregion

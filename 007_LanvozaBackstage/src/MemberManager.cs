@@ -1,9 +1,10 @@
 namespace Lanvoza.Backstage
 {
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
+    using Lanvoza.SystemServices;
+    using ManagerQuery = Lanvoza.Common.ManagerQuery;
+    using Lanvoza.SystemServices;
     using Lanvoza.Common;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
     using System.Collections;
     using System.Collections.Generic;
     using System.Globalization;

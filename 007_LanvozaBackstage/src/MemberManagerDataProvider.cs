@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
+using ManagerQuery = Lanvoza.Common.ManagerQuery;
 using System.Collections;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 
 
 
@@ -52,7 +53,7 @@ namespace Lanvoza.Backstage
         /// </summary>
         /// <param name="dataProvider">会员类配置文件对象</param>
         /// <returns>会员类</returns>
-        public static MemberManagerDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static MemberManagerDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             if (dataProvider == null)
                 throw new ArgumentNullException("dataProvider");

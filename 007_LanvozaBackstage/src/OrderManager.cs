@@ -5,9 +5,10 @@ namespace Lanvoza.Backstage {
     using System.Net.Mail;
     using System.Web;
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Messages;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
 
     /// <summary>
     /// Static-only class, and the private constructor keeps it from being instantiated. Each order

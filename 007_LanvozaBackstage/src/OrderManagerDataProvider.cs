@@ -1,9 +1,9 @@
 using System;
 using System.Data;
 
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 
 namespace Lanvoza.Backstage
 {
@@ -47,7 +47,7 @@ namespace Lanvoza.Backstage
         /// </summary>
         /// <param name="dataProvider">配置信息</param>
         /// <returns>订单数据提供者</returns>
-        public static OrderManagerDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static OrderManagerDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             // Checked before the cache lookup, because dataProvider.Name is the cache key.
             if (dataProvider == null)

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Web;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Ent = Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data;
@@ -1647,7 +1647,7 @@ namespace Lanvoza.Backstage
         }
 
 
-        public static Lanvoza.CoreService.RecordSet<Int32, GiftInfo> SearchGift(GiftQuery query)
+        public static Lanvoza.SystemServices.RecordSet<Int32, GiftInfo> SearchGift(GiftQuery query)
         {
             return ProductManagerDataProvider.Instance().SearchGift(query);
         }

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage
 {
@@ -55,7 +55,7 @@ namespace Lanvoza.Backstage
         /// </summary>
         /// <param name="dataProvider">商品类配置文件对象</param>
         /// <returns>商品类</returns>
-        public static ProductManagerDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static ProductManagerDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             // Rejected before the cache lookup, since dataProvider.Name is the cache key.
             if (dataProvider == null)

@@ -1,6 +1,7 @@
 namespace Lanvoza.Backstage
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Messages;
     using Lanvoza.Common;
     using System.Data.Common;
 

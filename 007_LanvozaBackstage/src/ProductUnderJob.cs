@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 
 namespace Lanvoza.Backstage
 {

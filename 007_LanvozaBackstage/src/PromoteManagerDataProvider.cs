@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 using System.Collections;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Backstage
 {
     /// <summary>
@@ -49,7 +49,7 @@ namespace Lanvoza.Backstage
         /// </summary>
         /// <param name="dataProvider">促销类配置文件对象</param>
         /// <returns>促销类</returns>
-        public static PromoteManagerDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static PromoteManagerDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             if (dataProvider == null)
                 throw new ArgumentNullException("dataProvider");

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Collections;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Backstage
@@ -53,7 +53,7 @@ namespace Lanvoza.Backstage
         /// </summary>
         /// <param name="dataProvider">销售类配置文件对象</param>
         /// <returns>销售类</returns>
-        public static SalesManagerDataProvider Instance(Lanvoza.Configuration.Provider dataProvider)
+        public static SalesManagerDataProvider Instance(Lanvoza.SystemServices.Configuration.Provider dataProvider)
         {
             // Checked first, because dataProvider.Name is used as the cache key.
             if (dataProvider == null)

@@ -2,8 +2,9 @@ namespace Lanvoza.SqlBackstageDataProvider
 {
     using Lanvoza.Backstage;
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
+    using SortAction = Lanvoza.Backstage.SortAction;
+    using Lanvoza.SystemServices;
     using Lanvoza.SqlCommonDataProvider;
     using System;
     using System.Collections.Generic;

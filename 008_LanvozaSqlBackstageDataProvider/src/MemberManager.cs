@@ -6,8 +6,9 @@ using System.Data.Common;
 using System.Globalization;
 using Lanvoza.Backstage;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using ManagerQuery = Lanvoza.Common.ManagerQuery;
+using Lanvoza.SystemServices;
 using Lanvoza.SqlCommonDataProvider;
 
 namespace Lanvoza.SqlBackstageDataProvider

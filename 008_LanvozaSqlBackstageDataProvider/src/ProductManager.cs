@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using Lanvoza.Backstage;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.SqlCommonDataProvider;
 namespace Lanvoza.SqlBackstageDataProvider
 {
@@ -13,7 +13,8 @@ namespace Lanvoza.SqlBackstageDataProvider
     using System.Data;
     using System.Data.Common;
     using Lanvoza.Common;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
+    using SortAction = Lanvoza.Backstage.SortAction;
     using Microsoft.Practices.EnterpriseLibrary.Data;
 
 

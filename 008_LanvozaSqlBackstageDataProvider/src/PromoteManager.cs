@@ -5,8 +5,8 @@ using System.Data.Common;
 using System.Globalization;
 using Lanvoza.Backstage;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.SqlCommonDataProvider;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 

@@ -5,8 +5,9 @@ using System.Data.Common;
 using System.Text;
 using Lanvoza.Backstage;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using SortAction = Lanvoza.Backstage.SortAction;
+using Lanvoza.SystemServices;
 using Lanvoza.SqlCommonDataProvider;
 
 namespace Lanvoza.SqlBackstageDataProvider

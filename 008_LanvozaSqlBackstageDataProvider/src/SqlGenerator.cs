@@ -3,7 +3,9 @@ using System.Data.Common;
 using System.Globalization;
 using System.Text;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
+using UserStatus = Lanvoza.SystemServices.UserAccountStatus;
+using ManagerQuery = Lanvoza.Common.ManagerQuery;
 using Lanvoza.CoreService.Data;
 
 namespace Lanvoza.SqlBackstageDataProvider

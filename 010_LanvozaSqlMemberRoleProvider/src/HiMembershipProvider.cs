@@ -17,7 +17,7 @@ namespace Lanvoza.SqlMemberRoleProvider
         {
             get
             {
-                return (Lanvoza.CoreService.HiContext.Current.SiteSettings.ApplicationName ?? base.ApplicationName);
+                return (Lanvoza.SystemServices.HiContext.Current.SiteSettings.ApplicationName ?? base.ApplicationName);
             }
             set
             {

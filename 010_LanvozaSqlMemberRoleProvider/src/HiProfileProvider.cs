@@ -15,7 +15,7 @@ namespace Lanvoza.SqlMemberRoleProvider
         {
             get
             {
-                return (Lanvoza.CoreService.HiContext.Current.SiteSettings.ApplicationName ?? base.ApplicationName);
+                return (Lanvoza.SystemServices.HiContext.Current.SiteSettings.ApplicationName ?? base.ApplicationName);
             }
             // This changes only the configured fallback; while the site supplies a name, the
             // getter ignores the assigned value.

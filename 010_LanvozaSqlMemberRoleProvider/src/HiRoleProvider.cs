@@ -17,7 +17,7 @@ namespace Lanvoza.SqlMemberRoleProvider
             {
                 // Same expression as the membership and profile providers, so a site's roles and
                 // users share one application name.
-                return (Lanvoza.CoreService.HiContext.Current.SiteSettings.ApplicationName ?? base.ApplicationName);
+                return (Lanvoza.SystemServices.HiContext.Current.SiteSettings.ApplicationName ?? base.ApplicationName);
             }
             set
             {

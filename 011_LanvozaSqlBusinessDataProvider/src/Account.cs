@@ -1,9 +1,9 @@
 namespace Lanvoza.SqlBusinessDataProvider
 {
     using Lanvoza.Business;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using Lanvoza.SqlCommonDataProvider;
     using System;
     using System.Collections;
@@ -1077,9 +1077,9 @@ namespace Lanvoza.SqlBusinessDataProvider
             return inpourRequest;
         }
 
-        public override Lanvoza.CoreService.RecordTable GetOrderCardItem(int userId, Pagination pagin)
+        public override Lanvoza.SystemServices.RecordTable GetOrderCardItem(int userId, Pagination pagin)
         {
-            Lanvoza.CoreService.RecordTable cartCardItem = new Lanvoza.CoreService.RecordTable();
+            Lanvoza.SystemServices.RecordTable cartCardItem = new Lanvoza.SystemServices.RecordTable();
             DbCommand dbCommand = dataHelper.Database.GetStoredProcCommand("sp_OrderCartItem_Get");
             dataHelper.Database.AddInParameter(dbCommand, "PageSize", DbType.Int32, pagin.PageSize);
             dataHelper.Database.AddInParameter(dbCommand, "PageIndex", DbType.Int32, pagin.PageIndex);

@@ -2,7 +2,7 @@ using System.Data;
 using System.Data.Common;
 using Lanvoza.Business;
 using Lanvoza.Common;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 using Lanvoza.SqlCommonDataProvider;
 
 namespace Lanvoza.SqlBusinessDataProvider

@@ -8,6 +8,8 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using Microsoft.Practices.EnterpriseLibrary.Data;
+using Lanvoza.Common.BaseStationService.ServiceAuthorization;
+using Lanvoza.CoreService.Data;
 
 namespace Lanvoza.SystemServices.Data
 {

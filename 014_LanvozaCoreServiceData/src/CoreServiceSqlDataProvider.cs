@@ -8,8 +8,8 @@ using System.Text;
 using System.Web;
 using System.Web.Security;
 using System.Globalization;
-using Lanvoza.CoreService.Core;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices.Core;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
 namespace Lanvoza.CoreService.Data

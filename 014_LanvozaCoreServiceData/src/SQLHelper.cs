@@ -4,7 +4,7 @@ namespace Lanvoza.CoreService.Data
     using System.Data.SqlTypes;
     using System.Globalization;
 
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
 
     using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 

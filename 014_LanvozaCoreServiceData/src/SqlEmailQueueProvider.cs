@@ -8,6 +8,8 @@ namespace Lanvoza.CoreService.Data
     using System.Net.Mail;
     using System.Xml.Serialization;
 
+    using Lanvoza.SystemServices;
+
     using Microsoft.Practices.EnterpriseLibrary.Data;
 
     /// <summary>

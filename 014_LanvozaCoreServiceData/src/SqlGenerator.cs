@@ -6,7 +6,7 @@ namespace Lanvoza.CoreService.Data
     using System.Text;
     using System.Text.RegularExpressions;
 
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
 
     public sealed class SqlGenerator
     {

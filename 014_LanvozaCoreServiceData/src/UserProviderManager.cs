@@ -2,7 +2,7 @@ namespace Lanvoza.CoreService.Data
 {
     using System;
 
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
 
     /// <summary>
     /// Works on one User. Status is set only by a successful Update or Delete; Create leaves it at

@@ -4,7 +4,7 @@ namespace Lanvoza.CoreService.Data
     using System.Data;
     using System.Data.Common;
 
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
 
     using Microsoft.Practices.EnterpriseLibrary.Data;
 

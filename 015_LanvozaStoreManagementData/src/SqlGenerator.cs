@@ -69,7 +69,7 @@ namespace Lanvoza.StoreManagement.Data
             {
                 builder.AppendFormat(" and UserName = '{0}' ", query.SearchText);
             }
-            if (0 != query.UserRank)
+            if (query.UserRank.HasValue)
             {
                 builder.AppendFormat(" and UserRank = {0}", query.UserRank);
             }

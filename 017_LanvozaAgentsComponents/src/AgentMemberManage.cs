@@ -85,7 +85,7 @@ namespace Lanvoza.Agents.Components
             {
                 return MemberRankActionStatus.HaveUsedRank;
             }
-            UserRankInfo ranksInfo = UserRanks.GetUserRank(rankId);
+            UserRankInfo ranksInfo = Lanvoza.SystemServices.UserRanks.GetUserRank(rankId);
             if (ranksInfo.IsDefault)
             {
                 return MemberRankActionStatus.IsDefault;
@@ -107,7 +107,7 @@ namespace Lanvoza.Agents.Components
             UserRankInfo userRank;
             foreach (int rankId in listRankId)
             {
-                userRank = UserRanks.GetUserRank(rankId);
+                userRank = Lanvoza.SystemServices.UserRanks.GetUserRank(rankId);
                 if (MemberManager.GetMemberCount(rankId) <= 0 && !userRank.IsDefault)
                 {
                     CustomerDataProvider.Instance().CreateUpdateDeleteUserRank(userRank, null, DataProviderAction.Delete);

@@ -340,5 +340,74 @@ namespace Lanvoza.Agents.Components
         {
             return AgentDataProvider.Instance().SaveTQServer(subSeitSettings);
          }
+
+		// 在线客服：代理商自己的（UserId 为当前代理商）
+		public static bool AddOnlineServiceItem(OnlineServiceInfo onlineService)
+		{
+			if (onlineService == null)
+			{
+				return false;
+			}
+			onlineService.UserId = HiContext.Current.User.UserId;
+			return StoreManagementProvider.Instance().CreateUpdateDeleteOnlineServiceItem(onlineService, DataProviderAction.Create);
+		}
+
+		public static bool UpdateOnlineServiceItem(OnlineServiceInfo onlineService)
+		{
+			if (onlineService == null)
+			{
+				return false;
+			}
+			onlineService.UserId = HiContext.Current.User.UserId;
+			return StoreManagementProvider.Instance().CreateUpdateDeleteOnlineServiceItem(onlineService, DataProviderAction.Update);
+		}
+
+		/// <summary>
+		/// Only a service item of the current agent is deleted.
+		/// </summary>
+		public static bool DeleteOnlineServiceItem(OnlineServiceInfo onlineService)
+		{
+			if (onlineService == null || GetOnlineServiceItemById(onlineService.ServiceId) == null)
+			{
+				return false;
+			}
+			return StoreManagementProvider.Instance().CreateUpdateDeleteOnlineServiceItem(onlineService, DataProviderAction.Delete);
+		}
+
+		/// <summary>
+		/// The item when it belongs to the current agent, otherwise null.
+		/// </summary>
+		public static OnlineServiceInfo GetOnlineServiceItemById(long serviceId)
+		{
+			OnlineServiceInfo onlineService = StoreManagementProvider.Instance().GetOnlineServiceItemById(serviceId);
+			if (onlineService == null || onlineService.UserId != HiContext.Current.User.UserId)
+			{
+				return null;
+			}
+			return onlineService;
+		}
+
+		public static IList<OnlineServiceInfo> GetOnlineServiceItemList()
+		{
+			return StoreManagementProvider.Instance().GetOnlineServiceItemList(HiContext.Current.User.UserId);
+		}
+
+		// 上移
+		public static void ASCOnlineServiceItemDisplaySequence(long serviceId)
+		{
+			if (GetOnlineServiceItemById(serviceId) != null)
+			{
+				StoreManagementProvider.Instance().UpdateOnlineServiceItemDisplaySequence(serviceId, SortAction.Asc);
+			}
+		}
+
+		// 下移
+		public static void DESCOnlineServiceItemDisplaySequence(long serviceId)
+		{
+			if (GetOnlineServiceItemById(serviceId) != null)
+			{
+				StoreManagementProvider.Instance().UpdateOnlineServiceItemDisplaySequence(serviceId, SortAction.Desc);
+			}
+		}
 	}
 }

@@ -160,7 +160,7 @@ namespace Lanvoza.SystemServices
                 throw new HiException(ExceptionType.SiteSettingSerializationError, "The site settings XML cannot be read.");
             }
             settings.SettingsId = Convert.ToInt32(reader["SettingsId"], System.Globalization.CultureInfo.InvariantCulture);
-            settings.PublicSiteKey = (Guid)reader["SettingsKey"];
+            settings.PublicSiteKey = ToGuid(reader["SettingsKey"]);
             settings.ApplicationName = reader["ApplicationName"] as string;
             return settings;
         }
@@ -171,20 +171,20 @@ namespace Lanvoza.SystemServices
         public static SubSiteSettings PopulateSubSiteSettingsFromDataReader(IDataReader reader)
         {
             SubSiteSettings settings = new SubSiteSettings();
-            settings.UserId = (int)reader["hi_UserId"];
+            settings.UserId = Convert.ToInt32(reader["hi_UserId"], System.Globalization.CultureInfo.InvariantCulture);
             settings.UserName = reader["UserName"] as string;
             if (reader["Agent_Expires"] != DBNull.Value)
             {
-                settings.Expires = (DateTime)reader["Agent_Expires"];
+                settings.Expires = Convert.ToDateTime(reader["Agent_Expires"], System.Globalization.CultureInfo.InvariantCulture);
             }
-            settings.IsUrlBindApproved = (reader["Agent_IsUrlBindApproved"] != DBNull.Value) && (bool)reader["Agent_IsUrlBindApproved"];
+            settings.IsUrlBindApproved = (reader["Agent_IsUrlBindApproved"] != DBNull.Value) && Convert.ToBoolean(reader["Agent_IsUrlBindApproved"], System.Globalization.CultureInfo.InvariantCulture);
             settings.SiteUrl = reader["Agent_SiteUrl"] as string;
             settings.LogoUrl = reader["Agent_LogoUrl"] as string;
             settings.Footer = reader["Agent_Footer"] as string;
             settings.SiteName = reader["Agent_SiteName"] as string;
             settings.SiteDescription = reader["Agent_SiteDescription"] as string;
             settings.Theme = reader["Agent_Theme"] as string;
-            settings.IsShowTQServer = (reader["Agent_IsShowTQServer"] != DBNull.Value) && (bool)reader["Agent_IsShowTQServer"];
+            settings.IsShowTQServer = (reader["Agent_IsShowTQServer"] != DBNull.Value) && Convert.ToBoolean(reader["Agent_IsShowTQServer"], System.Globalization.CultureInfo.InvariantCulture);
             settings.TQServices = reader["Agent_TQServices"] as string;
             settings.OnlineService = reader["Agent_OnlineServices"] as string;
             return settings;
@@ -193,7 +193,7 @@ namespace Lanvoza.SystemServices
         public static Role PopulateRoleFromIDataReader(IDataReader reader)
         {
             Role role = new Role();
-            role.RoleID = (Guid)reader["RoleId"];
+            role.RoleID = ToGuid(reader["RoleId"]);
             role.Name = reader["RoleName"] as string;
             role.Description = reader["Description"] as string;
             return role;
@@ -202,19 +202,19 @@ namespace Lanvoza.SystemServices
         public static UserRankInfo PopupUserRank(IDataReader reader)
         {
             UserRankInfo rank = new UserRankInfo();
-            rank.RankId = (int)reader["RankId"];
+            rank.RankId = Convert.ToInt32(reader["RankId"], System.Globalization.CultureInfo.InvariantCulture);
             rank.Name = reader["Name"] as string;
             rank.Description = reader["Description"] as string;
-            rank.Point = (reader["Point"] == DBNull.Value) ? 0 : (int)reader["Point"];
-            rank.IsDefault = (reader["IsDefault"] != DBNull.Value) && (bool)reader["IsDefault"];
+            rank.Point = (reader["Point"] == DBNull.Value) ? 0 : Convert.ToInt32(reader["Point"], System.Globalization.CultureInfo.InvariantCulture);
+            rank.IsDefault = (reader["IsDefault"] != DBNull.Value) && Convert.ToBoolean(reader["IsDefault"], System.Globalization.CultureInfo.InvariantCulture);
             rank.PriceType = (reader["PriceType"] == DBNull.Value) ? null : Convert.ToString(reader["PriceType"], System.Globalization.CultureInfo.InvariantCulture);
             rank.PriceOperations = reader["PriceOperations"] as string;
-            rank.PriceValue = (reader["PriceValue"] == DBNull.Value) ? 0m : (decimal)reader["PriceValue"];
-            rank.IsAgentRank = (reader["IsAgentRank"] != DBNull.Value) && (bool)reader["IsAgentRank"];
-            rank.IsMemberCreated = (reader["IsMemberCreated"] != DBNull.Value) && (bool)reader["IsMemberCreated"];
+            rank.PriceValue = (reader["PriceValue"] == DBNull.Value) ? 0m : Convert.ToDecimal(reader["PriceValue"], System.Globalization.CultureInfo.InvariantCulture);
+            rank.IsAgentRank = (reader["IsAgentRank"] != DBNull.Value) && Convert.ToBoolean(reader["IsAgentRank"], System.Globalization.CultureInfo.InvariantCulture);
+            rank.IsMemberCreated = (reader["IsMemberCreated"] != DBNull.Value) && Convert.ToBoolean(reader["IsMemberCreated"], System.Globalization.CultureInfo.InvariantCulture);
             if (reader["CreatorUserId"] != DBNull.Value)
             {
-                rank.CreatorUserId = (int)reader["CreatorUserId"];
+                rank.CreatorUserId = Convert.ToInt32(reader["CreatorUserId"], System.Globalization.CultureInfo.InvariantCulture);
             }
             return rank;
         }
@@ -240,7 +240,7 @@ namespace Lanvoza.SystemServices
         /// </summary>
         public static void PopulateUser(User user, IDataReader reader)
         {
-            user.UserId = (int)reader["hi_UserId"];
+            user.UserId = Convert.ToInt32(reader["hi_UserId"], System.Globalization.CultureInfo.InvariantCulture);
             user.Username = reader["UserName"] as string;
             string username = user.Username;
             if (!string.IsNullOrEmpty(username) && System.Web.Security.Membership.Provider != null)
@@ -257,13 +257,13 @@ namespace Lanvoza.SystemServices
                 columns[reader.GetName(i)] = i;
             }
             object value;
-            if (TryGet(reader, columns, "Email", out value)) user.Email = (string)value;
+            if (TryGet(reader, columns, "Email", out value)) user.Email = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "hi_UserAccountStatus", out value)) user.AccountStatus = (UserAccountStatus)Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
-            if (TryGet(reader, columns, "IsAnonymous", out value)) user.IsAnonymous = (bool)value;
-            if (TryGet(reader, columns, "IsIgnored", out value)) user.IsIgnored = (bool)value;
-            if (TryGet(reader, columns, "ForceLogin", out value)) user.ForceLogin = (bool)value;
-            if (TryGet(reader, columns, "AppUserToken", out value)) user.AppUserToken = (string)value;
-            if (TryGet(reader, columns, "BirthDate", out value)) user.BirthDate = (DateTime)value;
+            if (TryGet(reader, columns, "IsAnonymous", out value)) user.IsAnonymous = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "IsIgnored", out value)) user.IsIgnored = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "ForceLogin", out value)) user.ForceLogin = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "AppUserToken", out value)) user.AppUserToken = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "BirthDate", out value)) user.BirthDate = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "Gender", out value)) user.Gender = Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "EnableDisplayInMemberList", out value)) user.EnableDisplayInMemberList = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "EnablePrivateMessages", out value)) user.EnablePrivateMessages = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
@@ -272,17 +272,17 @@ namespace Lanvoza.SystemServices
             if (TryGet(reader, columns, "EnableHtmlEmail", out value)) user.EnableHtmlEmail = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "EnableAvatar", out value)) user.EnableAvatar = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsAvatarApproved", out value)) user.IsAvatarApproved = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
-            if (TryGet(reader, columns, "EnableTradePassword", out value)) user.EnableTradePassword = (bool)value;
-            if (TryGet(reader, columns, "TradePassword", out value)) user.TradePassword = (string)value;
-            if (TryGet(reader, columns, "TradePasswordSalt", out value)) user.TradePasswordSalt = (string)value;
+            if (TryGet(reader, columns, "EnableTradePassword", out value)) user.EnableTradePassword = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "TradePassword", out value)) user.TradePassword = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "TradePasswordSalt", out value)) user.TradePasswordSalt = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "TradePasswordFormat", out value)) user.TradePasswordFormat = (System.Web.Security.MembershipPasswordFormat)Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
-            if (TryGet(reader, columns, "RealName", out value)) user.RealName = (string)value;
+            if (TryGet(reader, columns, "RealName", out value)) user.RealName = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "RegionId", out value)) user.RegionId = Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
-            if (TryGet(reader, columns, "Address", out value)) user.Address = (string)value;
-            if (TryGet(reader, columns, "QQ", out value)) user.QQ = (string)value;
-            if (TryGet(reader, columns, "MSN", out value)) user.MSN = (string)value;
-            if (TryGet(reader, columns, "TelPhone", out value)) user.TelPhone = (string)value;
-            if (TryGet(reader, columns, "CellPhone", out value)) user.CellPhone = (string)value;
+            if (TryGet(reader, columns, "Address", out value)) user.Address = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "QQ", out value)) user.QQ = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "MSN", out value)) user.MSN = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "TelPhone", out value)) user.TelPhone = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "CellPhone", out value)) user.CellPhone = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "UserRank", out value)) user.UserRank = Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "ParentUserId", out value)) user.ParentUserId = Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "ReferralUserId", out value)) user.ReferralUserId = Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
@@ -291,9 +291,9 @@ namespace Lanvoza.SystemServices
             if (TryGet(reader, columns, "Balance", out value)) user.Balance = Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "Points", out value)) user.Points = Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "Expenditure", out value)) user.Expenditure = Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture);
-            if (TryGet(reader, columns, "CreateDate", out value)) user.DateCreated = (DateTime)value;
-            if (TryGet(reader, columns, "LastLoginDate", out value)) user.LastLogin = (DateTime)value;
-            if (TryGet(reader, columns, "LastActivityDate", out value)) user.LastActivity = (DateTime)value;
+            if (TryGet(reader, columns, "CreateDate", out value)) user.DateCreated = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "LastLoginDate", out value)) user.LastLogin = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "LastActivityDate", out value)) user.LastActivity = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsAgent", out value)) user.IsAgent = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsMember", out value)) user.IsMember = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsManager", out value)) user.IsManager = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
@@ -302,6 +302,26 @@ namespace Lanvoza.SystemServices
             {
                 user.Settings = PopulateSubSiteSettingsFromDataReader(reader);
             }
+        }
+
+        /// <summary>
+        /// A Guid column read as a Guid, or from its text form.
+        /// </summary>
+        public static Guid ToGuid(object value)
+        {
+            if (value is Guid)
+            {
+                return (Guid)value;
+            }
+            if (value == null || value == DBNull.Value)
+            {
+                return Guid.Empty;
+            }
+            if (value is byte[])
+            {
+                return new Guid((byte[])value);
+            }
+            return new Guid(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         private static bool TryGet(IDataReader reader, Dictionary<string, int> columns, string name, out object value)

@@ -61,10 +61,10 @@ namespace Lanvoza.SystemServices
         public static EmailTemplate PopulateEmailFromIDataReader(IDataReader reader)
         {
             EmailTemplate email = new EmailTemplate();
-            email.EmailId = (Guid)reader["EmailId"];
+            email.EmailId = CoreDataProvider.ToGuid(reader["EmailId"]);
             try
             {
-                PopulateHeaders(email, reader["EmailTo"] as string, reader["EmailCc"] as string, reader["EmailBcc"] as string, (reader["IsBodyHtml"] != DBNull.Value) && (bool)reader["IsBodyHtml"]);
+                PopulateHeaders(email, reader["EmailTo"] as string, reader["EmailCc"] as string, reader["EmailBcc"] as string, (reader["IsBodyHtml"] != DBNull.Value) && Convert.ToBoolean(reader["IsBodyHtml"], System.Globalization.CultureInfo.InvariantCulture));
                 string from = reader["EmailFrom"] as string;
                 if (!string.IsNullOrEmpty(from))
                 {

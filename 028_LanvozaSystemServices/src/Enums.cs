@@ -1,11 +1,12 @@
 namespace Lanvoza.SystemServices
 {
     /// <summary>
-    /// The state of a user account, kept as a smallint in the user profile; All is only a query filter.
+    /// The state of a user account, kept as a smallint in the user profile; All (9999, the value the
+    /// pages pass for "any state") is only a query filter.
     /// </summary>
     public enum UserAccountStatus
     {
-        All = 0,
+        All = 9999,
         WaitForReview = 1,
         Normal = 2,
         Approved = Normal,

@@ -417,6 +417,49 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
+        /// Gives the user a new random password and mails it to the user's address (password
+        /// recovery "email a new password"); false when the account cannot be reset.
+        /// </summary>
+        public bool ResetPassword()
+        {
+            return this.ResetPassword(null);
+        }
+
+        /// <summary>
+        /// As ResetPassword(), after checking the answer to the password question.
+        /// </summary>
+        public bool ResetPassword(string answer)
+        {
+            SiteSettings settings = HiContext.Current.SiteSettings;
+            if (this._member == null || string.IsNullOrEmpty(this._email) || string.IsNullOrEmpty(settings.AdminEmailAddress))
+            {
+                return false;
+            }
+            string newPassword;
+            try
+            {
+                newPassword = this._member.ResetPassword(answer);
+            }
+            catch (System.Web.Security.MembershipPasswordException)
+            {
+                return false;
+            }
+            catch (NotSupportedException)
+            {
+                return false;
+            }
+            System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage();
+            message.From = new System.Net.Mail.MailAddress(settings.AdminEmailAddress);
+            message.To.Add(new System.Net.Mail.MailAddress(this._email));
+            message.Subject = settings.SiteName + " 密码重置";
+            message.Body = "尊敬的 " + System.Web.HttpUtility.HtmlEncode(this._username) + "：<br/>您在 " + System.Web.HttpUtility.HtmlEncode(settings.SiteName)
+                + " 的密码已重置，新密码为：" + System.Web.HttpUtility.HtmlEncode(newPassword) + "<br/>请登录后及时修改密码。";
+            message.IsBodyHtml = true;
+            EmailQueueProvider.Instance().QueueEmail(message);
+            return true;
+        }
+
+        /// <summary>
         /// The membership account; null for a user not yet created.
         /// </summary>
         public IMembershipUser Member

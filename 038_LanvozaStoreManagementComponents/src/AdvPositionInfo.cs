@@ -11,7 +11,7 @@ namespace Lanvoza.StoreManagement.Components
 
         public AdvPositionType ShowType { get; set; }
 
-        public int RepeatColumns { get; set; }
+        public int? RepeatColumns { get; set; }
 
         public int Width { get; set; }
 

@@ -170,6 +170,26 @@ namespace Lanvoza.StoreManagement.Components
         /// </summary>
         public abstract IList<string> GetUserEmails(UserQuery query);
 
+        #region 论坛整合
+
+        public abstract IList<IntegrationForumInfo> GetIntegrationForum();
+
+        public abstract IntegrationForumInfo GetIntegrationForumById(int integrationForumId);
+
+        public abstract bool InsertIntegrationForum(IntegrationForumInfo integrationForum);
+
+        /// <summary>
+        /// 保存整合论坛的设置、是否开启、是否可用
+        /// </summary>
+        public abstract bool UpdateIntegrationForum(int integrationForumId, string integrationForumXml, bool isOff, bool isUsing);
+
+        /// <summary>
+        /// 关闭除 integrationForumId 之外的所有整合论坛
+        /// </summary>
+        public abstract void SetIsOffForum(int integrationForumId);
+
+        #endregion
+
         public static AdvPositionInfo PopulateAdvPosition(IDataRecord reader)
         {
             AdvPositionInfo advPosition = new AdvPositionInfo();

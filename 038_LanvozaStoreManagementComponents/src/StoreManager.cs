@@ -3,7 +3,12 @@ namespace Lanvoza.StoreManagement.Components
     using System;
     using System.Collections.Generic;
     using System.Data;
+    using System.Data.SqlClient;
     using System.Net.Mail;
+    using System.Reflection;
+    using System.Security;
+    using System.Text;
+    using System.Xml;
     using Lanvoza.Messages;
     using Lanvoza.SystemServices;
 
@@ -379,6 +384,119 @@ namespace Lanvoza.StoreManagement.Components
             }
             return count;
         }
+
+        #region 论坛整合
+
+        /// <summary>
+        /// 整合插件在配置中的名称（DISCUZ!NT）
+        /// </summary>
+        public const string DiscuzApplicationName = "DiscuzNT";
+
+        public static IList<IntegrationForumInfo> GetIntegrationForum()
+        {
+            return StoreManagementProvider.Instance().GetIntegrationForum();
+        }
+
+        public static IntegrationForumInfo GetIntegrationForumById(int integrationForumId)
+        {
+            return StoreManagementProvider.Instance().GetIntegrationForumById(integrationForumId);
+        }
+
+        /// <summary>
+        /// 新增一个未开启、未设置的 DISCUZ!NT 整合论坛
+        /// </summary>
+        public static bool InsertIntegrationForum()
+        {
+            IntegrationForumInfo integrationForum = new IntegrationForumInfo();
+            integrationForum.IntegrationForumName = "DISCUZ!NT";
+            integrationForum.ApplicationName = DiscuzApplicationName;
+            integrationForum.IntegrationForumURL = "IntegrationDZSetting.aspx?IntegrationForumId={0}";
+            integrationForum.IntegrationForumXML = ToXml(new DiscuzForumInfo());
+            return StoreManagementProvider.Instance().InsertIntegrationForum(integrationForum);
+        }
+
+        /// <summary>
+        /// 整合论坛的 DISCUZ!NT 设置；没有时为空的设置
+        /// </summary>
+        public static DiscuzForumInfo GetDiscuzForum(int integrationForumId)
+        {
+            IntegrationForumInfo integrationForum = GetIntegrationForumById(integrationForumId);
+            DiscuzForumInfo discuzForum = new DiscuzForumInfo();
+            if (integrationForum == null)
+            {
+                return discuzForum;
+            }
+            if (!string.IsNullOrEmpty(integrationForum.IntegrationForumXML))
+            {
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(integrationForum.IntegrationForumXML);
+                foreach (PropertyInfo property in typeof(DiscuzForumInfo).GetProperties())
+                {
+                    XmlNode node = document.DocumentElement.SelectSingleNode(property.Name);
+                    if (node != null && property.PropertyType == typeof(string))
+                    {
+                        property.SetValue(discuzForum, node.InnerText, null);
+                    }
+                }
+            }
+            discuzForum.IsOff = integrationForum.IsOff;
+            return discuzForum;
+        }
+
+        /// <summary>
+        /// 保存 DISCUZ!NT 设置。requireTest 时先连接论坛数据库，连不上不保存；只有通过连接测试的设置才可用
+        /// </summary>
+        public static bool UpdateDiscuzForum(int integrationForumId, bool isOff, DiscuzForumInfo discuzForum, bool requireTest)
+        {
+            if (discuzForum == null || GetIntegrationForumById(integrationForumId) == null)
+            {
+                return false;
+            }
+            if (requireTest && !CanConnect(discuzForum.Dbconnectstring))
+            {
+                return false;
+            }
+            return StoreManagementProvider.Instance().UpdateIntegrationForum(integrationForumId, ToXml(discuzForum), isOff, requireTest);
+        }
+
+        /// <summary>
+        /// 只开启一个整合论坛：关闭其他的
+        /// </summary>
+        public static void SetIsOffForum(int integrationForumId)
+        {
+            StoreManagementProvider.Instance().SetIsOffForum(integrationForumId);
+        }
+
+        private static bool CanConnect(string connectionString)
+        {
+            try
+            {
+                using (SqlConnection connection = new SqlConnection(connectionString))
+                {
+                    connection.Open();
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        private static string ToXml(DiscuzForumInfo discuzForum)
+        {
+            StringBuilder xml = new StringBuilder("<DiscuzForum>");
+            foreach (PropertyInfo property in typeof(DiscuzForumInfo).GetProperties())
+            {
+                if (property.PropertyType == typeof(string))
+                {
+                    xml.AppendFormat("<{0}>{1}</{0}>", property.Name, SecurityElement.Escape((string)property.GetValue(discuzForum, null) ?? string.Empty));
+                }
+            }
+            return xml.Append("</DiscuzForum>").ToString();
+        }
+
+        #endregion
 
         private static void DeleteImage(string imageUrl)
         {

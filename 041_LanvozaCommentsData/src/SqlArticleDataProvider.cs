@@ -557,7 +557,7 @@ namespace Lanvoza.Comments.Data
         /// <summary>
         /// 排序列只能是 allowed 中的一个（不区分大小写），否则用 defaultColumn；方向只有 ASC、DESC
         /// </summary>
-        internal static string OrderBy(Pagination page, string[] allowed, string prefix, string defaultColumn)
+        public static string OrderBy(Pagination page, string[] allowed, string prefix, string defaultColumn)
         {
             string column = defaultColumn;
             if (!string.IsNullOrEmpty(page.SortBy))
@@ -577,7 +577,7 @@ namespace Lanvoza.Comments.Data
         /// <summary>
         /// 读到所请求一页的末尾为止要读的行数
         /// </summary>
-        internal static string Fetch(Pagination page)
+        public static string Fetch(Pagination page)
         {
             return (Math.Max(page.PageIndex, 1) * Math.Max(page.PageSize, 1)).ToString(CultureInfo.InvariantCulture);
         }
@@ -590,7 +590,7 @@ namespace Lanvoza.Comments.Data
             return GetPage(this.database, dbCommand, page);
         }
 
-        internal static DbQueryResult GetPage(Database database, DbCommand dbCommand, Pagination page)
+        public static DbQueryResult GetPage(Database database, DbCommand dbCommand, Pagination page)
         {
             DbQueryResult result = new DbQueryResult();
             using (IDataReader reader = database.ExecuteReader(dbCommand))
@@ -608,7 +608,7 @@ namespace Lanvoza.Comments.Data
         /// <summary>
         /// 从读取器中跳过前几页的行，把所请求的一页装入 DataTable
         /// </summary>
-        internal static DataTable ReadPage(IDataReader reader, Pagination page)
+        public static DataTable ReadPage(IDataReader reader, Pagination page)
         {
             DataTable table = new DataTable();
             for (int i = 0; i < reader.FieldCount; i++)

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Xml;
 using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Configuration;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -118,6 +119,52 @@ namespace Lanvoza.Tests
 
         [PrivilegeCheck(Privilege.EditOrderRefund)]
         private class RefundPage
+        {
+        }
+
+        [Fact]
+        public void ProviderNamedByBothParts_IsCreatedAsTheTypeOfTheAskingProviderClass()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<Lanvoza><Core><providers>"
+                + "<add name=\"OrderDataProvider\" type=\"" + typeof(OlderOrders).AssemblyQualifiedName + "\" connectionStringName=\"LanvozaSqlServer\" />"
+                + "<add name=\"OrderDataProvider\" type=\"" + typeof(NewerOrders).AssemblyQualifiedName + "\" />"
+                + "</providers></Core></Lanvoza>");
+            Provider entry = (Provider)new HiConfiguration(doc).Providers["OrderDataProvider"];
+
+            OlderOrderBase older = OlderOrderBase.Create(entry);
+            Assert.IsType<OlderOrders>(older);
+            Assert.Equal("LanvozaSqlServer", ((OlderOrders)older).ConnectionStringName);
+            Assert.IsType<NewerOrders>(NewerOrderBase.Create(entry));
+        }
+
+        private abstract class OlderOrderBase
+        {
+            public static OlderOrderBase Create(Provider entry)
+            {
+                return DataProviders.CreateInstance(entry) as OlderOrderBase;
+            }
+        }
+
+        private abstract class NewerOrderBase
+        {
+            public static NewerOrderBase Create(Provider entry)
+            {
+                return DataProviders.CreateInstance(entry) as NewerOrderBase;
+            }
+        }
+
+        private class OlderOrders : OlderOrderBase
+        {
+            public OlderOrders(string connectionStringName)
+            {
+                this.ConnectionStringName = connectionStringName;
+            }
+
+            public string ConnectionStringName { get; private set; }
+        }
+
+        private class NewerOrders : NewerOrderBase
         {
         }
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Lanvoza.Comments.Components;
+using Lanvoza.StoreManagement.Data;
+using Lanvoza.SystemServices;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -19,6 +21,21 @@ namespace Lanvoza.Tests
         public void CategoryIdListDropsWhatIsNotANumber()
         {
             Assert.Equal(new[] { 3, 7 }, Articles.ParseIds("( 3, x ,7)"));
+        }
+
+        [Fact]
+        public void MessageIsSentOnlyAsPairsOfSendAndReceive()
+        {
+            IList<SendMessageInfo> sends = new List<SendMessageInfo> { new SendMessageInfo(), new SendMessageInfo() };
+            Assert.False(Notices.SendMessage(sends, new List<ReceiveMessageInfo> { new ReceiveMessageInfo() }));
+            Assert.False(Notices.ReplyMessage(new SendMessageInfo { AddresseeId = 5, Title = "t" }));
+        }
+
+        [Fact]
+        public void EmailToUserWithoutRankTakesEveryRank()
+        {
+            Assert.DoesNotContain("UserRank =", SqlGenerator.BuildUserQuery(new UserQuery()));
+            Assert.Contains("UserRank = 3", SqlGenerator.BuildUserQuery(new UserQuery { UserRank = 3 }));
         }
     }
 }

@@ -20,6 +20,8 @@ namespace Lanvoza.SystemServices.Configuration
         private Hashtable providers = new Hashtable();
         private string filesPath = "/Storage";
         private SSLSettings ssl = SSLSettings.Ignore;
+        private System.Collections.Specialized.StringCollection imageTypes = new System.Collections.Specialized.StringCollection();
+        private System.Collections.Specialized.NameValueCollection integratedApplications = new System.Collections.Specialized.NameValueCollection();
 
         public HiConfiguration(XmlDocument doc)
         {
@@ -84,6 +86,24 @@ namespace Lanvoza.SystemServices.Configuration
         }
 
         /// <summary>
+        /// The file extensions (lower case, with the dot) accepted as images: the Core attribute
+        /// imageTypes (";" separated), else .jpg .jpeg .gif .png .bmp.
+        /// </summary>
+        public System.Collections.Specialized.StringCollection ImageTypes
+        {
+            get { return this.imageTypes; }
+        }
+
+        /// <summary>
+        /// The forum integration plug-ins: application name to "Class, Assembly"
+        /// (&lt;IntegratedApplications&gt;&lt;add name="..." type="..."/&gt;).
+        /// </summary>
+        public System.Collections.Specialized.NameValueCollection IntegratedApplications
+        {
+            get { return this.integratedApplications; }
+        }
+
+        /// <summary>
         /// The Jobs node, or null when the file has none.
         /// </summary>
         public XmlNode GetJobsNode()
@@ -93,7 +113,16 @@ namespace Lanvoza.SystemServices.Configuration
 
         private void LoadValuesFromConfigurationXml()
         {
+            foreach (XmlNode node in this.document.SelectNodes("/Lanvoza/IntegratedApplications/add"))
+            {
+                this.integratedApplications[node.Attributes["name"].Value] = node.Attributes["type"].Value;
+            }
             XmlNode core = this.document.SelectSingleNode("/Lanvoza/Core");
+            string imageTypes = (core == null || core.Attributes["imageTypes"] == null) ? ".jpg;.jpeg;.gif;.png;.bmp" : core.Attributes["imageTypes"].Value;
+            foreach (string imageType in imageTypes.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                this.imageTypes.Add(imageType.Trim().ToLowerInvariant());
+            }
             if (core == null)
             {
                 return;

@@ -142,7 +142,7 @@ namespace Lanvoza.SystemServices
             UserAgent agent = new UserAgent();
             CoreDataProvider.PopulateUser(agent, reader);
             agent.IsAgent = true;
-            if (HasValue(reader, "Expires")) agent.Expires = (DateTime)reader["Expires"];
+            if (HasValue(reader, "Expires")) agent.Expires = Convert.ToDateTime(reader["Expires"], CultureInfo.InvariantCulture);
             if (HasValue(reader, "IsUrlBindApproved")) agent.IsUrlBindApproved = Convert.ToBoolean(reader["IsUrlBindApproved"], CultureInfo.InvariantCulture);
             agent.SiteUrl = GetString(reader, "SiteUrl");
             agent.LogoUrl = GetString(reader, "LogoUrl");
@@ -161,10 +161,10 @@ namespace Lanvoza.SystemServices
         public static Avatar PopulateAvatarFromIReader(IDataReader reader)
         {
             Avatar avatar = new Avatar();
-            if (HasValue(reader, "Content")) avatar.Content = (byte[])reader["Content"];
+            if (HasValue(reader, "Content")) avatar.Content = reader["Content"] as byte[];
             avatar.ContentType = GetString(reader, "ContentType");
             if (HasValue(reader, "ContentSize")) avatar.Length = Convert.ToInt32(reader["ContentSize"], CultureInfo.InvariantCulture);
-            if (HasValue(reader, "DateLastUpdated")) avatar.DateLastUpdated = (DateTime)reader["DateLastUpdated"];
+            if (HasValue(reader, "DateLastUpdated")) avatar.DateLastUpdated = Convert.ToDateTime(reader["DateLastUpdated"], CultureInfo.InvariantCulture);
             return avatar;
         }
 
@@ -172,10 +172,10 @@ namespace Lanvoza.SystemServices
         {
             ImageData image = new ImageData();
             if (HasValue(reader, "ImageId")) image.ImageId = Convert.ToInt32(reader["ImageId"], CultureInfo.InvariantCulture);
-            if (HasValue(reader, "Content")) image.Content = (byte[])reader["Content"];
+            if (HasValue(reader, "Content")) image.Content = reader["Content"] as byte[];
             image.ContentType = GetString(reader, "ContentType");
             if (HasValue(reader, "ContentSize")) image.Length = Convert.ToInt32(reader["ContentSize"], CultureInfo.InvariantCulture);
-            if (HasValue(reader, "DateLastUpdated")) image.DateCreated = (DateTime)reader["DateLastUpdated"];
+            if (HasValue(reader, "DateLastUpdated")) image.DateCreated = Convert.ToDateTime(reader["DateLastUpdated"], CultureInfo.InvariantCulture);
             return image;
         }
 
@@ -198,7 +198,7 @@ namespace Lanvoza.SystemServices
             entry.Message = GetString(reader, "Message");
             entry.Category = GetString(reader, "Category");
             entry.MachineName = GetString(reader, "MachineName");
-            if (HasValue(reader, "EventDate")) entry.EventDate = (DateTime)reader["EventDate"];
+            if (HasValue(reader, "EventDate")) entry.EventDate = Convert.ToDateTime(reader["EventDate"], CultureInfo.InvariantCulture);
             return entry;
         }
 
@@ -207,7 +207,7 @@ namespace Lanvoza.SystemServices
             OperationLogEntry entry = new OperationLogEntry();
             if (HasValue(reader, "LogId")) entry.LogId = Convert.ToInt64(reader["LogId"], CultureInfo.InvariantCulture);
             entry.PageUrl = GetString(reader, "PageUrl");
-            if (HasValue(reader, "AddedTime")) entry.AddedTime = (DateTime)reader["AddedTime"];
+            if (HasValue(reader, "AddedTime")) entry.AddedTime = Convert.ToDateTime(reader["AddedTime"], CultureInfo.InvariantCulture);
             entry.UserName = GetString(reader, "UserName");
             entry.IpAddress = GetString(reader, "IPAddress");
             if (HasValue(reader, "Privilege")) entry.Privilege = (Privilege)Convert.ToInt32(reader["Privilege"], CultureInfo.InvariantCulture);
@@ -228,8 +228,8 @@ namespace Lanvoza.SystemServices
             exception.HttpReferrer = GetString(reader, "HttpReferrer");
             exception.HttpVerb = GetString(reader, "HttpVerb");
             exception.HttpPathAndQuery = GetString(reader, "PathAndQuery");
-            if (HasValue(reader, "DateCreated")) exception.DateCreated = (DateTime)reader["DateCreated"];
-            if (HasValue(reader, "DateLastOccurred")) exception.DateLastOccurred = (DateTime)reader["DateLastOccurred"];
+            if (HasValue(reader, "DateCreated")) exception.DateCreated = Convert.ToDateTime(reader["DateCreated"], CultureInfo.InvariantCulture);
+            if (HasValue(reader, "DateLastOccurred")) exception.DateLastOccurred = Convert.ToDateTime(reader["DateLastOccurred"], CultureInfo.InvariantCulture);
             if (HasValue(reader, "Frequency")) exception.Frequency = Convert.ToInt32(reader["Frequency"], CultureInfo.InvariantCulture);
             return exception;
         }

@@ -273,6 +273,59 @@ CREATE TABLE [Lanvoza_ExpressTemplates] (
     PRIMARY KEY ([ExpressId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+CREATE TABLE [Lanvoza_SendedMessages] (
+    [SendMessageId] BIGINT NOT NULL AUTO_INCREMENT,
+    [AddresserId] INT NOT NULL DEFAULT 0,
+    [AddresseeId] INT NOT NULL DEFAULT 0,
+    [Title] NVARCHAR(255),
+    [PublishContent] LONGTEXT,
+    [PublishDate] DATETIME NOT NULL,
+    [ReceiveMessageId] BIGINT NOT NULL DEFAULT 0,
+    PRIMARY KEY ([SendMessageId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+CREATE TABLE [Lanvoza_ReceivedMessages] (
+    [ReceiveMessageId] BIGINT NOT NULL AUTO_INCREMENT,
+    [AddresserId] INT NOT NULL DEFAULT 0,
+    [AddresseeId] INT NOT NULL DEFAULT 0,
+    [Title] NVARCHAR(255),
+    [PublishContent] LONGTEXT,
+    [PublishDate] DATETIME NOT NULL,
+    [IsRead] TINYINT(1) NOT NULL DEFAULT 0,
+    PRIMARY KEY ([ReceiveMessageId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+CREATE TABLE [Lanvoza_LeaveComments] (
+    [LeaveId] BIGINT NOT NULL AUTO_INCREMENT,
+    [UserId] INT NOT NULL DEFAULT 0,
+    [UserName] NVARCHAR(256),
+    [Title] NVARCHAR(255),
+    [PublishContent] LONGTEXT,
+    [PublishDate] DATETIME NOT NULL,
+    PRIMARY KEY ([LeaveId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+CREATE TABLE [Lanvoza_LeaveCommentReplys] (
+    [ReplyId] BIGINT NOT NULL AUTO_INCREMENT,
+    [LeaveId] BIGINT NOT NULL,
+    [UserId] INT NOT NULL DEFAULT 0,
+    [ReplyTitle] NVARCHAR(255),
+    [ReplyContent] LONGTEXT,
+    [ReplyDate] DATETIME NOT NULL,
+    PRIMARY KEY ([ReplyId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+CREATE TABLE [Lanvoza_IntegrationForum] (
+    [IntegrationForumId] INT NOT NULL AUTO_INCREMENT,
+    [IntegrationForumName] NVARCHAR(255),
+    [ApplicationName] NVARCHAR(128),
+    [IntegrationForumURL] NVARCHAR(512),
+    [IntegrationForumXML] LONGTEXT,
+    [IsOff] TINYINT(1) NOT NULL DEFAULT 0,
+    [IsUsing] TINYINT(1) NOT NULL DEFAULT 0,
+    PRIMARY KEY ([IntegrationForumId])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
 CREATE TABLE [Lanvoza_Logs] (
     [LogId] BIGINT NOT NULL AUTO_INCREMENT,
     [PageUrl] NVARCHAR(1024),

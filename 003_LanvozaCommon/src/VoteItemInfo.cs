@@ -1,0 +1,43 @@
+namespace Lanvoza.Common
+{
+    using System;
+
+    /// <summary>
+    /// One answer of a vote.
+    /// </summary>
+    [Serializable]
+    public class VoteItemInfo
+    {
+        private long voteId;
+        private long voteItemId;
+        private string voteItemName;
+        private int itemCount;
+
+        public long VoteId
+        {
+            get { return this.voteId; }
+            set { this.voteId = value; }
+        }
+
+        public long VoteItemId
+        {
+            get { return this.voteItemId; }
+            set { this.voteItemId = value; }
+        }
+
+        public string VoteItemName
+        {
+            get { return this.voteItemName; }
+            set { this.voteItemName = value; }
+        }
+
+        /// <summary>
+        /// How many times the item was chosen.
+        /// </summary>
+        public int ItemCount
+        {
+            get { return this.itemCount; }
+            set { this.itemCount = value; }
+        }
+    }
+}
