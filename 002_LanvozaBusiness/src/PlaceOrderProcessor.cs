@@ -378,7 +378,7 @@ namespace Lanvoza.Business
                     }
                     // With AutoConfirmOrder on, a submitted order is marked as already paid.
                     // Otherwise it waits for payment.
-                    OrderStatus orderStatus = HiContext.Current.SiteSettings.AutoConfirmOrder ? OrderStatus.BuyerAlreadyPaid : OrderStatus.WaitBuyerPay;
+                    OrderStatus orderStatus = HiContext.Current.SiteSettings.AutoConfirmOrder ? OrderStatus.WAIT_SELLER_SEND_GOODS : OrderStatus.WAIT_BUYER_PAY;
                     if (!provider.ChangeOrderStatus(order.OrderId, orderStatus, dbTran))
                     {
                         dbTran.Rollback();

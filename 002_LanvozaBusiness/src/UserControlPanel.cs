@@ -339,14 +339,14 @@ namespace Lanvoza.Business
 					try
 					{
 						OrderStatus activeStatus = ActionToStatusMapper.GetActionStatus(OrderActions.BUYER_CANCEL_REFUND);
-						if (activeStatus == OrderStatus.Refunded)
+						if (activeStatus == OrderStatus.Before_Refund)
 						{
 							DataTable dt = Order.GetOrderStatusChanges(orderId);
 							if (dt != null)
 							{
 								for (int i = 0; i < dt.Rows.Count; i++)
 								{
-									if ((OrderStatus)Enum.Parse(typeof(OrderStatus), dt.Rows[i]["StatusCode"].ToString()) == OrderStatus.BuyerAlreadyPaid)
+									if ((OrderStatus)Enum.Parse(typeof(OrderStatus), dt.Rows[i]["StatusCode"].ToString()) == OrderStatus.WAIT_SELLER_SEND_GOODS)
 									{
 										break;
 									}
@@ -519,7 +519,7 @@ namespace Lanvoza.Business
 						{
 							AccountDataProvider.Instance().DeleteGroupPurchaseRecords(orderInfo.LineItems, HiContext.Current.User.UserId, myTrans);
 						}
-						if (OrderDataProvider.Instance().ChangeOrderStatus(orderId, OrderStatus.WaitBuyerPay, myTrans))
+						if (OrderDataProvider.Instance().ChangeOrderStatus(orderId, OrderStatus.WAIT_BUYER_PAY, myTrans))
 						{
 							myTrans.Commit();
 							result = true;

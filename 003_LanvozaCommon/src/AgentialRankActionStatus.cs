@@ -12,6 +12,10 @@ namespace Lanvoza.Common
         AgentialRankNumberOutRange,
         MemberRankNumberOutRange,
         PriceTempletNumberOutRange,
+        /// <summary>
+        /// 等级下还有代理商，不能删除（同 DeleteDenied）
+        /// </summary>
+        AgentialRankGreaterZero = DeleteDenied,
         UnknowError = 99
     }
 }

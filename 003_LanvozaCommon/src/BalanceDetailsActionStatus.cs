@@ -6,6 +6,7 @@ namespace Lanvoza.Common
     public enum BalanceDetailsActionStatus
     {
         Success = 0x0,
-        UnknowError = 0x63
+        UnknowError = 0x63,
+        UnknownError = UnknowError
     }
 }

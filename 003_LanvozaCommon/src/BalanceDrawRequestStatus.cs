@@ -8,6 +8,10 @@ namespace Lanvoza.Common
         NoSet,
         Dealing,
         Success,
-        Fail
+        Fail,
+        /// <summary>
+        /// 查询时不按此项筛选（同 NoSet）
+        /// </summary>
+        All = NoSet
     }
 }

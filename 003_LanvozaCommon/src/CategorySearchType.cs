@@ -6,6 +6,10 @@ namespace Lanvoza.Common
     public enum CategorySearchType
     {
         CategoryId,
-        ParentId
+        ParentId,
+        /// <summary>
+        /// 按父分类查子分类（同 ParentId）
+        /// </summary>
+        SubCategory = ParentId
     }
 }

@@ -7,6 +7,14 @@ namespace Lanvoza.Common
     {
         All,
         NoReply,
-        Replyed
+        Replyed,
+        /// <summary>
+        /// 只显示未回复的（同 NoReply）
+        /// </summary>
+        OnlyShowNeedReply = NoReply,
+        /// <summary>
+        /// 只显示已回复的（同 Replyed）
+        /// </summary>
+        OnlyReplyed = Replyed
     }
 }

@@ -121,7 +121,7 @@ namespace Lanvoza.Common
 				attributeInfo.Name = (string)reader["Name"];
 				if (System.DBNull.Value != reader["LookupListId"])
 				{
-					attributeInfo.LookupListId = new int?((int)reader["LookupListId"]);
+					attributeInfo.LookupListId = (int)reader["LookupListId"];
 				}
 				attributeInfo.CategoryId = (int)reader["CategoryId"];
 				if (System.DBNull.Value != reader["CustomerHelp"])
@@ -209,11 +209,11 @@ namespace Lanvoza.Common
 				}
 				if (System.DBNull.Value != reader["Weight"])
 				{
-					shoppingCartItemOptionInfo.Weight = new int?((int)reader["Weight"]);
+					shoppingCartItemOptionInfo.Weight = (int)reader["Weight"];
 				}
 				if (System.DBNull.Value != reader["MarketPrice"])
 				{
-					shoppingCartItemOptionInfo.MarketPrice = new decimal?((decimal)reader["MarketPrice"]);
+					shoppingCartItemOptionInfo.MarketPrice = (decimal)reader["MarketPrice"];
 				}
 				if (System.DBNull.Value != reader["ImageUrl"])
 				{
@@ -261,7 +261,7 @@ namespace Lanvoza.Common
 				orderGiftInfo.AdjustedPrice = (decimal)reader["AdjustedPrice"];
 				if (System.DBNull.Value != reader["CostPrice"])
 				{
-					orderGiftInfo.CostPrice = new decimal?((decimal)reader["CostPrice"]);
+					orderGiftInfo.CostPrice = (decimal)reader["CostPrice"];
 				}
 				// A null weight becomes 0 rather than being left unset.
 				orderGiftInfo.Weight = ((reader["Weight"] == System.DBNull.Value) ? 0 : ((int)reader["Weight"]));
@@ -336,15 +336,15 @@ namespace Lanvoza.Common
 			}
 			if (System.DBNull.Value != reader["CostPrice"])
 			{
-				orderItemLookupListItemInfo.CostPrice = new decimal?((decimal)reader["CostPrice"]);
+				orderItemLookupListItemInfo.CostPrice = (decimal)reader["CostPrice"];
 			}
 			if (System.DBNull.Value != reader["ListPrice"])
 			{
-				orderItemLookupListItemInfo.ListPrice = new decimal?((decimal)reader["ListPrice"]);
+				orderItemLookupListItemInfo.ListPrice = (decimal)reader["ListPrice"];
 			}
 			if (System.DBNull.Value != reader["AdjustedPrice"])
 			{
-				orderItemLookupListItemInfo.AdjustedPrice = new decimal?((decimal)reader["AdjustedPrice"]);
+				orderItemLookupListItemInfo.AdjustedPrice = (decimal)reader["AdjustedPrice"];
 			}
 			// A null weight is stored as 0, so 0 stands for both "no weight" and a real zero
 			// weight.
@@ -494,21 +494,20 @@ namespace Lanvoza.Common
 				{
 					orderInfo.DiscountName = (string)reader["DiscountName"];
 				}
-				// The discount and coupon amounts and values are nullable. A null column leaves
-				// them null, which is distinct from a recorded zero.
+				// A null discount or coupon column leaves the amount or value at 0.
 				if (System.DBNull.Value != reader["DiscountAmount"])
 				{
-					orderInfo.DiscountAmount = new decimal?((decimal)reader["DiscountAmount"]);
+					orderInfo.DiscountAmount = (decimal)reader["DiscountAmount"];
 				}
 				if (System.DBNull.Value != reader["DiscountValue"])
 				{
-					orderInfo.DiscountValue = new decimal?((decimal)reader["DiscountValue"]);
+					orderInfo.DiscountValue = (decimal)reader["DiscountValue"];
 				}
 				if (System.DBNull.Value != reader["DiscountValueType"])
 				{
-					// The enum is unboxed from the raw column and then wrapped as nullable. The
+					// The enum is unboxed from the raw column. The
 					// column must hold the enum's underlying type whenever it is not null.
-					orderInfo.DiscountValueType = (DiscountValueType?)((DiscountValueType)reader["DiscountValueType"]);
+					orderInfo.DiscountValueType = (DiscountValueType)reader["DiscountValueType"];
 				}
 				if (System.DBNull.Value != reader["CouponName"])
 				{
@@ -520,11 +519,11 @@ namespace Lanvoza.Common
 				}
 				if (System.DBNull.Value != reader["CouponAmount"])
 				{
-					orderInfo.CouponAmount = new decimal?((decimal)reader["CouponAmount"]);
+					orderInfo.CouponAmount = (decimal)reader["CouponAmount"];
 				}
 				if (System.DBNull.Value != reader["CouponValue"])
 				{
-					orderInfo.CouponValue = new decimal?((decimal)reader["CouponValue"]);
+					orderInfo.CouponValue = (decimal)reader["CouponValue"];
 				}
 				if (System.DBNull.Value != reader["StatusCode"])
 				{

@@ -7,6 +7,14 @@ namespace Lanvoza.Common
     {
         NotSet,
         AgentDeduct,
-        ReferralDeduct
+        ReferralDeduct,
+        /// <summary>
+        /// 代理商从下级会员订单得到的提成（同 AgentDeduct）
+        /// </summary>
+        Common = AgentDeduct,
+        /// <summary>
+        /// 查询时不按此项筛选（同 NotSet）
+        /// </summary>
+        All = NotSet
     }
 }

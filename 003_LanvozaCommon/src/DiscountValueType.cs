@@ -6,6 +6,10 @@ namespace Lanvoza.Common
     public enum DiscountValueType
     {
         Amount,
-        Percent
+        Percent,
+        /// <summary>
+        /// 按金额减免（同 Amount）
+        /// </summary>
+        Money = Amount
     }
 }

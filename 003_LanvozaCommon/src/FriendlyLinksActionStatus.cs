@@ -7,6 +7,7 @@ namespace Lanvoza.Common
     {
         Success = 0,
 
-        UnknowError = 99
+        UnknowError = 99,
+        OtherError = UnknowError
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
 
 namespace Lanvoza.Common

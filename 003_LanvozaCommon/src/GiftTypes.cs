@@ -6,6 +6,10 @@ namespace Lanvoza.Common
     public enum GiftTypes
     {
         NotSet = 0,
+        /// <summary>
+        /// 查询时不按此项筛选（同 NotSet）
+        /// </summary>
+        None = NotSet,
         General = 4,
         Digit = 5,
         Download = 6,

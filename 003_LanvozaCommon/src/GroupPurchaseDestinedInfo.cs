@@ -1,4 +1,5 @@
 using System;
+using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
 
 namespace Lanvoza.Common

@@ -7,6 +7,11 @@ namespace Lanvoza.Common
     {
         Start = 1,
         Success,
-        Failure
+        Failure,
+        /// <summary>
+        /// 团购失败（同 Failure）
+        /// </summary>
+        Fail = Failure,
+        Failed = Failure
     }
 }

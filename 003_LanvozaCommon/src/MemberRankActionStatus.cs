@@ -11,5 +11,15 @@ namespace Lanvoza.Common
         OutofNumber,
         IsDefault,
         UnknowError = 99,
+        /// <summary>
+        /// 等级下还有会员，不能删除（同 DeleteDenied）
+        /// </summary>
+        CantDeleteUsed = DeleteDenied,
+        /// <summary>
+        /// 默认等级不能删除（同 IsDefault）
+        /// </summary>
+        CantDeleteDefault = IsDefault,
+        NotDeleteNotEmptyRank = DeleteDenied,
+        NotDeleteDefaultRank = IsDefault,
     }
 }

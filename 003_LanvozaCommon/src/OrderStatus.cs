@@ -2,6 +2,7 @@ namespace Lanvoza.Common
 {
     /// <summary>
     /// StatusToActionMapper covers 1 to 10 only; AllStatus, Before_Refund and None throw there.
+    /// The name is stored as StatusCode text, so every value keeps one name only.
     /// </summary>
     public enum OrderStatus
     {

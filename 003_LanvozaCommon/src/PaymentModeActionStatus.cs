@@ -8,6 +8,11 @@ namespace Lanvoza.Common
         Success = 0x0,
         DuplicateName = 0x1,
         OutofNumber = 0x2,
-        UnknowError = 0x63
+        /// <summary>
+        /// 支付方式数量已达上限（同 OutofNumber）
+        /// </summary>
+        PaymentQuantityLimit = OutofNumber,
+        UnknowError = 0x63,
+        OtherError = UnknowError
     }
 }

@@ -9,6 +9,12 @@ namespace Lanvoza.Common
         Commend,
         SpecialOffer,
         HotProduct,
-        NewProduct
+        NewProduct,
+        /// <summary>
+        /// 推荐（同 Commend）、热卖（同 HotProduct）、新品（同 NewProduct）
+        /// </summary>
+        Recommend = Commend,
+        Hotsale = HotProduct,
+        New = NewProduct
     }
 }

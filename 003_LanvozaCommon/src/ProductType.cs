@@ -11,6 +11,18 @@ namespace Lanvoza.Common
         Download = 6,
         Subscribe = 7,
         OnlineService = 8,
+        /// <summary>
+        /// 查询时不按此项筛选（同 NotSet）
+        /// </summary>
+        All = NotSet,
+        /// <summary>
+        /// 普通（实物）商品（同 Common）
+        /// </summary>
+        NormalProduct = Common,
+        /// <summary>
+        /// 不按类型筛选（同 NotSet）
+        /// </summary>
+        None = NotSet,
 
     }
 }

@@ -6,6 +6,14 @@ namespace Lanvoza.Common
     public enum PromoteSalesProductType
     {
         In,
-        Out
+        Out,
+        /// <summary>
+        /// 参与活动的商品（同 In）
+        /// </summary>
+        Include = In,
+        /// <summary>
+        /// 不参与活动的商品（同 Out）
+        /// </summary>
+        DisInclude = Out
     }
 }

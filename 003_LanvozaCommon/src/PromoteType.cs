@@ -14,6 +14,26 @@ namespace Lanvoza.Common
         Fee,
 
         Give,
-        QuantityDiscount
+        QuantityDiscount,
+        /// <summary>
+        /// 免运费（同 Fee）
+        /// </summary>
+        FeeFree = Fee,
+        /// <summary>
+        /// 送礼促销（同 Present）
+        /// </summary>
+        Gifts = Present,
+        /// <summary>
+        /// 按数量打折（同 QuantityDiscount）
+        /// </summary>
+        Discount2 = QuantityDiscount,
+        /// <summary>
+        /// 免邮促销（同 Fee）
+        /// </summary>
+        ReductionFee = Fee,
+        /// <summary>
+        /// 查询时不按此项筛选（同 NotSet）
+        /// </summary>
+        All = NotSet
     }
 }

@@ -9,6 +9,14 @@ namespace Lanvoza.Common
         YearSell,
         MonthSell,
         DaySell,
-        Clicked
+        Clicked,
+        /// <summary>
+        /// 总销量、年、月、日销量（同 AllSell、YearSell、MonthSell、DaySell）和浏览次数（同 Clicked）
+        /// </summary>
+        Total = AllSell,
+        Annual = YearSell,
+        Monthly = MonthSell,
+        Daily = DaySell,
+        Visits = Clicked
     }
 }

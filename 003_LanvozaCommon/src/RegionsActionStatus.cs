@@ -8,6 +8,7 @@ namespace Lanvoza.Common
         Success,
         DuplicateRegionName,
         DeleteForbid,
-        UnknowError = 99
+        UnknowError = 99,
+        OtherError = UnknowError
     }
 }

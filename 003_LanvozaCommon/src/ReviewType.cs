@@ -9,6 +9,13 @@ namespace Lanvoza.Common
         Appraise,
         Discuss,
         Recommend,
-        Ask
+        Ask,
+        /// <summary>
+        /// 查询时只取 ReviewType=1 到 4 中的一种（同 Appraise、Discuss、Recommend、Ask）
+        /// </summary>
+        OnlyReviews = Appraise,
+        OnlyReplys = Discuss,
+        OnlyAuctionReviews = Recommend,
+        OnlyAuctionReplys = Ask
     }
 }

@@ -7,6 +7,11 @@ namespace Lanvoza.Common
     {
         SaleCounts = 1,
         SaleTotal = 2,
-        Profits = 3
+        Profits = 3,
+        /// <summary>
+        /// 订单数（同 SaleCounts）、利润总额（同 Profits）
+        /// </summary>
+        Orders = SaleCounts,
+        ProfitTotal = Profits
     }
 }

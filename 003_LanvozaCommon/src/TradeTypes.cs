@@ -14,6 +14,23 @@ namespace Lanvoza.Common
         TakePercentage = 5,
         Consume = 6,
 
-        DrawRequest = 7
+        DrawRequest = 7,
+        /// <summary>
+        /// 商家转账给会员（付款）
+        /// </summary>
+        Payment = 8,
+        /// <summary>
+        /// 团购失败退还的金额
+        /// </summary>
+        Refund = 9,
+        /// <summary>
+        /// 代理商、推荐人的提成（同 TakePercentage）
+        /// </summary>
+        Deduct = TakePercentage,
+        ReferralDeduct = TakePercentage,
+        /// <summary>
+        /// 查询时不按此项筛选（同 NotSet）
+        /// </summary>
+        All = NotSet
     }
 }

@@ -6,6 +6,10 @@ namespace Lanvoza.Common
     public enum UserPointTradeType
     {
         Change = 1,
-        Bounty
+        Bounty,
+        /// <summary>
+        /// 订单完成时奖励的积分（同 Bounty）
+        /// </summary>
+        RankPoint = Bounty
     }
 }

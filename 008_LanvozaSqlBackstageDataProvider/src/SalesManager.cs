@@ -53,7 +53,7 @@ namespace Lanvoza.SqlBackstageDataProvider
         {
             // A null mode returns OtherError without touching the database.
             if (paymentMode == null)
-                return PaymentModeActionStatus.OtherError;
+                return Lanvoza.Common.PaymentModeActionStatus.OtherError;
 
             DbCommand dbCommand = this.dataHelper.Database.GetStoredProcCommand("spb_PaymentMode_CreateUpdateDelete");
             this.dataHelper.Database.AddInParameter(dbCommand, "Action", DbType.Int32, action);
@@ -991,7 +991,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             //订单数
             StringBuilder builder = new StringBuilder();
             // Each query keeps only orders that have a status change row whose StatusCode equals
-            // the WaitBuyerPay enum name. Status codes are therefore compared as the names
+            // the WAIT_BUYER_PAY status name. Status codes are therefore compared as the names
             // ToString produces, not as numbers.
             switch (saleStatisticsType)
             {
@@ -1000,7 +1000,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                     // the range.
                     builder.Append("SELECT COUNT(OrderId) FROM Lanvoza_Orders WHERE (OrderDate BETWEEN @StartDate AND @EndDate)");
                     builder.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE  EXISTS ");
-                    builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.WaitBuyerPay.ToString(), OrderStatus.Close.ToString());
+                    builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.WAIT_BUYER_PAY.ToString(), OrderStatus.TRADE_CLOSED.ToString());
                     break;
 
                 case SaleStatisticsType.SaleTotal:
@@ -1010,7 +1010,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                     builder.Append("SELECT SUM(Amount + ISNULL(AdjustedDiscount,0) + ISNULL(AdjustedFreight,0) + ISNULL(AdjustedPayCharge,0) + ISNULL(OptionPrice,0))");
                     builder.Append(" FROM vw_Orders_Price WHERE OrderId IN (SELECT OrderId FROM Lanvoza_Orders WHERE (OrderDate BETWEEN @StartDate AND @EndDate)");
                     builder.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE  EXISTS ");
-                    builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}')))", OrderStatus.WaitBuyerPay.ToString(), OrderStatus.Close.ToString());
+                    builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}')))", OrderStatus.WAIT_BUYER_PAY.ToString(), OrderStatus.TRADE_CLOSED.ToString());
                     break;
 
                 case SaleStatisticsType.ProfitTotal:
@@ -1018,7 +1018,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                     // discount or cost counted as zero.
                     builder.Append("SELECT SUM(Amount + ISNULL(AdjustedDiscount,0) - ISNULL(CostPrice,0)) FROM Lanvoza_Orders WHERE (OrderDate BETWEEN @StartDate AND @EndDate)");
                     builder.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE  EXISTS ");
-                    builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.WaitBuyerPay.ToString(), OrderStatus.Close.ToString());
+                    builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.WAIT_BUYER_PAY.ToString(), OrderStatus.TRADE_CLOSED.ToString());
                     break;
             }
             // A type outside the three cases leaves the builder empty, so an empty string comes

@@ -991,7 +991,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             builder.Append(" (SELECT VistiCounts FROM Lanvoza_Products WHERE ProductId = PS.ProductId) AS VistiCounts");
             builder.AppendFormat(" FROM vw_Products_Sales PS WHERE ProductName LIKE '%{0}%'", EscapeSqlLiteral(query.QueryKey));
             builder.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE  EXISTS ");
-            builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.Closed.ToString(), OrderStatus.ApplyForRefund.ToString());
+            builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.TRADE_CLOSED.ToString(), OrderStatus.BUYER_REFUND.ToString());
 
             // Both date bounds are inclusive and are checked against the order's OrderDate, not
             // against the status change.
@@ -1086,7 +1086,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             // are grouped per UserId.
             builder.AppendFormat(" FROM vw_Orders_Price WHERE UserId IN (SELECT hi_UserId FROM vw_Users_FullUser WHERE UserName LIKE '%{0}%')", EscapeSqlLiteral(query.QueryKey));
             builder.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE  EXISTS ");
-            builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.Closed.ToString(), OrderStatus.ApplyForRefund.ToString());
+            builder.AppendFormat(" (SELECT StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId AND StatusCode = '{0}' AND StatusCode <> '{1}'))", OrderStatus.TRADE_CLOSED.ToString(), OrderStatus.BUYER_REFUND.ToString());
 
             if (query.StartDate != null)
             {
@@ -1153,7 +1153,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                     builder.AppendFormat(" AND Username LIKE '%{0}%' ", EscapeSqlLiteral(query.UserName));
                 }
                 // The status filter is skipped for temporary orders even when a status is given.
-                if (query.OrderStatus != OrderStatus.All && !query.IsTemporary)
+                if (query.OrderStatus != OrderStatus.AllStatus && !query.IsTemporary)
                 {
                     builder.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE");
                     // An order's current status is its row with the highest JournalNumber. An

@@ -926,7 +926,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             else
             {
 
-                if (query.OrderStatus != OrderStatus.ALL)
+                if (query.OrderStatus != OrderStatus.AllStatus)
                 {
                     sql.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE");
                     sql.AppendFormat(" (SELECT TOP 1 StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId ORDER BY JournalNumber DESC) = '{0}')", query.OrderStatus.ToString());
@@ -985,7 +985,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             else
             {
 
-                if (query.OrderStatus != OrderStatus.ALL)
+                if (query.OrderStatus != OrderStatus.AllStatus)
                 {
                     sql.Append(" AND OrderId IN (SELECT  OrderId FROM Lanvoza_OrderStatusChanges OS WHERE");
                     sql.AppendFormat(" (SELECT TOP 1 StatusCode FROM Lanvoza_OrderStatusChanges WHERE OS.OrderId = OrderId ORDER BY JournalNumber DESC) = '{0}')", query.OrderStatus.ToString());

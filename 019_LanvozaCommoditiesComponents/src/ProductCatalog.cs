@@ -166,7 +166,7 @@ namespace Lanvoza.Commodities.Components
             SKUItemCollection skus = new SKUItemCollection();
             SKUItem item = new SKUItem();
             item.SKU = product.SKU;
-            item.Stock = product.Stock.HasValue ? product.Stock.Value : 0;
+            item.Stock = product.Stock;
             skus.Add(item);
             return skus;
         }

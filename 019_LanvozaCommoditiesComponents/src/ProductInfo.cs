@@ -248,11 +248,11 @@ namespace Lanvoza.Commodities.Components
             set { this.upselling = value; }
         }
 
-        private int? stock;
+        private int stock;
         /// <summary>
-        /// 库存，空表示不限
+        /// 库存
         /// </summary>
-        public int? Stock
+        public int Stock
         {
             get { return this.stock; }
             set { this.stock = value; }

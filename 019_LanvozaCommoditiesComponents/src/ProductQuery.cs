@@ -107,21 +107,21 @@ namespace Lanvoza.Commodities.Components
             set { this.removeProducts = value; }
         }
 
-        private bool? onSale;
+        private int? onSale;
         /// <summary>
         /// 导出时包含上架商品
         /// </summary>
-        public bool? OnSale
+        public int? OnSale
         {
             get { return this.onSale; }
             set { this.onSale = value; }
         }
 
-        private bool? unSale;
+        private int? unSale;
         /// <summary>
         /// 导出时包含下架商品
         /// </summary>
-        public bool? UnSale
+        public int? UnSale
         {
             get { return this.unSale; }
             set { this.unSale = value; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using Lanvoza.Customers.Components;
@@ -271,6 +272,337 @@ namespace Lanvoza.Customers.Data
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE UserRank = @UserRank");
             this.database.AddInParameter(sqlCommand, "UserRank", DbType.Int32, rankId);
             return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand));
+        }
+
+        private DbQueryResult ExecutePagedQuery(string procedureName, Pagination page, string sqlPopulate)
+        {
+            DbQueryResult result = new DbQueryResult();
+            DbCommand storedProcCommand = this.database.GetStoredProcCommand(procedureName);
+            this.database.AddInParameter(storedProcCommand, "PageIndex", DbType.Int32, page.PageIndex);
+            this.database.AddInParameter(storedProcCommand, "PageSize", DbType.Int32, page.PageSize);
+            this.database.AddInParameter(storedProcCommand, "IsCount", DbType.Boolean, page.IsCount);
+            this.database.AddInParameter(storedProcCommand, "SqlPopulate", DbType.String, sqlPopulate);
+            using (IDataReader reader = this.database.ExecuteReader(storedProcCommand))
+            {
+                result.Data = DataHelper.ConverDataReaderToDataTable(reader);
+                if (reader.NextResult() && reader.Read())
+                {
+                    result.TotalRecords = Convert.ToInt32(reader[0]);
+                }
+            }
+            return result;
+        }
+
+        private DbQueryResult GetUsers(string sqlPopulate, UserSearchQuery query)
+        {
+            DbQueryResult result = new DbQueryResult();
+            DbCommand storedProcCommand = this.database.GetStoredProcCommand("sp_Users_Get");
+            this.database.AddInParameter(storedProcCommand, "PageIndex", DbType.Int32, query.PageIndex);
+            this.database.AddInParameter(storedProcCommand, "PageSize", DbType.Int32, query.PageSize);
+            this.database.AddInParameter(storedProcCommand, "sqlPopulate", DbType.String, sqlPopulate);
+            using (IDataReader reader = this.database.ExecuteReader(storedProcCommand))
+            {
+                result.Data = DataHelper.ConverDataReaderToDataTable(reader);
+                if (reader.NextResult() && reader.Read())
+                {
+                    result.TotalRecords = Convert.ToInt32(reader[0]);
+                }
+            }
+            return result;
+        }
+
+        public override DbQueryResult GetMembers(UserSearchQuery query)
+        {
+            return this.GetUsers(SqlGenerator.BuildMemberQuery(query), query);
+        }
+
+        public override DbQueryResult GetAgents(UserSearchQuery query)
+        {
+            return this.GetUsers(SqlGenerator.BuildAgentQuery(query), query);
+        }
+
+        public override DataTable GetMembersNoPage(UserSearchQuery query)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand(SqlGenerator.BuildEmailMemberQuery(query));
+            using (IDataReader reader = this.database.ExecuteReader(sqlCommand))
+            {
+                return DataHelper.ConverDataReaderToDataTable(reader);
+            }
+        }
+
+        public override bool UpgradeMemberToAgent(int userId, int agentRankId, DateTime expires)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET UserRank = @UserRank, Agent_Expires = @Expires WHERE UserId = @UserId");
+            this.database.AddInParameter(sqlCommand, "UserRank", DbType.Int32, agentRankId);
+            this.database.AddInParameter(sqlCommand, "Expires", DbType.DateTime, expires);
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            return this.database.ExecuteNonQuery(sqlCommand) == 1;
+        }
+
+        public override bool IsExitSitUrl(string siteUrl, int userId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE LOWER(Agent_SiteUrl) = LOWER(@SiteUrl) AND UserId <> @UserId");
+            this.database.AddInParameter(sqlCommand, "SiteUrl", DbType.String, siteUrl);
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand)) > 0;
+        }
+
+        public override void AgentThemesSet(int userId, IList<string> themes)
+        {
+            using (DbConnection connection = this.database.CreateConnection())
+            {
+                connection.Open();
+                DbTransaction dbTran = connection.BeginTransaction();
+                try
+                {
+                    DbCommand deleteCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_AgentThemes WHERE UserId = @UserId");
+                    this.database.AddInParameter(deleteCommand, "UserId", DbType.Int32, userId);
+                    this.database.ExecuteNonQuery(deleteCommand, dbTran);
+                    if (themes != null)
+                    {
+                        foreach (string theme in themes)
+                        {
+                            DbCommand insertCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_AgentThemes (UserId, ThemeName) VALUES (@UserId, @ThemeName)");
+                            this.database.AddInParameter(insertCommand, "UserId", DbType.Int32, userId);
+                            this.database.AddInParameter(insertCommand, "ThemeName", DbType.String, theme);
+                            this.database.ExecuteNonQuery(insertCommand, dbTran);
+                        }
+                    }
+                    dbTran.Commit();
+                }
+                catch
+                {
+                    dbTran.Rollback();
+                    throw;
+                }
+            }
+        }
+
+        public override bool IsAgentThemeSet(int userId, string themeName)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM Lanvoza_AgentThemes WHERE UserId = @UserId AND LOWER(ThemeName) = LOWER(@ThemeName)");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            this.database.AddInParameter(sqlCommand, "ThemeName", DbType.String, themeName);
+            return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand)) > 0;
+        }
+
+        public override IList<ShippingAddressInfo> GetShippingAddress(int userId)
+        {
+            IList<ShippingAddressInfo> list = new List<ShippingAddressInfo>();
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_UserShippingAddresses WHERE UserId = @UserId ORDER BY ShippingId");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            using (IDataReader reader = this.database.ExecuteReader(sqlCommand))
+            {
+                while (reader.Read())
+                {
+                    list.Add(CustomerDataProvider.PopupShippingAddress(reader));
+                }
+            }
+            return list;
+        }
+
+        public override ShippingAddressInfo GetUserShippingAddress(int shippingId)
+        {
+            ShippingAddressInfo shippingAddress = null;
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_UserShippingAddresses WHERE ShippingId = @ShippingId");
+            this.database.AddInParameter(sqlCommand, "ShippingId", DbType.Int32, shippingId);
+            using (IDataReader reader = this.database.ExecuteReader(sqlCommand))
+            {
+                if (reader.Read())
+                {
+                    shippingAddress = CustomerDataProvider.PopupShippingAddress(reader);
+                }
+            }
+            return shippingAddress;
+        }
+
+        public override bool CreateUpdateDeleteShippingAddress(ShippingAddressInfo shippingAddress, DataProviderAction action)
+        {
+            DbCommand storedProcCommand = this.database.GetStoredProcCommand("sp_ShippingAddress_CreateUpdateDelete");
+            this.database.AddInParameter(storedProcCommand, "Action", DbType.Int32, (int)action);
+            this.database.AddOutParameter(storedProcCommand, "Status", DbType.Int32, 4);
+            if (action != DataProviderAction.Create)
+            {
+                this.database.AddInParameter(storedProcCommand, "ShippingId", DbType.Int32, shippingAddress.ShippingId);
+            }
+            if (action != DataProviderAction.Delete)
+            {
+                this.database.AddInParameter(storedProcCommand, "RegionId", DbType.Int32, shippingAddress.RegionId);
+                this.database.AddInParameter(storedProcCommand, "UserId", DbType.Int32, shippingAddress.UserId);
+                this.database.AddInParameter(storedProcCommand, "ShipTo", DbType.String, shippingAddress.ShipTo);
+                this.database.AddInParameter(storedProcCommand, "Address", DbType.String, shippingAddress.Address);
+                this.database.AddInParameter(storedProcCommand, "Zipcode", DbType.String, shippingAddress.Zipcode);
+                this.database.AddInParameter(storedProcCommand, "EmailAddress", DbType.String, shippingAddress.EmailAddress);
+                this.database.AddInParameter(storedProcCommand, "TelPhone", DbType.String, shippingAddress.TelPhone);
+                this.database.AddInParameter(storedProcCommand, "CellPhone", DbType.String, shippingAddress.CellPhone);
+            }
+            this.database.ExecuteNonQuery(storedProcCommand);
+            object status = this.database.GetParameterValue(storedProcCommand, "Status");
+            return status != null && status != DBNull.Value && Convert.ToInt32(status) == 0;
+        }
+
+        public override bool AddBalance(BalanceDetailInfo balanceDetail)
+        {
+            using (DbConnection connection = this.database.CreateConnection())
+            {
+                connection.Open();
+                DbTransaction dbTran = connection.BeginTransaction();
+                try
+                {
+                    // 交易后的余额以账户中的余额为准
+                    DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
+                    this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, balanceDetail.UserId);
+                    object obj = this.database.ExecuteScalar(balanceCommand, dbTran);
+                    if (obj == null || obj == DBNull.Value)
+                    {
+                        dbTran.Rollback();
+                        return false;
+                    }
+                    balanceDetail.Balance = Convert.ToDecimal(obj) + balanceDetail.Income.Value;
+                    if (!this.InsertBalanceDetail(balanceDetail, dbTran))
+                    {
+                        dbTran.Rollback();
+                        return false;
+                    }
+                    dbTran.Commit();
+                    return true;
+                }
+                catch
+                {
+                    dbTran.Rollback();
+                    return false;
+                }
+            }
+        }
+
+        public override DbQueryResult GetBalanceDetails(BalanceDetailQuery query)
+        {
+            return this.ExecutePagedQuery("sp_BalanceDetails_Get", query.Page, SqlGenerator.BuildBalanceDetailsQuery(query));
+        }
+
+        public override BalanceDrawRequestInfo GetBalanceDrawRequest(long journalNumber)
+        {
+            BalanceDrawRequestInfo balanceDrawRequest = null;
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_BalanceDrawRequest WHERE JournalNumber = @JournalNumber");
+            this.database.AddInParameter(sqlCommand, "JournalNumber", DbType.Int64, journalNumber);
+            using (IDataReader reader = this.database.ExecuteReader(sqlCommand))
+            {
+                if (reader.Read())
+                {
+                    balanceDrawRequest = CustomerDataProvider.PopupBalanceDrawRequest(reader);
+                }
+            }
+            return balanceDrawRequest;
+        }
+
+        public override DbQueryResult GetBalanceDrawRequests(BalanceDrawRequestQuery query)
+        {
+            return this.ExecutePagedQuery("sp_BalanceDrawRequests_Get", query.Page, SqlGenerator.BuildBalanceDrawRequestQuery(query));
+        }
+
+        public override bool DealBalanceDrawRequest(BalanceDrawRequestInfo balanceDrawRequest)
+        {
+            using (DbConnection connection = this.database.CreateConnection())
+            {
+                connection.Open();
+                DbTransaction dbTran = connection.BeginTransaction();
+                try
+                {
+                    // 只处理仍在处理中的申请
+                    DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_BalanceDrawRequest SET RequestStatus = @RequestStatus WHERE JournalNumber = @JournalNumber AND RequestStatus = @Dealing");
+                    this.database.AddInParameter(updateCommand, "RequestStatus", DbType.Int32, (int)balanceDrawRequest.RequestStatus);
+                    this.database.AddInParameter(updateCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
+                    this.database.AddInParameter(updateCommand, "Dealing", DbType.Int32, (int)BalanceDrawRequestStatus.Dealing);
+                    if (this.database.ExecuteNonQuery(updateCommand, dbTran) != 1)
+                    {
+                        dbTran.Rollback();
+                        return false;
+                    }
+
+                    DbCommand amountCommand = this.database.GetSqlStringCommand("SELECT Amount, Applicant FROM Lanvoza_BalanceDrawRequest WHERE JournalNumber = @JournalNumber");
+                    this.database.AddInParameter(amountCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
+                    decimal amount = 0m;
+                    int applicant = 0;
+                    using (IDataReader reader = this.database.ExecuteReader(amountCommand, dbTran))
+                    {
+                        if (reader.Read())
+                        {
+                            amount = (decimal)reader["Amount"];
+                            applicant = (int)reader["Applicant"];
+                        }
+                    }
+
+                    // 申请的金额不再冻结
+                    DbCommand requestBalanceCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET RequestBalance = CASE WHEN RequestBalance > @Amount THEN RequestBalance - @Amount ELSE 0 END WHERE UserId = @UserId");
+                    this.database.AddInParameter(requestBalanceCommand, "Amount", DbType.Currency, amount);
+                    this.database.AddInParameter(requestBalanceCommand, "UserId", DbType.Int32, applicant);
+                    this.database.ExecuteNonQuery(requestBalanceCommand, dbTran);
+
+                    if (balanceDrawRequest.RequestStatus == BalanceDrawRequestStatus.DrawFinished)
+                    {
+                        DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
+                        this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, applicant);
+                        decimal balance = Convert.ToDecimal(this.database.ExecuteScalar(balanceCommand, dbTran));
+
+                        BalanceDetailInfo balanceDetail = new BalanceDetailInfo();
+                        balanceDetail.UserId = applicant;
+                        balanceDetail.TradeDate = DateTime.Now;
+                        balanceDetail.TradeType = TradeTypes.DrawRequest;
+                        balanceDetail.Expenses = amount;
+                        balanceDetail.Balance = balance - amount;
+                        balanceDetail.Payer = applicant;
+                        balanceDetail.Remark = balanceDrawRequest.Remark;
+                        if (!this.InsertBalanceDetail(balanceDetail, dbTran))
+                        {
+                            dbTran.Rollback();
+                            return false;
+                        }
+                    }
+                    dbTran.Commit();
+                    return true;
+                }
+                catch
+                {
+                    dbTran.Rollback();
+                    return false;
+                }
+            }
+        }
+
+        public override DbQueryResult GetBalanceFreezeDetails(BalanceFreezeDetailQuery query)
+        {
+            return this.ExecutePagedQuery("sp_BalanceFreezeDetails_Get", query.Page, SqlGenerator.BuildBalanceFreezeDetailsQuery(query));
+        }
+
+        public override DbQueryResult GetDeductRequests(int userId, DeductRequestQuery query)
+        {
+            return this.ExecutePagedQuery("spf_DeductRequest_Get", query.Page, SqlGenerator.BuildDeductRequestQuery(userId, query));
+        }
+
+        public override IList<OpenIdSettingsInfo> GetOpenIdSettings()
+        {
+            IList<OpenIdSettingsInfo> list = new List<OpenIdSettingsInfo>();
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT OpenIdType, Name, Description, Settings FROM Lanvoza_OpenIdSettings ORDER BY Name");
+            using (IDataReader reader = this.database.ExecuteReader(sqlCommand))
+            {
+                while (reader.Read())
+                {
+                    OpenIdSettingsInfo settings = new OpenIdSettingsInfo();
+                    settings.OpenIdType = reader["OpenIdType"] as string;
+                    settings.Name = reader["Name"] as string;
+                    settings.Description = reader["Description"] as string;
+                    settings.Settings = reader["Settings"] as string;
+                    list.Add(settings);
+                }
+            }
+            return list;
+        }
+
+        public override void DeleteOpenIdSettings(string openIdType)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_OpenIdSettings WHERE LOWER(OpenIdType) = LOWER(@OpenIdType)");
+            this.database.AddInParameter(sqlCommand, "OpenIdType", DbType.String, openIdType);
+            this.database.ExecuteNonQuery(sqlCommand);
         }
     }
 }

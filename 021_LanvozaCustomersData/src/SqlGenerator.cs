@@ -52,7 +52,7 @@ namespace Lanvoza.Customers.Data
                 sb.Append(" and IsMemberCreated =1");
             if (query.IsMemberSearch)
                 sb.Append(" and  IsAgentRank=0 and IsMemberCreated =0");
-            if (query.Status != UserStatus.All)
+            if (query.Status != UserAccountStatus.All)
             {
                 sb.AppendFormat(" and hi_UserAccountStatus = {0}", (int)query.Status);
             }
@@ -127,7 +127,7 @@ namespace Lanvoza.Customers.Data
             if (query.IsMemberSearch)
                 sb.Append(" and  IsAgentRank=0 and IsMemberCreated =0");
 
-            if (query.Status != UserStatus.All)
+            if (query.Status != UserAccountStatus.All)
             {
                 sb.AppendFormat(" and hi_UserAccountStatus = {0}", (int)query.Status);
             }
@@ -189,7 +189,7 @@ namespace Lanvoza.Customers.Data
             if (query.IsMemberSearch)
                 sb.Append(" and  IsAgentRank=0 and IsMemberCreated =0");
 
-            if (query.Status != UserStatus.All)
+            if (query.Status != UserAccountStatus.All)
             {
                 sb.AppendFormat(" and hi_UserAccountStatus = {0}", (int)query.Status);
             }

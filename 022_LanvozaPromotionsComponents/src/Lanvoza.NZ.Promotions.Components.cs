@@ -496,6 +496,15 @@ namespace Lanvoza.Promotions.Components
         }
 
         /// <summary>
+        /// 按查询条件返回代理商ID列表
+        /// </summary>
+        public static IList<int> GetAgentId(UserSearchQuery query)
+        {
+            query.IsAgentSearch = true;
+            return PromotionDataProvider.Instance().GetMemberId(query);
+        }
+
+        /// <summary>
         ///  返回促销活动的发送优惠券数量
         /// </summary>
         public static int SendCouponsCount(int couponId)

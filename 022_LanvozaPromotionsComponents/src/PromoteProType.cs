@@ -84,7 +84,13 @@ namespace Lanvoza.Promotions.Components
         /// <summary>
         /// 减现：与 Amount 相同
         /// </summary>
-        减现 = Amount
+        减现 = Amount,
+        Modifier = Amount,
+        DiscountValue = Amount,
+        Money = Amount,
+        Currency = Amount,
+        Discount = Percent,
+        PercentageValue = Percent
     }
 
     /// <summary>
@@ -92,6 +98,7 @@ namespace Lanvoza.Promotions.Components
     /// </summary>
     public enum GiftActionStatus
     {
+        UnknownError = UnknowError,
         /// <summary>
         /// 操作成功
         /// </summary>
@@ -116,6 +123,7 @@ namespace Lanvoza.Promotions.Components
     /// </summary>
     public enum GiftTypes
     {
+        VirtualGoods = Digit,
         NotSet = 0,
         /// <summary>
         /// 实物
@@ -146,6 +154,10 @@ namespace Lanvoza.Promotions.Components
     public enum GroupBuyStatus
     {
         /// <summary>
+        /// 未开始
+        /// </summary>
+        NotStarted = 0,
+        /// <summary>
         /// 进行中
         /// </summary>
         UnderWay = 1,
@@ -169,6 +181,9 @@ namespace Lanvoza.Promotions.Components
     /// </summary>
     public enum PromoteActionStatus
     {
+        TheSameCondition = SameCondition,
+        SameConditionValue = SameCondition,
+        ConditionExisted = SameCondition,
         /// <summary>
         /// 操作成功
         /// </summary>
@@ -237,6 +252,9 @@ namespace Lanvoza.Promotions.Components
     /// </summary>
     public enum PromoteSalesProductType
     {
+        QualifiedProduct = In,
+        OrdinaryProduct = In,
+        IncentiveProduct = Out,
         /// <summary>
         /// 参与
         /// </summary>
@@ -260,6 +278,9 @@ namespace Lanvoza.Promotions.Components
     /// </summary>
     public enum PromoteType
     {
+        FreeFreight = Fee,
+        BuyToSend = Give,
+        Buy2Send = Give,
         NotSet = 0,
 
         /// <summary>

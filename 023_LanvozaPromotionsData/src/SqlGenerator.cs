@@ -66,7 +66,7 @@ namespace Lanvoza.Promotions.Data
 			{
 				stringBuilder.Append(" and IsMemberCreated =0 and IsAgentRank = 0");
 			}
-			if (query.Status != UserStatus.All)
+			if (query.Status != UserAccountStatus.All)
 			{
 				stringBuilder.AppendFormat(" and hi_UserAccountStatus = {0}", (int)query.Status);
 			}

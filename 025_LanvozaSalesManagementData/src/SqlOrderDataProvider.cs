@@ -482,13 +482,14 @@ namespace Lanvoza.SalesManagement.Data
         /// </summary>
         public override bool SaveShippingPayMethod(OrderInfo order)
         {
-            DbCommand sqlStringCommand = database.GetSqlStringCommand("UPDATE Lanvoza_Orders SET ShippingModeId = @ShippingModeId, ModeName = @ModeName, Freight = @Freight, AdjustedFreight = @AdjustedFreight, PaymentTypeId = @PaymentTypeId, PaymentType = @PaymentType, CurrencyCode = @CurrencyCode, CurrencyName = @CurrencyName, PayCharge = @PayCharge, AdjustedPayCharge = @AdjustedPayCharge, IsPOD = @IsPOD,  OrderTotal = @OrderTotal, OrderProfit = @OrderProfit,OrderPoint=@OrderPoint,ExpressCompanyName=@ExpressCompanyName,ExpressCompanyAbb=@ExpressCompanyAbb WHERE OrderId = @OrderId");
+            DbCommand sqlStringCommand = database.GetSqlStringCommand("UPDATE Lanvoza_Orders SET ShippingModeId = @ShippingModeId, ModeName = @ModeName, Freight = @Freight, AdjustedFreight = @AdjustedFreight, PaymentTypeId = @PaymentTypeId, PaymentType = @PaymentType, PaymentGateway = @PaymentGateway, CurrencyCode = @CurrencyCode, CurrencyName = @CurrencyName, PayCharge = @PayCharge, AdjustedPayCharge = @AdjustedPayCharge, IsPOD = @IsPOD,  OrderTotal = @OrderTotal, OrderProfit = @OrderProfit,OrderPoint=@OrderPoint,ExpressCompanyName=@ExpressCompanyName,ExpressCompanyAbb=@ExpressCompanyAbb WHERE OrderId = @OrderId");
             database.AddInParameter(sqlStringCommand, "ShippingModeId", DbType.Int32, order.ShippingModeId);
             database.AddInParameter(sqlStringCommand, "ModeName", DbType.String, order.ModeName);
             database.AddInParameter(sqlStringCommand, "Freight", DbType.Currency, order.Freight);
             database.AddInParameter(sqlStringCommand, "AdjustedFreight", DbType.Currency, order.AdjustedFreight);
             database.AddInParameter(sqlStringCommand, "PaymentTypeId", DbType.Int32, order.PaymentTypeId);
             database.AddInParameter(sqlStringCommand, "PaymentType", DbType.String, order.PaymentType);
+            database.AddInParameter(sqlStringCommand, "PaymentGateway", DbType.String, order.PaymentGateway);
             database.AddInParameter(sqlStringCommand, "CurrencyCode", DbType.String, order.CurrencyCode);
             database.AddInParameter(sqlStringCommand, "CurrencyName", DbType.String, order.CurrencyName);
             database.AddInParameter(sqlStringCommand, "PayCharge", DbType.Currency, order.PayCharge);

@@ -22,5 +22,18 @@ namespace Lanvoza.SystemServices
             get { return this.date; }
             set { this.date = value; }
         }
+
+        /// <summary>
+        /// What the ban list hands back to delete this ban: the address.
+        /// </summary>
+        public virtual string Key
+        {
+            get { return this.address; }
+        }
+
+        public override string ToString()
+        {
+            return this.address;
+        }
     }
 }

@@ -22,5 +22,18 @@ namespace Lanvoza.SystemServices
             get { return this.endAddress; }
             set { this.endAddress = value; }
         }
+
+        /// <summary>
+        /// A range is deleted by its id.
+        /// </summary>
+        public override string Key
+        {
+            get { return this.bannedId.ToString(System.Globalization.CultureInfo.InvariantCulture); }
+        }
+
+        public override string ToString()
+        {
+            return this.Address + " - " + this.EndAddress;
+        }
     }
 }

@@ -93,6 +93,25 @@ namespace Lanvoza.SystemServices
             return System.Web.Security.Membership.ValidateUser(username, password);
         }
 
+        /// <summary>
+        /// The reason a user could not be created, read from the exception (or the one it wraps).
+        /// </summary>
+        public CreateUserStatus GetCreateUserStatus(Exception exception)
+        {
+            for (Exception e = exception; e != null; e = e.InnerException)
+            {
+                if (e is CreateUserException)
+                {
+                    return ((CreateUserException)e).CreateUserStatus;
+                }
+                if (e is MembershipCreateUserException)
+                {
+                    return ToCreateUserStatus(((MembershipCreateUserException)e).StatusCode);
+                }
+            }
+            return CreateUserStatus.UnknownFailure;
+        }
+
         public static CreateUserStatus ToCreateUserStatus(MembershipCreateStatus status)
         {
             switch (status)

@@ -160,6 +160,7 @@ namespace Lanvoza.SystemServices
         EngagedCoupons = Coupons,
         EngagedPromoteSales = PromoteSales,
         ExportToTB = ProductExport,
+        exportcatalog = ProductExport,
         FenXiZhiBiao = SaleTargetAnalyse,
         FindCnzzStatistics = CnzzStatistics,
         FinishOrder = ManageOrderFinished,

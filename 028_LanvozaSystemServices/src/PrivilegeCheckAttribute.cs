@@ -24,6 +24,28 @@ namespace Lanvoza.SystemServices
         {
         }
 
+        /// <summary>
+        /// The privilege that guards the object's pages; an object with none named here is refused
+        /// (the attribute cannot be made, so the page does not open).
+        /// </summary>
+        public PrivilegeCheckAttribute(ResourceObject resourceObject)
+        {
+            switch (resourceObject)
+            {
+                case ResourceObject.Coupon:
+                    this.privilege = Privilege.Coupons;
+                    break;
+                case ResourceObject.OnlineService:
+                    this.privilege = Privilege.OnlineService;
+                    break;
+                case ResourceObject.Order:
+                    this.privilege = Privilege.Orders;
+                    break;
+                default:
+                    throw new ArgumentOutOfRangeException("resourceObject");
+            }
+        }
+
         public PrivilegeCheckAttribute(Resource resource, ResourceOperation operation)
         {
             this.resource = resource;

@@ -19,6 +19,10 @@ namespace Lanvoza.SystemServices
         FriendlyLink = 0x518,
         HotKeyword = 0x519,
         OnlineService = 0x51a,
+        /// <summary>
+        /// 客服项设置（同 OnlineService）
+        /// </summary>
+        CsProject = OnlineService,
         EmailTemplate = 0x51b,
         AgentialRank = 0x579,
         Agent = 0x57a,
@@ -32,6 +36,10 @@ namespace Lanvoza.SystemServices
         Gift = 0x709,
         Promote = 0x70a,
         Coupon = 0x70b,
+        /// <summary>
+        /// 向代理商发送优惠券（同 Coupon）
+        /// </summary>
+        SendRushAct = Coupon,
         OrderOption = 0x76d,
         Order = 0x76e,
         PaymentMethod = 0x76f,

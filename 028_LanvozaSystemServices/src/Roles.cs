@@ -159,9 +159,9 @@ namespace Lanvoza.SystemServices
         /// <summary>
         /// All roles of the site.
         /// </summary>
-        public static IList<Role> GetRoles()
+        public static System.Collections.ArrayList GetRoles()
         {
-            List<Role> roles = new List<Role>();
+            System.Collections.ArrayList roles = new System.Collections.ArrayList();
             foreach (string name in System.Web.Security.Roles.GetAllRoles())
             {
                 Role role = GetRole(name);

@@ -38,6 +38,8 @@ namespace Lanvoza.SystemServices
         private int _searchKeywordQuantity = 10;
         private string _imageUrlPrefix = "/Storage/master/";
         private string _imageGalleryPath = "/Storage/master/gallery/";
+        private string _cnzzUsername;
+        private string _cnzzPassword;
         private string _imageGalleryUploadPath = "/Storage/master/gallery/";
         private string _defaultImageUrl = "/utility/pics/none.gif";
         private int _productThumbnailPictureWidth = 160;
@@ -677,6 +679,21 @@ namespace Lanvoza.SystemServices
         {
             get { return this._isUrlBindApproved; }
             set { this._isUrlBindApproved = value; }
+        }
+
+        /// <summary>
+        /// The site's account (site id and password) at the CNZZ statistics service.
+        /// </summary>
+        public string CnzzUsername
+        {
+            get { return this._cnzzUsername; }
+            set { this._cnzzUsername = value; }
+        }
+
+        public string CnzzPassword
+        {
+            get { return this._cnzzPassword; }
+            set { this._cnzzPassword = value; }
         }
     }
 }

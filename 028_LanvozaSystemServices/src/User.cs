@@ -396,6 +396,19 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
+        /// Makes the settings the agent's own site (Expires, url, name ...), saved with the user.
+        /// </summary>
+        public void RefreshSettings(SubSiteSettings settings)
+        {
+            if (settings != null)
+            {
+                settings.UserId = this.UserId;
+                settings.UserName = this.Username;
+            }
+            this._settings = settings;
+        }
+
+        /// <summary>
         /// The url the user's avatar is shown from.
         /// </summary>
         public string AvatarUrl

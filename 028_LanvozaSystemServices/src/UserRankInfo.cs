@@ -11,7 +11,8 @@ namespace Lanvoza.SystemServices
         private int rankId;
         private string name;
         private string description;
-        private int point;
+        private int? point;
+        private int? numberOfMemberRanks;
         private bool isDefault;
         private string priceType;
         private string priceOperations;
@@ -39,12 +40,21 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// The points a member needs to reach this rank.
+        /// The points a member needs to reach this rank (0 when the row holds none).
         /// </summary>
-        public int Point
+        public int? Point
         {
             get { return this.point; }
             set { this.point = value; }
+        }
+
+        /// <summary>
+        /// For an agent rank: how many member ranks an agent of this rank may create.
+        /// </summary>
+        public int? NumberOfMemberRanks
+        {
+            get { return this.numberOfMemberRanks; }
+            set { this.numberOfMemberRanks = value; }
         }
 
         public bool IsDefault

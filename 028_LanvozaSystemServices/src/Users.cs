@@ -67,6 +67,7 @@ namespace Lanvoza.SystemServices
             if (user != null)
             {
                 SetRoleFlags(user);
+                user = AsRoleUser(user, isEditable);
                 if (context != null)
                 {
                     context.Items[key] = user;
@@ -418,6 +419,38 @@ namespace Lanvoza.SystemServices
         /// Sets IsAdministrator, IsManager, IsAgent and IsMember from the user's roles: a registered
         /// user in none of the roles SystemAdministrator, Manager and Agent is a member.
         /// </summary>
+        /// <summary>
+        /// The older parts cast the user they read to UserAgent or UserMember, so an agent or a
+        /// member is read with its Lanvoza_Agents or Lanvoza_Members row when the older core
+        /// provider is configured; a user with no such row stays as read.
+        /// </summary>
+        private static User AsRoleUser(User user, bool isEditable)
+        {
+            if (user is UserAgent || user is UserMember || !(user.IsAgent || user.IsMember)
+                || Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig().Providers[CoreServiceDataProvider.CoreServiceDataProviderName] == null)
+            {
+                return user;
+            }
+            User roleUser;
+            if (user.IsAgent)
+            {
+                roleUser = CoreServiceDataProvider.Instance().GetUserAgent(user.UserId, null, false, isEditable, string.Empty);
+            }
+            else
+            {
+                roleUser = CoreServiceDataProvider.Instance().GetUserMember(user.UserId, null, false, isEditable, string.Empty);
+            }
+            if (roleUser == null)
+            {
+                return user;
+            }
+            roleUser.IsAdministrator = user.IsAdministrator;
+            roleUser.IsManager = user.IsManager;
+            roleUser.IsAgent = user.IsAgent;
+            roleUser.IsMember = user.IsMember;
+            return roleUser;
+        }
+
         private static void SetRoleFlags(User user)
         {
             if (user.IsAnonymous || string.IsNullOrEmpty(user.Username) || !System.Web.Security.Roles.Enabled)

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using Lanvoza.SystemServices.Configuration;
 using Lanvoza.Customers.Components;
 using Lanvoza.Web.Controls;
+using ASPNET.WebControls;
 using Lanvoza.Web.Tags;
 using Lanvoza.StoreManagement.Components;
 using Lanvoza.Agents.Components;

@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using Lanvoza.Promotions.Components;
 using Lanvoza.Shopping.Components;
 using Lanvoza.Web.Controls;
+using ASPNET.WebControls;
 using Lanvoza.Web.Tags;
 namespace Lanvoza.Web.Components
 {

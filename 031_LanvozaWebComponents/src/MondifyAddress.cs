@@ -1,5 +1,4 @@
 using System;
-using Lanvoza.Web.Components.Accessories;
 using Lanvoza.SalesManagement.Components;
 using Lanvoza.Customers.Components;
 using Lanvoza.SystemServices;

@@ -8,8 +8,6 @@ using System.Web.UI.WebControls;
 using Lanvoza.SalesManagement.Components;
 
 using Lanvoza.Web.Controls;
-using Lanvoza.Web.Components.Validation;
-using Lanvoza.Web.Components.Accessories;
 
 using Lanvoza.SystemServices;
 

@@ -3,9 +3,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Lanvoza.Web.Controls;
-using Lanvoza.Web.Components.Validation;
 using Lanvoza.SystemServices;
-using Lanvoza.Web.Components.Accessories;
 using Lanvoza.Commodities.Components;
 namespace Lanvoza.Web.Components
 {

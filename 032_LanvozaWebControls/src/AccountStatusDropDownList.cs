@@ -5,7 +5,7 @@ namespace Lanvoza.Web.Controls
     using System.Web.UI.WebControls;
 
     /// <summary>
-    /// The account states a user can be in; with AllowNull a first "全部" item selects null.
+    /// The account states a user can be in; with AllowNull a first "全部" item stands for any state (All).
     /// </summary>
     public class AccountStatusDropDownList : DropDownList
     {
@@ -28,7 +28,7 @@ namespace Lanvoza.Web.Controls
             this.Items.Clear();
             if (this.AllowNull)
             {
-                this.Items.Add(new ListItem("全部", string.Empty));
+                this.Items.Add(new ListItem("全部", ((int) UserAccountStatus.All).ToString(CultureInfo.InvariantCulture)));
             }
             this.Items.Add(new ListItem("待审核", ((int) UserAccountStatus.WaitForReview).ToString(CultureInfo.InvariantCulture)));
             this.Items.Add(new ListItem("正常", ((int) UserAccountStatus.Normal).ToString(CultureInfo.InvariantCulture)));
@@ -36,21 +36,25 @@ namespace Lanvoza.Web.Controls
             this.Items.Add(new ListItem("审核未通过", ((int) UserAccountStatus.Disapproved).ToString(CultureInfo.InvariantCulture)));
         }
 
-        public new UserAccountStatus? SelectedValue
+        /// <summary>
+        /// The chosen state; the "全部" item (and no choice) is UserAccountStatus.All, which queries
+        /// take as "any state". Setting a state that is not listed selects nothing.
+        /// </summary>
+        public new UserAccountStatus SelectedValue
         {
             get
             {
-                if (string.IsNullOrEmpty(base.SelectedValue))
+                int value;
+                if (int.TryParse(base.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
                 {
-                    return null;
+                    return (UserAccountStatus) value;
                 }
-                return (UserAccountStatus) int.Parse(base.SelectedValue, CultureInfo.InvariantCulture);
+                return UserAccountStatus.All;
             }
             set
             {
                 this.SelectedIndex = -1;
-                string text = value.HasValue ? ((int) value.Value).ToString(CultureInfo.InvariantCulture) : string.Empty;
-                ListItem item = this.Items.FindByValue(text);
+                ListItem item = this.Items.FindByValue(((int) value).ToString(CultureInfo.InvariantCulture));
                 if (item != null)
                 {
                     item.Selected = true;

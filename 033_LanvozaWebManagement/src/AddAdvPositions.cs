@@ -1,10 +1,8 @@
 namespace Lanvoza.Web.Management
 {
-	using Lanvoza.Plugins.Validators;
 	using Lanvoza.StoreManagement.Components;
 	using Lanvoza.SystemServices;
 	using Lanvoza.Web.Controls;
-	using Lanvoza.Web.Validators;
 	using System;
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;

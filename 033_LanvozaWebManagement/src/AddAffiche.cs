@@ -1,6 +1,7 @@
 namespace Lanvoza.Web.Management
 {
 	using Lanvoza.Comments.Components;
+	using Lanvoza.SystemServices;
 	using Lanvoza.Web.Controls;
 	using System;
 	using System.Web;

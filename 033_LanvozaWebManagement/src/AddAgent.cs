@@ -26,6 +26,20 @@ namespace Lanvoza.Web.Management
         private ValidateTarget validateTargetAgentRank;
         private AddUserControl userControl;
 
+        protected override void AttachChildControls()
+        {
+            this.userControl = (AddUserControl) this.FindControl("userControl");
+            this.dropAgent = (AgentialRankDropDownList) this.FindControl("dropAgent");
+            this.validateTargetAgentRank = (ValidateTarget) this.FindControl("validateTargetAgentRank");
+            this.calendrExpires = (WebCalendar) this.FindControl("calendrExpires");
+            this.btnCreate = ButtonManager.Create(this.FindControl("btnCreate"));
+            this.btnCreate.Click += new EventHandler(this.btnCreate_Click);
+            if (!this.Page.IsPostBack)
+            {
+                this.dropAgent.DataBind();
+            }
+        }
+
         private void btnCreate_Click(object sender, EventArgs e)
         {
             if (base.Page.IsValid)

@@ -67,8 +67,8 @@ namespace Lanvoza.Web.Management
 					{
 						// Each new account is given both the SystemAdministrator and Manager
 						// roles.
-						Roles.AddUserToRole(user.Username, "SystemAdministrator");
-						Roles.AddUserToRole(user.Username, "Manager");
+						Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "SystemAdministrator");
+						Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "Manager");
 						this.userControl.ClearValue();
 						IList<Lanvoza.StoreManagement.Components.IntegrationForumInfo> forums = Lanvoza.StoreManagement.Components.StoreManager.GetIntegrationForum();
 

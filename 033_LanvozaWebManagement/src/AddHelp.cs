@@ -2,6 +2,7 @@ namespace Lanvoza.Web.Management
 {
 	using Lanvoza.Comments.Components;
 	using Lanvoza.SystemServices;
+	using ASPNET.WebControls;
 	using Lanvoza.Web.Controls;
 	using System;
 	using System.Web;

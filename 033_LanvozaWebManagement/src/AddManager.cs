@@ -28,6 +28,19 @@ namespace Lanvoza.Web.Management
         private ValidateTarget validateTargetdropRole;
         private IButton btnCreate;
 
+        protected override void AttachChildControls()
+        {
+            this.userControl = (AddUserControl)this.FindControl("userControl");
+            this.dropRole = (RoleDropDownList)this.FindControl("dropRole");
+            this.validateTargetdropRole = (ValidateTarget)this.FindControl("validateTargetdropRole");
+            this.btnCreate = ButtonManager.Create(this.FindControl("btnCreate"));
+            this.btnCreate.Click += new EventHandler(this.btnCreate_Click);
+            if (!this.Page.IsPostBack)
+            {
+                this.dropRole.DataBind();
+            }
+        }
+
         private void btnCreate_Click(object sender, EventArgs e)
         {
             if (!base.Page.IsValid)
@@ -82,8 +95,8 @@ namespace Lanvoza.Web.Management
             {
                 case CreateUserStatus.Success:
                     // The role is looked up by the item's display text, not its value.
-                    Roles.AddUserToRole(user.Username, this.dropRole.SelectedItem.Text);
-                    Roles.AddUserToRole(user.Username, "Manager");
+                    Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, this.dropRole.SelectedItem.Text);
+                    Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "Manager");
                     this.userControl.ClearValue();
                     integrationForum = StoreManager.GetIntegrationForum();
                     foreach (IntegrationForumInfo info3 in integrationForum)

@@ -24,6 +24,19 @@ namespace Lanvoza.Web.Management
         private ValidateTarget validateTargetMemberRank;
         private AddUserControl userControl;
 
+        protected override void AttachChildControls()
+        {
+            this.userControl = (AddUserControl) this.FindControl("userControl");
+            this.dropMember = (MemberRankDropDownList) this.FindControl("dropMember");
+            this.validateTargetMemberRank = (ValidateTarget) this.FindControl("validateTargetMemberRank");
+            this.btnCreate = ButtonManager.Create(this.FindControl("btnCreate"));
+            this.btnCreate.Click += new EventHandler(this.btnCreate_Click);
+            if (!this.Page.IsPostBack)
+            {
+                this.dropMember.DataBind();
+            }
+        }
+
         private void btnCreate_Click(object sender, EventArgs e)
         {
             if (base.Page.IsValid)

@@ -70,7 +70,7 @@ namespace Lanvoza.Web.Management
                 UserCookie userCookie = HiContext.Current.User.GetUserCookie();
 
                 userCookie.DeleteCookie(cookie);
-                Roles.SignOut();
+                Lanvoza.SystemServices.Roles.SignOut();
             }
 
             base.CreateChildControls();

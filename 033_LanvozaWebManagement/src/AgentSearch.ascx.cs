@@ -1,6 +1,7 @@
 namespace Lanvoza.Web.Management
 {
     using Lanvoza.SystemServices;
+    using ASPNET.WebControls;
     using Lanvoza.Web.Controls;
     using System;
     using System.Runtime.CompilerServices;

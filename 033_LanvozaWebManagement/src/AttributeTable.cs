@@ -379,7 +379,7 @@ namespace Lanvoza.Web.Management
 			else
 			{
 				int typeId = int.Parse(e.Parameter);               
-				BindAttributes(ProductTypes.GetAttributes(typeId));
+				BindAttributes(Lanvoza.Commodities.Components.ProductTypes.GetAttributes(typeId));
 			}
 			attributeValues.Clear();
 		}

@@ -6,6 +6,7 @@ namespace Lanvoza.Web.Management
     using Lanvoza.StoreManagement.Components;
     using Lanvoza.SystemServices;
     using Lanvoza.SystemServices.Configuration;
+    using Lanvoza.Common.BaseStationService.ServiceAuthorization;
     using Lanvoza.Web.Controls;
     using ASPNET.WebControls;
     using System;

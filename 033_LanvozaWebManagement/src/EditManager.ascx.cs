@@ -214,15 +214,15 @@ namespace Lanvoza.Web.Management
                 // role. Built-in roles stay.
                 if (!user.IsAdministrator && dropRole.SelectedItem != null)
                 {
-                    string[] userRole = Roles.GetUserRoleNames(user.Username);
+                    string[] userRole = Lanvoza.SystemServices.Roles.GetUserRoleNames(user.Username);
                     foreach (string str in userRole)
                     {
-                        if (!Roles.IsBuiltInRole(str))
+                        if (!Lanvoza.SystemServices.Roles.IsBuiltInRole(str))
                         {
-                            Roles.RemoveUserFromRole(user.Username, str);
+                            Lanvoza.SystemServices.Roles.RemoveUserFromRole(user.Username, str);
                         }
                     }
-                    Roles.AddUserToRole(user.Username, dropRole.SelectedItem.Text);
+                    Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, dropRole.SelectedItem.Text);
                 }
                 ShowMsg((string)HttpContext.GetGlobalResourceObject("EditManager", "IDS_Edit_Manager_Account_Success"), true);
             }
@@ -241,10 +241,10 @@ namespace Lanvoza.Web.Management
             lblLastLoginTimeValue.Time = user.LastLogin;
             // Selects the first non-built-in role. If its name is not in the list, IndexOf gives
             // -1 and nothing is selected.
-            string[] userRole = Roles.GetUserRoleNames(user.Username);
+            string[] userRole = Lanvoza.SystemServices.Roles.GetUserRoleNames(user.Username);
             foreach (string str in userRole)
             {
-                if (!Roles.IsBuiltInRole(str))
+                if (!Lanvoza.SystemServices.Roles.IsBuiltInRole(str))
                 {
                     dropRole.SelectedIndex = dropRole.Items.IndexOf(dropRole.Items.FindByText(str));
                     break;

@@ -572,7 +572,7 @@ namespace Lanvoza.Web.Management
             // Attribute values are set before the attributes for the product type are bound. The
             // type comes from the dropdown after it has been selected above.
             if (dropProductTypes.SelectedValue != null)
-                tblAttributes.BindAttributes(ProductTypes.GetAttributes(dropProductTypes.SelectedValue.Value));
+                tblAttributes.BindAttributes(Lanvoza.Commodities.Components.ProductTypes.GetAttributes(dropProductTypes.SelectedValue.Value));
 
             uploader.UploadImages = product.Images;
             // The first stored image is shown as the current one. An empty image list leaves the

@@ -2,6 +2,7 @@ namespace Lanvoza.Web.Management
 {
     using Lanvoza.SalesManagement.Components;
     using Lanvoza.SystemServices;
+    using ASPNET.WebControls;
     using Lanvoza.Web.Controls;
     using System;
     using System.Web.UI;

@@ -1,6 +1,8 @@
 namespace Lanvoza.Web.Management
 {
+    using Lanvoza.Messages;
     using Lanvoza.SystemServices;
+    using ASPNET.WebControls;
     using Lanvoza.Web.Controls;
     using System;
     using System.Globalization;

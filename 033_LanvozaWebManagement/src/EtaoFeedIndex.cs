@@ -7,7 +7,7 @@ namespace Lanvoza.Web.Management
 {
     public class EtaoFeedIndex : AdminFramedTemplatedWebControl
     {
-        private Lanvoza.Web.Controls.YesNoRadioButtonList rdobltIsCreateFeed;
+        private ASPNET.WebControls.YesNoRadioButtonList rdobltIsCreateFeed;
 
         private FileUpload fudVerifyFile;
 
@@ -27,7 +27,7 @@ namespace Lanvoza.Web.Management
 
         protected override void AttachChildControls()
         {
-            this.rdobltIsCreateFeed = (Lanvoza.Web.Controls.YesNoRadioButtonList)this.FindControl("rdobltIsCreateFeed");
+            this.rdobltIsCreateFeed = (ASPNET.WebControls.YesNoRadioButtonList)this.FindControl("rdobltIsCreateFeed");
             this.fudVerifyFile = (FileUpload)this.FindControl("fudVerifyFile");
             this.btnSave = (Button)this.FindControl("btnSave");
             this.btnUpLoad = (Button)this.FindControl("btnUpLoad");

@@ -4,6 +4,7 @@ using System.IO;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using ASPNET.WebControls;
 using Lanvoza.Web.Controls;
 using Lanvoza.Comments.Components;
 using Lanvoza.SystemServices;

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using kindeditor.Net;
+using ASPNET.WebControls;
 using Lanvoza.Web.Controls;
 using Lanvoza.Comments.Components;
 
@@ -21,7 +22,7 @@ namespace Lanvoza.Web.Management
         private Label lblEditHelp;
 
         private System.Web.UI.Control showFooter;
-        private Lanvoza.Web.Controls.YesNoRadioButtonList radioShowFooter;
+        private ASPNET.WebControls.YesNoRadioButtonList radioShowFooter;
 
         protected override void AttachChildControls()
         {

@@ -9,6 +9,7 @@ namespace Lanvoza.Web.Management
     using Lanvoza.Web.Controls;
     using System.Globalization;
     using Lanvoza.SystemServices;
+    using IPBanningData = Lanvoza.SystemServices.IPBanningData;
 
     /// <summary>
     /// Lists banned single addresses and banned ranges together and lets the administrator add or

@@ -90,7 +90,7 @@ namespace Lanvoza.Web.Management
             if (action == "getAttributes")
             {
                 // A missing or non-numeric typeId makes int.Parse throw.
-                IList<AttributeInfo> attributes = ProductTypes.GetAllAttributes(int.Parse(Page.Request.QueryString["typeId"]));
+                IList<AttributeInfo> attributes = Lanvoza.Commodities.Components.ProductTypes.GetAllAttributes(int.Parse(Page.Request.QueryString["typeId"]));
                 
                 StringBuilder xmlBuilder = new StringBuilder();
                 xmlBuilder.Append("<xml><attributes>");
@@ -105,7 +105,7 @@ namespace Lanvoza.Web.Management
             }
             else if (action == "getValues")
             {
-                AttributeInfo attribute = ProductTypes.GetAttribute(int.Parse(Page.Request.QueryString["attributeId"]));
+                AttributeInfo attribute = Lanvoza.Commodities.Components.ProductTypes.GetAttribute(int.Parse(Page.Request.QueryString["attributeId"]));
                 StringBuilder xmlBuilder = new StringBuilder();
                 xmlBuilder.Append("<xml><values>");
                 if (attribute != null && attribute.AttributeValues.Count > 0)
@@ -190,7 +190,7 @@ namespace Lanvoza.Web.Management
                 // The adapter takes and returns object arrays; the mapping data set is the first
                 // element, or null if it is not a DataSet.
                 mapper = ((object[])importer.CreateMapping(new object[] { doc, path }))[0] as DataSet;
-                ProductTypes.EnsureMapping(mapper);
+                Lanvoza.Commodities.Components.ProductTypes.EnsureMapping(mapper);
             }
 
 
@@ -313,7 +313,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void OutputProductTypes()
         {
-            IList<ProductTypeInfo> types = ProductTypes.GetProductTypes();
+            IList<ProductTypeInfo> types = Lanvoza.Commodities.Components.ProductTypes.GetProductTypes();
             StringBuilder xmlBuilder = new StringBuilder();
             xmlBuilder.Append("<xml><types>");
             foreach (ProductTypeInfo type in types)

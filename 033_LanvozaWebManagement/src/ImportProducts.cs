@@ -15,7 +15,9 @@ namespace Lanvoza.Web.Management
     public enum PublishOption
     {
         Upselling = 1,
-        PutInStorage = 2
+        PutInStorage = 2,
+        InSale = Upselling,
+        InStock = PutInStorage
     }
 
 	/// <summary>

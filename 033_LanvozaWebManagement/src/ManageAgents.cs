@@ -224,7 +224,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void grdAgentList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            Roles.CheckPrivilege(Privilege.DeleteAgent);
+            Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteAgent);
             // The user is loaded before the delete because its Username is needed later to find
             // the forum accounts.
             User user = Users.GetUser((int)this.grdAgentList.DataKeys[e.RowIndex].Value, false);
@@ -265,7 +265,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
-            Roles.CheckPrivilege(Privilege.DeleteAgent);
+            Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteAgent);
             int num = 0;
             foreach (GridViewRow row in this.grdAgentList.Rows)
             {

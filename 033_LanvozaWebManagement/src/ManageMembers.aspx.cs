@@ -295,7 +295,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void grdMemberList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            Roles.CheckPrivilege(Privilege.DeleteMembers);
+            Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
             // The user is loaded before deletion because the username is needed afterwards for the
             // forum lookup.
             User user = Users.GetUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value, false);
@@ -336,7 +336,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
-            Roles.CheckPrivilege(Privilege.DeleteMembers);
+            Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
             int num = 0;
             foreach (GridViewRow row in this.grdMemberList.Rows)
             {

@@ -110,7 +110,7 @@ namespace Lanvoza.Web.Management
 
         private void grdMemberList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            Roles.CheckPrivilege(Privilege.DeleteMembers);
+            Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
             // Here the member is deleted before being loaded. The username for the forum cleanup
             // comes from GetUser called after the delete.
             int num = Users.DeleteUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value);
@@ -144,7 +144,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
-            Roles.CheckPrivilege(Privilege.DeleteMembers);
+            Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
             int num = 0;
             foreach (GridViewRow row in this.grdMemberList.Rows)
             {

@@ -4,6 +4,7 @@ namespace Lanvoza.Web.Management
 	using Lanvoza.Customers.Components;
 	using Lanvoza.SystemServices;
 	using Lanvoza.Web;
+	using ASPNET.WebControls;
 	using Lanvoza.Web.Controls;
 	using System;
 	using System.Collections.Generic;

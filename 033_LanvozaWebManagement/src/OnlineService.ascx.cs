@@ -5,6 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.StoreManagement.Components;
 using Lanvoza.SystemServices;
+using ASPNET.WebControls;
 using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Management

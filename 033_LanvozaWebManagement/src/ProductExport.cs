@@ -175,7 +175,7 @@ namespace Lanvoza.Web.Management
                 string ptype = string.Empty;
                 // An unset type, brand or supplier id is looked up as 0, which then either yields
                 // a name or falls back to empty through the catch.
-                try { ptype = ProductTypes.GetProductType(product.TypeId.HasValue ? product.TypeId.Value : 0).TypeName; }
+                try { ptype = Lanvoza.Commodities.Components.ProductTypes.GetProductType(product.TypeId.HasValue ? product.TypeId.Value : 0).TypeName; }
                 catch { }
                 string pbrand = string.Empty;
                 try { pbrand = ProductCatalog.GetBrandCategory(product.BrandId.HasValue ? product.BrandId.Value : 0).BrandName; }
@@ -285,7 +285,7 @@ namespace Lanvoza.Web.Management
             foreach (AttributeValueInfo item in product.Attributes)
             {
                 string name = string.Empty;
-                try { name = ProductTypes.GetAttribute(item.AttributeId).AttributeName; }
+                try { name = Lanvoza.Commodities.Components.ProductTypes.GetAttribute(item.AttributeId).AttributeName; }
                 catch { }
                 // Attributes whose names cannot be resolved are dropped, because the importer
                 // matches attributes by name only.

@@ -383,7 +383,7 @@ namespace Lanvoza.Web.Management
         {
             if (string.IsNullOrEmpty(name)) { return 0; }
 
-            IList<ProductTypeInfo> types = ProductTypes.GetProductTypes();
+            IList<ProductTypeInfo> types = Lanvoza.Commodities.Components.ProductTypes.GetProductTypes();
             foreach (ProductTypeInfo type in types)
             {
                 if (string.Compare(type.TypeName, name, true) == 0)
@@ -398,7 +398,7 @@ namespace Lanvoza.Web.Management
         {
             if (string.IsNullOrEmpty(name)) { return 0; }
 
-            IList<AttributeInfo> attributes = ProductTypes.GetAttributes(productType);
+            IList<AttributeInfo> attributes = Lanvoza.Commodities.Components.ProductTypes.GetAttributes(productType);
             foreach (AttributeInfo attribute in attributes)
             {
                 if (string.Compare(attribute.AttributeName, name, true) == 0)

@@ -35,7 +35,7 @@ namespace Lanvoza.Web.Management
         public override void DataBind()
         {
             this.Items.Clear();
-            IList<ProductTypeInfo> list = ProductTypes.GetProductTypes();
+            IList<ProductTypeInfo> list = Lanvoza.Commodities.Components.ProductTypes.GetProductTypes();
             if (this.AllowNull)
             {
                 base.Items.Add(new ListItem(this.NullToDisplay, string.Empty));

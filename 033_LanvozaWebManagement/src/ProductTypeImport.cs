@@ -129,7 +129,7 @@ namespace Lanvoza.Web.Management
 
         public ProductTypeChecker()
         {
-            _list = ProductTypes.GetProductTypes();
+            _list = Lanvoza.Commodities.Components.ProductTypes.GetProductTypes();
         }
 
         public ProductTypeInfo FindProductType(string typeName)
@@ -246,13 +246,13 @@ namespace Lanvoza.Web.Management
 
                     if (deleteType != null)
                     {
-                        ProductTypes.DeleteProductType(deleteType.TypeId);
+                        Lanvoza.Commodities.Components.ProductTypes.DeleteProductType(deleteType.TypeId);
                     }
                 }
                 #endregion
 
                 #region pt and atts
-                int typeId = ProductTypes.AddProductType(type);
+                int typeId = Lanvoza.Commodities.Components.ProductTypes.AddProductType(type);
                 IList<XmlNode> allNodes = new List<XmlNode>();
 
                 foreach (XmlNode attributeNode in typeNode["Attributes"].ChildNodes)
@@ -300,7 +300,7 @@ namespace Lanvoza.Web.Management
 
                     att.AttributeValues = valueList;
 
-                    ProductTypes.AddAttribute(att);
+                    Lanvoza.Commodities.Components.ProductTypes.AddAttribute(att);
                 }
                 #endregion
             }

@@ -12,7 +12,7 @@ namespace Lanvoza.Web.Management
         public override void DataBind()
         {
             Items.Clear();
-            IList<ProductTypeInfo> items = ProductTypes.GetProductTypes();
+            IList<ProductTypeInfo> items = Lanvoza.Commodities.Components.ProductTypes.GetProductTypes();
 
             foreach (ProductTypeInfo info in items)
             {

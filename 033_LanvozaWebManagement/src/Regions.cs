@@ -1,6 +1,7 @@
 using Lanvoza.Plugins;
 using Lanvoza.SalesManagement.Components;
 using Lanvoza.SystemServices;
+using RegionInfo = Lanvoza.SalesManagement.Components.RegionInfo;
 using Lanvoza.TransferManager;
 using Lanvoza.Web.Controls;
 using System;

@@ -6,6 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.SalesManagement.Components;
 using Lanvoza.SystemServices;
+using RegionInfo = Lanvoza.SalesManagement.Components.RegionInfo;
 
 namespace Lanvoza.Web.Management
 {

@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Globalization;
+using ASPNET.WebControls;
 using Lanvoza.Web.Controls;
 using Lanvoza.SystemServices;
 using FredCK.FCKeditorV2;

@@ -41,7 +41,7 @@ namespace Lanvoza.Web.Management
             // The optional empty item comes first, before any role.
             this.Items.Clear();
             ArrayList roleList = new ArrayList();
-            roleList = Roles.GetRoles();
+            roleList = Lanvoza.SystemServices.Roles.GetRoles();
             if (this.AllowNull)
             {
                 base.Items.Add(new ListItem(this.NullToDisplay, string.Empty));
@@ -54,7 +54,7 @@ namespace Lanvoza.Web.Management
                 {
                     // The system administrator role appears only when SystemAdmin is true, and
                     // under a resource label rather than its own name.
-                    if (string.Compare(role.Name, Roles.SystemAdministrator, true, CultureInfo.InvariantCulture) == 0)
+                    if (string.Compare(role.Name, Lanvoza.SystemServices.Roles.SystemAdministrator, true, CultureInfo.InvariantCulture) == 0)
                     {
                         if (this.SystemAdmin)
                             base.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("ManagerSearch", "IDS_RoleDropDownList_SystemAdmin"), role.RoleID.ToString()));
@@ -69,9 +69,9 @@ namespace Lanvoza.Web.Management
 
         private bool IsDefaultRole(string roleName)
         {
-            return (string.Compare(roleName, Roles.Everyone, true, CultureInfo.InvariantCulture) == 0) ||
-                (string.Compare(roleName, Roles.RegisteredUsers, true, CultureInfo.InvariantCulture) == 0) ||
-                (string.Compare(roleName, Roles.Manager, true, CultureInfo.InvariantCulture) == 0);
+            return (string.Compare(roleName, Lanvoza.SystemServices.Roles.Everyone, true, CultureInfo.InvariantCulture) == 0) ||
+                (string.Compare(roleName, Lanvoza.SystemServices.Roles.RegisteredUsers, true, CultureInfo.InvariantCulture) == 0) ||
+                (string.Compare(roleName, Lanvoza.SystemServices.Roles.Manager, true, CultureInfo.InvariantCulture) == 0);
         }
 
         public Guid SelectedValue

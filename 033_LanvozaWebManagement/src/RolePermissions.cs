@@ -398,7 +398,7 @@ namespace Lanvoza.Web.Management
                 // pattern, case-insensitively. Otherwise the label keeps its template text.
                 if (Regex.IsMatch(this.Page.Request.QueryString["roleId"].ToString(), "[A-Z0-9]{8}-[A-Z0-9]{4}-[A-Z0-9]{4}-[A-Z0-9]{4}-[A-Z0-9]{12}", RegexOptions.IgnoreCase))
                 {
-                    Role role = Roles.GetRole(roleId);
+                    Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
                     this.lblRoleName.Text = role.Name;
                 }
                 // Status=1 is appended by btnSet_Click after a save. It makes the reloaded page
@@ -438,7 +438,7 @@ namespace Lanvoza.Web.Management
         {
             // A role with no stored numbers leaves every box unchecked. Contains only checks
             // membership, so duplicate numbers in the list change nothing.
-            IList<int> privilegesByRoles = Roles.GetPrivilegeByRoles(roleId);
+            IList<int> privilegesByRoles = Lanvoza.SystemServices.Roles.GetPrivilegeByRoles(roleId);
             this.cbSummary.Checked = privilegesByRoles.Contains(1000);
             this.cbSiteContent.Checked = privilegesByRoles.Contains(1001);
             this.cbDateTimeSettings.Checked = privilegesByRoles.Contains(1002);
@@ -1045,7 +1045,7 @@ namespace Lanvoza.Web.Management
             }
             // The stored list's order follows the order of the if blocks above, not numeric order.
             // For example, 3050 is written before 3012.
-            Roles.AddPrivilegeInRoles(roleId, ids);
+            Lanvoza.SystemServices.Roles.AddPrivilegeInRoles(roleId, ids);
         }
     }
 }

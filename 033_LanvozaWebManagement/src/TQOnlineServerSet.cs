@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Web;
+using ASPNET.WebControls;
 using Lanvoza.Web.Controls;
 using Lanvoza.Web.Validator;
 using System.Web.UI.WebControls;

@@ -50,7 +50,7 @@ namespace Lanvoza.Web.Management
                     this.BindData();
                     this.SearChBindData();
                     Guid roleId = new Guid(this.Page.Request.QueryString["roleId"]);
-                    Role role = Roles.GetRole(roleId);
+                    Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
                     this.lblRoleName.Text = role.Name;
                 }
 
@@ -94,7 +94,7 @@ namespace Lanvoza.Web.Management
 
             // The status value 9999 is passed through as a cast; its meaning is defined by
             // Roles.UsersInRole.
-            DbQueryResult ugd = Roles.UsersInRole(page, roleId, (UserAccountStatus)9999);
+            DbQueryResult ugd = Lanvoza.SystemServices.Roles.UsersInRole(page, roleId, (UserAccountStatus)9999);
             this.grdUserList.DataSource = ugd.Data;
             this.grdUserList.DataBind();
             pager.TotalRecords = ugd.TotalRecords;
@@ -129,11 +129,11 @@ namespace Lanvoza.Web.Management
 		private void grdUserList_RowDeleting(object sender, GridViewDeleteEventArgs e)
 		{
 			Guid newRoleId = new Guid(this.Page.Request.QueryString["roleId"]);
-			Role role = Roles.GetRole(newRoleId);
+			Role role = Lanvoza.SystemServices.Roles.GetRole(newRoleId);
 			int UserId = (int)this.grdUserList.DataKeys[e.RowIndex].Value;
 			User user = Users.GetUser(UserId, false);
 		
-			Roles.RemoveUserFromRole(user.Username, role.Name);
+			Lanvoza.SystemServices.Roles.RemoveUserFromRole(user.Username, role.Name);
             this.ShowMsg((string)HttpContext.GetGlobalResourceObject("UserInRoles", "IDS_Message_RemoveUserToRole_Success"), true);
 			this.BindData();
             this.SearChBindData();
@@ -142,7 +142,7 @@ namespace Lanvoza.Web.Management
 		private void lkbDelectCheck_Click(object sender, EventArgs e)
 		{
 			Guid newRoleId = new Guid(this.Page.Request.QueryString["roleId"]);
-			Role role = Roles.GetRole(newRoleId);
+			Role role = Lanvoza.SystemServices.Roles.GetRole(newRoleId);
 			int count = 0;
 			foreach (GridViewRow di in this.grdUserList.Rows)
 			{
@@ -151,7 +151,7 @@ namespace Lanvoza.Web.Management
 				{
                     int UserId = Convert.ToInt32(this.grdUserList.DataKeys[di.RowIndex].Value, CultureInfo.InvariantCulture);
 					User user = Users.GetUser(UserId, false);
-					Roles.RemoveUserFromRole(user.Username, role.Name);
+					Lanvoza.SystemServices.Roles.RemoveUserFromRole(user.Username, role.Name);
 					count++;
 				}
 			}
@@ -178,7 +178,7 @@ namespace Lanvoza.Web.Management
         private void btnAddInRoles_Click(object sender, EventArgs e)
 		{
 			Guid roleId = new Guid(this.Page.Request.QueryString["roleId"]);
-			Role role = Roles.GetRole(roleId);
+			Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
 
 			//检查用户控件是否被选中
 			CheckBox chkChoice;
@@ -198,7 +198,7 @@ namespace Lanvoza.Web.Management
 					User User = Users.GetUser(UserId, false);
 					try
 					{
-						Roles.AddUserToRole(User.Username, role.Name);
+						Lanvoza.SystemServices.Roles.AddUserToRole(User.Username, role.Name);
 						j++;
 					}
 					catch

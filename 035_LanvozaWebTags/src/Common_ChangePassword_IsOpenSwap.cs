@@ -1,3 +1,4 @@
+using ASPNET.WebControls;
 using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Tags

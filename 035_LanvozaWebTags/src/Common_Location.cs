@@ -2,8 +2,6 @@ namespace Lanvoza.Web.Tags
 {
     using Lanvoza.Commodities.Components;
     using Lanvoza.SystemServices;
-    using Lanvoza.Web.UI;
-    using Lanvoza.Web.UI.Common.Member;
     using System;
     using System.Drawing.Imaging;
     using System.IO;

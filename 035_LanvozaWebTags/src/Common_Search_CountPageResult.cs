@@ -1,7 +1,5 @@
 namespace Lanvoza.Web.Tags
 {
-    using Lanvoza.Web.UI;
-    using Lanvoza.Web.UI.Common.Member;
     using System.Drawing.Imaging;
     using System.Web.UI;
     using System.Web.UI.WebControls;

@@ -7,7 +7,7 @@ using Lanvoza.Commodities.Components;
 
 namespace Lanvoza.Web.Tags
 {
-    [System.ComponentModel.ToolboxData("<{0}:Common_Search_Expand Width=100% runat=server></{0}:Common_Search_Expand>")]
+    [System.Web.UI.ToolboxData("<{0}:Common_Search_Expand Width=100% runat=server></{0}:Common_Search_Expand>")]
     public class Common_Search_Expand : AscxTemplatedWebControl
     {
         private DataList dlstAttribute;

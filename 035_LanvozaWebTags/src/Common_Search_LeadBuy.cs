@@ -2,8 +2,6 @@ namespace Lanvoza.Web.Tags
 {
     using Lanvoza.Commodities.Components;
     using Lanvoza.SystemServices;
-    using Lanvoza.Web.UI;
-    using Lanvoza.Web.UI.Common.Member;
     using System.Drawing.Imaging;
     using System.Web.UI;
     using System.Web.UI.WebControls;

@@ -3,7 +3,7 @@ using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Tags
 {
-    [System.ComponentModel.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeAddress runat=server></{0}:Common_ShoppingCart_AConsigneeAddress>")]
+    [System.Web.UI.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeAddress runat=server></{0}:Common_ShoppingCart_AConsigneeAddress>")]
     public class Common_ShoppingCart_AConsigneeAddress : Literal
     {
         /// <summary>

@@ -3,7 +3,7 @@ using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Tags
 {
-    [System.ComponentModel.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeDetailedAdd runat=server></{0}:Common_ShoppingCart_AConsigneeDetailedAdd>")]
+    [System.Web.UI.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeDetailedAdd runat=server></{0}:Common_ShoppingCart_AConsigneeDetailedAdd>")]
     public class Common_ShoppingCart_AConsigneeDetailedAdd : Literal
     {
         /// <summary>

@@ -3,7 +3,7 @@ using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Tags
 {
-    [System.ComponentModel.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeEmail runat=server></{0}:Common_ShoppingCart_AConsigneeEmail>")]
+    [System.Web.UI.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeEmail runat=server></{0}:Common_ShoppingCart_AConsigneeEmail>")]
     public class Common_ShoppingCart_AConsigneeEmail : Literal
     {
         /// <summary>

@@ -3,7 +3,7 @@ using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Tags
 {
-    [System.ComponentModel.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeHandSet runat=server></{0}:Common_ShoppingCart_AConsigneeHandSet>")]
+    [System.Web.UI.ToolboxData("<{0}:Common_ShoppingCart_AConsigneeHandSet runat=server></{0}:Common_ShoppingCart_AConsigneeHandSet>")]
     public class Common_ShoppingCart_AConsigneeHandSet : Literal
     {
         /// <summary>

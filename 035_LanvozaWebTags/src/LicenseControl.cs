@@ -1,3 +1,4 @@
+using Lanvoza.Common.BaseStationService.ServiceAuthorization;
 using Lanvoza.SystemServices;
 using System.Web.UI;
 using System.Web.UI.WebControls;

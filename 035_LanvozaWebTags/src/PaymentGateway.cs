@@ -1,6 +1,7 @@
 using System;
 using System.Web;
 using System.Web.UI;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls;
 using Lanvoza.SalesManagement.Components;
 

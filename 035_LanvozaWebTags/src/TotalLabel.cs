@@ -1,4 +1,5 @@
 using System.Web.UI;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Tags
 {

@@ -20,6 +20,16 @@ namespace Lanvoza.SalesManagement.Components
 		Default = 2,
 
 		/// <summary>
+		/// 重复的记录（同 DuplicateCurrency）
+		/// </summary>
+		Duplicated = DuplicateCurrency,
+
+		/// <summary>
+		/// 默认货币不能删除或停用（同 Default）
+		/// </summary>
+		DefaultCurrencyCannotDeleteOrDisable = Default,
+
+		/// <summary>
 		/// 应用程序错误
 		/// </summary>
 		UnknowError = 99

@@ -268,6 +268,10 @@ namespace Lanvoza.SalesManagement.Components
             {
                 order.PaymentType = (string)reader["PaymentType"];
             }
+            if (DBNull.Value != reader["PaymentGateway"])
+            {
+                order.PaymentGateway = (string)reader["PaymentGateway"];
+            }
             if (DBNull.Value != reader["CurrencyCode"])
             {
                 order.CurrencyCode = (string)reader["CurrencyCode"];

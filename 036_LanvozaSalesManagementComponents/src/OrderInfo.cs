@@ -270,6 +270,16 @@ namespace Lanvoza.SalesManagement.Components
             set { this.paymentType = value; }
         }
 
+        private string paymentGateway;
+        /// <summary>
+        /// 支付方式的网关
+        /// </summary>
+        public string PaymentGateway
+        {
+            get { return this.paymentGateway; }
+            set { this.paymentGateway = value; }
+        }
+
         private string currencyCode;
         public string CurrencyCode
         {

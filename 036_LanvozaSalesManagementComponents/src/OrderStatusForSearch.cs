@@ -50,6 +50,50 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         Refund=10,
         /// <summary>
+        /// 团购成功，等待处理的
+        /// </summary>
+        WaitPackGoods = 11,
+        /// <summary>
+        /// 团购失败，交易关闭的
+        /// </summary>
+        ClosedTransaction = 12,
+        /// <summary>
+        /// 等待付款（同 NotPay）
+        /// </summary>
+        WaitPay = NotPay,
+        /// <summary>
+        /// 已付款，待打包（同 YetPayNotShip）
+        /// </summary>
+        WaitFinished = YetPayNotShip,
+        /// <summary>
+        /// 已付款，已打包待发货（同 YetPayPacking）
+        /// </summary>
+        WaitSendGoods = YetPayPacking,
+        /// <summary>
+        /// 已付款，已发货（同 YetPayYetShip）
+        /// </summary>
+        FinishOrder = YetPayYetShip,
+        /// <summary>
+        /// 未付款，已打包（同 NotPayPacking）
+        /// </summary>
+        Close = NotPayPacking,
+        /// <summary>
+        /// 未付款，已发货（同 NotPayYetShip）
+        /// </summary>
+        NotShipping = NotPayYetShip,
+        /// <summary>
+        /// 已申请退款（同 Requested）
+        /// </summary>
+        NotRefund = Requested,
+        /// <summary>
+        /// 已退款（同 Refund）
+        /// </summary>
+        Refunded = Refund,
+        /// <summary>
+        /// 拒绝退款（同 Reject）
+        /// </summary>
+        Denied = Reject,
+        /// <summary>
         /// 所有订单
         /// </summary>
         All=99

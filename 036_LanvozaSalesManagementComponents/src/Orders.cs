@@ -187,6 +187,42 @@ namespace Lanvoza.SalesManagement.Components
             return (order.CheckAction(OrderActions.BUYER_MODIFY_SHIPPING_MODE) && OrderDataProvider.Instance().SaveShippingPayMethod(order));
         }
 
+        /// <summary>
+        /// A null order returns false. Otherwise the payment mode (and the order total it changes) is
+        /// saved only while the order allows its payment to be changed.
+        /// </summary>
+        public static bool UpdateOrderPayment(OrderInfo order)
+        {
+            if (order == null)
+            {
+                return false;
+            }
+            if (!order.CheckAction(OrderActions.SELLER_UPDATEPAYMENT))
+            {
+                return false;
+            }
+            PaymentModeInfo paymentMode = Sales.GetPaymentMode(order.PaymentGateway);
+            if (paymentMode == null)
+            {
+                return false;
+            }
+            order.PaymentTypeId = paymentMode.ModeId;
+            return OrderDataProvider.Instance().SaveShippingPayMethod(order);
+        }
+
+        /// <summary>
+        /// A null order returns false. Otherwise the shipping mode (and the freight it changes) is
+        /// saved only while the order's delivery may still be changed.
+        /// </summary>
+        public static bool UpdateOrderShippingMode(OrderInfo order)
+        {
+            if (order == null)
+            {
+                return false;
+            }
+            return (order.CheckAction(OrderActions.MANAGER_MODIFY_ADDRESS) && OrderDataProvider.Instance().SaveShippingPayMethod(order));
+        }
+
         public static IList<OrderOptionInfo> GetOrderOptions(string orderId)
         {
             return OrderDataProvider.Instance().GetOrderOptions(orderId);
@@ -332,6 +368,14 @@ namespace Lanvoza.SalesManagement.Components
                 }
             }
             return flag;
+        }
+
+        /// <summary>
+        /// Closes the order without a remark (see the overload with a remark).
+        /// </summary>
+        public static bool CancelOrder(OrderInfo order, int userId, string userName)
+        {
+            return Orders.CancelOrder(order, userId, userName, string.Empty);
         }
 
         /// <summary>

@@ -25,8 +25,24 @@ namespace Lanvoza.SalesManagement.Components
 		DuplicateGateway = 3,
 
 		/// <summary>
+		/// 重复的记录（同 DuplicateName）
+		/// </summary>
+		NameExitis = DuplicateName,
+
+		/// <summary>
+		/// 序号冲突（同 OutofNumber）
+		/// </summary>
+		NumberOutOfRange = OutofNumber,
+
+		/// <summary>
+		/// 支付方式冲突（同 DuplicateGateway）
+		/// </summary>
+		GatewayExists = DuplicateGateway,
+
+		/// <summary>
 		/// 应用程序错误
 		/// </summary>
-		UnknowError = 99
+		UnknowError = 99,
+		UnknownError = UnknowError
 	}
 }

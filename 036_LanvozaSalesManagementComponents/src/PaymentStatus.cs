@@ -14,6 +14,19 @@ namespace Lanvoza.SalesManagement.Components
 		/// </summary>
 		Prepaid,
         /// <summary>
+        /// 未付款（同 NotYet）
+        /// </summary>
+        Noception = NotYet,
+        NotYetPaid = NotYet,
+        NotPaid = NotYet,
+        NoPayment = NotYet,
+        handanPay = NotYet,
+        /// <summary>
+        /// 已付款（同 Prepaid）
+        /// </summary>
+        Pay = Prepaid,
+        Paid = Prepaid,
+        /// <summary>
         /// 全部
         /// </summary>
         All=99

@@ -22,6 +22,18 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         Reject,
         /// <summary>
+        /// 已申请退款（同 Requested）
+        /// </summary>
+        Applied = Requested,
+        /// <summary>
+        /// 已退款（同 Refund）
+        /// </summary>
+        Refunded = Refund,
+        /// <summary>
+        /// 已拒绝退款（同 Reject）
+        /// </summary>
+        Denied = Reject,
+        /// <summary>
         /// 全部
         /// </summary>
         All=99

@@ -16,6 +16,14 @@ namespace Lanvoza.SalesManagement.Components
         /// <summary>
         /// 利润
         /// </summary>
-        Profits
+        Profits,
+        /// <summary>
+        /// 购买件数（同 SaleCounts）
+        /// </summary>
+        SalesCounts = SaleCounts,
+        /// <summary>
+        /// 购买金额（同 SaleTotal）
+        /// </summary>
+        SalesAmounts = SaleTotal
     }
 }

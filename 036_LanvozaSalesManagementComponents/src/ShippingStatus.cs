@@ -18,6 +18,25 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         Packing,
         /// <summary>
+        /// 未发货（同 NotYet）
+        /// </summary>
+        NoShiping = NotYet,
+        /// <summary>
+        /// 已打包（同 Packing）
+        /// </summary>
+        Paked = Packing,
+        /// <summary>
+        /// 已发货（同 Delivered）
+        /// </summary>
+        Shipping = Delivered,
+        Shipped = Delivered,
+        HasShipping = Delivered,
+        /// <summary>
+        /// 未发货（同 NotYet）、已打包（同 Packing）：订单查询按这两个名称取状态文字
+        /// </summary>
+        UnShipping = NotYet,
+        Refunded = Packing,
+        /// <summary>
         /// 全部
         /// </summary>
         All=99

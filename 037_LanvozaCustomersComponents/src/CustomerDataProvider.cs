@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using Lanvoza.SystemServices;
@@ -84,6 +86,116 @@ namespace Lanvoza.Customers.Components
         /// 某等级下的会员数
         /// </summary>
         public abstract int GetMemberCount(int rankId);
+
+        /// <summary>
+        /// 会员、代理商的分页查询（query 的标志选择代理商或会员）
+        /// </summary>
+        public abstract DbQueryResult GetMembers(UserSearchQuery query);
+
+        public abstract DbQueryResult GetAgents(UserSearchQuery query);
+
+        /// <summary>
+        /// 不分页的会员资料（用户名、姓名、邮箱、电话、积分、消费、余额等）
+        /// </summary>
+        public abstract DataTable GetMembersNoPage(UserSearchQuery query);
+
+        /// <summary>
+        /// 会员升为代理商：设置代理商等级和站点到期时间
+        /// </summary>
+        public abstract bool UpgradeMemberToAgent(int userId, int agentRankId, DateTime expires);
+
+        /// <summary>
+        /// 除 userId 外是否有代理商已使用该独立域名
+        /// </summary>
+        public abstract bool IsExitSitUrl(string siteUrl, int userId);
+
+        public abstract void AgentThemesSet(int userId, IList<string> themes);
+
+        public abstract bool IsAgentThemeSet(int userId, string themeName);
+
+        public abstract IList<ShippingAddressInfo> GetShippingAddress(int userId);
+
+        public abstract ShippingAddressInfo GetUserShippingAddress(int shippingId);
+
+        public abstract bool CreateUpdateDeleteShippingAddress(ShippingAddressInfo shippingAddress, DataProviderAction action);
+
+        /// <summary>
+        /// 写入一条加款明细并把会员余额加上收入
+        /// </summary>
+        public abstract bool AddBalance(BalanceDetailInfo balanceDetail);
+
+        public abstract DbQueryResult GetBalanceDetails(BalanceDetailQuery query);
+
+        public abstract BalanceDrawRequestInfo GetBalanceDrawRequest(long journalNumber);
+
+        public abstract DbQueryResult GetBalanceDrawRequests(BalanceDrawRequestQuery query);
+
+        /// <summary>
+        /// 处理一笔处理中的提现申请：完成时从余额扣除并记一笔提现明细，审核不通过时解冻申请金额
+        /// </summary>
+        public abstract bool DealBalanceDrawRequest(BalanceDrawRequestInfo balanceDrawRequest);
+
+        public abstract DbQueryResult GetBalanceFreezeDetails(BalanceFreezeDetailQuery query);
+
+        public abstract DbQueryResult GetDeductRequests(int userId, DeductRequestQuery query);
+
+        public abstract IList<OpenIdSettingsInfo> GetOpenIdSettings();
+
+        public abstract void DeleteOpenIdSettings(string openIdType);
+
+        public static ShippingAddressInfo PopupShippingAddress(IDataRecord reader)
+        {
+            if (reader == null)
+            {
+                return null;
+            }
+            ShippingAddressInfo shippingAddress = new ShippingAddressInfo();
+            shippingAddress.ShippingId = (int)reader["ShippingId"];
+            if (reader["UserId"] != DBNull.Value)
+            {
+                shippingAddress.UserId = (int)reader["UserId"];
+            }
+            if (reader["RegionId"] != DBNull.Value)
+            {
+                shippingAddress.RegionId = (int)reader["RegionId"];
+            }
+            shippingAddress.ShipTo = reader["ShipTo"] as string;
+            shippingAddress.Address = reader["Address"] as string;
+            shippingAddress.Zipcode = reader["Zipcode"] as string;
+            shippingAddress.EmailAddress = reader["EmailAddress"] as string;
+            shippingAddress.TelPhone = reader["TelPhone"] as string;
+            shippingAddress.CellPhone = reader["CellPhone"] as string;
+            return shippingAddress;
+        }
+
+        public static BalanceDrawRequestInfo PopupBalanceDrawRequest(IDataRecord reader)
+        {
+            if (reader == null)
+            {
+                return null;
+            }
+            BalanceDrawRequestInfo balanceDrawRequest = new BalanceDrawRequestInfo();
+            balanceDrawRequest.JournalNumber = Convert.ToInt64(reader["JournalNumber"]);
+            if (reader["Applicant"] != DBNull.Value)
+            {
+                balanceDrawRequest.Applicant = (int)reader["Applicant"];
+            }
+            if (reader["RequestTime"] != DBNull.Value)
+            {
+                balanceDrawRequest.RequestTime = (DateTime)reader["RequestTime"];
+            }
+            if (reader["Amount"] != DBNull.Value)
+            {
+                balanceDrawRequest.Amount = (decimal)reader["Amount"];
+            }
+            balanceDrawRequest.MerchantCode = reader["MerchantCode"] as string;
+            balanceDrawRequest.Remark = reader["Remark"] as string;
+            if (reader["RequestStatus"] != DBNull.Value)
+            {
+                balanceDrawRequest.RequestStatus = (BalanceDrawRequestStatus)(int)reader["RequestStatus"];
+            }
+            return balanceDrawRequest;
+        }
 
         public static AccountSummaryInfo PopupAccountSummary(IDataRecord reader)
         {

@@ -8,6 +8,9 @@ namespace Lanvoza.Customers.Components
         Success,
         HaveUsedRank,
         IsDefault,
-        UnknowError
+        UnknowError,
+        Sucesses = Success,
+        IsNotNull = HaveUsedRank,
+        CanNotDeleteIsDefault = IsDefault
     }
 }

@@ -4,21 +4,21 @@ namespace Lanvoza.Customers.Components
 
     /// <summary>
     /// Search conditions for members and agents: name, the agent a member belongs to, rank and
-    /// account state; the Is*Search flags choose agents, members an agent created, or the site's
+    /// account state (All: any state); the Is*Search flags choose agents, members an agent created, or the site's
     /// own members.
     /// </summary>
     public class UserSearchQuery : Pagination
     {
         public UserSearchQuery()
         {
-            this.Status = UserStatus.All;
+            this.Status = UserAccountStatus.All;
         }
 
         public string UserName { get; set; }
 
         public string AgentName { get; set; }
 
-        public UserStatus Status { get; set; }
+        public UserAccountStatus Status { get; set; }
 
         public int? RankId { get; set; }
 

@@ -63,6 +63,42 @@ namespace Lanvoza.Messages
         }
 
         /// <summary>
+        /// 通知登记了到货通知的会员商品已到货：用 "ProductNotify" 模板，$ProductName$、$ShortDescription$、
+        /// $ProductUrl$ 替换为商品名称、简介和商品页地址；没有模板或没有邮箱时不发送
+        /// </summary>
+        public static void ProductNotifyMessages(string email, string cellPhone, int userId, string productName, string shortDescription, string productUrl)
+        {
+            if (string.IsNullOrEmpty(email))
+            {
+                return;
+            }
+            MessageTemplate template = MessageTemplateHelper.GetTemplate("ProductNotify");
+            if (template == null || !template.SendEmail)
+            {
+                return;
+            }
+            SiteSettings settings = HiContext.Current.SiteSettings;
+            MessageTemplate filled = new MessageTemplate();
+            filled.MessageType = template.MessageType;
+            filled.EmailSubject = FormatProductNotify(template.EmailSubject, settings, productName, shortDescription, productUrl);
+            filled.EmailBody = FormatProductNotify(template.EmailBody, settings, productName, shortDescription, productUrl);
+            MailMessage message = MessageTemplateHelper.GetEmailTemplate(filled, email);
+            Emails.EnqueuEmail(message, settings);
+        }
+
+        private static string FormatProductNotify(string text, SiteSettings settings, string productName, string shortDescription, string productUrl)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            return text.Replace("$SiteName$", settings.SiteName)
+                .Replace("$ProductName$", productName)
+                .Replace("$ShortDescription$", shortDescription)
+                .Replace("$ProductUrl$", productUrl);
+        }
+
+        /// <summary>
         /// 按订单信息填写模板，得到邮件、短信内容、标题和接收短信的手机号
         /// </summary>
         public static void GenericOrderMessages(SiteSettings settings, string username, string userEmail, string orderId, decimal total, string memo, string shippingType, string shippingTo, string shippingAddress, string shippingZip, string shippingPhone, string shippingCell, string shippingEmail, string shippingBillno, decimal refundMoney, string closeReason, MessageTemplate template, out MailMessage email, out string cellPhone, out string messageContent, out string subject)

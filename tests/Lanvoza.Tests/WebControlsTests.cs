@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Specialized;
+using System.Web.UI.WebControls;
 using Lanvoza.Web.Controls;
 using Xunit;
 
@@ -50,6 +52,36 @@ namespace Lanvoza.Tests
         public void StoredImageUrlsFollowTheSiteFolder(string imageUrl, string applicationPath, string expected)
         {
             Assert.Equal(expected, Common_Image.ResolveImageUrl(imageUrl, applicationPath));
+        }
+
+        private class PostedRadioButton : ListRadioButton
+        {
+            public PostedRadioButton(string rowId)
+            {
+                this.ID = "radioButton";
+                DataListItem row = new DataListItem(0, ListItemType.Item);
+                row.ID = rowId;
+                row.Controls.Add(this);
+            }
+
+            public void Post(NameValueCollection form)
+            {
+                this.LoadPostData(this.UniqueID, form);
+            }
+        }
+
+        [Fact]
+        public void RowRadioButtonsFormOneGroupAndReadTheirCheckFromIt()
+        {
+            PostedRadioButton first = new PostedRadioButton("row0");
+            PostedRadioButton second = new PostedRadioButton("row1");
+            first.Checked = true;
+            NameValueCollection form = new NameValueCollection();
+            form.Add("radioButton", second.UniqueID);
+            first.Post(form);
+            second.Post(form);
+            Assert.False(first.Checked);
+            Assert.True(second.Checked);
         }
     }
 }

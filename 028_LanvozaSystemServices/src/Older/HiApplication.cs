@@ -63,6 +63,8 @@ namespace Lanvoza.SystemServices
 
         public event ProductEventHandler ProductStockUpdate;
 
+        public event ProductEventHandler ProductUpdate;
+
         private HiApplication()
         {
         }
@@ -128,6 +130,14 @@ namespace Lanvoza.SystemServices
             if (this.ProductStockUpdate != null)
             {
                 this.ProductStockUpdate(product, new HiEventArgs());
+            }
+        }
+
+        public void ExecuteProductUpdate(IBizObject product)
+        {
+            if (this.ProductUpdate != null)
+            {
+                this.ProductUpdate(product, new HiEventArgs());
             }
         }
     }

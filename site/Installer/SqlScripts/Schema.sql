@@ -1562,10 +1562,12 @@ SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [
     p.[Agent_Expires] AS [Agent_Expires], p.[Agent_Footer] AS [Agent_Footer], p.[Agent_IsUrlBindApproved] AS [Agent_IsUrlBindApproved],
     p.[Agent_LogoUrl] AS [Agent_LogoUrl], p.[Agent_SiteDescription] AS [Agent_SiteDescription], p.[Agent_SiteName] AS [Agent_SiteName],
     p.[Agent_SiteUrl] AS [Agent_SiteUrl], p.[Agent_Theme] AS [Agent_Theme], p.[Agent_IsShowTQServer] AS [Agent_IsShowTQServer],
-    p.[Agent_TQServices] AS [Agent_TQServices], p.[Agent_OnlineServices] AS [Agent_OnlineServices]
+    p.[Agent_TQServices] AS [Agent_TQServices], p.[Agent_OnlineServices] AS [Agent_OnlineServices],
+    r.[IsAgentRank] AS [IsAgentRank], r.[IsMemberCreated] AS [IsMemberCreated]
 FROM [aspnet_Users] u
 INNER JOIN [Lanvoza_UserProfile] p ON p.[MembershipUserId] = u.[UserId]
 LEFT JOIN [aspnet_Membership] m ON m.[UserId] = u.[UserId]
+LEFT JOIN [Lanvoza_UserRanks] r ON r.[RankId] = p.[UserRank]
 GO
 CREATE VIEW [vw_Users_FullUserMember] AS
 SELECT f.*, mb.[TempletId] AS [TempletId]
@@ -7189,4 +7191,18 @@ BEGIN
         UPDATE [Lanvoza_Attributes] a SET a.[DisplaySequence] = vSeq WHERE a.[AttributeId] = ReplaceAttributeId;
     END IF;
 END
+GO
+CREATE TABLE [Lanvoza_AgentThemes] (
+    [UserId] INT NOT NULL,
+    [ThemeName] NVARCHAR(128) NOT NULL,
+    PRIMARY KEY ([UserId], [ThemeName])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+CREATE TABLE [Lanvoza_OpenIdSettings] (
+    [OpenIdType] NVARCHAR(128) NOT NULL,
+    [Name] NVARCHAR(256) NOT NULL,
+    [Description] LONGTEXT,
+    [Settings] LONGTEXT,
+    PRIMARY KEY ([OpenIdType])
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO

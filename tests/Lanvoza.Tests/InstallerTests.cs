@@ -1,0 +1,112 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The installer job over HTTP, as a new user does it: the running site (scripts/start.sh) on LANVOZA_PORT
+    // (8080) and the SQL Server stand-in on LANVOZA_SQL_PORT (1433). The installer rewrites site/web.config at
+    // its end, so the file is put back afterwards.
+    public class InstallerTests
+    {
+        private readonly CookieContainer cookies = new CookieContainer();
+
+        [Fact]
+        public void InstallerCreatesTheShopAndItsAdministrator()
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "site/web.config")))
+            {
+                dir = dir.Parent;
+            }
+            string webConfig = Path.Combine(dir.FullName, "site/web.config");
+            byte[] savedConfig = File.ReadAllBytes(webConfig);
+            string sqlPort = Environment.GetEnvironmentVariable("LANVOZA_SQL_PORT") ?? "1433";
+            string database = "LanvozaInstall" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
+            string admin = "admin" + DateTime.Now.Ticks % 100000;
+            try
+            {
+                string html = this.Send("Installer/Default.aspx", null);
+                html = this.Send("Installer/Default.aspx", html, "btnAgree", "同意");
+                Assert.Contains("wizardInstaller$txtdbServer", html);
+
+                html = this.Send("Installer/step.aspx", html, Button(html, "StartNextButton"), "下一步",
+                    "wizardInstaller$txtdbServer", "127.0.0.1", "wizardInstaller$txtdbPort", sqlPort,
+                    "wizardInstaller$txtdbName", database, "wizardInstaller$txtdbLogin", "lanvoza", "wizardInstaller$txtdbPassWord", "lanvoza");
+                Assert.Contains("wizardInstaller$txtUserName", html);
+
+                string currency = Regex.Match(html, "<option[^>]*value=\"([^\"]+)\"").Groups[1].Value;
+                Assert.NotEqual(string.Empty, currency);
+                html = this.Send("Installer/step.aspx", html, Button(html, "StepNextButton"), "下一步",
+                    "wizardInstaller$txtUserName", admin, "wizardInstaller$txtEmail", admin + "@example.com",
+                    "wizardInstaller$txtPassword", "secret123", "wizardInstaller$txtPasswordCompare", "secret123",
+                    "wizardInstaller$dropCurrency", currency, "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
+
+                // The finish step: the shop was created, and the config either written or offered for download.
+                Assert.Contains("FinishButton", html);
+                Assert.True(html.Contains("安装成功") || html.Contains("btnDownConfig"), html);
+
+                using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + sqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + database))
+                {
+                    connection.Open();
+                    SqlCommand user = new SqlCommand("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_Membership m ON m.UserId = u.UserId"
+                        + " INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId"
+                        + " WHERE u.LoweredUserName = @Name AND m.Email = @Email AND r.LoweredRoleName = 'systemadministrator'", connection);
+                    user.Parameters.AddWithValue("@Name", admin);
+                    user.Parameters.AddWithValue("@Email", admin + "@example.com");
+                    Assert.Equal(1, Convert.ToInt32(user.ExecuteScalar()));
+                    SqlCommand settings = new SqlCommand("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = 'Lanvoza'", connection);
+                    Assert.Contains("测试网店", (string)settings.ExecuteScalar());
+                }
+            }
+            finally
+            {
+                File.WriteAllBytes(webConfig, savedConfig);
+            }
+        }
+
+        private static string Button(string html, string suffix)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + suffix + ")\"").Groups[1].Value;
+        }
+
+        // GETs the page when there is no previous page; else posts the form back with the previous page's
+        // hidden fields and the given name/value pairs. Redirects are followed.
+        private string Send(string path, string previous, params string[] fields)
+        {
+            string port = Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080";
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Timeout = 300000;
+            if (previous != null)
+            {
+                StringBuilder body = new StringBuilder();
+                foreach (Match hidden in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                {
+                    body.Append(hidden.Groups[1].Value + "=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(hidden.Groups[2].Value)) + "&");
+                }
+                for (int i = 0; i < fields.Length; i += 2)
+                {
+                    body.Append(HttpUtility.UrlEncode(fields[i]) + "=" + HttpUtility.UrlEncode(fields[i + 1]) + "&");
+                }
+                byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(data, 0, data.Length);
+                }
+            }
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+    }
+}
