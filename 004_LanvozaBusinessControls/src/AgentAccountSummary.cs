@@ -1,5 +1,5 @@
 #region
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.UI;

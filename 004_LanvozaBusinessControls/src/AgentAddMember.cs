@@ -4,11 +4,11 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
-using Lanvoza.Validator;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Validator;
 using System.Web.Security;
 
 #endregion

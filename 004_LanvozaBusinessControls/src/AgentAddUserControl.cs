@@ -2,9 +2,9 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
-using Lanvoza.Validator;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Validator;
 
 namespace Lanvoza.Business.Controls
 {

@@ -3,10 +3,10 @@ using System.IO;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Calendar = Lanvoza.Controls.Calendar;
+using Calendar = Lanvoza.Web.Controls.Calendar;
 
 namespace Lanvoza.Business.Controls
 {

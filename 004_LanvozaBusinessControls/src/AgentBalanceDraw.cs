@@ -3,9 +3,9 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 using System.Globalization;
@@ -54,7 +54,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnDrawNext_Click(object sender, EventArgs e)
         {
-            Lanvoza.CoreService.User user = HiContext.Current.User;
+            Lanvoza.SystemServices.User user = HiContext.Current.User;
             BalanceDrawRequestInfo balanceDrawRequests = new BalanceDrawRequestInfo();
             decimal num = Globals.SafeDecimal(this.txtDrawBanlance.Text.Trim(), 0M);
             if (string.IsNullOrEmpty(this.txtMerchantCodeHead.Text.Trim()))

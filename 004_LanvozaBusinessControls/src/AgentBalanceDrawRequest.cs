@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;
@@ -18,8 +18,8 @@ namespace Lanvoza.Business.Controls
         private Pager pager;
         private CurrentPage currentPage;
         private Literal litUser;
-        private Lanvoza.Controls.Calendar calendarStart;
-        private Lanvoza.Controls.Calendar calendarEnd;
+        private Lanvoza.Web.Controls.Calendar calendarStart;
+        private Lanvoza.Web.Controls.Calendar calendarEnd;
         private Common_Advance_RequestMoneySelect dropBanlanceDrawRequestStatus;
         private IButton btnSearch;
 
@@ -42,8 +42,8 @@ namespace Lanvoza.Business.Controls
             this.pager = (Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.litUser = (Literal)this.FindControl("litUser");
-            this.calendarStart = (Lanvoza.Controls.Calendar)this.FindControl("calendarStart");
-            this.calendarEnd = (Lanvoza.Controls.Calendar)this.FindControl("calendarEnd");
+            this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
+            this.calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");
             this.btnSearch = ButtonManager.Create(this.FindControl("btnSearch"));
             this.dropBanlanceDrawRequestStatus = (Common_Advance_RequestMoneySelect)this.FindControl("drop_Common_Advance_RequestMoneySelect");
             PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("MyBalanceDrawRequest", "IDS_PageTitle"), HiContext.Current.Context);

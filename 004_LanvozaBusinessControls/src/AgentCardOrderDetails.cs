@@ -4,8 +4,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 using System.Globalization;

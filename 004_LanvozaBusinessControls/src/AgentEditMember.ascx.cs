@@ -2,9 +2,9 @@ using System;
 using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
@@ -102,7 +102,7 @@ namespace Lanvoza.Business.Controls
         /// <summary>
         /// 用户生日日历控件
         /// </summary>
-        private Lanvoza.Controls.Calendar calBirthday;
+        private Lanvoza.Web.Controls.Calendar calBirthday;
 
         /// <summary>
         /// 私人邮箱文本框
@@ -232,7 +232,7 @@ namespace Lanvoza.Business.Controls
             this.dropAccountList = (AccountStatusDropDownList)this.FindControl("dropAccountList");
             this.btnEditManagerAccount = ButtonManager.Create(this.FindControl("btnEditManagerAccount"));
             this.txtRealName = (TextBox)this.FindControl("txtRealName");
-            this.calBirthday = (Lanvoza.Controls.Calendar)this.FindControl("calBirthday");
+            this.calBirthday = (Lanvoza.Web.Controls.Calendar)this.FindControl("calBirthday");
             this.txtprivateEmail = (TextBox)this.FindControl("txtprivateEmail");
             this.gender = (GenderRadioButtonList)this.FindControl("gender");
             this.btnEditProfile = ButtonManager.Create(this.FindControl("btnEditProfile"));

@@ -4,8 +4,8 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Business.Controls

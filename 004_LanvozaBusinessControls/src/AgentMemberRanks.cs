@@ -4,8 +4,8 @@ using System.Web;
 using System.Web.UI;
 using Lanvoza.Common;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using System.Globalization;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 

@@ -1,8 +1,8 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.Validator;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Validator;
 using System.Globalization;
 using System.Web;
 using System.Web.UI;

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 
 
 namespace Lanvoza.Business.Controls

@@ -1,7 +1,7 @@
 namespace Lanvoza.Business.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web;
@@ -15,7 +15,7 @@ namespace Lanvoza.Business.Controls
     [ParseChildren(true)]
     public class AgentProfile : AgentTemplatedWebControl
     {
-        private Lanvoza.Controls.SmallStatusMessage Statuses;
+        private Lanvoza.Web.Controls.SmallStatusMessage Statuses;
         private Common_Userinfo_Name txtRealName;
         private Common_Userinfo_Email txtEmail;
         private Common_Userinfo_Location dropRegionsSelect;
@@ -31,7 +31,7 @@ namespace Lanvoza.Business.Controls
         private IButton btnAvatersUpDate;
         private IButton btnOK2;
 
-        protected virtual void ShowMsgs(Lanvoza.Controls.SmallStatusMessage state, string msg, bool success)
+        protected virtual void ShowMsgs(Lanvoza.Web.Controls.SmallStatusMessage state, string msg, bool success)
         {
             if (state != null)
             {
@@ -65,7 +65,7 @@ namespace Lanvoza.Business.Controls
             this.gender = (Common_Userinfo_Sex)this.FindControl("radio_Common_Userinfo_Sex");
             this.calendDate = (Common_Userinfo_Birthday)this.FindControl("calendar_Common_Userinfo_Birthday");
             this.btnOK1 = ButtonManager.Create(this.FindControl("btn_Common_Userinfo_AffirmButton"));
-            this.Statuses = (Lanvoza.Controls.SmallStatusMessage)this.FindControl("Statuses");
+            this.Statuses = (Lanvoza.Web.Controls.SmallStatusMessage)this.FindControl("Statuses");
             this.timezoneList = (Common_Userinfo_TimeZone)this.FindControl("drop_Common_Userinfo_TimeZone");
             this.dateFormatDate = (Common_Userinfo_DateTime)this.FindControl("drop_Common_Userinfo_DateTime");
             this.currencyList = (Common_Userinfo_Coin)this.FindControl("drop_Common_Userinfo_Coin");

@@ -1,11 +1,11 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Calendar = Lanvoza.Controls.Calendar;
+using Calendar = Lanvoza.Web.Controls.Calendar;
 
 namespace Lanvoza.Business.Controls {    
     public class AgentSearchMemberBalanceDetails :  AgentTemplatedWebControl {

@@ -6,8 +6,8 @@ using System.Web.Security;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.Controls;
-using Lanvoza.Common;using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.Common;using Lanvoza.SystemServices;
 using System.Collections.Generic;
 using System.Globalization;
 

@@ -8,8 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using System.Globalization;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 using Lanvoza.Common;
 
 namespace Lanvoza.Business.Controls

@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 using Lanvoza.Common;
 using FredCK.FCKeditorV2;
 

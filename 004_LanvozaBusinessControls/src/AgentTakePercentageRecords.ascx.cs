@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 using Lanvoza.Common;
 
 namespace Lanvoza.Business.Controls
@@ -16,8 +16,8 @@ namespace Lanvoza.Business.Controls
         private Repeater rptListItems;
         private Pager pager;
         private CurrentPage currentPage;
-        private Lanvoza.Controls.Calendar calendarStart;
-        private Lanvoza.Controls.Calendar calendarEnd;
+        private Lanvoza.Web.Controls.Calendar calendarStart;
+        private Lanvoza.Web.Controls.Calendar calendarEnd;
         private IButton btnAgentTakePercentageRecords;
 
         protected override void OnInit(EventArgs e)
@@ -38,8 +38,8 @@ namespace Lanvoza.Business.Controls
             rptListItems = (Repeater)this.FindControl("rptListItems");
             pager = (Pager)this.FindControl("pager");
             currentPage = (CurrentPage)this.FindControl("currentPage");
-            calendarStart = (Lanvoza.Controls.Calendar)this.FindControl("calendarStart");
-            calendarEnd = (Lanvoza.Controls.Calendar)this.FindControl("calendarEnd");
+            calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
+            calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");
             btnAgentTakePercentageRecords = ButtonManager.Create(this.FindControl("btnAgentTakePercentageRecords"));
 
             this.btnAgentTakePercentageRecords.Click += new EventHandler(btnAgentTakePercentageRecords_Click);

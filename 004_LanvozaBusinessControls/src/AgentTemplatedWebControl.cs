@@ -1,5 +1,5 @@
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 
 namespace Lanvoza.Business.Controls
 {

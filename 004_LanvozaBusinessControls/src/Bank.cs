@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
@@ -41,18 +41,18 @@ namespace Lanvoza.Business.Controls
 			{
                 if (Page.Request.QueryString["OrderId"] == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_Order_NotFound"));
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_Order_NotFound"));
                 }
                 string str = Page.Request.QueryString["OrderId"].ToString();
                 OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(str);
                 if (order == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException(string.Format((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_Order_NUll"), new object[0]));
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException(string.Format((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_Order_NUll"), new object[0]));
                 }
                 PaymentModeInfo paymentMode = Lanvoza.Common.Order.GetPaymentMode(order.PaymentGateway);
                 if (paymentMode == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException(string.Format((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_ErrorMessage_NoPayment"), new object[0]));
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException(string.Format((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_ErrorMessage_NoPayment"), new object[0]));
                 }
                 if (lblOrderAmount != null)
                 {

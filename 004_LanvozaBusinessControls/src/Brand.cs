@@ -4,8 +4,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
@@ -18,8 +18,8 @@ namespace Lanvoza.Business.Controls
         private Common_Brand_Description litBrandDesc;
         private Common_Brand_Name litBrandName;
         private Common_GoodsList_Brand rptBrandProducts;
-        private Lanvoza.Controls.CurrentPage currentPage;
-        private Lanvoza.Controls.Pager pager;
+        private Lanvoza.Web.Controls.CurrentPage currentPage;
+        private Lanvoza.Web.Controls.Pager pager;
 
         public int BrandId
         {
@@ -50,8 +50,8 @@ namespace Lanvoza.Business.Controls
             this.litBrandDesc = (Common_Brand_Description)this.FindControl("lit_Common_Brand_Description");
             this.litBrandName = (Common_Brand_Name)this.FindControl("lit_Common_Brand_Name");
             this.rptBrandProducts = (Common_GoodsList_Brand)this.FindControl("list_Common_GoodsList_Brand");
-            this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
-            this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
+            this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
+            this.pager = (Lanvoza.Web.Controls.Pager)this.FindControl("pager");
             if (this.pager != null)
                 this.pager.IndexChanged += new EventHandler(pager_IndexChanged);
             if (cutdownSearch != null)

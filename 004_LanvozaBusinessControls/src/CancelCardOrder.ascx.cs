@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Globalization;
 using Lanvoza.Common;
 
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

@@ -5,15 +5,15 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
 	public class CardOnline : UserTemplatedWebControl
 	{
 		Common_MyCard_CardList grdCardProduct;
-		Lanvoza.Controls.CurrentPage currentPage;
-		Lanvoza.Controls.Pager pager;
+		Lanvoza.Web.Controls.CurrentPage currentPage;
+		Lanvoza.Web.Controls.Pager pager;
 		Common_MyCard_ExtCard grdCardRecords;
 
 		protected override void OnInit(EventArgs e)
@@ -33,13 +33,13 @@ namespace Lanvoza.Business.Controls
 		protected override void AttachChildControls()
 		{
 
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
+			this.pager = (Lanvoza.Web.Controls.Pager)this.FindControl("pager");
 			this.grdCardProduct = (Common_MyCard_CardList)this.FindControl("list_Common_MyCard_CardList");
 			this.grdCardRecords = (Common_MyCard_ExtCard)this.FindControl("list_Common_MyCard_ExtCard");
 			this.grdCardProduct.DeleteEvent += new Common_MyCard_CardList.DeleteEventHandler(grdCardProduct_DeleteEvent);
 
-			Lanvoza.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("CardOnline", "IDS_PageTitle"), Lanvoza.CoreService.HiContext.Current.Context);
+			Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("CardOnline", "IDS_PageTitle"), Lanvoza.SystemServices.HiContext.Current.Context);
 			if (!Page.IsPostBack)
 			{
 				this.BindCardProduct();

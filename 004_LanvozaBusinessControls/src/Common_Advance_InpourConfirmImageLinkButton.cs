@@ -1,6 +1,6 @@
 namespace Lanvoza.Business.Controls
 {
-    using Lanvoza.Controls;
+    using Lanvoza.Web.Controls;
     using System.Web;
     using System.Web.UI;
 

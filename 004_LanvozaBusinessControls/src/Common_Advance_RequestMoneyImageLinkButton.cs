@@ -1,7 +1,7 @@
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -9,7 +9,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     /// Templated list drawn from a skin file, which must contain a repeater named rptListItems.
     /// </summary>
-    public class Common_Advance_RequestMoneyList : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Advance_RequestMoneyList : Lanvoza.Web.Controls.TemplatedWebControl
     {
         public const string TagID = "list_Common_Advance_RequestMoneyList";
         private Repeater rptListItems;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web;
 
 namespace Lanvoza.Business.Controls

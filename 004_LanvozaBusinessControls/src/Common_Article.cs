@@ -1,9 +1,9 @@
 using System;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls
 	/// <summary>
 	/// Article list drawn from a skin that must contain a DataList named dtlistArticles.
 	/// </summary>
-	public class Common_ArticleCenter_Article : Lanvoza.Controls.TemplatedWebControl
+	public class Common_ArticleCenter_Article : Lanvoza.Web.Controls.TemplatedWebControl
 	{
 		public const string TagID = "list_Common_ArticleCenter_Article";
 		private DataList dtlistArticles;

@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls
 	/// Lists the main article categories through a skin holding a DataList named
 	/// dlstArticleCategories, and binds itself on the first request.
 	/// </summary>
-	public class Common_ArticleCenter_ArticleClass : Lanvoza.Controls.TemplatedWebControl
+	public class Common_ArticleCenter_ArticleClass : Lanvoza.Web.Controls.TemplatedWebControl
 	{
 		public const string TagID = "list_Common_ArticleCenter_ArticleClass";
 		private DataList dlstArticleCategories;

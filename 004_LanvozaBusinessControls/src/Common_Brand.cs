@@ -10,7 +10,7 @@ namespace Lanvoza.Business.Controls
     /// Has no TagID and no ID override, so unlike the tag controls it keeps the ID given in markup.
     /// </summary>
     [ParseChildren(true)]
-    public class Common_Brand : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Brand : Lanvoza.Web.Controls.TemplatedWebControl
     {
 
         private DataList dlstBrandList;

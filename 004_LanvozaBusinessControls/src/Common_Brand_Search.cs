@@ -9,7 +9,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     /// Brand list for search, drawn from a skin that must contain a DataList named dlstBrandList.
     /// </summary>
-    public class Common_Brand_Search : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Brand_Search : Lanvoza.Web.Controls.TemplatedWebControl
     {
 
         private DataList dlstBrandList;

@@ -1,6 +1,6 @@
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web;
 
 namespace Lanvoza.Business.Controls

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 
@@ -15,7 +15,7 @@ namespace Lanvoza.Business.Controls
     /// Two-level category list. Each outer item gets its own subcategory DataList, which is bound
     /// while the outer list binds.
     /// </summary>
-    public class Common_ChildClass : Lanvoza.Controls.TemplatedWebControl
+    public class Common_ChildClass : Lanvoza.Web.Controls.TemplatedWebControl
     {
         private DataList dlstMainCategories;
         private int? classId;

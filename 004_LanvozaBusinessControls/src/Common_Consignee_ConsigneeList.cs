@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {
@@ -10,7 +10,7 @@ namespace Lanvoza.Business.Controls
     /// Templated address list whose skin must contain a DataList with id dtlstRegionsSelect; its
     /// item events are re-raised through this control.
     /// </summary>
-    public class Common_Consignee_ConsigneeList : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Consignee_ConsigneeList : Lanvoza.Web.Controls.TemplatedWebControl
     {
         public const string TagID = "list_Common_Consignee_ConsigneeList";
         public event Common_Consignee_ConsigneeList.DataBindEventHandler ItemDataBound;

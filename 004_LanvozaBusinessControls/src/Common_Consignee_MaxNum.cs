@@ -1,6 +1,6 @@
 using System.Web;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

@@ -1,9 +1,9 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 

@@ -1,4 +1,4 @@
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
 using System.Web;
 

@@ -9,7 +9,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     /// Lists the promotions returned by BrowseWizard.GetPromoteSales.
     /// </summary>
-    public class Common_Favourable : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Favourable : Lanvoza.Web.Controls.TemplatedWebControl
     {
         private DataList dlstPromotes;
         RepeatDirection repeatDirection;

@@ -7,8 +7,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.Serialization;
 using System.Drawing.Imaging;
 using System.Security.Cryptography;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 
 

@@ -5,14 +5,14 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
     /// <summary>
     /// 友情链接
     /// </summary>
-    public class Common_FriendLinks : Lanvoza.Controls.TemplatedWebControl
+    public class Common_FriendLinks : Lanvoza.Web.Controls.TemplatedWebControl
     {
         DataList dlstFriendlyLinks;
         /// <summary>

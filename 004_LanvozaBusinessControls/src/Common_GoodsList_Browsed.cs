@@ -10,8 +10,8 @@ using System.Xml.Serialization;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Security.Cryptography;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 
 namespace Lanvoza.Business.Controls

@@ -10,7 +10,7 @@ namespace Lanvoza.Business.Controls
     /// Best-seller list filled from BrowseWizard.GetSaleTopProductList using RankingsState and
     /// MaxNum, which defaults to 10.
     /// </summary>
-    public class Common_GoodsList_Rankings : Lanvoza.Controls.TemplatedWebControl
+    public class Common_GoodsList_Rankings : Lanvoza.Web.Controls.TemplatedWebControl
     {
 
 
@@ -68,7 +68,7 @@ namespace Lanvoza.Business.Controls
 
         private void BindData()
         {
-            this.dlstRankings.DataSource = Lanvoza.Business.BLL.BrowseWizard.GetSaleTopProductList(this.RankingsState, this.MaxNum);
+            this.dlstRankings.DataSource = Lanvoza.Business.BrowseWizard.GetSaleTopProductList(this.RankingsState, this.MaxNum);
             this.dlstRankings.DataBind();
         }
 

@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Business.BLL;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Business;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

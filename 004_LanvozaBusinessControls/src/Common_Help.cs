@@ -12,7 +12,7 @@ namespace Lanvoza.Business.Controls
     /// Inner markup is parsed as properties of this control, not as child controls.
     /// </summary>
     [ParseChildren(true)]
-    public class Common_Help : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Help : Lanvoza.Web.Controls.TemplatedWebControl
     {
         private string style1;
         DataList dlstHelpCategories;

@@ -4,8 +4,8 @@ using System.Web;
 
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 
 namespace Lanvoza.Business.Controls
@@ -31,7 +31,7 @@ namespace Lanvoza.Business.Controls
         protected override void Render(HtmlTextWriter writer)
         {
             // Text is always overwritten at render, so text set elsewhere is discarded.
-            this.Text = Lanvoza.CoreService.Formatter.FormatDate(this.AddedDate, this.ShowTime);
+            this.Text = Lanvoza.SystemServices.Formatter.FormatDate(this.AddedDate, this.ShowTime);
             base.Render(writer);
         }
 

@@ -1,7 +1,7 @@
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

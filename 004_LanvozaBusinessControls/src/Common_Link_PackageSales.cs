@@ -1,6 +1,6 @@
 namespace Lanvoza.Business.Controls
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;

@@ -5,15 +5,15 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
     /// <summary>
     /// 登录切换
     /// </summary>
-    public class Common_LoginDecide : Lanvoza.Controls.TemplatedWebControl
+    public class Common_LoginDecide : Lanvoza.Web.Controls.TemplatedWebControl
     {
         /// <summary>
         /// Shows the login panel to visitors and the logged-in panel, with balance, rank and cart
@@ -25,7 +25,7 @@ namespace Lanvoza.Business.Controls
         private Common_Login_Validate txtNumber;
         private Common_ShoppingCart_Money litShoppingCartMoney;
         private Literal litAccount, litUserRank;
-        private Lanvoza.Controls.IButton btnLogin;
+        private Lanvoza.Web.Controls.IButton btnLogin;
         protected override void OnInit(EventArgs e)
         {
             if (this.SkinName == null)
@@ -47,7 +47,7 @@ namespace Lanvoza.Business.Controls
             this.txtPassword = (Common_Login_Password)this.FindControl("txt_Common_Login_Password");
             // The skin may omit the login button, so btnLogin can be null and is checked before
             // wiring Click.
-            this.btnLogin = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btn_Common_Login_Button"));
+            this.btnLogin = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btn_Common_Login_Button"));
             this.txtNumber = (Common_Login_Validate)this.FindControl("txt_Common_Login_Validate");
             this.litShoppingCartMoney = (Common_ShoppingCart_Money)this.FindControl("lit_Common_ShoppingCart_Money");
             this.litAccount = (Literal)this.FindControl("litAccount");
@@ -152,7 +152,7 @@ namespace Lanvoza.Business.Controls
             loginUser.IsAnonymous = false;
             loginUser.Username = txtUserName.Text;
             loginUser.Password = txtPassword.Text;
-            userStatus = Lanvoza.CoreService.Users.ValidUser(loginUser);
+            userStatus = Lanvoza.SystemServices.Users.ValidUser(loginUser);
             if (userStatus == LoginUserStatus.Success )
             {
                 // Role checks read HiContext.Current.User, not loginUser. Only agents and members

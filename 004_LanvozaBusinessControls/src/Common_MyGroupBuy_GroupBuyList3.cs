@@ -1,8 +1,8 @@
 using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System;
 namespace Lanvoza.Business.Controls
 {

@@ -1,5 +1,5 @@
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 namespace Lanvoza.Business.Controls
 {
     public class Common_OrderManage_OrderState : OrderStatusDropDownList

@@ -1,10 +1,10 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Business.Controls
 {
-    public class Common_OrderManage_OrderTime2 : Lanvoza.Controls.Calendar
+    public class Common_OrderManage_OrderTime2 : Lanvoza.Web.Controls.Calendar
     {
         public const string TagID = "calendar_Common_OrderManage_OrderTime2";
         /// <summary>

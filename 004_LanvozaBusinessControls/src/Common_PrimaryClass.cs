@@ -10,7 +10,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     /// Flat list of main categories, with SeparatorString shown between items.
     /// </summary>
-    public class Common_PrimaryClass : Lanvoza.Controls.TemplatedWebControl
+    public class Common_PrimaryClass : Lanvoza.Web.Controls.TemplatedWebControl
     {
         DataList dlstMainCategorys;
         /// <summary>

@@ -5,15 +5,15 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
     /// <summary>
     /// 拓展列表
     /// </summary>
-    public class Common_ProductList_Expand : Lanvoza.Controls.TemplatedWebControl
+    public class Common_ProductList_Expand : Lanvoza.Web.Controls.TemplatedWebControl
     {
         /// <summary>
         /// Product list filtered by category, price range and comma-separated keywords. Only the
@@ -183,7 +183,7 @@ namespace Lanvoza.Business.Controls
         protected ICollection<Lanvoza.Common.ProductBrowseItem> GetDataSource()
         {
             Pagination page = new Pagination();
-            page.PageSize = MaxNum.HasValue ? MaxNum.Value : Lanvoza.CoreService.HiContext.Current.SiteSettings.PageSize;
+            page.PageSize = MaxNum.HasValue ? MaxNum.Value : Lanvoza.SystemServices.HiContext.Current.SiteSettings.PageSize;
             page.PageIndex = 0;
             page.SortBy = OrderBy;
             // Desc is inverted: 0, the default, sorts descending and any other value sorts

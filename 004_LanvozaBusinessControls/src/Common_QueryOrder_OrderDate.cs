@@ -3,7 +3,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     ///用户中心单笔订单查询-订单日期
     /// </summary>
-    public class Common_QueryOrder_OrderDate : Lanvoza.Controls.FormatedTimeLabel
+    public class Common_QueryOrder_OrderDate : Lanvoza.Web.Controls.FormatedTimeLabel
     {
         public const string TagID = "txt_Common_QueryOrder_OrderDate";
 

@@ -6,7 +6,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     ///用户中心单笔订单查询-支付按钮
     /// </summary>
-    public class Common_QueryOrder_PayImageLinkButton : Lanvoza.Controls.ImageLinkButton
+    public class Common_QueryOrder_PayImageLinkButton : Lanvoza.Web.Controls.ImageLinkButton
     {
         public const string TagID = "btn_Common_QueryOrder_PayButton";
 

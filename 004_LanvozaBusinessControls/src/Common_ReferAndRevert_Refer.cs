@@ -8,7 +8,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     /// 用户中心商品咨询管理（商品咨询和商品回复）
     /// </summary>
-    public class Common_ReferAndRevert_Refer : Lanvoza.Controls.TemplatedWebControl
+    public class Common_ReferAndRevert_Refer : Lanvoza.Web.Controls.TemplatedWebControl
     {
         public const string TagID = "list_Common_ReferAndRevert_Refer";
 

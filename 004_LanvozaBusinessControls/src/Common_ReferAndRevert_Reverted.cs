@@ -8,7 +8,7 @@ namespace Lanvoza.Business.Controls
     /// <summary>
     /// 用户中心商品回复列表
     /// </summary>
-    public class Common_ReferAndRevert_Reverted : Lanvoza.Controls.TemplatedWebControl
+    public class Common_ReferAndRevert_Reverted : Lanvoza.Web.Controls.TemplatedWebControl
     {
         public const string TagID = "list_Common_ReferAndRevert_Reverted";
 

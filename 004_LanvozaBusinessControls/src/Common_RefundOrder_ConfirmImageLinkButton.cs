@@ -1,6 +1,6 @@
 using System.Web;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
 namespace Lanvoza.Business.Controls
 {

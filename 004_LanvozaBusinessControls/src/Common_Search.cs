@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
@@ -13,11 +13,11 @@ namespace Lanvoza.Business.Controls
     /// Search box that records the keyword as hot and redirects to the search results page.
     /// </summary>
     [ParseChildren(true)]
-    public class Common_Search : Lanvoza.Controls.TemplatedWebControl
+    public class Common_Search : Lanvoza.Web.Controls.TemplatedWebControl
     {
         DropDownList dropProductCategories;
         private Private_Search_Keywords txtKeyWords;
-        private Lanvoza.Controls.IButton ibtnSearch;
+        private Lanvoza.Web.Controls.IButton ibtnSearch;
         protected override void OnInit(EventArgs e)
         {
             if (this.SkinName == null)
@@ -35,7 +35,7 @@ namespace Lanvoza.Business.Controls
         {
             dropProductCategories = (DropDownList)this.FindControl("drop_Private_Search_Class");
             txtKeyWords = (Private_Search_Keywords)this.FindControl("txt_Private_Search_Keywords");
-            ibtnSearch = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btn_Private_Search_Button"));
+            ibtnSearch = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btn_Private_Search_Button"));
             if (dropProductCategories != null)
             {
                 // Bound on every request, including the postback that carries the click.

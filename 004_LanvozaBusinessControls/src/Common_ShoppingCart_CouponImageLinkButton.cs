@@ -1,4 +1,4 @@
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web;
 using System.Web.UI;
 

@@ -1,10 +1,10 @@
 using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.Validator;
+using Lanvoza.Web.Controls;
+using Lanvoza.Web.Validator;
 using System;
 using System.Collections.Generic;
 

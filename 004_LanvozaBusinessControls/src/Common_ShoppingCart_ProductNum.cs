@@ -10,7 +10,7 @@ namespace Lanvoza.Business.Controls
 	using System.Web.UI.WebControls;
 	using System.Web.UI.WebControls.WebParts;
 	using Lanvoza.Common;
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
 
 	/// <summary>
 	/// Its ID is always TagID. The setter discards assignments, so a lookup by TagID matches

@@ -1,9 +1,9 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Web;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

@@ -1,6 +1,6 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls.Validation;
+using Lanvoza.Web.Validator;
 
 namespace Lanvoza.Business.Controls
 {

@@ -3,8 +3,8 @@ using System.Data;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -4,9 +4,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
-using Lanvoza.Controls.Validation;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.Web.Validator;
 
 namespace Lanvoza.Business.Controls
 {

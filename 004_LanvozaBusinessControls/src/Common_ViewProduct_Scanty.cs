@@ -1,8 +1,8 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.Controls.Validation;
+using Lanvoza.Web.Controls;
+using Lanvoza.Web.Validator;
 using System.Web;
 
 

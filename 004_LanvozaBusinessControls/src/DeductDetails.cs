@@ -2,10 +2,10 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Validator;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Validator;
 namespace Lanvoza.Business.Controls
 {
 	/// <summary>
@@ -16,8 +16,8 @@ namespace Lanvoza.Business.Controls
         private Repeater rptListItems;
         private Pager pager;
         private CurrentPage currentPage;
-        private Lanvoza.Controls.Calendar calendarStart;
-        private Lanvoza.Controls.Calendar calendarEnd;
+        private Lanvoza.Web.Controls.Calendar calendarStart;
+        private Lanvoza.Web.Controls.Calendar calendarEnd;
         private IButton btnQueryDeductDetails;
 
         #region OnInit
@@ -41,8 +41,8 @@ namespace Lanvoza.Business.Controls
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
             this.pager = (Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
-            this.calendarStart = (Lanvoza.Controls.Calendar)this.FindControl("calendarStart");
-            this.calendarEnd = (Lanvoza.Controls.Calendar)this.FindControl("calendarEnd");
+            this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
+            this.calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");
             this.btnQueryDeductDetails = ButtonManager.Create(this.FindControl("btnQueryDeductDetails"));
 
             this.btnQueryDeductDetails.Click += new EventHandler(btnQueryDeductDetails_Click);

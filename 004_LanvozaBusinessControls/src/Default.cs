@@ -1,8 +1,8 @@
 using System.Web;
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using System;
 

@@ -4,9 +4,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 
 namespace Lanvoza.Business.Controls
 {
@@ -58,7 +58,7 @@ namespace Lanvoza.Business.Controls
 			this.productInfos = (ProductBaseInfo)this.FindControl("productInfos");
 			this.imgProducts = (Common_ProductThumbnail)this.FindControl("imgProducts");
 
-			PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("DestinedGroupPurchase", "IDS_PageTitle"), Lanvoza.CoreService.HiContext.Current.Context);
+			PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("DestinedGroupPurchase", "IDS_PageTitle"), Lanvoza.SystemServices.HiContext.Current.Context);
 
 			this.txtQuantity.TextChanged += new EventHandler(this.txtQuantity_TextChanged);
 			this.btnDestined.Click += new EventHandler(this.btnDestined_Click);
@@ -147,7 +147,7 @@ namespace Lanvoza.Business.Controls
 
             groupPurchaseDestined.GroupTime = System.DateTime.UtcNow;
             groupPurchaseDestined.Remark = Globals.HtmlEncode(this.txtRemark.Text.Trim());
-            groupPurchaseDestined.VerifyCode = Lanvoza.CoreService.Security.Cryptographer.CreateHash(groupPurchaseDestined.Price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            groupPurchaseDestined.VerifyCode = Lanvoza.SystemServices.Cryptographer.CreateHash(groupPurchaseDestined.Price.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
 			if (model.MinQuantity <= model.PurchaseQuantity.Value + groupPurchaseDestined.Quantity)
             {

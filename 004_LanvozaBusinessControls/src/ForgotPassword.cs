@@ -1,11 +1,11 @@
 using System;
 using System.Web;
 using System.Web.UI;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

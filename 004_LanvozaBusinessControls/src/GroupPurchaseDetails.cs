@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.Validator;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Validator;
 
 namespace Lanvoza.Business.Controls
 {

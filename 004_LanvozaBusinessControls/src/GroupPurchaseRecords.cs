@@ -1,9 +1,9 @@
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI;
 using Lanvoza.Common;
 using System.Collections.Generic;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;

@@ -1,8 +1,8 @@
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -3,12 +3,12 @@ using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Configuration;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.APIs.Payment;
-using Lanvoza.Validator;
+using Lanvoza.SystemServices;
+using Lanvoza.API.Payment;
+using Lanvoza.Web.Validator;
 
 namespace Lanvoza.Business.Controls
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
-using Lanvoza.Validator;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Validator;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

@@ -1,14 +1,14 @@
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 using System;
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Resources;
 using System.Web;
-using Lanvoza.APIs.Payment;
+using Lanvoza.API.Payment;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Validator;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Validator;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {
@@ -41,7 +41,7 @@ namespace Lanvoza.Business.Controls
 
             this.parameters.Add(Page.Request.Form);
             this.parameters.Add(Page.Request.QueryString);
-            orderId = long.Parse(Lanvoza.APIs.Payment.GatewayHelper.GetOrderId(this.parameters), CultureInfo.InvariantCulture);
+            orderId = long.Parse(Lanvoza.API.Payment.GatewayHelper.GetOrderId(this.parameters), CultureInfo.InvariantCulture);
             Lanvoza.Common.InpourRequestInfo inpour = Lanvoza.Business.Controls.UserControlPanel.GetInpouRequest(orderId);
 
             if (inpour == null)
@@ -85,7 +85,7 @@ namespace Lanvoza.Business.Controls
                 decimal? amount = inpour.InpourBlance;
                 AccountSummaryInfo summanyInfo = UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
                 decimal balance = summanyInfo.AccountAmount+(decimal)amount;
-                string remark = Lanvoza.CoreService.Security.Cryptographer.CreateHash(balance.ToString(CultureInfo.InvariantCulture));
+                string remark = Lanvoza.SystemServices.Cryptographer.CreateHash(balance.ToString(CultureInfo.InvariantCulture));
                 BalanceDetailsInfo detail = new BalanceDetailsInfo(inpour.InpourId, inpour.UserId, time, tradeType, amount, null, balance, null, null, null, remark);
                 if (UserControlPanel.AddBalanceDetail(detail))
                 {
@@ -104,7 +104,7 @@ namespace Lanvoza.Business.Controls
         {
             if (UserControlPanel.DeleteInpourBalance(orderId))
             {
-                Lanvoza.CoreService.User currentUser = Lanvoza.CoreService.HiContext.Current.User;
+                Lanvoza.SystemServices.User currentUser = Lanvoza.SystemServices.HiContext.Current.User;
                 Member.GetAccountSummary(currentUser.UserId);
             }
             else

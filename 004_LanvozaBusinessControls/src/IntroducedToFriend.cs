@@ -3,9 +3,9 @@ using System.Net.Mail;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.Validator;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.Web.Validator;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Business.Controls

@@ -4,9 +4,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Security.Principal;
 using System.Web.Security;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
@@ -53,7 +53,7 @@ namespace Lanvoza.Business.Controls
                 HttpCookie httpCookie = FormsAuthentication.GetAuthCookie(HiContext.Current.UserName, true);
                 UserCookie uCookie = HiContext.Current.User.GetUserCookie();
                 uCookie.DeleteCookie(httpCookie);
-                Lanvoza.CoreService.Roles.SignOut();
+                Lanvoza.SystemServices.Roles.SignOut();
             }
             this.txtUserName = (Common_Login_UserName)this.FindControl("txt_Common_Login_UserName");
             this.txtPassword = (Common_Login_Password)this.FindControl("txt_Common_Login_Password");

@@ -5,7 +5,7 @@ namespace Lanvoza.Business.Controls
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using System.Web.UI.HtmlControls;
-    using Lanvoza.Controls;
+    using Lanvoza.Web.Controls;
     /// <summary>
     /// 演示：退出页面用户控件
     /// </summary>
@@ -42,15 +42,15 @@ namespace Lanvoza.Business.Controls
                 System.Web.Security.FormsAuthentication.SignOut();
                 // The auth cookie is built from the current user name before Roles.SignOut runs,
                 // and is handed to DeleteCookie to remove the user's cookie.
-                HttpCookie commentAuthCookie = System.Web.Security.FormsAuthentication.GetAuthCookie(Lanvoza.CoreService.HiContext.Current.UserName, true);
-                Lanvoza.CoreService.UserCookie cookie = Lanvoza.CoreService.HiContext.Current.User.GetUserCookie();
+                HttpCookie commentAuthCookie = System.Web.Security.FormsAuthentication.GetAuthCookie(Lanvoza.SystemServices.HiContext.Current.UserName, true);
+                Lanvoza.SystemServices.UserCookie cookie = Lanvoza.SystemServices.HiContext.Current.User.GetUserCookie();
                 cookie.DeleteCookie(commentAuthCookie);
-                Lanvoza.CoreService.Roles.SignOut();
-                Context.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().Logout, true);
+                Lanvoza.SystemServices.Roles.SignOut();
+                Context.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().Logout, true);
             }
             label = (Label)this.FindControl("LogoutText");
             loginReturnLink = (HyperLink)this.FindControl("LoginReturnLink");
-            Lanvoza.CoreService.HiContext context = Lanvoza.CoreService.HiContext.Current;
+            Lanvoza.SystemServices.HiContext context = Lanvoza.SystemServices.HiContext.Current;
             if (label != null)
             {
                 label.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_Logout_Status"), context.SiteSettings.SiteName);
@@ -62,7 +62,7 @@ namespace Lanvoza.Business.Controls
                 // With no referrer the link goes to the plain login page with no return path.
                 if (context.Context.Request.UrlReferrer == null || string.IsNullOrEmpty(context.Context.Request.UrlReferrer.PathAndQuery))
                 {
-                    loginReturnLink.NavigateUrl = Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("login_clean");
+                    loginReturnLink.NavigateUrl = Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("login_clean");
                 }
                 else
                 {
@@ -70,13 +70,13 @@ namespace Lanvoza.Business.Controls
                     // e.g. "/Admin/Orders.aspx" becomes "/admin/orders.aspx" and gets the admin
                     // login link.
                     referrer = context.Context.Request.UrlReferrer.PathAndQuery.ToLower(System.Globalization.CultureInfo.InvariantCulture);
-                    if (referrer.StartsWith(Lanvoza.CoreService.Globals.GetSiteUrls().Locations["admin"].ToLower(System.Globalization.CultureInfo.InvariantCulture)))
+                    if (referrer.StartsWith(Lanvoza.SystemServices.Globals.GetSiteUrls().Locations["admin"].ToLower(System.Globalization.CultureInfo.InvariantCulture)))
                     {
-                        loginReturnLink.NavigateUrl = Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("admin_login", new object[] { referrer });
+                        loginReturnLink.NavigateUrl = Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("admin_login", new object[] { referrer });
                     }
                     else
                     {
-                        loginReturnLink.NavigateUrl = Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("login", new object[] { referrer });
+                        loginReturnLink.NavigateUrl = Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("login", new object[] { referrer });
                     }
                 }
             }

@@ -1,7 +1,7 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
     using System;
     using System.Text;
     using System.Web;

@@ -1,7 +1,7 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
+    using Lanvoza.Web.Controls;
     using System;
     using System.Web;
     using System.Web.UI;
@@ -51,7 +51,7 @@ namespace Lanvoza.Business.Controls
             this.litAmount = (Common_QueryOrder_OrderAmont)this.FindControl("txt_Common_QueryOrder_OrderAmont");
             this.litDate = (Common_QueryOrder_OrderDate)this.FindControl("txt_Common_QueryOrder_OrderDate");
             this.btnPayment = ButtonManager.Create((Control)this.FindControl("btn_Common_QueryOrder_PayButton"));
-            Lanvoza.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("OrderStatusDetails", "IDS_PageTitle"), Lanvoza.CoreService.HiContext.Current.Context);
+            Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("OrderStatusDetails", "IDS_PageTitle"), Lanvoza.SystemServices.HiContext.Current.Context);
             //检索
             this.btnRefer.Click += new EventHandler(this.btnRefer_Click);
             //结算
@@ -82,7 +82,7 @@ namespace Lanvoza.Business.Controls
                 // Hidden before each lookup so a pay button from an earlier result does not stay
                 // for an order that is not found or not unpaid.
                 this.btnPayment.Visible = false;
-                Lanvoza.Common.OrderInfo orderInfo = Lanvoza.Common.Order.GetOrderInfo(Lanvoza.CoreService.HiContext.Current.Context.Server.HtmlEncode(this.txtOrderId.Text));
+                Lanvoza.Common.OrderInfo orderInfo = Lanvoza.Common.Order.GetOrderInfo(Lanvoza.SystemServices.HiContext.Current.Context.Server.HtmlEncode(this.txtOrderId.Text));
                 // An unknown number and a wrong e-mail give the same message. The e-mail must
                 // match exactly, case included.
                 if (orderInfo == null || orderInfo.EmailAddress != this.txtEmail.Text)
@@ -97,7 +97,7 @@ namespace Lanvoza.Business.Controls
                 {
                     // Enum.Parse throws if the returned status text does not name an OrderStatus
                     // member. The pay button depends on this status, not on orderInfo.StatusCode.
-                    Lanvoza.Common.OrderStatus status = (Lanvoza.Common.OrderStatus)Enum.Parse(typeof(Lanvoza.Common.OrderStatus), Lanvoza.Common.Order.GetCurrentOrderStatu(Lanvoza.CoreService.HiContext.Current.Context.Server.HtmlEncode(this.txtOrderId.Text)));
+                    Lanvoza.Common.OrderStatus status = (Lanvoza.Common.OrderStatus)Enum.Parse(typeof(Lanvoza.Common.OrderStatus), Lanvoza.Common.Order.GetCurrentOrderStatu(Lanvoza.SystemServices.HiContext.Current.Context.Server.HtmlEncode(this.txtOrderId.Text)));
                     this.litstatus.StatusCode = orderInfo.StatusCode;
                     if(status == OrderStatus.ApprovedPendingConfirmation)
                     {
@@ -123,7 +123,7 @@ namespace Lanvoza.Business.Controls
         }
         private void btnPayment_Click(object sender, EventArgs e)
         {
-            this.Page.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("sendPayment", new object[] { this.litOrderId.Text }));
+            this.Page.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("sendPayment", new object[] { this.litOrderId.Text }));
         }
 
         private void reset()

@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Controls;
     using System;
     using System.Collections.Generic;
     using System.Web;
@@ -16,7 +16,7 @@ namespace Lanvoza.Business.Controls
         private ImageLinkButton btnAddNotify;
 
         private Common_ViewProduct_ExpandAttrib rptAttirbutes;
-        private Lanvoza.Controls.ProductOptionSelector optionSelector;
+        private Lanvoza.Web.Controls.ProductOptionSelector optionSelector;
         private Common_GoodsList_Browsed browsedProduct;
         private Common_ViewProduct_More moreProduct;
         private Common_ViewProduct_Name litProductName;
@@ -98,7 +98,7 @@ namespace Lanvoza.Business.Controls
                 if (this.moreProduct != null)
                 {
                     this.moreProduct.Text = ProductDetail.CategoryName;
-                    this.moreProduct.NavigateUrl = Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("subCategory", new object[] { ProductDetail.CategoryId });
+                    this.moreProduct.NavigateUrl = Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("subCategory", new object[] { ProductDetail.CategoryId });
                 }
               
                 this.AddPageSearch(ProductDetail);
@@ -206,7 +206,7 @@ namespace Lanvoza.Business.Controls
             //产品描述
             if (this.litDescription != null)
             {
-                this.litDescription.Text = Lanvoza.CoreService.Globals.HtmlDecode(productDetails.Description);
+                this.litDescription.Text = Lanvoza.SystemServices.Globals.HtmlDecode(productDetails.Description);
             } 
         }
    
@@ -250,7 +250,7 @@ namespace Lanvoza.Business.Controls
             cartItem.Quantity = 1;
             ShoppingCartProcessor.AddLineItem(cartItem);
             // Redirect ends the response after the line is added.
-            HttpContext.Current.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("shoppingcart"));
+            HttpContext.Current.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("shoppingcart"));
         }
         private void btnAddNotify_Click(object sender, EventArgs e)
         {
@@ -262,7 +262,7 @@ namespace Lanvoza.Business.Controls
                 {
                     // The ProductNotify URL is itself used as a format string, with the product id
                     // filling {0}.
-                    HttpContext.Current.Response.Redirect(string.Format(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify"), Globals.SafeInt(this.Page.Request.QueryString["productId"], 0)));
+                    HttpContext.Current.Response.Redirect(string.Format(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify"), Globals.SafeInt(this.Page.Request.QueryString["productId"], 0)));
                 }
             
         }

@@ -4,9 +4,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

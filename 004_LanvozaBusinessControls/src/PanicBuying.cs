@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.CoreService;
-    using Lanvoza.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Controls;
     using System;
     using System.Web;
     using System.Web.UI;

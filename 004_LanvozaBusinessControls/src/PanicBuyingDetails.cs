@@ -4,9 +4,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Collections.Generic;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using Lanvoza.Business.Controls;
 

@@ -6,11 +6,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.APIs.Payment;
+using Lanvoza.API.Payment;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

@@ -3,7 +3,7 @@ using System.Web.UI.WebControls;
 using System.Web;
 using System.Web.UI;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Business.Controls
 {
 	public class Private_ArticleCenter_AddDate : Literal
@@ -25,7 +25,7 @@ namespace Lanvoza.Business.Controls
 		{
 			// Text holds the raw date string from binding. It is parsed back here, with
 			// DateTime.MinValue passed as the fallback, and then formatted.
-			base.Text = Formatter.FormatDate(Lanvoza.CoreService.Globals.SafeDateTime(Text,DateTime.MinValue), ShowTime);
+			base.Text = Formatter.FormatDate(Lanvoza.SystemServices.Globals.SafeDateTime(Text,DateTime.MinValue), ShowTime);
 			base.Render(writer);
 		}
 

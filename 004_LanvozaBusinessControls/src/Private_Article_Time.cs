@@ -19,7 +19,7 @@ namespace Lanvoza.Business.Controls
             // Null or DBNull leaves Text as it was instead of reaching the DateTime cast.
             if (obj != null && obj != DBNull.Value)
             {
-                Text = Lanvoza.CoreService.Formatter.FormatDate((DateTime)obj, true);
+                Text = Lanvoza.SystemServices.Formatter.FormatDate((DateTime)obj, true);
             }
             base.OnDataBinding(e);
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 

@@ -1,9 +1,9 @@
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 namespace Lanvoza.Business.Controls

@@ -3,7 +3,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.Globalization;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Business.Controls

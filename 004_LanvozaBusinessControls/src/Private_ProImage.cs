@@ -2,7 +2,7 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Business.Controls

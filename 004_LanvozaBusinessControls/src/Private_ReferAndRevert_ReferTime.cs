@@ -1,5 +1,5 @@
 using System;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

@@ -5,9 +5,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.APIs;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.API;
 using Lanvoza.Common;
 
 

@@ -3,8 +3,8 @@ using System.Resources;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 namespace Lanvoza.Business.Controls
 {
     /// <summary>

@@ -2,8 +2,8 @@ using System.Resources;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.SaleSystem;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Business.Controls
 {
     /// <summary>

@@ -2,9 +2,9 @@ using System.Resources;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.SaleSystem;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Business.Controls
 {
     /// <summary>

@@ -2,7 +2,7 @@ using System.Resources;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Business.Controls
 {
 	/// <summary>

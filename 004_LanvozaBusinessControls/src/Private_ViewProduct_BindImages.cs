@@ -2,8 +2,8 @@ using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 
 namespace Lanvoza.Business.Controls

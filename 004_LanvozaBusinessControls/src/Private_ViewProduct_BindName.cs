@@ -1,4 +1,4 @@
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {

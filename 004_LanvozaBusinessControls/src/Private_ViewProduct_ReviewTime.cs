@@ -1,5 +1,5 @@
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls;
 
 namespace Lanvoza.Business.Controls

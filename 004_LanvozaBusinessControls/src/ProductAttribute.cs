@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Business.Controls

@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.Web.UI.WebControls.WebParts;
 

@@ -1,5 +1,5 @@
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;

@@ -3,8 +3,8 @@ using System.Data;
 using System.Globalization;
 using System.Web;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
@@ -12,7 +12,7 @@ namespace Lanvoza.Business.Controls
 	/// Image gallery for one product, with a list of image types and a preview area.
 	/// </summary>
 	[System.Web.UI.ParseChildren(true)]
-	public class ProductImages : Lanvoza.Controls.TemplatedWebControl
+	public class ProductImages : Lanvoza.Web.Controls.TemplatedWebControl
 	{
 		protected override void OnInit(EventArgs e)
 		{

@@ -1,6 +1,6 @@
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.UI;
@@ -24,7 +24,7 @@ namespace Lanvoza.Business.Controls
         protected override void CreateChildControls()
         {
             Controls.Clear();
-            Lanvoza.Controls.NullableImage NullableImage = new Lanvoza.Controls.NullableImage();
+            Lanvoza.Web.Controls.NullableImage NullableImage = new Lanvoza.Web.Controls.NullableImage();
             NullableImage.Attributes.Add("Style", "boder:0px");
             // Null, DBNull and zero leave the icon unset. A rate of 3 gives
             // "<skin>/images/rate/3.gif".

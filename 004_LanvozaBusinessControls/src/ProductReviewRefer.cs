@@ -1,12 +1,12 @@
 using System;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using Globals = Lanvoza.CoreService.Globals;
+using Globals = Lanvoza.SystemServices.Globals;
 namespace Lanvoza.Business.Controls
 {
     [ParseChildren(true)]

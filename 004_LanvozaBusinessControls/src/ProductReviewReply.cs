@@ -2,13 +2,13 @@ using System;
 using System.Text;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
-using Globals = Lanvoza.CoreService.Globals;
+using Globals = Lanvoza.SystemServices.Globals;
 
 namespace Lanvoza.Business.Controls
 {

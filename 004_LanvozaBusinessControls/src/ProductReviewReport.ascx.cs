@@ -1,9 +1,9 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using Microsoft.Practices.EnterpriseLibrary.Validation;
     using System;
     using System.Text;

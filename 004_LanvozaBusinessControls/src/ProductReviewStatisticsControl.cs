@@ -1,8 +1,8 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Globalization;
@@ -10,7 +10,7 @@ using System.Globalization;
 namespace Lanvoza.Business.Controls
 {
 	[ParseChildren(true)]
-    public class ProductReviewStatisticsControl : Lanvoza.Controls.TemplatedWebControl
+    public class ProductReviewStatisticsControl : Lanvoza.Web.Controls.TemplatedWebControl
 	{
         private Label lblCount5;
         private Label lblCount4;

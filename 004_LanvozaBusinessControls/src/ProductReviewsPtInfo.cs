@@ -1,16 +1,16 @@
 using System;
 using System.Web.Configuration;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {
 	[ParseChildren(true)]
-    public class ProductReviewsPtInfo : Lanvoza.Controls.TemplatedWebControl
+    public class ProductReviewsPtInfo : Lanvoza.Web.Controls.TemplatedWebControl
 	{
         private Common_ViewProduct_Buy shopCartLinks;
         private Common_ViewProduct_More moreProduct;
-        private Lanvoza.Controls.Common_ProductImage imgProducts;
+        private Lanvoza.Web.Controls.Common_ProductImage imgProducts;
         private Common_ViewProduct_Price litSalePrice;
         private Common_ViewProduct_MarkerPrice litMarkerPrice;
         private Common_Link_ProductDetails ProductName;
@@ -34,7 +34,7 @@ namespace Lanvoza.Business.Controls
 
             moreProduct = (Common_ViewProduct_More)FindControl("hlink_Common_ViewProduct_More");
 
-            imgProducts = (Lanvoza.Controls.Common_ProductImage)FindControl("imgProducts");
+            imgProducts = (Lanvoza.Web.Controls.Common_ProductImage)FindControl("imgProducts");
 
             litSalePrice = (Common_ViewProduct_Price)FindControl("lit_Common_ViewProduct_Price");
 

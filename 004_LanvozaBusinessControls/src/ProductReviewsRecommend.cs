@@ -1,15 +1,15 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using System.Data;
 
 namespace Lanvoza.Business.Controls
 {
 	[ParseChildren(true)]
-    public class ProductReviewsRecommend : Lanvoza.Controls.TemplatedWebControl
+    public class ProductReviewsRecommend : Lanvoza.Web.Controls.TemplatedWebControl
 	{
         private DataList dlstPtVouchReviews;
         private CurrentPage currentPageVouch;

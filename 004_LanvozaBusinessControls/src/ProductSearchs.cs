@@ -1,15 +1,15 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
-using Lanvoza.Validator;
+using Lanvoza.Web.Validator;
 
 namespace Lanvoza.Business.Controls
 {
 	[ParseChildren(true)]
-    public class ProductSearchs : Lanvoza.Controls.TemplatedWebControl
+    public class ProductSearchs : Lanvoza.Web.Controls.TemplatedWebControl
 	{
         #region Fileds
 

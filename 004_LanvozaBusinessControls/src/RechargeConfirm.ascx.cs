@@ -1,11 +1,11 @@
 namespace Lanvoza.Business.Controls
 {
-    using Lanvoza.APIs.Payment;
+    using Lanvoza.API.Payment;
     using Lanvoza.Common;
-    using Lanvoza.Configuration;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
+    using Lanvoza.SystemServices.Configuration;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web;

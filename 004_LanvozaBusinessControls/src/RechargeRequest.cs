@@ -1,7 +1,7 @@
 namespace Lanvoza.Business.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;
@@ -27,7 +27,7 @@ namespace Lanvoza.Business.Controls
             {
                 if (HiContext.Current.User.IsAnonymous || HiContext.Current.User.IsManager)
                 {
-                    base.Page.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("login", new object[] { base.Page.Request.RawUrl }), true);
+                    base.Page.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("login", new object[] { base.Page.Request.RawUrl }), true);
                 }
                 this.litUserName.Text = HiContext.Current.User.Username;
             }
@@ -49,7 +49,7 @@ namespace Lanvoza.Business.Controls
             }
             else
             {
-                HttpContext.Current.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("user_RechargeConfirm", new object[] { HttpContext.Current.Server.UrlEncode(this.rlPayMode.SelectedValue), HttpContext.Current.Server.UrlEncode(this.txtReChargeBalance.Text) }));
+                HttpContext.Current.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_RechargeConfirm", new object[] { HttpContext.Current.Server.UrlEncode(this.rlPayMode.SelectedValue), HttpContext.Current.Server.UrlEncode(this.txtReChargeBalance.Text) }));
             }
         }
 

@@ -2,13 +2,13 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Business.Controls
 {
 	[ParseChildren(true)]
-    public class ReferOk : Lanvoza.Controls.TemplatedWebControl
+    public class ReferOk : Lanvoza.Web.Controls.TemplatedWebControl
 	{
         private IButton btnBack;
         private Label lblMessage;

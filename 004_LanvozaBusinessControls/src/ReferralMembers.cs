@@ -1,5 +1,5 @@
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 using System;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
@@ -78,7 +78,7 @@ namespace Lanvoza.Business.Controls
             // The referral filter is always the signed-in user, whatever the search form holds.
             query.ReferralUserId = HiContext.Current.User.UserId;
 
-            RecordSet<int, UserMember> members = Lanvoza.CoreService.Users.GetMembers(query);
+            RecordSet<int, UserMember> members = Lanvoza.SystemServices.Users.GetMembers(query);
             grdMemberList.DataSource = members.Items;
             grdMemberList.DataBind();
             // TotalRecords must be set before CalculateTotalPages is called.

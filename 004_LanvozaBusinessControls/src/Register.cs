@@ -9,10 +9,10 @@ namespace Lanvoza.Business.Controls
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Lanvoza.Validator;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Validator;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using Lanvoza.Common;
 
     [ParseChildren(true)]
@@ -125,11 +125,11 @@ namespace Lanvoza.Business.Controls
                         // This client rule bounds the length by the same site settings the server
                         // checks in btnRegister_Click. The pattern wants a letter or a character
                         // from the given range first, then such characters, digits or underscores.
-                        if (validator is Lanvoza.Validator.InputStringClientValidator)
+                        if (validator is Lanvoza.Web.Validator.InputStringClientValidator)
                         {
-                            ((Lanvoza.Validator.InputStringClientValidator)validator).Regex = @"[一-龥a-zA-Z]+[一-龥_a-zA-Z0-9]*";
-                            ((Lanvoza.Validator.InputStringClientValidator)validator).LowerBound = HiContext.Current.SiteSettings.UsernameMinLength;
-                            ((Lanvoza.Validator.InputStringClientValidator)validator).UpperBound = HiContext.Current.SiteSettings.UsernameMaxLength;
+                            ((Lanvoza.Web.Validator.InputStringClientValidator)validator).Regex = @"[一-龥a-zA-Z]+[一-龥_a-zA-Z0-9]*";
+                            ((Lanvoza.Web.Validator.InputStringClientValidator)validator).LowerBound = HiContext.Current.SiteSettings.UsernameMinLength;
+                            ((Lanvoza.Web.Validator.InputStringClientValidator)validator).UpperBound = HiContext.Current.SiteSettings.UsernameMaxLength;
                         }
                     }
                 }
@@ -214,11 +214,11 @@ namespace Lanvoza.Business.Controls
             // Manual mode holds the account for review; Auto and EmailAuto approve it at once.
             if (hiContext.SiteSettings.AccountActivation == AccountActivation.Manual)
             {
-                user.AccountStatus = Lanvoza.Enumerations.UserAccountStatus.WaitForReview;
+                user.AccountStatus = Lanvoza.SystemServices.UserAccountStatus.WaitForReview;
             }
             else
             {
-                user.AccountStatus = Lanvoza.Enumerations.UserAccountStatus.Approved;
+                user.AccountStatus = Lanvoza.SystemServices.UserAccountStatus.Approved;
             }            
             user.IsAnonymous = false;
             user.EnableTradePassword = true;

@@ -7,10 +7,10 @@ namespace Lanvoza.Business.Controls
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using Lanvoza.Common;
-    using Lanvoza.Enumerations;
+    using Lanvoza.SystemServices;
 
 
 

@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web;
@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls
     [ParseChildren(true)]
     public class RequestBalanceDraw : UserTemplatedWebControl
     {
-        private Lanvoza.Controls.IButton btnDrawNext;
+        private Lanvoza.Web.Controls.IButton btnDrawNext;
         private Common_Advance_AddRequestAmount lblBanlance;
         private Common_Advance_AddRequestUserName litUserName;
         private Common_Advance_AddRequestCode txtMerchantCodeHead;
@@ -21,7 +21,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnDrawNext_Click(object sender, EventArgs e)
         {
-            Lanvoza.CoreService.User user = HiContext.Current.User;
+            Lanvoza.SystemServices.User user = HiContext.Current.User;
             BalanceDrawRequestInfo balanceDrawRequestInfo = new BalanceDrawRequestInfo();
             decimal num = Globals.SafeDecimal(this.txtDrawBanlance.Text.Trim(), 0M);
             if (string.IsNullOrEmpty(this.txtMerchantCodeHead.Text.Trim()))
@@ -48,7 +48,7 @@ namespace Lanvoza.Business.Controls
                 balanceDrawRequestInfo.RequestStatus = BalanceDrawRequestStatus.WaitReview;
                 balanceDrawRequestInfo.RequestTime = DateTime.UtcNow;
                 balanceDrawRequestInfo.Remark = Globals.HtmlEncode(this.txtRemark.Text.Trim());
-                balanceDrawRequestInfo.VerifyCode = Lanvoza.CoreService.Security.Cryptographer.CreateHash(balanceDrawRequestInfo.Amount.ToString(CultureInfo.InvariantCulture));
+                balanceDrawRequestInfo.VerifyCode = Lanvoza.SystemServices.Cryptographer.CreateHash(balanceDrawRequestInfo.Amount.ToString(CultureInfo.InvariantCulture));
                 if (string.IsNullOrEmpty(this.txtPassWord.Text))
                 {
                     this.ShowMessage((string) HttpContext.GetGlobalResourceObject("RequestBalanceDraw", "IDS_ErrorMessage_PassWord_NotNull"), false);

@@ -1,15 +1,15 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;
     [ParseChildren(true)]
     public class RequestBalanceDrawConfirm : UserTemplatedWebControl
     {
-        private Lanvoza.Controls.IButton btnDraw;
+        private Lanvoza.Web.Controls.IButton btnDraw;
         private BalanceDrawRequestInfo balanceDrawRequests;
         private Common_Advance_AddRequestDrawAmountShow lblDrawBanlance;
         private Common_Advance_AddRequestUserName litUserName;

@@ -3,8 +3,8 @@ namespace Lanvoza.Business.Controls
     using System;
     using System.Collections.Generic;
     using System.Text.RegularExpressions;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using Lanvoza.Common;
     using System.Web;
     using System.Web.UI.WebControls;

@@ -4,10 +4,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.APIs;
+using Lanvoza.API;
 
 
 namespace Lanvoza.Business.Controls

@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,6 +1,6 @@
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.Compilation;

@@ -1,8 +1,8 @@
 using System;
 using System.Web;
 using System.Web.UI;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using System.Collections.Generic;

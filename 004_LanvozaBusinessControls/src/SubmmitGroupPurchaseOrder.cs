@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Runtime.CompilerServices;
@@ -14,8 +14,8 @@ namespace Lanvoza.Business.Controls
     [ParseChildren(true)]
     public class SubmmitGroupPurchaseOrder : UserTemplatedWebControl
     {
-        private Lanvoza.Controls.IButton btnCreateOrder;
-        private Lanvoza.Controls.IButton btnProStep;
+        private Lanvoza.Web.Controls.IButton btnCreateOrder;
+        private Lanvoza.Web.Controls.IButton btnProStep;
         private GridView grdCartProduct;
         private HiContext hiContext = HiContext.Current;
         private Literal litAddress;
@@ -30,8 +30,8 @@ namespace Lanvoza.Business.Controls
         private Literal litZipCode;
         private string orderId;
         private RegionsSelectWithDropDownList radlRegion;
-        private Lanvoza.Controls.IButton lkbEditMode;
-        private Lanvoza.Controls.IButton lkbtnEditAddress;
+        private Lanvoza.Web.Controls.IButton lkbEditMode;
+        private Lanvoza.Web.Controls.IButton lkbtnEditAddress;
         private HtmlTable tblAddress;
         private HtmlTable tblShipping;
         private TextBox txtMessage;

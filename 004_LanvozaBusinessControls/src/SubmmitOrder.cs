@@ -1,7 +1,7 @@
 #region
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System;
 using System.Globalization;
 using System.Web;
@@ -11,7 +11,7 @@ using System.Web.UI.WebControls;
 
 namespace Lanvoza.Business.Controls
 {
-    public class SubmmitOrder : Lanvoza.Controls.TemplatedWebControl
+    public class SubmmitOrder : Lanvoza.Web.Controls.TemplatedWebControl
     {
         #region Fields
 

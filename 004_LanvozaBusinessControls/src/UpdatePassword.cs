@@ -1,7 +1,7 @@
 namespace Lanvoza.Business.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;
@@ -10,14 +10,14 @@ namespace Lanvoza.Business.Controls
     [ParseChildren(true)]
     public class UpdatePassword : UserTemplatedWebControl
     {
-        private Lanvoza.Controls.IButton btnClear1;
-        private Lanvoza.Controls.IButton btnClear2;
-        private Lanvoza.Controls.IButton btnClear3;
-        private Lanvoza.Controls.IButton btnOK1;
-        private Lanvoza.Controls.IButton btnOK2;
-        private Lanvoza.Controls.IButton btnOK3;
-        private Lanvoza.Controls.SmallStatusMessage StatusPasswordProtection;
-        private Lanvoza.Controls.SmallStatusMessage StatusTransactionPass;
+        private Lanvoza.Web.Controls.IButton btnClear1;
+        private Lanvoza.Web.Controls.IButton btnClear2;
+        private Lanvoza.Web.Controls.IButton btnClear3;
+        private Lanvoza.Web.Controls.IButton btnOK1;
+        private Lanvoza.Web.Controls.IButton btnOK2;
+        private Lanvoza.Web.Controls.IButton btnOK3;
+        private Lanvoza.Web.Controls.SmallStatusMessage StatusPasswordProtection;
+        private Lanvoza.Web.Controls.SmallStatusMessage StatusTransactionPass;
         private Common_ChangePassword_Result txtAnswer;
         private Common_ChangePassword_ChoiceQuestion txtQuestion;
         private Common_ChangePassword_OldPassword txtOdlPassword;
@@ -53,7 +53,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnOK1_Click(object sender, EventArgs e)
         {
-            Lanvoza.CoreService.User user = HiContext.Current.User;
+            Lanvoza.SystemServices.User user = HiContext.Current.User;
             if ((user.Member != null) && user.Member.IsLockedOut)
             {
                 return;
@@ -72,7 +72,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnOK2_Click(object sender, EventArgs e)
         {
-            Lanvoza.CoreService.User user = Lanvoza.CoreService.Users.GetUser(HiContext.Current.User.UserId, false);
+            Lanvoza.SystemServices.User user = Lanvoza.SystemServices.Users.GetUser(HiContext.Current.User.UserId, false);
             if ((user.Member != null) && user.Member.IsLockedOut)
             {
                 this.ShowMessage(this.StatusTransactionPass, (string) HttpContext.GetGlobalResourceObject("UpdatePassword", "IDS_Edit_Member_tryPassword_LockedOut"), false);
@@ -83,7 +83,7 @@ namespace Lanvoza.Business.Controls
                 if (user.ChangeTradePassword(this.txtOldTransactionPassWord.Text, this.txtNewTransactionPassWord.Text))
                 {
                     user.EnableTradePassword = true;
-                    Lanvoza.CoreService.Users.UpdateUser(user);
+                    Lanvoza.SystemServices.Users.UpdateUser(user);
                     this.ShowMessage(this.StatusTransactionPass, (string) HttpContext.GetGlobalResourceObject("UpdatePassword", "IDS_Edit_Member_tryPassword_Success"), true);
                 }
                 else
@@ -95,7 +95,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnOK3_Click(object sender, EventArgs e)
         {
-            Lanvoza.CoreService.User user = HiContext.Current.User;
+            Lanvoza.SystemServices.User user = HiContext.Current.User;
             if ((user.Member != null) && user.Member.IsLockedOut)
             {
                 this.ShowMessage(this.StatusPasswordProtection, (string) HttpContext.GetGlobalResourceObject("UpdatePassword", "IDS_Edit_Member_tryPassword_LockedOut"), false);
@@ -122,14 +122,14 @@ namespace Lanvoza.Business.Controls
             this.txtNewTransactionPassWord2 = (Common_ChangePassword_SwapAffirmPassword) this.FindControl("txt_Common_ChangePassword_SwapAffirmPassword");
             this.btnOK2 = ButtonManager.Create(this.FindControl("btn_Common_ChangePassword_OkButton2"));
             this.btnClear2 = ButtonManager.Create(this.FindControl("btn_Common_ChangePassword_ResetButton2"));
-            this.StatusTransactionPass = (Lanvoza.Controls.SmallStatusMessage) this.FindControl("StatusTransactionPass");
+            this.StatusTransactionPass = (Lanvoza.Web.Controls.SmallStatusMessage) this.FindControl("StatusTransactionPass");
             this.litOldQuestion = (Common_ChangePassword_OldQuestion) this.FindControl("txt_Common_ChangePassword_OldQuestion");
             this.txtOdeAnswer = (Common_ChangePassword_OldResult) this.FindControl("txt_Common_ChangePassword_OldResult");
             this.txtQuestion = (Common_ChangePassword_ChoiceQuestion) this.FindControl("txt_Common_ChangePassword_ChoiceQuestion");
             this.txtAnswer = (Common_ChangePassword_Result) this.FindControl("txt_Common_ChangePassword_Result");
             this.btnOK3 = ButtonManager.Create(this.FindControl("btn_Common_ChangePassword_OkButton3"));
             this.btnClear3 = ButtonManager.Create(this.FindControl("btn_Common_ChangePassword_ResetButton3"));
-            this.StatusPasswordProtection = (Lanvoza.Controls.SmallStatusMessage) this.FindControl("StatusPasswordProtection");
+            this.StatusPasswordProtection = (Lanvoza.Web.Controls.SmallStatusMessage) this.FindControl("StatusPasswordProtection");
             this.tblrOldQuestion = (HtmlTableRow) this.FindControl("tblrOldQuestion");
             this.tblrOldAnswer = (HtmlTableRow) this.FindControl("tblrOldAnswer");
             PageTitle.AddSiteNameTitle((string) HttpContext.GetGlobalResourceObject("UpdatePassword", "IDS_PageTitle"), HiContext.Current.Context);
@@ -159,7 +159,7 @@ namespace Lanvoza.Business.Controls
             base.OnInit(e);
         }
 
-        protected virtual void ShowMessage(Lanvoza.Controls.SmallStatusMessage state, string msg, bool success)
+        protected virtual void ShowMessage(Lanvoza.Web.Controls.SmallStatusMessage state, string msg, bool success)
         {
             if (state != null)
             {

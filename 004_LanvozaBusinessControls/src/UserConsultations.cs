@@ -4,9 +4,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Data;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 
 namespace Lanvoza.Business.Controls
 {

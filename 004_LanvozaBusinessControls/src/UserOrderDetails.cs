@@ -4,8 +4,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Globalization;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 
 namespace Lanvoza.Business.Controls
 {

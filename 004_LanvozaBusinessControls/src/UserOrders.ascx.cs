@@ -7,10 +7,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Validator;
+using Lanvoza.Web.Validator;
 
 
 namespace Lanvoza.Business.Controls
@@ -73,7 +73,7 @@ namespace Lanvoza.Business.Controls
             currentPage = (CurrentPage)FindControl("currentPage");
             pager = (Pager)FindControl("pager");
 
-            Lanvoza.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserOrders", "IDS_PageTitle"), HiContext.Current.Context);
+            Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserOrders", "IDS_PageTitle"), HiContext.Current.Context);
             // Handlers are attached on every request so postback events still reach them. The
             // summary and first bind run only on first load; later binds come from search, paging
             // or a cancel-refund command.

@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using System;
     using System.Data;
     using System.Web;
@@ -45,7 +45,7 @@ namespace Lanvoza.Business.Controls
             this.pager = (Pager) this.FindControl("pager");
             this.lblSettingsName = (Label) this.FindControl("lblSettingsName");
             this.lbluserPoint = (Common_MyPoint_ValidPoint) this.FindControl("lit_Common_MyPoint_ValidPoint");
-            Lanvoza.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserPoints", "IDS_PageTitle"), HiContext.Current.Context);
+            Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserPoints", "IDS_PageTitle"), HiContext.Current.Context);
             // Paging is wired on every request so index changes after postback still rebind.
             this.pager.IndexChanged += new EventHandler(this.pager_IndexChanged);
             if (!base.Page.IsPostBack)

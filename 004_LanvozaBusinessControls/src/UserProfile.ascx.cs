@@ -6,9 +6,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Globalization;
 
 namespace Lanvoza.Business.Controls
@@ -88,12 +88,12 @@ namespace Lanvoza.Business.Controls
             this.btnOK1.Click += new EventHandler(this.btnOK1_Click);
             this.btnAvatersUpDate.Click += new EventHandler(this.btnAvatersUpDate_Click);
             this.btnOK2.Click += new EventHandler(this.btnOK2_Click);
-            Lanvoza.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserProfile", "IDS_PageTitle"), HiContext.Current.Context);
+            Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserProfile", "IDS_PageTitle"), HiContext.Current.Context);
             // The form is filled only on first load and only for a signed-in user who is neither
             // anonymous nor a manager. Other users get an unfilled form.
             if (!Page.IsPostBack)
             {
-                User user = Lanvoza.CoreService.Users.GetUser(HiContext.Current.User.UserId, false);
+                User user = Lanvoza.SystemServices.Users.GetUser(HiContext.Current.User.UserId, false);
                 if (user != null && !user.IsAnonymous && !user.IsManager)
                 {
                     this.BindData(user);
@@ -109,7 +109,7 @@ namespace Lanvoza.Business.Controls
         /// </summary>
         private void btnOK1_Click(object sender, EventArgs e)
         {
-            User user = Lanvoza.CoreService.Users.GetUserWithWriteableProfile(HiContext.Current.User.UserId, null);
+            User user = Lanvoza.SystemServices.Users.GetUserWithWriteableProfile(HiContext.Current.User.UserId, null);
             user.RealName = this.txtRealName.Text;
             user.Email = this.txtEmail.Text;
             // No selected region is stored as 0.
@@ -124,7 +124,7 @@ namespace Lanvoza.Business.Controls
             user.Profile.Gender = (int)gender.SelectedValue;
             user.Profile.BirthDate = calendDate.SelectedDate;
            
-            if (Lanvoza.CoreService.Users.UpdateUser(user))
+            if (Lanvoza.SystemServices.Users.UpdateUser(user))
             {
                 this.ShowMessage((string)HttpContext.GetGlobalResourceObject("UserProfile", "IDS_Edit_Profile_Success"), true);
                 
@@ -141,7 +141,7 @@ namespace Lanvoza.Business.Controls
         /// </summary>
         private void btnAvatersUpDate_Click(object sender, EventArgs e)
         {
-            User user = Lanvoza.CoreService.Users.GetUser(HiContext.Current.User.UserId, false);
+            User user = Lanvoza.SystemServices.Users.GetUser(HiContext.Current.User.UserId, false);
             user.EnableAvatar = this.radlISopenAvaters.SelectedValue;
             try
             {
@@ -151,7 +151,7 @@ namespace Lanvoza.Business.Controls
                 // The minute-and-second suffix changes the URL so browsers fetch the new image.
                 // For example, 12:07:45 gives "t=0745", and the same suffix repeats every hour.
                 user.AvatarUrl = "users/avatar.aspx?userid=" + user.UserId.ToString(CultureInfo.InvariantCulture) + "&t=" + DateTime.Now.ToString("mmss");
-                Lanvoza.CoreService.Users.UpdateUser(user);
+                Lanvoza.SystemServices.Users.UpdateUser(user);
                 this.GetManagerAvater(user);
                 this.ShowMsgs(this.Statuses, (string)HttpContext.GetGlobalResourceObject("UserProfile", "IDS_Edit_Avatar_Success"), true);
             }
@@ -174,10 +174,10 @@ namespace Lanvoza.Business.Controls
         /// </summary>
         private void btnOK2_Click(object sender, EventArgs e)
         {
-            User user = Lanvoza.CoreService.Users.GetUserWithWriteableProfile(HiContext.Current.User.UserId, null);
+            User user = Lanvoza.SystemServices.Users.GetUserWithWriteableProfile(HiContext.Current.User.UserId, null);
             user.Profile.Timezone = this.timezoneList.SelectedValue;
             user.Profile.DateFormat = dateFormatDate.SelectedValue;
-            if (Lanvoza.CoreService.Users.UpdateUser(user))
+            if (Lanvoza.SystemServices.Users.UpdateUser(user))
             {
                 this.ShowMsgs(this.Statuses, (string)HttpContext.GetGlobalResourceObject("UserProfile", "IDS_Edit_ProfileSet_Success"), true);
             }
@@ -188,11 +188,11 @@ namespace Lanvoza.Business.Controls
         }
 
         #region BindData
-        void BindData(Lanvoza.CoreService.User user)
+        void BindData(Lanvoza.SystemServices.User user)
         {
             this.txtRealName.Text = user.RealName;
             this.txtEmail.Text = user.Email;
-            gender.SelectedValue = (Lanvoza.Enumerations.Gender)user.Profile.Gender;
+            gender.SelectedValue = (Lanvoza.SystemServices.Gender)user.Profile.Gender;
             DateTime? birthDate = user.Profile.BirthDate;
             DateTime MinDate = DateTime.MinValue;
 
@@ -217,7 +217,7 @@ namespace Lanvoza.Business.Controls
         /// The avatar image shows only when the user has one, has it enabled and has it approved.
         /// The enable radio reflects the stored flag in every case.
         /// </summary>
-        protected void GetManagerAvater(Lanvoza.CoreService.User user)
+        protected void GetManagerAvater(Lanvoza.SystemServices.User user)
         {
             if (user.HasAvatar && user.EnableAvatar && user.IsAvatarApproved)
             {

@@ -1,8 +1,8 @@
 namespace Lanvoza.Business.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+    using Lanvoza.SystemServices;
     using System;
     using System.Collections.Generic;
     using System.Web;
@@ -19,8 +19,8 @@ namespace Lanvoza.Business.Controls
         private Common_Consignee_Zone dropRegionsSelect;
         private Common_Consignee_Name txtShipTo;
         private Common_Consignee_ConsigneeList dtlstRegionsSelect;
-        private Lanvoza.Controls.IButton btnOK;
-        private Lanvoza.Controls.IButton btnClear;
+        private Lanvoza.Web.Controls.IButton btnOK;
+        private Lanvoza.Web.Controls.IButton btnClear;
         private Common_Consignee_Street txtAddress;
         private Common_Consignee_Postalcode txtZipcode;
         private Common_Consignee_Email txtEmail;

@@ -1,6 +1,6 @@
 using System.Web;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls; using Lanvoza.Web.Components;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Business.Controls
 {

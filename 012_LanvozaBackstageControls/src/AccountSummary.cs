@@ -1,7 +1,7 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI.WebControls;
@@ -10,7 +10,7 @@ namespace Lanvoza.Backstage.Controls
     /// Shows a user's name with rank and three balance figures. The user is picked by the userId
     /// query value.
     /// </summary>
-    [AdministerCheck(true), ParseChildren(true)]
+    [AdministerCheck(true), System.Web.UI.ParseChildren(true)]
     public class AccountSummary : AdminFramedTemplatedWebControl
     {
         private Literal litUser;

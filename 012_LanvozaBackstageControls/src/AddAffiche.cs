@@ -4,10 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Backstage.Controls
@@ -39,7 +39,7 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             this.addAffiche = (AfficheView)this.FindControl("addAffiche");
-            btnAddAffiche = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddAffiche"));
+            btnAddAffiche = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddAffiche"));
             btnAddAffiche.Click += new System.EventHandler(btnAddAffiche_Click);
         }
 

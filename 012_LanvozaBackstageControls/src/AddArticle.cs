@@ -4,10 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using FredCK.FCKeditorV2;
 
@@ -43,7 +43,7 @@ namespace Lanvoza.Backstage.Controls
             this.addArticle = (ArticleView)this.FindControl("addArticle");
             // The category dropdown lives inside the article view, so it is looked up there.
             dropArticleCategory = (DropDownList)this.addArticle.FindControl("dropArticleCategory");
-            btnAddArticle = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddArticle"));
+            btnAddArticle = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddArticle"));
             btnAddArticle.Click += new System.EventHandler(btnAddArticle_Click);
             if (!Page.IsPostBack)
             {

@@ -4,10 +4,10 @@ namespace Lanvoza.Backstage.Controls
 	using System.Web;
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;
-	using Lanvoza.Controls;
+	using Lanvoza.Web.Controls;
 	using Lanvoza.Common;
-	using Lanvoza.CoreService.Security;
-	using Lanvoza.Enumerations;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
 
 	/// <summary>
     /// 添加买几送几活动自定义控件

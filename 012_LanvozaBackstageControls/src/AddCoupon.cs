@@ -4,9 +4,9 @@ namespace Lanvoza.Backstage.Controls
     using System.Web;
     using System.Web.UI;
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
 
 	/// <summary>
 	/// 添加礼券活动自定义控件

@@ -1,8 +1,8 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -24,7 +24,7 @@ namespace Lanvoza.Backstage.Controls
         private FileUpload file;
         private IButton btnOpen;
         private TextBox txtcontents;
-        private Lanvoza.Controls.Calendar calDueTime;
+        private Lanvoza.Web.Controls.Calendar calDueTime;
         private IButton btnLoad;
         private RowContentDropDownList dropRowContent;
         private IButton btnReturn;
@@ -80,7 +80,7 @@ namespace Lanvoza.Backstage.Controls
             this.file = (FileUpload) this.FindControl("file");
             this.btnOpen = ButtonManager.Create(this.FindControl("btnOpen"));
             this.txtcontents = (TextBox) this.FindControl("txtcontents");
-            this.calDueTime = (Lanvoza.Controls.Calendar) this.FindControl("calDueTime");
+            this.calDueTime = (Lanvoza.Web.Controls.Calendar) this.FindControl("calDueTime");
             this.dropRowContent = (RowContentDropDownList) this.FindControl("dropRowContent");
             this.btnLoad.Click += new EventHandler(this.btnLoad_Click);
             this.btnOpen.Click += new EventHandler(this.btnOpen_Click);

@@ -7,10 +7,10 @@ namespace Lanvoza.Backstage.Controls
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
 	using Lanvoza.Common;
-	using Lanvoza.CoreService;
-	using Lanvoza.CoreService.Security;
-	using Lanvoza.Controls;
-	using Lanvoza.Enumerations;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
+	using Lanvoza.Web.Controls;
+	using Lanvoza.SystemServices;
 
 	/// <summary>
 	/// 添加直接折扣活动自定义控件

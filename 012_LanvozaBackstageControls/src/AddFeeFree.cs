@@ -1,4 +1,4 @@
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 using System;
 using System.ComponentModel;
 using System.Web;
@@ -9,12 +9,12 @@ namespace Lanvoza.Backstage.Controls
     /// ParseChildren(true) makes nested markup in this control bind to its properties instead of
     /// becoming child controls.
     /// </summary>
-    [PrivilegeCheck(Lanvoza.Enumerations.Resource.PromoteSales), ParseChildren(true)]
+    [PrivilegeCheck(Lanvoza.SystemServices.Resource.PromoteSales), ParseChildren(true)]
     public class AddFeeFree : AdminFramedTemplatedWebControl
     {
         private PromoteView addpromoteSales;
         private FeeFreeView addFeeFree;
-        private Lanvoza.Controls.IButton btnAddFeeFree;
+        private Lanvoza.Web.Controls.IButton btnAddFeeFree;
         protected override void OnInit(EventArgs e)
         {
             // A skin named on the control replaces the default skin path. The same rule applies to
@@ -33,7 +33,7 @@ namespace Lanvoza.Backstage.Controls
         {
             this.addpromoteSales = (PromoteView)this.FindControl("addpromoteSales");
             this.addFeeFree = (FeeFreeView)this.FindControl("addFeeFree");
-            this.btnAddFeeFree = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddFeeFree"));
+            this.btnAddFeeFree = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddFeeFree"));
             this.btnAddFeeFree.Click += new EventHandler(this.btnAddFeeFree_Click);
         }
         private void btnAddFeeFree_Click(object sender, EventArgs e)

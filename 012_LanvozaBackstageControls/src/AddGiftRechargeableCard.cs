@@ -6,8 +6,8 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 
 namespace Lanvoza.Backstage.Controls
@@ -41,7 +41,7 @@ namespace Lanvoza.Backstage.Controls
         private FileUpload file;
 		private IButton btnOpen;
 		private TextBox txtcontents;
-		private Lanvoza.Controls.Calendar calDueTime;
+		private Lanvoza.Web.Controls.Calendar calDueTime;
 		private IButton btnLoad;
 		private IButton btnReturn;
 
@@ -84,7 +84,7 @@ namespace Lanvoza.Backstage.Controls
 			this. file = (FileUpload)this.FindControl("file");
 			this. btnOpen = ButtonManager.Create(this.FindControl("btnOpen"));
 			this. txtcontents = (TextBox)this.FindControl("txtcontents");
-			this. calDueTime = (Lanvoza.Controls.Calendar)this.FindControl("calDueTime");
+			this. calDueTime = (Lanvoza.Web.Controls.Calendar)this.FindControl("calDueTime");
 			this. btnReturn = ButtonManager.Create(this.FindControl("btnReturn"));
 			this. dropRowContent = (RowContentDropDownList)this.FindControl("dropRowContent");
 

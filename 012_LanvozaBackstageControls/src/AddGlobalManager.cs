@@ -4,10 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.Globalization;
 
@@ -39,7 +39,7 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             this.userControl = (AddUserControl)this.FindControl("userControl");
-            btnCreate = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnCreate"));
+            btnCreate = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnCreate"));
             btnCreate.Click += new System.EventHandler(btnCreate_Click);
         }
 

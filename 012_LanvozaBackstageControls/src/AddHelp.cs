@@ -4,10 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Backstage.Controls
@@ -45,7 +45,7 @@ namespace Lanvoza.Backstage.Controls
             // The category dropdown and the footer option sit inside the help view, so they are
             // looked up there.
             dropHelpCategory = (DropDownList)this.addHelp.FindControl("dropHelpCategory");
-            btnAddArticle = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddArticle"));
+            btnAddArticle = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddArticle"));
             radioShowFooter = (YesNoRadioButtonList)this.addHelp.FindControl("radioShowFooter");
             btnAddArticle.Click +=new EventHandler(btnAddArticle_Click);
             if (!Page.IsPostBack)

@@ -4,11 +4,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
-using Lanvoza.Validator;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.Web.Validator;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.Globalization;
 

@@ -1,16 +1,16 @@
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 using System;
 using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 namespace Lanvoza.Backstage.Controls
 {
-    [ParseChildren(true), PrivilegeCheck(Lanvoza.Enumerations.Resource.PromoteSales)]
+    [ParseChildren(true), PrivilegeCheck(Lanvoza.SystemServices.Resource.PromoteSales)]
     public class AddPresent : AdminFramedTemplatedWebControl
     {
         private PromoteView addpromoteSales;
         private PresentView addPresent;
-        private Lanvoza.Controls.IButton btnAddPresent;
+        private Lanvoza.Web.Controls.IButton btnAddPresent;
         protected override void OnInit(EventArgs e)
         {
             if (base.SkinName == null)
@@ -27,7 +27,7 @@ namespace Lanvoza.Backstage.Controls
         {
             this.addpromoteSales = (PromoteView)this.FindControl("addpromoteSales");
             this.addPresent = (PresentView)this.FindControl("addPresent");
-            this.btnAddPresent = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddPresent"));
+            this.btnAddPresent = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddPresent"));
             this.btnAddPresent.Click += new EventHandler(this.btnAddPresent_Click);
         }
         /// <summary>

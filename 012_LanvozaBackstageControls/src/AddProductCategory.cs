@@ -2,12 +2,12 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

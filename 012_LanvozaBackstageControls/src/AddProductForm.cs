@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -23,7 +23,7 @@ namespace Lanvoza.Backstage.Controls
 
         private HtmlGenericControl tabPackageSales;
         private HtmlGenericControl tabProductTemplate;
-        private Lanvoza.Controls.IButton btnAdd;
+        private Lanvoza.Web.Controls.IButton btnAdd;
 
         private Literal litCategoryId;
         private Literal litProductTypeId;
@@ -55,7 +55,7 @@ namespace Lanvoza.Backstage.Controls
             productOptionView = (ProductOptionsView)FindControl("productOptions");
             packageProducts = (PackageProductsView)FindControl("packageProducts");
             relatedProducts = (RelatedProductsView)FindControl("relatedProducts");
-            btnAdd = Lanvoza.Controls.ButtonManager.Create(FindControl("btnAdd"));
+            btnAdd = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnAdd"));
             tabPackageSales = (HtmlGenericControl)FindControl("tabPackageSales");
             tabProductTemplate = (HtmlGenericControl)FindControl("tabProductTemplate");
 

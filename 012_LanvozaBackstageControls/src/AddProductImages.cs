@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls
@@ -21,7 +21,7 @@ namespace Lanvoza.Backstage.Controls
         private ProductImageTypeDropDownList dropImageTypes;
         private FileUpload fileUpload;
         private TextBox txtDescription;
-        private Lanvoza.Controls.IButton btnAdd;
+        private Lanvoza.Web.Controls.IButton btnAdd;
         private int productId;
 
         protected override void OnInit(EventArgs e)
@@ -48,7 +48,7 @@ namespace Lanvoza.Backstage.Controls
             fileUpload = (FileUpload)FindControl("fileUpload");
             dropImageTypes = (ProductImageTypeDropDownList)FindControl("dropImageTypes");
             rptImagesTypes = (DataList)FindControl("rptImagesTypes");
-            btnAdd = Lanvoza.Controls.ButtonManager.Create(FindControl("btnAdd"));
+            btnAdd = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnAdd"));
 
             // productId is read on every request, postbacks included. All adds and deletes apply
             // to this product.

@@ -1,16 +1,16 @@
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 using System;
 using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 namespace Lanvoza.Backstage.Controls
 {
-    [PrivilegeCheck(Lanvoza.Enumerations.Resource.PromoteSales), ParseChildren(true)]
+    [PrivilegeCheck(Lanvoza.SystemServices.Resource.PromoteSales), ParseChildren(true)]
     public class AddQuantityDiscount : AdminFramedTemplatedWebControl
     {
         private PromoteView addpromoteSales;
         private QuantityDiscountView addQuantityDiscount;
-        private Lanvoza.Controls.IButton btnAddQuantityDiscount;
+        private Lanvoza.Web.Controls.IButton btnAddQuantityDiscount;
         protected override void OnInit(EventArgs e)
         {
             if (base.SkinName == null)
@@ -27,7 +27,7 @@ namespace Lanvoza.Backstage.Controls
         {
             this.addpromoteSales = (PromoteView)this.FindControl("addpromoteSales");
             this.addQuantityDiscount = (QuantityDiscountView)this.FindControl("addQuantityDiscount");
-            this.btnAddQuantityDiscount = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddQuantityDiscount"));
+            this.btnAddQuantityDiscount = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddQuantityDiscount"));
             this.btnAddQuantityDiscount.Click += new EventHandler(this.btnAddQuantityDiscount_Click);
         }
         private void btnAddQuantityDiscount_Click(object sender, EventArgs e)

@@ -1,8 +1,8 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.Validator;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Validator;
     using System;
     using System.Web;
     using System.Web.UI;

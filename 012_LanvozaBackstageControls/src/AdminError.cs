@@ -1,7 +1,7 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web;

@@ -1,8 +1,8 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.Validator;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Validator;
     using System.Globalization;
     using System.Web.UI;
 

@@ -1,11 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.Enumerations;
-    using Lanvoza.Settings;
-    using Lanvoza.Validator;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Validator;
     using System;
     using System.Globalization;
     using System.Web;
@@ -73,7 +72,7 @@ namespace Lanvoza.Backstage.Controls
                 FormsAuthentication.SignOut();
                 HttpCookie authCookie = FormsAuthentication.GetAuthCookie(HiContext.Current.UserName, true);
                 HiContext.Current.User.GetUserCookie().DeleteCookie(authCookie);
-                Lanvoza.CoreService.Roles.SignOut();
+                Lanvoza.SystemServices.Roles.SignOut();
             }
             base.CreateChildControls();
         }

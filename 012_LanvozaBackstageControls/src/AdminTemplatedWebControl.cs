@@ -1,9 +1,9 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Validator;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.Web.Validator;
     using System;
     using System.Reflection;
 

@@ -2,11 +2,11 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using FredCK.FCKeditorV2;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 using System.Web;
 using System.Globalization;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -77,7 +77,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     UserAgent agent = CoreService.Users.GetUserAgent(GetUserId, false);
                     AgentialRankInfo agentialRank = Member.GetAgentialRank(agent.AgentRank.Value);
-                    this.litAgent.Text = Lanvoza.CoreService.Globals.HtmlDecode(CoreService.Users.GetUser(this.GetUserId, false).Username) + "(" + agentialRank.Name + ")";
+                    this.litAgent.Text = Lanvoza.SystemServices.Globals.HtmlDecode(CoreService.Users.GetUser(this.GetUserId, false).Username) + "(" + agentialRank.Name + ")";
                     BindAgentPriceTemplets();
                 }
             }

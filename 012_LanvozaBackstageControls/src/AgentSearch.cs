@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -20,15 +20,15 @@ namespace Lanvoza.Backstage.Controls
 
 		private TextBox txtMinBalance;
 
-		private Lanvoza.Controls.YesNoRadioButtonList radlSearchUsername;
+		private ASPNET.WebControls.YesNoRadioButtonList radlSearchUsername;
 
-		private Lanvoza.Controls.YesNoRadioButtonList radlSearchEmail;
+		private ASPNET.WebControls.YesNoRadioButtonList radlSearchEmail;
 
-		private Lanvoza.Controls.PageSizeDropDownList dropPageSize;
+		private Lanvoza.Web.Controls.PageSizeDropDownList dropPageSize;
 
-		private Lanvoza.Controls.AccountStatusDropDownList dropAccountStatus;
+		private Lanvoza.Web.Controls.AccountStatusDropDownList dropAccountStatus;
 
-		private Lanvoza.Controls.IButton btnSearchButton;
+		private Lanvoza.Web.Controls.IButton btnSearchButton;
 
 		private AgentialRankDropDownList dropAgentRank;
 
@@ -44,11 +44,11 @@ namespace Lanvoza.Backstage.Controls
 		protected override void AttachChildControls()
 		{
 			this.txtSearchText = (TextBox)this.FindControl("txtSearchText");
-			this.dropPageSize = (Lanvoza.Controls.PageSizeDropDownList)this.FindControl("dropPageSize");
-			this.dropAccountStatus = (Lanvoza.Controls.AccountStatusDropDownList)this.FindControl("dropUserStateList");
-			this.radlSearchUsername = (Lanvoza.Controls.YesNoRadioButtonList)this.FindControl("radlSearchUsername");
-			this.radlSearchEmail = (Lanvoza.Controls.YesNoRadioButtonList)this.FindControl("radlSearchEmail");
-			this.btnSearchButton = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnSearchButton"));
+			this.dropPageSize = (Lanvoza.Web.Controls.PageSizeDropDownList)this.FindControl("dropPageSize");
+			this.dropAccountStatus = (Lanvoza.Web.Controls.AccountStatusDropDownList)this.FindControl("dropUserStateList");
+			this.radlSearchUsername = (ASPNET.WebControls.YesNoRadioButtonList)this.FindControl("radlSearchUsername");
+			this.radlSearchEmail = (ASPNET.WebControls.YesNoRadioButtonList)this.FindControl("radlSearchEmail");
+			this.btnSearchButton = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnSearchButton"));
 			this.dropAgentRank = (AgentialRankDropDownList)this.FindControl("drpAgentRankList");
 			this.txtMaxBalance = (TextBox)this.FindControl("txtMaxBalance");
 			this.txtMinBalance = (TextBox)this.FindControl("txtMinBalance");

@@ -1,10 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using Microsoft.Practices.EnterpriseLibrary.Validation;
     using System;
     using System.Globalization;
@@ -17,7 +17,7 @@ namespace Lanvoza.Backstage.Controls
     /// Lists agent ranks with one form for both adding and editing. The grid selection decides
     /// which mode the form is in.
     /// </summary>
-    [ParseChildren(true), PrivilegeCheck(Resource.Agent_AgentialRank_List, new ResourceOperation[0])]
+    [ParseChildren(true), PrivilegeCheck(Resource.Agent_AgentialRank_List)]
     public class AgentialRanks : AdminFramedTemplatedWebControl
     {
         private IButton btnCanel;

@@ -3,12 +3,12 @@ using Lanvoza.Common;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Globalization;
 using System.Web.UI;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

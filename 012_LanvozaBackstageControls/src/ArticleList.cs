@@ -4,10 +4,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Calendar = Lanvoza.Web.Controls.Calendar;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System.Collections.Generic;
 
 namespace Lanvoza.Backstage.Controls
@@ -59,7 +60,7 @@ namespace Lanvoza.Backstage.Controls
             this.grdArticleList.RowDeleting += new GridViewDeleteEventHandler(this.grdArticleList_RowDeleting);
             this.pager.IndexChanged += new EventHandler(this.pager_IndexChanged);
             this.lkbtnDeleteCheck.Click += new EventHandler(this.lkbtnDeleteCheck_Click);
-            this.grdArticleList.ReBindData +=new Lanvoza.Controls.CustomGridView.ReBindDataEventHandler(grdArticleList_ReBindData);
+            this.grdArticleList.ReBindData +=new Lanvoza.Web.Controls.CustomGridView.ReBindDataEventHandler(grdArticleList_ReBindData);
             if (!base.Page.IsPostBack)
             {
                 this.dropArticleCategory.DataBind();
@@ -155,7 +156,7 @@ namespace Lanvoza.Backstage.Controls
             this.pager.TotalRecords = this.currentPage.TotalRecords = set.TotalRecords;
             this.currentPage.TotalPages = this.pager.CalculateTotalPages();
             this.currentPage.PageIndex = this.pager.PageIndex;
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page,this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page,this.Page.Form.ClientID);
         }
 
         private void pager_IndexChanged(object sender, EventArgs e)

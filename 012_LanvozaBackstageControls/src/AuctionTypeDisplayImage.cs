@@ -2,7 +2,7 @@ using System.Web;
 using System.Web.UI;
 
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,6 +1,6 @@
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.UI;
@@ -15,21 +15,21 @@ namespace Lanvoza.Backstage.Controls
 	[PrivilegeCheck(Resource.Manage_Statistic), ParseChildren(true)]
 	public class BalanceDetails : AdminFramedTemplatedWebControl
 	{
-		private Lanvoza.Controls.CustomGridView grdBalanceDetails;
+		private Lanvoza.Web.Controls.CustomGridView grdBalanceDetails;
 
-		private Lanvoza.Controls.Pager pager;
+		private ASPNET.WebControls.Pager pager;
 
-		private Lanvoza.Controls.CurrentPage currentPage;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
 
 		private Literal litUser;
 
-		private Lanvoza.Controls.Calendar calendarStart;
+		private Lanvoza.Web.Controls.Calendar calendarStart;
 
-		private Lanvoza.Controls.Calendar calendarEnd;
+		private Lanvoza.Web.Controls.Calendar calendarEnd;
 
 		private TradeTypeDropDownList dropTradeType;
 
-		private Lanvoza.Controls.IButton btnQueryBalanceDetails;
+		private Lanvoza.Web.Controls.IButton btnQueryBalanceDetails;
 
 		/// <summary>
 		/// Falls back to 0 when "userId" is missing or not an integer. AttachChildControls treats 0
@@ -58,14 +58,14 @@ namespace Lanvoza.Backstage.Controls
 
 		protected override void AttachChildControls()
 		{
-			this.grdBalanceDetails = (Lanvoza.Controls.CustomGridView)this.FindControl("grdBalanceDetails");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
+			this.grdBalanceDetails = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdBalanceDetails");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
 			this.litUser = (Literal)this.FindControl("litUser");
-			this.calendarStart = (Lanvoza.Controls.Calendar)this.FindControl("calendarStart");
-			this.calendarEnd = (Lanvoza.Controls.Calendar)this.FindControl("calendarEnd");
+			this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
+			this.calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");
 			this.dropTradeType = (TradeTypeDropDownList)this.FindControl("dropTradeType");
-			this.btnQueryBalanceDetails = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnQueryBalanceDetails"));
+			this.btnQueryBalanceDetails = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnQueryBalanceDetails"));
 			this.btnQueryBalanceDetails.Click += new EventHandler(this.btnQueryBalanceDetails_Click);
 			// Handlers are attached on every request, postbacks included. Otherwise the click and
 			// page-change events would not fire.

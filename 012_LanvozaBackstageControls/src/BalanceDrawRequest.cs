@@ -1,7 +1,7 @@
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.UI;
@@ -16,21 +16,21 @@ namespace Lanvoza.Backstage.Controls
 	[PrivilegeCheck(Resource.Member_ReCharges_Manage), ParseChildren(true)]
 	public class BalanceDrawRequest : AdminFramedTemplatedWebControl
 	{
-		private Lanvoza.Controls.CustomGridView grdBalanceDrawRequest;
+		private Lanvoza.Web.Controls.CustomGridView grdBalanceDrawRequest;
 
-		private Lanvoza.Controls.Pager pager;
+		private ASPNET.WebControls.Pager pager;
 
-		private Lanvoza.Controls.CurrentPage currentPage;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
 
 		private Literal litUser;
 
-		private Lanvoza.Controls.Calendar calendarStart;
+		private Lanvoza.Web.Controls.Calendar calendarStart;
 
-		private Lanvoza.Controls.Calendar calendarEnd;
+		private Lanvoza.Web.Controls.Calendar calendarEnd;
 
 		private BalanceDrawRequestStatusDropDownList dropBanlanceDrawRequestStatus;
 
-		private Lanvoza.Controls.IButton btnQueryBalanceDrawRequest;
+		private Lanvoza.Web.Controls.IButton btnQueryBalanceDrawRequest;
 
 		protected int GetUserId
 		{
@@ -55,14 +55,14 @@ namespace Lanvoza.Backstage.Controls
 
 		protected override void AttachChildControls()
 		{
-			this.grdBalanceDrawRequest = (Lanvoza.Controls.CustomGridView)this.FindControl("grdBalanceDrawRequest");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
+			this.grdBalanceDrawRequest = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdBalanceDrawRequest");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
 			this.litUser = (Literal)this.FindControl("litUser");
-			this.calendarStart = (Lanvoza.Controls.Calendar)this.FindControl("calendarStart");
-			this.calendarEnd = (Lanvoza.Controls.Calendar)this.FindControl("calendarEnd");
+			this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
+			this.calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");
 			this.dropBanlanceDrawRequestStatus = (BalanceDrawRequestStatusDropDownList)this.FindControl("dropBanlanceDrawRequestStatus");
-			this.btnQueryBalanceDrawRequest = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnQueryBalanceDrawRequest"));
+			this.btnQueryBalanceDrawRequest = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnQueryBalanceDrawRequest"));
 			this.btnQueryBalanceDrawRequest.Click += new EventHandler(this.btnQueryBalanceDrawRequest_Click);
 			// RowCommand is wired on every request so the row buttons work on postback.
 			this.grdBalanceDrawRequest.RowCommand += new GridViewCommandEventHandler(this.grdBalanceDrawRequest_RowCommand);

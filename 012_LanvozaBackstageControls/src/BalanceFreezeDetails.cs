@@ -1,7 +1,7 @@
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.UI;
@@ -16,11 +16,11 @@ namespace Lanvoza.Backstage.Controls
 	[PrivilegeCheck(Resource.Member_BalanceFreezeDetails), ParseChildren(true)]
 	public class BalanceFreezeDetails : AdminFramedTemplatedWebControl
 	{
-		private Lanvoza.Controls.CustomGridView grdBalanceFreezeDetails;
+		private Lanvoza.Web.Controls.CustomGridView grdBalanceFreezeDetails;
 
-		private Lanvoza.Controls.Pager pager;
+		private ASPNET.WebControls.Pager pager;
 
-		private Lanvoza.Controls.CurrentPage currentPage;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
 
 		private Literal litUser;
 
@@ -47,9 +47,9 @@ namespace Lanvoza.Backstage.Controls
 
 		protected override void AttachChildControls()
 		{
-			this.grdBalanceFreezeDetails = (Lanvoza.Controls.CustomGridView)this.FindControl("grdBalanceFreezeDetails");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
+			this.grdBalanceFreezeDetails = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdBalanceFreezeDetails");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
 			this.litUser = (Literal)this.FindControl("litUser");
 			// Data is fetched only on the first load. Postbacks rely on the grid's own state.
 			if (!this.Page.IsPostBack)

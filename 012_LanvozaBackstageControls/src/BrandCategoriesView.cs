@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Lanvoza.Common;
 

@@ -4,9 +4,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Validator;
+using Lanvoza.Web.Validator;
 
 
 namespace Lanvoza.Backstage.Controls
@@ -17,10 +17,10 @@ namespace Lanvoza.Backstage.Controls
     [ParseChildren(true)]
     public class CategorySelectorForProduct : AdminFramedTemplatedWebControl
     {
-        private Lanvoza.Controls.ProductTypeRadioButtonList radlProductTypes;
+        private Lanvoza.Web.Controls.ProductTypeRadioButtonList radlProductTypes;
         private AuctionTypeRadioButtonList radlAuctionTypes;
-        private Lanvoza.Controls.ProductCategoriesDropDownList dropCategories;
-        private Lanvoza.Controls.IButton btnNext;
+        private Lanvoza.Web.Controls.ProductCategoriesDropDownList dropCategories;
+        private Lanvoza.Web.Controls.IButton btnNext;
         private ValidateTarget validateTargetCategorie;
 
         protected override void OnInit(EventArgs e)

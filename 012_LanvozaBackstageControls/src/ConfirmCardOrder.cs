@@ -1,7 +1,7 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System.Collections.Generic;
 using System.Text;
 using System.Web.UI.WebControls;

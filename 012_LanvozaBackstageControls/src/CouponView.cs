@@ -7,7 +7,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using FredCK.FCKeditorV2;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 namespace Lanvoza.Backstage.Controls

@@ -2,7 +2,7 @@ using System;
 using Lanvoza.Common;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
 using System.Web;
 

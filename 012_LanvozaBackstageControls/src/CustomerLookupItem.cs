@@ -7,13 +7,13 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 using System.Globalization;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.CoreService.Data;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 

@@ -1,6 +1,6 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.Controls;
+    using Lanvoza.Web.Controls;
     using System;
     using System.Globalization;
     using System.Web;

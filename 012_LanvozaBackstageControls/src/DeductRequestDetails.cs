@@ -1,4 +1,4 @@
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -11,19 +11,19 @@ namespace Lanvoza.Backstage.Controls
 	/// </summary>
 	public class DeductRequestDetails : AdminFramedTemplatedWebControl
 	{
-		private Lanvoza.Controls.CustomGridView grdDeductDetails;
+		private Lanvoza.Web.Controls.CustomGridView grdDeductDetails;
 
-		private Lanvoza.Controls.Pager pager;
+		private ASPNET.WebControls.Pager pager;
 
-		private Lanvoza.Controls.CurrentPage currentPage;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
 
 		private Literal litUser;
 
-		private Lanvoza.Controls.Calendar calendarStart;
+		private Lanvoza.Web.Controls.Calendar calendarStart;
 
-		private Lanvoza.Controls.Calendar calendarEnd;
+		private Lanvoza.Web.Controls.Calendar calendarEnd;
 
-		private Lanvoza.Controls.IButton btnQueryDeductDetails;
+		private Lanvoza.Web.Controls.IButton btnQueryDeductDetails;
 
 		private int userId;
 
@@ -32,13 +32,13 @@ namespace Lanvoza.Backstage.Controls
 			// The user id is read once per request and kept for the paging and query handlers. A
 			// missing or invalid value gives 0.
 			this.userId = Globals.SafeInt(this.Page.Request.QueryString["userId"], 0);
-			this.grdDeductDetails = (Lanvoza.Controls.CustomGridView)this.FindControl("grdDeductDetails");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
+			this.grdDeductDetails = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdDeductDetails");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
 			this.litUser = (Literal)this.FindControl("litUser");
-			this.calendarStart = (Lanvoza.Controls.Calendar)this.FindControl("calendarStart");
-			this.calendarEnd = (Lanvoza.Controls.Calendar)this.FindControl("calendarEnd");
-			this.btnQueryDeductDetails = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnQueryDeductDetails"));
+			this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
+			this.calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");
+			this.btnQueryDeductDetails = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnQueryDeductDetails"));
 			this.btnQueryDeductDetails.Click += new EventHandler(this.btnQueryDeductDetails_Click);
 			this.pager.IndexChanged += new EventHandler(this.pager_IndexChanged);
 			if (!this.Page.IsPostBack)

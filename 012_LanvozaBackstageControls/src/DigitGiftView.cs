@@ -4,8 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using FredCK.FCKeditorV2;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

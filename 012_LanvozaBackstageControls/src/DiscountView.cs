@@ -50,9 +50,9 @@ namespace Lanvoza.Backstage.Controls
             {
                 Lanvoza.Common.DiscountInfo info = null;
                 // Empty or non-numeric text becomes 0.
-                decimal amount = Lanvoza.CoreService.Globals.SafeDecimal(this.txtAmount.Text.Trim(), decimal.Zero);
+                decimal amount = Lanvoza.SystemServices.Globals.SafeDecimal(this.txtAmount.Text.Trim(), decimal.Zero);
                 Lanvoza.Common.DiscountValueType valueType = this.radioValueType.SelectedValue;
-                decimal discountValue = Lanvoza.CoreService.Globals.SafeDecimal(this.txtDiscountValue.Text.Trim(), decimal.Zero);
+                decimal discountValue = Lanvoza.SystemServices.Globals.SafeDecimal(this.txtDiscountValue.Text.Trim(), decimal.Zero);
                 // A percent discount must be above 0 and at most 10. For example, 0 and 10.5 are
                 // rejected and 8.5 is accepted.
                 if ((valueType == Lanvoza.Common.DiscountValueType.Percent) && ((discountValue <= decimal.Zero) || (discountValue > 10M)))

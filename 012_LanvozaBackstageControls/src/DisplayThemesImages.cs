@@ -1,6 +1,6 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.CoreService;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web.UI;

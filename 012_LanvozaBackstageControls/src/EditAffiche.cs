@@ -3,10 +3,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Backstage.Controls
@@ -43,7 +43,7 @@ namespace Lanvoza.Backstage.Controls
             {
                 if (this.Page.Request.QueryString["afficheId"] == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException();
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException();
                 }
 
                 int articleId = Globals.SafeInt(this.Page.Request.QueryString["afficheId"].ToString(), 0);

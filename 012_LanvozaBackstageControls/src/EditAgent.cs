@@ -3,11 +3,11 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Calendar = Lanvoza.Controls.Calendar;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Calendar = Lanvoza.Web.Controls.Calendar;
 
 
 namespace Lanvoza.Backstage.Controls

@@ -4,11 +4,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -45,7 +45,7 @@ namespace Lanvoza.Backstage.Controls
             {
                 if (this.Page.Request.QueryString["articleId"] == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException();
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException();
                 }
 
                 int articleId = Globals.SafeInt(this.Page.Request.QueryString["articleId"].ToString(), 0);

@@ -1,4 +1,4 @@
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
@@ -6,12 +6,12 @@ using System.Web;
 using System.Web.UI;
 namespace Lanvoza.Backstage.Controls
 {
-    [ParseChildren(true), PrivilegeCheck(Lanvoza.Enumerations.Resource.PromoteSales)]
+    [ParseChildren(true), PrivilegeCheck(Lanvoza.SystemServices.Resource.PromoteSales)]
     public class EditBuyToSend : AdminFramedTemplatedWebControl
     {
         private PromoteView editpromoteSales;
         private BuyToSendView editBuyToSend;
-        private Lanvoza.Controls.IButton btnEditBuyToSend;
+        private Lanvoza.Web.Controls.IButton btnEditBuyToSend;
         private static int activityId;
         protected override void OnInit(EventArgs e)
         {
@@ -29,17 +29,17 @@ namespace Lanvoza.Backstage.Controls
         {
             this.editpromoteSales = (PromoteView)this.FindControl("editpromoteSales");
             this.editBuyToSend = (BuyToSendView)this.FindControl("editBuyToSend");
-            this.btnEditBuyToSend = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnEditBuyToSend"));
+            this.btnEditBuyToSend = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnEditBuyToSend"));
             this.btnEditBuyToSend.Click += new EventHandler(this.btnEditBuyToSend_Click);
             if (!base.Page.IsPostBack)
             {
                 if (base.Page.Request.QueryString["activityId"] == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException();
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException();
                 }
                 // A non-numeric id becomes 0. The id is stored for the save handler, which uses it
                 // as the id of the promotion to update.
-                activityId = Lanvoza.CoreService.Globals.SafeInt(base.Page.Request.QueryString["activityId"], 0);
+                activityId = Lanvoza.SystemServices.Globals.SafeInt(base.Page.Request.QueryString["activityId"], 0);
                 Lanvoza.Common.PromoteSalesInfo item = Lanvoza.Common.Sales.GetPromote(activityId);
                 // The explicit cast throws InvalidCastException if the promotion is of another
                 // type. A null result passes through and leaves the give fields empty.

@@ -1,5 +1,5 @@
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System;
 using System.Web;
@@ -11,11 +11,11 @@ namespace Lanvoza.Backstage.Controls
     /// Coupons use the EditCoupons privilege, not the PromoteSales privilege used by the promotion
     /// screens.
     /// </summary>
-    [ParseChildren(true), PrivilegeCheck(Lanvoza.Enumerations.Resource.EditCoupons)]
+    [ParseChildren(true), PrivilegeCheck(Lanvoza.SystemServices.Resource.EditCoupons)]
     public class EditCoupon : AdminFramedTemplatedWebControl
     {
         private CouponView editCoupon;
-        private Lanvoza.Controls.IButton btnEditCoupons;
+        private Lanvoza.Web.Controls.IButton btnEditCoupons;
         protected override void OnInit(EventArgs e)
         {
             if (base.SkinName == null)
@@ -31,7 +31,7 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             this.editCoupon = (CouponView)this.FindControl("editCoupon");
-            this.btnEditCoupons = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnEditCoupons"));
+            this.btnEditCoupons = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnEditCoupons"));
             this.btnEditCoupons.Click += new EventHandler(this.btnEditCoupons_Click);
             if (!base.Page.IsPostBack)
             {

@@ -2,11 +2,11 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,17 +1,17 @@
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 namespace Lanvoza.Backstage.Controls
 {
-    [ParseChildren(true), PrivilegeCheck(Lanvoza.Enumerations.Resource.PromoteSales)]
+    [ParseChildren(true), PrivilegeCheck(Lanvoza.SystemServices.Resource.PromoteSales)]
     public class EditDiscount : AdminFramedTemplatedWebControl
     {
         private PromoteView editpromoteSales;
         private DiscountView editDiscount;
-        private Lanvoza.Controls.IButton btnSaveDiscount;
+        private Lanvoza.Web.Controls.IButton btnSaveDiscount;
         private static int activityId;
         protected override void OnInit(EventArgs e)
         {
@@ -29,7 +29,7 @@ namespace Lanvoza.Backstage.Controls
         {
             this.editpromoteSales = (PromoteView)this.FindControl("editpromoteSales");
             this.editDiscount = (DiscountView)this.FindControl("editDiscount");
-            this.btnSaveDiscount = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnSaveDiscount"));
+            this.btnSaveDiscount = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnSaveDiscount"));
             this.btnSaveDiscount.Click += new EventHandler(this.btnSaveDiscount_Click);
             if (!base.Page.IsPostBack)
             {

@@ -3,10 +3,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using FredCK.FCKeditorV2;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -58,16 +58,16 @@ namespace Lanvoza.Backstage.Controls
 
                 if (String.IsNullOrEmpty(GetEmailType))
                 {
-                    HttpContext.Current.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("admin_EmailTemplets"));
+                    HttpContext.Current.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("admin_EmailTemplets"));
                     return;
                 }
-                EmailTemplate emailTempletInfo = Lanvoza.CoreService.Emails.GetEmailTemplet(GetEmailType);
+                EmailTemplate emailTempletInfo = Lanvoza.Messages.Emails.GetEmailTemplet(GetEmailType);
 
                 this.litEmailType.EmailTypes = Globals.HtmlDecode(emailTempletInfo.EmailType);
                 this.priority.SelectedValue = emailTempletInfo.Priority;
                 this.litTagDescription.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_EmailTypeLabel_" + GetEmailType + "_TagDesc");
                 this.litEmailDescription.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_EmailTypeLabel_" + GetEmailType + "_EmailDesc");
-                this.txtEmailSubject.Text = Lanvoza.CoreService.Globals.HtmlDecode(emailTempletInfo.Subject);
+                this.txtEmailSubject.Text = Lanvoza.SystemServices.Globals.HtmlDecode(emailTempletInfo.Subject);
                 this.fcContent.Value = emailTempletInfo.Body;
             }
 
@@ -82,8 +82,8 @@ namespace Lanvoza.Backstage.Controls
             emailTempletInfo.TagDescription = Globals.HtmlEncode(this.litTagDescription.Text.Trim());
             emailTempletInfo.EmailDescription = Globals.HtmlEncode(this.litEmailDescription.Text.Trim());
             emailTempletInfo.Subject = Globals.HtmlEncode(this.txtEmailSubject.Text);
-            emailTempletInfo.Body = Lanvoza.CoreService.Globals.StripScriptTags(this.fcContent.Value.ToString());
-            Lanvoza.CoreService.Emails.SaveEmailTemplet(emailTempletInfo);
+            emailTempletInfo.Body = Lanvoza.SystemServices.Globals.StripScriptTags(this.fcContent.Value.ToString());
+            Lanvoza.Messages.Emails.SaveEmailTemplet(emailTempletInfo);
             this.ShowMsg((string)HttpContext.GetGlobalResourceObject("EditEmailTemplet", "IDS_SaveEmailTemplet_Success"), true);
 
         }

@@ -1,17 +1,17 @@
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 namespace Lanvoza.Backstage.Controls
 {
-    [ParseChildren(true), PrivilegeCheck(Lanvoza.Enumerations.Resource.PromoteSales)]
+    [ParseChildren(true), PrivilegeCheck(Lanvoza.SystemServices.Resource.PromoteSales)]
     public class EditFeeFree : AdminFramedTemplatedWebControl
     {
         private PromoteView editpromoteSales;
         private FeeFreeView editFeeFree;
-        private Lanvoza.Controls.IButton btnEditFeeFree;
+        private Lanvoza.Web.Controls.IButton btnEditFeeFree;
         private static int activityId;
         protected override void OnInit(EventArgs e)
         {
@@ -29,7 +29,7 @@ namespace Lanvoza.Backstage.Controls
         {
             this.editpromoteSales = (PromoteView)this.FindControl("editpromoteSales");
             this.editFeeFree = (FeeFreeView)this.FindControl("editFeeFree");
-            this.btnEditFeeFree = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnEditFeeFree"));
+            this.btnEditFeeFree = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnEditFeeFree"));
             this.btnEditFeeFree.Click += new EventHandler(this.btnEditFeeFree_Click);
             if (!base.Page.IsPostBack)
             {

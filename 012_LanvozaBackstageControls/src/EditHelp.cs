@@ -3,11 +3,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 
 namespace Lanvoza.Backstage.Controls
@@ -47,7 +47,7 @@ namespace Lanvoza.Backstage.Controls
             {
                 if (this.Page.Request.QueryString["helpId"] == null)
                 {
-                    throw new Lanvoza.CoreService.ResourceNotFoundException();
+                    throw new Lanvoza.SystemServices.ResourceNotFoundException();
                 }
 
                 int helpId = Globals.SafeInt(this.Page.Request.QueryString["helpId"].ToString(), 0);

@@ -4,10 +4,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using AjaxControlToolkit;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -27,7 +27,7 @@ namespace Lanvoza.Backstage.Controls
         private FontSizeDropDownList fontSizeList;
         private DateFormatDropDownList dateFormatDate;
         private TextBox txtRealName;
-        private Lanvoza.Controls.Calendar calBirthday;
+        private Lanvoza.Web.Controls.Calendar calBirthday;
         private GenderRadioButtonList gender;
         private TextBox txtprivateEmail;
         private IButton btnEditProfile;
@@ -81,7 +81,7 @@ namespace Lanvoza.Backstage.Controls
             this.btnEditManagerAccount = ButtonManager.Create(tabpanelAccountManager.FindControl("btnEditManagerAccount"));
             this.tabPanelprofile = (TabPanel)this.tabContainerEditManager.FindControl("tabPanelprofile");
             this.txtRealName = (TextBox)this.tabPanelprofile.FindControl("txtRealName");
-            this.calBirthday = (Lanvoza.Controls.Calendar)this.tabPanelprofile.FindControl("calBirthday");
+            this.calBirthday = (Lanvoza.Web.Controls.Calendar)this.tabPanelprofile.FindControl("calBirthday");
             this.gender = (GenderRadioButtonList)this.tabPanelprofile.FindControl("gender");
             this.txtprivateEmail = (TextBox)tabPanelprofile.FindControl("txtprivateEmail");
             this.btnEditProfile = ButtonManager.Create(tabPanelprofile.FindControl("btnEditProfile"));
@@ -101,7 +101,7 @@ namespace Lanvoza.Backstage.Controls
 
             if (this.Page.Request.QueryString["userid"] != null)
             {
-                this.user = Lanvoza.CoreService.Users.GetUser(this.GetUserID, false);
+                this.user = Lanvoza.SystemServices.Users.GetUser(this.GetUserID, false);
                 if (this.user.IsManager)
                 {
                     InitializeChildControls();
@@ -140,11 +140,11 @@ namespace Lanvoza.Backstage.Controls
             }
             if (this.valePassWordValue != null)
             {
-                this.valePassWordValue.ValidationExpression = Lanvoza.CoreService.HiContext.Current.SiteSettings.PasswordRegex;
+                this.valePassWordValue.ValidationExpression = Lanvoza.SystemServices.HiContext.Current.SiteSettings.PasswordRegex;
             }
             if (this.valeTransactionPassWord != null)
             {
-                this.valeTransactionPassWord.ValidationExpression = Lanvoza.CoreService.HiContext.Current.SiteSettings.PasswordRegex;
+                this.valeTransactionPassWord.ValidationExpression = Lanvoza.SystemServices.HiContext.Current.SiteSettings.PasswordRegex;
             }
             if (this.btnSaveChanage != null)
             {
@@ -358,7 +358,7 @@ namespace Lanvoza.Backstage.Controls
                     }
                     catch
                     {
-                        throw new Lanvoza.CoreService.UnknownErrorException();
+                        throw new Lanvoza.SystemServices.UnknownErrorException();
                     }
                 }
                 return result;

@@ -2,8 +2,8 @@ using System;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using System.Web.UI;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 
 
 

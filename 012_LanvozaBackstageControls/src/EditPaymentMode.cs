@@ -2,8 +2,8 @@ using System;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using System.Web;
 
 namespace Lanvoza.Backstage.Controls

@@ -5,10 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 
 namespace Lanvoza.Backstage.Controls

@@ -1,9 +1,9 @@
 using System;
 using System.Web.UI.HtmlControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web;
 
 namespace Lanvoza.Backstage.Controls

@@ -1,5 +1,5 @@
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System;
 using System.Web.UI;
 

@@ -5,11 +5,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -95,7 +95,7 @@ namespace Lanvoza.Backstage.Controls
             currentPage.TotalPages = pager.CalculateTotalPages();
             currentPage.PageIndex = pager.PageIndex;
             // The client-side checkbox script is registered again after every bind.
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
         }
     }
 }

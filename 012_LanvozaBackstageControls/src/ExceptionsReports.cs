@@ -1,7 +1,7 @@
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

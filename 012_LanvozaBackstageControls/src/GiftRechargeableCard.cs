@@ -1,10 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -20,7 +20,7 @@ namespace Lanvoza.Backstage.Controls
     public class GiftRechargeableCard : AdminFramedTemplatedWebControl
     {
         private Label lblGiftName;
-        private Lanvoza.Controls.Calendar calDueTime;
+        private Lanvoza.Web.Controls.Calendar calDueTime;
         private IButton btnSearch;
         private GridView grdGiftCard;
         private CurrentPage currentPage;
@@ -46,7 +46,7 @@ namespace Lanvoza.Backstage.Controls
             this.lblGiftName = (Label) this.FindControl("lblGiftName");
             this.currentPage = (CurrentPage) this.FindControl("currentPage");
             this.pager = (Pager) this.FindControl("pager");
-            this.calDueTime = (Lanvoza.Controls.Calendar) this.FindControl("calDueTime");
+            this.calDueTime = (Lanvoza.Web.Controls.Calendar) this.FindControl("calDueTime");
             this.btnSearch = ButtonManager.Create(this.FindControl("btnSearch"));
             this.grdGiftCard = (GridView) this.FindControl("grdGiftCard");
             this.lkbAddGiftCard = ButtonManager.Create(this.FindControl("lkbAddGiftCard"));

@@ -1,7 +1,7 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
+    using Lanvoza.Web.Controls;
     using System;
     using System.Collections.Generic;
     using System.Text.RegularExpressions;

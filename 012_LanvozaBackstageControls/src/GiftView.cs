@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using FredCK.FCKeditorV2;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls

@@ -3,7 +3,7 @@ using System.Security.Permissions;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Xml;
 using System.Web;
 using System.Globalization;

@@ -1,10 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -23,8 +23,8 @@ namespace Lanvoza.Backstage.Controls
         private DropDownList dropPageSize;
         private IButton btnSearch;
         private CustomGridView grdHelpList;
-        private Lanvoza.Controls.Calendar calendarStartDataTime;
-        private Lanvoza.Controls.Calendar calendarEndDataTime;
+        private Lanvoza.Web.Controls.Calendar calendarStartDataTime;
+        private Lanvoza.Web.Controls.Calendar calendarEndDataTime;
         private CurrentPage currentPage;
         private Pager pager;
         private IButton lkbtnDeleteCheck;
@@ -161,8 +161,8 @@ namespace Lanvoza.Backstage.Controls
             this.dropPageSize = (DropDownList)this.FindControl("dropPageSize");
             this.grdHelpList = (CustomGridView)this.FindControl("grdHelpList");
             this.btnSearch = ButtonManager.Create(this.FindControl("btnSearch"));
-            this.calendarStartDataTime = (Lanvoza.Controls.Calendar)this.FindControl("calendarStartDataTime");
-            this.calendarEndDataTime = (Lanvoza.Controls.Calendar)this.FindControl("calendarEndDataTime");
+            this.calendarStartDataTime = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStartDataTime");
+            this.calendarEndDataTime = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEndDataTime");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.pager = (Pager)this.FindControl("pager");
             this.lkbtnDeleteCheck = ButtonManager.Create(this.FindControl("lkbtnDeleteCheck"));

@@ -2,8 +2,8 @@ namespace Lanvoza.Backstage.Controls
 {
     using FredCK.FCKeditorV2;
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web.UI;

@@ -1,10 +1,9 @@
-using Lanvoza.CoreService.Security;
-using Lanvoza.CoreService.BasePage;
-using Lanvoza.IPBanning.Components;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls;
 using System.Globalization;
 using System.Web.UI;

@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.IO;
 using System.Web;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls

@@ -2,8 +2,8 @@ using System;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls

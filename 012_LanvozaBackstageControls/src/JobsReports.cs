@@ -1,7 +1,7 @@
-using Lanvoza.Configuration;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Collections;
 using System.Collections.Specialized;
@@ -9,8 +9,8 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.BasePage;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,6 +1,6 @@
 using System.Web.UI.WebControls;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,18 +1,18 @@
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Collections;
 using System.Globalization;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.BasePage;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
-    [Lanvoza.CoreService.Security.PrivilegeCheck(Resource.ManageDisallowedNames_ManagePage), ParseChildren(true)]
+    [Lanvoza.SystemServices.PrivilegeCheck(Resource.ManageDisallowedNames_ManagePage), ParseChildren(true)]
     public class ManageDisallowedNames : AdminFramedTemplatedWebControl
     {
         private GridView grdDisallowedNames;

@@ -1,13 +1,13 @@
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.BasePage;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Backstage.Controls
 {
     public class ManageHotKeywords : AdminFramedTemplatedWebControl

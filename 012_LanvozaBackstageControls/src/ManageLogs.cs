@@ -3,23 +3,23 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 namespace Lanvoza.Backstage.Controls
 {
 	[System.Web.UI.ParseChildren(true), PrivilegeCheck(Resource.File_Manager)]
 	public class ManageLogs : AdminFramedTemplatedWebControl
 	{
-		private Lanvoza.Controls.CustomGridView grdManageLogs;
-		private Lanvoza.Controls.CurrentPage currentPage;
-		private Lanvoza.Controls.Pager pager;
+		private Lanvoza.Web.Controls.CustomGridView grdManageLogs;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
+		private ASPNET.WebControls.Pager pager;
 		private System.Web.UI.WebControls.LinkButton lkbDeleteCheck;
-		private Lanvoza.Controls.Calendar calenderFromDate;
-		private Lanvoza.Controls.Calendar calenderToDate;
+		private Lanvoza.Web.Controls.Calendar calenderFromDate;
+		private Lanvoza.Web.Controls.Calendar calenderToDate;
 		private LogsUserNameDropDownList dropOperationUserNames;
-		private Lanvoza.Controls.IButton btnQueryLogs;
+		private Lanvoza.Web.Controls.IButton btnQueryLogs;
 
 		/// <summary>
 		/// A SkinName set on the control replaces the default skin path. The path is chosen before
@@ -44,15 +44,15 @@ namespace Lanvoza.Backstage.Controls
 		/// </summary>
 		protected override void AttachChildControls()
 		{
-			this.grdManageLogs = (Lanvoza.Controls.CustomGridView)this.FindControl("grdManageLogs");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
+			this.grdManageLogs = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdManageLogs");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
 			this.lkbDeleteCheck = (System.Web.UI.WebControls.LinkButton)this.FindControl("lkbDeleteCheck");
-			this.calenderFromDate = (Lanvoza.Controls.Calendar)this.FindControl("calenderFromDate");
-			this.calenderToDate = (Lanvoza.Controls.Calendar)this.FindControl("calenderToDate");
+			this.calenderFromDate = (Lanvoza.Web.Controls.Calendar)this.FindControl("calenderFromDate");
+			this.calenderToDate = (Lanvoza.Web.Controls.Calendar)this.FindControl("calenderToDate");
 			this.dropOperationUserNames = (LogsUserNameDropDownList)this.FindControl("dropOperationUserNames");
-			this.btnQueryLogs = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnQueryLogs"));
-			this.grdManageLogs.ReBindData += new Lanvoza.Controls.CustomGridView.ReBindDataEventHandler(this.grdManageLogs_ReBindData);
+			this.btnQueryLogs = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnQueryLogs"));
+			this.grdManageLogs.ReBindData += new Lanvoza.Web.Controls.CustomGridView.ReBindDataEventHandler(this.grdManageLogs_ReBindData);
 			this.grdManageLogs.RowDeleting += new System.Web.UI.WebControls.GridViewDeleteEventHandler(this.grdManageLogs_RowDeleting);
 			this.pager.IndexChanged += new System.EventHandler(this.pager_IndexChanged);
 			this.btnQueryLogs.Click += new System.EventHandler(this.btnQueryLogs_Click);
@@ -65,7 +65,7 @@ namespace Lanvoza.Backstage.Controls
 				this.dropOperationUserNames.DataBind();
 				this.BindLogs();
 			}
-			Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+			Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
 		}
 
 		private void grdManageLogs_RowDeleting(object sender, System.Web.UI.WebControls.GridViewDeleteEventArgs e)
@@ -160,7 +160,7 @@ namespace Lanvoza.Backstage.Controls
 			this.pager.TotalRecords = (this.currentPage.TotalRecords = recordSet.TotalRecords);
 			this.currentPage.TotalPages = this.pager.CalculateTotalPages();
 			this.currentPage.PageIndex = this.pager.PageIndex;
-			Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+			Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
 		}
 	}
 }

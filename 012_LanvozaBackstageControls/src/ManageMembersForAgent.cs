@@ -2,11 +2,11 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 namespace Lanvoza.Backstage.Controls
 {
@@ -20,7 +20,7 @@ namespace Lanvoza.Backstage.Controls
         private MemberSearch memberSearch;
         private Pager pager;
         private CurrentPage currentPage;
-        private Lanvoza.Controls.CustomGridView grdMemberList;
+        private Lanvoza.Web.Controls.CustomGridView grdMemberList;
         private Literal litAgent;
 		protected override void OnInit(EventArgs e)
 		{
@@ -36,7 +36,7 @@ namespace Lanvoza.Backstage.Controls
 		}
 		protected override void AttachChildControls()
 		{
-            this.grdMemberList = (Lanvoza.Controls.CustomGridView)this.FindControl("grdMemberList");
+            this.grdMemberList = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdMemberList");
             this.memberSearch = (MemberSearch)this.FindControl("memberSearch");
             this.pager = (Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");

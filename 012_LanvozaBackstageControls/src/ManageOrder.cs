@@ -7,15 +7,15 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using OrderStatusDropDownList = Lanvoza.Controls.OrderStatusDropDownList;
-using Calendar = Lanvoza.Controls.Calendar;
-using PageSizeDropDownList = Lanvoza.Controls.PageSizeDropDownList;
-using CustomGridView = Lanvoza.Controls.CustomGridView;
-using CurrentPage = Lanvoza.Controls.CurrentPage;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using OrderStatusDropDownList = Lanvoza.Web.Controls.OrderStatusDropDownList;
+using Calendar = Lanvoza.Web.Controls.Calendar;
+using PageSizeDropDownList = Lanvoza.Web.Controls.PageSizeDropDownList;
+using CustomGridView = Lanvoza.Web.Controls.CustomGridView;
+using CurrentPage = Lanvoza.Web.Controls.CurrentPage;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -40,9 +40,9 @@ namespace Lanvoza.Backstage.Controls
 		private LinkButton btnSearchButton;
 		private DeleteMessage message;
 
-		private Lanvoza.Controls.CustomGridView grdOrders;
-		private Lanvoza.Controls.CurrentPage currentPage;
-		private Lanvoza.Controls.Pager pager;
+		private Lanvoza.Web.Controls.CustomGridView grdOrders;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
+		private ASPNET.WebControls.Pager pager;
         private IButton lkbtnDeleteCheck;
 
 	
@@ -78,17 +78,17 @@ namespace Lanvoza.Backstage.Controls
             this.hlinkPrepareGoods = (HyperLink)this.FindControl("hlinkPrepareGoods");
             this.hlinkRefund = (HyperLink)this.FindControl("hlinkRefund");
 
-			this.grdOrders = (Lanvoza.Controls.CustomGridView)this.FindControl("grdOrders");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
+			this.grdOrders = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdOrders");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
 			this.txtUserName = (TextBox)this.FindControl("txtUserName");
 			this.txtShipTo = (TextBox)this.FindControl("txtShipTo");
 			this.txtOrderId = (TextBox)this.FindControl("txtOrderId");
-			this.dropOrderStatus = (Lanvoza.Controls.OrderStatusDropDownList)this.FindControl("dropOrderStatus");
+			this.dropOrderStatus = (Lanvoza.Web.Controls.OrderStatusDropDownList)this.FindControl("dropOrderStatus");
             this.dropOrderType = (OrderTypeDropDownList)this.FindControl("dropOrderType");
-			this.calendarStartDate = (Lanvoza.Controls.Calendar)this.FindControl("calendarStartDate");
-			this.calendarEndDate = (Lanvoza.Controls.Calendar)this.FindControl("calendarEndDate");
-			this.dropPageSize = (Lanvoza.Controls.PageSizeDropDownList)this.FindControl("dropPageSize");
+			this.calendarStartDate = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStartDate");
+			this.calendarEndDate = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEndDate");
+			this.dropPageSize = (Lanvoza.Web.Controls.PageSizeDropDownList)this.FindControl("dropPageSize");
 			this.btnSearchButton = (LinkButton)this.FindControl("btnSearchButton");
 			this.message = (DeleteMessage)this.FindControl("message");
             this.lkbtnDeleteCheck = ButtonManager.Create(this.FindControl("lkbtnDeleteCheck"));

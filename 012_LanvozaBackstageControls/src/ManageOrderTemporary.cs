@@ -2,12 +2,12 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Components.Users;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
+using Calendar = Lanvoza.Web.Controls.Calendar;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -177,7 +177,7 @@ namespace Lanvoza.Backstage.Controls
             {
                 endTime = calendarEndDate.SelectedDate;
             }
-            this.Page.Response.Redirect(Lanvoza.CoreService.Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrderTemporary", new object[] { 
+            this.Page.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrderTemporary", new object[] { 
                this.txtUserName.Text, 
                 this.txtOrderId.Text, 
                 startTime,

@@ -7,15 +7,15 @@ using System.Xml;
 using System.IO;
 using System.Configuration;
 using System.Globalization;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Configuration;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices.Configuration;
+using Lanvoza.Web.Controls;
 namespace Lanvoza.Backstage.Controls{
 	[System.Web.UI.ParseChildren(true)]
 	public class ManageThemes : AdminFramedTemplatedWebControl{
 		private System.Web.UI.WebControls.DataList dtManageThemes;
-		private Lanvoza.Controls.IButton btnManageThemesOK;
+		private Lanvoza.Web.Controls.IButton btnManageThemesOK;
 		protected override void OnInit(EventArgs e)
 		{
 			if (this.SkinName == null)
@@ -32,7 +32,7 @@ namespace Lanvoza.Backstage.Controls{
 		protected override void AttachChildControls()
 		{
 			this.dtManageThemes = (System.Web.UI.WebControls.DataList)this.FindControl("dtManageThemes");	
-			this.btnManageThemesOK = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnManageThemesOK"));
+			this.btnManageThemesOK = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnManageThemesOK"));
 			this.btnManageThemesOK.Click += new System.EventHandler(this.btnManageThemesOK_Click);
 			if (!this.Page.IsPostBack)
 			{
@@ -49,11 +49,11 @@ namespace Lanvoza.Backstage.Controls{
 		{
 			SiteSettings siteSettings = HiContext.Current.SiteSettings;
 
-            Lanvoza.Controls.GroupRadioButton rbt;
+            Lanvoza.Web.Controls.GroupRadioButton rbt;
             DisplayThemesImages imgControl;
             foreach (System.Web.UI.WebControls.DataListItem item in this.dtManageThemes.Items)
             {
-                rbt = item.FindControl("rbCheckThemes") as Lanvoza.Controls.GroupRadioButton;
+                rbt = item.FindControl("rbCheckThemes") as Lanvoza.Web.Controls.GroupRadioButton;
                 if (rbt.Checked)
                 {
                     imgControl = (DisplayThemesImages)item.FindControl("themeImg");
@@ -77,7 +77,7 @@ namespace Lanvoza.Backstage.Controls{
 			IList<ManageThemesInfo> list = new List<ManageThemesInfo>();
 			// Each subfolder of the themes folder under FilesPath is a candidate theme. If the
 			// folder does not exist, the list is empty.
-			string text = context.Request.PhysicalApplicationPath + Lanvoza.Configuration.HiConfiguration.GetConfig().FilesPath + "\\themes";
+			string text = context.Request.PhysicalApplicationPath + Lanvoza.SystemServices.Configuration.HiConfiguration.GetConfig().FilesPath + "\\themes";
 			string[] directories = Directory.Exists(text) ? Directory.GetDirectories(text) : null;
 			if (directories == null)
 			{

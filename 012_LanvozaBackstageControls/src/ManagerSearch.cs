@@ -5,8 +5,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
 namespace Lanvoza.Backstage.Controls
 {
@@ -19,8 +19,8 @@ namespace Lanvoza.Backstage.Controls
 	{
 		private ManagerSearch.ReSearchEventHandler reSearchHandler;
 		private System.Web.UI.WebControls.TextBox txtSearchText;
-		private Lanvoza.Controls.PageSizeDropDownList dropPageSize;
-		private Lanvoza.Controls.IButton btnSearchButton;
+		private Lanvoza.Web.Controls.PageSizeDropDownList dropPageSize;
+		private Lanvoza.Web.Controls.IButton btnSearchButton;
 		private RoleDropDownList dropRolesList;
 
 		public delegate void ReSearchEventHandler(object sender, System.EventArgs e);
@@ -70,8 +70,8 @@ namespace Lanvoza.Backstage.Controls
 		protected override void AttachChildControls()
 		{
 			this.txtSearchText = (System.Web.UI.WebControls.TextBox)this.FindControl("txtSearchText");
-			this.dropPageSize = (Lanvoza.Controls.PageSizeDropDownList)this.FindControl("dropPageSize");
-			this.btnSearchButton = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnSearchButton"));
+			this.dropPageSize = (Lanvoza.Web.Controls.PageSizeDropDownList)this.FindControl("dropPageSize");
+			this.btnSearchButton = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnSearchButton"));
 			this.dropRolesList = (RoleDropDownList)this.FindControl("dropRolesList");
 			this.btnSearchButton.Click += new System.EventHandler(this.btnSearchButton_Click);
 			// A fresh query supplies the default page size shown in the dropdown.

@@ -4,15 +4,15 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Configuration;
 using System.Globalization;
 using AjaxControlToolkit;
 
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -24,16 +24,16 @@ namespace Lanvoza.Backstage.Controls
 	public class Managers : AdminFramedTemplatedWebControl
 	{
 		private ManagerSearch managerSearch;
-		private Lanvoza.Controls.CustomGridView grdManager;
-		private Lanvoza.Controls.Pager pager;
-		private Lanvoza.Controls.CurrentPage currentPage;
+		private Lanvoza.Web.Controls.CustomGridView grdManager;
+		private ASPNET.WebControls.Pager pager;
+		private Lanvoza.Web.Controls.CurrentPage currentPage;
 		private System.Web.UI.WebControls.Label lblCurrentUserNameText;
 		private System.Web.UI.WebControls.ListBox lstaddedRoles;
 		private System.Web.UI.WebControls.ListBox lstpendingRoles;
-		private Lanvoza.Controls.IButton lkbDelectCheck;
+		private Lanvoza.Web.Controls.IButton lkbDelectCheck;
 		private AjaxControlToolkit.ModalPopupExtender mpeEditUserPurviewExtender;
-		private Lanvoza.Controls.IButton btnAddPurview;
-		private Lanvoza.Controls.IButton btnRemovePurview;    
+		private Lanvoza.Web.Controls.IButton btnAddPurview;
+		private Lanvoza.Web.Controls.IButton btnRemovePurview;    
 
 		public Managers()
 		{
@@ -56,24 +56,24 @@ namespace Lanvoza.Backstage.Controls
 		{
             // The add and remove role buttons may be absent from the skin. Their click handlers
             // are attached only when they are found.
-            btnAddPurview = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnAddPurview"));
-            btnRemovePurview = Lanvoza.Controls.ButtonManager.Create(this.FindControl("btnRemovePurview"));
+            btnAddPurview = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnAddPurview"));
+            btnRemovePurview = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnRemovePurview"));
 			this.managerSearch = (ManagerSearch)this.FindControl("managerSearch");
-			this.grdManager = (Lanvoza.Controls.CustomGridView)this.FindControl("grdManager");
-			this.pager = (Lanvoza.Controls.Pager)this.FindControl("pager");
-			this.currentPage = (Lanvoza.Controls.CurrentPage)this.FindControl("currentPage");
+			this.grdManager = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdManager");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
+			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
 			this.lblCurrentUserNameText = (System.Web.UI.WebControls.Label)this.FindControl("lblCurrentUserNameText");
 			this.lstaddedRoles = (System.Web.UI.WebControls.ListBox)this.FindControl("lstAddUserTable");
 			this.lstpendingRoles = (System.Web.UI.WebControls.ListBox)this.FindControl("lstUserTable");
 			this.mpeEditUserPurviewExtender = (AjaxControlToolkit.ModalPopupExtender)this.FindControl("mpeEditUserPurviewExtender");
-			this.lkbDelectCheck = Lanvoza.Controls.ButtonManager.Create(this.FindControl("lkbDelectCheck"));
+			this.lkbDelectCheck = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("lkbDelectCheck"));
 			// Users who are not administrators are refused before any handler is attached, so none
 			// of this control's events run for them.
 			if (!HiContext.Current.User.IsAdministrator)
 			{
 				throw new AccessDeniedException();
 			}
-			this.grdManager.ReBindData += new Lanvoza.Controls.CustomGridView.ReBindDataEventHandler(this.grdManager_ReBindData);
+			this.grdManager.ReBindData += new Lanvoza.Web.Controls.CustomGridView.ReBindDataEventHandler(this.grdManager_ReBindData);
 			this.lkbDelectCheck.Click += new System.EventHandler(this.lkbDelectCheck_Click);
 			this.grdManager.RowDeleting += new System.Web.UI.WebControls.GridViewDeleteEventHandler(this.grdManager_RowDeleting);
 			this.pager.IndexChanged += new System.EventHandler(this.pager_IndexChanged);
@@ -92,7 +92,7 @@ namespace Lanvoza.Backstage.Controls
 			{
 				this.BindData();
 			}
-			Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+			Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
 		}
 
 		private void grdManager_ReBindData(object sender)
@@ -261,7 +261,7 @@ namespace Lanvoza.Backstage.Controls
 			this.pager.TotalRecords = (this.currentPage.TotalRecords = managers.TotalRecords);
 			this.currentPage.TotalPages = this.pager.CalculateTotalPages();
 			this.currentPage.PageIndex = this.pager.PageIndex;
-			Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+			Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
 		}
 
 		/// <summary>

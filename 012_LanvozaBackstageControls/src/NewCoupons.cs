@@ -6,11 +6,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Text;
-using Lanvoza.CoreService.Security;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -152,7 +152,7 @@ namespace Lanvoza.Backstage.Controls
             pager.TotalRecords = currentPage.TotalRecords = total;
             currentPage.TotalPages = pager.CalculateTotalPages();
             currentPage.PageIndex = pager.PageIndex;
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
         }
     }
 }

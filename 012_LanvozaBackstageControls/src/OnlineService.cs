@@ -1,8 +1,8 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using Microsoft.Practices.EnterpriseLibrary.Validation;
     using System;
     using System.Globalization;

@@ -1,13 +1,13 @@
 using System;
 using System.Web;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.CoreService.Configuration;
+using Lanvoza.SystemServices.Configuration;
 
 namespace Lanvoza.Backstage.Controls
 {

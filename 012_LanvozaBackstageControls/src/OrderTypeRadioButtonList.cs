@@ -3,7 +3,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Globalization;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -2,10 +2,10 @@ namespace Lanvoza.Backstage.Controls
 {
 	using Lanvoza.Backstage.Controls;
 	using Lanvoza.Common;
-	using Lanvoza.Controls;
-	using Lanvoza.CoreService;
-	using Lanvoza.CoreService.Security;
-	using Lanvoza.Enumerations;
+	using Lanvoza.Web.Controls;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
 	using System;
 	using System.Text;
 	using System.Web;

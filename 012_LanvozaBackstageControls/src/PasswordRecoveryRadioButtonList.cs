@@ -1,8 +1,9 @@
 using System;
 using System.Web;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using PasswordRecovery = Lanvoza.SystemServices.PasswordRecovery;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

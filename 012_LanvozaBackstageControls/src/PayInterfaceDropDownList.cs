@@ -1,7 +1,7 @@
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 using System.Web;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -6,11 +6,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System.Globalization;
 using FredCK.FCKeditorV2;
-using Lanvoza.Configuration;
+using Lanvoza.SystemServices.Configuration;
 
 namespace Lanvoza.Backstage.Controls
 {

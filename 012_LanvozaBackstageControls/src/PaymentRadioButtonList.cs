@@ -3,7 +3,7 @@ using System.Web.UI.WebControls;
 
 using Lanvoza.Common;
 using System.Collections.Generic;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 namespace Lanvoza.Backstage.Controls
 {
 	public class PaymentRadioButtonList : RadioButtonList

@@ -1,10 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Web;

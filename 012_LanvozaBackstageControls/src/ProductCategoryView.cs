@@ -6,8 +6,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using FredCK.FCKeditorV2;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls

@@ -4,10 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Backstage.Controls
@@ -198,7 +198,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage();
                     // MailAddress throws if the admin address setting is empty or malformed.
-                    message.From = new System.Net.Mail.MailAddress(Lanvoza.CoreService.HiContext.Current.SiteSettings.AdminEmailAddress);
+                    message.From = new System.Net.Mail.MailAddress(Lanvoza.SystemServices.HiContext.Current.SiteSettings.AdminEmailAddress);
 
                     if (!string.IsNullOrEmpty(productConsultation.UserEmail))
                     {

@@ -8,8 +8,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using FredCK.FCKeditorV2;
 
 namespace Lanvoza.Backstage.Controls
@@ -41,7 +41,7 @@ namespace Lanvoza.Backstage.Controls
         SupplierDropDownList dropSuppliers = null;
         TextBox txtTitle = null, txtMetaDescription = null, txtMetaKeywords = null;
         TextBox txtOriginalPrice = null, txtQuantityLimit = null, txtQuantity = null;
-        Lanvoza.Controls.Calendar calClosingTime = null, calStartTime = null;
+        Lanvoza.Web.Controls.Calendar calClosingTime = null, calStartTime = null;
         SaleOptionCheckBoxList chklSaleOptions = null;
         PublishOptionRadioButtonList radlPublishOptions = null;
         FileUpload fileUpload = null;
@@ -361,12 +361,12 @@ namespace Lanvoza.Backstage.Controls
 
             if (this.tblrClosingTime != null)
             {
-                calClosingTime = this.tblrClosingTime.FindControl("calClosingTime") as Lanvoza.Controls.Calendar;
+                calClosingTime = this.tblrClosingTime.FindControl("calClosingTime") as Lanvoza.Web.Controls.Calendar;
             }
 
             if (this.tblrStartTime != null)
             {
-                calStartTime = this.tblrStartTime.FindControl("calStartTime") as Lanvoza.Controls.Calendar;
+                calStartTime = this.tblrStartTime.FindControl("calStartTime") as Lanvoza.Web.Controls.Calendar;
             }
             if (btnEditCategory != null)
             {

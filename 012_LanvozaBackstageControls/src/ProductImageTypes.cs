@@ -4,10 +4,10 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Backstage.Controls
@@ -257,7 +257,7 @@ namespace Lanvoza.Backstage.Controls
             this.grdProductImageTypes.DataBind();
             // The script is registered again after each bind, because rebinding recreates the
             // checkbox rows.
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
         }
         #endregion
     }

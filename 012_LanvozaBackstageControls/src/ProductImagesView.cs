@@ -9,11 +9,11 @@ namespace Lanvoza.Backstage.Controls
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
-	using Lanvoza.Controls;
+	using Lanvoza.Web.Controls;
 	using Lanvoza.Common;
-	using Lanvoza.CoreService;
-	using Lanvoza.CoreService.Security;
-	using Lanvoza.Enumerations;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
 
 	/// <summary>
 	/// 商品图片自定义控件

@@ -6,9 +6,9 @@ namespace Lanvoza.Backstage.Controls
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
 
     /// <summary>
     /// Child controls come from an external skin template, so every FindControl below depends on
@@ -68,7 +68,7 @@ namespace Lanvoza.Backstage.Controls
                 BindProducts();
             }
 
-            Lanvoza.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
         }
 
         private void grdProducts_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -149,7 +149,7 @@ namespace Lanvoza.Backstage.Controls
 
             // Client check events are registered again after each rebind so the regenerated
             // checkboxes are covered.
-            Lanvoza.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
 
         }
 

@@ -8,8 +8,8 @@ namespace Lanvoza.Backstage.Controls
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
 
     [ParseChildren(true)]
     public class ProductListItems : AdminFramedTemplatedWebControl
@@ -50,13 +50,13 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             this.grdProductListItems = (GridView)FindControl("grdProductListItems");
-            this.lkbDelectCheck = Lanvoza.Controls.ButtonManager.Create(FindControl("lkbDelectCheck"));
+            this.lkbDelectCheck = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("lkbDelectCheck"));
             this.lblProductListName = (Literal)FindControl("lblProductListName");
             this.txtSearchText = (TextBox)FindControl("txtSearchText");
             this.dropCategories = (ProductCategoriesDropDownList)FindControl("dropCategories");
             this.btnSearch = (Button)FindControl("btnSearch");
             this.grdProducts = (CustomGridView)FindControl("grdProducts");
-            this.btnAddProduct = Lanvoza.Controls.ButtonManager.Create(FindControl("btnAddProduct"));
+            this.btnAddProduct = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnAddProduct"));
             this.pager = (Pager)FindControl("pager");
             this.currentPage = (CurrentPage)FindControl("currentPage");
 
@@ -89,7 +89,7 @@ namespace Lanvoza.Backstage.Controls
                 BindData();
             }
 
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(Page, Page.Form.ClientID);
         }
 
         private void lkbDelectCheck_Click(object sender, EventArgs e)
@@ -266,7 +266,7 @@ namespace Lanvoza.Backstage.Controls
                 ProductListInfo productIdList = ProductCatalogManager.GetProductList(GetRequestpListId);
                 this.grdProductListItems.DataSource = productIdList.ProductListItems;
                 this.grdProductListItems.DataBind();
-                Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+                Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(Page, Page.Form.ClientID);
             }
             else
             {

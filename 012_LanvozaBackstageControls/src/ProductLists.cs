@@ -5,10 +5,10 @@ namespace Lanvoza.Backstage.Controls
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using Microsoft.Practices.EnterpriseLibrary.Validation;
 
     [PrivilegeCheck(Resource.Catalog_CategoryListManagement), ParseChildren(true)]

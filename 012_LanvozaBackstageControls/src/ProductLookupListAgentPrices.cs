@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using System.Data;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
 using System.Security.Permissions;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls

@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 
 namespace Lanvoza.Backstage.Controls
@@ -84,7 +84,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // This runs on postbacks too, so the client-side checkbox script stays registered
             // after the first load.
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
         }
         #endregion
 
@@ -218,7 +218,7 @@ namespace Lanvoza.Backstage.Controls
             pager.TotalRecords = currentPage.TotalRecords = productList.TotalRecords;
             currentPage.TotalPages = pager.CalculateTotalPages();
             currentPage.PageIndex = pager.PageIndex;
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
         }
         #endregion
 

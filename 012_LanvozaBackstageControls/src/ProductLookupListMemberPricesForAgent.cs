@@ -1,13 +1,13 @@
 using System;
 using System.Data;
-using Lanvoza.CoreService.Security;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System.Web;
 using System.Web.UI;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls
 {

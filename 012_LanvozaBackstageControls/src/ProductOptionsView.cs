@@ -8,10 +8,10 @@ namespace Lanvoza.Backstage.Controls
 	using System.Web.UI;
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
-	using Lanvoza.Controls;
+	using Lanvoza.Web.Controls;
 	using Lanvoza.Common;
-	using Lanvoza.CoreService;
-	using Lanvoza.Enumerations;
+	using Lanvoza.SystemServices;
+	using Lanvoza.SystemServices;
 
 	/// <summary>
 	/// 商品选择属性自定义控件

@@ -8,10 +8,10 @@ using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,8 +1,8 @@
 using System;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Collections.Generic;
 
 namespace Lanvoza.Backstage.Controls
@@ -22,11 +22,11 @@ namespace Lanvoza.Backstage.Controls
 		#endregion
 
 		#region 控件声明
-		private Lanvoza.Controls.ProductCategoriesDropDownList dropCategories;
-		private Lanvoza.Controls.BrandCategoriesDropDownList dropBrandCategories;
-		private Lanvoza.Controls.ProductTypeRadioButtonList radlProductType;
-		private Lanvoza.Controls.PageSizeDropDownList dropPageSize;
-		private Lanvoza.Controls.IButton btnSearch;
+		private Lanvoza.Web.Controls.ProductCategoriesDropDownList dropCategories;
+		private Lanvoza.Web.Controls.BrandCategoriesDropDownList dropBrandCategories;
+		private Lanvoza.Web.Controls.ProductTypeRadioButtonList radlProductType;
+		private Lanvoza.Web.Controls.PageSizeDropDownList dropPageSize;
+		private Lanvoza.Web.Controls.IButton btnSearch;
 		private TextBox txtSearchText;
 		private TextBox txtSKU;
 		private TextBox txtMinSalePrice;
@@ -52,15 +52,15 @@ namespace Lanvoza.Backstage.Controls
 
 		protected override void AttachChildControls()
 		{
-			dropCategories = (Lanvoza.Controls.ProductCategoriesDropDownList)FindControl("dropCategories");
-			dropBrandCategories = (Lanvoza.Controls.BrandCategoriesDropDownList)FindControl("dropBrandCategories");
-			dropPageSize = (Lanvoza.Controls.PageSizeDropDownList)FindControl("dropPageSize");
+			dropCategories = (Lanvoza.Web.Controls.ProductCategoriesDropDownList)FindControl("dropCategories");
+			dropBrandCategories = (Lanvoza.Web.Controls.BrandCategoriesDropDownList)FindControl("dropBrandCategories");
+			dropPageSize = (Lanvoza.Web.Controls.PageSizeDropDownList)FindControl("dropPageSize");
 			btnSearch = ButtonManager.Create(FindControl("btnSearch"));
 			txtSKU = (TextBox)FindControl("txtSKU");
 			txtSearchText = (TextBox)FindControl("txtSearchText");
 			txtMinSalePrice = (TextBox)FindControl("txtMinSalePrice");
 			txtMaxSalePrice = (TextBox)FindControl("txtMaxSalePrice");
-			radlProductType = (Lanvoza.Controls.ProductTypeRadioButtonList)FindControl("radlProductType");
+			radlProductType = (Lanvoza.Web.Controls.ProductTypeRadioButtonList)FindControl("radlProductType");
             dropAgentRank = (AgentialRankDropDownList)FindControl("dropAgentRank");
             dropMemberRank = (MemberRankDropDownList)FindControl("dropMemberRank");
 			btnSearch.Click += new EventHandler(btnSearch_Click);

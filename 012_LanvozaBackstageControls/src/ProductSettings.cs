@@ -3,10 +3,10 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -68,7 +68,7 @@ namespace Lanvoza.Backstage.Controls
 
         private void btnChangeProductSettings_Click(object sender, EventArgs e)
         {
-            SiteSettings settings = Lanvoza.CoreService.HiContext.Current.SiteSettings;
+            SiteSettings settings = Lanvoza.SystemServices.HiContext.Current.SiteSettings;
 
             settings.ProductThumbnailPictureHeight = Globals.SafeInt(txtProductThumbnailPictureHeight.Text.Trim(), 50);
 
@@ -87,7 +87,7 @@ namespace Lanvoza.Backstage.Controls
 
         public void GetProductSettings()
         {
-            SiteSettings settings = Lanvoza.CoreService.HiContext.Current.SiteSettings;
+            SiteSettings settings = Lanvoza.SystemServices.HiContext.Current.SiteSettings;
             txtProductThumbnailPictureHeight.Text = settings.ProductThumbnailPictureHeight.ToString(CultureInfo.InvariantCulture);
             txtProductThumbnailPictureWidth.Text = settings.ProductThumbnailPictureWidth.ToString(CultureInfo.InvariantCulture);
             txtProductOriginalPictureHeight.Text = settings.ProductOriginalPictureHeight.ToString(CultureInfo.InvariantCulture);

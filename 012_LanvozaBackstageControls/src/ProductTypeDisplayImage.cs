@@ -1,7 +1,7 @@
 using System.Web.UI.HtmlControls;
 using Lanvoza.Common;
 using System.Web;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,6 +1,6 @@
 using System;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls;
 
 namespace Lanvoza.Backstage.Controls

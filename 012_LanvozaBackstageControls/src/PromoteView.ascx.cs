@@ -2,9 +2,9 @@ using System;
 using Lanvoza.Common;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using FredCK.FCKeditorV2;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web;
 
 namespace Lanvoza.Backstage.Controls
@@ -19,8 +19,8 @@ namespace Lanvoza.Backstage.Controls
     {
         private TextBox txtPromoteSalesName;
         private FCKeditor fckDescription;
-        private Lanvoza.Controls.Calendar calendarStart;
-        private Lanvoza.Controls.Calendar calendarEnd;
+        private Lanvoza.Web.Controls.Calendar calendarStart;
+        private Lanvoza.Web.Controls.Calendar calendarEnd;
         
 
         protected override void OnInit(EventArgs e)
@@ -39,8 +39,8 @@ namespace Lanvoza.Backstage.Controls
         {
             txtPromoteSalesName = (TextBox)FindControl("txtPromoteSalesName");
             fckDescription = (FCKeditor)FindControl("fckDescription");
-            calendarStart = (Lanvoza.Controls.Calendar)FindControl("calendarStart");
-            calendarEnd = (Lanvoza.Controls.Calendar)FindControl("calendarEnd");
+            calendarStart = (Lanvoza.Web.Controls.Calendar)FindControl("calendarStart");
+            calendarEnd = (Lanvoza.Web.Controls.Calendar)FindControl("calendarEnd");
              if (!Page.IsPostBack)
             {
                 // Prefill happens only on the first load, so values posted back are not

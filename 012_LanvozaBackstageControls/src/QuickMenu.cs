@@ -3,7 +3,7 @@ using System.Xml;
 using System.Web;
 using System.Web.UI;
 using System.Security.Permissions;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Globalization;
 namespace Lanvoza.Backstage.Controls
 {

@@ -1,8 +1,8 @@
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 using System;
 using System.Globalization;
@@ -96,7 +96,7 @@ namespace Lanvoza.Backstage.Controls
             }
             else
             {
-                User user = Lanvoza.CoreService.HiContext.Current.User;
+                User user = Lanvoza.SystemServices.HiContext.Current.User;
                 RefundOrderInfo refundInfo = Order.GetRefundOrderInfo(litOrderId.Text);
                 OrderInfo orderInfo = Order.GetOrderInfo(litOrderId.Text);
                 // A whole-order refund passes 0 as the amount.
@@ -140,7 +140,7 @@ namespace Lanvoza.Backstage.Controls
             }
             else
             {
-                User user = Lanvoza.CoreService.HiContext.Current.User;
+                User user = Lanvoza.SystemServices.HiContext.Current.User;
                 if (OrderManager.RejectRefund(litOrderId.Text, user.UserId, user.Username, lblRefundReasons.Text))
                 {
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("RefundOrder", "IDS_Massage_RejectRefund_Seccess"), true);

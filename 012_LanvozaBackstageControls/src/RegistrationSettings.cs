@@ -1,10 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using FredCK.FCKeditorV2;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;

@@ -9,9 +9,9 @@ namespace Lanvoza.Backstage.Controls
 	using System.Web.UI.HtmlControls;
 	using System.Web.UI.WebControls;
 	using Lanvoza.Common;
-	using Lanvoza.CoreService;
-	using Lanvoza.Controls;
-	using Lanvoza.Enumerations;
+	using Lanvoza.SystemServices;
+	using Lanvoza.Web.Controls;
+	using Lanvoza.SystemServices;
 
 	/// <summary>
 	/// 商品关联商品自定义控件

@@ -1,7 +1,7 @@
 namespace Lanvoza.Backstage.Controls
 {
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
     using Microsoft.Practices.EnterpriseLibrary.Security.Cryptography;
     using System;
     using System.IO;
@@ -14,7 +14,7 @@ namespace Lanvoza.Backstage.Controls
     /// Restores the site key from an uploaded backup file and its password, then writes it to
     /// KEYFILE in the site root. If writing fails, the key is sent back as a download instead.
     /// </summary>
-    [Lanvoza.CoreService.Security.AdministerCheck(true), ParseChildren(true)]
+    [Lanvoza.SystemServices.AdministerCheck(true), ParseChildren(true)]
     public class RestoreKey : AdminFramedTemplatedWebControl
     {
         private FileUpload keyFileUpLoad;

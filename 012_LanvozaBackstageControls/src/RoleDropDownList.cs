@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Collections;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -5,12 +5,12 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Core;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices.Core;
+using Lanvoza.SystemServices;
 
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -44,7 +44,7 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             grdDetail = (GridView)FindControl("grdDetail");
-            btnSet = Lanvoza.Controls.ButtonManager.Create(FindControl("btnSet"));
+            btnSet = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnSet"));
             lblRoleName = (Literal)FindControl("lblRoleName");
             grdDetail.RowDataBound += new GridViewRowEventHandler(grdDetail_RowDataBound);
             btnSet.Click += new EventHandler(btnSet_Click);
@@ -60,7 +60,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     BindResourceGroup();
                     Guid roleId = new Guid(this.Page.Request.QueryString["roleId"].ToString());
-                    Role role = Lanvoza.CoreService.Roles.GetRole(roleId);
+                    Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
                     if (role != null)
                     {
                         lblRoleName.Text = role.Name;
@@ -84,7 +84,7 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         private void BindResourceGroup()
         {
-            grdDetail.DataSource = Lanvoza.CoreService.Roles.GetMainResourceGroup();
+            grdDetail.DataSource = Lanvoza.SystemServices.Roles.GetMainResourceGroup();
             grdDetail.DataBind();
             // Collects the client ID of every operation checkbox into its group's label as a comma
             // list with a trailing comma, e.g. "x_chkLstOperation_0,x_chkLstOperation_1,".
@@ -116,7 +116,7 @@ namespace Lanvoza.Backstage.Controls
                 // The outer grid's data key must be an int group ID, or this cast throws.
                 int groupId = (int)grdDetail.DataKeys[e.Row.RowIndex].Value;
                 GridView gvTwo = (GridView)e.Row.FindControl("grdResources");
-                IList<ResourceBroseInfo> rbis = Lanvoza.CoreService.Roles.GetResourceDetail(groupId);
+                IList<ResourceBroseInfo> rbis = Lanvoza.SystemServices.Roles.GetResourceDetail(groupId);
                 gvTwo.DataSource = rbis;
                 gvTwo.DataBind();
                 Guid roleID = new Guid(this.Page.Request.QueryString["roleId"].ToString());
@@ -128,14 +128,14 @@ namespace Lanvoza.Backstage.Controls
                     int resoutceID = Globals.SafeInt(lR.Text.Trim(), 0);
                     CheckBoxList chkLstOperation = new CheckBoxList();
                     chkLstOperation = (CheckBoxList)er.FindControl("chkLstOperation");
-                    chkLstOperation.DataSource = Lanvoza.CoreService.Roles.GetOperationDetail(resoutceID);
+                    chkLstOperation.DataSource = Lanvoza.SystemServices.Roles.GetOperationDetail(resoutceID);
                     chkLstOperation.DataValueField = "OperationId";
                     chkLstOperation.DataTextField = "OperationName";
                     chkLstOperation.DataBind();
                     for (int index = 0; index < chkLstOperation.Items.Count; index++)
                     {
                         int operationId = Globals.SafeInt(chkLstOperation.Items[index].Value.ToString(), 0);
-                        if (Lanvoza.CoreService.Roles.PrivilegeInRoles(roleID, resoutceID, operationId))
+                        if (Lanvoza.SystemServices.Roles.PrivilegeInRoles(roleID, resoutceID, operationId))
                         {
                             chkLstOperation.Items[index].Selected = true;
                         }
@@ -169,11 +169,11 @@ namespace Lanvoza.Backstage.Controls
                         int operationId = Globals.SafeInt(chkLstOperation.Items[i].Value, 0);
                         if (chkLstOperation.Items[i].Selected)
                         {
-                            Lanvoza.CoreService.Roles.AddPrivilegeInRoles(roleId, resourceId, operationId);
+                            Lanvoza.SystemServices.Roles.AddPrivilegeInRoles(roleId, resourceId, operationId);
                         }
                         else
                         {
-                            Lanvoza.CoreService.Roles.DeletePrivilegeInRoles(roleId, resourceId, operationId);
+                            Lanvoza.SystemServices.Roles.DeletePrivilegeInRoles(roleId, resourceId, operationId);
                         }
 
                     }

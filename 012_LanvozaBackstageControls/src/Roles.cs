@@ -4,11 +4,11 @@ using System.ComponentModel;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 
 
@@ -29,7 +29,7 @@ namespace Lanvoza.Backstage.Controls
         private TextBox txtRoleName;
         private TextBox txtRoleDesc;
         private IButton btnSubmitRoles;
-        private Lanvoza.Controls.IButton lkbtnDeleteCheck;
+        private Lanvoza.Web.Controls.IButton lkbtnDeleteCheck;
 
         protected override void OnInit(EventArgs e)
         {
@@ -50,12 +50,12 @@ namespace Lanvoza.Backstage.Controls
             grdGroupList = (GridView)FindControl("grdGroupList");
             txtRoleName = (TextBox)FindControl("txtRoleName");
             txtRoleDesc = (TextBox)FindControl("txtRoleDesc");
-            btnSubmitRoles = Lanvoza.Controls.ButtonManager.Create(FindControl("btnSubmitRoles"));
-            lkbtnDeleteCheck = Lanvoza.Controls.ButtonManager.Create(FindControl("lkbtnDeleteCheck"));
+            btnSubmitRoles = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnSubmitRoles"));
+            lkbtnDeleteCheck = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("lkbtnDeleteCheck"));
 
             // Registers the checkbox column's client script against the form's client ID, so the
             // page must have a server form.
-            Lanvoza.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
 
             btnSubmitRoles.Click += new EventHandler(btnSubmitRoles_Click);
             grdGroupList.RowCommand += new GridViewCommandEventHandler(grdGroupList_RowCommand);
@@ -92,8 +92,8 @@ namespace Lanvoza.Backstage.Controls
                 {
                     num++;
                     Role role = new Role();
-                    role = Lanvoza.CoreService.Roles.GetRole((Guid)this.grdGroupList.DataKeys[gvr.RowIndex].Value);
-                    Lanvoza.CoreService.Roles.DeleteRole(role);
+                    role = Lanvoza.SystemServices.Roles.GetRole((Guid)this.grdGroupList.DataKeys[gvr.RowIndex].Value);
+                    Lanvoza.SystemServices.Roles.DeleteRole(role);
                 }
 
             }
@@ -114,13 +114,13 @@ namespace Lanvoza.Backstage.Controls
         public void BindUserGroup()
         {
 
-            ArrayList groupList = Lanvoza.CoreService.Roles.GetRoles(0, false, true);
+            ArrayList groupList = Lanvoza.SystemServices.Roles.GetRoles(0, false, true);
             ArrayList arrGroupList = new ArrayList();
             // Built-in roles are dropped here, so the grid and every row action only ever see
             // user-defined roles.
             foreach (Role group in groupList)
             {
-                if (!Lanvoza.CoreService.Roles.IsBuiltInRole(group.Name))
+                if (!Lanvoza.SystemServices.Roles.IsBuiltInRole(group.Name))
                 {
                     arrGroupList.Add(group);
                 }
@@ -157,7 +157,7 @@ namespace Lanvoza.Backstage.Controls
             // "A&B" is stored as "A&amp;B".
             role.Name = Globals.HtmlEncode(txtRoleName.Text.Trim());
             role.Description = Globals.HtmlEncode(txtRoleDesc.Text.Trim());
-            Lanvoza.CoreService.Roles.UpdateRole(role);
+            Lanvoza.SystemServices.Roles.UpdateRole(role);
 
             grdGroupList.EditIndex = -1;
             BindUserGroup();
@@ -171,15 +171,15 @@ namespace Lanvoza.Backstage.Controls
 
 
             string roleName = lblRoleName.Text;
-            if (Lanvoza.CoreService.Roles.IsBuiltInRole(roleName))
+            if (Lanvoza.SystemServices.Roles.IsBuiltInRole(roleName))
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Roles", "IDS_ErrorMessage_SystemEstablishRole"), false, true);
                 return;
             }
 
             Role role = new Role();
-            role = Lanvoza.CoreService.Roles.GetRole((Guid)grdGroupList.DataKeys[e.RowIndex].Value);
-            Lanvoza.CoreService.Roles.DeleteRole(role);
+            role = Lanvoza.SystemServices.Roles.GetRole((Guid)grdGroupList.DataKeys[e.RowIndex].Value);
+            Lanvoza.SystemServices.Roles.DeleteRole(role);
             BindUserGroup();
             this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Roles", "IDS_Message_DeleteSuccess"), true);
         }
@@ -191,7 +191,7 @@ namespace Lanvoza.Backstage.Controls
             Label lblRoleName = (Label)grdGroupList.Rows[e.NewEditIndex].FindControl("lblRoleName");
             string roleName = lblRoleName.Text;
 
-            if (Lanvoza.CoreService.Roles.IsBuiltInRole(roleName))
+            if (Lanvoza.SystemServices.Roles.IsBuiltInRole(roleName))
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Roles", "IDS_ErrorMessage_SystemEstablishRole"), false, true);
                 return;
@@ -217,7 +217,7 @@ namespace Lanvoza.Backstage.Controls
 
             if (e.CommandName == "UserInRoles")
             {
-                if (Lanvoza.CoreService.Roles.IsBuiltInRole(roleName))
+                if (Lanvoza.SystemServices.Roles.IsBuiltInRole(roleName))
                 {
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Roles", "IDS_ErrorMessage_SystemEstablishRole"), false, true);
                 }
@@ -232,7 +232,7 @@ namespace Lanvoza.Backstage.Controls
 
             if (e.CommandName == "editRolesPermissions")
             {
-                if (Lanvoza.CoreService.Roles.IsBuiltInRole(roleName))
+                if (Lanvoza.SystemServices.Roles.IsBuiltInRole(roleName))
                 {
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Roles", "IDS_ErrorMessage_SystemEstablishRole"), false, true);
                     return;
@@ -251,11 +251,11 @@ namespace Lanvoza.Backstage.Controls
 
                 // AddRole takes only a name, so the new role is fetched back by its encoded name
                 // to set the description through UpdateRole.
-                Lanvoza.CoreService.Roles.AddRole(Globals.HtmlEncode(txtRoleName.Text.Trim()));
-                Role role = Lanvoza.CoreService.Roles.GetRole(Globals.HtmlEncode(txtRoleName.Text.Trim()), true, true);
+                Lanvoza.SystemServices.Roles.AddRole(Globals.HtmlEncode(txtRoleName.Text.Trim()));
+                Role role = Lanvoza.SystemServices.Roles.GetRole(Globals.HtmlEncode(txtRoleName.Text.Trim()), true, true);
                 role.Name = Globals.HtmlEncode(txtRoleName.Text.Trim());
                 role.Description = Globals.HtmlEncode(txtRoleDesc.Text.Trim());
-                Lanvoza.CoreService.Roles.UpdateRole(role);
+                Lanvoza.SystemServices.Roles.UpdateRole(role);
 
                 BindUserGroup();
                 // The inputs are cleared only after a successful add; on a duplicate name the

@@ -1,6 +1,6 @@
 using System;
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 
@@ -19,9 +19,9 @@ namespace Lanvoza.Backstage.Controls
 
         public event ReSearchEventHandler ReSearch;
 
-        private Lanvoza.Controls.Calendar calendarStartDate;
+        private Lanvoza.Web.Controls.Calendar calendarStartDate;
 
-        private Lanvoza.Controls.Calendar calendarEndDate;
+        private Lanvoza.Web.Controls.Calendar calendarEndDate;
 
         private TextBox txtProductName;
         private PageSizeDropDownList dropPageSize;
@@ -45,8 +45,8 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             // Any of these controls may be missing from the skin. Item checks each one for null.
-            this.calendarStartDate = (Lanvoza.Controls.Calendar)this.FindControl("calendarStartDate");
-            this.calendarEndDate = (Lanvoza.Controls.Calendar)this.FindControl("calendarEndDate");
+            this.calendarStartDate = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStartDate");
+            this.calendarEndDate = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEndDate");
             this.dropPageSize = (PageSizeDropDownList)this.FindControl("dropPageSize");
             this.txtProductName = (TextBox)this.FindControl("txtProductName");
             this.btnSearchButton = ButtonManager.Create(this.FindControl("btnSearchButton"));

@@ -1,10 +1,10 @@
 using System;
 using System.Web.UI;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System.Web;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {

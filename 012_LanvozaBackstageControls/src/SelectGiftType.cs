@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using System.Web.UI;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls;
 

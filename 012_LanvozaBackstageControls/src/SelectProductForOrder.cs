@@ -2,9 +2,9 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Globalization;
 
 namespace Lanvoza.Backstage.Controls
@@ -80,7 +80,7 @@ namespace Lanvoza.Backstage.Controls
                     // before it goes into the script. The product ID is an int, so it needs no
                     // encoding. The script key lets the block register only once per page.
                     this.Page.ClientScript.RegisterClientScriptBlock(this.Page.GetType(), "SelectProduct", string.Format(CultureInfo.InvariantCulture, "<script language=\"javascript\">window.parent.document.getElementById(\"{0}\").value=\"{1}\";</script>", new object[] { HttpUtility.JavaScriptStringEncode(this.Page.Request.QueryString["target"]), gid }));
-                    Lanvoza.Controls.Modal.ClosePage(this.Page);
+                    Lanvoza.Web.Controls.Modal.ClosePage(this.Page);
                     break;
                 }
             }

@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -64,7 +64,7 @@ namespace Lanvoza.Backstage.Controls
                     // Same hand-back as the product picker: the encoded target ID receives the
                     // numeric user ID, and then the pop-up closes.
                     this.Page.ClientScript.RegisterClientScriptBlock(this.Page.GetType(), "SelectUser", string.Format(System.Globalization.CultureInfo.InvariantCulture, "<script language=\"javascript\">window.parent.document.getElementById(\"{0}\").value=\"{1}\";</script>", new object[] { HttpUtility.JavaScriptStringEncode(this.Page.Request.QueryString["target"]), gid }));
-                    Lanvoza.Controls.Modal.ClosePage(this.Page);
+                    Lanvoza.Web.Controls.Modal.ClosePage(this.Page);
                     break;
                 }
             }

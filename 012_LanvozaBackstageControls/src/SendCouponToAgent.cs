@@ -4,10 +4,10 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -155,7 +155,7 @@ namespace Lanvoza.Backstage.Controls
             query.PageIndex = this.pager.PageIndex;
             query.SortBy = this.grdAgentList.SortOrderBy;
             query.SortOrder = this.grdAgentList.SortOrder;
-            RecordSet<int, Lanvoza.CoreService.User> records = MemberManager.GetAgents(query);
+            RecordSet<int, Lanvoza.SystemServices.User> records = MemberManager.GetAgents(query);
             this.grdAgentList.DataSource = records.Items;
             this.grdAgentList.DataBind();
             // The record count is set on the pager before CalculateTotalPages is read.

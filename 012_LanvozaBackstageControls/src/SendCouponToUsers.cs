@@ -4,10 +4,10 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -156,7 +156,7 @@ namespace Lanvoza.Backstage.Controls
             query.PageIndex = this.pager.PageIndex;
             query.SortBy = this.grdMemberList.SortOrderBy;
             query.SortOrder = this.grdMemberList.SortOrder;
-            RecordSet<int, Lanvoza.CoreService.User> records = MemberManager.GetMembers(query);
+            RecordSet<int, Lanvoza.SystemServices.User> records = MemberManager.GetMembers(query);
             this.grdMemberList.DataSource = records.Items;
             this.grdMemberList.DataBind();
             // The record count reaches the pager before CalculateTotalPages is read.

@@ -4,11 +4,11 @@ using System.Data;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
-using Lanvoza.Controls;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 
 namespace Lanvoza.Backstage.Controls
 {
@@ -23,8 +23,8 @@ namespace Lanvoza.Backstage.Controls
     {
         #region Web 窗体控件声明
         private GridView grdProducts;
-        private Lanvoza.Controls.Pager pager;
-        private Lanvoza.Controls.CurrentPage currentPage;
+        private ASPNET.WebControls.Pager pager;
+        private Lanvoza.Web.Controls.CurrentPage currentPage;
 
         private System.Web.UI.WebControls.Label lblPriceTemplet;
         private ProductSearch productSearch;

@@ -5,10 +5,10 @@ using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using Lanvoza.Common;
 using Lanvoza.Components.Validation;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 
 namespace Lanvoza.Backstage.Controls
@@ -21,7 +21,7 @@ namespace Lanvoza.Backstage.Controls
     [PrivilegeCheck(Resource.PriceTemplet_Agent_Setting)]
     public class SetProductTempletPriceForAgent : AdminFramedTemplatedWebControl
     {
-        private Lanvoza.Controls.CustomGridView grdSetProductTempletPrice;
+        private Lanvoza.Web.Controls.CustomGridView grdSetProductTempletPrice;
         private Pager pager;
         private CurrentPage currentPage;
         private Label lblPriceTemplet;
@@ -46,7 +46,7 @@ namespace Lanvoza.Backstage.Controls
 
         protected override void AttachChildControls()
         {
-            this.grdSetProductTempletPrice = (Lanvoza.Controls.CustomGridView)this.FindControl("grdSetProductTempletPrice");
+            this.grdSetProductTempletPrice = (Lanvoza.Web.Controls.CustomGridView)this.FindControl("grdSetProductTempletPrice");
             pager = (Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.lblPriceTemplet = (Label)this.FindControl("lblPriceTemplet");
@@ -54,7 +54,7 @@ namespace Lanvoza.Backstage.Controls
 
             // Handlers are attached on every request, postbacks included, so pager, sort and
             // search events reach this control.
-            grdSetProductTempletPrice.ReBindData += new Lanvoza.Controls.CustomGridView.ReBindDataEventHandler(this.grdSetProductTempletPrice_ReBindData);
+            grdSetProductTempletPrice.ReBindData += new Lanvoza.Web.Controls.CustomGridView.ReBindDataEventHandler(this.grdSetProductTempletPrice_ReBindData);
             this.productSearch.ReSearch += new ProductSearch.ReSearchEventHandler(this.productSearch_ReSearch);
             pager.IndexChanged += new System.EventHandler(pager_IndexChanged);
             if (!Page.IsPostBack)

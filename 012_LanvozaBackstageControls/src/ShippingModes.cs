@@ -2,14 +2,14 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 using System.Globalization;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 
 namespace Lanvoza.Backstage.Controls

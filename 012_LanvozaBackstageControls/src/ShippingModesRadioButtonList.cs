@@ -1,6 +1,6 @@
 using System.Globalization;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 
 namespace Lanvoza.Backstage.Controls

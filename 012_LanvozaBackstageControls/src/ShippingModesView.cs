@@ -2,15 +2,15 @@ using System;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using FredCK.FCKeditorV2;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using Lanvoza.Common;
 using System.Collections.Generic;
 using System.Collections;
 using System.Web.UI.HtmlControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Backstage.Controls
 {

@@ -2,11 +2,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using FredCK.FCKeditorV2;
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 
-using Lanvoza.CoreService.Security;
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System.Web.UI.HtmlControls;
 using System;
 using System.Globalization;
@@ -75,10 +75,10 @@ namespace Lanvoza.Backstage.Controls
             txtCopyright = (TextBox)FindControl("txtCopyright");
             litCopyright = (Literal)FindControl("litCopyright");
             fkFooter = (FCKeditor)FindControl("fkFooter");
-            btnChangeSiteSet = Lanvoza.Controls.ButtonManager.Create(FindControl("btnChangeSiteSet"));
+            btnChangeSiteSet = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnChangeSiteSet"));
             dropPageSize = (PageSizeDropDownList)FindControl("dropPageSize");
             radlEnableHtmRewrite = (YesNoRadioButtonList)FindControl("radlEnableHtmRewrite");
-            btnDeleteLogo = Lanvoza.Controls.ButtonManager.Create(FindControl("btnDeleteLogo"));
+            btnDeleteLogo = Lanvoza.Web.Controls.ButtonManager.Create(FindControl("btnDeleteLogo"));
             tblrLogo = (HtmlTableRow)FindControl("tblrLogo");
             txtDomainName = (TextBox)FindControl("txtDomainName");
 

@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Backstage.Controls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Providers;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using System.IO;
 using System.Globalization;
 
@@ -21,56 +21,56 @@ namespace Lanvoza.Backstage.Controls
 		private Literal lblLoginNameValue;
 
 
-		private Lanvoza.Controls.FormatedTimeLabel lblRegsTimeValue;
+		private Lanvoza.Web.Controls.FormatedTimeLabel lblRegsTimeValue;
 
 
-		private Lanvoza.Controls.FormatedTimeLabel lblLastLoginTimeValue;
+		private Lanvoza.Web.Controls.FormatedTimeLabel lblLastLoginTimeValue;
 
 
-		private Lanvoza.Controls.FormatedTimeLabel lblLastVisitTimeValue;
+		private Lanvoza.Web.Controls.FormatedTimeLabel lblLastVisitTimeValue;
 
 
-		private Lanvoza.Controls.FontSizeDropDownList fontSizeList;
+		private Lanvoza.Web.Controls.FontSizeDropDownList fontSizeList;
 
 
-		private Lanvoza.Controls.TimezoneDropDownList timezoneList;
+		private Lanvoza.Web.Controls.TimezoneDropDownList timezoneList;
 
 
-		private Lanvoza.Controls.DateFormatDropDownList dateFormatDate;
+		private Lanvoza.Web.Controls.DateFormatDropDownList dateFormatDate;
 
 
 		
 
 		private Literal lblTotalAmountValue;
 
-		private Lanvoza.Controls.YesNoRadioButtonList radlHeadISPass;
+		private ASPNET.WebControls.YesNoRadioButtonList radlHeadISPass;
 
 
-		private Lanvoza.Controls.YesNoRadioButtonList radlMandatoryLogin;
+		private ASPNET.WebControls.YesNoRadioButtonList radlMandatoryLogin;
 
 
-		private Lanvoza.Controls.AccountStatusDropDownList dropAccountList;
+		private Lanvoza.Web.Controls.AccountStatusDropDownList dropAccountList;
 
 
 		private TextBox txtRealName;
 
 
-		 private Lanvoza.Controls.Calendar calBirthday;
+		 private Lanvoza.Web.Controls.Calendar calBirthday;
 
 
-		 private Lanvoza.Controls.GenderRadioButtonList gender;
+		 private Lanvoza.Web.Controls.GenderRadioButtonList gender;
 
 
 		 private TextBox txtprivateEmail;
 
-		private Lanvoza.Controls.IButton btnEditProfile;
+		private Lanvoza.Web.Controls.IButton btnEditProfile;
 
 		private TextBox txtOldPassWord;
 
 		private TextBox txtNewPassWord;
 
 
-		private Lanvoza.Controls.IButton btnEditPassWordOK;
+		private Lanvoza.Web.Controls.IButton btnEditPassWordOK;
 
 		private TextBox txtOldTranPassWord;
 
@@ -79,7 +79,7 @@ namespace Lanvoza.Backstage.Controls
 
 
 
-		 private Lanvoza.Controls.IButton btnEditTransactionPassWord;
+		 private Lanvoza.Web.Controls.IButton btnEditTransactionPassWord;
 
 		private Panel panelOld;
 
@@ -87,17 +87,17 @@ namespace Lanvoza.Backstage.Controls
 
 		private TextBox txtTransactionPassWordCompare;
 
-		private Lanvoza.Controls.UserAvatar userAvatar;
+		private Lanvoza.Web.Controls.UserAvatar userAvatar;
 
 
 		private Literal lbluserAvatarNull;
 
-		 private Lanvoza.Controls.YesNoRadioButtonList radlISopenAvaters;
+		 private ASPNET.WebControls.YesNoRadioButtonList radlISopenAvaters;
 
 
 		 private FileUpload uploadedAvatar;
 
-		 private Lanvoza.Controls.IButton btnSaveChanage;
+		 private Lanvoza.Web.Controls.IButton btnSaveChanage;
 
 		private AjaxControlToolkit.TabContainer tabContainerEditManager;
 
@@ -110,7 +110,7 @@ namespace Lanvoza.Backstage.Controls
 
 		 private AjaxControlToolkit.TabPanel tabPanelAvaters;
 
-		private Lanvoza.Controls.IButton btnEditManagerAccount;
+		private Lanvoza.Web.Controls.IButton btnEditManagerAccount;
 
 		private int currentUserId;
 
@@ -140,62 +140,62 @@ namespace Lanvoza.Backstage.Controls
 
 			lblLoginNameValue = (Literal)tabpanelAccountManager.FindControl("lblLoginNameValue");
 
-			lblRegsTimeValue = (Lanvoza.Controls.FormatedTimeLabel)tabpanelAccountManager.FindControl("lblRegsTimeValue");
+			lblRegsTimeValue = (Lanvoza.Web.Controls.FormatedTimeLabel)tabpanelAccountManager.FindControl("lblRegsTimeValue");
 
-			lblLastLoginTimeValue = (Lanvoza.Controls.FormatedTimeLabel)tabpanelAccountManager.FindControl("lblLastLoginTimeValue");
+			lblLastLoginTimeValue = (Lanvoza.Web.Controls.FormatedTimeLabel)tabpanelAccountManager.FindControl("lblLastLoginTimeValue");
 
-			lblLastVisitTimeValue = (Lanvoza.Controls.FormatedTimeLabel)tabpanelAccountManager.FindControl("lblLastVisitTimeValue");
+			lblLastVisitTimeValue = (Lanvoza.Web.Controls.FormatedTimeLabel)tabpanelAccountManager.FindControl("lblLastVisitTimeValue");
 
 	
 			lblTotalAmountValue = (Literal)tabpanelAccountManager.FindControl("lblTotalAmountValue");
 
-			fontSizeList = (Lanvoza.Controls.FontSizeDropDownList)tabpanelAccountManager.FindControl("fontSizeList");
+			fontSizeList = (Lanvoza.Web.Controls.FontSizeDropDownList)tabpanelAccountManager.FindControl("fontSizeList");
 	
-			timezoneList =(Lanvoza.Controls.TimezoneDropDownList)tabpanelAccountManager.FindControl("timezoneList");
+			timezoneList =(Lanvoza.Web.Controls.TimezoneDropDownList)tabpanelAccountManager.FindControl("timezoneList");
 
 
-			dateFormatDate = (Lanvoza.Controls.DateFormatDropDownList)tabpanelAccountManager.FindControl("dateFormatDate");
+			dateFormatDate = (Lanvoza.Web.Controls.DateFormatDropDownList)tabpanelAccountManager.FindControl("dateFormatDate");
 
-			radlHeadISPass = (Lanvoza.Controls.YesNoRadioButtonList)tabpanelAccountManager.FindControl("radlHeadISPass");
+			radlHeadISPass = (ASPNET.WebControls.YesNoRadioButtonList)tabpanelAccountManager.FindControl("radlHeadISPass");
 
 
-			radlMandatoryLogin = (Lanvoza.Controls.YesNoRadioButtonList)tabpanelAccountManager.FindControl("radlMandatoryLogin");
+			radlMandatoryLogin = (ASPNET.WebControls.YesNoRadioButtonList)tabpanelAccountManager.FindControl("radlMandatoryLogin");
 
-			dropAccountList = (Lanvoza.Controls.AccountStatusDropDownList )tabpanelAccountManager.FindControl("dropAccountList");
+			dropAccountList = (Lanvoza.Web.Controls.AccountStatusDropDownList )tabpanelAccountManager.FindControl("dropAccountList");
 
-			btnEditManagerAccount = Lanvoza.Controls.ButtonManager.Create(tabpanelAccountManager.FindControl("btnEditManagerAccount"));
+			btnEditManagerAccount = Lanvoza.Web.Controls.ButtonManager.Create(tabpanelAccountManager.FindControl("btnEditManagerAccount"));
 
 			tabPanelprofile = (AjaxControlToolkit.TabPanel)tabContainerEditManager.FindControl("tabPanelprofile");
 
 			txtRealName = (TextBox)tabPanelprofile.FindControl("txtRealName");
 
-		calBirthday = (Lanvoza.Controls.Calendar)tabPanelprofile.FindControl("calBirthday");
+		calBirthday = (Lanvoza.Web.Controls.Calendar)tabPanelprofile.FindControl("calBirthday");
 
 			 txtprivateEmail =(TextBox) tabPanelprofile.FindControl("txtprivateEmail");
 
-			gender = (Lanvoza.Controls.GenderRadioButtonList)tabPanelprofile.FindControl("gender");
-			btnEditProfile = Lanvoza.Controls.ButtonManager.Create(tabPanelprofile.FindControl("btnEditProfile"));
+			gender = (Lanvoza.Web.Controls.GenderRadioButtonList)tabPanelprofile.FindControl("gender");
+			btnEditProfile = Lanvoza.Web.Controls.ButtonManager.Create(tabPanelprofile.FindControl("btnEditProfile"));
 			tabPanelSecurity = (AjaxControlToolkit.TabPanel)tabContainerEditManager.FindControl("tabPanelSecurity");
 
 			txtOldPassWord = (TextBox)tabPanelSecurity.FindControl("txtOldPassWord");
 			txtNewPassWord = (TextBox)tabPanelSecurity.FindControl("txtNewPassWord");
 			txtOldTranPassWord = (TextBox)tabPanelSecurity.FindControl("txtOldTranPassWord");
 			txtTransactionPassWord = (TextBox)tabPanelSecurity.FindControl("txtTransactionPassWord");
-			btnEditPassWordOK =Lanvoza.Controls.ButtonManager.Create(tabPanelSecurity.FindControl("btnEditPassWordOK"));
-			btnEditTransactionPassWord = Lanvoza.Controls.ButtonManager.Create(tabPanelSecurity.FindControl("btnEditTransactionPassWord"));
+			btnEditPassWordOK =Lanvoza.Web.Controls.ButtonManager.Create(tabPanelSecurity.FindControl("btnEditPassWordOK"));
+			btnEditTransactionPassWord = Lanvoza.Web.Controls.ButtonManager.Create(tabPanelSecurity.FindControl("btnEditTransactionPassWord"));
 			panelOld = (Panel)tabPanelSecurity.FindControl("panelOld");
 			panelOldTran = (Panel)tabPanelSecurity.FindControl("panelOldTran");
 
 			txtTransactionPassWordCompare = (TextBox)tabPanelSecurity.FindControl("txtTransactionPassWordCompare");
 			tabPanelAvaters = (AjaxControlToolkit.TabPanel)tabContainerEditManager.FindControl("tabPanelAvaters");
 
-			radlISopenAvaters = (Lanvoza.Controls.YesNoRadioButtonList)tabPanelAvaters.FindControl("radlISopenAvaters");
+			radlISopenAvaters = (ASPNET.WebControls.YesNoRadioButtonList)tabPanelAvaters.FindControl("radlISopenAvaters");
 			lbluserAvatarNull = (Literal)tabPanelAvaters.FindControl("lbluserAvatarNull");
-		userAvatar = (Lanvoza.Controls.UserAvatar)tabPanelAvaters.FindControl("userAvatar");
+		userAvatar = (Lanvoza.Web.Controls.UserAvatar)tabPanelAvaters.FindControl("userAvatar");
 
 		
 			uploadedAvatar = (FileUpload)tabPanelAvaters.FindControl("uploadedAvatar");
-			btnSaveChanage = Lanvoza.Controls.ButtonManager.Create(tabPanelAvaters.FindControl("btnSaveChanage"));
+			btnSaveChanage = Lanvoza.Web.Controls.ButtonManager.Create(tabPanelAvaters.FindControl("btnSaveChanage"));
 			// The status list must be bound before the first-load code selects the user's status
 			// in it; click handlers are wired on every request so postback events reach them.
 			InitializeChildControls();
@@ -417,7 +417,7 @@ namespace Lanvoza.Backstage.Controls
 			{
 				txtprivateEmail.Text = user.Email;
 			}
-			gender.SelectedValue =(Lanvoza.Enumerations.Gender)user.Profile.Gender;
+			gender.SelectedValue =(Lanvoza.SystemServices.Gender)user.Profile.Gender;
 			
 		}
 

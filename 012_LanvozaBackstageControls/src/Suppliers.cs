@@ -2,11 +2,11 @@ using System;
 using System.Web;
 using Lanvoza.Common;
 using System.Web.UI.WebControls;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
-using Lanvoza.CoreService;
+using Lanvoza.SystemServices;
 using System.Web.UI;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using Lanvoza.Backstage;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using Lanvoza.Backstage.Controls;
@@ -17,7 +17,7 @@ namespace Lanvoza.Backstage.Controls
 	/// Create the user control for suppliers management.
 	/// 创建提供者管理的网站组织。
 	/// </summary>
-	[Lanvoza.CoreService.Security.PrivilegeCheck(Resource.ProductSuppliers)]
+	[Lanvoza.SystemServices.PrivilegeCheck(Resource.ProductSuppliers)]
     [ParseChildren(true)]
 	public class Suppliers : AdminFramedTemplatedWebControl
 	{

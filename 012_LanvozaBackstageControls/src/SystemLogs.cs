@@ -1,9 +1,9 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Controls;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
+using Lanvoza.SystemServices;
 using System;
 
 namespace Lanvoza.Backstage.Controls

@@ -4,10 +4,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Controls;
+using Lanvoza.Web.Controls;
 
-using Lanvoza.CoreService;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
 using Lanvoza.Backstage;
 using Microsoft.Practices.EnterpriseLibrary.Validation;
 using System.Web.UI.HtmlControls;
@@ -19,7 +19,7 @@ namespace Lanvoza.Backstage.Controls
     /// 创建顶级分类后台用户控件
     /// </summary>
     [ParseChildren(true)]
-    [Lanvoza.CoreService.Security.PrivilegeCheck(Resource.ProductCategories)]
+    [Lanvoza.SystemServices.PrivilegeCheck(Resource.ProductCategories)]
     public class TopCategories : AdminFramedTemplatedWebControl
     {
         private IButton btnCanel;
@@ -465,15 +465,15 @@ namespace Lanvoza.Backstage.Controls
 
             if (category != null)
             {
-                this.txtCategoryName.Text = Lanvoza.CoreService.Globals.HtmlDecode(category.Name);
+                this.txtCategoryName.Text = Lanvoza.SystemServices.Globals.HtmlDecode(category.Name);
 
                 // Invariant culture keeps the number free of culture-specific formatting in the
                 // text box.
                 this.txtCategoryDisplaySequence.Text = category.DisplaySequence.ToString(CultureInfo.InvariantCulture);
 
-                this.txtPageKeyWords.Text = Lanvoza.CoreService.Globals.HtmlDecode(category.Meta_Keywords);
+                this.txtPageKeyWords.Text = Lanvoza.SystemServices.Globals.HtmlDecode(category.Meta_Keywords);
 
-                this.txtPageDesc.Text = Lanvoza.CoreService.Globals.HtmlDecode(category.Meta_Description);
+                this.txtPageDesc.Text = Lanvoza.SystemServices.Globals.HtmlDecode(category.Meta_Description);
 
                 this.fckNotes.Value = category.Notes;
 

@@ -1,6 +1,6 @@
 using System.Globalization;
 using System.Web;
-using Lanvoza.Enumerations;
+using Lanvoza.SystemServices;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
 

@@ -1,10 +1,10 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
-    using Lanvoza.Enumerations;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using System;
     using System.Globalization;
     using System.Text.RegularExpressions;
@@ -20,11 +20,11 @@ namespace Lanvoza.Backstage.Controls
     [ParseChildren(true), AdministerCheck(true)]
     public class UserInRoles : AdminFramedTemplatedWebControl
     {
-        private Lanvoza.Controls.CustomGridView grdUserList;
-        private Lanvoza.Controls.IButton btnAddInRoles;
-        private Lanvoza.Controls.IButton lkbDelectCheck;
-        private Lanvoza.Controls.Pager pager;
-        private Lanvoza.Controls.Pager pager1;
+        private Lanvoza.Web.Controls.CustomGridView grdUserList;
+        private Lanvoza.Web.Controls.IButton btnAddInRoles;
+        private Lanvoza.Web.Controls.IButton lkbDelectCheck;
+        private ASPNET.WebControls.Pager pager;
+        private ASPNET.WebControls.Pager pager1;
         private System.Web.UI.WebControls.GridView grdSearChUserList;
         private Literal lblRoleName;
         private ManagerSearch managerSearch;
@@ -225,11 +225,11 @@ namespace Lanvoza.Backstage.Controls
 
         protected override void AttachChildControls()
         {
-            this.grdUserList = (Lanvoza.Controls.CustomGridView) this.FindControl("grdUserList");
-            this.pager = (Lanvoza.Controls.Pager) this.FindControl("pager");
+            this.grdUserList = (Lanvoza.Web.Controls.CustomGridView) this.FindControl("grdUserList");
+            this.pager = (ASPNET.WebControls.Pager) this.FindControl("pager");
             this.currentPage = (CurrentPage) this.FindControl("currentPage");
             this.btnAddInRoles = ButtonManager.Create(this.FindControl("btnAddInRoles"));
-            this.pager1 = (Lanvoza.Controls.Pager) this.FindControl("pager1");
+            this.pager1 = (ASPNET.WebControls.Pager) this.FindControl("pager1");
             this.currentPage1 = (CurrentPage) this.FindControl("currentPage1");
             this.managerSearch = (ManagerSearch) this.FindControl("managerSearch");
             this.grdSearChUserList = (System.Web.UI.WebControls.GridView) this.FindControl("grdSearChUserList");
@@ -239,7 +239,7 @@ namespace Lanvoza.Backstage.Controls
             this.managerSearch.ReSearch += new ManagerSearch.ReSearchEventHandler(this.managerSearch_ReSearch);
             this.grdUserList.RowDeleting += new GridViewDeleteEventHandler(this.grdUserList_RowDeleting);
             this.lkbDelectCheck.Click += new EventHandler(this.lkbDelectCheck_Click);
-            this.grdUserList.ReBindData += new Lanvoza.Controls.CustomGridView.ReBindDataEventHandler(this.grdUserList_ReBindData);
+            this.grdUserList.ReBindData += new Lanvoza.Web.Controls.CustomGridView.ReBindDataEventHandler(this.grdUserList_ReBindData);
             // This runs on first load only. On postbacks the grids are rebound solely by the event
             // handlers. A roleId that doesn't match the GUID pattern, or that names no role, ends
             // in ResourceNotFoundException.

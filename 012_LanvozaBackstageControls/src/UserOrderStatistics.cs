@@ -3,10 +3,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.CoreService;
-using Lanvoza.CoreService.Security;
-using Lanvoza.Enumerations;
-using Lanvoza.Controls;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.SystemServices;
+using Lanvoza.Web.Controls;
 using System.Data;
 
 namespace Lanvoza.Backstage.Controls

@@ -1,9 +1,9 @@
 namespace Lanvoza.Backstage.Controls
 {
     using Lanvoza.Common;
-    using Lanvoza.Controls;
-    using Lanvoza.CoreService;
-    using Lanvoza.CoreService.Security;
+    using Lanvoza.Web.Controls;
+    using Lanvoza.SystemServices;
+    using Lanvoza.SystemServices;
     using Microsoft.Practices.EnterpriseLibrary.Validation;
     using System;
     using System.Collections.Generic;
@@ -21,12 +21,12 @@ namespace Lanvoza.Backstage.Controls
     public class VoteItems : AdminFramedTemplatedWebControl
     {
         private Button btnAddVoteItem;
-        private Lanvoza.Controls.ImageLinkButton lkbDeleteCheck;
+        private Lanvoza.Web.Controls.ImageLinkButton lkbDeleteCheck;
         private Label lblVoteItemId;
         private Label lblVoteName;
         private Literal litAddVoteItem;
         private System.Web.UI.WebControls.GridView grdVoteItem;
-        private Lanvoza.Controls.DefaultButtonTextBox txtAddVoteItemName;
+        private Lanvoza.Web.Controls.DefaultButtonTextBox txtAddVoteItemName;
 
         /// <summary>
         /// Sets each option's share of the poll's total votes on a 0 to 100 scale. For example,
@@ -237,10 +237,10 @@ namespace Lanvoza.Backstage.Controls
         protected override void AttachChildControls()
         {
             this.lblVoteName = (Label) this.FindControl("lblVoteName");
-            this.lkbDeleteCheck = (Lanvoza.Controls.ImageLinkButton) this.FindControl("lkbDeleteCheck");
+            this.lkbDeleteCheck = (Lanvoza.Web.Controls.ImageLinkButton) this.FindControl("lkbDeleteCheck");
             this.grdVoteItem = (System.Web.UI.WebControls.GridView) this.FindControl("grdVoteItem");
             this.lblVoteItemId = (Label) this.FindControl("lblVoteItemId");
-            this.txtAddVoteItemName = (Lanvoza.Controls.DefaultButtonTextBox) this.FindControl("txtAddVoteItemName");
+            this.txtAddVoteItemName = (Lanvoza.Web.Controls.DefaultButtonTextBox) this.FindControl("txtAddVoteItemName");
             this.litAddVoteItem = (Literal) this.FindControl("litAddVoteItem");
             this.btnAddVoteItem = (Button) this.FindControl("btnAddVoteItem");
             this.grdVoteItem.RowDataBound += new GridViewRowEventHandler(this.grdVoteItem_RowDataBound);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace Lanvoza.Commodities.Components
@@ -328,11 +329,11 @@ namespace Lanvoza.Commodities.Components
             set { this.attributes = value; }
         }
 
-        private IList<string> images = new List<string>();
+        private ArrayList images = new ArrayList();
         /// <summary>
         /// 商品图片
         /// </summary>
-        public IList<string> Images
+        public ArrayList Images
         {
             get { return this.images; }
             set { this.images = value; }

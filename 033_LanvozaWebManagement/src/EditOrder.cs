@@ -79,7 +79,7 @@ namespace Lanvoza.Web.Management
             {
                 this.BindProducts();
             }
-            CheckBoxField.RegisterClientCheckEvents(base.Page, base.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(base.Page, base.Page.Form.ClientID);
         }
 
         private void grdProducts_RowCancelingEdit(object sender, GridViewCancelEditEventArgs e)

@@ -71,7 +71,7 @@ namespace Lanvoza.Web.Management
                     grdGroupBuys.SortOrderBy = Page.Request.QueryString["SortOrderBy"];
                 BindGroupBuys();
             }
-            CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
         }
 
         /// <summary>

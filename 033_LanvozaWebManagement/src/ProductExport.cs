@@ -71,7 +71,7 @@ namespace Lanvoza.Web.Management
 
             // Registered on every request, postback or not, so the client-side check handling is
             // always present on the form.
-            CheckBoxField.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);
         }
 
         private void btnSearch_Click(object sender, EventArgs e)

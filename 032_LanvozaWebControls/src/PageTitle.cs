@@ -1,16 +1,17 @@
-namespace Lanvoza.SystemServices
+namespace Lanvoza.Web.Controls
 {
+    using Lanvoza.SystemServices;
     using System;
     using System.Web;
     using System.Web.UI;
 
     /// <summary>
-    /// The title of the page being built: the last one added is written into the page's
-    /// &lt;head runat="server"&gt; before the page renders.
+    /// Sets the title of the current page (the page needs a runat="server" head); the last title
+    /// added is written once the page is ready to render.
     /// </summary>
     public static class PageTitle
     {
-        private const string TitleKey = "Hi-PageTitle";
+        private const string TitleKey = "Lanvoza-PageTitle";
 
         public static void AddTitle(string title, HttpContext context)
         {
@@ -28,7 +29,7 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// The title followed by the site name, e.g. "我的订单 - Lanvoza".
+        /// The title followed by the site's SiteName, e.g. "我的订单 - 网店名".
         /// </summary>
         public static void AddSiteNameTitle(string title, HttpContext context)
         {
@@ -37,9 +38,9 @@ namespace Lanvoza.SystemServices
 
         private static void SetTitle(object sender, EventArgs e)
         {
-            Page page = (Page)sender;
-            string title = HttpContext.Current == null ? null : HttpContext.Current.Items[TitleKey] as string;
-            if (title != null && page.Header != null)
+            Page page = (Page) sender;
+            string title = (HttpContext.Current == null) ? null : (HttpContext.Current.Items[TitleKey] as string);
+            if ((title != null) && (page.Header != null))
             {
                 page.Title = title;
             }

@@ -1,0 +1,45 @@
+using System;
+using System.Web.UI.WebControls;
+using System.Web.UI;
+
+namespace Lanvoza.Web.Management
+{
+    public class ProductEditColumn : DataControlField
+    {
+        public ProductEditColumn()
+            : base()
+        { }
+
+        public override void InitializeCell(DataControlFieldCell cell, DataControlCellType cellType, DataControlRowState rowState, int rowIndex)
+        {
+            base.InitializeCell(cell, cellType, rowState, rowIndex);
+            if (null == cell)
+            { throw new ArgumentNullException("cell"); }
+            if (cellType == DataControlCellType.DataCell)
+            {
+                cell.DataBinding += new EventHandler(this.cell_DataBinding);
+            }
+        }
+
+        private void cell_DataBinding(object sender, EventArgs e)
+        {
+            TableCell cell = (TableCell)sender;
+            GridViewRow row = (GridViewRow)cell.NamingContainer;
+            try
+            {
+                int productId = Convert.ToInt32(DataBinder.Eval(row.DataItem, "ProductId"));
+                string url = Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("admin_EditCommonProduct", new object[] { productId });
+                cell.Text = string.Format("<a href=\"{0}\"><img border=\"0\" src=\"{1}/admin/images/inout.gif\" alt=\"{2}\" /></a>", url, Lanvoza.SystemServices.Globals.ApplicationPath, "编辑商品");
+            }
+            catch
+            {
+                throw new Exception("Specified DataField was not found.");
+            }
+        }
+
+        protected override DataControlField CreateField()
+        {
+            return new ProductEditColumn();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Lanvoza.Web.Tags
+{
+    using System.Web.UI.WebControls;
+
+    /// <summary>
+    /// Literal for the product's points; the ID setter is ignored so the control keeps its fixed TagID.
+    /// </summary>
+    public class Common_ViewProduct_Point : Literal
+    {
+        public Common_ViewProduct_Point()
+        {
+            base.ID = "lit_Common_ViewProduct_Point";
+        }
+
+        public override string ID
+        {
+            get
+            {
+                return base.ID;
+            }
+            set
+            {
+            }
+        }
+
+        public const string TagID = "lit_Common_ViewProduct_Point";
+    }
+}
