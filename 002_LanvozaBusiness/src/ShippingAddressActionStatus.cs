@@ -4,6 +4,8 @@ namespace Lanvoza.Business
 	{
 		Success = 0,
 		DuplicateRegion = 1,
-		UnknowError = 99
+		UnknowError = 99,
+		DuplicateName = DuplicateRegion,
+		UnknownError = UnknowError
 	}
 }

@@ -16,6 +16,7 @@ namespace Lanvoza.Common
         /// 等级下还有代理商，不能删除（同 DeleteDenied）
         /// </summary>
         AgentialRankGreaterZero = DeleteDenied,
-        UnknowError = 99
+        UnknowError = 99,
+        DeniedForReferenced = DeleteDenied
     }
 }

@@ -9,6 +9,7 @@ namespace Lanvoza.Common
         UpdateError = 1,
 
         UnknowError = 99,
-        
+        CategoryEmpty = UpdateError,
+        UnknownError = UnknowError
     }
 }

@@ -10,6 +10,19 @@ namespace Lanvoza.Common
         /// <summary>
         /// 按父分类查子分类（同 ParentId）
         /// </summary>
-        SubCategory = ParentId
+        SubCategory = ParentId,
+        /// <summary>
+        /// 查询某分类的子分类（同 ParentId）
+        /// </summary>
+        SubCategories = ParentId,
+        UserCategory = ParentId,
+        /// <summary>
+        /// 按分类编号查询（同 CategoryId）
+        /// </summary>
+        Default = CategoryId,
+        /// <summary>
+        /// 查询子分类（同 ParentId）
+        /// </summary>
+        Child = ParentId
     }
 }

@@ -15,6 +15,13 @@ namespace Lanvoza.Common
         /// <summary>
         /// 只显示已回复的（同 Replyed）
         /// </summary>
-        OnlyReplyed = Replyed
+        OnlyReplyed = Replyed,
+        /// <summary>
+        /// 商品页的全部咨询（同 All）；会员中心的已回复、待回复咨询（同 Replyed、NoReply）
+        /// </summary>
+        Consultation = All,
+        productConsultation = All,
+        UserToFacade = Replyed,
+        FacadeToUser = NoReply
     }
 }

@@ -15,6 +15,15 @@ namespace Lanvoza.Common
         /// <summary>
         /// 查询时不按此项筛选（同 NotSet）
         /// </summary>
-        All = NotSet
+        All = NotSet,
+        /// <summary>
+        /// 推荐会员的提成（同 ReferralDeduct）；分销商的提成（同 AgentDeduct）
+        /// </summary>
+        Deducted = ReferralDeduct,
+        User = AgentDeduct,
+        /// <summary>
+        /// 代理商提成（同 AgentDeduct）
+        /// </summary>
+        Dividend = AgentDeduct
     }
 }

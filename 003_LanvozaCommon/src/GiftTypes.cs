@@ -15,5 +15,21 @@ namespace Lanvoza.Common
         Download = 6,
         Subscribe = 7,
         OnlineService = 8,
+        /// <summary>
+        /// 卡号礼品（同 Digit）
+        /// </summary>
+        Digital = Digit,
+        /// <summary>
+        /// 卡号礼品（同 Digit）
+        /// </summary>
+        DigitalGift = Digit,
+        /// <summary>
+        /// 充值卡礼品（同 Digit）
+        /// </summary>
+        RechargeableCard = Digit,
+        /// <summary>
+        /// 充值卡礼品（同 Digit）
+        /// </summary>
+        RechargeablePhoneCard = Digit
     }
 }

@@ -12,6 +12,11 @@ namespace Lanvoza.Common
         /// 团购失败（同 Failure）
         /// </summary>
         Fail = Failure,
-        Failed = Failure
+        Failed = Failure,
+        /// <summary>
+        /// 团购进行中（同 Start）；团购成功（同 Success）
+        /// </summary>
+        UnderWay = Start,
+        OK = Success
     }
 }

@@ -21,5 +21,13 @@ namespace Lanvoza.Common
         CantDeleteDefault = IsDefault,
         NotDeleteNotEmptyRank = DeleteDenied,
         NotDeleteDefaultRank = IsDefault,
+        /// <summary>
+        /// 等级下还有会员，不能删除（同 DeleteDenied）
+        /// </summary>
+        MembersExist = DeleteDenied,
+        CannotDeleteIsDefault = IsDefault,
+        DefaultMemberRankCannotDelete = IsDefault,
+        Used = DeleteDenied,
+        MemberRankUsed = DeleteDenied
     }
 }

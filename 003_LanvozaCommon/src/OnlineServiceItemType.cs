@@ -7,6 +7,11 @@ namespace Lanvoza.Common
     {
         QQ = 1,
         MSN,
-        WangWang
+        WangWang,
+        /// <summary>
+        /// 阿里旺旺（同 WangWang）；MSN（同 MSN）
+        /// </summary>
+        Taobao = WangWang,
+        Msn = MSN
     }
 }

@@ -14,6 +14,7 @@ namespace Lanvoza.Common
         private bool isUserInputRequired;
         private bool allowInputNothing;
         private string userInputTitle;
+        private string userInputContent;
         private decimal? appendMoney;
         private int? calculateMode;
         private string remark;
@@ -61,6 +62,16 @@ namespace Lanvoza.Common
         {
             get { return this.userInputTitle; }
             set { this.userInputTitle = value; }
+        }
+
+        /// <summary>
+        /// What the buyer typed for this choice when ordering (not stored with the item itself; it goes
+        /// into the order option's CustomerDescription).
+        /// </summary>
+        public string UserInputContent
+        {
+            get { return this.userInputContent; }
+            set { this.userInputContent = value; }
         }
 
         public decimal? AppendMoney

@@ -19,6 +19,27 @@ namespace Lanvoza.Common
         /// <summary>
         /// 查询时不按此项筛选（同 NotSet）
         /// </summary>
-        All = NotSet
+        All = NotSet,
+        /// <summary>
+        /// 普通订单（同 Common）
+        /// </summary>
+        General = Common,
+        /// <summary>
+        /// 充值卡订单（同 Card）
+        /// </summary>
+        ChargeOrder = Card,
+        /// <summary>
+        /// 需要配送的订单（同 Common）
+        /// </summary>
+        Start = Common,
+        OnStore = Common,
+        Recharge = Common,
+        GroupBuy = Common,
+        /// <summary>
+        /// 卡订单，付款后即发货并确认收货（同 Card）
+        /// </summary>
+        ElectronicCard = Card,
+        Group = Card,
+        PointOrder = Card
     }
 }

@@ -13,6 +13,7 @@ namespace Lanvoza.Common
         /// </summary>
         PaymentQuantityLimit = OutofNumber,
         UnknowError = 0x63,
-        OtherError = UnknowError
+        OtherError = UnknowError,
+        UnknownError = UnknowError
     }
 }

@@ -21,6 +21,18 @@ namespace Lanvoza.Common
         StartTimeRequired = 13,
         InvalidTime = 14,
         OriginalPriceRequired = 15,
-        UnknowError = 99
+        UnknowError = 99,
+        NameEmpty = ProductNameRequired,
+        NullProductName = ProductNameRequired,
+        PriceRequired = SalePriceRequired,
+        NullProductPrice = SalePriceRequired,
+        GroupBuyingProduct = GroupBuying,
+        PanicBuyingProduct = PanicBuying,
+        ProductGroupQuantityNull = QuantityRequired,
+        ProductGroupQuantityLessThan = InvalidQuantity,
+        ProductGroupQuantityMoreThanStock = InvalidStock,
+        ProductGroupStartTimeNull = StartTimeRequired,
+        ProductGroupClosingTimeNull = ClosingTimeRequired,
+        ProductGroupClosingTimeCannotEarlyThanStartTime = InvalidTime
     }
 }

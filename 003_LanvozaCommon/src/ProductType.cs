@@ -23,6 +23,33 @@ namespace Lanvoza.Common
         /// 不按类型筛选（同 NotSet）
         /// </summary>
         None = NotSet,
-
+        /// <summary>
+        /// 未设置（同 NotSet）
+        /// </summary>
+        Hidden = NotSet,
+        /// <summary>
+        /// 需要配送的实物商品（同 Common）
+        /// </summary>
+        ProductInShop = Common,
+        /// <summary>
+        /// 虚拟商品（卡），库存由卡号决定（同 RechargeableCard）
+        /// </summary>
+        Virtual = RechargeableCard,
+        /// <summary>
+        /// 虚拟商品（卡）（同 RechargeableCard）
+        /// </summary>
+        VirtualProduct = RechargeableCard,
+        /// <summary>
+        /// 卡号商品（同 RechargeableCard）
+        /// </summary>
+        DigitalCard = RechargeableCard,
+        /// <summary>
+        /// 卡号商品（同 RechargeableCard）
+        /// </summary>
+        CartoLinkProduct = RechargeableCard,
+        /// <summary>
+        /// 普通商品（同 Common）
+        /// </summary>
+        Imalevel = Common
     }
 }

@@ -14,6 +14,10 @@ namespace Lanvoza.Common
         /// <summary>
         /// 不参与活动的商品（同 Out）
         /// </summary>
-        DisInclude = Out
+        DisInclude = Out,
+        /// <summary>
+        /// 参与促销的商品（同 In）
+        /// </summary>
+        AllProducts = In
     }
 }

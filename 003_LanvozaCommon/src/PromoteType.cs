@@ -34,6 +34,14 @@ namespace Lanvoza.Common
         /// <summary>
         /// 查询时不按此项筛选（同 NotSet）
         /// </summary>
-        All = NotSet
+        All = NotSet,
+        /// <summary>
+        /// 满就送商品（同 Give）
+        /// </summary>
+        BuyGiveProduct = Give,
+        /// <summary>
+        /// 买就送（同 Give）
+        /// </summary>
+        BuyOneSendSomething = Give
     }
 }

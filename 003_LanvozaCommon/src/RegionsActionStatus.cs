@@ -9,6 +9,7 @@ namespace Lanvoza.Common
         DuplicateRegionName,
         DeleteForbid,
         UnknowError = 99,
-        OtherError = UnknowError
+        OtherError = UnknowError,
+        UnDelete = DeleteForbid
     }
 }

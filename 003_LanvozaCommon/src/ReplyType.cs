@@ -6,6 +6,15 @@ namespace Lanvoza.Common
     public enum ReplyType
     {
         Reply = 1,
-        Complain
+        Complain,
+        /// <summary>
+        /// 会员回复（同 Reply）；举报评论（同 Complain）
+        /// </summary>
+        Member = Reply,
+        Marchant = Complain,
+        /// <summary>
+        /// 商家回复（同 Reply）
+        /// </summary>
+        StoreReply = Reply
     }
 }

@@ -16,6 +16,17 @@ namespace Lanvoza.Common
         OnlyReviews = Appraise,
         OnlyReplys = Discuss,
         OnlyAuctionReviews = Recommend,
-        OnlyAuctionReplys = Ask
+        OnlyAuctionReplys = Ask,
+        /// <summary>
+        /// 商品页的全部评论（同 All）
+        /// </summary>
+        PtReviews = All,
+        PublicPraise = All,
+        /// <summary>
+        /// 评价、讨论、推荐（同 Appraise、Discuss、Recommend）
+        /// </summary>
+        EvaluationIndentReview = Appraise,
+        Discern = Discuss,
+        PtProductVouchReview = Recommend
     }
 }

@@ -12,6 +12,26 @@ namespace Lanvoza.Common
         /// 订单数（同 SaleCounts）、利润总额（同 Profits）
         /// </summary>
         Orders = SaleCounts,
-        ProfitTotal = Profits
+        ProfitTotal = Profits,
+        /// <summary>
+        /// 销售数量（同 SaleCounts）
+        /// </summary>
+        SaleQuantity = SaleCounts,
+        /// <summary>
+        /// 销售数量（同 SaleCounts）
+        /// </summary>
+        Quantity = SaleCounts,
+        /// <summary>
+        /// 销售数量（同 SaleCounts）
+        /// </summary>
+        Counts = SaleCounts,
+        /// <summary>
+        /// 销售金额（同 SaleTotal）
+        /// </summary>
+        Amount = SaleTotal,
+        /// <summary>
+        /// 销售金额（同 SaleTotal）
+        /// </summary>
+        Totals = SaleTotal
     }
 }

@@ -6,6 +6,10 @@ namespace Lanvoza.Common
     public enum SelectModeTypes
     {
         DropDownList = 1,
-        SingleButton
+        SingleButton,
+        /// <summary>
+        /// 单选按钮（同 SingleButton）
+        /// </summary>
+        ListboxList = SingleButton
     }
 }

@@ -31,6 +31,18 @@ namespace Lanvoza.Common
         /// <summary>
         /// 查询时不按此项筛选（同 NotSet）
         /// </summary>
-        All = NotSet
+        All = NotSet,
+        /// <summary>
+        /// 在线充值（同 SelfhelpInpour）
+        /// </summary>
+        InPour = SelfhelpInpour,
+        /// <summary>
+        /// 未设置（同 NotSet）
+        /// </summary>
+        None = NotSet,
+        /// <summary>
+        /// 后台加款（同 BackgroundAddmoney）
+        /// </summary>
+        Recharge = BackgroundAddmoney
     }
 }

@@ -12,6 +12,7 @@ namespace Lanvoza.Common
         private long voteItemId;
         private string voteItemName;
         private int itemCount;
+        private decimal percentage;
 
         public long VoteId
         {
@@ -38,6 +39,15 @@ namespace Lanvoza.Common
         {
             get { return this.itemCount; }
             set { this.itemCount = value; }
+        }
+
+        /// <summary>
+        /// The item's share of all votes in percent; not stored, the page showing the vote works it out.
+        /// </summary>
+        public decimal Percentage
+        {
+            get { return this.percentage; }
+            set { this.percentage = value; }
         }
     }
 }

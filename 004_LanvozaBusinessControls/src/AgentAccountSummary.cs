@@ -1,4 +1,5 @@
 #region
+using Lanvoza.Web.Controls;
 using Lanvoza.SystemServices;
 using System;
 using System.Web;

@@ -37,6 +37,19 @@ namespace Lanvoza.Business.Controls
         }
         #endregion
 
+        protected override void AttachChildControls()
+        {
+            this.userControl = (AgentAddUserControl)this.FindControl("userControl");
+            this.dropMember = (MemberRankDropDownList)this.FindControl("dropMember");
+            this.btnCreate = ButtonManager.Create(this.FindControl("btnCreate"));
+            this.validateTargetMemberRank = (ValidateTarget)this.FindControl("validateTargetMemberRank");
+            this.btnCreate.Click += new EventHandler(this.btnCreate_Click);
+            if (!this.Page.IsPostBack)
+            {
+                this.dropMember.DataBind();
+            }
+        }
+
         #region 创建会员处理
         private void btnCreate_Click(object sender, EventArgs e)
         {

@@ -85,7 +85,7 @@ namespace Lanvoza.Business.Controls
                 {
                     hlinkOrderDetails.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentOrderDetails", new object[] { orderid });
                 }
-                if (lblOrderStatus.StatusCode == OrderStatus.WaitBuyerPay.ToString())
+                if (lblOrderStatus.StatusCode == OrderStatus.WAIT_BUYER_PAY.ToString())
                 {
                     btnPay.Visible = true;
                 }

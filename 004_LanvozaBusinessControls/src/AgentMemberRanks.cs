@@ -1,3 +1,4 @@
+using ASPNET.WebControls;
 using System;
 using System.Collections.Generic;
 using System.Web;

@@ -173,7 +173,7 @@ namespace Lanvoza.Business.Controls
         {
             this.txtRealName.Text = user.RealName;
             this.txtEmail.Text = user.Email;
-            this.gender.SelectedValue = (Enumerations.Gender)user.Profile.Gender;
+            this.gender.SelectedValue = (Gender)user.Profile.Gender;
             DateTime? birthDate = user.Profile.BirthDate;
             DateTime minValue = DateTime.MinValue;
             // A birth date that is null or equals DateTime.MinValue counts as unset and leaves the

@@ -1,3 +1,4 @@
+using ASPNET.WebControls;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using Lanvoza.Web.Controls;

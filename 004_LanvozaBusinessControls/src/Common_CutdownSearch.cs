@@ -95,7 +95,7 @@ namespace Lanvoza.Business.Controls
 			// The items are rebuilt in a fixed order, and the index checks below and in Item rely
 			// on that order.
 			this.ckbListproductSearchType.Items.Clear();
-			this.ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_Hot"), ProductSearchType.HotSale.ToString()));
+			this.ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_Hot"), ProductSearchType.Hotsale.ToString()));
 			this.ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_special"), ProductSearchType.SpecialOffer.ToString()));
 			this.ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_recommend"), ProductSearchType.Recommended.ToString()));
 			this.ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_New"), ProductSearchType.Latest.ToString()));
@@ -118,7 +118,7 @@ namespace Lanvoza.Business.Controls
 							{
 								// The comparison is exact and case-sensitive against the enum
 								// names.
-								if (strProductSearchType == ProductSearchType.HotSale.ToString()) { ckbListproductSearchType.Items[0].Selected = true; } 	
+								if (strProductSearchType == ProductSearchType.Hotsale.ToString()) { ckbListproductSearchType.Items[0].Selected = true; } 	
 								if (strProductSearchType == ProductSearchType.SpecialOffer.ToString()) { ckbListproductSearchType.Items[1].Selected = true; } 
 								if (strProductSearchType == ProductSearchType.Recommended.ToString()) {	ckbListproductSearchType.Items[2].Selected = true; }	
 								if (strProductSearchType == ProductSearchType.Latest.ToString()) { ckbListproductSearchType.Items[3].Selected = true; } 	

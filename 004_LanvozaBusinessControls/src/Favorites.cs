@@ -40,7 +40,7 @@ namespace Lanvoza.Business.Controls
                     ProductBrowseInfo productDetails = ProductCatalog.GetProductDetails(Globals.SafeInt(base.Page.Request.QueryString["ProductId"].ToString(), 0));
                     if (productDetails != null)
                     {
-                        base.UserControlPanel.AddProductToFavorite(HiContext.Current.User.UserId, productDetails.Product.ProductId, productDetails.Product.ProductName, string.Empty);
+                        UserControlPanel.AddProductToFavorite(HiContext.Current.User.UserId, productDetails.Product.ProductId, productDetails.Product.ProductName, string.Empty);
                     }
                 }
                 this.BindList();
@@ -72,7 +72,7 @@ namespace Lanvoza.Business.Controls
                 {
                     TextBox textBox = (TextBox) e.Item.FindControl("txtTags");
                     TextBox textBox2 = (TextBox) e.Item.FindControl("txtRemark");
-                    if (base.UserControlPanel.UpdateFavorite(num, textBox.Text, textBox2.Text) > 0)
+                    if (UserControlPanel.UpdateFavorite(num, textBox.Text, textBox2.Text) > 0)
                     {
                         this.dtlstFavorite.EditItemIndex = -1;
                         this.BindList();
@@ -85,7 +85,7 @@ namespace Lanvoza.Business.Controls
                 }
                 else if (e.CommandName == "Deleted")
                 {
-                    if (base.UserControlPanel.DeleteFavorite(num) > 0)
+                    if (UserControlPanel.DeleteFavorite(num) > 0)
                     {
                         this.BindList();
                         this.ShowMessage((string) HttpContext.GetGlobalResourceObject("Favorites", "IDS_Delete_Favorites_Success"), true);
@@ -107,7 +107,7 @@ namespace Lanvoza.Business.Controls
                 if (box.Checked)
                 {
                     int num2 = Convert.ToInt32(this.dtlstFavorite.DataKeys[item.ItemIndex], CultureInfo.InvariantCulture);
-                    if (base.UserControlPanel.DeleteFavorite(num2) > 0)
+                    if (UserControlPanel.DeleteFavorite(num2) > 0)
                     {
                         num++;
                     }
@@ -149,7 +149,7 @@ namespace Lanvoza.Business.Controls
             Pagination pageinfo = new Pagination();
             pageinfo.PageIndex = this.pager.PageIndex;
             pageinfo.PageSize = this.pager.PageSize = 10;
-            RecordSet<int, FavoriteBrowseItem> favorite = base.UserControlPanel.GetFavorite(keyWord, pageinfo);
+            RecordSet<int, FavoriteBrowseItem> favorite = UserControlPanel.GetFavorite(keyWord, pageinfo);
             this.dtlstFavorite.DataSource = favorite.Items;
             this.dtlstFavorite.DataBind();
             CheckBoxColumn.RegisterClientCheckEvents(base.Page, base.Page.Form.ClientID);

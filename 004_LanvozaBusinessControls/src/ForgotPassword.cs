@@ -1,3 +1,4 @@
+using PasswordRecovery = Lanvoza.SystemServices.PasswordRecovery;
 using System;
 using System.Web;
 using System.Web.UI;

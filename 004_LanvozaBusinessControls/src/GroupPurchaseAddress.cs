@@ -119,7 +119,7 @@ namespace Lanvoza.Business.Controls
 
         private void radlAddress_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ShippingAddressInfo userShippingAddress = base.UserControlPanel.GetUserShippingAddress(this.radlAddress.SelectedValue);
+            ShippingAddressInfo userShippingAddress = UserControlPanel.GetUserShippingAddress(this.radlAddress.SelectedValue);
             if (userShippingAddress != null)
             {
                 this.txtShipTo.Text = Globals.HtmlDecode(userShippingAddress.ShipTo);

@@ -1,3 +1,4 @@
+using Lanvoza.Commodities.Utilities;
 using System;
 using System.Collections;
 using System.Collections.Generic;

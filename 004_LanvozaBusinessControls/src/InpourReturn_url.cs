@@ -42,7 +42,7 @@ namespace Lanvoza.Business.Controls
             this.parameters.Add(Page.Request.Form);
             this.parameters.Add(Page.Request.QueryString);
             orderId = long.Parse(Lanvoza.API.Payment.GatewayHelper.GetOrderId(this.parameters), CultureInfo.InvariantCulture);
-            Lanvoza.Common.InpourRequestInfo inpour = Lanvoza.Business.Controls.UserControlPanel.GetInpouRequest(orderId);
+            Lanvoza.Common.InpourRequestInfo inpour = UserControlPanel.GetInpouRequest(orderId);
 
             if (inpour == null)
             {

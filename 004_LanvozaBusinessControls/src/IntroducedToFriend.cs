@@ -1,3 +1,4 @@
+using Lanvoza.Messages;
 using System;
 using System.Net.Mail;
 using System.Web;

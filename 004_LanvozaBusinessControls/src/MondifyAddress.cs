@@ -75,7 +75,7 @@ namespace Lanvoza.Business.Controls
                     shipInfo.CellPhone = this.txtMPhone.Text;
                     shipInfo.ShipTo = this.txtShipTo.Text;
                     shipInfo.EmailAddress = this.txtEmail.Text;
-                    if (base.UserControlPanel.MondifyAddress(strB, this.dropRegions.SelectedRegions, adjustedFreight, shipInfo))
+                    if (UserControlPanel.MondifyAddress(strB, this.dropRegions.SelectedRegions, adjustedFreight, shipInfo))
                     {
                         this.ShowMessage((string) HttpContext.GetGlobalResourceObject("MondifyAddress", "IDS_Massage_MondifySuccess"), true);
                     }
@@ -115,7 +115,7 @@ namespace Lanvoza.Business.Controls
                 this.txtTelPhone.Text = orderInfo.TelPhone;
                 this.txtMPhone.Text = orderInfo.CellPhone;
                 string currentOrderStatu = Lanvoza.Common.Order.GetCurrentOrderStatu(orderId);
-                if ((currentOrderStatu != OrderStatus.WaitBuyerPay.ToString()) && (currentOrderStatu != OrderStatus.BuyerAlreadyPaid.ToString()))
+                if ((currentOrderStatu != OrderStatus.WAIT_BUYER_PAY.ToString()) && (currentOrderStatu != OrderStatus.WAIT_SELLER_CONFIRM_TRADE.ToString()))
                 {
                     this.btnMondifyAddress.Enabled = false;
                 }
@@ -137,7 +137,7 @@ namespace Lanvoza.Business.Controls
 
         private void radlAddress_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ShippingAddressInfo userShippingAddress = base.UserControlPanel.GetUserShippingAddress(this.radlAddress.SelectedValue);
+            ShippingAddressInfo userShippingAddress = UserControlPanel.GetUserShippingAddress(this.radlAddress.SelectedValue);
             if (userShippingAddress != null)
             {
                 this.txtShipTo.Text = userShippingAddress.ShipTo;

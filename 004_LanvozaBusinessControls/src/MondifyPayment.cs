@@ -108,7 +108,7 @@ namespace Lanvoza.Business.Controls
                         orderValue.PaymentGateway = selectPayment.Gateway;
                         orderValue.PaymentType = selectPayment.Name;
                         orderValue.AdjustedPayCharge = selectPayment.CalcPayCharge(orderValue.GetTotal());
-                        if (base.UserControlPanel.UpdateOrderPayment(orderValue))
+                        if (UserControlPanel.UpdateOrderPayment(orderValue))
                         {
                             this.BindPayment();
                             this.ShowMessage((string) HttpContext.GetGlobalResourceObject("MondifyPayment", "IDS_Message_Update"), true);
@@ -133,7 +133,7 @@ namespace Lanvoza.Business.Controls
 
         private void BindPayment()
         {
-            this.grdPayment.DataSource = base.UserControlPanel.GetPayments();
+            this.grdPayment.DataSource = UserControlPanel.GetPayments();
             this.grdPayment.DataBind();
         }
 

@@ -99,7 +99,7 @@ namespace Lanvoza.Business.Controls
                     // member. The pay button depends on this status, not on orderInfo.StatusCode.
                     Lanvoza.Common.OrderStatus status = (Lanvoza.Common.OrderStatus)Enum.Parse(typeof(Lanvoza.Common.OrderStatus), Lanvoza.Common.Order.GetCurrentOrderStatu(Lanvoza.SystemServices.HiContext.Current.Context.Server.HtmlEncode(this.txtOrderId.Text)));
                     this.litstatus.StatusCode = orderInfo.StatusCode;
-                    if(status == OrderStatus.ApprovedPendingConfirmation)
+                    if(status == OrderStatus.WAIT_SELLER_CONFIRM_TRADE)
                     {
                         // For this status the code is cleared and a resource text is shown
                         // instead.
@@ -114,7 +114,7 @@ namespace Lanvoza.Business.Controls
                     this.litDate.Time = orderInfo.OrderDate;
                     this.tablerOrderStatus.Visible = true;
                     //只有在未付款状态下才显示付款按钮
-                    if (status == OrderStatus.WaitBuyerPay)
+                    if (status == OrderStatus.WAIT_BUYER_PAY)
                     {
                         this.btnPayment.Visible = true;
                     }

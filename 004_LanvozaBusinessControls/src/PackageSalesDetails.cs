@@ -1,5 +1,6 @@
 namespace Lanvoza.Business.Controls
 {
+    using Lanvoza.Commodities.Utilities;
     using Lanvoza.Common;
     using Lanvoza.SystemServices;
     using Lanvoza.Web.Controls;

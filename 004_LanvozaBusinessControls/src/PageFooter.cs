@@ -1,3 +1,4 @@
+using Lanvoza.Common.BaseStationService.ServiceAuthorization;
 using System;
 using System.Web;
 using System.Web.UI.WebControls;

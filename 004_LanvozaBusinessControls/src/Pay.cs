@@ -72,7 +72,7 @@ namespace Lanvoza.Business.Controls
                 if (litUseableBalance != null)
                 {
                     AccountSummaryInfo accountSummary = null;
-                    accountSummary = this.UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
+                    accountSummary = UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
                     litUseableBalance.Balance = accountSummary.UseableBalance;
                 }
             }
@@ -95,13 +95,13 @@ namespace Lanvoza.Business.Controls
             member.TradePassword = txtPassword.Text;
             if (Users.ValidTradePassword(member))
             {
-                if (this.UserControlPanel.PayForOrder(order))
+                if (UserControlPanel.PayForOrder(order))
                 {
                     HiEvents.OrderPaid(OrderId, order);
                     if (order.OrderType == OrderType.PointOrder)
                     {
-                        this.UserControlPanel.SendGoods(this.OrderId, member.UserId, member.Username);
-                        this.UserControlPanel.ConfirmGoods(this.OrderId, member.UserId, member.Username);
+                        UserControlPanel.SendGoods(this.OrderId, member.UserId, member.Username);
+                        UserControlPanel.ConfirmGoods(this.OrderId, member.UserId, member.Username);
                         HiEvents.OrderFinished(OrderId, order);
 
                         btnRefer.Visible = false;

@@ -108,7 +108,7 @@ namespace Lanvoza.Business.Controls
                 OrderInfo order = Order.GetOrderInfo(orderId);
                 // Group orders that are not under a refund request are confirmed as received at
                 // once, and their card records are listed.
-                if ((order.OrderType == OrderType.Group) && (currentOrderStatus != OrderStatus.ApplyForRefund))
+                if ((order.OrderType == OrderType.Group) && (currentOrderStatus != OrderStatus.BUYER_REFUND))
                 {
                     if (UserControlPanel.ConfirmGoods(orderId, user.UserId, user.Username))
                     {
@@ -134,7 +134,7 @@ namespace Lanvoza.Business.Controls
                     }
 
                 }
-                else if ((((currentOrderStatus == OrderStatus.Closed) && (((currentOrderStatus != OrderStatus.ApplyForRefund))))) || (currentOrderStatus == OrderStatus.ApplyForRefund))
+                else if ((((currentOrderStatus == OrderStatus.TRADE_CLOSED) && (((currentOrderStatus != OrderStatus.BUYER_REFUND))))) || (currentOrderStatus == OrderStatus.BUYER_REFUND))
                 {
                     this.litMessage.Text = (string)HttpContext.GetGlobalResourceObject("PaymentReturn", "IDS_Pay_NoOnce");
                 }

@@ -1,3 +1,4 @@
+using Lanvoza.Commodities.Utilities;
 using System;
 using System.Web;
 using System.Web.UI;

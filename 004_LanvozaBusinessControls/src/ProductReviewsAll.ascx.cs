@@ -66,7 +66,7 @@ namespace Lanvoza.Business.Controls
 			productReviewsAndReplysQuery.ProductId = productId;
 			int totalRecords = 0;
 
-			DataSet dataSet = ProductCatalog.GetProductReviewsAndReplys(productReviewsAndReplysQuery, ref totalRecords);
+			DataSet dataSet = ProductCatalog.GetProductReviewsAndReplys(productReviewsAndReplysQuery, out totalRecords);
 			this.dlstPtReviews.DataSource = dataSet.Tables[0].DefaultView;
 			this.dlstPtReviews.DataBind();
 			// Total records are set on both the pager and the counter before the page count is

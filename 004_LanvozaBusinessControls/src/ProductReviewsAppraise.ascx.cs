@@ -65,7 +65,7 @@ namespace Lanvoza.Business.Controls
 			productReviewsAndReplysValueQuery.ProductId = productId;
 			int totalRecords1 = 0;
 
-			DataSet dataSet = ProductCatalog.GetProductReviewsAndReplys(productReviewsAndReplysValueQuery, ref totalRecords1);
+			DataSet dataSet = ProductCatalog.GetProductReviewsAndReplys(productReviewsAndReplysValueQuery, out totalRecords1);
 			this.dlstPtValueReviews.DataSource = dataSet.Tables[0].DefaultView;
 			this.dlstPtValueReviews.DataBind();
 			// Total records are set on both the pager and the counter before the page count is

@@ -63,7 +63,7 @@ namespace Lanvoza.Business.Controls
 			productDiscussReviewsAndReplysQuery.ProductId = productId;
 			productDiscussReviewsAndReplysQuery.Type = ConsultationReplyType.Consultation;
 			int totalRecords = 0;
-			DataSet dataSetConsultation = ProductCatalog.GetProductConsultationsAndReplys(productDiscussReviewsAndReplysQuery, ref totalRecords);
+			DataSet dataSetConsultation = ProductCatalog.GetProductConsultationsAndReplys(productDiscussReviewsAndReplysQuery, out totalRecords);
 			this.dlstPtConsultation.DataSource = dataSetConsultation.Tables[0].DefaultView;
 			this.dlstPtConsultation.DataBind();
 			// totalRecords is filled by the call above. It is set on both the pager and the

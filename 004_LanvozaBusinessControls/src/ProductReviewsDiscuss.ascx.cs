@@ -63,7 +63,7 @@ namespace Lanvoza.Business.Controls
 			productDiscussReviewsAndReplysQuery.ReviewType = ReviewType.Discern;
 			productDiscussReviewsAndReplysQuery.ProductId = productId;
 			int totalRecords = 0;
-			DataSet dataSetDiscuss = ProductCatalog.GetProductReviewsAndReplys(productDiscussReviewsAndReplysQuery, ref totalRecords);
+			DataSet dataSetDiscuss = ProductCatalog.GetProductReviewsAndReplys(productDiscussReviewsAndReplysQuery, out totalRecords);
 			this.dlstPtDiscussReviews.DataSource = dataSetDiscuss.Tables[0].DefaultView;
 			this.dlstPtDiscussReviews.DataBind();
 			// Total records are set on both the pager and the counter before the page count is

@@ -149,10 +149,10 @@ namespace Lanvoza.Business.Controls
                 ckbListproductSearchType.Items.Clear();
                 // This order must match the index checks in PtSearchType: Hot, Special, Recommend,
                 // New.
-                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_Hot"), ProductSearchType.Hot.ToString()));
-                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_special"), ProductSearchType.Special.ToString()));
-                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_recommend"), ProductSearchType.Recommend.ToString()));
-                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_New"), ProductSearchType.New.ToString()));
+                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_Hot"), ProductSearchType.Hotsale.ToString()));
+                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_special"), ProductSearchType.SpecialOffer.ToString()));
+                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_recommend"), ProductSearchType.Recommended.ToString()));
+                ckbListproductSearchType.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Search_New"), ProductSearchType.Latest.ToString()));
             }
         }
 
@@ -196,23 +196,23 @@ namespace Lanvoza.Business.Controls
 
                 if (ckbListproductSearchType.Items[0].Selected)
                 {
-                    PtSearchType += ProductSearchType.Hot.ToString() + "|";
+                    PtSearchType += ProductSearchType.Hotsale.ToString() + "|";
                 }
 
                 if (ckbListproductSearchType.Items[1].Selected)
                 {
-                    PtSearchType += ProductSearchType.Special.ToString() + "|";
+                    PtSearchType += ProductSearchType.SpecialOffer.ToString() + "|";
                 }
 
                 if (ckbListproductSearchType.Items[2].Selected)
                 {
-                    PtSearchType += ProductSearchType.Recommend.ToString() + "|";
+                    PtSearchType += ProductSearchType.Recommended.ToString() + "|";
                 }
 
 
                 if (ckbListproductSearchType.Items[3].Selected)
                 {
-                    PtSearchType += ProductSearchType.New.ToString() + "|";
+                    PtSearchType += ProductSearchType.Latest.ToString() + "|";
                 }
 
                 return PtSearchType;

@@ -86,7 +86,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnRefund_Click(object sender, EventArgs e)
         {
-            OrderStatusChangeInfo info = new OrderStatusChangeInfo(this.refundOrder.OrderId, OrderStatus.ApplyForRefund.ToString(), DateTime.UtcNow, this.refundOrder.Remark);
+            OrderStatusChangeInfo info = new OrderStatusChangeInfo(this.refundOrder.OrderId, OrderStatus.BUYER_REFUND.ToString(), DateTime.UtcNow, this.refundOrder.Remark);
             this.refundOrder.TotalBalance = (decimal) this.lblRefundBanlance.Money;
             if (UserControlPanel.RequestRefundOrders(this.refundOrder))
             {

@@ -146,12 +146,12 @@ namespace Lanvoza.Business.Controls
             }
             if (!hiContext.SiteSettings.AllowNewUserRegistration)
             {
-                ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_NotAllowNewUserRegist"), false);
+                this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_NotAllowNewUserRegist"), false);
                 return;
             }
             if(!HiContext.Current.CheckVerifyCode(this.txtNumber.Text))
             {
-                ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Number"), false);
+                this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Number"), false);
                 return;
             }
             // Length is measured on the trimmed text before HTML encoding, so the stored name can
@@ -159,7 +159,7 @@ namespace Lanvoza.Business.Controls
             // "a&amp;b".
             if ((this.txtUserName.Text.Trim().Length < HiContext.Current.SiteSettings.UsernameMinLength) || (this.txtUserName.Text.Trim().Length > HiContext.Current.SiteSettings.UsernameMaxLength))
             {
-                ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_UserName"), false);
+                this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_UserName"), false);
                 return;
             }
             // The login password is checked only when the user typed one; under EmailAuto its rows
@@ -170,12 +170,12 @@ namespace Lanvoza.Business.Controls
                 // the stored value use the untrimmed text.
                 if ((this.txtPassword.Text.Trim().Length < 6) || (this.txtPassword.Text.Trim().Length > 20))
                 {
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Password"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Password"), false);
                     return;
                 }
                 if (this.txtPassword2.Text != this.txtPassword.Text)
                 {
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_PasswordAgain"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_PasswordAgain"), false);
                     return;
                 }
             }
@@ -185,17 +185,17 @@ namespace Lanvoza.Business.Controls
             {
                 if (string.IsNullOrEmpty(this.txtTradeKey.Text))
                 {
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Tradekey"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Tradekey"), false);
                     return;
                 }
                 if ((this.txtTradeKey.Text.Trim().Length < 6) || (this.txtTradeKey.Text.Trim().Length > 20))
                 {
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Tradekey"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_Tradekey"), false);
                     return;
                 }
                 if (this.txtTradeKey.Text != this.txtTradeKey2.Text)
                 {
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_TradekeyAgain"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_ErrorMessage_TradekeyAgain"), false);
                     return;
                 }
             }
@@ -294,27 +294,27 @@ namespace Lanvoza.Business.Controls
             switch (successful)
             {
                 case CreateUserStatus.DisallowedUsername:
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DisallowedUsername"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DisallowedUsername"), false);
                     return;
 
                 case CreateUserStatus.DuplicateUsername:
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DuplicateUsername"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DuplicateUsername"), false);
                     return;
 
                 case CreateUserStatus.DuplicateEmail:
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DuplicateEmailAddres"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DuplicateEmailAddres"), false);
                     return;
 
                 case CreateUserStatus.InvalidEmail:
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_InValidEmail"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_InValidEmail"), false);
                     return;
 
                 case CreateUserStatus.InvalidPassword:
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_InValidPassWord"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_InValidPassWord"), false);
                     return;
 
                 case CreateUserStatus.UnknownFailure:
-                    ((TemplatedWebControl)this).ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_UnknownFailure"), false);
+                    this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_UnknownFailure"), false);
                     return;
 
                 case CreateUserStatus.Created:

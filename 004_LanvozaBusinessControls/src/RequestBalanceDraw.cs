@@ -91,7 +91,7 @@ namespace Lanvoza.Business.Controls
                     response.Redirect(data.FormatUrl("login", values), true);
                 }
                 this.litUserName.Text = HiContext.Current.User.Username;
-                AccountSummaryInfo accountSummary = Lanvoza.Business.Controls.UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
+                AccountSummaryInfo accountSummary = UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
                 this.lblBanlance.Balance = accountSummary.UseableBalance;
             }
         }

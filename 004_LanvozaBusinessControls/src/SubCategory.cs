@@ -1,3 +1,4 @@
+using Lanvoza.Commodities.Utilities;
 using System;
 using System.Drawing.Design;
 using System.Web;

@@ -164,7 +164,7 @@ namespace Lanvoza.Business.Controls
             if (state != null)
             {
                 state.Success = success;
-                ((LiteralControl) state).Text = msg;
+                state.Text = msg;
                 ((Control) state).Visible = true;
             }
         }

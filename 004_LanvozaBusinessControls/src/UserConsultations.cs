@@ -62,7 +62,7 @@ namespace Lanvoza.Business.Controls
             query.Type = ConsultationReplyType.UserToFacade;
             int totalRecords = 0;
 
-            DataSet dataSet = ProductCatalog.GetProductConsultationsAndReplys(query, ref totalRecords);
+            DataSet dataSet = ProductCatalog.GetProductConsultationsAndReplys(query, out totalRecords);
             dlstPtConsultationReplyed.DataSource = dataSet.Tables[0].DefaultView;
             dlstPtConsultationReplyed.DataBind();
 
@@ -80,7 +80,7 @@ namespace Lanvoza.Business.Controls
             query.Type = ConsultationReplyType.FacadeToUser;
             int totalRecords = 0;
 
-            DataSet dataSet = ProductCatalog.GetProductConsultationsAndReplys(query, ref totalRecords);
+            DataSet dataSet = ProductCatalog.GetProductConsultationsAndReplys(query, out totalRecords);
             dlstPtConsultationReply.DataSource = dataSet.Tables[0].DefaultView;
             dlstPtConsultationReply.DataBind();
 

@@ -132,29 +132,29 @@ namespace Lanvoza.Business.Controls
 
                 // Each status turns on only the links listed for it. Any other status leaves every
                 // link as the skin declared it.
-                if (lblOrderStatus.StatusCode == OrderStatus.Refunded.ToString())
+                if (lblOrderStatus.StatusCode == OrderStatus.BUYER_REFUND.ToString())
                 {
                     btnCancelRefund.Visible = true;
                 }
-                else if (lblOrderStatus.StatusCode == OrderStatus.Shipped.ToString())
+                else if (lblOrderStatus.StatusCode == OrderStatus.PREPARE_GOODS.ToString())
                 {
                     hlinkRefund.Visible = true;
                 }
-                else if (lblOrderStatus.StatusCode == OrderStatus.Finished.ToString())
+                else if (lblOrderStatus.StatusCode == OrderStatus.WAIT_BUYER_CONFIRM_GOODS.ToString())
                 {
                     hlinkConfirmGoods.Visible = true;
                     hlinkRefund.Visible = true;
                 }
-                else if (lblOrderStatus.StatusCode == OrderStatus.WaitBuyerPay.ToString())
+                else if (lblOrderStatus.StatusCode == OrderStatus.WAIT_BUYER_PAY.ToString())
                 {
                     hlinkCancel.Visible = true;
                     hlinkPay.Visible = true;
                 }
-                else if (lblOrderStatus.StatusCode == OrderStatus.ApplyForRefund.ToString())
+                else if (lblOrderStatus.StatusCode == OrderStatus.WAIT_SELLER_CONFIRM_TRADE.ToString())
                 {
                     hlinkCancel.Visible = true;
                 }
-                else if (lblOrderStatus.StatusCode == OrderStatus.BuyerAlreadyPaid.ToString())
+                else if (lblOrderStatus.StatusCode == OrderStatus.WAIT_SELLER_SEND_GOODS.ToString())
                 {
                     hlinkRefund.Visible = true;
                 }
@@ -174,7 +174,7 @@ namespace Lanvoza.Business.Controls
                 // check uses the state at the moment of postback. Enum.Parse throws if the stored
                 // text is not an OrderStatus name.
                 string orderStatusString = Order.GetCurrentOrderStatu(orderId);
-                if (e.CommandName == "CanelRefund" && StatusToActionMapper.IsAllowBuyerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), orderStatusString), OrderActions.ApplyforRefund))
+                if (e.CommandName == "CanelRefund" && StatusToActionMapper.IsAllowBuyerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), orderStatusString), OrderActions.BUYER_CANCEL_REFUND))
                 {
                     // The list is rebound only on success; on failure the page keeps the rows it
                     // already rendered.

@@ -28,12 +28,18 @@ namespace Lanvoza.Backstage
         DeleteForbidProducts,
         UpdateParentError,
         UnknowError = 99,
+        HaveChild = DeleteForbid,
+        TopCategoryHasChildCategories = DeleteForbid,
+        HaveProducts = DeleteForbidProducts,
+        AssociatedProducts = DeleteForbidProducts,
+        CannotUpdateParent = UpdateParentError
     }
     public enum ProductListActionStatus
     {
         Success,
         DuplicateListName,
         UnknowError = 99,
+        DuplicateName = DuplicateListName
     }
     public enum ProductTempletActionStatus
     {
@@ -46,12 +52,14 @@ namespace Lanvoza.Backstage
         Success,
         ProductOptionsListInUse,
         UnknowError = 99,
+        CustomerLookupListInUse = ProductOptionsListInUse
     }
     public enum CustomerLookupItemActionStatus
     {
         Success,
         ProductOptionsItemInUse,
         UnknowError = 99,
+        IsInUse = ProductOptionsItemInUse
     }
     public enum ExtendAttributeActionStatus
     {
@@ -60,6 +68,7 @@ namespace Lanvoza.Backstage
         DuplicateListItemDisplayName,
         DuplicateAttributeDisplayName,
         UnknowError = 99,
+        DisplayNameDuplicate = DuplicateAttributeDisplayName
     }
     public enum GiftActionStatus
     {
@@ -67,12 +76,15 @@ namespace Lanvoza.Backstage
         DuplicateName,
         DuplicateSKU,
         UnknowError = 99,
+        DuplicateSku = DuplicateSKU,
+        UnknownError = UnknowError
     }
     public enum ShippingModesActionStatus
     {
         Success,
         DuplicateName,
         UnknowError = 99,
+        UnknownError = UnknowError
     }
     public enum SortAction
     {
@@ -102,5 +114,6 @@ namespace Lanvoza.Backstage
         Success,
         DuplicateName,
         UnknowError = 99,
+        ExcitePromoteName = DuplicateName
     }
 }

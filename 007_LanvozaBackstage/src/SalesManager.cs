@@ -1417,10 +1417,9 @@ namespace Lanvoza.Backstage
         ///</summary>
         ///<param name="productSale">商品销售统计查询实体类</param>
         ///<param name="totalProductSales">获取总记录数</param>
-        public static DataTable GetProductSales(SaleStatisticsQuery productSale, out int totalProductSales)
+        public static DataTable GetProductSales(SaleStatisticsQuery productSale, ref int totalProductSales)
         {
-            // A null query returns null with the total set to 0, since an out parameter must be
-            // assigned on every path.
+            // A null query returns null with the total set to 0.
             if (productSale == null)
             {
                 totalProductSales = 0;

@@ -208,6 +208,20 @@ namespace ASPNET.WebControls
             return context.Request.Form[control.UniqueID + "_" + suffix];
         }
 
+        /// <summary>
+        /// A number set in this request, else the one posted back in the control's hidden field,
+        /// else byDefault.
+        /// </summary>
+        public static int GetPostedInt(Control control, string suffix, int? set, int byDefault)
+        {
+            int value;
+            if (set.HasValue)
+            {
+                return set.Value;
+            }
+            return int.TryParse(GetPostedField(control, suffix), out value) ? value : byDefault;
+        }
+
         public static void RenderHiddenField(HtmlTextWriter writer, Control control, string suffix, string value)
         {
             writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");

@@ -111,15 +111,7 @@ namespace ASPNET.WebControls
         {
             get
             {
-                int value;
-                if (this.pageSize.HasValue)
-                {
-                    value = this.pageSize.Value;
-                }
-                else if (!int.TryParse(CallBackRequest.GetPostedField(this, "PageSize"), out value))
-                {
-                    value = 10;
-                }
+                int value = CallBackRequest.GetPostedInt(this, "PageSize", this.pageSize, 10);
                 return value < 1 ? 1 : value;
             }
             set { this.pageSize = value; }
@@ -130,15 +122,7 @@ namespace ASPNET.WebControls
         /// </summary>
         public int TotalRecords
         {
-            get
-            {
-                int value;
-                if (this.totalRecords.HasValue)
-                {
-                    return this.totalRecords.Value;
-                }
-                return int.TryParse(CallBackRequest.GetPostedField(this, "TotalRecords"), out value) ? value : 0;
-            }
+            get { return CallBackRequest.GetPostedInt(this, "TotalRecords", this.totalRecords, 0); }
             set { this.totalRecords = value; }
         }
 
@@ -159,23 +143,7 @@ namespace ASPNET.WebControls
         {
             get
             {
-                int value = 1;
-                if (this.pageIndex.HasValue)
-                {
-                    value = this.pageIndex.Value;
-                }
-                else
-                {
-                    int? requested = this.GetRequestedPage();
-                    if (requested.HasValue)
-                    {
-                        value = requested.Value;
-                    }
-                    else if (!int.TryParse(CallBackRequest.GetPostedField(this, "PageIndex"), out value))
-                    {
-                        value = 1;
-                    }
-                }
+                int value = CallBackRequest.GetPostedInt(this, "PageIndex", this.pageIndex ?? this.GetRequestedPage(), 1);
                 return PagingHelper.ClampPageIndex(value, this.TotalRecords, this.PageSize);
             }
             set { this.pageIndex = value; }
@@ -184,6 +152,14 @@ namespace ASPNET.WebControls
         #endregion
 
         #region [方法]
+
+        /// <summary>
+        /// 计算总页数：the page count from TotalRecords and PageSize, so both must be set first.
+        /// </summary>
+        public int CalculateTotalPages()
+        {
+            return this.PageCount;
+        }
 
         private int? GetRequestedPage()
         {

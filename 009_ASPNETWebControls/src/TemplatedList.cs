@@ -18,23 +18,68 @@ namespace ASPNET.WebControls
     [ToolboxData("<{0}:TemplatedList runat=server></{0}:TemplatedList>")]
     public class TemplatedList : DataList, IPageableControl
     {
-        private int? pageIndex;
-        private int? pageSize;
-        private int? totalRecords;
-        private string sortOrderBy;
-        private string sortOrder;
+        private readonly CallBackList callBackList;
         private string templateFile;
         private int pageSizeDefault = 10;
 
-        public event CallBackReBindDataEventHandler CallBackReBindData;
-        public event CallBackPagingEventHandler CallBackPaging;
-        public event CallBackSortingEventHandler CallBackSorting;
-        public event CallBackCommandEventHandler CallBackCommand;
-        public event CallBackEditEventHandler CallBackEdit;
-        public event CallBackUpdateEventHandler CallBackUpdate;
-        public event CallBackDeleteEventHandler CallBackDelete;
-        public event CallBackCancelEditEventHandler CallBackCancelEdit;
-        public event CallBackSelectEventHandler CallBackSelect;
+        public TemplatedList()
+        {
+            this.callBackList = new CallBackList(this, () => this.ViewState, () => this.IsTrackingViewState);
+        }
+
+        public event CallBackReBindDataEventHandler CallBackReBindData
+        {
+            add { this.callBackList.ReBindData += value; }
+            remove { this.callBackList.ReBindData -= value; }
+        }
+
+        public event CallBackPagingEventHandler CallBackPaging
+        {
+            add { this.callBackList.Paging += value; }
+            remove { this.callBackList.Paging -= value; }
+        }
+
+        public event CallBackSortingEventHandler CallBackSorting
+        {
+            add { this.callBackList.Sorting += value; }
+            remove { this.callBackList.Sorting -= value; }
+        }
+
+        public event CallBackCommandEventHandler CallBackCommand
+        {
+            add { this.callBackList.Command += value; }
+            remove { this.callBackList.Command -= value; }
+        }
+
+        public event CallBackEditEventHandler CallBackEdit
+        {
+            add { this.callBackList.Edit += value; }
+            remove { this.callBackList.Edit -= value; }
+        }
+
+        public event CallBackUpdateEventHandler CallBackUpdate
+        {
+            add { this.callBackList.Update += value; }
+            remove { this.callBackList.Update -= value; }
+        }
+
+        public event CallBackDeleteEventHandler CallBackDelete
+        {
+            add { this.callBackList.Delete += value; }
+            remove { this.callBackList.Delete -= value; }
+        }
+
+        public event CallBackCancelEditEventHandler CallBackCancelEdit
+        {
+            add { this.callBackList.CancelEdit += value; }
+            remove { this.callBackList.CancelEdit -= value; }
+        }
+
+        public event CallBackSelectEventHandler CallBackSelect
+        {
+            add { this.callBackList.Select += value; }
+            remove { this.callBackList.Select -= value; }
+        }
 
         #region [属性]
 
@@ -50,38 +95,18 @@ namespace ASPNET.WebControls
 
         public int TotalRecords
         {
-            get
-            {
-                int value;
-                if (this.totalRecords.HasValue)
-                {
-                    return this.totalRecords.Value;
-                }
-                return int.TryParse(CallBackRequest.GetPostedField(this, "TotalRecords"), out value) ? value : 0;
-            }
-            set { this.totalRecords = value; }
+            get { return this.callBackList.TotalRecords; }
+            set { this.callBackList.TotalRecords = value; }
         }
 
         public int PageSize
         {
-            get
-            {
-                int value;
-                if (this.pageSize.HasValue)
-                {
-                    value = this.pageSize.Value;
-                }
-                else if (!int.TryParse(CallBackRequest.GetPostedField(this, "PageSize"), out value))
-                {
-                    value = this.pageSizeDefault;
-                }
-                return value < 1 ? 1 : value;
-            }
+            get { return this.callBackList.GetPageSize(this.pageSizeDefault); }
             set
             {
                 if (this.IsTrackingViewState)
                 {
-                    this.pageSize = value;
+                    this.callBackList.SetPageSize(value);
                 }
                 else
                 {
@@ -96,25 +121,8 @@ namespace ASPNET.WebControls
         /// </summary>
         public int PageIndex
         {
-            get
-            {
-                int value;
-                int? requested = CallBackRequest.GetRequestedPage(this.Context, CallBackRequest.FindCallBack(this));
-                if (this.pageIndex.HasValue)
-                {
-                    value = this.pageIndex.Value;
-                }
-                else if (requested.HasValue)
-                {
-                    value = requested.Value;
-                }
-                else if (!int.TryParse(CallBackRequest.GetPostedField(this, "PageIndex"), out value))
-                {
-                    value = 1;
-                }
-                return PagingHelper.ClampPageIndex(value, this.TotalRecords, this.PageSize);
-            }
-            set { this.pageIndex = value; }
+            get { return this.callBackList.PageIndex; }
+            set { this.callBackList.PageIndex = value; }
         }
 
         /// <summary>
@@ -122,24 +130,8 @@ namespace ASPNET.WebControls
         /// </summary>
         public string SortOrderBy
         {
-            get
-            {
-                if (this.sortOrderBy != null)
-                {
-                    return this.sortOrderBy;
-                }
-                return CallBackRequest.GetPostedField(this, "SortOrderBy") ?? (string)ViewState["SortOrderBy"] ?? string.Empty;
-            }
-            set
-            {
-                // A value from the markup is only the default; one set while the page runs wins
-                // over what the client posts back.
-                if (this.IsTrackingViewState)
-                {
-                    this.sortOrderBy = value;
-                }
-                ViewState["SortOrderBy"] = value;
-            }
+            get { return this.callBackList.SortOrderBy; }
+            set { this.callBackList.SortOrderBy = value; }
         }
 
         /// <summary>
@@ -147,22 +139,8 @@ namespace ASPNET.WebControls
         /// </summary>
         public string SortOrder
         {
-            get
-            {
-                if (this.sortOrder != null)
-                {
-                    return this.sortOrder;
-                }
-                return CallBackRequest.GetPostedField(this, "SortOrder") ?? (string)ViewState["SortOrder"] ?? "desc";
-            }
-            set
-            {
-                if (this.IsTrackingViewState)
-                {
-                    this.sortOrder = value;
-                }
-                ViewState["SortOrder"] = value;
-            }
+            get { return this.callBackList.SortOrder; }
+            set { this.callBackList.SortOrder = value; }
         }
 
         #endregion
@@ -185,112 +163,19 @@ namespace ASPNET.WebControls
         /// </summary>
         public void CallBackTrigger(CallBack callback, CallBackEventArgs e)
         {
-            switch (e.Parameter)
-            {
-                case "Paging":
-                    CallBackPagingEventArgs pagingArgs = new CallBackPagingEventArgs(e);
-                    this.PageIndex = pagingArgs.PageIndex;
-                    if (this.CallBackPaging != null)
-                    {
-                        this.CallBackPaging(this, pagingArgs);
-                    }
-                    this.OnCallBackReBindData(e);
-                    break;
-                case "Sorting":
-                    CallBackSortingEventArgs sortingArgs = new CallBackSortingEventArgs(e);
-                    this.ApplySort(sortingArgs.SortExpression);
-                    if (this.CallBackSorting != null)
-                    {
-                        this.CallBackSorting(this, sortingArgs);
-                    }
-                    this.OnCallBackReBindData(e);
-                    break;
-                case "ReBindData":
-                    this.OnCallBackReBindData(e);
-                    break;
-                default:
-                    CallBackCommandEventArgs commandArgs = new CallBackCommandEventArgs(e);
-                    if (this.CallBackCommand != null)
-                    {
-                        this.CallBackCommand(this, commandArgs);
-                    }
-                    this.RaiseNamedCommand(commandArgs);
-                    break;
-            }
-        }
-
-        private void RaiseNamedCommand(CallBackCommandEventArgs e)
-        {
-            switch (e.CommandName)
-            {
-                case "Edit":
-                    if (this.CallBackEdit != null) this.CallBackEdit(this, e);
-                    break;
-                case "Update":
-                    if (this.CallBackUpdate != null) this.CallBackUpdate(this, e);
-                    break;
-                case "Delete":
-                    if (this.CallBackDelete != null) this.CallBackDelete(this, e);
-                    break;
-                case "Cancel":
-                    if (this.CallBackCancelEdit != null) this.CallBackCancelEdit(this, e);
-                    break;
-                case "Select":
-                    if (this.CallBackSelect != null) this.CallBackSelect(this, e);
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// The same field again turns the direction round; a new field starts ascending.
-        /// </summary>
-        private void ApplySort(string expression)
-        {
-            if (string.Equals(expression, this.SortOrderBy, StringComparison.OrdinalIgnoreCase))
-            {
-                this.SortOrder = string.Equals(this.SortOrder, "desc", StringComparison.OrdinalIgnoreCase) ? "asc" : "desc";
-            }
-            else
-            {
-                this.SortOrderBy = expression;
-                this.SortOrder = "asc";
-            }
-        }
-
-        private void OnCallBackReBindData(CallBackEventArgs e)
-        {
-            if (this.CallBackReBindData != null)
-            {
-                this.CallBackReBindData(this, new CallBackReBindEventArgs(e.Output, this.SortOrderBy, this.PageIndex));
-            }
+            this.callBackList.Trigger(e);
         }
 
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
-            CallBack callback = CallBackRequest.FindCallBack(this);
-            if (callback != null)
-            {
-                // Client functions named after the list, in the forms EventInfo gives, each
-                // sending its values to the list's CallBack.
-                string cb = "window['" + callback.ID + "']";
-                StringBuilder js = new StringBuilder();
-                js.Append("function " + this.ID + "_Sorting(field) { " + cb + ".callback('Sorting', field); }").Append(Environment.NewLine);
-                js.Append("function " + this.ID + "_ReBindData() { " + cb + ".callback('ReBindData'); }").Append(Environment.NewLine);
-                js.Append("function " + this.ID + "_Command(name, index) { " + cb + ".callback(name, index); }").Append(Environment.NewLine);
-                js.Append("function " + this.ID + "_Paging(page) { " + cb + ".callback('Paging', page); }").Append(Environment.NewLine);
-                this.Page.ClientScript.RegisterStartupScript(typeof(TemplatedList), this.UniqueID, js.ToString(), true);
-            }
+            this.callBackList.RegisterClientFunctions(typeof(TemplatedList));
         }
 
         protected override void Render(HtmlTextWriter writer)
         {
             base.Render(writer);
-            CallBackRequest.RenderHiddenField(writer, this, "PageIndex", this.PageIndex.ToString(CultureInfo.InvariantCulture));
-            CallBackRequest.RenderHiddenField(writer, this, "PageSize", this.PageSize.ToString(CultureInfo.InvariantCulture));
-            CallBackRequest.RenderHiddenField(writer, this, "TotalRecords", this.TotalRecords.ToString(CultureInfo.InvariantCulture));
-            CallBackRequest.RenderHiddenField(writer, this, "SortOrderBy", this.SortOrderBy);
-            CallBackRequest.RenderHiddenField(writer, this, "SortOrder", this.SortOrder);
+            this.callBackList.RenderHiddenFields(writer);
         }
 
         #endregion

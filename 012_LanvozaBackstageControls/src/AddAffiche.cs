@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Components.Validation;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Components.Validation;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
@@ -110,8 +109,8 @@ namespace Lanvoza.Backstage.Controls
                     {
                         // Roles are added only after the account exists, and the form is cleared
                         // only on this path.
-                        Roles.AddUserToRole(user.Username, "SystemAdministrator", true);
-                        Roles.AddUserToRole(user.Username, "Manager", true);
+                        Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "SystemAdministrator", true);
+                        Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "Manager", true);
                         this.userControl.ClearValue();
                         this.ShowMsg((string)HttpContext.GetGlobalResourceObject("AddGlobalManager", "IDS_Message_Create_Success"), true);
                         return;

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Components.Validation;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
@@ -20,7 +19,7 @@ namespace Lanvoza.Backstage.Controls
     /// </summary>
     [ParseChildren(true)]
     [PrivilegeCheck(Resource.Shops_StoreManageUsers, ResourceOperation.Create)]
-    public class AddManager : AdminFramedTemplatedWebControl
+    public partial class AddManager : AdminFramedTemplatedWebControl
     {
         private AddUserControl userControl;
         private RoleDropDownList dropRole;
@@ -112,8 +111,8 @@ namespace Lanvoza.Backstage.Controls
                         // The role name is the selected item's display text, not its value, so the
                         // list text must equal the role name. Manager is added as well on every
                         // successful create.
-                        Roles.AddUserToRole(user.Username, this.dropRole.SelectedItem.Text, true);
-                        Roles.AddUserToRole(user.Username, "Manager", true);
+                        Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, this.dropRole.SelectedItem.Text, true);
+                        Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "Manager", true);
                         this.userControl.ClearValue();
                         this.ShowMsg((string)HttpContext.GetGlobalResourceObject("AddManager", "IDS_Message_Create_Success"), true);
                         return;

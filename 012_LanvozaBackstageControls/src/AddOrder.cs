@@ -294,7 +294,7 @@ namespace Lanvoza.Backstage.Controls
 		private void LoadSelectProduct()
 		{
 			ProductQuery productQuery = this.productSearch.Item;
-			productQuery.ProductType = this.radlOrderTypes.SelectedValue;
+			productQuery.ProductType = (ProductType)this.radlOrderTypes.SelectedValue;
 			// The picker uses a fixed page size of 5, and the pager is set to match.
 			productQuery.Page.PageSize = 5;
 			this.pager.PageSize = productQuery.Page.PageSize;

@@ -75,9 +75,9 @@ namespace Lanvoza.Backstage.Controls
                 }
                 else
                 {
-                    UserAgent agent = CoreService.Users.GetUserAgent(GetUserId, false);
+                    UserAgent agent = SystemServices.Users.GetUserAgent(GetUserId, false);
                     AgentialRankInfo agentialRank = Member.GetAgentialRank(agent.AgentRank.Value);
-                    this.litAgent.Text = Lanvoza.SystemServices.Globals.HtmlDecode(CoreService.Users.GetUser(this.GetUserId, false).Username) + "(" + agentialRank.Name + ")";
+                    this.litAgent.Text = Lanvoza.SystemServices.Globals.HtmlDecode(SystemServices.Users.GetUser(this.GetUserId, false).Username) + "(" + agentialRank.Name + ")";
                     BindAgentPriceTemplets();
                 }
             }

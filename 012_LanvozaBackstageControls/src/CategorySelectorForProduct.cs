@@ -15,7 +15,7 @@ namespace Lanvoza.Backstage.Controls
     /// 添加商品分类选择器。
     /// </summary>
     [ParseChildren(true)]
-    public class CategorySelectorForProduct : AdminFramedTemplatedWebControl
+    public partial class CategorySelectorForProduct : AdminFramedTemplatedWebControl
     {
         private Lanvoza.Web.Controls.ProductTypeRadioButtonList radlProductTypes;
         private AuctionTypeRadioButtonList radlAuctionTypes;

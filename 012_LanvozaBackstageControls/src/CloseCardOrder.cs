@@ -89,7 +89,7 @@ namespace Lanvoza.Backstage.Controls
                 return;
             }
 
-            CoreService.User user = HiContext.Current.User;
+            SystemServices.User user = HiContext.Current.User;
             string closeReason = string.Empty;
 
             // A reason chosen in the list wins. The typed text is used only when the selected

@@ -95,7 +95,7 @@ namespace Lanvoza.Backstage.Controls
                 return;
             }
 
-            CoreService.User user = HiContext.Current.User;
+            SystemServices.User user = HiContext.Current.User;
             string closeReason = string.Empty;
 
 

@@ -5,7 +5,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Web.Controls;
-using Lanvoza.SystemServices;
+using Lanvoza.CoreService;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
 

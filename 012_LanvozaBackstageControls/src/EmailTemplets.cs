@@ -38,7 +38,7 @@ namespace Lanvoza.Backstage.Controls
 
 		public void GetEmailTemplets()
 		{
-			this.grdEmailTemplets.DataSource = Emails.GetEmailTypes();
+			this.grdEmailTemplets.DataSource = Lanvoza.Messages.Emails.GetEmailTypes();
 			this.grdEmailTemplets.DataBind();
 		}
 	}

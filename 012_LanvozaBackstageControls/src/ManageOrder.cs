@@ -106,13 +106,13 @@ namespace Lanvoza.Backstage.Controls
 			// on first load only.
 			if (!Page.IsPostBack)
 			{
-				this.hlinkAllOrder.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.All, OrderType, StartDate, EndDate, PageSize);
-				this.hlinkWaitConfirm.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.WaitBuyerPay, OrderType, StartDate, EndDate, PageSize);
-				this.hlinkWaitPay.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.BuyerAlreadyPaid, OrderType, StartDate, EndDate, PageSize);
-				this.hlinkRefund.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.ApplyForRefund, OrderType, StartDate, EndDate, PageSize);
-				this.hlinkSendGoods.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.WaitBuyerConfirmGoods, OrderType, StartDate, EndDate, PageSize);
-				this.hlinkPrepareGoods.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.SellerAlreadySent, OrderType, StartDate, EndDate, PageSize);
-				this.hlinkTradeFinished.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.Finished, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkAllOrder.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.AllStatus, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkWaitConfirm.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.WAIT_SELLER_CONFIRM_TRADE, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkWaitPay.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.WAIT_BUYER_PAY, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkRefund.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.BUYER_REFUND, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkSendGoods.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.WAIT_SELLER_SEND_GOODS, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkPrepareGoods.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.PREPARE_GOODS, OrderType, StartDate, EndDate, PageSize);
+				this.hlinkTradeFinished.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ManageOrders", UserName, ShipTo, OrderId, (int)OrderStatus.TRADE_FINISHED, OrderType, StartDate, EndDate, PageSize);
 
 				this.BindOrders();
                 this.BindOrderSearch();
@@ -154,7 +154,7 @@ namespace Lanvoza.Backstage.Controls
                 ImageLinkButton lkbOption1 = (ImageLinkButton)e.Row.FindControl("lkbOption1");
                 // StatusCode is compared with the enum member name, so it must hold the name text,
                 // not the numeric value.
-                if (lnkOrderStatus.StatusCode == OrderStatus.WaitBuyerPay.ToString())
+                if (lnkOrderStatus.StatusCode == OrderStatus.WAIT_SELLER_CONFIRM_TRADE.ToString())
                 {
                     lkbOption1.CommandName = "CONFIRM_TRADE";
                     // The inline handler returns false, so a click never posts back by itself; the
@@ -167,7 +167,7 @@ namespace Lanvoza.Backstage.Controls
                     hlinkEdit.Visible = true;
                     hlinkClose.Visible = true;
                 }
-                else if (lnkOrderStatus.StatusCode == OrderStatus.BuyerAlreadyPaid.ToString())
+                else if (lnkOrderStatus.StatusCode == OrderStatus.WAIT_BUYER_PAY.ToString())
                 {
                     lkbOption1.CommandName = "CONFIRM_PAY";
                     lkbOption1.Attributes.Add("onclick", "showCofirmOrderPay(this); return false;");
@@ -176,12 +176,12 @@ namespace Lanvoza.Backstage.Controls
                     hlinkEdit.Visible = true;
                     hlinkClose.Visible = true;
                 }
-                else if (lnkOrderStatus.StatusCode == OrderStatus.ApplyForRefund.ToString())
+                else if (lnkOrderStatus.StatusCode == OrderStatus.BUYER_REFUND.ToString())
                 {
                     lkbOption1.Visible = false;
                     hlinkBuyerRefund.Visible = true;
                 }
-                else if (lnkOrderStatus.StatusCode == OrderStatus.WaitBuyerConfirmGoods.ToString())
+                else if (lnkOrderStatus.StatusCode == OrderStatus.WAIT_SELLER_SEND_GOODS.ToString())
                 {
                     lkbOption1.CommandName = "PACK_GOODS";
                     lkbOption1.Attributes.Add("onclick", "showConfirmRefuse(this); return false;");
@@ -189,7 +189,7 @@ namespace Lanvoza.Backstage.Controls
                     hlinkSendGoods.Visible = true;
                     
                 }
-                else if (lnkOrderStatus.StatusCode == OrderStatus.SellerAlreadySent.ToString())
+                else if (lnkOrderStatus.StatusCode == OrderStatus.PREPARE_GOODS.ToString())
                 {
                     lkbOption1.Visible = false;
                     hlinkSendGoods.Visible = true;
@@ -473,7 +473,7 @@ namespace Lanvoza.Backstage.Controls
             {
                 if (this.Page.Request.QueryString["OrderStatus"] == null)
                 {
-                    return OrderStatus.All;
+                    return OrderStatus.AllStatus;
                 }
                 return (OrderStatus)Globals.SafeInt(this.Page.Request.QueryString["OrderStatus"].ToString(), 0);
             }

@@ -187,8 +187,8 @@ namespace Lanvoza.Backstage.Controls
 			// RoleID strings that listUserPurView stores.
 			if (this.lstaddedRoles.SelectedIndex != -1)
 			{
-				Role role = Roles.GetRole(new Guid(this.lstaddedRoles.SelectedValue));
-				Roles.RemoveUserFromRole(text, role.Name);
+				Role role = Lanvoza.SystemServices.Roles.GetRole(new Guid(this.lstaddedRoles.SelectedValue));
+				Lanvoza.SystemServices.Roles.RemoveUserFromRole(text, role.Name);
 				this.listUserPurView();
 			}
 		}
@@ -198,8 +198,8 @@ namespace Lanvoza.Backstage.Controls
 			string text = this.lblCurrentUserNameText.Text;
 			if (this.lstpendingRoles.SelectedIndex != -1)
 			{
-				Role role = Roles.GetRole(new Guid(this.lstpendingRoles.SelectedValue));
-				Roles.AddUserToRole(text, role.Name);
+				Role role = Lanvoza.SystemServices.Roles.GetRole(new Guid(this.lstpendingRoles.SelectedValue));
+				Lanvoza.SystemServices.Roles.AddUserToRole(text, role.Name);
 				this.listUserPurView();
 			}
 		}
@@ -274,7 +274,7 @@ namespace Lanvoza.Backstage.Controls
 			this.lstaddedRoles.Items.Clear();
 			this.lstpendingRoles.Items.Clear();
 			string text = this.lblCurrentUserNameText.Text;
-			ArrayList rolesWithOutUser = Roles.GetRolesWithOutUser(text);
+			ArrayList rolesWithOutUser = Lanvoza.SystemServices.Roles.GetRolesWithOutUser(text);
 			foreach (Role role in rolesWithOutUser)
 			{
 				if (role.Name != "SystemAdministrator")
@@ -282,7 +282,7 @@ namespace Lanvoza.Backstage.Controls
 					this.lstpendingRoles.Items.Add(new System.Web.UI.WebControls.ListItem(role.Name, role.RoleID.ToString()));
 				}
 			}
-			ArrayList userRoles = Roles.GetUserRoles(text);
+			ArrayList userRoles = Lanvoza.SystemServices.Roles.GetUserRoles(text);
 			foreach (Role role2 in userRoles)
 			{
 				if (role2.Name != "Everyone" && role2.Name != "Registered Users" && role2.Name != "Manager" && role2.Name != "SystemAdministrator")

@@ -124,7 +124,7 @@ namespace Lanvoza.Backstage.Controls
 
         private void BindShippingAddress(OrderInfo order)
         {
-            orderStatus.StatusCode = (int)order.StatusCode;
+            orderStatus.StatusCode = order.StatusCode;
             this.litOrderPrice.Money = Convert.ToDecimal(order.GetTotal());
             this.litOrderId.Text = order.OrderId;
             this.litDateTime.Time = order.OrderDate;

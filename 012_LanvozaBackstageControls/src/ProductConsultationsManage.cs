@@ -205,7 +205,7 @@ namespace Lanvoza.Backstage.Controls
                         message.To.Add(new System.Net.Mail.MailAddress(productConsultation.UserEmail));
                         message.Subject = (string)HttpContext.GetGlobalResourceObject("ProductConsultationsManage", "IDS_Email_Subject") + "：" + Globals.HtmlEncode(this.lblReplyAsk.Text);
                         message.Body = (string)HttpContext.GetGlobalResourceObject("ProductConsultationsManage", "IDS_Email_Body") + "：" + Globals.HtmlEncode(this.txtReplyTextForm.Text);
-                        Emails.EnqueuEmail(message);
+                        Lanvoza.Messages.Emails.EnqueuEmail(message);
                     }
                 }
 

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
-using Lanvoza.Components.Validation;
 using Lanvoza.Web.Controls;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
@@ -74,7 +73,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // Registered on every request, postbacks included, so the checkbox column's client
             // script is present even when the grid is not rebound.
-            CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
         }
 
         void grdProducts_RowCommand(object sender, GridViewCommandEventArgs e)
@@ -157,7 +156,7 @@ namespace Lanvoza.Backstage.Controls
 
             // Registered again after rebinding so the client checkbox script covers the newly
             // bound rows.
-            CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+            Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
 
         }
 

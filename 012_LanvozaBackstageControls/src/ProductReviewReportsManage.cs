@@ -62,7 +62,7 @@ namespace Lanvoza.Backstage.Controls
 
         private void BindPtReview()
         {
-            ProductQuery query = productSearch.Item;
+            Lanvoza.Common.ProductQuery query = productSearch.Item;
             this.pager.PageSize = query.Page.PageSize;
             query.Page.PageIndex = this.pager.PageIndex;
             int reviewCount;

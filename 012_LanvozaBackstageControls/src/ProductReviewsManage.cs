@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using Lanvoza.Common;
-using Lanvoza.Components.Validation;
 using Lanvoza.Web.Controls;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;

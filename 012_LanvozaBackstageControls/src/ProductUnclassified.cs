@@ -62,7 +62,7 @@ namespace Lanvoza.Backstage.Controls
 				dropMoveToCategories.DataBind();
 			}
 
-			CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+			Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
 
 		}
 
@@ -205,7 +205,7 @@ namespace Lanvoza.Backstage.Controls
 			currentPage.TotalPages = pager.CalculateTotalPages();
 			currentPage.PageIndex = pager.PageIndex;
 
-			CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
+			Lanvoza.Web.Controls.CheckBoxField.RegisterClientCheckEvents(Page, Page.Form.ClientID);
 		}
 
 		private void pager_IndexChanged(object sender, EventArgs e)

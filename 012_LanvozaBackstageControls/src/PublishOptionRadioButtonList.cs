@@ -9,8 +9,8 @@ namespace Lanvoza.Backstage.Controls
         public PublishOptionRadioButtonList()
         {
             // OnSales comes first and is the default. Item values are the enum's integer values.
-            Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("ProductView", "IDS_FormField_Upselling"), ((int)PublishOption.OnSales).ToString(CultureInfo.InvariantCulture)));
-            Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("ProductView", "IDS_FormField_PutinStock"), ((int)PublishOption.InStock).ToString(CultureInfo.InvariantCulture)));
+            Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("ProductView", "IDS_FormField_Upselling"), ((int)PublishOption.Upselling).ToString(CultureInfo.InvariantCulture)));
+            Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("ProductView", "IDS_FormField_PutinStock"), ((int)PublishOption.PutInStorage).ToString(CultureInfo.InvariantCulture)));
             Items[0].Selected = true;
         }
 

@@ -53,7 +53,7 @@ namespace Lanvoza.Backstage.Controls
                 }
                 else
                 {
-                    CoreService.User user = Users.GetUser(this.GetUserId, false);
+                    SystemServices.User user = Users.GetUser(this.GetUserId, false);
                     this.litUserNames.Text = Globals.HtmlDecode(user.Username);
                 }
             }

@@ -40,7 +40,7 @@ namespace Lanvoza.Backstage.Controls
             // duplicates.
             this.Items.Clear();
             ArrayList l = new ArrayList();
-            l = Roles.GetRoles(false);
+            l = Lanvoza.SystemServices.Roles.GetRoles(false);
             if (AllowNull)
             {
                 // The empty value reads back as Guid.Empty through SelectedValue.
@@ -52,7 +52,7 @@ namespace Lanvoza.Backstage.Controls
                 if (!IsDefaultRole(role.Name))
                 {
                     //it is system administrator
-                    if (string.Compare(role.Name, Roles.SystemAdministrator, true, CultureInfo.InvariantCulture) == 0)
+                    if (string.Compare(role.Name, Lanvoza.SystemServices.Roles.SystemAdministrator, true, CultureInfo.InvariantCulture) == 0)
                     {
                         //if needs to show system administrator, add it to the list
                         if (this.SystemAdmin)
@@ -77,9 +77,9 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         private bool IsDefaultRole(string roleName)
         {
-            return (string.Compare(roleName, Roles.Everyone, true, CultureInfo.InvariantCulture) == 0 ||
-                string.Compare(roleName, Roles.RegisteredUsers, true, CultureInfo.InvariantCulture) == 0 ||
-                string.Compare(roleName, Roles.Manager, true, CultureInfo.InvariantCulture) == 0);
+            return (string.Compare(roleName, Lanvoza.SystemServices.Roles.Everyone, true, CultureInfo.InvariantCulture) == 0 ||
+                string.Compare(roleName, Lanvoza.SystemServices.Roles.RegisteredUsers, true, CultureInfo.InvariantCulture) == 0 ||
+                string.Compare(roleName, Lanvoza.SystemServices.Roles.Manager, true, CultureInfo.InvariantCulture) == 0);
         }
 
         /// <summary>

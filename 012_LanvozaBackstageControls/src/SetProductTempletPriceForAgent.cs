@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using Lanvoza.Common;
-using Lanvoza.Components.Validation;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;
 using Lanvoza.SystemServices;

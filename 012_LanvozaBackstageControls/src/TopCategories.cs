@@ -280,7 +280,7 @@ namespace Lanvoza.Backstage.Controls
                 }
 
                 //对修改顶级分类进行处理
-                if (this.ProductCatalogManager.UpdateCategory(category) == CategoryActionStatus.Success)
+                if (ProductCatalogManager.UpdateCategory(category) == CategoryActionStatus.Success)
                 {
                     // After a successful update the form returns to add mode before rebinding.
                     this.ResetForm();

@@ -39,7 +39,7 @@ namespace Lanvoza.Backstage.Controls
         private void AddInRoles()
         {
             Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
-            Role role = Roles.GetRole(roleId);
+            Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
             int num = 0;
             int num2 = 0;
             foreach (GridViewRow row in this.grdSearChUserList.Rows)
@@ -54,7 +54,7 @@ namespace Lanvoza.Backstage.Controls
                     User user = Users.GetUser(userId, false);
                     try
                     {
-                        Roles.AddUserToRole(user.Username, role.Name);
+                        Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, role.Name);
                         num2++;
                     }
                     catch
@@ -98,7 +98,7 @@ namespace Lanvoza.Backstage.Controls
                 string str2 = this.grdUserList.SortDirection.ToString();
                 page.SortBy = this.grdUserList.SortOrderBy;
                 page.SortOrder = this.grdUserList.SortOrder;
-                RecordSet<int, User> set = Roles.UsersInRole(page, roleId, false, UserAccountStatus.All);
+                RecordSet<int, User> set = Lanvoza.SystemServices.Roles.UsersInRole(page, roleId, false, UserAccountStatus.All);
                 this.grdUserList.DataSource = set.Items;
                 this.grdUserList.DataBind();
                 // TotalRecords goes to the pager before CalculateTotalPages on the next line reads
@@ -127,10 +127,10 @@ namespace Lanvoza.Backstage.Controls
         private void grdUserList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
-            Role role = Roles.GetRole(roleId);
+            Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
             int userId = (int) this.grdUserList.DataKeys[e.RowIndex].Value;
             User user = Users.GetUser(userId, false);
-            Roles.RemoveUserFromRole(user.Username, role.Name);
+            Lanvoza.SystemServices.Roles.RemoveUserFromRole(user.Username, role.Name);
             this.ShowMsg((string) HttpContext.GetGlobalResourceObject("UserInRoles", "IDS_Message_RemoveUserToRole_Success"), true);
             this.BindData();
             this.SearChBindData();
@@ -156,7 +156,7 @@ namespace Lanvoza.Backstage.Controls
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
             Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
-            Role role = Roles.GetRole(roleId);
+            Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
             int num = 0;
             foreach (GridViewRow row in this.grdUserList.Rows)
             {
@@ -167,7 +167,7 @@ namespace Lanvoza.Backstage.Controls
                     // direct int cast in AddInRoles.
                     int num2 = Convert.ToInt32(this.grdUserList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
                     User user = Users.GetUser(num2, false);
-                    Roles.RemoveUserFromRole(user.Username, role.Name);
+                    Lanvoza.SystemServices.Roles.RemoveUserFromRole(user.Username, role.Name);
                     num++;
                 }
             }
@@ -208,7 +208,7 @@ namespace Lanvoza.Backstage.Controls
         private void SearChBindData()
         {
             Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
-            ManagerQuery item = this.managerSearch.Item;
+            Lanvoza.Common.ManagerQuery item = this.managerSearch.Item;
             this.pager1.PageSize = item.PageSize;
             item.PageIndex = this.pager1.PageIndex;
             item.SortOrder = "ASC";
@@ -250,7 +250,7 @@ namespace Lanvoza.Backstage.Controls
                     this.BindData();
                     this.SearChBindData();
                     Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
-                    Role role = Roles.GetRole(roleId);
+                    Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
                     if (role == null)
                     {
                         throw new ResourceNotFoundException();

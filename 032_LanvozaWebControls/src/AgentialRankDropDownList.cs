@@ -1,83 +1,18 @@
 namespace Lanvoza.Web.Controls
 {
-    using Lanvoza.SystemServices;
-    using System.Globalization;
-    using System.Web.UI.WebControls;
-
     /// <summary>
     /// The agent ranks the shop has set up.
     /// </summary>
-    public class AgentialRankDropDownList : DropDownList
+    public class AgentialRankDropDownList : NullableIntDropDownList
     {
-        private bool allowNull = true;
-        private string nullToDisplay = "全部";
-
-        /// <summary>
-        /// With AllowNull a first item NullToDisplay stands for no choice (null).
-        /// </summary>
-        public bool AllowNull
+        public AgentialRankDropDownList()
+            : base("全部")
         {
-            get
-            {
-                return this.allowNull;
-            }
-            set
-            {
-                this.allowNull = value;
-            }
         }
 
-        public string NullToDisplay
+        protected override void AddItems()
         {
-            get
-            {
-                return this.nullToDisplay;
-            }
-            set
-            {
-                this.nullToDisplay = value;
-            }
-        }
-
-        public override void DataBind()
-        {
-            this.Items.Clear();
-            if (this.AllowNull)
-            {
-                this.Items.Add(new ListItem(this.NullToDisplay, string.Empty));
-            }
-            UserRankQuery query = new UserRankQuery();
-            query.IsAgentRank = true;
-            foreach (UserRankInfo rank in CoreDataProvider.Instance().GetUserRanks(query))
-            {
-                this.Items.Add(new ListItem(Globals.HtmlDecode(rank.Name), rank.RankId.ToString(CultureInfo.InvariantCulture)));
-            }
-        }
-
-        /// <summary>
-        /// The chosen id, null for the empty item; setting an id that is not listed selects nothing.
-        /// </summary>
-        public new int? SelectedValue
-        {
-            get
-            {
-                int value;
-                if (int.TryParse(base.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-                {
-                    return value;
-                }
-                return null;
-            }
-            set
-            {
-                this.SelectedIndex = -1;
-                string text = value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
-                ListItem item = this.Items.FindByValue(text);
-                if (item != null)
-                {
-                    item.Selected = true;
-                }
-            }
+            UserRankDropDownList.AddRanks(this.Items, true);
         }
     }
 }

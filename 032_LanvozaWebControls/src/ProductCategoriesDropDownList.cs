@@ -12,75 +12,19 @@ namespace Lanvoza.Web.Controls
     /// The product categories as a tree (ProductCatalog.GetCategories): each category follows its parent,
     /// indented by its depth, siblings in display order.
     /// </summary>
-    public class ProductCategoriesDropDownList : DropDownList
+    public class ProductCategoriesDropDownList : NullableIntDropDownList
     {
-        private bool allowNull = true;
-        private string nullToDisplay = "--请选择--";
-
-        /// <summary>
-        /// With AllowNull a first item NullToDisplay stands for no choice (null).
-        /// </summary>
-        public bool AllowNull
+        public ProductCategoriesDropDownList()
+            : base("--请选择--")
         {
-            get
-            {
-                return this.allowNull;
-            }
-            set
-            {
-                this.allowNull = value;
-            }
         }
 
-        public string NullToDisplay
+        protected override void AddItems()
         {
-            get
-            {
-                return this.nullToDisplay;
-            }
-            set
-            {
-                this.nullToDisplay = value;
-            }
-        }
-
-        public override void DataBind()
-        {
-            this.Items.Clear();
-            if (this.AllowNull)
-            {
-                this.Items.Add(new ListItem(this.NullToDisplay, string.Empty));
-            }
             DataTable categories = ProductCatalog.GetCategories();
             if (categories != null)
             {
                 this.AddChildren(categories, null, 0);
-            }
-        }
-
-        /// <summary>
-        /// The chosen id, null for the empty item; setting an id that is not listed selects nothing.
-        /// </summary>
-        public new int? SelectedValue
-        {
-            get
-            {
-                int value;
-                if (int.TryParse(base.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-                {
-                    return value;
-                }
-                return null;
-            }
-            set
-            {
-                this.SelectedIndex = -1;
-                string text = value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
-                ListItem item = this.Items.FindByValue(text);
-                if (item != null)
-                {
-                    item.Selected = true;
-                }
             }
         }
 

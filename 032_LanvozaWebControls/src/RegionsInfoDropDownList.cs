@@ -10,72 +10,16 @@ namespace Lanvoza.Web.Controls
     /// Every region (Sales.GetRegions), each after its parent and written with its parents' names
     /// ("广东，深圳"), so the text of the chosen item names the whole region.
     /// </summary>
-    public class RegionsInfoDropDownList : DropDownList
+    public class RegionsInfoDropDownList : NullableIntDropDownList
     {
-        private bool allowNull = true;
-        private string nullToDisplay = "--请选择--";
-
-        /// <summary>
-        /// With AllowNull a first item NullToDisplay stands for no choice (null).
-        /// </summary>
-        public bool AllowNull
+        public RegionsInfoDropDownList()
+            : base("--请选择--")
         {
-            get
-            {
-                return this.allowNull;
-            }
-            set
-            {
-                this.allowNull = value;
-            }
         }
 
-        public string NullToDisplay
+        protected override void AddItems()
         {
-            get
-            {
-                return this.nullToDisplay;
-            }
-            set
-            {
-                this.nullToDisplay = value;
-            }
-        }
-
-        public override void DataBind()
-        {
-            this.Items.Clear();
-            if (this.AllowNull)
-            {
-                this.Items.Add(new ListItem(this.NullToDisplay, string.Empty));
-            }
             this.AddRegions(null, string.Empty, Sales.GetMaxRegionLevel());
-        }
-
-        /// <summary>
-        /// The chosen id, null for the empty item; setting an id that is not listed selects nothing.
-        /// </summary>
-        public new int? SelectedValue
-        {
-            get
-            {
-                int value;
-                if (int.TryParse(base.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-                {
-                    return value;
-                }
-                return null;
-            }
-            set
-            {
-                this.SelectedIndex = -1;
-                string text = value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
-                ListItem item = this.Items.FindByValue(text);
-                if (item != null)
-                {
-                    item.Selected = true;
-                }
-            }
         }
 
         private void AddRegions(int? parentId, string parentName, int levels)

@@ -7,79 +7,29 @@ namespace Lanvoza.Web.Controls
     /// <summary>
     /// Every user rank: the member ranks, then the agent ranks.
     /// </summary>
-    public class UserRankDropDownList : DropDownList
+    public class UserRankDropDownList : NullableIntDropDownList
     {
-        private bool allowNull = true;
-        private string nullToDisplay = "全部";
-
-        /// <summary>
-        /// With AllowNull a first item NullToDisplay stands for no choice (null).
-        /// </summary>
-        public bool AllowNull
+        public UserRankDropDownList()
+            : base("全部")
         {
-            get
-            {
-                return this.allowNull;
-            }
-            set
-            {
-                this.allowNull = value;
-            }
         }
 
-        public string NullToDisplay
+        protected override void AddItems()
         {
-            get
-            {
-                return this.nullToDisplay;
-            }
-            set
-            {
-                this.nullToDisplay = value;
-            }
-        }
-
-        public override void DataBind()
-        {
-            this.Items.Clear();
-            if (this.AllowNull)
-            {
-                this.Items.Add(new ListItem(this.NullToDisplay, string.Empty));
-            }
-            foreach (bool isAgentRank in new bool[] { false, true })
-            {
-                UserRankQuery query = new UserRankQuery();
-                query.IsAgentRank = isAgentRank;
-                foreach (UserRankInfo rank in CoreDataProvider.Instance().GetUserRanks(query))
-                {
-                    this.Items.Add(new ListItem(Globals.HtmlDecode(rank.Name), rank.RankId.ToString(CultureInfo.InvariantCulture)));
-                }
-            }
+            AddRanks(this.Items, false);
+            AddRanks(this.Items, true);
         }
 
         /// <summary>
-        /// The chosen id, null for the empty item; setting an id that is not listed selects nothing.
+        /// Lists the agent ranks or the member ranks, each valued with its RankId.
         /// </summary>
-        public new int? SelectedValue
+        internal static void AddRanks(ListItemCollection items, bool isAgentRank)
         {
-            get
+            UserRankQuery query = new UserRankQuery();
+            query.IsAgentRank = isAgentRank;
+            foreach (UserRankInfo rank in CoreDataProvider.Instance().GetUserRanks(query))
             {
-                int value;
-                if (int.TryParse(base.SelectedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
-                {
-                    return value;
-                }
-                return null;
-            }
-            set
-            {
-                this.SelectedIndex = -1;
-                string text = value.HasValue ? value.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
-                ListItem item = this.Items.FindByValue(text);
-                if (item != null)
-                {
-                    item.Selected = true;
-                }
+                items.Add(new ListItem(Globals.HtmlDecode(rank.Name), rank.RankId.ToString(CultureInfo.InvariantCulture)));
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Lanvoza.Tests
 {
     // The installer job over HTTP, as a new user does it: the running site (scripts/start.sh) on LANVOZA_PORT
     // (8080) and the SQL Server stand-in on LANVOZA_SQL_PORT (1433). The installer rewrites site/web.config at
-    // its end, so the file is put back afterwards.
+    // its end, after which the home page no longer sends visitors to it; the file is put back afterwards.
     public class InstallerTests
     {
         private readonly CookieContainer cookies = new CookieContainer();
@@ -47,9 +47,15 @@ namespace Lanvoza.Tests
                     "wizardInstaller$txtPassword", "secret123", "wizardInstaller$txtPasswordCompare", "secret123",
                     "wizardInstaller$dropCurrency", currency, "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
 
-                // The finish step: the shop was created, and the config either written or offered for download.
+                // The finish step: the shop was created and web.config written (not offered for download), without
+                // the Installer key, with the connection string protected and the site's own settings kept.
                 Assert.Contains("FinishButton", html);
-                Assert.True(html.Contains("安装成功") || html.Contains("btnDownConfig"), html);
+                Assert.DoesNotContain("btnDownConfig", html);
+                string written = File.ReadAllText(webConfig);
+                Assert.DoesNotContain("key=\"Installer\"", written);
+                Assert.Contains("<connectionStrings configProtectionProvider=\"DataProtectionConfigurationProvider\">", written);
+                Assert.Contains("Lanvoza.SystemServices.HiHttpModule", written);
+                Assert.DoesNotContain("Installer/", this.Location(""));
 
                 using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + sqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + database))
                 {
@@ -73,6 +79,24 @@ namespace Lanvoza.Tests
         private static string Button(string html, string suffix)
         {
             return Regex.Match(html, "name=\"([^\"]*\\$" + suffix + ")\"").Groups[1].Value;
+        }
+
+        // Where a GET of the path leads: the redirect's target, else the status code.
+        private string Location(string path)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.AllowAutoRedirect = false;
+            try
+            {
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    return response.Headers["Location"] ?? ((int)response.StatusCode).ToString();
+                }
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                return ((int)((HttpWebResponse)e.Response).StatusCode).ToString();
+            }
         }
 
         // GETs the page when there is no previous page; else posts the form back with the previous page's
