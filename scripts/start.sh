@@ -20,6 +20,8 @@ fi
 [ "$1" = --no-build ] || dotnet build "$ROOT/Lanvoza.sln" -nologo -v q
 [ -x "$ROOT/stubs/SqlServerStandIn/run.sh" ] && "$ROOT/stubs/SqlServerStandIn/run.sh"
 export MONO_IOMAP=all
+# Polling file watcher: inotify instances run short on this machine (limit 128), and a crashed watcher takes the FastCGI server down.
+export MONO_MANAGED_WATCHER=enabled
 if ! up "$FCGI"; then
   (cd "$ROOT/site" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/site/" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 &)
 fi

@@ -17,7 +17,7 @@ namespace Lanvoza.Business.Controls
     {
 
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Literal litUser;
         private Calendar calendarStart;
@@ -42,7 +42,7 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             calendarStart = (Calendar)FindControl("calendarStart");
             btnQueryBalanceDetails = ButtonManager.Create(FindControl("btnQueryBalanceDetails"));

@@ -15,7 +15,7 @@ namespace Lanvoza.Business.Controls
     public class AgentBalanceDrawRequest : AgentTemplatedWebControl
     {
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Literal litUser;
         private Lanvoza.Web.Controls.Calendar calendarStart;
@@ -39,7 +39,7 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.litUser = (Literal)this.FindControl("litUser");
             this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");

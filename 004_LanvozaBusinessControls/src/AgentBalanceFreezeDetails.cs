@@ -17,7 +17,7 @@ namespace Lanvoza.Business.Controls
     {
 
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Literal litUser;
         private Calendar calendarStart;
@@ -43,7 +43,7 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.litUser = (Literal)this.FindControl("litUser");
             this.calendarStart = (Calendar)FindControl("calendarStart");

@@ -13,7 +13,7 @@ namespace Lanvoza.Business.Controls
     public class AgentManageMembers : AgentTemplatedWebControl
     {
         private AgentMemberSearch agentMemberSearch;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
 
         private CustomGridView grdMemberList;
@@ -43,7 +43,7 @@ namespace Lanvoza.Business.Controls
         {
             this.grdMemberList = (CustomGridView)this.FindControl("grdMemberList");
             this.agentMemberSearch = (AgentMemberSearch)this.FindControl("agentMemberSearch");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.lkbDelectCheck = ButtonManager.Create(this.FindControl("lkbDelectCheck"));
             this.lkbtnSave = ButtonManager.Create(this.FindControl("lkbtnSave"));

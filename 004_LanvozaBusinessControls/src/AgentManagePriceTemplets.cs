@@ -17,7 +17,7 @@ namespace Lanvoza.Business.Controls
     {
         private CustomGridView grdAgentManagePriceTemplets;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
 
         private PageSizeDropDownList dropPageSize;
         private DefaultButtonTextBox txtAddTempletName;
@@ -50,7 +50,7 @@ namespace Lanvoza.Business.Controls
         {
             this.grdAgentManagePriceTemplets = (CustomGridView)this.FindControl("grdAgentManagePriceTemplets");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
 
             this.txtAddTempletName = (DefaultButtonTextBox)this.FindControl("txtAddTempletName");
             this.txtAddTempletRemark = (DefaultButtonTextBox)this.FindControl("txtAddTempletRemark");

@@ -22,7 +22,7 @@ namespace Lanvoza.Business.Controls
         private System.Web.UI.WebControls.DataList listOrders;
 
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
 
         protected override void OnInit(EventArgs e)
         {
@@ -49,7 +49,7 @@ namespace Lanvoza.Business.Controls
             this.listOrders = (System.Web.UI.WebControls.DataList)this.FindControl("listOrders");
             
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserOrders", "IDS_PageTitle"), HiContext.Current.Context);
             
             this.listOrders.ItemDataBound += new DataListItemEventHandler(listOrders_ItemDataBound);

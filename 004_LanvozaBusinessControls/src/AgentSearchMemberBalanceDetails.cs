@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls {
     public class AgentSearchMemberBalanceDetails :  AgentTemplatedWebControl {
         private int userId;
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Literal litUser;
         private Calendar calendarStart;
@@ -30,7 +30,7 @@ namespace Lanvoza.Business.Controls {
         protected override void AttachChildControls() {
             this.userId = Globals.SafeInt(base.Page.Request.QueryString["userId"], 0);
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.calendarStart = (Calendar)this.FindControl("calendarStart");
             this.calendarEnd = (Calendar)this.FindControl("calendarEnd");

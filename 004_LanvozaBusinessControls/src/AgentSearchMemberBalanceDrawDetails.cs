@@ -12,7 +12,7 @@ namespace Lanvoza.Business.Controls {
     public class AgentSearchMemberBalanceDrawDetails :  AgentTemplatedWebControl {
         private int userId;
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Literal litUser;        
         private Calendar calendarStart;
@@ -32,7 +32,7 @@ namespace Lanvoza.Business.Controls {
         protected override void AttachChildControls() {
             this.userId = Globals.SafeInt(Page.Request.QueryString["userId"], 0);
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.litUser = (Literal)this.FindControl("litUser");            
             this.calendarStart = (Calendar)this.FindControl("calendarStart");

@@ -20,7 +20,7 @@ namespace Lanvoza.Business.Controls
         private GridView grdProducts;
 
         private AgentProductSearch productSearch;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private IButton btnSave;
         private Label lblMemberRank;
@@ -43,7 +43,7 @@ namespace Lanvoza.Business.Controls
             this.grdProducts = (GridView)FindControl("grdProducts");
             this.productSearch = (AgentProductSearch)FindControl("productSearch");
 
-            this.pager = (Pager)FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)FindControl("pager");
             this.currentPage = (CurrentPage)FindControl("currentPage");
             this.btnSave = ButtonManager.Create(FindControl("btnSave"));
 

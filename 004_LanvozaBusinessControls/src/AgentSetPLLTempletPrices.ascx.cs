@@ -18,7 +18,7 @@ namespace Lanvoza.Business.Controls
         #region 控件声明
 
         private GridView grdProducts;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Label lblPriceTemplet;
         private AgentProductSearch productSearch;
@@ -41,7 +41,7 @@ namespace Lanvoza.Business.Controls
 
         protected override void AttachChildControls()
         {
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.grdProducts = (GridView)this.FindControl("grdProducts");
             this.lblPriceTemplet = (Label)this.FindControl("lblPriceTemplet");

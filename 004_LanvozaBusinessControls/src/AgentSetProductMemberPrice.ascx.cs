@@ -22,7 +22,7 @@ namespace Lanvoza.Business.Controls
         private IButton btnOk;
         private AgentProductSearch productSearch;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private Label lblMemberRank;
 
         protected override void OnInit(EventArgs e)
@@ -46,7 +46,7 @@ namespace Lanvoza.Business.Controls
             this.productSearch = (AgentProductSearch)this.FindControl("productSearch");
             this.btnOk = ButtonManager.Create(this.FindControl("btnOk"));
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.lblMemberRank = (Label)this.FindControl("lblMemberRank");
             this.productSearch.ReSearch += new AgentProductSearch.ReSearchEventHandler(productSearch_ReSearch);
             this.btnOk.Click += new EventHandler(btnOk_Click);

@@ -18,7 +18,7 @@ namespace Lanvoza.Business.Controls
         #region 控件声明
 
         private CustomGridView grdSetProductTempletPrice;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Label lblPriceTemplet;
         private AgentProductSearch productSearch;
@@ -42,7 +42,7 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.grdSetProductTempletPrice = (CustomGridView)this.FindControl("grdSetProductTempletPrice");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.lblPriceTemplet = (Label)this.FindControl("lblPriceTemplet");
             this.productSearch = (AgentProductSearch)this.FindControl("productSearch");

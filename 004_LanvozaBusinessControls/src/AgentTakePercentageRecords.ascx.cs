@@ -14,7 +14,7 @@ namespace Lanvoza.Business.Controls
     public class AgentTakePercentageRecords : AgentTemplatedWebControl
     {
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Lanvoza.Web.Controls.Calendar calendarStart;
         private Lanvoza.Web.Controls.Calendar calendarEnd;
@@ -36,7 +36,7 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             rptListItems = (Repeater)this.FindControl("rptListItems");
-            pager = (Pager)this.FindControl("pager");
+            pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             currentPage = (CurrentPage)this.FindControl("currentPage");
             calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
             calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");

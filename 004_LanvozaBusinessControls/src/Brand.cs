@@ -19,7 +19,7 @@ namespace Lanvoza.Business.Controls
         private Common_Brand_Name litBrandName;
         private Common_GoodsList_Brand rptBrandProducts;
         private Lanvoza.Web.Controls.CurrentPage currentPage;
-        private Lanvoza.Web.Controls.Pager pager;
+        private ASPNET.WebControls.Pager pager;
 
         public int BrandId
         {
@@ -51,7 +51,7 @@ namespace Lanvoza.Business.Controls
             this.litBrandName = (Common_Brand_Name)this.FindControl("lit_Common_Brand_Name");
             this.rptBrandProducts = (Common_GoodsList_Brand)this.FindControl("list_Common_GoodsList_Brand");
             this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
-            this.pager = (Lanvoza.Web.Controls.Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             if (this.pager != null)
                 this.pager.IndexChanged += new EventHandler(pager_IndexChanged);
             if (cutdownSearch != null)

@@ -13,7 +13,7 @@ namespace Lanvoza.Business.Controls
 	{
 		Common_MyCard_CardList grdCardProduct;
 		Lanvoza.Web.Controls.CurrentPage currentPage;
-		Lanvoza.Web.Controls.Pager pager;
+		ASPNET.WebControls.Pager pager;
 		Common_MyCard_ExtCard grdCardRecords;
 
 		protected override void OnInit(EventArgs e)
@@ -34,7 +34,7 @@ namespace Lanvoza.Business.Controls
 		{
 
 			this.currentPage = (Lanvoza.Web.Controls.CurrentPage)this.FindControl("currentPage");
-			this.pager = (Lanvoza.Web.Controls.Pager)this.FindControl("pager");
+			this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
 			this.grdCardProduct = (Common_MyCard_CardList)this.FindControl("list_Common_MyCard_CardList");
 			this.grdCardRecords = (Common_MyCard_ExtCard)this.FindControl("list_Common_MyCard_ExtCard");
 			this.grdCardProduct.DeleteEvent += new Common_MyCard_CardList.DeleteEventHandler(grdCardProduct_DeleteEvent);

@@ -13,7 +13,7 @@ namespace Lanvoza.Business.Controls
         HiContext hiContext = HiContext.Current;
         DataList dlstPtConsultation;
         CurrentPage currentPageConsultation;
-        Pager pagerConsultation;
+        ASPNET.WebControls.Pager pagerConsultation;
 
 
         protected override void OnInit(EventArgs e)
@@ -33,7 +33,7 @@ namespace Lanvoza.Business.Controls
         {
             dlstPtConsultation = (DataList)this.FindControl("dlstPtConsultation");
             currentPageConsultation = (CurrentPage)this.FindControl("currentPageConsultation");
-            pagerConsultation = (Pager)this.FindControl("pagerConsultation");
+            pagerConsultation = (ASPNET.WebControls.Pager)this.FindControl("pagerConsultation");
 
             if (!Page.IsPostBack)
             {

@@ -14,7 +14,7 @@ namespace Lanvoza.Business.Controls
     {
         private DataList dlstPtReviews;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private bool pageControl = true;
 
         public bool PageControl
@@ -40,7 +40,7 @@ namespace Lanvoza.Business.Controls
         {
             dlstPtReviews = (DataList)this.FindControl("dlstPtReviews");
             currentPage = (CurrentPage)this.FindControl("currentPage");
-            pager = (Pager)this.FindControl("pager");
+            pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
 
             if (!Page.IsPostBack)
             {

@@ -14,7 +14,7 @@ namespace Lanvoza.Business.Controls
 	public class DeductDetails : UserTemplatedWebControl
 	{	
         private Repeater rptListItems;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private CurrentPage currentPage;
         private Lanvoza.Web.Controls.Calendar calendarStart;
         private Lanvoza.Web.Controls.Calendar calendarEnd;
@@ -39,7 +39,7 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.rptListItems = (Repeater)this.FindControl("rptListItems");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
             this.calendarStart = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarStart");
             this.calendarEnd = (Lanvoza.Web.Controls.Calendar)this.FindControl("calendarEnd");

@@ -17,7 +17,7 @@ namespace Lanvoza.Business.Controls
         private Common_Favorite_Search txtKeyWord;
         private CurrentPage currentPage;
         private IButton lbtnDelete;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
 
         protected override void AttachChildControls()
         {
@@ -25,7 +25,7 @@ namespace Lanvoza.Business.Controls
             this.btnSearch = ButtonManager.Create(this.FindControl("btn_Common_Favorite_SearchBotton"));
             this.dtlstFavorite = (Common_Favorite_ProList) this.FindControl("list_Common_Favorite_ProList");
             this.lbtnDelete = ButtonManager.Create(this.FindControl("btn_Common_Favorite_DeleteButton"));
-            this.pager = (Pager) this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager) this.FindControl("pager");
             this.currentPage = (CurrentPage) this.FindControl("currentPage");
             this.btnSearch.Click += new EventHandler(this.btnSearch_Click);
             this.lbtnDelete.Click += new EventHandler(this.lbtnDelete_Click);

@@ -22,9 +22,9 @@ namespace Lanvoza.Business.Controls
 
         private CurrentPage currentPageFoot;
 
-        private Pager pagerHead;
+        private ASPNET.WebControls.Pager pagerHead;
 
-        private Pager pagerFoot;
+        private ASPNET.WebControls.Pager pagerFoot;
 
         private Common_GoodsList_Group rptListItems;
 
@@ -64,8 +64,8 @@ namespace Lanvoza.Business.Controls
             rptListItems = (Common_GoodsList_Group)FindControl("list_Common_GoodsList_Group");
             currentPageHead = (CurrentPage)FindControl("currentPageHead");
             currentPageFoot = (CurrentPage)FindControl("currentPageFoot");
-            pagerHead = (Pager)FindControl("pagerHead");
-            pagerFoot = (Pager)FindControl("pagerFoot");
+            pagerHead = (ASPNET.WebControls.Pager)FindControl("pagerHead");
+            pagerFoot = (ASPNET.WebControls.Pager)FindControl("pagerFoot");
             litCount = (Literal)FindControl("litCount");
             litPageSize = (Literal)FindControl("litPageSize");
             litTotalPages = (Literal)FindControl("litTotalPages");

@@ -15,7 +15,7 @@ namespace Lanvoza.Business.Controls
 
         private Common_HelpCenter_Help rptHelps;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
 
         protected override void OnInit( EventArgs e )
         {
@@ -34,7 +34,7 @@ namespace Lanvoza.Business.Controls
         {
             rptHelps = (Common_HelpCenter_Help)this.FindControl("list_Common_HelpCenter_Help");
             currentPage = (CurrentPage)this.FindControl("currentPage");
-            pager = (Pager)this.FindControl("pager");
+            pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.pager.IndexChanged += pager_IndexChanged;
             if (!Page.IsPostBack)
             {

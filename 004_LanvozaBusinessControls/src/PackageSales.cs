@@ -18,8 +18,8 @@ namespace Lanvoza.Business.Controls
         private CurrentPage currentPageHead;
         private CurrentPage currentPageFoot;
  
-        private Pager pagerHead;
-        private Pager pagerFoot;
+        private ASPNET.WebControls.Pager pagerHead;
+        private ASPNET.WebControls.Pager pagerFoot;
   
         private Literal litCount;
         private Literal litPageSize;
@@ -44,8 +44,8 @@ namespace Lanvoza.Business.Controls
             this.rptListItems = (Common_GoodsList_Package)this.FindControl("list_Common_GoodsList_Package");
             this.currentPageHead = (CurrentPage)this.FindControl("currentPageHead");
             this.currentPageFoot = (CurrentPage)this.FindControl("currentPageFoot");
-            this.pagerHead = (Pager)this.FindControl("pagerHead");
-            this.pagerFoot = (Pager)this.FindControl("pagerFoot");
+            this.pagerHead = (ASPNET.WebControls.Pager)this.FindControl("pagerHead");
+            this.pagerFoot = (ASPNET.WebControls.Pager)this.FindControl("pagerFoot");
 
             this.litCount = (Literal)this.FindControl("litCount");
             this.litPageSize = (Literal)this.FindControl("litPageSize");

@@ -32,12 +32,12 @@ namespace Lanvoza.Business.Controls
 
 		DataList dlstPtReviews;
 		CurrentPage currentPage;
-		Pager pager;
+		ASPNET.WebControls.Pager pager;
 		protected override void AttachChildControls()
 		{
 			this.dlstPtReviews = (DataList)FindControl("dlstPtReviews");
 			this.currentPage = (CurrentPage)FindControl("currentPage");
-			this.pager = (Pager)FindControl("pager");
+			this.pager = (ASPNET.WebControls.Pager)FindControl("pager");
 			// Binding happens only on first load. A missing or non-numeric id leaves the list
 			// unbound.
 			if (!this.Page.IsPostBack)

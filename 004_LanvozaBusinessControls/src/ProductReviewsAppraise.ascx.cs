@@ -32,12 +32,12 @@ namespace Lanvoza.Business.Controls
 
 		DataList dlstPtValueReviews;
 		CurrentPage currentPageValue;
-		Pager pagerValue;
+		ASPNET.WebControls.Pager pagerValue;
 		protected override void AttachChildControls()
 		{
 			this.dlstPtValueReviews = (DataList)FindControl("dlstPtValueReviews");
 			this.currentPageValue = (CurrentPage)FindControl("currentPageValue");
-			this.pagerValue = (Pager)FindControl("pagerValue");
+			this.pagerValue = (ASPNET.WebControls.Pager)FindControl("pagerValue");
 			// Binding happens only on first load. A missing or non-numeric id leaves the list
 			// unbound.
 			if (!this.Page.IsPostBack)

@@ -30,12 +30,12 @@ namespace Lanvoza.Business.Controls
 		}
 		System.Web.UI.WebControls.DataList dlstPtConsultation;
 		CurrentPage currentPageConsultation;
-		Pager pagerConsultation;
+		ASPNET.WebControls.Pager pagerConsultation;
 		protected override void AttachChildControls()
 		{
 			this.dlstPtConsultation = (System.Web.UI.WebControls.DataList)FindControl("dlstPtConsultation");
 			this.currentPageConsultation = (CurrentPage)FindControl("currentPageConsultation");
-			this.pagerConsultation = (Pager)FindControl("pagerConsultation");
+			this.pagerConsultation = (ASPNET.WebControls.Pager)FindControl("pagerConsultation");
 			// Binding happens only on first load. A missing or non-numeric id leaves the list
 			// unbound.
 			if (!this.Page.IsPostBack)

@@ -30,12 +30,12 @@ namespace Lanvoza.Business.Controls
 		}
 		System.Web.UI.WebControls.DataList dlstPtDiscussReviews;
 		CurrentPage currentPageDiscuss;
-		Pager pagerDiscuss;
+		ASPNET.WebControls.Pager pagerDiscuss;
 		protected override void AttachChildControls()
 		{
 			this.dlstPtDiscussReviews = (System.Web.UI.WebControls.DataList)FindControl("dlstPtDiscussReviews");
 			this.currentPageDiscuss = (CurrentPage)FindControl("currentPageDiscuss");
-			this.pagerDiscuss = (Pager)FindControl("pagerDiscuss");
+			this.pagerDiscuss = (ASPNET.WebControls.Pager)FindControl("pagerDiscuss");
 			// Binding happens only on first load. A missing or non-numeric id leaves the list
 			// unbound.
 			if (!this.Page.IsPostBack)

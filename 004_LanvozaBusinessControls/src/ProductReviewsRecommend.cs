@@ -13,7 +13,7 @@ namespace Lanvoza.Business.Controls
 	{
         private DataList dlstPtVouchReviews;
         private CurrentPage currentPageVouch;
-        private Pager pagerVouch;
+        private ASPNET.WebControls.Pager pagerVouch;
 
         HiContext hiContext = HiContext.Current;
 
@@ -36,7 +36,7 @@ namespace Lanvoza.Business.Controls
             dlstPtVouchReviews = (DataList)FindControl("dlstPtVouchReviews");
 
             currentPageVouch = (CurrentPage)FindControl("currentPageVouch");
-            pagerVouch = (Pager)FindControl("pagerVouch");
+            pagerVouch = (ASPNET.WebControls.Pager)FindControl("pagerVouch");
 
             if (!Page.IsPostBack)
             {

@@ -15,7 +15,7 @@ namespace Lanvoza.Business.Controls
         #region Fields
 
         private AgentMemberSearch agentMemberSearch;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
 
         private CurrentPage currentPage;
         private CustomGridView grdMemberList;
@@ -35,7 +35,7 @@ namespace Lanvoza.Business.Controls
         {
             grdMemberList = (CustomGridView)FindControl("grdMemberList");
             agentMemberSearch = (AgentMemberSearch)FindControl("agentMemberSearch");
-            pager = (Pager)FindControl("pager");
+            pager = (ASPNET.WebControls.Pager)FindControl("pager");
             currentPage = (CurrentPage)FindControl("currentPage");
             // Handlers are wired on every request so that pager and search events fire on
             // postback.

@@ -20,7 +20,7 @@ namespace Lanvoza.Business.Controls
     {
         private Common_GoodsList_Search rptProducts;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private Common_Search_CountResult lblSearchResult;
         private Common_Search_SortPrice btnSortPrice;
         private Common_Search_SortTime btnSortTime;
@@ -47,7 +47,7 @@ namespace Lanvoza.Business.Controls
         {
             this.rptProducts = (Common_GoodsList_Search)this.FindControl("list_" + "Common_GoodsList_Search");
             this.currentPage = (CurrentPage)this.FindControl("currentPage");
-            this.pager = (Pager)this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager)this.FindControl("pager");
             this.lblSearchResult = (Common_Search_CountResult)this.FindControl("lit_" + "Common_Search_CountResult");
             this.btnSortPrice = (Common_Search_SortPrice)this.FindControl("btn_" + "Common_Search_SortPrice");
             this.btnSortTime = (Common_Search_SortTime)this.FindControl("btn_" + "Common_Search_SortTime");

@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls
 	public class MyBalanceDetails : UserTemplatedWebControl
 	{
 		private Common_Advance_AccountList rptListItems;
-		private Pager pager;
+		private ASPNET.WebControls.Pager pager;
 		private CurrentPage currentPage;
 
         private Calendar calendarStart;
@@ -36,7 +36,7 @@ namespace Lanvoza.Business.Controls
 		protected override void AttachChildControls()
 		{
 			this.rptListItems = (Common_Advance_AccountList)FindControl("list_Common_Advance_AccountList");
-			this.pager = (Pager)FindControl("pager");
+			this.pager = (ASPNET.WebControls.Pager)FindControl("pager");
 			this.currentPage = (CurrentPage)FindControl("currentPage");
 
             this.calendarStart = (Calendar)FindControl("calendarStart");

@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls
 	public class MyBalanceDrawRequest : UserTemplatedWebControl
 	{
 		private Common_Advance_RequestMoneyList rptListItems;
-		private Pager pager;
+		private ASPNET.WebControls.Pager pager;
 		private CurrentPage currentPage;
         private Calendar calendarStart;
         private Calendar calendarEnd;
@@ -35,7 +35,7 @@ namespace Lanvoza.Business.Controls
 		protected override void AttachChildControls()
 		{
 			this.rptListItems = (Common_Advance_RequestMoneyList)FindControl("list_Common_Advance_RequestMoneyList");
-			this.pager = (Pager)FindControl("pager");
+			this.pager = (ASPNET.WebControls.Pager)FindControl("pager");
 			this.currentPage = (CurrentPage)FindControl("currentPage");
             this.calendarStart = (Calendar)FindControl("calendarStart");
             this.calendarEnd = (Calendar)FindControl("calendarEnd");

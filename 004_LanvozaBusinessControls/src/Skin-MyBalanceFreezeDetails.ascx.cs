@@ -11,7 +11,7 @@ namespace Lanvoza.Business.Controls
 	public class MyBalanceFreezeDetails : UserTemplatedWebControl
 	{
 		private Common_Advance_FrozenMoneyList rptListItems;
-		private Pager pager;
+		private ASPNET.WebControls.Pager pager;
 		private CurrentPage currentPage;
 
         
@@ -31,7 +31,7 @@ namespace Lanvoza.Business.Controls
 		protected override void AttachChildControls()
 		{
 			this.rptListItems = (Common_Advance_FrozenMoneyList)FindControl("list_Common_Advance_FrozenMoneyList");
-			this.pager = (Pager)FindControl("pager");
+			this.pager = (ASPNET.WebControls.Pager)FindControl("pager");
 			this.currentPage = (CurrentPage)FindControl("currentPage");
 
              

@@ -17,7 +17,7 @@ namespace Lanvoza.Business.Controls
     {
         private Common_GoodsList_Search rptProduct;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private Common_Search_CountPageResult litCategoryProductResult;
 
         private Common_Search_LeadBuy litLeadBuy;
@@ -50,7 +50,7 @@ namespace Lanvoza.Business.Controls
 
 
             this.currentPage = ((CurrentPage)(this.FindControl("currentPage")));
-            this.pager = ((Pager)(this.FindControl("pager")));
+            this.pager = ((ASPNET.WebControls.Pager)(this.FindControl("pager")));
 
             this.litCategoryProductResult = ((Common_Search_CountPageResult)(this.FindControl("lit_Common_Search_CountPageResult")));
 

@@ -17,10 +17,10 @@ namespace Lanvoza.Business.Controls
 
         private Common_ReferAndRevert_Reverted dlstPtConsultationReplyed;
         private CurrentPage currentPageConsultationReplyed;
-        private Pager pagerConsultationReplyed;
+        private ASPNET.WebControls.Pager pagerConsultationReplyed;
         private Common_ReferAndRevert_Refer dlstPtConsultationReply;
         private CurrentPage currentPageConsultationReply;
-        private Pager pagerConsultationReply;
+        private ASPNET.WebControls.Pager pagerConsultationReply;
      
         protected override void OnInit(EventArgs e)
         {
@@ -40,10 +40,10 @@ namespace Lanvoza.Business.Controls
         {
             this.dlstPtConsultationReplyed = (Common_ReferAndRevert_Reverted)this.FindControl("list_Common_ReferAndRevert_Reverted");
             this.currentPageConsultationReplyed = (CurrentPage)this.FindControl("currentPageConsultationReplyed");
-            this.pagerConsultationReplyed = (Pager)this.FindControl("pagerConsultationReplyed");
+            this.pagerConsultationReplyed = (ASPNET.WebControls.Pager)this.FindControl("pagerConsultationReplyed");
             this.dlstPtConsultationReply = (Common_ReferAndRevert_Refer)this.FindControl("list_Common_ReferAndRevert_Refer");
             this.currentPageConsultationReply = (CurrentPage)this.FindControl("currentPageConsultationReply");
-            this.pagerConsultationReply = (Pager)this.FindControl("pagerConsultationReply");
+            this.pagerConsultationReply = (ASPNET.WebControls.Pager)this.FindControl("pagerConsultationReply");
             this.pagerConsultationReply.IndexChanged += new EventHandler(pagerConsultationReply_IndexChanged);
             PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserConsultations", "IDS_PageTitle"), HiContext.Current.Context);
             if (!Page.IsPostBack)

@@ -32,7 +32,7 @@ namespace Lanvoza.Business.Controls
 
         private Common_OrderManage_OrderList listOrders;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         #endregion
 
         #region ctors
@@ -71,7 +71,7 @@ namespace Lanvoza.Business.Controls
 
             listOrders = (Common_OrderManage_OrderList)FindControl("list_Common_OrderManage_OrderList");
             currentPage = (CurrentPage)FindControl("currentPage");
-            pager = (Pager)FindControl("pager");
+            pager = (ASPNET.WebControls.Pager)FindControl("pager");
 
             Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserOrders", "IDS_PageTitle"), HiContext.Current.Context);
             // Handlers are attached on every request so postback events still reach them. The

@@ -18,7 +18,7 @@ namespace Lanvoza.Business.Controls
         private Common_MyPoint_PointList dsPoints;
         private HiContext hiContext = HiContext.Current;
         private CurrentPage currentPage;
-        private Pager pager;
+        private ASPNET.WebControls.Pager pager;
         private Common_MyPoint_ValidPoint lbluserPoint;
         private Label lblSettingsName;
 
@@ -42,7 +42,7 @@ namespace Lanvoza.Business.Controls
         {
             this.dsPoints = (Common_MyPoint_PointList) this.FindControl("list_Common_MyPoint_PointList");
             this.currentPage = (CurrentPage) this.FindControl("currentPage");
-            this.pager = (Pager) this.FindControl("pager");
+            this.pager = (ASPNET.WebControls.Pager) this.FindControl("pager");
             this.lblSettingsName = (Label) this.FindControl("lblSettingsName");
             this.lbluserPoint = (Common_MyPoint_ValidPoint) this.FindControl("lit_Common_MyPoint_ValidPoint");
             Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("UserPoints", "IDS_PageTitle"), HiContext.Current.Context);

@@ -31,24 +31,29 @@ namespace Lanvoza.Customers.Data
                 return this.database.ExecuteNonQuery(sqlCommand);
         }
 
-        public override int GetUserPoint(int userId)
+        /// <summary>
+        /// 查询的第一个值，没有值时为 0
+        /// </summary>
+        private int ExecuteInt(DbCommand sqlCommand)
         {
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 Points FROM Lanvoza_PointDetails WHERE UserId = @UserId ORDER BY JournalNumber DESC");
-            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
             object obj = this.database.ExecuteScalar(sqlCommand);
             if (obj == null || obj == DBNull.Value)
                 return 0;
             return Convert.ToInt32(obj);
         }
 
+        public override int GetUserPoint(int userId)
+        {
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 Points FROM Lanvoza_PointDetails WHERE UserId = @UserId ORDER BY JournalNumber DESC");
+            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
+            return this.ExecuteInt(sqlCommand);
+        }
+
         public override int GetHistoryPoint(int userId)
         {
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT ISNULL(SUM(Increased), 0) FROM Lanvoza_PointDetails WHERE UserId = @UserId");
             this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            if (obj == null || obj == DBNull.Value)
-                return 0;
-            return Convert.ToInt32(obj);
+            return this.ExecuteInt(sqlCommand);
         }
 
         public override bool AddUserPoint(UserPointInfo userPoint, DbTransaction dbTran)
@@ -85,10 +90,7 @@ namespace Lanvoza.Customers.Data
         {
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT ISNULL(r.CreatorUserId, 0) FROM Lanvoza_UserRanks r INNER JOIN Lanvoza_UserProfile p ON p.UserRank = r.RankId WHERE p.UserId = @UserId");
             this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            if (obj == null || obj == DBNull.Value)
-                return 0;
-            return Convert.ToInt32(obj);
+            return this.ExecuteInt(sqlCommand);
         }
 
         public override void ChangeMemberRank(int userId, int currentRankId, int historyPoints, int createrUserId, DbTransaction dbTran)
@@ -174,77 +176,64 @@ namespace Lanvoza.Customers.Data
             if (userRank == null)
                 return false;
 
-            using (DbConnection connection = this.database.CreateConnection())
+            return this.ExecuteInTransaction(dbTran =>
             {
-                connection.Open();
-                DbTransaction dbTran = connection.BeginTransaction();
-                try
+                DbCommand sqlCommand;
+                if (action == DataProviderAction.Delete)
                 {
-                    DbCommand sqlCommand;
-                    if (action == DataProviderAction.Delete)
-                    {
-                        sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE RankId = @RankId; DELETE FROM Lanvoza_CategoryRankPrice WHERE RankId = @RankId; DELETE FROM Lanvoza_UserRanks WHERE RankId = @RankId");
-                        this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
-                        this.database.ExecuteNonQuery(sqlCommand, dbTran);
-                        dbTran.Commit();
-                        return true;
-                    }
-
-                    // 同一创建者只有一个默认等级
-                    if (userRank.IsDefault)
-                    {
-                        sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET IsDefault = 0 WHERE IsAgentRank = @IsAgentRank AND IsMemberCreated = @IsMemberCreated AND ISNULL(CreatorUserId, 0) = @CreatorUserId");
-                        this.database.AddInParameter(sqlCommand, "IsAgentRank", DbType.Boolean, userRank.IsAgentRank);
-                        this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, userRank.IsMemberCreated);
-                        this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, userRank.CreatorUserId ?? 0);
-                        this.database.ExecuteNonQuery(sqlCommand, dbTran);
-                    }
-
-                    if (action == DataProviderAction.Create)
-                    {
-                        sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_UserRanks (Name, Description, IsAgentRank, IsMemberCreated, CreatorUserId, IsDefault, Point, PriceType, PriceOperations, PriceValue) VALUES (@Name, @Description, @IsAgentRank, @IsMemberCreated, @CreatorUserId, @IsDefault, @Point, @PriceType, @PriceOperations, @PriceValue); SELECT @@IDENTITY");
-                    }
-                    else
-                    {
-                        sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
-                        this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
-                    }
-                    this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
-                    this.database.AddInParameter(sqlCommand, "Description", DbType.String, userRank.Description);
-                    this.database.AddInParameter(sqlCommand, "IsAgentRank", DbType.Boolean, userRank.IsAgentRank);
-                    this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, userRank.IsMemberCreated);
-                    this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, userRank.CreatorUserId.HasValue ? (object)userRank.CreatorUserId.Value : DBNull.Value);
-                    this.database.AddInParameter(sqlCommand, "IsDefault", DbType.Boolean, userRank.IsDefault);
-                    this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, userRank.Point);
-                    this.database.AddInParameter(sqlCommand, "PriceType", DbType.String, userRank.PriceType);
-                    this.database.AddInParameter(sqlCommand, "PriceOperations", DbType.String, userRank.PriceOperations);
-                    this.database.AddInParameter(sqlCommand, "PriceValue", DbType.Currency, userRank.PriceValue);
-                    object obj = this.database.ExecuteScalar(sqlCommand, dbTran);
-                    if (obj == null || obj == DBNull.Value)
-                    {
-                        dbTran.Rollback();
-                        return false;
-                    }
-                    userRank.RankId = Convert.ToInt32(obj);
-
-                    // 按等级的价格设置重算该等级的商品价格（categoryId 为空时为全部商品）
-                    if (!string.IsNullOrEmpty(userRank.PriceType) && !string.IsNullOrEmpty(userRank.PriceOperations))
-                    {
-                        string productQuery = SqlGenerator.BuildSetPriceProductQuery(userRank, categoryId);
-                        sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE RankId = @RankId AND ProductId IN (SELECT ProductId FROM (" + productQuery + ") sp);"
-                            + " INSERT INTO Lanvoza_ProductPrices (ProductId, RankId, SalePrice) SELECT ProductId, @RankId, SalePrice FROM (" + productQuery + ") sp");
-                        this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
-                        this.database.ExecuteNonQuery(sqlCommand, dbTran);
-                    }
-                    dbTran.Commit();
+                    sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE RankId = @RankId; DELETE FROM Lanvoza_CategoryRankPrice WHERE RankId = @RankId; DELETE FROM Lanvoza_UserRanks WHERE RankId = @RankId");
+                    this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                    this.database.ExecuteNonQuery(sqlCommand, dbTran);
                     return true;
                 }
-                catch
+
+                // 同一创建者只有一个默认等级
+                if (userRank.IsDefault)
                 {
-                    dbTran.Rollback();
+                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET IsDefault = 0 WHERE IsAgentRank = @IsAgentRank AND IsMemberCreated = @IsMemberCreated AND ISNULL(CreatorUserId, 0) = @CreatorUserId");
+                    this.database.AddInParameter(sqlCommand, "IsAgentRank", DbType.Boolean, userRank.IsAgentRank);
+                    this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, userRank.IsMemberCreated);
+                    this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, userRank.CreatorUserId ?? 0);
+                    this.database.ExecuteNonQuery(sqlCommand, dbTran);
+                }
+
+                if (action == DataProviderAction.Create)
+                {
+                    sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_UserRanks (Name, Description, IsAgentRank, IsMemberCreated, CreatorUserId, IsDefault, Point, PriceType, PriceOperations, PriceValue) VALUES (@Name, @Description, @IsAgentRank, @IsMemberCreated, @CreatorUserId, @IsDefault, @Point, @PriceType, @PriceOperations, @PriceValue); SELECT @@IDENTITY");
+                }
+                else
+                {
+                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
+                    this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                }
+                this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
+                this.database.AddInParameter(sqlCommand, "Description", DbType.String, userRank.Description);
+                this.database.AddInParameter(sqlCommand, "IsAgentRank", DbType.Boolean, userRank.IsAgentRank);
+                this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, userRank.IsMemberCreated);
+                this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, userRank.CreatorUserId.HasValue ? (object)userRank.CreatorUserId.Value : DBNull.Value);
+                this.database.AddInParameter(sqlCommand, "IsDefault", DbType.Boolean, userRank.IsDefault);
+                this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, userRank.Point);
+                this.database.AddInParameter(sqlCommand, "PriceType", DbType.String, userRank.PriceType);
+                this.database.AddInParameter(sqlCommand, "PriceOperations", DbType.String, userRank.PriceOperations);
+                this.database.AddInParameter(sqlCommand, "PriceValue", DbType.Currency, userRank.PriceValue);
+                object obj = this.database.ExecuteScalar(sqlCommand, dbTran);
+                if (obj == null || obj == DBNull.Value)
+                {
                     return false;
                 }
-            }
+                userRank.RankId = Convert.ToInt32(obj);
+
+                // 按等级的价格设置重算该等级的商品价格（categoryId 为空时为全部商品）
+                if (!string.IsNullOrEmpty(userRank.PriceType) && !string.IsNullOrEmpty(userRank.PriceOperations))
+                {
+                    string productQuery = SqlGenerator.BuildSetPriceProductQuery(userRank, categoryId);
+                    sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE RankId = @RankId AND ProductId IN (SELECT ProductId FROM (" + productQuery + ") sp);"
+                        + " INSERT INTO Lanvoza_ProductPrices (ProductId, RankId, SalePrice) SELECT ProductId, @RankId, SalePrice FROM (" + productQuery + ") sp");
+                    this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                    this.database.ExecuteNonQuery(sqlCommand, dbTran);
+                }
+                return true;
+            });
         }
 
         public override int GetDefaultMemberRank(bool isAgentCreated, int agentId)
@@ -252,10 +241,7 @@ namespace Lanvoza.Customers.Data
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 RankId FROM Lanvoza_UserRanks WHERE IsAgentRank = 0 AND IsDefault = 1 AND IsMemberCreated = @IsMemberCreated AND ISNULL(CreatorUserId, 0) = @CreatorUserId ORDER BY RankId");
             this.database.AddInParameter(sqlCommand, "IsMemberCreated", DbType.Boolean, isAgentCreated);
             this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, isAgentCreated ? agentId : 0);
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            if (obj == null || obj == DBNull.Value)
-                return 0;
-            return Convert.ToInt32(obj);
+            return this.ExecuteInt(sqlCommand);
         }
 
         public override bool HasSamePointsRank(int rankId, int point, int? creatorUserId)
@@ -274,14 +260,49 @@ namespace Lanvoza.Customers.Data
             return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand));
         }
 
+        /// <summary>
+        /// 在新的事务中执行 work：work 返回 true 时提交；返回 false 或出错时回滚，返回 false
+        /// </summary>
+        private bool ExecuteInTransaction(Func<DbTransaction, bool> work)
+        {
+            using (DbConnection connection = this.database.CreateConnection())
+            {
+                connection.Open();
+                DbTransaction dbTran = connection.BeginTransaction();
+                try
+                {
+                    if (!work(dbTran))
+                    {
+                        dbTran.Rollback();
+                        return false;
+                    }
+                    dbTran.Commit();
+                    return true;
+                }
+                catch
+                {
+                    dbTran.Rollback();
+                    return false;
+                }
+            }
+        }
+
         private DbQueryResult ExecutePagedQuery(string procedureName, Pagination page, string sqlPopulate)
         {
-            DbQueryResult result = new DbQueryResult();
             DbCommand storedProcCommand = this.database.GetStoredProcCommand(procedureName);
             this.database.AddInParameter(storedProcCommand, "PageIndex", DbType.Int32, page.PageIndex);
             this.database.AddInParameter(storedProcCommand, "PageSize", DbType.Int32, page.PageSize);
             this.database.AddInParameter(storedProcCommand, "IsCount", DbType.Boolean, page.IsCount);
             this.database.AddInParameter(storedProcCommand, "SqlPopulate", DbType.String, sqlPopulate);
+            return this.ExecuteQueryResult(storedProcCommand);
+        }
+
+        /// <summary>
+        /// 分页存储过程的结果：第一个结果集为本页的行，第二个为总记录数
+        /// </summary>
+        private DbQueryResult ExecuteQueryResult(DbCommand storedProcCommand)
+        {
+            DbQueryResult result = new DbQueryResult();
             using (IDataReader reader = this.database.ExecuteReader(storedProcCommand))
             {
                 result.Data = DataHelper.ConverDataReaderToDataTable(reader);
@@ -295,20 +316,11 @@ namespace Lanvoza.Customers.Data
 
         private DbQueryResult GetUsers(string sqlPopulate, UserSearchQuery query)
         {
-            DbQueryResult result = new DbQueryResult();
             DbCommand storedProcCommand = this.database.GetStoredProcCommand("sp_Users_Get");
             this.database.AddInParameter(storedProcCommand, "PageIndex", DbType.Int32, query.PageIndex);
             this.database.AddInParameter(storedProcCommand, "PageSize", DbType.Int32, query.PageSize);
             this.database.AddInParameter(storedProcCommand, "sqlPopulate", DbType.String, sqlPopulate);
-            using (IDataReader reader = this.database.ExecuteReader(storedProcCommand))
-            {
-                result.Data = DataHelper.ConverDataReaderToDataTable(reader);
-                if (reader.NextResult() && reader.Read())
-                {
-                    result.TotalRecords = Convert.ToInt32(reader[0]);
-                }
-            }
-            return result;
+            return this.ExecuteQueryResult(storedProcCommand);
         }
 
         public override DbQueryResult GetMembers(UserSearchQuery query)
@@ -443,36 +455,19 @@ namespace Lanvoza.Customers.Data
 
         public override bool AddBalance(BalanceDetailInfo balanceDetail)
         {
-            using (DbConnection connection = this.database.CreateConnection())
+            return this.ExecuteInTransaction(dbTran =>
             {
-                connection.Open();
-                DbTransaction dbTran = connection.BeginTransaction();
-                try
+                // 交易后的余额以账户中的余额为准
+                DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
+                this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, balanceDetail.UserId);
+                object obj = this.database.ExecuteScalar(balanceCommand, dbTran);
+                if (obj == null || obj == DBNull.Value)
                 {
-                    // 交易后的余额以账户中的余额为准
-                    DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
-                    this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, balanceDetail.UserId);
-                    object obj = this.database.ExecuteScalar(balanceCommand, dbTran);
-                    if (obj == null || obj == DBNull.Value)
-                    {
-                        dbTran.Rollback();
-                        return false;
-                    }
-                    balanceDetail.Balance = Convert.ToDecimal(obj) + balanceDetail.Income.Value;
-                    if (!this.InsertBalanceDetail(balanceDetail, dbTran))
-                    {
-                        dbTran.Rollback();
-                        return false;
-                    }
-                    dbTran.Commit();
-                    return true;
-                }
-                catch
-                {
-                    dbTran.Rollback();
                     return false;
                 }
-            }
+                balanceDetail.Balance = Convert.ToDecimal(obj) + balanceDetail.Income.Value;
+                return this.InsertBalanceDetail(balanceDetail, dbTran);
+            });
         }
 
         public override DbQueryResult GetBalanceDetails(BalanceDetailQuery query)
@@ -502,71 +497,58 @@ namespace Lanvoza.Customers.Data
 
         public override bool DealBalanceDrawRequest(BalanceDrawRequestInfo balanceDrawRequest)
         {
-            using (DbConnection connection = this.database.CreateConnection())
+            return this.ExecuteInTransaction(dbTran =>
             {
-                connection.Open();
-                DbTransaction dbTran = connection.BeginTransaction();
-                try
+                // 只处理仍在处理中的申请
+                DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_BalanceDrawRequest SET RequestStatus = @RequestStatus WHERE JournalNumber = @JournalNumber AND RequestStatus = @Dealing");
+                this.database.AddInParameter(updateCommand, "RequestStatus", DbType.Int32, (int)balanceDrawRequest.RequestStatus);
+                this.database.AddInParameter(updateCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
+                this.database.AddInParameter(updateCommand, "Dealing", DbType.Int32, (int)BalanceDrawRequestStatus.Dealing);
+                if (this.database.ExecuteNonQuery(updateCommand, dbTran) != 1)
                 {
-                    // 只处理仍在处理中的申请
-                    DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_BalanceDrawRequest SET RequestStatus = @RequestStatus WHERE JournalNumber = @JournalNumber AND RequestStatus = @Dealing");
-                    this.database.AddInParameter(updateCommand, "RequestStatus", DbType.Int32, (int)balanceDrawRequest.RequestStatus);
-                    this.database.AddInParameter(updateCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
-                    this.database.AddInParameter(updateCommand, "Dealing", DbType.Int32, (int)BalanceDrawRequestStatus.Dealing);
-                    if (this.database.ExecuteNonQuery(updateCommand, dbTran) != 1)
-                    {
-                        dbTran.Rollback();
-                        return false;
-                    }
-
-                    DbCommand amountCommand = this.database.GetSqlStringCommand("SELECT Amount, Applicant FROM Lanvoza_BalanceDrawRequest WHERE JournalNumber = @JournalNumber");
-                    this.database.AddInParameter(amountCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
-                    decimal amount = 0m;
-                    int applicant = 0;
-                    using (IDataReader reader = this.database.ExecuteReader(amountCommand, dbTran))
-                    {
-                        if (reader.Read())
-                        {
-                            amount = (decimal)reader["Amount"];
-                            applicant = (int)reader["Applicant"];
-                        }
-                    }
-
-                    // 申请的金额不再冻结
-                    DbCommand requestBalanceCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET RequestBalance = CASE WHEN RequestBalance > @Amount THEN RequestBalance - @Amount ELSE 0 END WHERE UserId = @UserId");
-                    this.database.AddInParameter(requestBalanceCommand, "Amount", DbType.Currency, amount);
-                    this.database.AddInParameter(requestBalanceCommand, "UserId", DbType.Int32, applicant);
-                    this.database.ExecuteNonQuery(requestBalanceCommand, dbTran);
-
-                    if (balanceDrawRequest.RequestStatus == BalanceDrawRequestStatus.DrawFinished)
-                    {
-                        DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
-                        this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, applicant);
-                        decimal balance = Convert.ToDecimal(this.database.ExecuteScalar(balanceCommand, dbTran));
-
-                        BalanceDetailInfo balanceDetail = new BalanceDetailInfo();
-                        balanceDetail.UserId = applicant;
-                        balanceDetail.TradeDate = DateTime.Now;
-                        balanceDetail.TradeType = TradeTypes.DrawRequest;
-                        balanceDetail.Expenses = amount;
-                        balanceDetail.Balance = balance - amount;
-                        balanceDetail.Payer = applicant;
-                        balanceDetail.Remark = balanceDrawRequest.Remark;
-                        if (!this.InsertBalanceDetail(balanceDetail, dbTran))
-                        {
-                            dbTran.Rollback();
-                            return false;
-                        }
-                    }
-                    dbTran.Commit();
-                    return true;
-                }
-                catch
-                {
-                    dbTran.Rollback();
                     return false;
                 }
-            }
+
+                DbCommand amountCommand = this.database.GetSqlStringCommand("SELECT Amount, Applicant FROM Lanvoza_BalanceDrawRequest WHERE JournalNumber = @JournalNumber");
+                this.database.AddInParameter(amountCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
+                decimal amount = 0m;
+                int applicant = 0;
+                using (IDataReader reader = this.database.ExecuteReader(amountCommand, dbTran))
+                {
+                    if (reader.Read())
+                    {
+                        amount = (decimal)reader["Amount"];
+                        applicant = (int)reader["Applicant"];
+                    }
+                }
+
+                // 申请的金额不再冻结
+                DbCommand requestBalanceCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET RequestBalance = CASE WHEN RequestBalance > @Amount THEN RequestBalance - @Amount ELSE 0 END WHERE UserId = @UserId");
+                this.database.AddInParameter(requestBalanceCommand, "Amount", DbType.Currency, amount);
+                this.database.AddInParameter(requestBalanceCommand, "UserId", DbType.Int32, applicant);
+                this.database.ExecuteNonQuery(requestBalanceCommand, dbTran);
+
+                if (balanceDrawRequest.RequestStatus == BalanceDrawRequestStatus.DrawFinished)
+                {
+                    DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
+                    this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, applicant);
+                    decimal balance = Convert.ToDecimal(this.database.ExecuteScalar(balanceCommand, dbTran));
+
+                    BalanceDetailInfo balanceDetail = new BalanceDetailInfo();
+                    balanceDetail.UserId = applicant;
+                    balanceDetail.TradeDate = DateTime.Now;
+                    balanceDetail.TradeType = TradeTypes.DrawRequest;
+                    balanceDetail.Expenses = amount;
+                    balanceDetail.Balance = balance - amount;
+                    balanceDetail.Payer = applicant;
+                    balanceDetail.Remark = balanceDrawRequest.Remark;
+                    if (!this.InsertBalanceDetail(balanceDetail, dbTran))
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            });
         }
 
         public override DbQueryResult GetBalanceFreezeDetails(BalanceFreezeDetailQuery query)

@@ -1,5 +1,6 @@
 using Lanvoza.Promotions.Components;
 using Lanvoza.SalesManagement.Components;
+using Lanvoza.Shopping.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;
@@ -15,6 +16,11 @@ namespace Lanvoza.SalesManagement.Data
     {
         private Database database = DatabaseFactory.CreateDatabase();
 
+        /// <summary>
+        /// 前台购物的数据提供者：新订单和优惠券使用记录都由它写入
+        /// </summary>
+        private SqlShoppingDataProvider shoppingProvider = new SqlShoppingDataProvider();
+
         private int ExecuteNonQuery(DbCommand sqlCommand, DbTransaction dbTran)
         {
             if (dbTran != null)
@@ -23,92 +29,25 @@ namespace Lanvoza.SalesManagement.Data
                 return this.database.ExecuteNonQuery(sqlCommand);
         }
 
+        /// <summary>
+        /// 写入订单（sp_cd_CreateOrder），与前台下单写入的相同；事务为 null 时在自己的事务中单独执行。
+        /// </summary>
         public override bool CreateOrder(OrderInfo orderInfo, DbTransaction dbTran)
         {
-            DbCommand sqlCommand = this.database.GetStoredProcCommand("sp_cd_CreateOrder");
-            this.database.AddInParameter(sqlCommand, "OrderId", DbType.String, orderInfo.OrderId);
-            this.database.AddInParameter(sqlCommand, "OrderDate", DbType.DateTime, orderInfo.OrderDate);
-            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, orderInfo.UserId);
-            this.database.AddInParameter(sqlCommand, "UserName", DbType.String, orderInfo.Username);
-            this.database.AddInParameter(sqlCommand, "EmailAddress", DbType.String, orderInfo.EmailAddress);
-            this.database.AddInParameter(sqlCommand, "Remark", DbType.String, orderInfo.Remark);
-            this.database.AddInParameter(sqlCommand, "AdjustedDiscount", DbType.Currency, orderInfo.AdjustedDiscount);
-            this.database.AddInParameter(sqlCommand, "ActivityStatus", DbType.Int32, (int)orderInfo.ActivityStatus);
-
-            // 配送信息            
-            this.database.AddInParameter(sqlCommand, "IsPOD", DbType.Boolean, orderInfo.IsPOD);
-            this.database.AddInParameter(sqlCommand, "ShippingRegion", DbType.String, orderInfo.ShippingRegion);
-            this.database.AddInParameter(sqlCommand, "Address", DbType.String, orderInfo.Address);
-            this.database.AddInParameter(sqlCommand, "ZipCode", DbType.String, orderInfo.ZipCode);
-            this.database.AddInParameter(sqlCommand, "ShipTo", DbType.String, orderInfo.ShipTo);
-            this.database.AddInParameter(sqlCommand, "TelPhone", DbType.String, orderInfo.TelPhone);
-            this.database.AddInParameter(sqlCommand, "CellPhone", DbType.String, orderInfo.CellPhone);
-            this.database.AddInParameter(sqlCommand, "ShippingModeId", DbType.Int32, orderInfo.ShippingModeId);
-            this.database.AddInParameter(sqlCommand, "ModeName", DbType.String, orderInfo.ModeName);
-            this.database.AddInParameter(sqlCommand, "RegionId", DbType.Int32, orderInfo.RegionId);
-            this.database.AddInParameter(sqlCommand, "Freight", DbType.Currency, orderInfo.Freight);
-            this.database.AddInParameter(sqlCommand, "AdjustedFreight", DbType.Currency, orderInfo.AdjustedFreight);
-            this.database.AddInParameter(sqlCommand, "ShipOrderNumber", DbType.String, orderInfo.ShipOrderNumber);
-            this.database.AddInParameter(sqlCommand, "Weight", DbType.Int32, orderInfo.Weight);
-            this.database.AddInParameter(sqlCommand, "ShippingStatus", DbType.Int32, (int)orderInfo.ShippingStatus);
-            this.database.AddInParameter(sqlCommand, "ExpressCompanyAbb", DbType.String, orderInfo.ExpressCompanyAbb);
-            this.database.AddInParameter(sqlCommand, "ExpressCompanyName", DbType.String, orderInfo.ExpressCompanyName);
-
-            // 支付类型                        
-            this.database.AddInParameter(sqlCommand, "PaymentTypeId", DbType.Int32, orderInfo.PaymentTypeId);
-            this.database.AddInParameter(sqlCommand, "PaymentType", DbType.String, orderInfo.PaymentType);
-            this.database.AddInParameter(sqlCommand, "CurrencyCode", DbType.String, orderInfo.CurrencyCode);
-            this.database.AddInParameter(sqlCommand, "CurrencyName", DbType.String, orderInfo.CurrencyName);
-            this.database.AddInParameter(sqlCommand, "PayCharge", DbType.Currency, orderInfo.PayCharge);
-            this.database.AddInParameter(sqlCommand, "AdjustedPayCharge", DbType.Currency, orderInfo.AdjustedPayCharge);
-
-            // 订单进度
-            this.database.AddInParameter(sqlCommand, "RefundStatus", DbType.Int32, (int)orderInfo.RefundStatus);
-            this.database.AddInParameter(sqlCommand, "PaymentStatus", DbType.Int32, (int)orderInfo.PaymentStatus);            
-
-            // 订单总计
-            this.database.AddInParameter(sqlCommand, "OrderTotal", DbType.Currency, orderInfo.GetTotal());
-            this.database.AddInParameter(sqlCommand, "OrderPoint", DbType.Int32, orderInfo.TotalPoints);
-            this.database.AddInParameter(sqlCommand, "OrderCostPrice", DbType.Currency, orderInfo.GetCostPrice());
-            this.database.AddInParameter(sqlCommand, "OrderProfit", DbType.Currency, orderInfo.GetProfit());
-            this.database.AddInParameter(sqlCommand, "OptionPrice", DbType.Currency, orderInfo.GetOptionPrice());            
-            this.database.AddInParameter(sqlCommand, "Amount", DbType.Currency, orderInfo.GetAmount());
-
-            // 满额减免
-            this.database.AddInParameter(sqlCommand, "ActivityName", DbType.String, orderInfo.ActivityName);
-            this.database.AddInParameter(sqlCommand, "FeeFreeAmount", DbType.Currency, orderInfo.FeeFreeAmount);
-            this.database.AddInParameter(sqlCommand, "EightFree", DbType.Boolean, orderInfo.EightFree);
-            this.database.AddInParameter(sqlCommand, "ProcedureFeeFree", DbType.Boolean, orderInfo.ProcedureFeeFree);
-            this.database.AddInParameter(sqlCommand, "OrderOptionFree", DbType.Boolean, orderInfo.OrderOptionFree);
-
-            // 折扣信息
-            this.database.AddInParameter(sqlCommand, "DiscountName", DbType.String, orderInfo.DiscountName);
-            this.database.AddInParameter(sqlCommand, "DiscountAmount", DbType.Currency, orderInfo.DiscountAmount);
-            this.database.AddInParameter(sqlCommand, "DiscountValue", DbType.Currency, orderInfo.DiscountValue);
-            this.database.AddInParameter(sqlCommand, "DiscountValueType", DbType.Int32, (int)orderInfo.DiscountValueType);
-
-            // 优惠劵使用信息
-            this.database.AddInParameter(sqlCommand, "PresentName", DbType.String, orderInfo.PresentName);
-            this.database.AddInParameter(sqlCommand, "CouponName", DbType.String, orderInfo.CouponName);
-            this.database.AddInParameter(sqlCommand, "CouponCode", DbType.String, orderInfo.CouponCode);
-            this.database.AddInParameter(sqlCommand, "CouponAmount", DbType.Currency, orderInfo.CouponAmount);
-            this.database.AddInParameter(sqlCommand, "CouponValue", DbType.Currency, orderInfo.CouponValue);
-
-            // 团购购物信息
-            if (orderInfo.GroupBuyId > 0)
+            if (dbTran != null)
             {
-                this.database.AddInParameter(sqlCommand, "GroupBuyId", DbType.Int32, orderInfo.GroupBuyId);
-                this.database.AddInParameter(sqlCommand, "NeedPrice", DbType.Currency, orderInfo.NeedPrice);
-                this.database.AddInParameter(sqlCommand, "GroupBuyStatus", DbType.Int32, (int)GroupBuyStatus.UnderWay);
+                return this.shoppingProvider.CreatOrder(orderInfo, dbTran);
             }
-            else
+            using (DbConnection connection = this.database.CreateConnection())
             {
-                this.database.AddInParameter(sqlCommand, "GroupBuyId", DbType.Int32, DBNull.Value);
-                this.database.AddInParameter(sqlCommand, "NeedPrice", DbType.Currency, DBNull.Value);
-                this.database.AddInParameter(sqlCommand, "GroupBuyStatus", DbType.Int32, DBNull.Value);
+                connection.Open();
+                using (DbTransaction ownTran = connection.BeginTransaction())
+                {
+                    bool created = this.shoppingProvider.CreatOrder(orderInfo, ownTran);
+                    ownTran.Commit();
+                    return created;
+                }
             }
-
-            return this.ExecuteNonQuery(sqlCommand, dbTran) == 1;
         }
 
         /// <summary>
@@ -129,11 +68,7 @@ namespace Lanvoza.SalesManagement.Data
 
         public override bool AddCouponUseRecord(int userId, string couponCode, DateTime useDate, DbTransaction dbTran)
         {
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_ClaimedCoupons (UserId, ClaimCode, DateClaimed) VALUES(@UserId, @ClaimCode, @DateClaimed)");
-            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
-            this.database.AddInParameter(sqlCommand, "ClaimCode", DbType.String, couponCode);
-            this.database.AddInParameter(sqlCommand, "DateClaimed", DbType.DateTime, useDate);
-            return this.ExecuteNonQuery(sqlCommand, dbTran) == 1;
+            return this.shoppingProvider.AddCouponUseRecord(userId, couponCode, useDate, dbTran);
         }
 
         /// <summary>

@@ -76,6 +76,18 @@ namespace Lanvoza.SalesManagement.Data
                 database.AddInParameter(sqlCommand, "EndDate", DbType.DateTime, endDate.Value.Date.AddDays(1));
             }
         }
+
+        /// <summary>
+        /// 有关键字时只取 column 中含关键字的行
+        /// </summary>
+        private static void AddQueryKey(System.Text.StringBuilder sql, Database database, DbCommand sqlCommand, string column, string queryKey)
+        {
+            if (!string.IsNullOrEmpty(queryKey))
+            {
+                sql.AppendFormat(" AND {0} LIKE @QueryKey", column);
+                database.AddInParameter(sqlCommand, "QueryKey", DbType.String, "%" + queryKey + "%");
+            }
+        }
         #endregion
 
         #region 币种
@@ -717,11 +729,7 @@ namespace Lanvoza.SalesManagement.Data
                 + " SUM((i.ItemAdjustedPrice - ISNULL(i.CostPrice, 0)) * i.Quantity) AS ProductProfitsTotals FROM Lanvoza_OrderItems i INNER JOIN Lanvoza_Orders o ON o.OrderId = i.OrderId WHERE o.PaymentStatus = 1 AND ISNULL(o.ActivityStatus, 0) <> 1");
             DbCommand sqlCommand = this.database.GetSqlStringCommand(" ");
             AddDateRange(sql, this.database, sqlCommand, "o.OrderDate", productSale.StartDate, productSale.EndDate);
-            if (!string.IsNullOrEmpty(productSale.QueryKey))
-            {
-                sql.Append(" AND i.ItemDescription LIKE @QueryKey");
-                this.database.AddInParameter(sqlCommand, "QueryKey", DbType.String, "%" + productSale.QueryKey + "%");
-            }
+            AddQueryKey(sql, this.database, sqlCommand, "i.ItemDescription", productSale.QueryKey);
             sql.Append(" GROUP BY i.ProductId ORDER BY ProductSaleCounts DESC");
             sqlCommand.CommandText = sql.ToString();
             return this.ExecuteDataTable(sqlCommand);
@@ -927,11 +935,7 @@ namespace Lanvoza.SalesManagement.Data
             System.Text.StringBuilder sql = new System.Text.StringBuilder("SELECT o.UserId, MAX(o.UserName) AS UserName, COUNT(o.OrderId) AS OrderCount, SUM(o.OrderTotal) AS SaleTotals FROM Lanvoza_Orders o WHERE o.PaymentStatus = 1 AND ISNULL(o.ActivityStatus, 0) <> 1");
             DbCommand sqlCommand = this.database.GetSqlStringCommand(" ");
             AddDateRange(sql, this.database, sqlCommand, "o.OrderDate", query.StartDate, query.EndDate);
-            if (!string.IsNullOrEmpty(query.QueryKey))
-            {
-                sql.Append(" AND o.UserName LIKE @QueryKey");
-                this.database.AddInParameter(sqlCommand, "QueryKey", DbType.String, "%" + query.QueryKey + "%");
-            }
+            AddQueryKey(sql, this.database, sqlCommand, "o.UserName", query.QueryKey);
             sql.Append(" GROUP BY o.UserId ORDER BY SaleTotals DESC");
             sqlCommand.CommandText = sql.ToString();
             return this.ExecuteDataTable(sqlCommand);
@@ -962,11 +966,7 @@ namespace Lanvoza.SalesManagement.Data
             DbCommand sqlCommand = this.database.GetSqlStringCommand(" ");
             AddDateRange(sql, this.database, sqlCommand, "o.OrderDate", query.StartDate, query.EndDate);
             sql.Append(" GROUP BY i.ProductId) s ON s.ProductId = p.ProductId WHERE 1 = 1");
-            if (!string.IsNullOrEmpty(query.QueryKey))
-            {
-                sql.Append(" AND p.ProductName LIKE @QueryKey");
-                this.database.AddInParameter(sqlCommand, "QueryKey", DbType.String, "%" + query.QueryKey + "%");
-            }
+            AddQueryKey(sql, this.database, sqlCommand, "p.ProductName", query.QueryKey);
             sql.Append(" ORDER BY BuyPercentage DESC, VistiCounts DESC");
             sqlCommand.CommandText = sql.ToString();
             return this.ExecuteDataTable(sqlCommand);
@@ -995,11 +995,7 @@ namespace Lanvoza.SalesManagement.Data
                 + " FROM Lanvoza_OrderItems i INNER JOIN Lanvoza_Orders o ON o.OrderId = i.OrderId WHERE o.PaymentStatus = 1 AND ISNULL(o.ActivityStatus, 0) <> 1");
             DbCommand sqlCommand = this.database.GetSqlStringCommand(" ");
             AddDateRange(sql, this.database, sqlCommand, "o.OrderDate", query.StartDate, query.EndDate);
-            if (!string.IsNullOrEmpty(query.QueryKey))
-            {
-                sql.Append(" AND i.ItemDescription LIKE @QueryKey");
-                this.database.AddInParameter(sqlCommand, "QueryKey", DbType.String, "%" + query.QueryKey + "%");
-            }
+            AddQueryKey(sql, this.database, sqlCommand, "i.ItemDescription", query.QueryKey);
             sql.Append(" ORDER BY o.OrderDate DESC");
             sqlCommand.CommandText = sql.ToString();
             return this.ExecuteDataTable(sqlCommand);
@@ -1163,6 +1159,14 @@ namespace Lanvoza.SalesManagement.Data
             return this.ExecuteInt(sqlCommand);
         }
 
+        private void AddUserCount(IList<UserStatisticsForDate> list, int timePoint, DateTime start, DateTime end)
+        {
+            UserStatisticsForDate info = new UserStatisticsForDate();
+            info.TimePoint = timePoint;
+            info.UserCounts = this.GetUserAddCount(start, end);
+            list.Add(info);
+        }
+
         /// <summary>
         /// 只给年：该年每月的新增用户；给年和月：该月每天的；再给日：该天每小时的
         /// </summary>
@@ -1175,10 +1179,7 @@ namespace Lanvoza.SalesManagement.Data
                 DateTime day = new DateTime(y, month.Value, days.Value);
                 for (int i = 0; i < 24; i++)
                 {
-                    UserStatisticsForDate info = new UserStatisticsForDate();
-                    info.TimePoint = i;
-                    info.UserCounts = this.GetUserAddCount(day.AddHours(i), day.AddHours(i + 1));
-                    list.Add(info);
+                    this.AddUserCount(list, i, day.AddHours(i), day.AddHours(i + 1));
                 }
             }
             else if (month.HasValue)
@@ -1186,10 +1187,7 @@ namespace Lanvoza.SalesManagement.Data
                 DateTime first = new DateTime(y, month.Value, 1);
                 for (int i = 1; i <= DateTime.DaysInMonth(y, month.Value); i++)
                 {
-                    UserStatisticsForDate info = new UserStatisticsForDate();
-                    info.TimePoint = i;
-                    info.UserCounts = this.GetUserAddCount(first.AddDays(i - 1), first.AddDays(i));
-                    list.Add(info);
+                    this.AddUserCount(list, i, first.AddDays(i - 1), first.AddDays(i));
                 }
             }
             else
@@ -1197,10 +1195,7 @@ namespace Lanvoza.SalesManagement.Data
                 DateTime first = new DateTime(y, 1, 1);
                 for (int i = 1; i <= 12; i++)
                 {
-                    UserStatisticsForDate info = new UserStatisticsForDate();
-                    info.TimePoint = i;
-                    info.UserCounts = this.GetUserAddCount(first.AddMonths(i - 1), first.AddMonths(i));
-                    list.Add(info);
+                    this.AddUserCount(list, i, first.AddMonths(i - 1), first.AddMonths(i));
                 }
             }
             return list;

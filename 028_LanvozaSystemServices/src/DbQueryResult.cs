@@ -20,5 +20,27 @@ namespace Lanvoza.SystemServices
             get { return this.totalRecords; }
             set { this.totalRecords = value; }
         }
+
+        /// <summary>
+        /// A page of the operation log (EventLogs.GetLogs) as the older back office reads it: the entries by LogId.
+        /// </summary>
+        public static implicit operator RecordSet<long, OperationLogEntry>(DbQueryResult result)
+        {
+            RecordSet<long, OperationLogEntry> logs = new RecordSet<long, OperationLogEntry>();
+            logs.TotalRecords = result.TotalRecords;
+            System.Data.DataTable table = (object)result.Data as System.Data.DataTable;
+            if (table != null)
+            {
+                using (System.Data.DataTableReader reader = table.CreateDataReader())
+                {
+                    while (reader.Read())
+                    {
+                        OperationLogEntry entry = CoreServiceDataProvider.PopulateOperationLogEntryFromIDataReader(reader);
+                        logs.RecordDictionary[entry.LogId] = entry;
+                    }
+                }
+            }
+            return logs;
+        }
     }
 }

@@ -12,6 +12,7 @@ namespace Lanvoza.SystemServices
         private Guid emailId;
         private string emailType;
         private string emailDescription;
+        private string tagDescription;
 
         public Guid EmailId
         {
@@ -29,6 +30,15 @@ namespace Lanvoza.SystemServices
         {
             get { return this.emailDescription; }
             set { this.emailDescription = value; }
+        }
+
+        /// <summary>
+        /// What the template's $...$ placeholders stand for, as the back office shows it.
+        /// </summary>
+        public string TagDescription
+        {
+            get { return this.tagDescription; }
+            set { this.tagDescription = value; }
         }
     }
 }

@@ -130,7 +130,31 @@ namespace Lanvoza.SystemServices
         AccessDenied = 2,
         ResourceNotFound = 3,
         CreateUser = 4,
-        SqlServerError = 5
+        SqlServerError = 5,
+        UserLoginDisabled = 6,
+        UploadImage = 7
+    }
+
+    /// <summary>
+    /// Why a visitor is shown the error page (its ErrorId query value).
+    /// </summary>
+    public enum HiErrorCode
+    {
+        AccessDeniedError = 1,
+        CreateUserError = 2,
+        DataProviderError = 3,
+        EmailTemplateNotFound = 4,
+        EmailUnableToSend = 5,
+        ImageInvalid = 6,
+        InvalidXml = 7,
+        RequiredControlsError = 8,
+        ResourceNotFound = 9,
+        SiteUrlDataProviderError = 10,
+        SkinNotFound = 11,
+        SkinNotSet = 12,
+        UnRegisteredSite = 13,
+        UserAccountInvalid = 14,
+        UserLoginDisabled = 15
     }
 
     /// <summary>

@@ -189,6 +189,47 @@ namespace Lanvoza.SystemServices
     }
 
     /// <summary>
+    /// The site does not let users sign in now (SiteSettings.AllowLogin is off).
+    /// </summary>
+    [Serializable]
+    public class UserLoginDisabledException : HiException
+    {
+        public UserLoginDisabledException()
+            : base(ExceptionType.UserLoginDisabled, "Signing in is disabled.")
+        {
+        }
+    }
+
+    /// <summary>
+    /// A posted file could not be saved as an image.
+    /// </summary>
+    [Serializable]
+    public class UploadImageException : HiException
+    {
+        public UploadImageException()
+            : base(ExceptionType.UploadImage, "The posted file is no acceptable image.")
+        {
+        }
+
+        public UploadImageException(string message)
+            : base(ExceptionType.UploadImage, message)
+        {
+        }
+    }
+
+    /// <summary>
+    /// An error with no more particular cause.
+    /// </summary>
+    [Serializable]
+    public class UnknownErrorException : HiException
+    {
+        public UnknownErrorException()
+            : base(ExceptionType.UnknownError, "An unknown error occurred.")
+        {
+        }
+    }
+
+    /// <summary>
     /// Creating or updating a user failed; CreateUserStatus tells why.
     /// </summary>
     [Serializable]

@@ -21,9 +21,12 @@ namespace Lanvoza.SystemServices
     {
         private static readonly string[] ImageExtensions = new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp" };
 
+        /// <summary>
+        /// Saves the image; a posted file that is no acceptable image throws UploadImageException.
+        /// </summary>
         public static string UploadImage(HttpPostedFile postedFile)
         {
-            return SaveImage(postedFile, "images", 0, 0);
+            return UploadImage(postedFile, 0, 0);
         }
 
         /// <summary>
@@ -31,6 +34,10 @@ namespace Lanvoza.SystemServices
         /// </summary>
         public static string UploadImage(HttpPostedFile postedFile, int width, int height)
         {
+            if (!IsImage(postedFile))
+            {
+                throw new UploadImageException();
+            }
             return SaveImage(postedFile, "images", width, height);
         }
 

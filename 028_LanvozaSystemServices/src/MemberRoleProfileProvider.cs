@@ -94,6 +94,14 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
+        /// A random password of the length, with at least the number of non-alphanumeric characters.
+        /// </summary>
+        public string GeneratePassword(int length, int numberOfNonAlphanumericCharacters)
+        {
+            return System.Web.Security.Membership.GeneratePassword(length, numberOfNonAlphanumericCharacters);
+        }
+
+        /// <summary>
         /// The reason a user could not be created, read from the exception (or the one it wraps).
         /// </summary>
         public CreateUserStatus GetCreateUserStatus(Exception exception)

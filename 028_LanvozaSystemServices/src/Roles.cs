@@ -157,6 +157,45 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
+        /// The older parts' call; its flags (every caller passes true, true) change nothing here.
+        /// </summary>
+        public static Role GetRole(string roleName, bool cacheable, bool ignorePermissions)
+        {
+            return GetRole(roleName);
+        }
+
+        /// <summary>
+        /// All roles of the site, the built-in ones too (the callers leave out what they don't list);
+        /// the older parts' overloads, whose flags change nothing here.
+        /// </summary>
+        public static System.Collections.ArrayList GetRoles(bool cacheable)
+        {
+            return GetRoles();
+        }
+
+        public static System.Collections.ArrayList GetRoles(int siteId, bool cacheable, bool ignorePermissions)
+        {
+            return GetRoles();
+        }
+
+        /// <summary>
+        /// The roles of the user (by user name).
+        /// </summary>
+        public static System.Collections.ArrayList GetUserRoles(string username)
+        {
+            System.Collections.ArrayList roles = new System.Collections.ArrayList();
+            foreach (string name in System.Web.Security.Roles.GetRolesForUser(username))
+            {
+                Role role = GetRole(name);
+                if (role != null)
+                {
+                    roles.Add(role);
+                }
+            }
+            return roles;
+        }
+
+        /// <summary>
         /// All roles of the site.
         /// </summary>
         public static System.Collections.ArrayList GetRoles()
@@ -245,6 +284,14 @@ namespace Lanvoza.SystemServices
             }
         }
 
+        /// <summary>
+        /// The older parts' call (every caller passes true); as AddUserToRole(username, roleName).
+        /// </summary>
+        public static void AddUserToRole(string username, string roleName, bool ignorePermissions)
+        {
+            AddUserToRole(username, roleName);
+        }
+
         public static void RemoveUserFromRole(string username, string roleName)
         {
             if (System.Web.Security.Roles.IsUserInRole(username, roleName))
@@ -256,6 +303,49 @@ namespace Lanvoza.SystemServices
         public static DbQueryResult UsersInRole(Pagination page, Guid roleId, UserAccountStatus accountStatus)
         {
             return CoreDataProvider.Instance().UsersInRole(page, roleId, accountStatus);
+        }
+
+        /// <summary>
+        /// The users of the role, for the older back office (its flag, false at every caller, changes nothing here).
+        /// </summary>
+        public static RecordSet<int, User> UsersInRole(Pagination page, Guid roleId, bool cacheable, UserAccountStatus accountStatus)
+        {
+            return CoreServiceDataProvider.Instance().UsersInRole(page, roleId, accountStatus);
+        }
+
+        /// <summary>
+        /// The older back office's rights: resource groups, their resources, the operations of a
+        /// resource, and the resource:operation pairs granted to a role (what User.HasPrivilege(resourceId,
+        /// operationId) checks).
+        /// </summary>
+        public static IList<ResourceGroupInfo> GetMainResourceGroup()
+        {
+            return CoreServiceDataProvider.Instance().GetMainResourceGroup();
+        }
+
+        public static IList<ResourceBroseInfo> GetResourceDetail(int groupId)
+        {
+            return CoreServiceDataProvider.Instance().GetResourceDetail(groupId);
+        }
+
+        public static IList<ResourceBroseInfo> GetOperationDetail(int resourceId)
+        {
+            return CoreServiceDataProvider.Instance().GetOperationDetail(resourceId);
+        }
+
+        public static bool PrivilegeInRoles(Guid roleId, int resourceId, int operationId)
+        {
+            return CoreServiceDataProvider.Instance().PrivilegeInRoles(roleId, resourceId, operationId);
+        }
+
+        public static void AddPrivilegeInRoles(Guid roleId, int resourceId, int operationId)
+        {
+            CoreServiceDataProvider.Instance().AddDeletePrivilegeInRoles(roleId, resourceId, operationId, DataProviderAction.Create);
+        }
+
+        public static void DeletePrivilegeInRoles(Guid roleId, int resourceId, int operationId)
+        {
+            CoreServiceDataProvider.Instance().AddDeletePrivilegeInRoles(roleId, resourceId, operationId, DataProviderAction.Delete);
         }
 
         /// <summary>

@@ -439,6 +439,16 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
+        /// Password recovery "email a code": the code mailed is a new one-time password, with which the
+        /// user signs in and changes the password (no page of the site takes a link with a code);
+        /// false when it could not be sent.
+        /// </summary>
+        public bool SendChangePasswordUID()
+        {
+            return this.ResetPassword(null);
+        }
+
+        /// <summary>
         /// As ResetPassword(), after checking the answer to the password question.
         /// </summary>
         public bool ResetPassword(string answer)

@@ -42,6 +42,14 @@ namespace Lanvoza.SystemServices
             return GetUser(userId, null, isEditable, false);
         }
 
+        /// <summary>
+        /// The older parts' call with a nullable id; no id, no user (null).
+        /// </summary>
+        public static User GetUser(int? userId, bool isEditable)
+        {
+            return userId.HasValue ? GetUser(userId.Value, null, isEditable, false) : null;
+        }
+
         public static User GetUser(int userId, string username, bool isEditable)
         {
             return GetUser(userId, username, isEditable, false);

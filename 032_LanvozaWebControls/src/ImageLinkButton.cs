@@ -55,6 +55,36 @@ namespace Lanvoza.Web.Controls
             }
         }
 
+        /// <summary>
+        /// Whether the text is written beside the image; the image alone is shown when false.
+        /// </summary>
+        public bool ShowText
+        {
+            get
+            {
+                return (this.ViewState["ShowText"] == null) || (bool) this.ViewState["ShowText"];
+            }
+            set
+            {
+                this.ViewState["ShowText"] = value;
+            }
+        }
+
+        /// <summary>
+        /// The image's alt and title text; the button's text when empty.
+        /// </summary>
+        public string Alt
+        {
+            get
+            {
+                return (string) this.ViewState["Alt"];
+            }
+            set
+            {
+                this.ViewState["Alt"] = value;
+            }
+        }
+
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {
             if (!string.IsNullOrEmpty(this.DeleteMsg))
@@ -69,17 +99,19 @@ namespace Lanvoza.Web.Controls
             string image = string.Empty;
             if (!string.IsNullOrEmpty(this.ImageUrl))
             {
-                image = string.Format(CultureInfo.InvariantCulture, "<img border=\"0\" src=\"{0}\" alt=\"{1}\" />", this.ResolveUrl(this.ImageUrl), HttpUtility.HtmlAttributeEncode(this.Text));
+                string alt = HttpUtility.HtmlAttributeEncode(string.IsNullOrEmpty(this.Alt) ? this.Text : this.Alt);
+                image = string.Format(CultureInfo.InvariantCulture, "<img border=\"0\" src=\"{0}\" alt=\"{1}\" title=\"{1}\" />", this.ResolveUrl(this.ImageUrl), alt);
             }
+            string text = this.ShowText ? this.Text : string.Empty;
             if (this.ImagePosition == ImagePosition.Right)
             {
-                writer.Write(this.Text);
+                writer.Write(text);
                 writer.Write(image);
             }
             else
             {
                 writer.Write(image);
-                writer.Write(this.Text);
+                writer.Write(text);
             }
         }
     }

@@ -10,7 +10,8 @@ namespace Lanvoza.Web.Controls
     /// <summary>
     /// A product's pictures (ProductCatalog.GetProductImages): the first one large, and every one as
     /// a thumbnail that shows itself in the large place when clicked. A product without pictures
-    /// shows the site's default product image.
+    /// shows the site's default product image. With ImageTypeId set, only the pictures of that image
+    /// type are shown.
     /// </summary>
     public class ProductImagePreview : WebControl
     {
@@ -34,9 +35,32 @@ namespace Lanvoza.Web.Controls
             }
         }
 
+        /// <summary>
+        /// The image type whose pictures are shown; 0 shows all. Kept for this request only, so a
+        /// later request shows all again unless it sets one.
+        /// </summary>
+        public int ImageTypeId
+        {
+            get;
+            set;
+        }
+
         public void BindImages()
         {
-            this.images = ProductCatalog.GetProductImages(this.ProductId);
+            if (this.ImageTypeId == 0)
+            {
+                this.images = ProductCatalog.GetProductImages(this.ProductId);
+                return;
+            }
+            this.images = new List<string>();
+            System.Data.DataSet set = Lanvoza.Common.ProductCatalog.GetProductImages(this.ProductId);
+            foreach (System.Data.DataRow row in set.Tables[1].Rows)
+            {
+                if (!row.IsNull("ImageTypeId") && !row.IsNull("ImageUrl") && (System.Convert.ToInt32(row["ImageTypeId"], CultureInfo.InvariantCulture) == this.ImageTypeId))
+                {
+                    this.images.Add((string) row["ImageUrl"]);
+                }
+            }
         }
 
         protected override void RenderContents(HtmlTextWriter writer)

@@ -5,8 +5,8 @@ namespace Lanvoza.Web.Controls
     using System.Web.UI.WebControls;
 
     /// <summary>
-    /// A product's name linking to its details page ("productDetails" of the site's urls); opens in
-    /// a new window.
+    /// A product's name linking to its details page ("productDetails" of the site's urls, or the
+    /// group-purchase, package or panic-buying details page by AuctionType); opens in a new window.
     /// </summary>
     public class ProductNavigationDetails : WebControl
     {
@@ -35,9 +35,38 @@ namespace Lanvoza.Web.Controls
             }
         }
 
+        /// <summary>
+        /// How the product is sold (older parts); Common when not set.
+        /// </summary>
+        public Lanvoza.Common.AuctionType AuctionType
+        {
+            get
+            {
+                object value = this.ViewState["AuctionType"];
+                return (value == null) ? Lanvoza.Common.AuctionType.Common : (Lanvoza.Common.AuctionType) value;
+            }
+            set
+            {
+                this.ViewState["AuctionType"] = value;
+            }
+        }
+
         protected override void Render(HtmlTextWriter writer)
         {
-            writer.AddAttribute(HtmlTextWriterAttribute.Href, Globals.GetSiteUrls().UrlData.FormatUrl("productDetails", new object[] { this.ProductId }));
+            string urlName = "productDetails";
+            switch (this.AuctionType)
+            {
+                case Lanvoza.Common.AuctionType.GroupPurchase:
+                    urlName = "groupPurchaseDetails";
+                    break;
+                case Lanvoza.Common.AuctionType.PackageSales:
+                    urlName = "PackageSalesDetails";
+                    break;
+                case Lanvoza.Common.AuctionType.PanicBuying:
+                    urlName = "panicBuyingDetails";
+                    break;
+            }
+            writer.AddAttribute(HtmlTextWriterAttribute.Href, Globals.GetSiteUrls().UrlData.FormatUrl(urlName, new object[] { this.ProductId }));
             writer.AddAttribute(HtmlTextWriterAttribute.Target, "_blank");
             if (!string.IsNullOrEmpty(this.CssClass))
             {

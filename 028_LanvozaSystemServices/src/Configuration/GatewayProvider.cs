@@ -16,6 +16,7 @@ namespace Lanvoza.SystemServices.Configuration
         private string requestType;
         private string notifyType;
         private NameValueCollection providerAttributes = new NameValueCollection();
+        private StringCollection supportedCurrencys = new StringCollection();
 
         public GatewayProvider(XmlAttributeCollection attributes)
         {
@@ -34,6 +35,12 @@ namespace Lanvoza.SystemServices.Configuration
                         break;
                     case "notifyType":
                         this.notifyType = attribute.Value;
+                        break;
+                    case "supportedCurrencys":
+                        foreach (string code in attribute.Value.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            this.supportedCurrencys.Add(code.Trim());
+                        }
                         break;
                     default:
                         this.providerAttributes.Add(attribute.Name, attribute.Value);
@@ -64,6 +71,14 @@ namespace Lanvoza.SystemServices.Configuration
         public string NotifyType
         {
             get { return this.notifyType; }
+        }
+
+        /// <summary>
+        /// The currency codes the gateway takes (attribute supportedCurrencys="CNY,USD"); none when not given.
+        /// </summary>
+        public StringCollection SupportedCurrencys
+        {
+            get { return this.supportedCurrencys; }
         }
 
         public NameValueCollection Attributes

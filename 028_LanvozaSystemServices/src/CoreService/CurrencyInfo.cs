@@ -23,6 +23,14 @@ namespace Lanvoza.CoreService
             this.code = code;
         }
 
+        public CurrencyInfo(string code, string name, string symbol, decimal exchangeRate)
+        {
+            this.code = code;
+            this.name = name;
+            this.symbol = symbol;
+            this.exchangeRate = exchangeRate;
+        }
+
         public string Code
         {
             get { return this.code; }
@@ -55,6 +63,8 @@ namespace Lanvoza.CoreService
     {
         Success,
         DuplicateName,
+        DuplicateCurrency = DuplicateName,
+        CanNotDeleteDefaultCurrency = 2,
         UnknowError = 99,
         UnknownError = UnknowError
     }

@@ -56,8 +56,15 @@ namespace Lanvoza.SystemServices
             return status;
         }
 
+        /// <summary>
+        /// Deletes the currency; the site's default currency is kept (CanNotDeleteDefaultCurrency).
+        /// </summary>
         public static CurrencyActionStatus DeleteCurrency(CurrencyInfo currency)
         {
+            if (string.Equals(currency.Code, HiContext.Current.SiteSettings.DefaultCurrency, StringComparison.OrdinalIgnoreCase))
+            {
+                return CurrencyActionStatus.CanNotDeleteDefaultCurrency;
+            }
             CurrencyActionStatus status = CoreServiceDataProvider.Instance().CreateUpdateDeleteCurrency(currency, DataProviderAction.Delete);
             RemoveCurrenciesCache();
             return status;
