@@ -19,7 +19,7 @@ namespace Lanvoza.Backstage.Controls
     /// Creates a sales agent from the shared sign-up form plus the rank chosen in dropAgent.
     /// </summary>
     [PrivilegeCheck(Resource.Agent_AddAgent, ResourceOperation.Add), ParseChildren(true)]
-    public partial class AddAgent : AdminFramedTemplatedWebControl
+    public class AddAgent : AdminFramedTemplatedWebControl
     {
         private IButton btnCreate;
         private AgentialRankDropDownList dropAgent;

@@ -19,7 +19,7 @@ namespace Lanvoza.Backstage.Controls
     /// </summary>
     [ParseChildren(true)]
     [PrivilegeCheck(Resource.Shops_StoreManageUsers, ResourceOperation.Create)]
-    public partial class AddManager : AdminFramedTemplatedWebControl
+    public class AddManager : AdminFramedTemplatedWebControl
     {
         private AddUserControl userControl;
         private RoleDropDownList dropRole;

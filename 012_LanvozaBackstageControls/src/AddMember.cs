@@ -17,7 +17,7 @@ namespace Lanvoza.Backstage.Controls
     /// set up before creation.
     /// </summary>
     [PrivilegeCheck(Resource.Member_AddMember, ResourceOperation.Add), ParseChildren(true)]
-    public partial class AddMember : AdminFramedTemplatedWebControl
+    public class AddMember : AdminFramedTemplatedWebControl
     {
         private IButton btnCreate;
         private MemberRankDropDownList dropMember; 

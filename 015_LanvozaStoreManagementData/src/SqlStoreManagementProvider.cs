@@ -59,10 +59,7 @@ namespace Lanvoza.StoreManagement.Data
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_AdvPositions WHERE AdvPositionId = @AdvPositionId");
             this.database.AddInParameter(dbCommand, "AdvPositionId", DbType.Int64, advPositionId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                return reader.Read() ? PopulateAdvPosition(reader) : null;
-            }
+            return this.ReadFirst(dbCommand, PopulateAdvPosition);
         }
 
         public override IList<AdvPositionInfo> GetAdvPositions(AdvPositionQuery query, out int total)
@@ -127,25 +124,14 @@ namespace Lanvoza.StoreManagement.Data
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_Advertisements WHERE AdvertisementId = @AdvertisementId");
             this.database.AddInParameter(dbCommand, "AdvertisementId", DbType.Int64, advertisementId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                return reader.Read() ? PopulateAdvertisement(reader) : null;
-            }
+            return this.ReadFirst(dbCommand, PopulateAdvertisement);
         }
 
         public override IList<AdvertisementInfo> GetAdvertisements(long advPositionId)
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_Advertisements WHERE AdvPositionId = @AdvPositionId AND UserId = 0 ORDER BY AdvertisementId");
             this.database.AddInParameter(dbCommand, "AdvPositionId", DbType.Int64, advPositionId);
-            IList<AdvertisementInfo> advertisements = new List<AdvertisementInfo>();
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    advertisements.Add(PopulateAdvertisement(reader));
-                }
-            }
-            return advertisements;
+            return this.ReadList(dbCommand, PopulateAdvertisement);
         }
 
         #endregion
@@ -156,10 +142,7 @@ namespace Lanvoza.StoreManagement.Data
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_FriendlyLinks WHERE LinkId = @LinkId");
             this.database.AddInParameter(dbCommand, "LinkId", DbType.Int32, linkId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                return reader.Read() ? PopulateFriendlyLink(reader) : null;
-            }
+            return this.ReadFirst(dbCommand, PopulateFriendlyLink);
         }
 
         public override bool CreateUpdateDeleteFriendlyLink(FriendlyLinksInfo friendlyLink, DataProviderAction action)
@@ -206,15 +189,7 @@ namespace Lanvoza.StoreManagement.Data
 
         private IList<FriendlyLinksInfo> GetFriendlyLinks(string sql)
         {
-            IList<FriendlyLinksInfo> friendlyLinks = new List<FriendlyLinksInfo>();
-            using (IDataReader reader = this.database.ExecuteReader(this.database.GetSqlStringCommand(sql)))
-            {
-                while (reader.Read())
-                {
-                    friendlyLinks.Add(PopulateFriendlyLink(reader));
-                }
-            }
-            return friendlyLinks;
+            return this.ReadList(this.database.GetSqlStringCommand(sql), PopulateFriendlyLink);
         }
 
         public override void UpdateFriendlyLinkDisplaySequence(int linkId, SortAction action)
@@ -271,24 +246,14 @@ namespace Lanvoza.StoreManagement.Data
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT v.*, (SELECT ISNULL(SUM(ItemCount), 0) FROM Lanvoza_VoteItems WHERE VoteId = v.VoteId) AS VoteCounts FROM Lanvoza_Votes v WHERE v.VoteId = @VoteId");
             this.database.AddInParameter(dbCommand, "VoteId", DbType.Int64, voteId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                return reader.Read() ? PopulateVote(reader) : null;
-            }
+            return this.ReadFirst(dbCommand, PopulateVote);
         }
 
         public override IList<VoteItemInfo> GetVoteItems(long voteId)
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_VoteItems WHERE VoteId = @VoteId ORDER BY VoteItemId");
             this.database.AddInParameter(dbCommand, "VoteId", DbType.Int64, voteId);
-            IList<VoteItemInfo> voteItems = new List<VoteItemInfo>();
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    voteItems.Add(PopulateVoteItem(reader));
-                }
-            }
+            IList<VoteItemInfo> voteItems = this.ReadList(dbCommand, PopulateVoteItem);
             int counts = 0;
             foreach (VoteItemInfo voteItem in voteItems)
             {
@@ -471,25 +436,14 @@ namespace Lanvoza.StoreManagement.Data
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_OnlineServiceItem WHERE ServiceId = @ServiceId");
             this.database.AddInParameter(dbCommand, "ServiceId", DbType.Int64, serviceId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                return reader.Read() ? PopulateOnlineService(reader) : null;
-            }
+            return this.ReadFirst(dbCommand, PopulateOnlineService);
         }
 
         public override IList<OnlineServiceInfo> GetOnlineServiceItemList(int userId)
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_OnlineServiceItem WHERE UserId = @UserId ORDER BY DisplaySequence, ServiceId");
             this.database.AddInParameter(dbCommand, "UserId", DbType.Int32, userId);
-            IList<OnlineServiceInfo> onlineServices = new List<OnlineServiceInfo>();
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    onlineServices.Add(PopulateOnlineService(reader));
-                }
-            }
-            return onlineServices;
+            return this.ReadList(dbCommand, PopulateOnlineService);
         }
 
         public override void UpdateOnlineServiceItemDisplaySequence(long serviceId, SortAction action)
@@ -503,25 +457,14 @@ namespace Lanvoza.StoreManagement.Data
 
         public override IList<IntegrationForumInfo> GetIntegrationForum()
         {
-            IList<IntegrationForumInfo> integrationForums = new List<IntegrationForumInfo>();
-            using (IDataReader reader = this.database.ExecuteReader(this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_IntegrationForum ORDER BY IntegrationForumId")))
-            {
-                while (reader.Read())
-                {
-                    integrationForums.Add(PopulateIntegrationForum(reader));
-                }
-            }
-            return integrationForums;
+            return this.ReadList(this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_IntegrationForum ORDER BY IntegrationForumId"), PopulateIntegrationForum);
         }
 
         public override IntegrationForumInfo GetIntegrationForumById(int integrationForumId)
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_IntegrationForum WHERE IntegrationForumId = @IntegrationForumId");
             this.database.AddInParameter(dbCommand, "IntegrationForumId", DbType.Int32, integrationForumId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                return reader.Read() ? PopulateIntegrationForum(reader) : null;
-            }
+            return this.ReadFirst(dbCommand, PopulateIntegrationForum);
         }
 
         public override bool InsertIntegrationForum(IntegrationForumInfo integrationForum)
@@ -619,6 +562,33 @@ namespace Lanvoza.StoreManagement.Data
             database.AddInParameter(swap, "Id", DbType.Int64, id);
             database.AddInParameter(swap, "OtherId", DbType.Int64, otherId);
             database.ExecuteNonQuery(swap);
+        }
+
+        /// <summary>
+        /// 查询的第一行由 populate 读出；没有行时为 null
+        /// </summary>
+        private T ReadFirst<T>(DbCommand dbCommand, Func<IDataReader, T> populate) where T : class
+        {
+            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
+            {
+                return reader.Read() ? populate(reader) : null;
+            }
+        }
+
+        /// <summary>
+        /// 查询的每一行由 populate 读成一项
+        /// </summary>
+        private IList<T> ReadList<T>(DbCommand dbCommand, Func<IDataReader, T> populate)
+        {
+            IList<T> list = new List<T>();
+            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
+            {
+                while (reader.Read())
+                {
+                    list.Add(populate(reader));
+                }
+            }
+            return list;
         }
 
         private static object DbValue(string value)

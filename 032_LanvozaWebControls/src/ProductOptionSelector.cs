@@ -91,30 +91,38 @@ namespace Lanvoza.Web.Controls
             return this.FindControl("list" + listId.ToString(CultureInfo.InvariantCulture)) as DropDownList;
         }
 
+        /// <summary>
+        /// Each list is filled before it is added, so its items are not kept in its own view state
+        /// as well.
+        /// </summary>
         protected override void CreateChildControls()
         {
             this.Controls.Clear();
+            List<int> listIds = new List<int>();
+            Dictionary<int, DropDownList> lists = new Dictionary<int, DropDownList>();
+            Dictionary<int, string> names = new Dictionary<int, string>();
             foreach (ProductLookupListInfo option in this.Options)
             {
-                DropDownList list = this.FindList(option.CLListId);
-                if (list == null)
+                DropDownList list;
+                if (!lists.TryGetValue(option.CLListId, out list))
                 {
-                    Label label = new Label();
-                    label.Text = option.DisplayName;
-                    label.CssClass = "optionName";
-                    this.Controls.Add(label);
                     list = new DropDownList();
                     list.ID = "list" + option.CLListId.ToString(CultureInfo.InvariantCulture);
                     list.SelectedIndexChanged += new EventHandler(this.list_SelectedIndexChanged);
-                    this.Controls.Add(list);
-                    this.Controls.Add(new LiteralControl(" "));
+                    lists.Add(option.CLListId, list);
+                    names.Add(option.CLListId, option.DisplayName);
+                    listIds.Add(option.CLListId);
                 }
-                string text = option.ItemValue;
-                if (option.SalePrice.HasValue)
-                {
-                    text += " (" + option.SalePrice.Value.ToString("F2", CultureInfo.InvariantCulture) + ")";
-                }
-                list.Items.Add(new ListItem(text, option.CLLItemId.ToString(CultureInfo.InvariantCulture)));
+                list.Items.Add(new ListItem(option.ItemValue, option.CLLItemId.ToString(CultureInfo.InvariantCulture)));
+            }
+            foreach (int listId in listIds)
+            {
+                Label label = new Label();
+                label.Text = names[listId];
+                label.CssClass = "optionName";
+                this.Controls.Add(label);
+                this.Controls.Add(lists[listId]);
+                this.Controls.Add(new LiteralControl(" "));
             }
         }
 

@@ -129,31 +129,15 @@ namespace Lanvoza.Comments.Data
 
         public override ArticleCategoryInfo GetArticleCategory(int categoryId)
         {
-            ArticleCategoryInfo category = null;
             DbCommand dbCommand = this.database.GetStoredProcCommand("sp_ArticleCategory_Get");
             this.database.AddInParameter(dbCommand, "CategoryId", DbType.Int32, categoryId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                if (reader.Read())
-                {
-                    category = PopulateArticleCategory(reader);
-                }
-            }
-            return category;
+            return this.ReadFirst(dbCommand, PopulateArticleCategory);
         }
 
         public override IList<ArticleCategoryInfo> GetMainArticleCategories()
         {
-            IList<ArticleCategoryInfo> categories = new List<ArticleCategoryInfo>();
             DbCommand dbCommand = this.database.GetStoredProcCommand("sp_ArticleCategory_MainCategory");
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    categories.Add(PopulateArticleCategory(reader));
-                }
-            }
-            return categories;
+            return this.ReadList(dbCommand, PopulateArticleCategory);
         }
 
         public override bool CreateUpdateDeleteArticleCategory(ArticleCategoryInfo category, DataProviderAction action)
@@ -196,17 +180,9 @@ namespace Lanvoza.Comments.Data
 
         public override HelpInfo GetHelp(int helpId)
         {
-            HelpInfo help = null;
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_Helps WHERE HelpId = @HelpId");
             this.database.AddInParameter(dbCommand, "HelpId", DbType.Int32, helpId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                if (reader.Read())
-                {
-                    help = PopulateHelp(reader);
-                }
-            }
-            return help;
+            return this.ReadFirst(dbCommand, PopulateHelp);
         }
 
         public override bool CreateUpdateDeleteHelp(HelpInfo help, DataProviderAction action)
@@ -279,15 +255,7 @@ namespace Lanvoza.Comments.Data
             this.AppendIdList(dbCommand, sql, "CategoryId", categoryIds);
             sql.Append(" ORDER BY AddedDate DESC, HelpId DESC");
             dbCommand.CommandText = sql.ToString();
-            IList<HelpInfo> helps = new List<HelpInfo>();
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    helps.Add(PopulateHelp(reader));
-                }
-            }
-            return helps;
+            return this.ReadList(dbCommand, PopulateHelp);
         }
 
         public override DataSet GetHelps()
@@ -319,31 +287,15 @@ namespace Lanvoza.Comments.Data
 
         public override HelpCategoryInfo GetHelpCategory(int categoryId)
         {
-            HelpCategoryInfo category = null;
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_HelpCategories WHERE CategoryId = @CategoryId");
             this.database.AddInParameter(dbCommand, "CategoryId", DbType.Int32, categoryId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                if (reader.Read())
-                {
-                    category = PopulateHelpCategory(reader);
-                }
-            }
-            return category;
+            return this.ReadFirst(dbCommand, PopulateHelpCategory);
         }
 
         public override IList<HelpCategoryInfo> GetHelpCategorys()
         {
-            IList<HelpCategoryInfo> categories = new List<HelpCategoryInfo>();
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_HelpCategories WHERE IsMemberCreated = 0 ORDER BY DisplaySequence, CategoryId");
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    categories.Add(PopulateHelpCategory(reader));
-                }
-            }
-            return categories;
+            return this.ReadList(dbCommand, PopulateHelpCategory);
         }
 
         public override bool CreateUpdateDeleteHelpCategory(HelpCategoryInfo helpCategory, DataProviderAction action)
@@ -409,31 +361,15 @@ namespace Lanvoza.Comments.Data
 
         public override List<AfficheInfo> GetAfficheList()
         {
-            List<AfficheInfo> affiches = new List<AfficheInfo>();
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_Affiche WHERE " + SQL_SITE_OWNER + " ORDER BY AddedDate DESC, AfficheId DESC");
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                while (reader.Read())
-                {
-                    affiches.Add(PopulateAffiche(reader));
-                }
-            }
-            return affiches;
+            return this.ReadList(dbCommand, PopulateAffiche);
         }
 
         public override AfficheInfo GetAffiche(int afficheId)
         {
-            AfficheInfo affiche = null;
             DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_Affiche WHERE AfficheId = @AfficheId");
             this.database.AddInParameter(dbCommand, "AfficheId", DbType.Int32, afficheId);
-            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
-            {
-                if (reader.Read())
-                {
-                    affiche = PopulateAffiche(reader);
-                }
-            }
-            return affiche;
+            return this.ReadFirst(dbCommand, PopulateAffiche);
         }
 
         public override bool CreateUpdateDeleteAffiche(AfficheInfo affiche, DataProviderAction action)
@@ -489,6 +425,33 @@ namespace Lanvoza.Comments.Data
         private static DateTime AddedDate(DateTime date)
         {
             return (date == DateTime.MinValue) ? DateTime.Now : date;
+        }
+
+        /// <summary>
+        /// 查询的第一行由 populate 读出；没有行时为 null
+        /// </summary>
+        private T ReadFirst<T>(DbCommand dbCommand, Func<IDataReader, T> populate) where T : class
+        {
+            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
+            {
+                return reader.Read() ? populate(reader) : null;
+            }
+        }
+
+        /// <summary>
+        /// 查询的每一行由 populate 读成一项
+        /// </summary>
+        private List<T> ReadList<T>(DbCommand dbCommand, Func<IDataReader, T> populate)
+        {
+            List<T> list = new List<T>();
+            using (IDataReader reader = this.database.ExecuteReader(dbCommand))
+            {
+                while (reader.Read())
+                {
+                    list.Add(populate(reader));
+                }
+            }
+            return list;
         }
 
         /// <summary>

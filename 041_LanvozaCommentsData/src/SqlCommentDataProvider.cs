@@ -70,23 +70,7 @@ namespace Lanvoza.Comments.Data
             reviews.TableName = "Reviews";
             DataSet data = new DataSet();
             data.Tables.Add(reviews);
-            DataTable replys = new DataTable("Replys");
-            if (reviews.Rows.Count > 0)
-            {
-                DbCommand replyCommand = this.database.GetSqlStringCommand(string.Empty);
-                StringBuilder ids = new StringBuilder();
-                for (int i = 0; i < reviews.Rows.Count; i++)
-                {
-                    ids.Append(i == 0 ? "@R" : ", @R").Append(i);
-                    this.database.AddInParameter(replyCommand, "R" + i, DbType.Int64, Convert.ToInt64(reviews.Rows[i]["ReviewId"]));
-                }
-                replyCommand.CommandText = "SELECT r.*, (SELECT UserName FROM vw_Users_FullUser WHERE hi_UserId = r.UserId) AS ReplyUserName FROM Lanvoza_ProductReviewReplys r WHERE r.ReviewId IN (" + ids.ToString() + ") ORDER BY r.ReplyDate";
-                using (IDataReader reader = this.database.ExecuteReader(replyCommand))
-                {
-                    replys.Load(reader);
-                }
-                replys.TableName = "Replys";
-            }
+            DataTable replys = this.GetReplys("Replys", reviews, "ReviewId", "SELECT r.*, (SELECT UserName FROM vw_Users_FullUser WHERE hi_UserId = r.UserId) AS ReplyUserName FROM Lanvoza_ProductReviewReplys r WHERE r.ReviewId IN ({0}) ORDER BY r.ReplyDate");
             data.Tables.Add(replys);
             result.Data = data;
             return result;
@@ -224,23 +208,7 @@ namespace Lanvoza.Comments.Data
             DbQueryResult result = SqlArticleDataProvider.GetPage(this.database, dbCommand, query);
             DataTable leaveComments = (DataTable)result.Data;
             leaveComments.TableName = "LeaveComments";
-            DataTable replys = new DataTable("LeaveCommentReplys");
-            if (leaveComments.Rows.Count > 0)
-            {
-                DbCommand replyCommand = this.database.GetSqlStringCommand(string.Empty);
-                StringBuilder ids = new StringBuilder();
-                for (int i = 0; i < leaveComments.Rows.Count; i++)
-                {
-                    ids.Append(i == 0 ? "@L" : ", @L").Append(i);
-                    this.database.AddInParameter(replyCommand, "L" + i, DbType.Int64, Convert.ToInt64(leaveComments.Rows[i]["LeaveId"]));
-                }
-                replyCommand.CommandText = "SELECT * FROM Lanvoza_LeaveCommentReplys WHERE LeaveId IN (" + ids.ToString() + ") ORDER BY ReplyDate";
-                using (IDataReader reader = this.database.ExecuteReader(replyCommand))
-                {
-                    replys.Load(reader);
-                }
-                replys.TableName = "LeaveCommentReplys";
-            }
+            DataTable replys = this.GetReplys("LeaveCommentReplys", leaveComments, "LeaveId", "SELECT * FROM Lanvoza_LeaveCommentReplys WHERE LeaveId IN ({0}) ORDER BY ReplyDate");
             DataSet data = new DataSet();
             data.Tables.Add(leaveComments);
             data.Tables.Add(replys);
@@ -391,6 +359,31 @@ namespace Lanvoza.Comments.Data
         }
 
         #endregion
+
+        /// <summary>
+        /// 本页各行的回复：sql 中的 {0} 为这些行的 idColumn（参数 @R0, @R1 ...）；本页没有行时为空表
+        /// </summary>
+        private DataTable GetReplys(string tableName, DataTable parents, string idColumn, string sql)
+        {
+            DataTable replys = new DataTable(tableName);
+            if (parents.Rows.Count > 0)
+            {
+                DbCommand replyCommand = this.database.GetSqlStringCommand(string.Empty);
+                StringBuilder ids = new StringBuilder();
+                for (int i = 0; i < parents.Rows.Count; i++)
+                {
+                    ids.Append(i == 0 ? "@R" : ", @R").Append(i);
+                    this.database.AddInParameter(replyCommand, "R" + i, DbType.Int64, Convert.ToInt64(parents.Rows[i][idColumn]));
+                }
+                replyCommand.CommandText = string.Format(sql, ids.ToString());
+                using (IDataReader reader = this.database.ExecuteReader(replyCommand))
+                {
+                    replys.Load(reader);
+                }
+                replys.TableName = tableName;
+            }
+            return replys;
+        }
 
         private int DeleteByIds(string sql, IList<long> ids)
         {

@@ -11,69 +11,48 @@ namespace Lanvoza.Tests
 {
     // The installer job over HTTP, as a new user does it: the running site (scripts/start.sh) on LANVOZA_PORT
     // (8080) and the SQL Server stand-in on LANVOZA_SQL_PORT (1433). The installer rewrites site/web.config at
-    // its end, after which the home page no longer sends visitors to it; the file is put back afterwards.
-    public class InstallerTests
+    // its end, after which the home page no longer sends visitors to it. The installed shop is shared by the tests
+    // of the "Installed shop" collection; web.config is put back when they are done.
+    public class InstalledShop : IDisposable
     {
-        private readonly CookieContainer cookies = new CookieContainer();
+        public readonly string WebConfig;
+        public readonly string Database = "LanvozaInstall" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
+        public readonly string Admin = "admin" + DateTime.Now.Ticks % 100000;
+        public readonly string Password = "secret123";
+        public readonly string SqlPort = Environment.GetEnvironmentVariable("LANVOZA_SQL_PORT") ?? "1433";
+        public readonly string FinishPage;
+        private readonly byte[] savedConfig;
 
-        [Fact]
-        public void InstallerCreatesTheShopAndItsAdministrator()
+        public InstalledShop()
         {
             DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "site/web.config")))
             {
                 dir = dir.Parent;
             }
-            string webConfig = Path.Combine(dir.FullName, "site/web.config");
-            byte[] savedConfig = File.ReadAllBytes(webConfig);
-            string sqlPort = Environment.GetEnvironmentVariable("LANVOZA_SQL_PORT") ?? "1433";
-            string database = "LanvozaInstall" + DateTime.Now.ToString("yyyyMMddHHmmssfff");
-            string admin = "admin" + DateTime.Now.Ticks % 100000;
-            try
-            {
-                string html = this.Send("Installer/Default.aspx", null);
-                html = this.Send("Installer/Default.aspx", html, "btnAgree", "同意");
-                Assert.Contains("wizardInstaller$txtdbServer", html);
+            this.WebConfig = Path.Combine(dir.FullName, "site/web.config");
+            this.savedConfig = File.ReadAllBytes(this.WebConfig);
+            CookieContainer cookies = new CookieContainer();
+            string html = this.Send(cookies, "Installer/Default.aspx", null);
+            html = this.Send(cookies, "Installer/Default.aspx", html, "btnAgree", "同意");
+            Assert.Contains("wizardInstaller$txtdbServer", html);
 
-                html = this.Send("Installer/step.aspx", html, Button(html, "StartNextButton"), "下一步",
-                    "wizardInstaller$txtdbServer", "127.0.0.1", "wizardInstaller$txtdbPort", sqlPort,
-                    "wizardInstaller$txtdbName", database, "wizardInstaller$txtdbLogin", "lanvoza", "wizardInstaller$txtdbPassWord", "lanvoza");
-                Assert.Contains("wizardInstaller$txtUserName", html);
+            html = this.Send(cookies, "Installer/step.aspx", html, Button(html, "StartNextButton"), "下一步",
+                "wizardInstaller$txtdbServer", "127.0.0.1", "wizardInstaller$txtdbPort", this.SqlPort,
+                "wizardInstaller$txtdbName", this.Database, "wizardInstaller$txtdbLogin", "lanvoza", "wizardInstaller$txtdbPassWord", "lanvoza");
+            Assert.Contains("wizardInstaller$txtUserName", html);
 
-                string currency = Regex.Match(html, "<option[^>]*value=\"([^\"]+)\"").Groups[1].Value;
-                Assert.NotEqual(string.Empty, currency);
-                html = this.Send("Installer/step.aspx", html, Button(html, "StepNextButton"), "下一步",
-                    "wizardInstaller$txtUserName", admin, "wizardInstaller$txtEmail", admin + "@example.com",
-                    "wizardInstaller$txtPassword", "secret123", "wizardInstaller$txtPasswordCompare", "secret123",
-                    "wizardInstaller$dropCurrency", currency, "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
+            string currency = Regex.Match(html, "<option[^>]*value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.NotEqual(string.Empty, currency);
+            this.FinishPage = this.Send(cookies, "Installer/step.aspx", html, Button(html, "StepNextButton"), "下一步",
+                "wizardInstaller$txtUserName", this.Admin, "wizardInstaller$txtEmail", this.Admin + "@example.com",
+                "wizardInstaller$txtPassword", this.Password, "wizardInstaller$txtPasswordCompare", this.Password,
+                "wizardInstaller$dropCurrency", currency, "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
+        }
 
-                // The finish step: the shop was created and web.config written (not offered for download), without
-                // the Installer key, with the connection string protected and the site's own settings kept.
-                Assert.Contains("FinishButton", html);
-                Assert.DoesNotContain("btnDownConfig", html);
-                string written = File.ReadAllText(webConfig);
-                Assert.DoesNotContain("key=\"Installer\"", written);
-                Assert.Contains("<connectionStrings configProtectionProvider=\"DataProtectionConfigurationProvider\">", written);
-                Assert.Contains("Lanvoza.SystemServices.HiHttpModule", written);
-                Assert.DoesNotContain("Installer/", this.Location(""));
-
-                using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + sqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + database))
-                {
-                    connection.Open();
-                    SqlCommand user = new SqlCommand("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_Membership m ON m.UserId = u.UserId"
-                        + " INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId"
-                        + " WHERE u.LoweredUserName = @Name AND m.Email = @Email AND r.LoweredRoleName = 'systemadministrator'", connection);
-                    user.Parameters.AddWithValue("@Name", admin);
-                    user.Parameters.AddWithValue("@Email", admin + "@example.com");
-                    Assert.Equal(1, Convert.ToInt32(user.ExecuteScalar()));
-                    SqlCommand settings = new SqlCommand("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = 'Lanvoza'", connection);
-                    Assert.Contains("测试网店", (string)settings.ExecuteScalar());
-                }
-            }
-            finally
-            {
-                File.WriteAllBytes(webConfig, savedConfig);
-            }
+        public void Dispose()
+        {
+            File.WriteAllBytes(this.WebConfig, this.savedConfig);
         }
 
         private static string Button(string html, string suffix)
@@ -82,7 +61,7 @@ namespace Lanvoza.Tests
         }
 
         // Where a GET of the path leads: the redirect's target, else the status code.
-        private string Location(string path)
+        public string Location(string path)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.AllowAutoRedirect = false;
@@ -101,11 +80,11 @@ namespace Lanvoza.Tests
 
         // GETs the page when there is no previous page; else posts the form back with the previous page's
         // hidden fields and the given name/value pairs. Redirects are followed.
-        private string Send(string path, string previous, params string[] fields)
+        public string Send(CookieContainer cookies, string path, string previous, params string[] fields)
         {
             string port = Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080";
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/" + path);
-            request.CookieContainer = this.cookies;
+            request.CookieContainer = cookies;
             request.Timeout = 300000;
             if (previous != null)
             {
@@ -130,6 +109,49 @@ namespace Lanvoza.Tests
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
             {
                 return reader.ReadToEnd();
+            }
+        }
+    }
+
+    [CollectionDefinition("Installed shop")]
+    public class InstalledShopCollection : ICollectionFixture<InstalledShop>
+    {
+    }
+
+    [Collection("Installed shop")]
+    public class InstallerTests
+    {
+        private readonly InstalledShop shop;
+
+        public InstallerTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void InstallerCreatesTheShopAndItsAdministrator()
+        {
+            // The finish step: the shop was created and web.config written (not offered for download), without
+            // the Installer key, with the connection string protected and the site's own settings kept.
+            Assert.Contains("FinishButton", this.shop.FinishPage);
+            Assert.DoesNotContain("btnDownConfig", this.shop.FinishPage);
+            string written = File.ReadAllText(this.shop.WebConfig);
+            Assert.DoesNotContain("key=\"Installer\"", written);
+            Assert.Contains("<connectionStrings configProtectionProvider=\"DataProtectionConfigurationProvider\">", written);
+            Assert.Contains("Lanvoza.SystemServices.HiHttpModule", written);
+            Assert.DoesNotContain("Installer/", this.shop.Location(""));
+
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand user = new SqlCommand("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_Membership m ON m.UserId = u.UserId"
+                    + " INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId"
+                    + " WHERE u.LoweredUserName = @Name AND m.Email = @Email AND r.LoweredRoleName = 'systemadministrator'", connection);
+                user.Parameters.AddWithValue("@Name", this.shop.Admin);
+                user.Parameters.AddWithValue("@Email", this.shop.Admin + "@example.com");
+                Assert.Equal(1, Convert.ToInt32(user.ExecuteScalar()));
+                SqlCommand settings = new SqlCommand("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = 'Lanvoza'", connection);
+                Assert.Contains("测试网店", (string)settings.ExecuteScalar());
             }
         }
     }

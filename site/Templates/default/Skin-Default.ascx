@@ -1,14 +1,40 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <div class="header">
-  <Lanvoza:Common_LoginDecide runat="server" />
+<% if (Lanvoza.SystemServices.HiContext.Current.User.IsMember || Lanvoza.SystemServices.HiContext.Current.User.IsAgent) { %>
+  您好，<%= Lanvoza.SystemServices.HiContext.Current.User.Username %>，欢迎光临！<a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().Logout %>">退出</a>
+<% } else { %>
+  您好，欢迎光临！<a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("login_form") %>">请登录</a>
+  <a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("register") %>">免费注册</a>
+<% } %>
 </div>
 <div class="main">
   <h2>推荐商品</h2>
-  <Lanvoza:Common_GoodsList_Default runat="server" Type="1" MaxNum="8" RepeatColumns="4" />
-  <h2>新品上架</h2>
-  <Lanvoza:Common_GoodsList_Default runat="server" Type="4" MaxNum="8" RepeatColumns="4" />
+  <Lanvoza:Common_GoodsList_Default runat="server" Type="1" MaxNum="8" RepeatColumns="4">
+    <SkinTemplate>
+      <Hi:CustomRepeater ID="rptListItems" runat="server">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("productDetails", Eval("ProductId")) %>"><%# Eval("ProductName") %></a>
+          <br />￥<%# Eval("Price", "{0:F2}") %>
+        </ItemTemplate>
+      </Hi:CustomRepeater>
+    </SkinTemplate>
+  </Lanvoza:Common_GoodsList_Default>
   <h2>商城公告</h2>
-  <Lanvoza:Common_Affiche runat="server" MaxNum="5" />
+  <Lanvoza:Common_Affiche runat="server" MaxNum="5">
+    <SkinTemplate>
+      <asp:DataList ID="dlstAffiches" runat="server">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("AffichesDetails", Eval("AfficheId")) %>"><%# Eval("Title") %></a>
+          (<%# Eval("AddedDate", "{0:yyyy-MM-dd}") %>)
+        </ItemTemplate>
+      </asp:DataList>
+    </SkinTemplate>
+  </Lanvoza:Common_Affiche>
 </div>
-<Lanvoza:PageFooter runat="server" />
+<Lanvoza:PageFooter runat="server">
+  <SkinTemplate>
+    <div class="footer"><asp:Literal ID="lblFooter" runat="server" /><asp:Literal ID="lblCopyright" runat="server" /></div>
+  </SkinTemplate>
+</Lanvoza:PageFooter>

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The admin sign-in over HTTP, on the shop the installer test set up in the same run (its database, its
+    // administrator): the administrator signs in on /admin/AdminLogin.aspx and reaches the admin home.
+    [Collection("Installed shop")]
+    public class AdminTests
+    {
+        private readonly InstalledShop shop;
+
+        public AdminTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void InstalledAdministratorSignsInAndReachesTheAdminHome()
+        {
+            CookieContainer cookies = new CookieContainer();
+            string html = this.shop.Send(cookies, "admin/AdminLogin.aspx", null);
+
+            // A visitor reads the verify code off VerifyCodeImage.aspx, which keeps only its keyed hash in the
+            // VerifyCode cookie; the test keeps the hash of a code of its own, keyed with the key the installer wrote.
+            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                cookies.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("ABCD"))), "/", "127.0.0.1"));
+            }
+            html = this.shop.Send(cookies, "admin/AdminLogin.aspx", html, Field(html, "txtAdminName"), this.shop.Admin,
+                Field(html, "txtAdminPassWord"), this.shop.Password, Field(html, "txtCode"), "abcd", Field(html, "btnAdminLogin"), "登录");
+
+            // Signed in, the page sends the administrator to the admin home, whose main frame opens the summary.
+            Assert.Contains("src=\"/admin/AdminSummary.aspx\"", html);
+        }
+
+        private static string Field(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+    }
+}
