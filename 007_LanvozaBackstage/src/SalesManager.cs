@@ -571,7 +571,7 @@ namespace Lanvoza.Backstage
             if (status == PromoteSalesProductActionStatus.Success)
             {
                 // ProductType is logged by its enum name.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_PromoteSalesProductAdd"), promoteSalesProduct.ActivityId, promoteSalesProduct.ProductId, promoteSalesProduct.ProductType.ToString()));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_PromoteSalesProductAdd"), promoteSalesProduct.ActivityId, promoteSalesProduct.ProductId, ((promoteSalesProduct.ProductType == PromoteSalesProductType.In) ? "In" : "Out")));
             }
 
             return status;
@@ -596,7 +596,7 @@ namespace Lanvoza.Backstage
 
             if (status == PromoteSalesProductActionStatus.Success)
             {
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_PromoteSalesProductDelete"), promoteSalesProduct.ActivityId, promoteSalesProduct.ProductId, promoteSalesProduct.ProductType.ToString()));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_PromoteSalesProductDelete"), promoteSalesProduct.ActivityId, promoteSalesProduct.ProductId, ((promoteSalesProduct.ProductType == PromoteSalesProductType.In) ? "In" : "Out")));
             }
 
             return status;

@@ -359,9 +359,9 @@ namespace Lanvoza.Backstage.Controls
 
             productForm.Category = fullCategory;
             // Resource keys are built from the enum name; for example, ProductType.Virtual gives
-            // IDS_ProductType_Virtual.
-            productForm.ProductType = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_ProductType_" + productType.ToString());
-            productForm.AuctionTypeText = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + auctionType.ToString());
+            // IDS_ProductType_RechargeableCard.
+            productForm.ProductType = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_ProductType_" + EnumResourceNames.Of(productType));
+            productForm.AuctionTypeText = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(auctionType));
 
             // This must run after BindOptions, since the template tab's visibility depends on the
             // bound options.

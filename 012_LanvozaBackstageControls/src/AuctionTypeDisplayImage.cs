@@ -27,11 +27,11 @@ namespace Lanvoza.Backstage.Controls
 		protected override void Render(HtmlTextWriter writer)
 		{
 			// Nothing is rendered when the type is unset or General. The file name and alt key
-			// come from the enum name, for example ".../Admin/images/auction/Single.gif".
+			// come from the enum name, for example ".../Admin/images/auction/GroupPurchase.gif".
 			if (AuctionType != (AuctionType)99 && AuctionType != AuctionType.General)
 			{
-                this.Src = Globals.ApplicationPath + "/Admin/images/auction/" + AuctionType.ToString() + ".gif";
-                this.Alt = ((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + AuctionType.ToString()));
+                this.Src = Globals.ApplicationPath + "/Admin/images/auction/" + EnumResourceNames.Of(AuctionType) + ".gif";
+                this.Alt = ((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(AuctionType)));
 				base.Render(writer);
 			}
 		}

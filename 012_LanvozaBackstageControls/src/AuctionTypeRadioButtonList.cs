@@ -15,12 +15,12 @@ namespace Lanvoza.Backstage.Controls
 		public AuctionTypeRadioButtonList()
 		{
 			this.Items.Clear();
-            // Resource keys are built from enum names, for example "IDS_AuctionType_Double".
+            // Resource keys are built from enum names, for example "IDS_AuctionType_PackageSales" (Double).
             // Renaming a member needs a matching resource key.
-            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + AuctionType.General.ToString())), ((int)AuctionType.General).ToString(CultureInfo.InvariantCulture)));
-            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + AuctionType.Single.ToString())), ((int)AuctionType.Single).ToString(CultureInfo.InvariantCulture)));
-            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + AuctionType.Double.ToString())), ((int)AuctionType.Double).ToString(CultureInfo.InvariantCulture)));
-            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + AuctionType.Gift.ToString())), ((int)AuctionType.Gift).ToString(CultureInfo.InvariantCulture)));
+            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(AuctionType.General))), ((int)AuctionType.General).ToString(CultureInfo.InvariantCulture)));
+            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(AuctionType.Single))), ((int)AuctionType.Single).ToString(CultureInfo.InvariantCulture)));
+            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(AuctionType.Double))), ((int)AuctionType.Double).ToString(CultureInfo.InvariantCulture)));
+            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(AuctionType.Gift))), ((int)AuctionType.Gift).ToString(CultureInfo.InvariantCulture)));
 			// General is preselected so the getter has an integer to parse.
 			this.Items[0].Selected = true;
 		}

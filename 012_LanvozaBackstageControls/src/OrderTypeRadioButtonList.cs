@@ -15,8 +15,8 @@ namespace Lanvoza.Backstage.Controls
 			this.Items.Clear();
 			// The resource key is built from the enum name, for example "IDS_OrderType_Card".
 			// Renaming a member needs a matching resource key.
-			this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_OrderType_" + OrderType.General.ToString())), ((int)OrderType.General).ToString(CultureInfo.InvariantCulture)));
-            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_OrderType_" + OrderType.Card.ToString())), ((int)OrderType.Card).ToString(CultureInfo.InvariantCulture)));
+			this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_OrderType_" + EnumResourceNames.Of(OrderType.General))), ((int)OrderType.General).ToString(CultureInfo.InvariantCulture)));
+            this.Items.Add(new ListItem(((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_OrderType_" + EnumResourceNames.Of(OrderType.Card))), ((int)OrderType.Card).ToString(CultureInfo.InvariantCulture)));
 			// General is preselected so the getter has an integer to parse.
 			this.Items[0].Selected = true;
 		}

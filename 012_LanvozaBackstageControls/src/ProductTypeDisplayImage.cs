@@ -34,8 +34,8 @@ namespace Lanvoza.Backstage.Controls
                 // The image and alt text come from the enum member name. For example, a member X
                 // gives /Admin/images/type/X.gif and resource IDS_ProductType_X, so renaming a
                 // member needs both renamed.
-                this.Src = Globals.ApplicationPath + "/Admin/images/type/" + this.ProductType.ToString() + ".gif";
-                this.Alt = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_ProductType_" + this.ProductType.ToString());
+                this.Src = Globals.ApplicationPath + "/Admin/images/type/" + EnumResourceNames.Of(this.ProductType) + ".gif";
+                this.Alt = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_ProductType_" + EnumResourceNames.Of(this.ProductType));
                 base.Render(writer);
             }
         }

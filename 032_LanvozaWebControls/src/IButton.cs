@@ -6,13 +6,9 @@ namespace Lanvoza.Web.Controls
     /// <summary>
     /// What a page needs of a button in a skin, whatever kind of button the skin uses.
     /// </summary>
-    public interface IButton
+    public interface IButton : IText
     {
         event EventHandler Click;
-
-        string Text { get; set; }
-
-        bool Visible { get; set; }
 
         AttributeCollection Attributes { get; }
     }
