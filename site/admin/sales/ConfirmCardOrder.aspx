@@ -1,0 +1,11 @@
+<%@ Page Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Backstage.Controls" Assembly="Lanvoza.Backstage.Controls" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+<Lanvoza:ConfirmCardOrder runat="server" SkinName="Admin/Skin-ConfirmCardOrder.ascx" />
+</form>
+</body>
+</html>
