@@ -188,25 +188,36 @@ namespace Lanvoza.SystemServices
             {
                 return LoginUserStatus.InvalidCredentials;
             }
-            if (user.AccountStatus == UserAccountStatus.Banned)
+            // The callers pass only the name and password typed in: the account's state is the stored user's.
+            User stored = GetUser(0, user.Username, true, false);
+            if (stored == null)
+            {
+                return LoginUserStatus.InvalidCredentials;
+            }
+            if (stored.AccountStatus == UserAccountStatus.Banned)
             {
                 return LoginUserStatus.AccountBanned;
             }
-            if (user.AccountStatus == UserAccountStatus.Disapproved)
+            if (stored.AccountStatus == UserAccountStatus.Disapproved)
             {
                 return LoginUserStatus.AccountDisapproved;
             }
-            if (user.AccountStatus == UserAccountStatus.WaitForReview)
+            if (stored.AccountStatus == UserAccountStatus.WaitForReview)
             {
                 return LoginUserStatus.AccountPending;
             }
-            if (user.Member != null && user.Member.IsLockedOut)
+            if (stored.Member != null && stored.Member.IsLockedOut)
             {
                 return LoginUserStatus.AccountBanned;
             }
             if (!Membership.ValidateUser(user.Username, user.Password ?? string.Empty))
             {
                 return LoginUserStatus.InvalidCredentials;
+            }
+            // Signed in from here on: the callers read the user's roles and cookie through HiContext.Current.User.
+            if (HiContext.Current != null)
+            {
+                HiContext.Current.User = stored;
             }
             return LoginUserStatus.Success;
         }

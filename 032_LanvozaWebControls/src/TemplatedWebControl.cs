@@ -144,10 +144,12 @@ namespace Lanvoza.Web.Controls
         public override Control FindControl(string id)
         {
             Control control = base.FindControl(id);
-            // A loaded skin is a single child with ID "_", so lookups fall through into it.
-            if ((control == null) && (this.Controls.Count == 1))
+            // A loaded skin is a single child with ID "_", so lookups fall through into it. The lookup goes by the
+            // path "_$id": Mono's FindControl(id) on the skin climbs back to its naming container (this control)
+            // when the id is not there, and would loop.
+            if ((control == null) && (this.Controls.Count == 1) && (this.Controls[0].ID != null))
             {
-                control = this.Controls[0].FindControl(id);
+                control = base.FindControl(this.Controls[0].ID + this.IdSeparator + id);
             }
             return control;
         }

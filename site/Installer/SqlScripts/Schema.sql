@@ -183,7 +183,7 @@ CREATE TABLE [Lanvoza_UserRanks] (
     [Expenditure] DECIMAL(18,2) NOT NULL DEFAULT 0,
     [OrderQuantity] INT NOT NULL DEFAULT 0,
     [DiscountRate] INT NOT NULL DEFAULT 100,
-    [PriceType] INT NOT NULL DEFAULT 0,
+    [PriceType] NVARCHAR(32),
     [PriceOperations] NVARCHAR(8),
     [PriceValue] DECIMAL(18,2) NOT NULL DEFAULT 0,
     PRIMARY KEY ([RankId])

@@ -1,7 +1,7 @@
 -- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas.
-INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 100)
+INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 100, 'SalePrice', '*', 1)
 GO
-INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 100)
+INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 100, 'SalePrice', '*', 1)
 GO
 INSERT INTO [Lanvoza_MemberRanks] ([Name], [Description], [IsMemberCreated], [IsDefault], [Point], [DiscountRate]) VALUES ('普通会员', '新注册会员的默认等级', 0, 1, 0, 100)
 GO
