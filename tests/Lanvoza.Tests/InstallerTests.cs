@@ -11,8 +11,8 @@ namespace Lanvoza.Tests
 {
     // The installer job over HTTP, as a new user does it: the running site (scripts/start.sh) on LANVOZA_PORT
     // (8080) and the SQL Server stand-in on LANVOZA_SQL_PORT (1433). The installer rewrites site/web.config at
-    // its end, after which the home page no longer sends visitors to it. The installed shop is shared by the tests
-    // of the "Installed shop" collection; web.config is put back when they are done.
+    // its end, after which the home page no longer sends visitors to it. The installed shop (with the demo data) is
+    // shared by the tests of the "Installed shop" collection; web.config is put back when they are done.
     public class InstalledShop : IDisposable
     {
         public readonly string WebConfig;
@@ -47,7 +47,14 @@ namespace Lanvoza.Tests
             this.FinishPage = this.Send(cookies, "Installer/step.aspx", html, Button(html, "StepNextButton"), "下一步",
                 "wizardInstaller$txtUserName", this.Admin, "wizardInstaller$txtEmail", this.Admin + "@example.com",
                 "wizardInstaller$txtPassword", this.Password, "wizardInstaller$txtPasswordCompare", this.Password,
-                "wizardInstaller$dropCurrency", currency, "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
+                "wizardInstaller$dropCurrency", currency, "wizardInstaller$chkSample", "on",
+                "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
+
+            // The site restarts on its new web.config (new machine key) a moment later; the shop's tests start after.
+            for (int i = 0; i < 120 && this.Location("").Contains("Installer/"); i++)
+            {
+                System.Threading.Thread.Sleep(500);
+            }
         }
 
         public void Dispose()
