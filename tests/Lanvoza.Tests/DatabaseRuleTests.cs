@@ -166,6 +166,9 @@ namespace Lanvoza.Tests
                 // System.Web, started by HiCache, reads the configuration from machine.config only (no App.config, no
                 // membership provider of the site's), so the entry is added to the loaded collection as one of the
                 // application's own.
+                // ServicePointManager reads its configuration once; the HTTP tests of the same run need it read before
+                // System.Web takes the configuration over.
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(System.Net.ServicePointManager).TypeHandle);
                 BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
                 ConnectionStringSettingsCollection strings = HttpRuntime.Cache != null ? ConfigurationManager.ConnectionStrings : null;
                 ConnectionStringSettings entry = new ConnectionStringSettings("LanvozaSqlServer", this.ConnectionString, "System.Data.SqlClient");
