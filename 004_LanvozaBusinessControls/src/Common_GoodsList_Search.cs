@@ -28,7 +28,7 @@ namespace Lanvoza.Business.Controls
             // The default page size comes from site settings, so HiContext.Current must be
             // available when this control is constructed.
             this.pageSize = HiContext.Current.SiteSettings.PageSize;
-            this.ID = "list_Common_GoodsList_Search";
+            base.ID = "list_Common_GoodsList_Search";
         }
         public override string ID
         {

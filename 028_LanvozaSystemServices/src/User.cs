@@ -116,7 +116,15 @@ namespace Lanvoza.SystemServices
         public string Email
         {
             get { return this._email; }
-            set { this._email = value; }
+            set
+            {
+                this._email = value;
+                // The membership account keeps the address that UpdateUser saves.
+                if (this._member != null)
+                {
+                    this._member.Email = value;
+                }
+            }
         }
 
         public UserAccountStatus AccountStatus

@@ -19,7 +19,7 @@ namespace Lanvoza.Web.Tags
 
         public Common_Favorite_SearchButton()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {

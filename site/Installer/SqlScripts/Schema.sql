@@ -3824,7 +3824,7 @@ BEGIN
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT f.[FavoriteId], f.[UserId], IFNULL(f.[Tags], '') AS [Tags], f.[Remark], p.[ProductId], p.[ProductName], p.[ShortDescription], p.[ThumbnailsUrl],
-        p.[MarketPrice], p.[SalePrice], p.[Stock], p.[ClosingTime], p.[ParticipateInDiscount],
+        p.[MarketPrice], p.[SalePrice], p.[Stock], p.[ClosingTime], p.[ParticipateInDiscount], p.[AuctionType],
         (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = @TempletId AND tp.[ProductId] = p.[ProductId] LIMIT 1) AS [TemplatePrice],
         (SELECT rp.[SalePrice] FROM [Lanvoza_ProductAgentPrices] rp WHERE rp.[RankId] = @AgentRank AND rp.[ProductId] = p.[ProductId] LIMIT 1) AS [RankPrice],
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice]
@@ -3845,7 +3845,7 @@ BEGIN
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT f.[FavoriteId], f.[UserId], IFNULL(f.[Tags], '') AS [Tags], f.[Remark], p.[ProductId], p.[ProductName], p.[ShortDescription], p.[ThumbnailsUrl],
-        p.[MarketPrice], p.[SalePrice], p.[Stock], p.[ClosingTime], p.[ParticipateInDiscount],
+        p.[MarketPrice], p.[SalePrice], p.[Stock], p.[ClosingTime], p.[ParticipateInDiscount], p.[AuctionType],
         (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = @TempletId AND tp.[ProductId] = p.[ProductId] LIMIT 1) AS [TemplatePrice],
         (SELECT rp.[SalePrice] FROM [Lanvoza_ProductMemberPrices] rp WHERE rp.[RankId] = @AgentRank AND rp.[ProductId] = p.[ProductId] LIMIT 1) AS [RankPrice],
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice]

@@ -1,0 +1,32 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<div class="cart">
+  <h1>我的购物车</h1>
+  <asp:Literal ID="litNoProduct" runat="server" />
+  <asp:Panel ID="pnlCart" runat="server">
+    <Lanvoza:Common_ShoppingCart_ProductList runat="server">
+      <SkinTemplate>
+        <asp:GridView ID="grdShoppingCart" runat="server" AutoGenerateColumns="false" DataKeyNames="CartItemId">
+          <Columns>
+            <asp:TemplateField HeaderText="商品">
+              <ItemTemplate><%# Eval("Name") %></ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="数量">
+              <ItemTemplate>
+                <asp:TextBox ID="txt_Private_ShoppingCart_BuyNum" runat="server" Text='<%# Eval("Quantity") %>' />
+                <asp:Button ID="btnUpdateNum" runat="server" CommandName="btn_Private_ShoppingCart_UpdateNum" Text="修改" />
+              </ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField HeaderText="操作">
+              <ItemTemplate><asp:Button ID="btnDelete" runat="server" CommandName="btn_Private_ShoppingCart_Delete" Text="删除" /></ItemTemplate>
+            </asp:TemplateField>
+          </Columns>
+        </asp:GridView>
+      </SkinTemplate>
+    </Lanvoza:Common_ShoppingCart_ProductList>
+    <p>合计：<Lanvoza:FormatedMoneyLabel ID="lblTotalMoney" runat="server" /></p>
+    <asp:Button ID="btn_Private_ShoppingCart_ClearButton" runat="server" Text="清空购物车" />
+    <asp:Button ID="btn_Private_ShoppingCart_ContinueButton" runat="server" Text="继续购物" />
+    <asp:Button ID="btn_Private_ShoppingCart_Check_Out" runat="server" Text="去结算" />
+  </asp:Panel>
+</div>

@@ -1,0 +1,141 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The member centre over HTTP, on the shop the installer test set up in the same run: a member registers,
+    // signs in and does one job on each page (M1-M4, M14 of the survey's member jobs).
+    [Collection("Installed shop")]
+    public class MemberCentreTests
+    {
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly string name = "c" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+
+        public MemberCentreTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void MemberSeesAccountSummary()
+        {
+            this.RegisterAndSignIn();
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                SqlCommand command = new SqlCommand("UPDATE Lanvoza_UserProfile SET Balance = 120.5, RequestBalance = 20"
+                    + " WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @Name)", Open(connection));
+                command.Parameters.AddWithValue("@Name", this.name);
+                Assert.Equal(1, command.ExecuteNonQuery());
+            }
+            string html = this.shop.Send(this.cookies, "user/MyAccountSummary.aspx", null);
+            Assert.Matches("账户余额：[^<]*120\\.50", html);
+            Assert.Matches("可用余额：[^<]*100\\.50", html);
+            Assert.Matches("冻结金额：[^<]*20\\.00", html);
+        }
+
+        [Fact]
+        public void MemberEditsProfile()
+        {
+            this.RegisterAndSignIn();
+            string html = this.shop.Send(this.cookies, "user/UserProfile.aspx", null);
+            html = this.shop.Send(this.cookies, "user/UserProfile.aspx", html, Field(html, "txt_Common_Userinfo_Name"), "张三",
+                Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.org", Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
+            Assert.Contains("编辑资料成功", html);
+            html = this.shop.Send(this.cookies, "user/UserProfile.aspx", null);
+            Assert.Contains("value=\"张三\"", html);
+            Assert.Contains("value=\"" + this.name + "@example.org\"", html);
+        }
+
+        [Fact]
+        public void MemberChangesPasswordAndSignsInWithIt()
+        {
+            this.RegisterAndSignIn();
+            string html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", null);
+            html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", html, Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
+                Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
+                Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
+            Assert.Contains("编辑会员密码成功", html);
+            Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), "newpass456"));
+        }
+
+        [Fact]
+        public void MemberAddsShippingAddress()
+        {
+            this.RegisterAndSignIn();
+            string html = this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", null);
+            html = this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", html, Field(html, "txt_Common_Consignee_Name"), "李四",
+                Field(html, "txt_Common_Consignee_Street"), "人民路88号", Field(html, "txt_Common_Consignee_Postalcode"), "200000",
+                Field(html, "txt_Common_Consignee_Handset"), "13800000000", Field(html, "btn_Common_Consignee_SaveButton"), "保存");
+            Assert.Contains("添加收货地址成功", html);
+            Assert.Matches("李四[^<]*<span[^>]*>[^<]*</span> 人民路88号", this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", null));
+        }
+
+        [Fact]
+        public void MemberAddsAndRemovesFavourite()
+        {
+            this.RegisterAndSignIn();
+            int productId;
+            string productName;
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            using (SqlDataReader reader = new SqlCommand("SELECT ProductId, ProductName FROM Lanvoza_Products ORDER BY ProductId", Open(connection)).ExecuteReader())
+            {
+                Assert.True(reader.Read());
+                productId = reader.GetInt32(0);
+                productName = reader.GetString(1);
+            }
+            string html = this.shop.Send(this.cookies, "user/Favorites.aspx?ProductId=" + productId, null);
+            Assert.Contains(">" + productName + "</a>", html);
+            html = this.shop.Send(this.cookies, "user/Favorites.aspx", html, Field(html, "checkboxCol"), "on", Field(html, "btn_Common_Favorite_DeleteButton"), "删除");
+            Assert.DoesNotContain(">" + productName + "</a>", html);
+        }
+
+        // Registers this test's member (password pass123) and signs in with this test's cookies.
+        private void RegisterAndSignIn()
+        {
+            string html = this.shop.Send(this.cookies, "Register.aspx", null);
+            html = this.shop.Send(this.cookies, "Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
+                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(this.cookies), Field(html, "btn_Common_Register_Button"), "注册");
+            Assert.Contains("您好，" + this.name, this.SignIn(this.cookies, "pass123"));
+        }
+
+        private string SignIn(CookieContainer jar, string password)
+        {
+            string html = this.shop.Send(jar, "Login.aspx", null);
+            return this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
+                Field(html, "txt_Common_Login_Password"), password, Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar),
+                Field(html, "btn_Common_Login_Button"), "登录");
+        }
+
+        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
+        private string VerifyCode(CookieContainer jar)
+        {
+            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
+            }
+            return "ab23";
+        }
+
+        private static SqlConnection Open(SqlConnection connection)
+        {
+            connection.Open();
+            return connection;
+        }
+
+        private static string Field(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+    }
+}
