@@ -23,24 +23,36 @@ namespace Lanvoza.Tests
         [Fact]
         public void InstalledAdministratorSignsInAndReachesTheAdminHome()
         {
-            CookieContainer cookies = new CookieContainer();
-            string html = this.shop.Send(cookies, "admin/AdminLogin.aspx", null);
-
-            // A visitor reads the verify code off VerifyCodeImage.aspx, which keeps only its keyed hash in the
-            // VerifyCode cookie; the test keeps the hash of a code of its own, keyed with the key the installer wrote.
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                cookies.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("ABCD"))), "/", "127.0.0.1"));
-            }
-            html = this.shop.Send(cookies, "admin/AdminLogin.aspx", html, Field(html, "txtAdminName"), this.shop.Admin,
-                Field(html, "txtAdminPassWord"), this.shop.Password, Field(html, "txtCode"), "abcd", Field(html, "btnAdminLogin"), "登录");
+            string html;
+            SignIn(this.shop, out html);
 
             // Signed in, the page sends the administrator to the admin home, whose main frame opens the summary.
             Assert.Contains("src=\"/admin/AdminSummary.aspx\"", html);
         }
 
-        private static string Field(string html, string id)
+        // Signs the installed administrator in on /admin/AdminLogin.aspx; gives the signed-in cookies and the page reached.
+        internal static CookieContainer SignIn(InstalledShop shop, out string html)
+        {
+            CookieContainer cookies = new CookieContainer();
+            html = shop.Send(cookies, "admin/AdminLogin.aspx", null);
+            html = shop.Send(cookies, "admin/AdminLogin.aspx", html, Field(html, "txtAdminName"), shop.Admin,
+                Field(html, "txtAdminPassWord"), shop.Password, Field(html, "txtCode"), VerifyCode(shop, cookies), Field(html, "btnAdminLogin"), "登录");
+            return cookies;
+        }
+
+        // A visitor reads the verify code off VerifyCodeImage.aspx, which keeps only its keyed hash in the
+        // VerifyCode cookie; the test keeps the hash of a code of its own, keyed with the key the installer wrote.
+        internal static string VerifyCode(InstalledShop shop, CookieContainer cookies)
+        {
+            string key = Regex.Match(File.ReadAllText(shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                cookies.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("ABCD"))), "/", "127.0.0.1"));
+            }
+            return "abcd";
+        }
+
+        internal static string Field(string html, string id)
         {
             return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
         }
