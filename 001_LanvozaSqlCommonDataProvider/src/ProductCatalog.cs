@@ -189,7 +189,7 @@ namespace Lanvoza.SqlCommonDataProvider
             }
 
             // GiftType must be a non-null int column whose value maps to GiftTypes.
-            Lanvoza.Common.GiftTypes giftType = (Lanvoza.Common.GiftTypes)((int)reader["GiftType"]);
+            Lanvoza.Promotions.Components.GiftTypes giftType = (Lanvoza.Promotions.Components.GiftTypes)((int)reader["GiftType"]);
             Lanvoza.Common.GiftInfo gift = null;
             // Stored XML is deserialized first. The column values set below then overwrite the
             // same properties, so the columns win over the XML.
@@ -225,7 +225,7 @@ namespace Lanvoza.SqlCommonDataProvider
                 // Only General gifts carry Stock. For other types the Stock column is not read.
                 switch (giftType)
                 {
-                    case Lanvoza.Common.GiftTypes.General:
+                    case Lanvoza.Promotions.Components.GiftTypes.General:
                         ((Lanvoza.Common.GeneralGiftInfo)gift).Stock = (DBNull.Value == reader["Stock"]) ? 0 : (int)reader["Stock"];
                         break;
                 }
@@ -240,19 +240,19 @@ namespace Lanvoza.SqlCommonDataProvider
             return gift;
         }
 
-        private Lanvoza.Common.GiftInfo GetByGiftType(Lanvoza.Common.GiftTypes giftType)
+        private Lanvoza.Common.GiftInfo GetByGiftType(Lanvoza.Promotions.Components.GiftTypes giftType)
         {
             switch (giftType)
             {
-                case Lanvoza.Common.GiftTypes.General:
+                case Lanvoza.Promotions.Components.GiftTypes.General:
                     return new Lanvoza.Common.GeneralGiftInfo();
-                case Lanvoza.Common.GiftTypes.Digit:
+                case Lanvoza.Promotions.Components.GiftTypes.Digit:
                     return new Lanvoza.Common.DigitGiftInfo();
             }
             return null;
         }
 
-        private Lanvoza.Common.GiftInfo ReSerializerGift(string xml, Lanvoza.Common.GiftTypes giftType)
+        private Lanvoza.Common.GiftInfo ReSerializerGift(string xml, Lanvoza.Promotions.Components.GiftTypes giftType)
         {
             if (xml == null)
             {
@@ -265,11 +265,11 @@ namespace Lanvoza.SqlCommonDataProvider
             {
                 switch (giftType)
                 {
-                    case Lanvoza.Common.GiftTypes.General:
+                    case Lanvoza.Promotions.Components.GiftTypes.General:
                         product = Serializer.ConvertToObject(xml, typeof(Lanvoza.Common.GeneralGiftInfo)) as Lanvoza.Common.GeneralGiftInfo;
                         break;
 
-                    case Lanvoza.Common.GiftTypes.Digit:
+                    case Lanvoza.Promotions.Components.GiftTypes.Digit:
                         product = Serializer.ConvertToObject(xml, typeof(Lanvoza.Common.DigitGiftInfo)) as Lanvoza.Common.DigitGiftInfo;
                         break;
                     default:

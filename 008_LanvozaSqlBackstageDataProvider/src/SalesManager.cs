@@ -53,7 +53,7 @@ namespace Lanvoza.SqlBackstageDataProvider
         {
             // A null mode returns OtherError without touching the database.
             if (paymentMode == null)
-                return Lanvoza.Common.PaymentModeActionStatus.OtherError;
+                return Lanvoza.SalesManagement.Components.PaymentModeActionStatus.OtherError;
 
             DbCommand dbCommand = this.dataHelper.Database.GetStoredProcCommand("spb_PaymentMode_CreateUpdateDelete");
             this.dataHelper.Database.AddInParameter(dbCommand, "Action", DbType.Int32, action);

@@ -245,12 +245,12 @@ namespace Lanvoza.SqlBusinessDataProvider
             return shippingAddress;
         }
 
-        public override Lanvoza.Common.PaymentModeActionStatus CreateUpdateDeletePaymentMode(Lanvoza.Common.PaymentModeInfo paymentMode, DataProviderAction action)
+        public override Lanvoza.SalesManagement.Components.PaymentModeActionStatus CreateUpdateDeletePaymentMode(Lanvoza.Common.PaymentModeInfo paymentMode, DataProviderAction action)
         {
             // A null payment mode returns UnknowError without touching the database.
             if (paymentMode == null)
             {
-                return Lanvoza.Common.PaymentModeActionStatus.UnknowError;
+                return Lanvoza.SalesManagement.Components.PaymentModeActionStatus.UnknowError;
             }
 
             DbCommand dbCommand = dataHelper.Database.GetStoredProcCommand("spf_PaymentMode_CreateUpdateDelete");
@@ -288,7 +288,7 @@ namespace Lanvoza.SqlBusinessDataProvider
                 dataHelper.Database.AddInParameter(dbCommand, "Charge", DbType.Currency, paymentMode.Charge);
                 dataHelper.Database.AddInParameter(dbCommand, "IsPercent", DbType.Boolean, paymentMode.IsPercent);
             }
-            Lanvoza.Common.PaymentModeActionStatus status = Lanvoza.Common.PaymentModeActionStatus.UnknowError;
+            Lanvoza.SalesManagement.Components.PaymentModeActionStatus status = Lanvoza.SalesManagement.Components.PaymentModeActionStatus.UnknowError;
 
             // Currency rows are written only when the mode is not being deleted and lists at least
             // one code. The procedure and the currency inserts then share one transaction, so a
@@ -305,13 +305,13 @@ namespace Lanvoza.SqlBusinessDataProvider
                     {
                         dataHelper.Database.ExecuteNonQuery(dbCommand, myTrans);
 
-                        status = (Lanvoza.Common.PaymentModeActionStatus)(int)dataHelper.Database.GetParameterValue(dbCommand, "Status");
+                        status = (Lanvoza.SalesManagement.Components.PaymentModeActionStatus)(int)dataHelper.Database.GetParameterValue(dbCommand, "Status");
                         // On Create the new id exists only in the ModeId output parameter, which
                         // can be read now that the procedure has run; on Update the caller's
                         // ModeId is used.
                         int modeId = action == DataProviderAction.Create ? (int)dataHelper.Database.GetParameterValue(dbCommand, "ModeId") : paymentMode.ModeId;
 
-                        if (status == Lanvoza.Common.PaymentModeActionStatus.Success)
+                        if (status == Lanvoza.SalesManagement.Components.PaymentModeActionStatus.Success)
                         {
                             // The command text starts as a placeholder and is replaced below, once
                             // every INSERT and its parameter have been added.
@@ -356,7 +356,7 @@ namespace Lanvoza.SqlBusinessDataProvider
                             else
                             {
                                 myTrans.Rollback();
-                                status = Lanvoza.Common.PaymentModeActionStatus.UnknowError;
+                                status = Lanvoza.SalesManagement.Components.PaymentModeActionStatus.UnknowError;
                             }
 
 
@@ -373,7 +373,7 @@ namespace Lanvoza.SqlBusinessDataProvider
                         // Any exception rolls back the transaction and is turned into UnknowError;
                         // it is not rethrown to the caller.
                         myTrans.Rollback();
-                        status = Lanvoza.Common.PaymentModeActionStatus.UnknowError;
+                        status = Lanvoza.SalesManagement.Components.PaymentModeActionStatus.UnknowError;
                     }
                     myConnection.Close();
 
@@ -384,7 +384,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             {
                 dataHelper.Database.ExecuteNonQuery(dbCommand);
 
-                status = (Lanvoza.Common.PaymentModeActionStatus)(int)dataHelper.Database.GetParameterValue(dbCommand, "Status");
+                status = (Lanvoza.SalesManagement.Components.PaymentModeActionStatus)(int)dataHelper.Database.GetParameterValue(dbCommand, "Status");
 
             }
 
@@ -489,7 +489,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             return (decimal)obj;
         }
 
-        public override bool UserOptionOrder(string orderId, Lanvoza.Common.OrderStatus statusCode, string statusMessage, Lanvoza.Common.OrderActions actionCode, int userId, string userName, DbTransaction dbTran)
+        public override bool UserOptionOrder(string orderId, Lanvoza.Common.OrderStatus statusCode, string statusMessage, Lanvoza.SalesManagement.Components.OrderActions actionCode, int userId, string userName, DbTransaction dbTran)
         {
             DbCommand dbCommand = dataHelper.Database.GetStoredProcCommand("spf_Order_UserOption");
             dataHelper.Database.AddInParameter(dbCommand, "OrderId", DbType.String, orderId);
@@ -622,11 +622,11 @@ namespace Lanvoza.SqlBusinessDataProvider
             dataHelper.Database.AddInParameter(dbCommand, "OrderId", DbType.String, order.OrderId);
             // The status code is derived from the BUYER_PAY action through ActionToStatusMapper,
             // so the StatusCode and ActionCode sent here always match.
-            dataHelper.Database.AddInParameter(dbCommand, "StatusCode", DbType.String, Lanvoza.Common.ActionToStatusMapper.GetActionStatus(Lanvoza.Common.OrderActions.BUYER_PAY).ToString());
+            dataHelper.Database.AddInParameter(dbCommand, "StatusCode", DbType.String, Lanvoza.Common.ActionToStatusMapper.GetActionStatus(Lanvoza.SalesManagement.Components.OrderActions.BUYER_PAY).ToString());
             dataHelper.Database.AddInParameter(dbCommand, "StatusMessage", DbType.String, string.Empty);
             dataHelper.Database.AddInParameter(dbCommand, "UserId", DbType.Int32, order.UserId);
             dataHelper.Database.AddInParameter(dbCommand, "Username", DbType.String, order.Username);
-            dataHelper.Database.AddInParameter(dbCommand, "ActionCode", DbType.String, Lanvoza.Common.OrderActions.BUYER_PAY.ToString());
+            dataHelper.Database.AddInParameter(dbCommand, "ActionCode", DbType.String, Lanvoza.SalesManagement.Components.OrderActions.BUYER_PAY.ToString());
             dataHelper.Database.AddInParameter(dbCommand, "ChangeDate", DbType.DateTime, DateTime.UtcNow);
             dataHelper.Database.AddInParameter(dbCommand, "Expenses", DbType.Currency, total);
             dataHelper.Database.AddInParameter(dbCommand, "Balance", DbType.Currency, balance);

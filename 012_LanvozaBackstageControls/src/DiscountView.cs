@@ -51,16 +51,16 @@ namespace Lanvoza.Backstage.Controls
                 Lanvoza.Common.DiscountInfo info = null;
                 // Empty or non-numeric text becomes 0.
                 decimal amount = Lanvoza.SystemServices.Globals.SafeDecimal(this.txtAmount.Text.Trim(), decimal.Zero);
-                Lanvoza.Common.DiscountValueType valueType = this.radioValueType.SelectedValue;
+                Lanvoza.Promotions.Components.DiscountValueType valueType = this.radioValueType.SelectedValue;
                 decimal discountValue = Lanvoza.SystemServices.Globals.SafeDecimal(this.txtDiscountValue.Text.Trim(), decimal.Zero);
                 // A percent discount must be above 0 and at most 10. For example, 0 and 10.5 are
                 // rejected and 8.5 is accepted.
-                if ((valueType == Lanvoza.Common.DiscountValueType.Percent) && ((discountValue <= decimal.Zero) || (discountValue > 10M)))
+                if ((valueType == Lanvoza.Promotions.Components.DiscountValueType.Percent) && ((discountValue <= decimal.Zero) || (discountValue > 10M)))
                 {
                     this.isValid = false;
                     this.errors = (string)HttpContext.GetGlobalResourceObject("DiscountView", "IDS_Messag_DiscountValue_ErrorFormat");
                 }
-                else if ((valueType == Lanvoza.Common.DiscountValueType.Money) && (discountValue >= amount))
+                else if ((valueType == Lanvoza.Promotions.Components.DiscountValueType.Money) && (discountValue >= amount))
                 {
                     this.isValid = false;
                     this.errors = (string)HttpContext.GetGlobalResourceObject("DiscountView", "IDS_Messag_DiscountAmount_ErrorFormat");

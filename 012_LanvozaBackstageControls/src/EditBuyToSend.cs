@@ -65,7 +65,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // The stored id is kept and the type fixed to Give, so this updates the loaded
             // promotion. Times are converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo info3 = new Lanvoza.Common.GiveInfo(activityId, info2.Name, Lanvoza.Common.PromoteType.Give, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.BuyQuantity, item.GiveQuantity);
+            Lanvoza.Common.PromoteSalesInfo info3 = new Lanvoza.Common.GiveInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.Give, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.BuyQuantity, item.GiveQuantity);
             PromoteActionStatus status = SalesManager.UpdatePromote(info3);
             // Edits never reset the views, so the saved values stay on screen.
             if (status == PromoteActionStatus.Success)

@@ -42,7 +42,7 @@ namespace Lanvoza.Backstage.Controls
                     promote = Lanvoza.Common.Sales.GetPromote(activityId);
                     // A missing promotion or one of another type is reported as not found, so the
                     // cast below cannot fail.
-                    if ((promote == null) || (promote.PromoteType != Lanvoza.Common.PromoteType.Discount))
+                    if ((promote == null) || (promote.PromoteType != Lanvoza.Promotions.Components.PromoteType.Discount))
                     {
                         throw new ResourceNotFoundException();
                     }
@@ -77,7 +77,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     // The id stored at load time is kept and the type fixed to Discount. Both
                     // times are converted to UTC before saving.
-                    Lanvoza.Common.PromoteSalesInfo discount = new Lanvoza.Common.DiscountInfo(activityId, promote.Name, Lanvoza.Common.PromoteType.Discount, promote.Description, promote.StartTime.ToUniversalTime(), promote.ClosingTime.ToUniversalTime(), item.Amount, item.DiscountValue, item.ValueType);
+                    Lanvoza.Common.PromoteSalesInfo discount = new Lanvoza.Common.DiscountInfo(activityId, promote.Name, Lanvoza.Promotions.Components.PromoteType.Discount, promote.Description, promote.StartTime.ToUniversalTime(), promote.ClosingTime.ToUniversalTime(), item.Amount, item.DiscountValue, item.ValueType);
                     PromoteActionStatus status = SalesManager.UpdatePromote(discount);
                     // Edits do not reset the views, so the saved values stay visible.
                     if (status == PromoteActionStatus.Success)

@@ -42,7 +42,7 @@ namespace Lanvoza.Backstage.Controls
                     promote = Lanvoza.Common.Sales.GetPromote(activityId);
                     // A missing promotion or one of another type is reported as not found, so the
                     // cast below cannot fail.
-                    if ((promote == null) || (promote.PromoteType != Lanvoza.Common.PromoteType.FeeFree))
+                    if ((promote == null) || (promote.PromoteType != Lanvoza.Promotions.Components.PromoteType.FeeFree))
                     {
                         throw new ResourceNotFoundException();
                     }
@@ -74,7 +74,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // The id stored at load time is kept and the type fixed to FeeFree. Times are
             // converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo feeFree = new Lanvoza.Common.FeeFreeInfo(activityId, info2.Name, Lanvoza.Common.PromoteType.FeeFree, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.ShipChargeFree, item.PackingChargeFree, item.ServiceChargeFree);
+            Lanvoza.Common.PromoteSalesInfo feeFree = new Lanvoza.Common.FeeFreeInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.FeeFree, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.ShipChargeFree, item.PackingChargeFree, item.ServiceChargeFree);
             PromoteActionStatus status = SalesManager.UpdatePromote(feeFree);
             // Unlike the add screens, no outcome clears the views, so the entered values stay
             // visible.

@@ -224,7 +224,7 @@ namespace Lanvoza.Backstage.Controls
                 string currentStatu = Order.GetCurrentOrderStatu(orderId);
                 User user = HiContext.Current.User;
                 if (e.CommandName == "CONFIRM_TRADE" && StatusToActionMapper.IsAllowSellerAction(
-                    (OrderStatus)Enum.Parse(typeof(OrderStatus), currentStatu), Lanvoza.Common.OrderActions.SELLER_CONFIRM_ORDER))
+                    (OrderStatus)Enum.Parse(typeof(OrderStatus), currentStatu), Lanvoza.SalesManagement.Components.OrderActions.SELLER_CONFIRM_ORDER))
                 {
                     if (OrderManager.ConfirmOrder(orderId, user.UserId, user.Username))
                     {
@@ -237,7 +237,7 @@ namespace Lanvoza.Backstage.Controls
                     }
                 }
                 if (e.CommandName == "CONFIRM_PAY" && StatusToActionMapper.IsAllowSellerAction(
-                    (OrderStatus)Enum.Parse(typeof(OrderStatus), currentStatu), Lanvoza.Common.OrderActions.SELLER_CONFIRM_PAY))
+                    (OrderStatus)Enum.Parse(typeof(OrderStatus), currentStatu), Lanvoza.SalesManagement.Components.OrderActions.SELLER_CONFIRM_PAY))
                 {
                     if (OrderManager.ConfirmPay(orderId, user.UserId, user.Username))
                     {
@@ -261,7 +261,7 @@ namespace Lanvoza.Backstage.Controls
                 }
 
                 if (e.CommandName == "PACK_GOODS" && StatusToActionMapper.IsAllowSellerAction(
-                        (OrderStatus)Enum.Parse(typeof(OrderStatus), currentStatu), Lanvoza.Common.OrderActions.SELLER_SEND_GOODS))
+                        (OrderStatus)Enum.Parse(typeof(OrderStatus), currentStatu), Lanvoza.SalesManagement.Components.OrderActions.SELLER_SEND_GOODS))
                 {
                     if (OrderManager.PackGoods(orderId, user.UserId, user.Username))
                     {

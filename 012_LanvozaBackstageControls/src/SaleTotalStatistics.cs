@@ -110,7 +110,7 @@ namespace Lanvoza.Backstage.Controls
             // Grid column 1 holds quantities and column 2 holds amounts, so the skin's grid needs
             // at least three columns. Only one of the two is visible, and its header takes the
             // selected statistic type's text.
-            if (this.radioMonthForSaleType.SelectedValue == Lanvoza.Common.SaleStatisticsType.SaleQuantity)
+            if (this.radioMonthForSaleType.SelectedValue == Lanvoza.SalesManagement.Components.SaleStatisticsType.SaleQuantity)
             {
                 this.grdMonthSaleTotalStatistics.Columns[1].Visible = true;
                 this.grdMonthSaleTotalStatistics.Columns[1].HeaderText = this.radioMonthForSaleType.SelectedItem.Text;
@@ -129,7 +129,7 @@ namespace Lanvoza.Backstage.Controls
             // missing, the cast yields null and string.Format throws.
             this.lblMonthAllTotal.Text = string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SaleTotalStatistics", "IDS_Label_AllTotal"), new object[] { this.radioMonthForSaleType.SelectedItem.Text });
             decimal saleTotal = SalesManager.GetYearSaleTotal(this.dropMonthForYaer.SelectedValue, this.radioMonthForSaleType.SelectedValue);
-            if (this.radioMonthForSaleType.SelectedValue == Lanvoza.Common.SaleStatisticsType.SaleQuantity)
+            if (this.radioMonthForSaleType.SelectedValue == Lanvoza.SalesManagement.Components.SaleStatisticsType.SaleQuantity)
             {
                 // Quantities are shown as the raw decimal, while amounts go through the admin
                 // money formatter. The same split is used for the maximum below.
@@ -152,7 +152,7 @@ namespace Lanvoza.Backstage.Controls
                     monthMaxTotal = (decimal)dr["SaleTotal"];
                 }
             }
-            if (this.radioMonthForSaleType.SelectedValue == Lanvoza.Common.SaleStatisticsType.SaleQuantity)
+            if (this.radioMonthForSaleType.SelectedValue == Lanvoza.SalesManagement.Components.SaleStatisticsType.SaleQuantity)
             {
                 this.litMonthMaxTotal.Text = monthMaxTotal.ToString();
             }
@@ -169,7 +169,7 @@ namespace Lanvoza.Backstage.Controls
         private void BindDaySaleTotalStatistics()
         {
             System.Data.DataTable DaySaleTotalStatistics = SalesManager.GetDaySaleTotal(this.dropDayForYear.SelectedValue, this.dropMoth.SelectedValue, this.radioDayForSaleType.SelectedValue);
-            if (this.radioDayForSaleType.SelectedValue == Lanvoza.Common.SaleStatisticsType.SaleQuantity)
+            if (this.radioDayForSaleType.SelectedValue == Lanvoza.SalesManagement.Components.SaleStatisticsType.SaleQuantity)
             {
                 this.grdDaySaleTotalStatistics.Columns[1].Visible = true;
                 this.grdDaySaleTotalStatistics.Columns[1].HeaderText = this.radioDayForSaleType.SelectedItem.Text;
@@ -188,7 +188,7 @@ namespace Lanvoza.Backstage.Controls
             // The overall figure for the day tab is the three-argument month total for the
             // selected year and month.
             decimal saleTotal = SalesManager.GetMonthSaleTotal(this.dropDayForYear.SelectedValue, this.dropMoth.SelectedValue, this.radioDayForSaleType.SelectedValue);
-            if (this.radioDayForSaleType.SelectedValue == Lanvoza.Common.SaleStatisticsType.SaleQuantity)
+            if (this.radioDayForSaleType.SelectedValue == Lanvoza.SalesManagement.Components.SaleStatisticsType.SaleQuantity)
             {
                 this.litDayAllTotal.Text = saleTotal.ToString();
             }
@@ -208,7 +208,7 @@ namespace Lanvoza.Backstage.Controls
                     dayMaxTotal = (decimal)dr["SaleTotal"];
                 }
             }
-            if (this.radioDayForSaleType.SelectedValue == Lanvoza.Common.SaleStatisticsType.SaleQuantity)
+            if (this.radioDayForSaleType.SelectedValue == Lanvoza.SalesManagement.Components.SaleStatisticsType.SaleQuantity)
             {
                 this.litDayMaxTotal.Text = dayMaxTotal.ToString();
             }

@@ -63,7 +63,15 @@ namespace Lanvoza.Promotions.Components
 
         Binding = Engaged,
 
-        Expired = Overdue
+        Expired = Overdue,
+        /// <summary>
+        /// 旧版的名称：Perceived（同 New），Engated、InProgress（同 Engaged），OverDue、Over（同 Overdue）
+        /// </summary>
+        Perceived = New,
+        Engated = Engaged,
+        InProgress = Engaged,
+        OverDue = Overdue,
+        Over = Overdue
     }
     
     /// <summary>
@@ -90,7 +98,17 @@ namespace Lanvoza.Promotions.Components
         Money = Amount,
         Currency = Amount,
         Discount = Percent,
-        PercentageValue = Percent
+        PercentageValue = Percent,
+        /// <summary>
+        /// 旧版的名称：FixedValue、Price、ByMoney、Value（同 Amount），Rate、Scale、New（同 Percent）
+        /// </summary>
+        FixedValue = Amount,
+        Price = Amount,
+        ByMoney = Amount,
+        Value = Amount,
+        Rate = Percent,
+        Scale = Percent,
+        New = Percent
     }
 
     /// <summary>
@@ -144,7 +162,15 @@ namespace Lanvoza.Promotions.Components
         /// <summary>
         /// 在线服务
         /// </summary>
-        OnlineService = 8
+        OnlineService = 8,
+        /// <summary>
+        /// 旧版的名称：None（同 NotSet），Digital、DigitalGift、RechargeableCard、RechargeablePhoneCard（同 Digit）
+        /// </summary>
+        None = NotSet,
+        Digital = Digit,
+        DigitalGift = Digit,
+        RechargeableCard = Digit,
+        RechargeablePhoneCard = Digit
     }
 
     /// <summary>
@@ -256,6 +282,12 @@ namespace Lanvoza.Promotions.Components
         OrdinaryProduct = In,
         IncentiveProduct = Out,
         /// <summary>
+        /// 旧版的名称：Include、AllProducts（同 In），DisInclude（同 Out）；写在 In 之前，ToString 仍给 In
+        /// </summary>
+        Include = In,
+        AllProducts = In,
+        DisInclude = Out,
+        /// <summary>
         /// 参与
         /// </summary>
         In = 0,
@@ -320,5 +352,13 @@ namespace Lanvoza.Promotions.Components
         /// 按数量折扣：与 QuantityDiscount 相同
         /// </summary>
         ReturnQuantityDiscount = QuantityDiscount,
+        /// <summary>
+        /// 旧版的名称：Gifts（同 Present），ReductionFee（同 Fee），BuyGiveProduct、BuyOneSendSomething（同 Give），Discount2（同 QuantityDiscount）
+        /// </summary>
+        Gifts = Present,
+        ReductionFee = Fee,
+        BuyGiveProduct = Give,
+        BuyOneSendSomething = Give,
+        Discount2 = QuantityDiscount,
     }
 }

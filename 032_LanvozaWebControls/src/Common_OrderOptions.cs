@@ -104,7 +104,7 @@ namespace Lanvoza.Web.Controls
             for (int i = 0; i < ids.Count; i++)
             {
                 ListControl list;
-                if (modes[i] == (int) SelectModeTypes.DropDownList)
+                if (modes[i] == (int) Lanvoza.SalesManagement.Components.SelectModeTypes.DropDownList)
                 {
                     list = new DropDownList();
                     list.Items.Add(new ListItem("--请选择--", string.Empty));

@@ -13,7 +13,11 @@ namespace Lanvoza.SalesManagement.Components
         /// <summary>
         /// 单按钮
         /// </summary>
-        SingleButton
+        SingleButton,
+        /// <summary>
+        /// 单选按钮（同 SingleButton）
+        /// </summary>
+        ListboxList = SingleButton
     }
 
     /// <summary>

@@ -38,11 +38,16 @@ namespace Lanvoza.SalesManagement.Components
 		/// 支付方式冲突（同 DuplicateGateway）
 		/// </summary>
 		GatewayExists = DuplicateGateway,
+		/// <summary>
+		/// 支付方式数量已达上限（同 OutofNumber）
+		/// </summary>
+		PaymentQuantityLimit = OutofNumber,
 
 		/// <summary>
 		/// 应用程序错误
 		/// </summary>
 		UnknowError = 99,
-		UnknownError = UnknowError
+		UnknownError = UnknowError,
+		OtherError = UnknowError
 	}
 }

@@ -24,6 +24,14 @@ namespace Lanvoza.SalesManagement.Components
         /// <summary>
         /// 访问
         /// </summary>
-        Clicked
+        Clicked,
+        /// <summary>
+        /// 总销量、年、月、日销量（同 AllSell、YearSell、MonthSell、DaySell）和浏览次数（同 Clicked）
+        /// </summary>
+        Total = AllSell,
+        Annual = YearSell,
+        Monthly = MonthSell,
+        Daily = DaySell,
+        Visits = Clicked
     }
 }

@@ -24,6 +24,16 @@ namespace Lanvoza.SalesManagement.Components
         /// <summary>
         /// 购买金额（同 SaleTotal）
         /// </summary>
-        SalesAmounts = SaleTotal
+        SalesAmounts = SaleTotal,
+        /// <summary>
+        /// 订单数、销售数量（同 SaleCounts），销售金额（同 SaleTotal），利润总额（同 Profits）
+        /// </summary>
+        Orders = SaleCounts,
+        SaleQuantity = SaleCounts,
+        Quantity = SaleCounts,
+        Counts = SaleCounts,
+        Amount = SaleTotal,
+        Totals = SaleTotal,
+        ProfitTotal = Profits
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using Lanvoza.Common;
+using DiscountValueType = Lanvoza.Promotions.Components.DiscountValueType;
+using OrderActions = Lanvoza.SalesManagement.Components.OrderActions;
 using Xunit;
 
 namespace Lanvoza.Tests
