@@ -245,7 +245,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             return shippingAddress;
         }
 
-        public override Lanvoza.SalesManagement.Components.PaymentModeActionStatus CreateUpdateDeletePaymentMode(Lanvoza.Common.PaymentModeInfo paymentMode, DataProviderAction action)
+        public override Lanvoza.SalesManagement.Components.PaymentModeActionStatus CreateUpdateDeletePaymentMode(Lanvoza.SalesManagement.Components.PaymentModeInfo paymentMode, DataProviderAction action)
         {
             // A null payment mode returns UnknowError without touching the database.
             if (paymentMode == null)
@@ -391,9 +391,9 @@ namespace Lanvoza.SqlBusinessDataProvider
             return status;
         }
 
-        public override Lanvoza.Common.PaymentModeInfo GetPaymentMode(int modeId, int userId)
+        public override Lanvoza.SalesManagement.Components.PaymentModeInfo GetPaymentMode(int modeId, int userId)
         {
-            Lanvoza.Common.PaymentModeInfo paymentMode = new Lanvoza.Common.PaymentModeInfo();
+            Lanvoza.SalesManagement.Components.PaymentModeInfo paymentMode = new Lanvoza.SalesManagement.Components.PaymentModeInfo();
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand("SELECT * FROM Lanvoza_PaymentModes WHERE " + "ModeId = @ModeId " + "SELECT Code FROM Lanvoza_PaymentCurrencys WHERE ModeId = @ModeId");
             dataHelper.Database.AddInParameter(dbCommand, "ModeId", DbType.Int32, modeId);
             dataHelper.Database.AddInParameter(dbCommand, "UserID", DbType.Int32, userId);
@@ -420,9 +420,9 @@ namespace Lanvoza.SqlBusinessDataProvider
             return paymentMode;
         }
 
-        public override IList<Lanvoza.Common.PaymentModeInfo> GetPaymentModes(int userId)
+        public override IList<Lanvoza.SalesManagement.Components.PaymentModeInfo> GetPaymentModes(int userId)
         {
-            IList<Lanvoza.Common.PaymentModeInfo> paymentModeList = new List<Lanvoza.Common.PaymentModeInfo>();
+            IList<Lanvoza.SalesManagement.Components.PaymentModeInfo> paymentModeList = new List<Lanvoza.SalesManagement.Components.PaymentModeInfo>();
 
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand("SELECT * FROM Lanvoza_PaymentModes " + "Order by DisplaySequence ");
             dataHelper.Database.AddInParameter(dbCommand, "UserId", DbType.Int32, userId);

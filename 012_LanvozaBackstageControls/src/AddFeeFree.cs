@@ -50,7 +50,7 @@ namespace Lanvoza.Backstage.Controls
                 base.ShowMsg(this.addFeeFree.CurrentErrors, false);
                 return;
             }
-            Lanvoza.Common.PromoteSalesInfo info2 = this.addpromoteSales.Item;
+            Lanvoza.Promotions.Components.PromoteSalesInfo info2 = this.addpromoteSales.Item;
             if (!this.addpromoteSales.IsValid)
             {
                 base.ShowMsg(this.addpromoteSales.CurrentErrors, false);
@@ -58,7 +58,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // Id 0 is passed because the promotion is new. The type is fixed to FeeFree, and both
             // times are converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo info3 = new Lanvoza.Common.FeeFreeInfo(0, info2.Name, Lanvoza.Promotions.Components.PromoteType.FeeFree, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.ShipChargeFree, item.PackingChargeFree, item.ServiceChargeFree);
+            Lanvoza.Promotions.Components.PromoteSalesInfo info3 = new Lanvoza.Common.FeeFreeInfo(0, info2.Name, Lanvoza.Promotions.Components.PromoteType.FeeFree, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.ShipChargeFree, item.PackingChargeFree, item.ServiceChargeFree);
             PromoteActionStatus status = SalesManager.CreatePromote(info3);
             if (status == PromoteActionStatus.Success)
             {

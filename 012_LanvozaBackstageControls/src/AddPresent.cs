@@ -41,7 +41,7 @@ namespace Lanvoza.Backstage.Controls
                 return;
             }
             Lanvoza.Common.PresentInfo item = this.addPresent.Item;
-            Lanvoza.Common.PromoteSalesInfo info2 = this.addpromoteSales.Item;
+            Lanvoza.Promotions.Components.PromoteSalesInfo info2 = this.addpromoteSales.Item;
             if (!this.addpromoteSales.IsValid)
             {
                 base.ShowMsg(this.addpromoteSales.CurrentErrors, false);
@@ -49,7 +49,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // Id 0 marks a new promotion. The type is fixed to Present, and start and closing
             // times are converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo info3 = new Lanvoza.Common.PresentInfo(0, info2.Name, Lanvoza.Promotions.Components.PromoteType.Present, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.PresentCount);
+            Lanvoza.Promotions.Components.PromoteSalesInfo info3 = new Lanvoza.Common.PresentInfo(0, info2.Name, Lanvoza.Promotions.Components.PromoteType.Present, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.PresentCount);
             PromoteActionStatus status = SalesManager.CreatePromote(info3);
             if (status == PromoteActionStatus.Success)
             {

@@ -38,7 +38,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // Here the shared promotion fields are checked first. Their errors show before any
             // quantity-discount errors, and the discount view is not read when they fail.
-            Lanvoza.Common.PromoteSalesInfo item = this.addpromoteSales.Item;
+            Lanvoza.Promotions.Components.PromoteSalesInfo item = this.addpromoteSales.Item;
             if (!this.addpromoteSales.IsValid)
             {
                 base.ShowMsg(this.addpromoteSales.CurrentErrors, false);
@@ -52,7 +52,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // Id 0 marks a new promotion. The type is fixed to QuantityDiscount, and both times
             // are converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo info3 = new Lanvoza.Common.QuantityDiscountInfo(0, item.Name, Lanvoza.Promotions.Components.PromoteType.QuantityDiscount, item.Description, item.StartTime.ToUniversalTime(), item.ClosingTime.ToUniversalTime(), info2.Quantity, info2.DiscountValue);
+            Lanvoza.Promotions.Components.PromoteSalesInfo info3 = new Lanvoza.Common.QuantityDiscountInfo(0, item.Name, Lanvoza.Promotions.Components.PromoteType.QuantityDiscount, item.Description, item.StartTime.ToUniversalTime(), item.ClosingTime.ToUniversalTime(), info2.Quantity, info2.DiscountValue);
             PromoteActionStatus status = SalesManager.CreatePromote(info3);
             if (status == PromoteActionStatus.Success)
             {

@@ -40,7 +40,7 @@ namespace Lanvoza.Backstage.Controls
                 // A non-numeric id becomes 0. The id is stored for the save handler, which uses it
                 // as the id of the promotion to update.
                 activityId = Lanvoza.SystemServices.Globals.SafeInt(base.Page.Request.QueryString["activityId"], 0);
-                Lanvoza.Common.PromoteSalesInfo item = Lanvoza.Common.Sales.GetPromote(activityId);
+                Lanvoza.Promotions.Components.PromoteSalesInfo item = Lanvoza.Common.Sales.GetPromote(activityId);
                 // The explicit cast throws InvalidCastException if the promotion is of another
                 // type. A null result passes through and leaves the give fields empty.
                 Lanvoza.Common.GiveInfo give = (Lanvoza.Common.GiveInfo)item;
@@ -57,7 +57,7 @@ namespace Lanvoza.Backstage.Controls
             // The give values are read before the shared fields are checked. Empty or non-numeric
             // quantities throw inside BuyToSendView.Item.
             Lanvoza.Common.GiveInfo item = this.editBuyToSend.Item;
-            Lanvoza.Common.PromoteSalesInfo info2 = this.editpromoteSales.Item;
+            Lanvoza.Promotions.Components.PromoteSalesInfo info2 = this.editpromoteSales.Item;
             if (!this.editpromoteSales.IsValid)
             {
                 base.ShowMsg(this.editpromoteSales.CurrentErrors, false);
@@ -65,7 +65,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // The stored id is kept and the type fixed to Give, so this updates the loaded
             // promotion. Times are converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo info3 = new Lanvoza.Common.GiveInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.Give, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.BuyQuantity, item.GiveQuantity);
+            Lanvoza.Promotions.Components.PromoteSalesInfo info3 = new Lanvoza.Common.GiveInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.Give, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.BuyQuantity, item.GiveQuantity);
             PromoteActionStatus status = SalesManager.UpdatePromote(info3);
             // Edits never reset the views, so the saved values stay on screen.
             if (status == PromoteActionStatus.Success)

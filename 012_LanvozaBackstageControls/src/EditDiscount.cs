@@ -33,7 +33,7 @@ namespace Lanvoza.Backstage.Controls
             this.btnSaveDiscount.Click += new EventHandler(this.btnSaveDiscount_Click);
             if (!base.Page.IsPostBack)
             {
-                Lanvoza.Common.PromoteSalesInfo promote = null;
+                Lanvoza.Promotions.Components.PromoteSalesInfo promote = null;
                 // Without an activityId nothing is loaded and both views stay empty. A non-numeric
                 // value becomes 0.
                 if (base.Page.Request.QueryString["activityId"] != null)
@@ -59,7 +59,7 @@ namespace Lanvoza.Backstage.Controls
                 return;
             }
             // The shared fields are checked first. The discount view is read only when they pass.
-            Lanvoza.Common.PromoteSalesInfo promote = this.editpromoteSales.Item;
+            Lanvoza.Promotions.Components.PromoteSalesInfo promote = this.editpromoteSales.Item;
             if (!this.editpromoteSales.IsValid)
             {
                 base.ShowMsg(this.editpromoteSales.CurrentErrors, false);
@@ -77,7 +77,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     // The id stored at load time is kept and the type fixed to Discount. Both
                     // times are converted to UTC before saving.
-                    Lanvoza.Common.PromoteSalesInfo discount = new Lanvoza.Common.DiscountInfo(activityId, promote.Name, Lanvoza.Promotions.Components.PromoteType.Discount, promote.Description, promote.StartTime.ToUniversalTime(), promote.ClosingTime.ToUniversalTime(), item.Amount, item.DiscountValue, item.ValueType);
+                    Lanvoza.Promotions.Components.PromoteSalesInfo discount = new Lanvoza.Common.DiscountInfo(activityId, promote.Name, Lanvoza.Promotions.Components.PromoteType.Discount, promote.Description, promote.StartTime.ToUniversalTime(), promote.ClosingTime.ToUniversalTime(), item.Amount, item.DiscountValue, item.ValueType);
                     PromoteActionStatus status = SalesManager.UpdatePromote(discount);
                     // Edits do not reset the views, so the saved values stay visible.
                     if (status == PromoteActionStatus.Success)

@@ -33,7 +33,7 @@ namespace Lanvoza.Backstage.Controls
             this.btnEditFeeFree.Click += new EventHandler(this.btnEditFeeFree_Click);
             if (!base.Page.IsPostBack)
             {
-                Lanvoza.Common.PromoteSalesInfo promote = null;
+                Lanvoza.Promotions.Components.PromoteSalesInfo promote = null;
                 // Without an activityId nothing is loaded and both views stay empty. A non-numeric
                 // value becomes 0.
                 if (base.Page.Request.QueryString["activityId"] != null)
@@ -66,7 +66,7 @@ namespace Lanvoza.Backstage.Controls
                 base.ShowMsg(this.editFeeFree.CurrentErrors, false);
                 return;
             }
-            Lanvoza.Common.PromoteSalesInfo info2 = this.editpromoteSales.Item;
+            Lanvoza.Promotions.Components.PromoteSalesInfo info2 = this.editpromoteSales.Item;
             if (!this.editpromoteSales.IsValid)
             {
                 base.ShowMsg(this.editpromoteSales.CurrentErrors, false);
@@ -74,7 +74,7 @@ namespace Lanvoza.Backstage.Controls
             }
             // The id stored at load time is kept and the type fixed to FeeFree. Times are
             // converted to UTC before saving.
-            Lanvoza.Common.PromoteSalesInfo feeFree = new Lanvoza.Common.FeeFreeInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.FeeFree, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.ShipChargeFree, item.PackingChargeFree, item.ServiceChargeFree);
+            Lanvoza.Promotions.Components.PromoteSalesInfo feeFree = new Lanvoza.Common.FeeFreeInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.FeeFree, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.Amount, item.ShipChargeFree, item.PackingChargeFree, item.ServiceChargeFree);
             PromoteActionStatus status = SalesManager.UpdatePromote(feeFree);
             // Unlike the add screens, no outcome clears the views, so the entered values stay
             // visible.

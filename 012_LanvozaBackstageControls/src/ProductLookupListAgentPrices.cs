@@ -111,8 +111,8 @@ namespace Lanvoza.Backstage.Controls
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            IList<Lanvoza.Common.ProductLookupListAgentPriceInfo> prices = new List<Lanvoza.Common.ProductLookupListAgentPriceInfo>();
-            Lanvoza.Common.ProductLookupListAgentPriceInfo info = new Lanvoza.Common.ProductLookupListAgentPriceInfo();
+            IList<Lanvoza.SalesManagement.Components.ProductLookupListAgentPriceInfo> prices = new List<Lanvoza.SalesManagement.Components.ProductLookupListAgentPriceInfo>();
+            Lanvoza.SalesManagement.Components.ProductLookupListAgentPriceInfo info = new Lanvoza.SalesManagement.Components.ProductLookupListAgentPriceInfo();
             int count = 0;//选中信息计数
             
             
@@ -134,7 +134,7 @@ namespace Lanvoza.Backstage.Controls
                             price = Globals.SafeDecimal(lookupListItemPrice.Text, 0);
                             int productId = Globals.SafeInt(grdProducts.DataKeys[productRow.RowIndex].Value.ToString(), 0);//选中的productId
                             int lookupListItemId = Globals.SafeInt(grdProductOptionsItem.DataKeys[lookupListItemRow.RowIndex].Value.ToString(), 0);//获取选中的lookupListItemID
-                            info = new Lanvoza.Common.ProductLookupListAgentPriceInfo(GetRankId, productId, idOptions, lookupListItemId, price);//将属性绑定到ProductLookupListAgentPrice上
+                            info = new Lanvoza.SalesManagement.Components.ProductLookupListAgentPriceInfo(GetRankId, productId, idOptions, lookupListItemId, price);//将属性绑定到ProductLookupListAgentPrice上
                             prices.Add(info);//将对象加到列表
                         }
                     }

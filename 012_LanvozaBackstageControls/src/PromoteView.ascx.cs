@@ -140,7 +140,7 @@ namespace Lanvoza.Backstage.Controls
             get { return isValid; }
         }
 
-        private Lanvoza.Common.PromoteSalesInfo promoteSales;
+        private Lanvoza.Promotions.Components.PromoteSalesInfo promoteSales;
         private string errors;
     }
 }

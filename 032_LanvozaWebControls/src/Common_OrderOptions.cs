@@ -1,6 +1,8 @@
 namespace Lanvoza.Web.Controls
 {
     using Lanvoza.Common;
+    using OrderLookupItemInfo = Lanvoza.SalesManagement.Components.OrderLookupItemInfo;
+    using OrderLookupListInfo = Lanvoza.SalesManagement.Components.OrderLookupListInfo;
     using System;
     using System.Collections.Generic;
     using System.Globalization;

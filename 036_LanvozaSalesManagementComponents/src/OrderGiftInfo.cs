@@ -3,6 +3,7 @@ namespace Lanvoza.SalesManagement.Components
     /// <summary>
     /// 订单礼品信息
     /// </summary>
+    [System.Serializable]
     public class OrderGiftInfo
     {
 

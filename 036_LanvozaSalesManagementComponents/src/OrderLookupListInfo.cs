@@ -6,6 +6,15 @@ namespace Lanvoza.SalesManagement.Components
 	/// </summary>
 	public class OrderLookupListInfo
 	{
+        public OrderLookupListInfo()
+        {
+        }
+
+        public OrderLookupListInfo(int lookupListId)
+        {
+            this.lookupListId = lookupListId;
+        }
+
         private int lookupListId;
         public int LookupListId
         {

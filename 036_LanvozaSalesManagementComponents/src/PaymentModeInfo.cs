@@ -1,8 +1,11 @@
 namespace Lanvoza.SalesManagement.Components
 {
+    using System.Collections.Generic;
+
     /// <summary>
     /// 支付方式：网关、商户账号和密钥，以及手续费（IsPercent 为 true 时 Charge 是订单金额的百分比，否则是固定金额）
     /// </summary>
+    [System.Serializable]
     public class PaymentModeInfo
     {
         public int ModeId { get; set; }
@@ -32,6 +35,29 @@ namespace Lanvoza.SalesManagement.Components
         public bool IsPercent { get; set; }
 
         public bool AllowRecharge { get; set; }
+        private IList<string> supportedCurrencys = new List<string>();
+        /// <summary>
+        /// 网关的图标：支付配置中该网关的 logo 属性，没有该网关时为空
+        /// </summary>
+        public string Logo
+        {
+            get
+            {
+                Lanvoza.SystemServices.Configuration.GatewayProvider gatewayProvider = Lanvoza.SystemServices.Configuration.PayConfiguration.GetConfig().Providers[this.Gateway] as Lanvoza.SystemServices.Configuration.GatewayProvider;
+                if (gatewayProvider != null)
+                {
+                    return gatewayProvider.Attributes["logo"];
+                }
+                return string.Empty;
+            }
+        }
+        /// <summary>
+        /// 支持的币种代码
+        /// </summary>
+        public IList<string> SupportedCurrencys
+        {
+            get { return this.supportedCurrencys; }
+        }
 
         /// <summary>
         /// 是否货到付款：网关为 "cod"（不区分大小写）
