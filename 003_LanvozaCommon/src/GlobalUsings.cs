@@ -35,6 +35,7 @@ global using ShippingModeGroupInfo = Lanvoza.SalesManagement.Components.Shipping
 global using ShippingModeInfo = Lanvoza.SalesManagement.Components.ShippingModeInfo;
 global using ShippingModeRegionInfo = Lanvoza.SalesManagement.Components.ShippingModeRegionInfo;
 global using ShippingRegionInfo = Lanvoza.SalesManagement.Components.ShippingRegionInfo;
+global using ShippingAreaInfo = Lanvoza.SalesManagement.Components.ShippingAreaInfo;
 global using CouponItemInfo = Lanvoza.Promotions.Components.CouponItemInfo;
 global using CouponsQuery = Lanvoza.Promotions.Components.CouponsQuery;
 global using GiftQuery = Lanvoza.Promotions.Components.GiftQuery;
