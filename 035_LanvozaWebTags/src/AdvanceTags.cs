@@ -313,7 +313,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID

@@ -1251,13 +1251,13 @@ CREATE TABLE [Lanvoza_ProductReviewReplys] (
     [ReplyContent] LONGTEXT,
     [ReplyDate] DATETIME,
     [ReplyType] INT,
-    [ReviewId] INT,
+    [ReviewId] BIGINT,
     [UserId] INT,
     PRIMARY KEY ([ReplyId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 CREATE TABLE [Lanvoza_ProductReviews] (
-    [ReviewId] INT NOT NULL AUTO_INCREMENT,
+    [ReviewId] BIGINT NOT NULL AUTO_INCREMENT,
     [IsTopReview] TINYINT(1) DEFAULT 0,
     [ProductId] INT,
     [RatingValue] INT,
@@ -1556,7 +1556,8 @@ SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [
     p.[EnableTradePassword] AS [EnableTradePassword], p.[TradePassword] AS [TradePassword], p.[TradePasswordSalt] AS [TradePasswordSalt],
     p.[TradePasswordFormat] AS [TradePasswordFormat], p.[RealName] AS [RealName], p.[RegionId] AS [RegionId], p.[Address] AS [Address],
     p.[QQ] AS [QQ], p.[MSN] AS [MSN], p.[TelPhone] AS [TelPhone], p.[CellPhone] AS [CellPhone],
-    p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], p.[ParentUserId] AS [ParentUserId], p.[ReferralUserId] AS [ReferralUserId],
+    p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], p.[ParentUserId] AS [ParentUserId],
+    IFNULL(p.[ReferralUserId], (SELECT mb.[ReferralUserId] FROM [Lanvoza_Members] mb WHERE mb.[UserId] = p.[UserId])) AS [ReferralUserId],
     p.[Points] AS [Points], p.[Points] AS [UserPoints], p.[Expenditure] AS [Expenditure], p.[OrderNumber] AS [OrderNumber],
     p.[Balance] AS [Balance], p.[RequestBalance] AS [RequestBalance],
     p.[Agent_Expires] AS [Agent_Expires], p.[Agent_Footer] AS [Agent_Footer], p.[Agent_IsUrlBindApproved] AS [Agent_IsUrlBindApproved],

@@ -1,0 +1,211 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The member centre's account jobs over HTTP (M15-M22 of the survey's member jobs): points, balance, withdrawals,
+    // referrals, reviews and questions. Each test registers its own member; data a job only reads is put in by SQL.
+    [Collection("Installed shop")]
+    public class MemberAccountTests
+    {
+        // The signed-in member's user id, for SQL that takes @Name.
+        private const string UserIdOfName = "(SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @Name)";
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly string name = "a" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+
+        public MemberAccountTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void MemberSeesPointsHistory()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_PointDetails (UserId, TradeDate, TradeType, Increased, Reduced, Points, Remark) SELECT " + UserIdOfName + ", @Now, 1, 30, 0, 30, '购物赠送积分'");
+            string html = this.shop.Send(this.cookies, "user/UserPoints.aspx", null);
+            Assert.Contains("当前积分：30", html);
+            Assert.Contains("增加：30 减少：0 积分：30 购物赠送积分", html);
+        }
+
+        [Fact]
+        public void MemberSeesBalanceDetailsAndFrozenFunds()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_BalanceDetails (UserId, TradeDate, TradeType, Income, Expenses, Balance, Remark) SELECT " + UserIdOfName + ", @Now, 1, 88.5, 0, 88.5, '线下充值'");
+            this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails (UserId, FreezeTime, FreezeType, Amount, Remark) SELECT " + UserIdOfName + ", @Now, 1, 20, '团购定金'");
+            Assert.Contains("收入：88.50 支出：0.00 余额：88.50 线下充值", this.shop.Send(this.cookies, "user/MyBalanceDetails.aspx", null));
+            Assert.Contains("冻结金额：20.00 团购定金", this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", null));
+        }
+
+        [Fact]
+        public void MemberWithdrawsBalanceWithTradePassword()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300 WHERE UserId = " + UserIdOfName);
+            string html = this.shop.Send(this.cookies, "user/RequestBalanceDraw.aspx", null);
+            Assert.Contains("可用余额：￥300.00", html);
+            html = this.RequestDraw(html, "trade123");
+            Assert.Contains("提现金额：￥120.00", html);
+            html = this.shop.Send(this.cookies, "user/RequestBalanceDrawConfirm.aspx", html, Field(html, "btn_Common_Advance_AddRequestDrawButton"), "提现");
+            Assert.Contains("提现金额：120.00 状态：1", html);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceDrawRequest WHERE Amount = 120 AND Applicant = " + UserIdOfName)));
+        }
+
+        [Fact]
+        public void WithdrawalIsRefusedWithWrongTradePassword()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300 WHERE UserId = " + UserIdOfName);
+            string html = this.RequestDraw(this.shop.Send(this.cookies, "user/RequestBalanceDraw.aspx", null), "wrong999");
+            Assert.Contains("密码失败", html);
+            Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceDrawRequest WHERE Applicant = " + UserIdOfName)));
+        }
+
+        [Fact]
+        public void MemberSeesReferredMembersAndCommissions()
+        {
+            this.Register(this.cookies, this.name);
+            string kid = "k" + this.name.Substring(1);
+            this.Register(new CookieContainer(), kid, "txt_Common_Register_Commend", this.name);
+            Assert.Matches("<td>" + kid + "</td><td>" + kid + "@example.com</td>", this.shop.Send(this.cookies, "user/ReferralMembers.aspx", null));
+            this.Sql("INSERT INTO Lanvoza_DeductRequest (DeductType, UserId, KidUserId, OrderId, DeductDate, DeductValues) SELECT 2, " + UserIdOfName
+                + ", (SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = '" + kid + "'), '201612150001', @Now, 12.5");
+            Assert.Contains("会员：" + kid + " 订单：201612150001 提成：12.50", this.shop.Send(this.cookies, "user/DeductDetails.aspx", null));
+        }
+
+        [Fact]
+        public void MemberWritesProductReview()
+        {
+            this.Register(this.cookies, this.name);
+            string html = this.shop.Send(this.cookies, "ProductReviewRefer.aspx?productId=1", null);
+            Assert.Contains("评论类型讨论", html);
+            string location = this.PostNoRedirect("ProductReviewRefer.aspx?productId=1", html, Field(html, "ReviewType"), "radioBtnReviewTypeDiscuss",
+                Field(html, "txtReviewTitle"), "很好用", Field(html, "txtReviewText"), "屏幕清晰", Field(html, "btnRefer"), "发表");
+            Assert.StartsWith("/ReferOk.aspx?", location);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ProductId = 1 AND ReviewType = 2 AND ReviewTitle = '很好用' AND UserId = " + UserIdOfName)));
+        }
+
+        [Fact]
+        public void MemberRepliesToAndReportsReview()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_ProductReviews (ProductId, UserId, ReviewType, ReviewTitle, ReviewText, ReviewDate, ReviewLastDate, IsTopReview) SELECT 1, "
+                + UserIdOfName + ", 2, '别人的评论', '评论内容', @Now, @Now, 0");
+            string reviewId = this.Sql("SELECT MAX(ReviewId) FROM Lanvoza_ProductReviews WHERE UserId = " + UserIdOfName).ToString();
+            string html = this.shop.Send(this.cookies, "ProductReviewReply.aspx?ReviewId=" + reviewId, null);
+            Assert.Contains("别人的评论", html);
+            Assert.StartsWith("/ReferOk.aspx?", this.PostNoRedirect("ProductReviewReply.aspx?ReviewId=" + reviewId, html, Field(html, "txtReplyText"), "同意", Field(html, "btnRefer"), "回复"));
+            html = this.shop.Send(this.cookies, "ProductReviewReport.aspx?ReviewId=" + reviewId, null);
+            Assert.StartsWith("/ReferOk.aspx?", this.PostNoRedirect("ProductReviewReport.aspx?ReviewId=" + reviewId, html,
+                Field(html, "txt_Common_CommentReport_ReplyText"), "广告", Field(html, "txt_Common_CommentReport_ReplyButton"), "举报"));
+            // A member's reply is ReplyType 1, a report 2.
+            Assert.Equal(2, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_ProductReviewReplys WHERE ReviewId = " + reviewId
+                + " AND ((ReplyType = 1 AND ReplyContent = '同意') OR (ReplyType = 2 AND ReplyContent = '广告'))")));
+        }
+
+        [Fact]
+        public void MemberSeesQuestionsAnsweredAndWaiting()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, ReplyText, ReplyDate) SELECT @Now, '有货吗', 1, " + UserIdOfName + ", @Name, '有货', @Now");
+            this.Sql("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName) SELECT @Now, '包邮吗', 1, " + UserIdOfName + ", @Name");
+            string html = this.shop.Send(this.cookies, "user/UserConsultations.aspx", null);
+            Assert.Matches("已回复的咨询[^咨]*咨询：有货吗 [^<]*回复：有货.*待回复的咨询.*咨询：包邮吗</p>", html.Replace("\n", " "));
+        }
+
+        private string RequestDraw(string html, string tradePassword)
+        {
+            return this.shop.Send(this.cookies, "user/RequestBalanceDraw.aspx", html, Field(html, "txt_Common_Advance_AddRequestCode"), "工资卡 6222000011112222",
+                Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "120", Field(html, "txt_Common_Advance_AddRequestTradePassword"), tradePassword,
+                Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
+        }
+
+        // Registers a member (password pass123, trade password trade123) with the given extra register fields and
+        // signs in with the jar.
+        private void Register(CookieContainer jar, string user, params string[] extra)
+        {
+            string html = this.shop.Send(jar, "Register.aspx", null);
+            string[] fields = { "txt_Common_Register_UserName", user, "txt_Common_Register_Password", "pass123", "txt_Common_Register_AffirmPassword", "pass123",
+                "txt_Common_Register_Email", user + "@example.com", "txt_Common_Register_TradePassword", "trade123",
+                "txt_Common_Register_AffirmTradePassword", "trade123", "txt_Common_Register_Validate", this.VerifyCode(jar), "btn_Common_Register_Button", "注册" };
+            string[] all = new string[fields.Length + extra.Length];
+            fields.CopyTo(all, 0);
+            extra.CopyTo(all, fields.Length);
+            for (int i = 0; i < all.Length; i += 2)
+            {
+                all[i] = Field(html, all[i]);
+            }
+            this.shop.Send(jar, "Register.aspx", html, all);
+            html = this.shop.Send(jar, "Login.aspx", null);
+            html = this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), user, Field(html, "txt_Common_Login_Password"), "pass123",
+                Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar), Field(html, "btn_Common_Login_Button"), "登录");
+            Assert.Contains("您好，" + user, html);
+        }
+
+        // Posts the form back as InstalledShop.Send does, without following the redirect; returns where it leads.
+        private string PostNoRedirect(string path, string previous, params string[] fields)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.AllowAutoRedirect = false;
+            StringBuilder body = new StringBuilder();
+            foreach (Match hidden in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                body.Append(hidden.Groups[1].Value + "=" + HttpUtility.UrlEncode(HttpUtility.HtmlDecode(hidden.Groups[2].Value)) + "&");
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                body.Append(HttpUtility.UrlEncode(fields[i]) + "=" + HttpUtility.UrlEncode(fields[i + 1]) + "&");
+            }
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            request.Method = "POST";
+            request.ContentType = "application/x-www-form-urlencoded";
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            {
+                return HttpUtility.UrlDecode(response.Headers["Location"] ?? ((int)response.StatusCode).ToString());
+            }
+        }
+
+        // Runs the SQL on the shop's database with @Name (this test's member) and @Now; returns the first value.
+        private object Sql(string sql)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@Name", this.name);
+                command.Parameters.AddWithValue("@Now", DateTime.Now);
+                return command.ExecuteScalar();
+            }
+        }
+
+        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
+        private string VerifyCode(CookieContainer jar)
+        {
+            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
+            }
+            return "ab23";
+        }
+
+        private static string Field(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+    }
+}
