@@ -24,7 +24,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourConfirmButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		/// <summary>

@@ -71,6 +71,23 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberTopsUpOnlineAndComesBackUnpaid()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, DisplaySequence, Charge, IsPercent, AllowRecharge) VALUES (@Name, 'alipaydirect', 'm001', 1, 0, 0, 1)");
+            string modeId = this.Sql("SELECT MAX(ModeId) FROM Lanvoza_PaymentModes WHERE Name = @Name").ToString();
+            string html = this.shop.Send(this.cookies, "user/InpourRequest.aspx", null);
+            html = this.shop.Send(this.cookies, "user/InpourRequest.aspx", html, Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
+                Field(html, "txt_Common_Advance_InpourAmont"), "50", Field(html, "btn_Common_Advance_InpourButton"), "充值");
+            Assert.Contains("充值金额：￥50.00", html);
+            // The gateway's stand-in sends the buyer back unpaid: the top-up request stays, the balance does not grow.
+            html = this.shop.Send(this.cookies, "user/RechargeConfirm.aspx?modeId=" + modeId + "&blance=50", html, Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
+            Assert.Contains("支付接口返回数据验证失败，操作已经终止", html);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_InpourRequest WHERE InpourBlance = 50 AND PaymentGateway = 'alipaydirect' AND UserId = " + UserIdOfName)));
+            Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = " + UserIdOfName)));
+        }
+
+        [Fact]
         public void MemberSeesReferredMembersAndCommissions()
         {
             this.Register(this.cookies, this.name);
