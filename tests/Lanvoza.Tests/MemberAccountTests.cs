@@ -139,6 +139,44 @@ namespace Lanvoza.Tests
             Assert.Matches("已回复的咨询[^咨]*咨询：有货吗 [^<]*回复：有货.*待回复的咨询.*咨询：包邮吗</p>", html.Replace("\n", " "));
         }
 
+        [Fact]
+        public void MemberReservesGroupPurchaseWithDeposit()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 500 WHERE UserId = " + UserIdOfName);
+            // A group purchase of 10 at 80 each, at most 5 a member, open for a week.
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, GroupQuantity, QuantityLimit, StartTime, ClosingTime, AddedDate, VistiCounts, Points)"
+                + " SELECT @Name, ProductType, 1, CategoryId, 80, MarketPrice, 100, 10, 5, @Now, @Week, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
+            string productId = this.Sql("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE ProductName = @Name").ToString();
+            string html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, null);
+            Assert.Contains("团购价：￥80.00", html);
+            html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, html, Field(html, "txtQuantity"), "2",
+                Field(html, "txtPassWord"), "trade123", Field(html, "btnDestined"), "参团");
+            Assert.Contains(this.name + " 数量：2 定金：160.00", html);
+            // The deposit (price times quantity) is frozen once, and the stock is taken.
+            Assert.Equal("160.00", this.Sql("SELECT Amount FROM Lanvoza_BalanceFreezeDetails WHERE FreezeType = 2 AND UserId = " + UserIdOfName).ToString());
+            Assert.Equal(98, Convert.ToInt32(this.Sql("SELECT Stock FROM Lanvoza_Products WHERE ProductId = " + productId)));
+        }
+
+        [Fact]
+        public void MemberSeesCardNumbersOfCardOrder()
+        {
+            this.Register(this.cookies, this.name);
+            // A card product bought in an order awaiting the buyer's receipt, its card issued (stored encrypted).
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, AddedDate, VistiCounts, Points)"
+                + " SELECT @Name, 5, 0, CategoryId, 30, 30, 0, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) SELECT @Name, @Now, " + UserIdOfName + ", @Name, 30, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS'");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@Name, 'WAIT_BUYER_CONFIRM_GOODS', @Now)");
+            this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, ItemDescription, Quantity, ItemAdjustedPrice) SELECT @Name, MAX(ProductId), '游戏点卡', 1, 30 FROM Lanvoza_Products WHERE ProductName = @Name");
+            this.Sql("INSERT INTO Lanvoza_TakeCardRecords (ItemId, Numero, Password, DueTime) SELECT MAX(ItemId), '" + this.Encrypt("CARD-0001") + "', '" + this.Encrypt("PW1234") + "', @Week FROM Lanvoza_OrderItems WHERE OrderId = @Name");
+            string html = this.shop.Send(this.cookies, "user/CardOnline.aspx", null);
+            Assert.Contains("<td>" + this.name + "</td><td>游戏点卡</td><td>1</td>", html);
+            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*grdCardProduct)&#39;").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "user/CardOnline.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\"")
+                .Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Delete$0\""));
+            Assert.Contains("卡号：CARD-0001 密码：PW1234", html);
+        }
+
         private string RequestDraw(string html, string tradePassword)
         {
             return this.shop.Send(this.cookies, "user/RequestBalanceDraw.aspx", html, Field(html, "txt_Common_Advance_AddRequestCode"), "工资卡 6222000011112222",
@@ -196,7 +234,7 @@ namespace Lanvoza.Tests
             }
         }
 
-        // Runs the SQL on the shop's database with @Name (this test's member) and @Now; returns the first value.
+        // Runs the SQL on the shop's database with @Name (this test's member), @Now and @Week (a week on); returns the first value.
         private object Sql(string sql)
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
@@ -205,7 +243,21 @@ namespace Lanvoza.Tests
                 SqlCommand command = new SqlCommand(sql, connection);
                 command.Parameters.AddWithValue("@Name", this.name);
                 command.Parameters.AddWithValue("@Now", DateTime.Now);
+                command.Parameters.AddWithValue("@Week", DateTime.Now.AddDays(7));
                 return command.ExecuteScalar();
+            }
+        }
+
+        // The text as the site stores card numbers: Rijndael (CBC) with the site's Key and IV, Base64.
+        private string Encrypt(string text)
+        {
+            string config = File.ReadAllText(this.shop.WebConfig);
+            using (RijndaelManaged rijndael = new RijndaelManaged())
+            {
+                rijndael.Key = Convert.FromBase64String(Regex.Match(config, "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value);
+                rijndael.IV = Convert.FromBase64String(Regex.Match(config, "key=\"IV\" value=\"([^\"]+)\"").Groups[1].Value);
+                byte[] data = Encoding.UTF8.GetBytes(text);
+                return Convert.ToBase64String(rijndael.CreateEncryptor().TransformFinalBlock(data, 0, data.Length));
             }
         }
 

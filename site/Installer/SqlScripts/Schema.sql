@@ -4035,7 +4035,7 @@ CREATE PROCEDURE spf_GroupPurchaseProducts_Destined(IN UserId INT, IN ProductId 
 BEGIN
     DECLARE vBalance DECIMAL(18,2) DEFAULT NULL;
     DECLARE vAmount DECIMAL(18,2);
-    SET vAmount = IFNULL(Price, 0) * IFNULL(Quantity, 0);
+    SET vAmount = IFNULL(Price, 0);
     SET vBalance = (SELECT p.[Balance] - p.[RequestBalance] FROM [Lanvoza_UserProfile] p WHERE p.[UserId] = UserId);
     IF vBalance IS NULL OR IFNULL(Quantity, 0) <= 0 OR NOT EXISTS (SELECT 1 FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0) THEN
         SET Status = 99;
