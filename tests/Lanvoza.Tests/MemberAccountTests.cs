@@ -144,10 +144,7 @@ namespace Lanvoza.Tests
         {
             this.Register(this.cookies, this.name);
             this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 500 WHERE UserId = " + UserIdOfName);
-            // A group purchase of 10 at 80 each, at most 5 a member, open for a week.
-            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, GroupQuantity, QuantityLimit, StartTime, ClosingTime, AddedDate, VistiCounts, Points)"
-                + " SELECT @Name, ProductType, 1, CategoryId, 80, MarketPrice, 100, 10, 5, @Now, @Week, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
-            string productId = this.Sql("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE ProductName = @Name").ToString();
+            string productId = this.GroupPurchaseProduct();
             string html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, null);
             Assert.Contains("团购价：￥80.00", html);
             html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, html, Field(html, "txtQuantity"), "2",
@@ -175,6 +172,14 @@ namespace Lanvoza.Tests
             html = this.shop.Send(this.cookies, "user/CardOnline.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\"")
                 .Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Delete$0\""));
             Assert.Contains("卡号：CARD-0001 密码：PW1234", html);
+        }
+
+        // A group purchase named after the member: 10 at 80 each, at most 5 a member, open for a week; returns its id.
+        private string GroupPurchaseProduct()
+        {
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, GroupQuantity, QuantityLimit, StartTime, ClosingTime, AddedDate, VistiCounts, Points)"
+                + " SELECT @Name, ProductType, 1, CategoryId, 80, MarketPrice, 100, 10, 5, @Now, @Week, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
+            return this.Sql("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE ProductName = @Name").ToString();
         }
 
         private string RequestDraw(string html, string tradePassword)
