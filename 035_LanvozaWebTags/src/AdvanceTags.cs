@@ -24,7 +24,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourConfirmButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		/// <summary>
@@ -313,7 +313,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
