@@ -1,0 +1,102 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // A visitor reads what the shop publishes (articles, notices, help) and uses the product pages around the
+    // demo products of the installer fixture. What the admin would have added is added through the admin's own
+    // stored procedures (spb_*_CreateUpdateDelete, action 0 = create).
+    [Collection("Installed shop")]
+    public class StorefrontContentTests
+    {
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly string mark = (DateTime.Now.Ticks % 1000000).ToString("D6");
+
+        public StorefrontContentTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void VisitorReadsArticlesOfACategory()
+        {
+            int category = this.Create("spb_ArticleCategory_CreateUpdateDelete", "SELECT MAX(CategoryId) FROM Lanvoza_ArticleCategories", "@Name", "新闻" + this.mark);
+            this.Create("spb_Article_CreateUpdateDelete", null, "@CategoryId", category, "@Title", "开业" + this.mark, "@Description", "摘要",
+                "@Content", "<p>开业正文</p>", "@AddedDate", new DateTime(2026, 1, 1), "@UserId", 0);
+            int second = this.Create("spb_Article_CreateUpdateDelete", "SELECT MAX(ArticleId) FROM Lanvoza_Articles", "@CategoryId", category,
+                "@Title", "促销" + this.mark, "@Description", "摘要", "@Content", "促销正文", "@AddedDate", new DateTime(2026, 2, 1), "@UserId", 0);
+
+            string html = this.shop.Send(this.cookies, "AllArticles.aspx", null);
+            Assert.Contains("href=\"/AllArticles.aspx?CategoryId=" + category + "\">", html);
+            html = this.shop.Send(this.cookies, "AllArticles.aspx?CategoryId=" + category, null);
+            Assert.Contains("href=\"/ArticleDetails.aspx?articleId=" + second + "\">促销" + this.mark + "</a>", html);
+            Assert.Contains("开业" + this.mark, html);
+
+            html = this.shop.Send(this.cookies, "ArticleDetails.aspx?articleId=" + second, null);
+            Assert.Contains("<h1>促销" + this.mark + "</h1>", html);
+            Assert.Contains("促销正文", html);
+            // The older neighbour in the same category is offered as the next article.
+            Assert.Matches("下一篇：</span><a [^>]*>开业" + this.mark + "</a>", html);
+        }
+
+        [Fact]
+        public void VisitorReadsANotice()
+        {
+            int affiche = this.Create("spb_Affiche_CreateUpdateDelete", "SELECT MAX(AfficheId) FROM Lanvoza_Affiche", "@Title", "放假" + this.mark,
+                "@Content", "十月一日至七日放假", "@AddedDate", DateTime.Now, "@UserId", 0);
+            Assert.Contains("href=\"/AffichesDetails.aspx?affichesId=" + affiche + "\">放假" + this.mark + "</a>", this.shop.Send(this.cookies, "Default.aspx", null));
+            string html = this.shop.Send(this.cookies, "AffichesDetails.aspx?affichesId=" + affiche, null);
+            Assert.Contains("<h1>放假" + this.mark + "</h1>", html);
+            Assert.Contains("十月一日至七日放假", html);
+        }
+
+        [Fact]
+        public void VisitorReadsTheHelpCentre()
+        {
+            int category = this.Create("spb_HelpCategory_CreateUpdateDelete", "SELECT MAX(CategoryId) FROM Lanvoza_HelpCategories", "@Name", "新手" + this.mark);
+            int help = this.Create("spb_Help_CreateUpdateDelete", "SELECT MAX(HelpId) FROM Lanvoza_Helps", "@CategoryId", category,
+                "@Title", "怎样购物" + this.mark, "@Description", "购物流程", "@Content", "<p>先加入购物车</p>", "@UserId", 0);
+            string html = this.shop.Send(this.cookies, "AllHelps.aspx?CategoryId=" + category, null);
+            Assert.Contains("href=\"/HelpDetails.aspx?helpId=" + help + "\">怎样购物" + this.mark + "</a>", html);
+            Assert.Contains("共1条记录", html);
+            html = this.shop.Send(this.cookies, "HelpDetails.aspx?helpId=" + help, null);
+            Assert.Contains("<h1>怎样购物" + this.mark + "</h1>", html);
+            Assert.Contains("<p>先加入购物车</p>", html);
+        }
+
+        // Runs an admin procedure's create action with the given @name/value pairs; returns what the query then reads.
+        private int Create(string procedure, string query, params object[] values)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(procedure, connection);
+                command.CommandType = CommandType.StoredProcedure;
+                command.Parameters.AddWithValue("@Action", 0);
+                command.Parameters.Add("@Status", SqlDbType.Int).Direction = ParameterDirection.Output;
+                for (int i = 0; i < values.Length; i += 2)
+                {
+                    command.Parameters.AddWithValue((string)values[i], values[i + 1]);
+                }
+                command.ExecuteNonQuery();
+                Assert.Equal(0, command.Parameters["@Status"].Value);
+                return query == null ? 0 : Convert.ToInt32(this.Scalar(connection, query));
+            }
+        }
+
+        private object Scalar(SqlConnection connection, string query, params object[] values)
+        {
+            SqlCommand command = new SqlCommand(query, connection);
+            for (int i = 0; i < values.Length; i++)
+            {
+                command.Parameters.AddWithValue("@P" + i, values[i]);
+            }
+            return command.ExecuteScalar();
+        }
+    }
+}
