@@ -22,7 +22,7 @@ namespace Lanvoza.Business.Controls
 
 		public Common_FindPassword_Answer()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID

@@ -48,7 +48,7 @@ namespace Lanvoza.Business.Controls
 
 		public Common_GoodsList_Brand()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID

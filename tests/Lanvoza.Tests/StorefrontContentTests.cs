@@ -69,12 +69,82 @@ namespace Lanvoza.Tests
             Assert.Contains("<p>先加入购物车</p>", html);
         }
 
+        [Fact]
+        public void VisitorBrowsesABrand()
+        {
+            // The demo products are of the demo brand 1; no product is of a brand 2.
+            string html = this.shop.Send(this.cookies, "Brand.aspx?brandId=1", null);
+            Assert.Contains("<h1>演示品牌</h1>", html);
+            Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);
+            Assert.Contains("演示手机 B", html);
+            Assert.DoesNotContain("演示手机", this.shop.Send(this.cookies, "Brand.aspx?brandId=2", null));
+        }
+
+        [Fact]
+        public void VisitorReadsAProductsReviews()
+        {
+            // A member's review (a discussion, without a rating) as the review form's own INSERT (ProductCatalog.AddProductReview) leaves it.
+            using (SqlConnection connection = this.Open())
+            {
+                this.Scalar(connection, "INSERT INTO Lanvoza_ProductReviews (ProductId, UserId, ReviewText, RatingValue, ReviewTitle, ReviewDate,ReviewType,IsTopReview,ReviewLastDate)"
+                    + " VALUES(@P0, 0, @P1, NULL, @P2, @P3, 2, 0, @P3)", 2, "待机很长" + this.mark, "好评" + this.mark, DateTime.Now);
+            }
+            string html = this.shop.Send(this.cookies, "ProductReviews.aspx?ProductId=2", null);
+            Assert.Contains("<b>好评" + this.mark + "</b>", html);
+            Assert.Contains("待机很长" + this.mark, html);
+            Assert.DoesNotContain("好评" + this.mark, this.shop.Send(this.cookies, "ProductReviews.aspx?ProductId=1", null));
+        }
+
+        [Fact]
+        public void VisitorAsksAProductQuestion()
+        {
+            string html = this.shop.Send(this.cookies, "ProductConsultations.aspx?productID=1", null);
+            Assert.Contains(">演示手机 A</a>", html);
+            html = this.shop.Send(this.cookies, "ProductConsultations.aspx?productID=1", html, Name(html, "txt_Common_ProductConsultation_UserName"), "访客" + this.mark,
+                Name(html, "txt_Common_ProductConsultation_UserEmail"), "guest@example.com", Name(html, "txt_Common_ProductConsultation_Message"), "有现货吗" + this.mark,
+                Name(html, "btn_Common_ProductConsultation_OKButton"), "提交");
+            // The result page (ReferOk) shows its message and offers the way back to the product's reviews and questions (the
+            // message's own text is not compared: Mono sends the redirect's Chinese query unencoded, and its client re-reads it as Latin-1).
+            Assert.Matches("lblMessage\">[^<]+</span>", html);
+            Assert.Contains("RequestPage=/ProductReviews.aspx?ProductId=1", html);
+            Assert.Matches("访客" + this.mark + " \\([-0-9]+\\)：有现货吗" + this.mark, this.shop.Send(this.cookies, "ProductReviews.aspx?ProductId=1", null));
+        }
+
+        [Fact]
+        public void VisitorAsksForANewPassword()
+        {
+            // The shop mails new passwords (PasswordRecovery EmailUID) from the admin's e-mail address, which a fresh shop
+            // has not set yet: a known account is refused at the mail, an unknown name before it.
+            string html = this.shop.Send(this.cookies, "ForgotPassword.aspx", null);
+            Assert.Contains("没有已存在用户", this.shop.Send(this.cookies, "ForgotPassword.aspx", html, Name(html, "txt_Common_FindPassword_UserName"), "nobody" + this.mark,
+                Name(html, "btn_Common_FindPassword_NextButton"), "下一步"));
+            Assert.Contains("查找密码错误", this.shop.Send(this.cookies, "ForgotPassword.aspx", html, Name(html, "txt_Common_FindPassword_UserName"), this.shop.Admin,
+                Name(html, "btn_Common_FindPassword_NextButton"), "下一步"));
+        }
+
+        [Fact]
+        public void ErrorPageNamesTheError()
+        {
+            Assert.Contains("站点未注册", this.shop.Send(this.cookies, "Error.aspx?ErrorId=13", null));
+        }
+
+        private static string Name(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+
+        private SqlConnection Open()
+        {
+            SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database);
+            connection.Open();
+            return connection;
+        }
+
         // Runs an admin procedure's create action with the given @name/value pairs; returns what the query then reads.
         private int Create(string procedure, string query, params object[] values)
         {
-            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            using (SqlConnection connection = this.Open())
             {
-                connection.Open();
                 SqlCommand command = new SqlCommand(procedure, connection);
                 command.CommandType = CommandType.StoredProcedure;
                 command.Parameters.AddWithValue("@Action", 0);

@@ -1,0 +1,21 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<div class="brand">
+  <h1><Lanvoza:Common_Brand_Name runat="server" /></h1>
+  <Lanvoza:Common_Brand_Image runat="server" />
+  <p><Lanvoza:Common_Brand_Description runat="server" /></p>
+  <Lanvoza:Common_GoodsList_Brand runat="server">
+    <SkinTemplate>
+      <Hi:CustomRepeater ID="rptBrandProducts" runat="server">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("productDetails", Eval("ProductId")) %>"><%# Eval("ProductName") %></a>
+          ￥<%# Eval("Price", "{0:F2}") %><br />
+        </ItemTemplate>
+      </Hi:CustomRepeater>
+    </SkinTemplate>
+  </Lanvoza:Common_GoodsList_Brand>
+  <Hi:CurrentPage ID="currentPage" runat="server" />
+  <UI:Pager ID="pager" runat="server" />
+</div>

@@ -1,0 +1,35 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<div class="reviews">
+  <Hi:StatusMessage ID="Status" runat="server" Visible="false" />
+  <Lanvoza:ProductReviewListControl ID="productReviewListControl" runat="server">
+    <SkinTemplate>
+      <h2>商品评论</h2>
+      <Lanvoza:ProductReviewsAll runat="server">
+        <SkinTemplate>
+          <asp:DataList ID="dlstPtReviews" runat="server">
+            <ItemTemplate>
+              <b><%# Eval("ReviewTitle") %></b> <%# Eval("UserName") %> (<%# Eval("ReviewDate", "{0:yyyy-MM-dd}") %>)<br /><%# Eval("ReviewText") %>
+            </ItemTemplate>
+          </asp:DataList>
+          <Hi:CurrentPage ID="currentPage" runat="server" />
+          <UI:Pager ID="pager" runat="server" />
+        </SkinTemplate>
+      </Lanvoza:ProductReviewsAll>
+      <h2>商品咨询</h2>
+      <Lanvoza:ProductReviewsAsk runat="server">
+        <SkinTemplate>
+          <asp:DataList ID="dlstPtConsultation" runat="server">
+            <ItemTemplate>
+              <%# Eval("UserName") %> (<%# Eval("ConsultationDate", "{0:yyyy-MM-dd}") %>)：<%# Eval("ConsultationText") %><br />回复：<%# Eval("ReplyText") %>
+            </ItemTemplate>
+          </asp:DataList>
+          <Hi:CurrentPage ID="currentPageConsultation" runat="server" />
+          <UI:Pager ID="pagerConsultation" runat="server" />
+        </SkinTemplate>
+      </Lanvoza:ProductReviewsAsk>
+    </SkinTemplate>
+  </Lanvoza:ProductReviewListControl>
+</div>
