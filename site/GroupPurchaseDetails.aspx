@@ -5,7 +5,7 @@
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
 <form id="form1" runat="server">
-<Lanvoza:GroupPurchaseDetails runat="server" />
+<Lanvoza:GroupPurchaseDetails runat="server" SkinName="Skin-GroupPurchaseDetails.ascx" />
 </form>
 </body>
 </html>

@@ -28,7 +28,7 @@ namespace Lanvoza.Business.Controls
 		public Common_GoodsList_Group()
 		{
 			repeatRows = 3;
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		private int repeatRows;

@@ -21,7 +21,7 @@ namespace Lanvoza.Business.Controls
         public Common_GoodsList_Package()
         {
             repeatRows = 3;
-            this.ID = "list_Common_GoodsList_Package";
+            base.ID = "list_Common_GoodsList_Package";
         }
 
         public override string ID

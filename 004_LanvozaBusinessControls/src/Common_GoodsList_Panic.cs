@@ -22,7 +22,7 @@ namespace Lanvoza.Business.Controls
         public Common_GoodsList_Panic()
         {
             repeatRows = 3;
-            this.ID = "list_Common_GoodsList_Panic";
+            base.ID = "list_Common_GoodsList_Panic";
         }
 
         public override string ID

@@ -123,9 +123,79 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VisitorViewsAProductsImages()
+        {
+            using (SqlConnection connection = this.Open())
+            {
+                // As the product form's own INSERT (ProductCatalog.AddProductImages) leaves them, in image type 1 (商品图片).
+                this.Scalar(connection, "INSERT INTO Lanvoza_ProductImages(ProductId,ImageTypeId,ImageUrl,Description) VALUES(2, 1, @P0, '');"
+                    + "INSERT INTO Lanvoza_ProductImages(ProductId,ImageTypeId,ImageUrl,Description) VALUES(2, 1, @P1, '')", "/Storage/b1" + this.mark + ".jpg", "/Storage/b2" + this.mark + ".jpg");
+            }
+            string html = this.shop.Send(this.cookies, "ProductImages.aspx?ProductId=2", null);
+            Assert.Contains(">商品图片</a>", html);
+            Assert.Contains("<li><img src=\"/Storage/b2" + this.mark + ".jpg\"", html);
+            Assert.Matches("_big\" src=\"/Storage/b1" + this.mark + ".jpg\"", html);
+        }
+
+        [Fact]
+        public void VisitorSeesAGroupPurchase()
+        {
+            int product = this.Product(1, "团购" + this.mark, 999);
+            Assert.Contains("href=\"/GroupPurchaseDetails.aspx?productId=" + product + "\">团购" + this.mark + "</a>", this.shop.Send(this.cookies, "GroupPurchase.aspx", null));
+            string html = this.shop.Send(this.cookies, "GroupPurchaseDetails.aspx?productId=" + product, null);
+            Assert.Contains("<h1>团购" + this.mark + "</h1>", html);
+            Assert.Contains("团购价：￥999.00", html);
+        }
+
+        [Fact]
+        public void VisitorBuysAPanicBuyingProduct()
+        {
+            int product = this.Product(3, "抢购" + this.mark, 888);
+            Assert.Contains("href=\"/PanicBuyingDetails.aspx?productId=" + product + "\">抢购" + this.mark + "</a>", this.shop.Send(this.cookies, "PanicBuying.aspx", null));
+            string html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, null);
+            Assert.Contains("剩余6天23小时", html);
+            html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
+            Assert.Contains("<td>抢购" + this.mark + "</td>", html);
+            Assert.Contains("合计：￥888.00", html);
+        }
+
+        [Fact]
+        public void VisitorBuysAPackage()
+        {
+            int product = this.Product(2, "套餐" + this.mark, 4000);
+            using (SqlConnection connection = this.Open())
+            {
+                this.Scalar(connection, "INSERT INTO Lanvoza_PackageItems (PackageProductId, ProductId, Quantity) VALUES (@P0, 1, 1), (@P0, 2, 2)", product);
+            }
+            Assert.Matches("套餐" + this.mark + "</a>\\s*套餐价：￥4000.00\\s*\\[演示手机 A ×1\\]\\[演示手机 B ×2\\]", this.shop.Send(this.cookies, "PackageSale.aspx", null));
+            string html = this.shop.Send(this.cookies, "PackageSalesDetails.aspx?productId=" + product, null);
+            html = this.shop.Send(this.cookies, "PackageSalesDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
+            Assert.Contains("<td>套餐" + this.mark + "</td>", html);
+        }
+
+        [Fact]
         public void ErrorPageNamesTheError()
         {
             Assert.Contains("站点未注册", this.shop.Send(this.cookies, "Error.aspx?ErrorId=13", null));
+        }
+
+        // A copy of demo product 1 on sale as the given auction type (1 group purchase, 2 package, 3 panic buying) for a week.
+        private int Product(int auctionType, string name, decimal price)
+        {
+            using (SqlConnection connection = this.Open())
+            {
+                this.Scalar(connection, "INSERT INTO Lanvoza_Products (ProductType, AuctionType, CategoryId, BrandId, SKU, ProductName, ShortDescription, Unit, Description,"
+                    + " MarketPrice, SalePrice, Stock, StartTime, ClosingTime, GroupQuantity, ParticipateInDiscount, Upselling, Deleted, AddedDate)"
+                    + " SELECT ProductType, @P0, CategoryId, BrandId, @P1, @P1, ShortDescription, Unit, Description, MarketPrice, @P2, Stock, @P3, @P4, 10,"
+                    + " ParticipateInDiscount, 1, 0, @P3 FROM Lanvoza_Products WHERE ProductId = 1", auctionType, name, price, DateTime.Now, DateTime.Now.AddDays(7));
+                return Convert.ToInt32(this.Scalar(connection, "SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P0", name));
+            }
+        }
+
+        // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
+        private static string Click(string html, string id)
+        {
+            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }
 
         private static string Name(string html, string id)
