@@ -174,6 +174,41 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VisitorSharesAProduct()
+        {
+            string html = this.shop.Send(this.cookies, "IntroducedToFriend.aspx?productID=2", null);
+            Assert.Contains(">演示手机 B</a>", html);
+            html = this.shop.Send(this.cookies, "IntroducedToFriend.aspx?productID=2", html, Name(html, "txt_Common_IntroducedToFriend_UserName"), "张三",
+                Name(html, "txt_Common_IntroducedToFriend_UserEmail"), "zs@example.com", Name(html, "txt_Common_IntroducedToFriend_FriendEmail"), "ls@example.com",
+                Name(html, "txt_Common_IntroducedToFriend_Message"), "看看这个", Name(html, "btn_Common_IntroducedToFriend_OKButton"), "发送");
+            Assert.Contains("邮件发送成功", html);
+            // The blog snippet names the product and links its page and this page.
+            html = this.shop.Send(this.cookies, "BlogIt.aspx?productID=2", null);
+            Assert.Contains("推荐商品：演示手机 B", html);
+            Assert.Contains("<a href=\"/ProductDetails.aspx?productId=2\" target=\"_blank\">演示手机 B</a>", html);
+            Assert.Matches("lblUrl\">http://[^<]*/BlogIt.aspx\\?productID=2<", html);
+        }
+
+        [Fact]
+        public void VisitorSeesPollResults()
+        {
+            using (SqlConnection connection = this.Open())
+            {
+                // The admin's own procedure (a vote on show, IsBackup 1) and item INSERT (StoreManager.CreateVoteItem).
+                SqlCommand vote = new SqlCommand("spb_Votes_Create", connection);
+                vote.CommandType = CommandType.StoredProcedure;
+                vote.Parameters.AddWithValue("@VoteName", "最喜欢的手机" + this.mark);
+                vote.Parameters.AddWithValue("@IsBackup", true);
+                vote.Parameters.AddWithValue("@MaxCheck", 1);
+                vote.Parameters.Add("@VoteId", SqlDbType.BigInt).Direction = ParameterDirection.Output;
+                vote.ExecuteNonQuery();
+                this.Scalar(connection, "INSERT INTO Lanvoza_VoteItems (VoteId, VoteItemName, ItemCount) VALUES (@P0, '演示手机 A', 7);"
+                    + "INSERT INTO Lanvoza_VoteItems (VoteId, VoteItemName, ItemCount) VALUES (@P0, '演示手机 B', 3)", vote.Parameters["@VoteId"].Value);
+            }
+            Assert.Matches("<h2>最喜欢的手机" + this.mark + "</h2>\\s*<p>演示手机 A：7票</p><p>演示手机 B：3票</p>", this.shop.Send(this.cookies, "Vote.aspx", null));
+        }
+
+        [Fact]
         public void ErrorPageNamesTheError()
         {
             Assert.Contains("站点未注册", this.shop.Send(this.cookies, "Error.aspx?ErrorId=13", null));
