@@ -73,6 +73,7 @@ namespace Lanvoza.Tests
         public void VisitorBrowsesABrand()
         {
             // The demo products are of the demo brand 1; no product is of a brand 2.
+            Assert.Contains("<a href=\"Brand.aspx?brandId=1\">演示品牌</a>", this.shop.Send(this.cookies, "AllBrand.aspx", null));
             string html = this.shop.Send(this.cookies, "Brand.aspx?brandId=1", null);
             Assert.Contains("<h1>演示品牌</h1>", html);
             Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);
