@@ -139,7 +139,7 @@ namespace Lanvoza.Comments.Data
         public override DbQueryResult GetConsultationProducts(ProductConsultationAndReplyQuery query)
         {
             StringBuilder where = new StringBuilder(" WHERE 1 = 1");
-            DbCommand dbCommand = this.database.GetSqlStringCommand(string.Empty);
+            DbCommand dbCommand = this.database.GetSqlStringCommand("SELECT 1");
             this.AppendProductConditions(dbCommand, where, query);
             if (query.Type == ConsultationReplyType.NoReply)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -46,6 +47,72 @@ namespace Lanvoza.Tests
             Assert.Equal("说明", this.Scalar("SELECT Description FROM Lanvoza_BrandCategories WHERE BrandName = @P", "测试品牌"));
         }
 
+        [Fact]
+        public void AdministratorAddsASupplier()
+        {
+            string html = this.Post("admin/product/Suppliers.aspx", "txtSupplierName", "测试供货商", "txtContace", "张三", "btnSubmitSuppliers", "保存");
+            Assert.Contains("<td>测试供货商</td><td>张三</td>", html);
+        }
+
+        [Fact]
+        public void AdministratorAddsAnAttributeWithItsValues()
+        {
+            this.Post("admin/product/Attributes.aspx", "txtName", "颜色", "dropProductType", "1", "radAttributeUseageMode", "1", "txtValues", "红\n蓝", "btnCreate", "添加");
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_AttributeValues v INNER JOIN Lanvoza_Attributes a ON a.AttributeId = v.AttributeId WHERE a.AttributeName = @P", "颜色")));
+        }
+
+        [Fact]
+        public void AdministratorAddsAProductType()
+        {
+            string html = this.Post("admin/product/ProductTypes.aspx", "txtTypeName", "电脑", "txtRemark", "备注", "btnAddProductType", "添加");
+            Assert.Contains("<td>电脑</td><td>备注</td>", html);
+        }
+
+        [Fact]
+        public void AdministratorAddsAHotKeyword()
+        {
+            this.Post("admin/product/ManageHotKeywords.aspx", "txtHotKeywords", "手机壳", "btnSubmitHotkeyword", "添加");
+            Assert.Contains("<td>手机壳</td>", this.shop.Send(this.cookies, "admin/product/ManageHotKeywords.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorRepliesToAReview()
+        {
+            // A member's review of the first demo product waits for the shop's reply.
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 5, '2026-01-01', '2026-01-01', @P, '好评', 0, 0, 'buyer')", "很好用");
+            string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", null);
+            html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", Click(html, "btnReply"));
+            html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", html, AdminTests.Field(html, "txtReplyTextForm"), "谢谢支持", AdminTests.Field(html, "btnAgreeRequest"), "回复");
+            Assert.Contains("回复：谢谢支持", html);
+        }
+
+        [Fact]
+        public void AdministratorAnswersAQuestion()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, UserEmail) VALUES ('2026-01-01', @P, 1, 0, 'buyer', 'buyer@example.com')", "有货吗");
+            object id = this.Scalar("SELECT ConsultationId FROM Lanvoza_ProductConsultations WHERE ConsultationText = @P", "有货吗");
+            this.Post("admin/comment/ProductConsultationsManage.aspx", "lblSaveConsultationId", id.ToString(), "txtReplyTextForm", "有货", "btnAgreeRequest", "回复");
+            Assert.Equal("有货", this.Scalar("SELECT ReplyText FROM Lanvoza_ProductConsultations WHERE ConsultationId = @P", id));
+        }
+
+        [Fact]
+        public void AdministratorSetsAMemberRankPrice()
+        {
+            // The rank price page lists the products in the warehouse; the administrator finds one by its code and prices it.
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('仓库商品', @P, 0, 100, 2)", "WH-RANK");
+            string path = "admin/product/SetProductMemberPrice.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员");
+            string html = this.Post(path, "txtSKU", "WH-RANK", "btnSearch", "查询");
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtPrice"), "88", AdminTests.Field(html, "btnOk"), "保存");
+            Assert.Equal(88m, this.Scalar("SELECT pp.SalePrice FROM Lanvoza_ProductPrices pp INNER JOIN Lanvoza_Products p ON p.ProductId = pp.ProductId WHERE p.SKU = @P", "WH-RANK"));
+        }
+
+        [Fact]
+        public void AdministratorAddsAPriceTemplet()
+        {
+            string html = this.Post("admin/product/PriceTemplets.aspx", "txtAddTempletName", "批发价", "txtAddTempletRemark", "备注", "btnAddAdminPriceTemplet", "添加");
+            Assert.Contains("<td>批发价</td><td>备注</td>", html);
+        }
+
         // Opens the page and posts its form back with the given fields (named by their control ids).
         private string Post(string path, params string[] fields)
         {
@@ -55,6 +122,12 @@ namespace Lanvoza.Tests
                 fields[i] = AdminTests.Field(html, fields[i]);
             }
             return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
+        private static string Click(string html, string id)
+        {
+            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }
 
         private object Scalar(string sql, object value)

@@ -1251,13 +1251,13 @@ CREATE TABLE [Lanvoza_ProductReviewReplys] (
     [ReplyContent] LONGTEXT,
     [ReplyDate] DATETIME,
     [ReplyType] INT,
-    [ReviewId] INT,
+    [ReviewId] BIGINT,
     [UserId] INT,
     PRIMARY KEY ([ReplyId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 CREATE TABLE [Lanvoza_ProductReviews] (
-    [ReviewId] INT NOT NULL AUTO_INCREMENT,
+    [ReviewId] BIGINT NOT NULL AUTO_INCREMENT,
     [IsTopReview] TINYINT(1) DEFAULT 0,
     [ProductId] INT,
     [RatingValue] INT,
@@ -6146,6 +6146,7 @@ CREATE PROCEDURE lzn_PopulateRows(IN SqlText LONGTEXT)
 BEGIN
     DROP TEMPORARY TABLE IF EXISTS lzn_Rows;
     SET @lzn_sql = REGEXP_REPLACE(IFNULL(SqlText, ''), '(?i)^\s*SET\s+TRANSACTION\s+ISOLATION\s+LEVEL\s+(READ\s+UNCOMMITTED|READ\s+COMMITTED|REPEATABLE\s+READ|SERIALIZABLE|SNAPSHOT)\s*;?', '');
+    SET @lzn_sql = REGEXP_REPLACE(@lzn_sql, '(?i)(?<![\w.])(\d+)(AND|OR|ORDER)\b', '\1 \2');
     SET @lzn_query = @lzn_sql;
     SET @lzn_sql = CONCAT('CREATE TEMPORARY TABLE lzn_Rows (lzn_Index INT NOT NULL AUTO_INCREMENT PRIMARY KEY) ', @lzn_sql);
     PREPARE lzn_stmt FROM @lzn_sql;

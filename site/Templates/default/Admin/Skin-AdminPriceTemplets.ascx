@@ -1,0 +1,36 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Management" Assembly="Lanvoza.Web.Management" %>
+<%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<div class="adminpricetemplets">
+  <h2>价格模板</h2>
+  <Lanvoza:StatusMessage ID="Status" runat="server" Visible="false" />
+  <p>
+    模板名称：<Lanvoza:DefaultButtonTextBox ID="txtTempletName" runat="server" />
+    每页显示：<Lanvoza:PageSizeDropDownList ID="dropPageSize" runat="server" />
+    <asp:Button ID="btnQueryAdminPriceTemplet" runat="server" Text="查询" />
+  </p>
+  <Lanvoza:CustomGridView ID="grdAdminPriceTemplet" runat="server" AutoGenerateColumns="false" DataKeyNames="TempletId" EmptyDataText="还没有价格模板">
+    <Columns>
+      <Lanvoza:CheckBoxColumn />
+      <asp:TemplateField HeaderText="模板名称">
+        <ItemTemplate><%# Eval("Name") %></ItemTemplate>
+        <EditItemTemplate><asp:TextBox ID="txtEditTempletName" runat="server" Text='<%# Eval("Name") %>' /></EditItemTemplate>
+      </asp:TemplateField>
+      <asp:TemplateField HeaderText="备注">
+        <ItemTemplate><%# Eval("Remark") %></ItemTemplate>
+        <EditItemTemplate><asp:TextBox ID="txtEditTempletRemark" runat="server" Text='<%# Eval("Remark") %>' /></EditItemTemplate>
+      </asp:TemplateField>
+      <asp:HyperLinkField HeaderText="模板价格" Text="设置价格" DataNavigateUrlFields="TempletId" DataNavigateUrlFormatString="/admin/product/SetProductTempletPrice.aspx?templetId={0}" />
+      <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
+    </Columns>
+  </Lanvoza:CustomGridView>
+  <p><asp:LinkButton ID="lkbDeleteCheck" runat="server" Text="删除选中" /> 共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <UI:Pager ID="pager" runat="server" />
+  <table>
+    <tr><td>模板名称：</td><td><Lanvoza:DefaultButtonTextBox ID="txtAddTempletName" runat="server" /></td></tr>
+    <tr><td>备注：</td><td><Lanvoza:DefaultButtonTextBox ID="txtAddTempletRemark" runat="server" /></td></tr>
+    <tr><td>复制模板价格：</td><td><Lanvoza:PriceTempletDropDownList ID="dropPriceTemplet" runat="server" /></td></tr>
+  </table>
+  <p><asp:Button ID="btnAddAdminPriceTemplet" runat="server" Text="添加" /></p>
+</div>
