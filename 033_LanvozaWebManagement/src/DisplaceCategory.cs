@@ -27,6 +27,8 @@ namespace Lanvoza.Web.Management
             this.btnSaveCategory.Click += new EventHandler(this.btnSaveCategory_Click);
             if (!this.Page.IsPostBack)
             {
+                this.dropCategoryFrom.DataBind();
+                this.dropCategoryTo.DataBind();
                 // Preselects the source category from the "categoryId" query string; a missing id
                 // gives 0, and when no item matches, the list selection is cleared.
                 this.dropCategoryFrom.SelectedIndex = this.dropCategoryFrom.Items.IndexOf(this.dropCategoryFrom.Items.FindByValue(Globals.SafeInt(this.Page.Request.QueryString["categoryId"],0).ToString(CultureInfo.InvariantCulture)));

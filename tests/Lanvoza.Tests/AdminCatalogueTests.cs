@@ -113,6 +113,45 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>批发价</td><td>备注</td>", html);
         }
 
+        [Fact]
+        public void AdministratorAddsAGift()
+        {
+            this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "小礼品", "txtSKU", "GIFT-1", "txtExchangePoints", "10", "txtStock", "5", "btnCreate", "添加");
+            Assert.Contains("<td>小礼品</td><td>GIFT-1</td><td>10</td>", this.shop.Send(this.cookies, "admin/promotion/Gifts.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorPublishesAProduct()
+        {
+            this.Post("admin/product/AddProduct.aspx", "dropCategories", "2", "txtProductName", "新手机", "txtSKU", "NEW-1", "radlPublishOptions", "True", "txtSalePrice", "999", "txtStock", "10", "btnAdd", "发布");
+            Assert.Contains("<td>新手机</td><td>NEW-1</td><td>999.00</td>", this.shop.Send(this.cookies, "admin/product/ProductOnSales.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorEditsAProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('待编辑商品', @P, 0, 100, 2)", "ED-1");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "ED-1");
+            this.Post("admin/product/EditProduct.aspx?productId=" + id, "txtProductName", "已编辑商品", "txtSalePrice", "120", "btnUpdate", "保存");
+            Assert.Equal("已编辑商品", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE ProductId = @P", id));
+        }
+
+        [Fact]
+        public void AdministratorFilesAnUnclassifiedProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice) VALUES ('未分类商品', @P, 0, 100)", "UC-1");
+            this.Post("admin/product/ProductUnclassified.aspx", "checkboxCol", "on", "dropMoveToCategories", "2", "btnMove", "转移");
+            Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "UC-1"));
+        }
+
+        [Fact]
+        public void AdministratorMovesProductsToAnotherCategory()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('转移商品', @P, 0, 100, 1)", "MV-1");
+            string html = this.Post("admin/product/DisplaceCategory.aspx", "dropCategoryFrom", "1", "dropCategoryTo", "2", "btnSaveCategory", "转移");
+            Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "MV-1"));
+        }
+
         // Opens the page and posts its form back with the given fields (named by their control ids).
         private string Post(string path, params string[] fields)
         {
