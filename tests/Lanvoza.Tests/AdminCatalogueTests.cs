@@ -152,6 +152,65 @@ namespace Lanvoza.Tests
             Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "MV-1"));
         }
 
+        [Fact]
+        public void AdministratorAddsAProductOptionList()
+        {
+            this.Post("admin/member/CustomerLookupLists.aspx?CategoryId=2", "txtAddLookupListName", "颜色选项", "btnAddCustomerLookupList", "添加");
+            Assert.Contains("颜色选项", this.shop.Send(this.cookies, "admin/member/CustomerLookupLists.aspx?CategoryId=2", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsARelatedProductType()
+        {
+            string html = this.Post("admin/product/RelatedProductTypes.aspx", "txtAddProductTypeName", "同类商品", "btnAddRelatedProductType", "添加");
+            Assert.Contains("同类商品", this.shop.Send(this.cookies, "admin/product/RelatedProductTypes.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsAProductImageType()
+        {
+            this.Post("admin/product/ProductImageTypes.aspx", "txtAddImageTypeName", "细节图", "btnAddProductImageType", "添加");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductImageTypes WHERE Name = @P", "细节图")));
+        }
+
+        [Fact]
+        public void AdministratorChangesTheProductAndUploadSettings()
+        {
+            this.Post("admin/product/ProductSettings.aspx", "txtSearchKeywordLength", "24", "btnChangeProductSettings", "保存");
+            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "btnChangeSiteSet", "保存");
+            string settings = (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza");
+            Assert.Contains("<SearchKeywordLength>24<", settings);
+            Assert.Contains("<MaxUploadSize>2097152<", settings);
+        }
+
+        [Fact]
+        public void AdministratorRenamesAProductList()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductLists (CategoryId, ListName) VALUES (2, @P)", "热卖推荐");
+            string html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", null);
+            html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnEdit"));
+            this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnUpdate"), AdminTests.Field(html, "txtListName"), "本周热卖");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖")));
+        }
+
+        [Fact]
+        public void AdministratorChangesTheCostPricesOfACategory()
+        {
+            this.Post("admin/product/AddProductCategory.aspx", "txtCategoryName", "调价分类", "btnSaveCategory", "保存");
+            object category = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @P", "调价分类");
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CostPrice, CategoryId) VALUES ('调价商品', 'PC-1', 0, 100, 50, @P)", category);
+            this.Post("admin/product/PriceChange.aspx", "dropCategories", category.ToString(), "dropCostPriceOperate", "+", "txtCostPrice", "5", "txtRemark", "测试", "btnPriceSet", "调价");
+            Assert.Equal(55m, this.Scalar("SELECT CostPrice FROM Lanvoza_Products WHERE SKU = @P", "PC-1"));
+            Assert.Equal("测试", this.Scalar("SELECT Remark FROM Lanvoza_PriceChangeLogs WHERE CategoryId = @P", category));
+        }
+
+        [Fact]
+        public void UncheckedProductsListAProductOutsideTheCategories()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('失效分类商品', @P, 0, 100, 999)", "NC-1");
+            Assert.Contains("<td>失效分类商品</td><td>NC-1</td>", this.shop.Send(this.cookies, "admin/product/NoProductCheck.aspx", null));
+        }
+
         // Opens the page and posts its form back with the given fields (named by their control ids).
         private string Post(string path, params string[] fields)
         {
