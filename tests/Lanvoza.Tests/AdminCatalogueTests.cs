@@ -107,10 +107,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorAddsAPriceTemplet()
+        public void AdministratorAddsAPriceTempletAndItsPrice()
         {
             string html = this.Post("admin/product/PriceTemplets.aspx", "txtAddTempletName", "批发价", "txtAddTempletRemark", "备注", "btnAddAdminPriceTemplet", "添加");
             Assert.Contains("<td>批发价</td><td>备注</td>", html);
+
+            // The templet's price for a demo product, found by its code.
+            string path = "admin/product/SetProductTempletPrice.aspx?templetId=" + this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "批发价");
+            html = this.Post(path, "txtSKU", "DEMO-B", "btnSearch", "查询");
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtTempletPrice"), "2400", AdminTests.Field(html, "btnSetProductTempletPrice"), "保存");
+            Assert.Equal(2400m, this.Scalar("SELECT tp.SalePrice FROM Lanvoza_ProductTempletPrices tp INNER JOIN Lanvoza_Products p ON p.ProductId = tp.ProductId WHERE p.SKU = @P", "DEMO-B"));
         }
 
         [Fact]
@@ -209,6 +215,21 @@ namespace Lanvoza.Tests
         {
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('失效分类商品', @P, 0, 100, 999)", "NC-1");
             Assert.Contains("<td>失效分类商品</td><td>NC-1</td>", this.shop.Send(this.cookies, "admin/product/NoProductCheck.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsACardNumberGift()
+        {
+            this.Post("admin/promotion/AddDigitGift.aspx", "txtGiftName", "充值卡", "txtSKU", "CARD-1", "txtFaceValue", "50", "txtExchangePoints", "100", "chkEnabled", "on", "btnCreate", "添加");
+            Assert.Equal(5, this.Scalar("SELECT GiftType FROM Lanvoza_Gifts WHERE SKU = @P", "CARD-1"));
+        }
+
+        [Fact]
+        public void AdministratorExportsTheProductsOnSale()
+        {
+            string xml = this.Post("admin/product/ProductExport.aspx", "btnSearch", "导出");
+            Assert.Contains("<ProductName>演示手机 A</ProductName>", xml);
+            Assert.Contains("<SKU>DEMO-B</SKU>", xml);
         }
 
         // Opens the page and posts its form back with the given fields (named by their control ids).
