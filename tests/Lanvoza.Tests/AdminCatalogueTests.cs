@@ -93,6 +93,7 @@ namespace Lanvoza.Tests
             object id = this.Scalar("SELECT ConsultationId FROM Lanvoza_ProductConsultations WHERE ConsultationText = @P", "有货吗");
             this.Post("admin/comment/ProductConsultationsManage.aspx", "lblSaveConsultationId", id.ToString(), "txtReplyTextForm", "有货", "btnAgreeRequest", "回复");
             Assert.Equal("有货", this.Scalar("SELECT ReplyText FROM Lanvoza_ProductConsultations WHERE ConsultationId = @P", id));
+            Assert.Contains("回复：有货", this.shop.Send(this.cookies, "admin/comment/ProductConsultationsReplyedManage.aspx", null));
         }
 
         [Fact]
@@ -230,6 +231,35 @@ namespace Lanvoza.Tests
             string xml = this.Post("admin/product/ProductExport.aspx", "btnSearch", "导出");
             Assert.Contains("<ProductName>演示手机 A</ProductName>", xml);
             Assert.Contains("<SKU>DEMO-B</SKU>", xml);
+        }
+
+        [Fact]
+        public void AdministratorSeesTheMemberPricesOfAnAgent()
+        {
+            // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products.
+            string name = "a" + DateTime.Now.Ticks % 100000000;
+            CookieContainer visitor = new CookieContainer();
+            string html = this.shop.Send(visitor, "Register.aspx", null);
+            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
+            object agent = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", name);
+            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
+
+            html = this.shop.Send(this.cookies, "admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, null);
+            Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
+        }
+
+        [Fact]
+        public void AdministratorDeletesAReportedReview()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 1, '2026-01-01', '2026-01-01', @P, '举报', 2, 0, 'buyer')", "广告内容");
+            string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
+            this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
         }
 
         // Opens the page and posts its form back with the given fields (named by their control ids).
