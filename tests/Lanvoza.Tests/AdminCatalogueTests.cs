@@ -1,7 +1,10 @@
 using System;
 using System.Data.SqlClient;
+using System.IO;
 using System.Net;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Web;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -226,11 +229,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorExportsTheProductsOnSale()
+        public void AdministratorExportsAProductAndImportsItAsANewOne()
         {
-            string xml = this.Post("admin/product/ProductExport.aspx", "btnSearch", "导出");
+            string xml = this.Post("admin/product/ProductExport.aspx", "txtSKU", "DEMO-A", "btnSearch", "导出");
             Assert.Contains("<ProductName>演示手机 A</ProductName>", xml);
-            Assert.Contains("<SKU>DEMO-B</SKU>", xml);
+
+            // The exported file, renamed, comes back in as a new product in the warehouse.
+            xml = xml.TrimStart('\uFEFF').Replace("DEMO-A", "IMP-A").Replace("演示手机 A", "导入手机");
+            string html = this.shop.Send(this.cookies, "admin/product/ProductImport.aspx", null);
+            this.Upload("admin/product/ProductImport.aspx", html, AdminTests.Field(html, "fileImport"), xml, AdminTests.Field(html, "btnUploadButton"), "导入");
+            Assert.Equal("导入手机", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE SKU = @P", "IMP-A"));
         }
 
         [Fact]
@@ -277,6 +285,34 @@ namespace Lanvoza.Tests
         private static string Click(string html, string id)
         {
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
+        }
+
+        // Posts the page's form back as multipart/form-data, with the given fields and an XML file.
+        private void Upload(string path, string html, string fileField, string xml, params string[] fields)
+        {
+            string boundary = "----lanvoza" + DateTime.Now.Ticks;
+            StringBuilder body = new StringBuilder();
+            Action<string, string, string> part = (name, extra, value) => body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + name + "\"" + extra + "\r\n\r\n" + value + "\r\n");
+            foreach (Match hidden in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                part(hidden.Groups[1].Value, "", HttpUtility.HtmlDecode(hidden.Groups[2].Value));
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                part(fields[i], "", fields[i + 1]);
+            }
+            part(fileField, "; filename=\"products.xml\"\r\nContent-Type: text/xml", xml);
+            body.Append("--" + boundary + "--\r\n");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=" + boundary;
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            request.GetResponse().Close();
         }
 
         private object Scalar(string sql, object value)
