@@ -1,0 +1,329 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The administrator's catalogue and pricing jobs over HTTP, on the installed shop with its demo data: signed in
+    // once (AdminTests.SignIn), the administrator fills a back-office form and the shop's database keeps the result.
+    [Collection("Installed shop")]
+    public class AdminCatalogueTests
+    {
+        private static InstalledShop signedInShop;
+        private static CookieContainer signedIn;
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies;
+
+        public AdminCatalogueTests(InstalledShop shop)
+        {
+            this.shop = shop;
+            if (signedInShop != shop)
+            {
+                string html;
+                signedIn = AdminTests.SignIn(shop, out html);
+                signedInShop = shop;
+            }
+            this.cookies = signedIn;
+        }
+
+        [Fact]
+        public void AdministratorAddsAndRenamesAProductCategory()
+        {
+            string html = this.Post("admin/product/AddProductCategory.aspx", "txtCategoryName", "平板电脑", "dropCategories", "1", "btnSaveCategory", "保存");
+            Assert.Contains("添加商品分类成功", html);
+            object id = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @P AND ParentCategoryId = 1", "平板电脑");
+
+            html = this.Post("admin/product/EditProductCategory.aspx?categoryId=" + id, "txtCategoryName", "平板", "btnSaveCategory", "保存");
+            Assert.Contains(">平板</span>", this.shop.Send(this.cookies, "admin/product/ManageCategories.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsABrand()
+        {
+            string html = this.Post("admin/product/BrandCategories.aspx", "txtBrandName", "测试品牌", "txtBrandDescription", "说明", "btnCreate", "添加");
+            Assert.Contains("<td>测试品牌</td>", html);
+            Assert.Equal("说明", this.Scalar("SELECT Description FROM Lanvoza_BrandCategories WHERE BrandName = @P", "测试品牌"));
+        }
+
+        [Fact]
+        public void AdministratorAddsASupplier()
+        {
+            string html = this.Post("admin/product/Suppliers.aspx", "txtSupplierName", "测试供货商", "txtContace", "张三", "btnSubmitSuppliers", "保存");
+            Assert.Contains("<td>测试供货商</td><td>张三</td>", html);
+        }
+
+        [Fact]
+        public void AdministratorAddsAnAttributeWithItsValues()
+        {
+            this.Post("admin/product/Attributes.aspx", "txtName", "颜色", "dropProductType", "1", "radAttributeUseageMode", "1", "txtValues", "红\n蓝", "btnCreate", "添加");
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_AttributeValues v INNER JOIN Lanvoza_Attributes a ON a.AttributeId = v.AttributeId WHERE a.AttributeName = @P", "颜色")));
+        }
+
+        [Fact]
+        public void AdministratorAddsAProductType()
+        {
+            string html = this.Post("admin/product/ProductTypes.aspx", "txtTypeName", "电脑", "txtRemark", "备注", "btnAddProductType", "添加");
+            Assert.Contains("<td>电脑</td><td>备注</td>", html);
+        }
+
+        [Fact]
+        public void AdministratorAddsAHotKeyword()
+        {
+            this.Post("admin/product/ManageHotKeywords.aspx", "txtHotKeywords", "手机壳", "btnSubmitHotkeyword", "添加");
+            Assert.Contains("<td>手机壳</td>", this.shop.Send(this.cookies, "admin/product/ManageHotKeywords.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorRepliesToAReview()
+        {
+            // A member's review of the first demo product waits for the shop's reply.
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 5, '2026-01-01', '2026-01-01', @P, '好评', 0, 0, 'buyer')", "很好用");
+            string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", null);
+            html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", Click(html, "btnReply"));
+            html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", html, AdminTests.Field(html, "txtReplyTextForm"), "谢谢支持", AdminTests.Field(html, "btnAgreeRequest"), "回复");
+            Assert.Contains("回复：谢谢支持", html);
+        }
+
+        [Fact]
+        public void AdministratorAnswersAQuestion()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, UserEmail) VALUES ('2026-01-01', @P, 1, 0, 'buyer', 'buyer@example.com')", "有货吗");
+            object id = this.Scalar("SELECT ConsultationId FROM Lanvoza_ProductConsultations WHERE ConsultationText = @P", "有货吗");
+            this.Post("admin/comment/ProductConsultationsManage.aspx", "lblSaveConsultationId", id.ToString(), "txtReplyTextForm", "有货", "btnAgreeRequest", "回复");
+            Assert.Equal("有货", this.Scalar("SELECT ReplyText FROM Lanvoza_ProductConsultations WHERE ConsultationId = @P", id));
+            Assert.Contains("回复：有货", this.shop.Send(this.cookies, "admin/comment/ProductConsultationsReplyedManage.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorSetsAMemberRankPrice()
+        {
+            // The rank price page lists the products in the warehouse; the administrator finds one by its code and prices it.
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('仓库商品', @P, 0, 100, 2)", "WH-RANK");
+            string path = "admin/product/SetProductMemberPrice.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员");
+            string html = this.Post(path, "txtSKU", "WH-RANK", "btnSearch", "查询");
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtPrice"), "88", AdminTests.Field(html, "btnOk"), "保存");
+            Assert.Equal(88m, this.Scalar("SELECT pp.SalePrice FROM Lanvoza_ProductPrices pp INNER JOIN Lanvoza_Products p ON p.ProductId = pp.ProductId WHERE p.SKU = @P", "WH-RANK"));
+        }
+
+        [Fact]
+        public void AdministratorAddsAPriceTempletAndItsPrice()
+        {
+            string html = this.Post("admin/product/PriceTemplets.aspx", "txtAddTempletName", "批发价", "txtAddTempletRemark", "备注", "btnAddAdminPriceTemplet", "添加");
+            Assert.Contains("<td>批发价</td><td>备注</td>", html);
+
+            // The templet's price for a demo product, found by its code.
+            string path = "admin/product/SetProductTempletPrice.aspx?templetId=" + this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "批发价");
+            html = this.Post(path, "txtSKU", "DEMO-B", "btnSearch", "查询");
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtTempletPrice"), "2400", AdminTests.Field(html, "btnSetProductTempletPrice"), "保存");
+            Assert.Equal(2400m, this.Scalar("SELECT tp.SalePrice FROM Lanvoza_ProductTempletPrices tp INNER JOIN Lanvoza_Products p ON p.ProductId = tp.ProductId WHERE p.SKU = @P", "DEMO-B"));
+        }
+
+        [Fact]
+        public void AdministratorAddsAGift()
+        {
+            this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "小礼品", "txtSKU", "GIFT-1", "txtExchangePoints", "10", "txtStock", "5", "btnCreate", "添加");
+            Assert.Contains("<td>小礼品</td><td>GIFT-1</td><td>10</td>", this.shop.Send(this.cookies, "admin/promotion/Gifts.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorPublishesAProduct()
+        {
+            this.Post("admin/product/AddProduct.aspx", "dropCategories", "2", "txtProductName", "新手机", "txtSKU", "NEW-1", "radlPublishOptions", "True", "txtSalePrice", "999", "txtStock", "10", "btnAdd", "发布");
+            Assert.Contains("<td>新手机</td><td>NEW-1</td><td>999.00</td>", this.shop.Send(this.cookies, "admin/product/ProductOnSales.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorEditsAProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('待编辑商品', @P, 0, 100, 2)", "ED-1");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "ED-1");
+            this.Post("admin/product/EditProduct.aspx?productId=" + id, "txtProductName", "已编辑商品", "txtSalePrice", "120", "btnUpdate", "保存");
+            Assert.Equal("已编辑商品", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE ProductId = @P", id));
+        }
+
+        [Fact]
+        public void AdministratorFilesAnUnclassifiedProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice) VALUES ('未分类商品', @P, 0, 100)", "UC-1");
+            this.Post("admin/product/ProductUnclassified.aspx", "checkboxCol", "on", "dropMoveToCategories", "2", "btnMove", "转移");
+            Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "UC-1"));
+        }
+
+        [Fact]
+        public void AdministratorMovesProductsToAnotherCategory()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('转移商品', @P, 0, 100, 1)", "MV-1");
+            string html = this.Post("admin/product/DisplaceCategory.aspx", "dropCategoryFrom", "1", "dropCategoryTo", "2", "btnSaveCategory", "转移");
+            Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "MV-1"));
+        }
+
+        [Fact]
+        public void AdministratorAddsAProductOptionList()
+        {
+            this.Post("admin/member/CustomerLookupLists.aspx?CategoryId=2", "txtAddLookupListName", "颜色选项", "btnAddCustomerLookupList", "添加");
+            Assert.Contains("颜色选项", this.shop.Send(this.cookies, "admin/member/CustomerLookupLists.aspx?CategoryId=2", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsARelatedProductType()
+        {
+            string html = this.Post("admin/product/RelatedProductTypes.aspx", "txtAddProductTypeName", "同类商品", "btnAddRelatedProductType", "添加");
+            Assert.Contains("同类商品", this.shop.Send(this.cookies, "admin/product/RelatedProductTypes.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsAProductImageType()
+        {
+            this.Post("admin/product/ProductImageTypes.aspx", "txtAddImageTypeName", "细节图", "btnAddProductImageType", "添加");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductImageTypes WHERE Name = @P", "细节图")));
+        }
+
+        [Fact]
+        public void AdministratorChangesTheProductAndUploadSettings()
+        {
+            this.Post("admin/product/ProductSettings.aspx", "txtSearchKeywordLength", "24", "btnChangeProductSettings", "保存");
+            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "btnChangeSiteSet", "保存");
+            string settings = (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza");
+            Assert.Contains("<SearchKeywordLength>24<", settings);
+            Assert.Contains("<MaxUploadSize>2097152<", settings);
+        }
+
+        [Fact]
+        public void AdministratorRenamesAProductList()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductLists (CategoryId, ListName) VALUES (2, @P)", "热卖推荐");
+            string html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", null);
+            html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnEdit"));
+            this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnUpdate"), AdminTests.Field(html, "txtListName"), "本周热卖");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖")));
+        }
+
+        [Fact]
+        public void AdministratorChangesTheCostPricesOfACategory()
+        {
+            this.Post("admin/product/AddProductCategory.aspx", "txtCategoryName", "调价分类", "btnSaveCategory", "保存");
+            object category = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @P", "调价分类");
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CostPrice, CategoryId) VALUES ('调价商品', 'PC-1', 0, 100, 50, @P)", category);
+            this.Post("admin/product/PriceChange.aspx", "dropCategories", category.ToString(), "dropCostPriceOperate", "+", "txtCostPrice", "5", "txtRemark", "测试", "btnPriceSet", "调价");
+            Assert.Equal(55m, this.Scalar("SELECT CostPrice FROM Lanvoza_Products WHERE SKU = @P", "PC-1"));
+            Assert.Equal("测试", this.Scalar("SELECT Remark FROM Lanvoza_PriceChangeLogs WHERE CategoryId = @P", category));
+        }
+
+        [Fact]
+        public void UncheckedProductsListAProductOutsideTheCategories()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('失效分类商品', @P, 0, 100, 999)", "NC-1");
+            Assert.Contains("<td>失效分类商品</td><td>NC-1</td>", this.shop.Send(this.cookies, "admin/product/NoProductCheck.aspx", null));
+        }
+
+        [Fact]
+        public void AdministratorAddsACardNumberGift()
+        {
+            this.Post("admin/promotion/AddDigitGift.aspx", "txtGiftName", "充值卡", "txtSKU", "CARD-1", "txtFaceValue", "50", "txtExchangePoints", "100", "chkEnabled", "on", "btnCreate", "添加");
+            Assert.Equal(5, this.Scalar("SELECT GiftType FROM Lanvoza_Gifts WHERE SKU = @P", "CARD-1"));
+        }
+
+        [Fact]
+        public void AdministratorExportsAProductAndImportsItAsANewOne()
+        {
+            string xml = this.Post("admin/product/ProductExport.aspx", "txtSKU", "DEMO-A", "btnSearch", "导出");
+            Assert.Contains("<ProductName>演示手机 A</ProductName>", xml);
+
+            // The exported file, renamed, comes back in as a new product in the warehouse.
+            xml = xml.TrimStart('\uFEFF').Replace("DEMO-A", "IMP-A").Replace("演示手机 A", "导入手机");
+            string html = this.shop.Send(this.cookies, "admin/product/ProductImport.aspx", null);
+            this.Upload("admin/product/ProductImport.aspx", html, AdminTests.Field(html, "fileImport"), xml, AdminTests.Field(html, "btnUploadButton"), "导入");
+            Assert.Equal("导入手机", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE SKU = @P", "IMP-A"));
+        }
+
+        [Fact]
+        public void AdministratorSeesTheMemberPricesOfAnAgent()
+        {
+            // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products.
+            string name = "a" + DateTime.Now.Ticks % 100000000;
+            CookieContainer visitor = new CookieContainer();
+            string html = this.shop.Send(visitor, "Register.aspx", null);
+            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
+            object agent = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", name);
+            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
+
+            html = this.shop.Send(this.cookies, "admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, null);
+            Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
+        }
+
+        [Fact]
+        public void AdministratorDeletesAReportedReview()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 1, '2026-01-01', '2026-01-01', @P, '举报', 2, 0, 'buyer')", "广告内容");
+            string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
+            this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
+        }
+
+        // Opens the page and posts its form back with the given fields (named by their control ids).
+        private string Post(string path, params string[] fields)
+        {
+            string html = this.shop.Send(this.cookies, path, null);
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                fields[i] = AdminTests.Field(html, fields[i]);
+            }
+            return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
+        private static string Click(string html, string id)
+        {
+            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
+        }
+
+        // Posts the page's form back as multipart/form-data, with the given fields and an XML file.
+        private void Upload(string path, string html, string fileField, string xml, params string[] fields)
+        {
+            string boundary = "----lanvoza" + DateTime.Now.Ticks;
+            StringBuilder body = new StringBuilder();
+            Action<string, string, string> part = (name, extra, value) => body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + name + "\"" + extra + "\r\n\r\n" + value + "\r\n");
+            foreach (Match hidden in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                part(hidden.Groups[1].Value, "", HttpUtility.HtmlDecode(hidden.Groups[2].Value));
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                part(fields[i], "", fields[i + 1]);
+            }
+            part(fileField, "; filename=\"products.xml\"\r\nContent-Type: text/xml", xml);
+            body.Append("--" + boundary + "--\r\n");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=" + boundary;
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            request.GetResponse().Close();
+        }
+
+        private object Scalar(string sql, object value)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@P", value);
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
