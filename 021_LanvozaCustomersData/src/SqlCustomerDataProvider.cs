@@ -250,7 +250,7 @@ namespace Lanvoza.Customers.Data
             this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, point);
             this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, rankId);
             this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, creatorUserId ?? 0);
-            return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand)) > 0;
+            return Convert.ToInt32(this.database.ExecuteScalar(sqlCommand)) == 0;
         }
 
         public override int GetMemberCount(int rankId)

@@ -38,7 +38,7 @@ namespace Lanvoza.Web.Management
             if (!base.Page.IsPostBack)
             {
                 UserRankInfo agentialRank;
-                User user = Users.GetUser(this.userId, false);
+                User user = Users.GetUser(this.userId, false) ?? Users.GetAnonymousUser();
                 if (user.IsAgent)
                 {
                     this.txtUserName.Text = user.Username;

@@ -179,7 +179,7 @@ CREATE TABLE [Lanvoza_UserRanks] (
     [IsMemberCreated] TINYINT(1) NOT NULL DEFAULT 0,
     [CreatorUserId] INT,
     [IsDefault] TINYINT(1) NOT NULL DEFAULT 0,
-    [Point] INT NOT NULL DEFAULT 0,
+    [Point] INT DEFAULT 0,
     [Expenditure] DECIMAL(18,2) NOT NULL DEFAULT 0,
     [OrderQuantity] INT NOT NULL DEFAULT 0,
     [DiscountRate] INT NOT NULL DEFAULT 100,

@@ -1,0 +1,166 @@
+using System;
+using System.Data.SqlClient;
+using System.Net;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The administrator's member, agent, account, content, site/system and statistics jobs over HTTP, on the
+    // installed shop: signed in once (AdminTests.SignIn), the administrator fills a back-office form and the
+    // test checks what the job leaves on the page and in the database.
+    [Collection("Installed shop")]
+    public class AdminMembersContentTests
+    {
+        private static InstalledShop signedInShop;
+        private static CookieContainer signedIn;
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies;
+
+        public AdminMembersContentTests(InstalledShop shop)
+        {
+            this.shop = shop;
+            lock (typeof(AdminMembersContentTests))
+            {
+                if (signedInShop != shop)
+                {
+                    string html;
+                    signedIn = AdminTests.SignIn(shop, out html);
+                    signedInShop = shop;
+                }
+                this.cookies = signedIn;
+            }
+        }
+
+        [Fact]
+        public void AddMemberCreatesAMemberOfTheChosenRank()
+        {
+            string html = this.Submit("admin/member/AddMember.aspx", "txtUserName", "am1", "txtPassword", "pass123",
+                "txtPasswordagain", "pass123", "txtEmail", "am1@example.com", "dropMember", "1", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE UserName = @p AND UserRank = 1", "am1"));
+        }
+
+        [Fact]
+        public void MemberRanksAddsARank()
+        {
+            string html = this.Submit("admin/member/MemberRanks.aspx", "txtRankName", "金牌会员", "txtRankDesc", "金牌会员",
+                "txtPoint", "500", "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.9", "chkIsDefault", "False",
+                "btnSubmitMemberRanks", "添加");
+
+            Assert.Contains("添加会员等级成功", html);
+            Assert.Contains("<td>金牌会员</td>", html);
+        }
+
+        [Fact]
+        public void AgentialRanksAddsAnAgentRank()
+        {
+            string html = this.Submit("admin/member/AgentialRanks.aspx", "txtRankName", "一级代理", "txtRankDesc", "一级代理",
+                "txtNumberOfMemberRanks", "3", "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.8",
+                "btnSubmitAgentialRanks", "添加");
+
+            Assert.Contains("添加代理商等级成功", html);
+            Assert.Contains("<td>一级代理</td>", html);
+        }
+
+        [Fact]
+        public void AddAgentCreatesAnAgentWithItsOwnMemberRank()
+        {
+            string name = "agent1";
+            string html = this.Submit("admin/member/AddAgent.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", name + "@example.com", "dropAgent", "2", "calendrExpires", "2030-01-01", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            // The new agent owns a default member rank of its own.
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserRanks r INNER JOIN Lanvoza_UserProfile p ON p.UserId = r.CreatorUserId"
+                + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p AND r.IsDefault = 1", name));
+        }
+
+        [Fact]
+        public void ReChargeAddsToAMembersBalance()
+        {
+            int userId = this.NewMember("rc1");
+            string html = this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "100", "txtRemark", "加款", "btnReChargeOK", "确定");
+
+            Assert.Contains("加款成功", html);
+            Assert.Contains("￥100.00", html);
+            Assert.Equal(100, this.Scalar("SELECT Balance FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Income = 100", userId));
+        }
+
+        [Fact]
+        public void BalanceDrawRequestPaidOfflineRecordsTheExpense()
+        {
+            int userId = this.NewMember("dr1");
+            this.Scalar("INSERT INTO Lanvoza_BalanceDrawRequest (Amount, Applicant, Remark, RequestStatus, RequestTime) VALUES (30, @p, '提现', 1, NOW())", userId);
+
+            // Listed among the requests in hand (status 1), the request is marked paid offline.
+            string html = this.Submit("admin/member/BalanceDrawRequest.aspx?DrawRequestStatus=1", "btnReCharge", "线下已付款");
+
+            Assert.DoesNotContain("btnReCharge", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Expenses = 30", userId));
+        }
+
+        [Fact]
+        public void ArticleCategoryAndArticleAreAddedAndListed()
+        {
+            string html = this.Submit("admin/comment/ArticleCategories.aspx", "txtArticleCategoryiesName", "新闻中心", "txtDisplaySequence", "1",
+                "txtArticleCategoryiesDesc", "店铺新闻", "btnSubmitArticleCategory", "添加");
+            Assert.Contains("<td>新闻中心</td>", html);
+
+            int categoryId = this.Scalar("SELECT MAX(CategoryId) FROM Lanvoza_ArticleCategories WHERE Name = @p", "新闻中心");
+            html = this.Submit("admin/comment/AddArticle.aspx", "dropArticleCategory", categoryId.ToString(), "txtArticleTitle", "开业公告",
+                "txtShortDesc", "开业", "fcContent", "<p>本店开业</p>", "btnAddArticle", "添加");
+            Assert.Contains("添加文章成功", html);
+
+            html = this.shop.Send(this.cookies, "admin/comment/ArticleList.aspx", null);
+            Assert.Contains("<td>开业公告</td><td>新闻中心</td>", html);
+        }
+
+        [Fact]
+        public void HelpCategoryAndHelpAreAddedAndListed()
+        {
+            string html = this.Submit("admin/comment/HelpCategories.aspx", "txtHelpCategoryName", "购物指南", "txtDisplaySequence", "1",
+                "radioShowFooter", "True", "txtHelpCategoryDesc", "购物", "btnSubmitHelpCategory", "添加");
+            Assert.Contains("添加帮助分类成功", html);
+
+            int categoryId = this.Scalar("SELECT MAX(CategoryId) FROM Lanvoza_HelpCategories WHERE Name = @p", "购物指南");
+            html = this.Submit("admin/comment/AddHelp.aspx", "dropHelpCategory", categoryId.ToString(), "txtHelpTitle", "如何购物",
+                "txtShortDesc", "购物", "fcContent", "<p>先注册</p>", "radioShowFooter", "True", "btnAddArticle", "添加");
+            Assert.Contains("添加文章成功", html);
+
+            html = this.shop.Send(this.cookies, "admin/comment/HelpList.aspx", null);
+            Assert.Contains("<td>如何购物</td><td>购物指南</td>", html);
+        }
+
+        // Adds a member on the admin's AddMember page; gives its user id.
+        private int NewMember(string name)
+        {
+            this.Submit("admin/member/AddMember.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", name + "@example.com", "dropMember", "1", "btnCreate", "添加");
+            return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
+        }
+
+        // Opens the page, then posts it back with the named fields (ids as the skin names them) set.
+        private string Submit(string path, params string[] idsAndValues)
+        {
+            string html = this.shop.Send(this.cookies, path, null);
+            string[] fields = (string[])idsAndValues.Clone();
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                fields[i] = AdminTests.Field(html, fields[i]);
+            }
+            return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        private int Scalar(string sql, object value)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@p", value);
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
+        }
+    }
+}
