@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -132,6 +137,128 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>如何购物</td><td>购物指南</td>", html);
         }
 
+        [Fact]
+        public void AddAfficheCreatesANoticeThatEditAfficheShows()
+        {
+            string html = this.Submit("admin/comment/AddAffiche.aspx", "txtAfficheTitle", "春节放假", "fcContent", "<p>放假七天</p>", "btnAddAffiche", "添加");
+            Assert.Contains("添加公告成功", html);
+
+            int afficheId = this.Scalar("SELECT MAX(AfficheId) FROM Lanvoza_Affiche WHERE Title = @p", "春节放假");
+            html = this.shop.Send(this.cookies, "admin/comment/EditAffiche.aspx?afficheId=" + afficheId, null);
+            Assert.Contains("value=\"春节放假\"", html);
+        }
+
+        [Fact]
+        public void FriendlyLinksAddsALink()
+        {
+            string html = this.Submit("admin/store/FriendlyLinks.aspx", "txtaddTitle", "示例网站", "txtaddLinkUrl", "http://example.com",
+                "txtaddDisplaySequence", "1", "radioShowLinks", "True", "btnSubmitLinks", "添加");
+
+            Assert.Contains("添加友情链接成功", html);
+            Assert.Contains("<td>示例网站</td>", html);
+        }
+
+        [Fact]
+        public void VotesAddsAPollWithItsItems()
+        {
+            string html = this.Submit("admin/store/Votes.aspx", "txtAddVoteName", "您喜欢哪种手机", "txtMaxCheck", "1", "txtValues", "直板\n翻盖", "btnAddVote", "添加");
+
+            Assert.Contains("添加投票成功", html);
+            Assert.Contains("<td>翻盖</td>", html);
+        }
+
+        [Fact]
+        public void SiteContentSavesTheSearchKeywords()
+        {
+            string html = this.shop.Send(this.cookies, "admin/store/SiteContent.aspx", null);
+            html = this.SendMultipart("admin/store/SiteContent.aspx", html, AdminTests.Field(html, "fileUpload"),
+                AdminTests.Field(html, "txtSiteName"), "测试网店", AdminTests.Field(html, "txtSearchMetaKeywords"), "演示手机网店",
+                AdminTests.Field(html, "btnChangeSiteSet"), "保存站点设置");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%演示手机网店%"));
+        }
+
+        [Fact]
+        public void SalesSettingsSavesTheReferralDeduct()
+        {
+            this.Submit("admin/sales/SalesSettings.aspx", "ynrblAutoConfirmOrder", "True", "txtReferralDeduct", "5", "btnChangeSalesSettings", "保存");
+
+            string html = this.shop.Send(this.cookies, "admin/sales/SalesSettings.aspx", null);
+            Assert.Contains("value=\"5.00\"", html);
+        }
+
+        [Fact]
+        public void RegistrationSettingsSavesTheMinimumWithdrawal()
+        {
+            string html = this.Submit("admin/store/RegistrationSettings.aspx", "txtMinDrawMoney", "50", "dropPasswordRecovery", "EmailPassword",
+                "fkTermsOfService", "<p>服务条款</p>", "btnChangeRegistrationSettings", "保存");
+            Assert.Contains("class=\"success\"", html);
+
+            html = this.shop.Send(this.cookies, "admin/store/RegistrationSettings.aspx", null);
+            Assert.Contains("value=\"50\"", html);
+        }
+
+        [Fact]
+        public void DisallowedNamesAddsAName()
+        {
+            string html = this.Submit("admin/store/ManageDisallowedNames.aspx", "txtName", "kefu", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Matches("lblName_\\d+\">kefu<", html);
+        }
+
+        [Fact]
+        public void RolesAddsADepartmentWithPermissionsAndAManagerInIt()
+        {
+            string html = this.Submit("admin/store/Roles.aspx", "txtRoleName", "客服部", "txtRoleDesc", "客服", "btnSubmitRoles", "添加");
+            Assert.Contains("添加角色成功", html);
+
+            string roleId = this.Text("SELECT RoleId FROM aspnet_Roles WHERE RoleName = @p", "客服部");
+            html = this.Submit("admin/store/RolePermissions.aspx?roleId=" + roleId, "cbSummary", "on", "btnSet", "保存");
+            Assert.Contains("设置成功", html);
+            Assert.Matches("id=\"[^\"]*cbSummary\" type=\"checkbox\" name=\"[^\"]*\" checked", html);
+
+            html = this.Submit("admin/store/AddManager.aspx", "txtUserName", "kefu1", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "kefu1@example.com", "dropRole", roleId, "btnCreate", "添加");
+            Assert.Contains("创建成功", html);
+            Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
+                + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', '客服部')", "kefu1"));
+        }
+
+        // Posts the page back as a browser does a form holding a file box (multipart), the file box left empty.
+        private string SendMultipart(string path, string previous, string fileField, params string[] fields)
+        {
+            string boundary = "----lanvoza" + DateTime.Now.Ticks;
+            StringBuilder body = new StringBuilder();
+            List<string> all = new List<string>();
+            foreach (Match hidden in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                all.Add(hidden.Groups[1].Value);
+                all.Add(HttpUtility.HtmlDecode(hidden.Groups[2].Value));
+            }
+            all.AddRange(fields);
+            for (int i = 0; i < all.Count; i += 2)
+            {
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + all[i] + "\"\r\n\r\n" + all[i + 1] + "\r\n");
+            }
+            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"\"\r\nContent-Type: application/octet-stream\r\n\r\n\r\n--" + boundary + "--\r\n");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=" + boundary;
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
         // Adds a member on the admin's AddMember page; gives its user id.
         private int NewMember(string name)
         {
@@ -154,12 +281,22 @@ namespace Lanvoza.Tests
 
         private int Scalar(string sql, object value)
         {
+            return Convert.ToInt32(this.Query(sql, value));
+        }
+
+        private string Text(string sql, object value)
+        {
+            return Convert.ToString(this.Query(sql, value));
+        }
+
+        private object Query(string sql, object value)
+        {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
             {
                 connection.Open();
                 SqlCommand command = new SqlCommand(sql, connection);
                 command.Parameters.AddWithValue("@p", value);
-                return Convert.ToInt32(command.ExecuteScalar());
+                return command.ExecuteScalar();
             }
         }
     }
