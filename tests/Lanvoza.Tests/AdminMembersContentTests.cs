@@ -226,6 +226,103 @@ namespace Lanvoza.Tests
                 + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', '客服部')", "kefu1"));
         }
 
+        [Fact]
+        public void EditMemberSavesTheProfile()
+        {
+            int userId = this.NewMember("em1");
+            string html = this.Submit("admin/member/EditMember.aspx?userId=" + userId, "txtRealName", "张三", "txtprivateEmail", "em1@example.com",
+                "gender", "1", "btnEditProfile", "保存个人资料");
+
+            Assert.Contains("编辑资料成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE UserName = 'em1' AND RealName = @p", "张三"));
+        }
+
+        [Fact]
+        public void AgentListAndMembersUnderAnAgentShowThem()
+        {
+            this.Submit("admin/member/AddAgent.aspx", "txtUserName", "agent2", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "agent2@example.com", "dropAgent", "2", "btnCreate", "添加");
+            Assert.Contains("<td>agent2</td>", this.shop.Send(this.cookies, "admin/member/ManageAgents.aspx", null));
+
+            // A member of the agent: under it, of the member rank the agent owns.
+            int memberId = this.NewMember("km1");
+            int agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "agent2");
+            int rankId = this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE CreatorUserId = @p", agentId);
+            this.Query("UPDATE Lanvoza_UserProfile SET ParentUserId = " + agentId + ", UserRank = " + rankId + " WHERE UserId = @p", memberId);
+            string html = this.shop.Send(this.cookies, "admin/member/ManageMembersForAgent.aspx", null);
+            Assert.Contains("<td>km1</td>", html);
+        }
+
+        [Fact]
+        public void BalanceDetailsListAMembersRecharge()
+        {
+            int userId = this.NewMember("bd1");
+            this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "88", "txtRemark", "充值", "btnReChargeOK", "确定");
+
+            // Up to tomorrow, so that today's trades are in.
+            string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
+                "btnQueryBalanceDetails", "查询");
+            Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
+        }
+
+        [Fact]
+        public void DeductRequestDetailsListAnAgentsCommission()
+        {
+            int userId = this.NewMember("dd1");
+            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 5, 12.5, 'T1001', @p)", userId);
+
+            string html = this.shop.Send(this.cookies, "admin/member/DeductRequestDetails.aspx?userId=" + userId, null);
+            Assert.Contains("<td>T1001</td><td>12.50</td>", html);
+        }
+
+        [Fact]
+        public void ManagersListTheAdministrator()
+        {
+            Assert.Contains(">" + this.shop.Admin + "</span>", this.shop.Send(this.cookies, "admin/store/Managers.aspx", null));
+        }
+
+        [Fact]
+        public void DateTimeSettingsSavesTheTimeFormat()
+        {
+            string html = this.Submit("admin/store/DateTimeSettings.aspx", "dropTimeFormat", "HH:mm:ss", "btnChangeDateTimeSettings", "保存");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Contains("<option selected=\"selected\" value=\"HH:mm:ss\">", this.shop.Send(this.cookies, "admin/store/DateTimeSettings.aspx", null));
+        }
+
+        [Fact]
+        public void EmailSettingsSavesTheSmtpServer()
+        {
+            string html = this.Submit("admin/tools/EmailSettings.aspx", "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
+                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%smtp.example.com%"));
+        }
+
+        [Fact]
+        public void IPBanningsBansAnAddress()
+        {
+            string html = this.Submit("admin/store/IPBannings.aspx", "txtIPAddress", "10.1.2.3", "btnAddIPAddress", "添加");
+
+            Assert.Contains("添加禁止IP成功", html);
+            Assert.Matches("lblIPAddress_\\d+\">10.1.2.3<", html);
+        }
+
+        [Fact]
+        public void OperationLogShowsWhatTheAdministratorDid()
+        {
+            this.Submit("admin/comment/AddAffiche.aspx", "txtAfficheTitle", "日志测试", "fcContent", "<p>日志</p>", "btnAddAffiche", "添加");
+
+            Assert.Contains("<td>创建公告：日志测试</td>", this.shop.Send(this.cookies, "admin/tools/ManageLogs.aspx", null));
+        }
+
+        [Fact]
+        public void SystemLogsShowTheEventLog()
+        {
+            Assert.Contains("id=\"ctl03___grdSystemLogs\"", this.shop.Send(this.cookies, "admin/tools/SystemLogs.aspx", null));
+        }
+
         // Posts the page back as a browser does a form holding a file box (multipart), the file box left empty.
         private string SendMultipart(string path, string previous, string fileField, params string[] fields)
         {
