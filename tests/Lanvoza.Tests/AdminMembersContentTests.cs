@@ -323,6 +323,68 @@ namespace Lanvoza.Tests
             Assert.Contains("id=\"ctl03___grdSystemLogs\"", this.shop.Send(this.cookies, "admin/tools/SystemLogs.aspx", null));
         }
 
+        [Fact]
+        public void SaleStatisticsShowTheShopsVisitsAndOrders()
+        {
+            string html = this.shop.Send(this.cookies, "admin/sales/SaleTargetAnalyse.aspx", null);
+
+            Assert.Contains("<td>" + this.Scalar("SELECT IFNULL(SUM(VistiCounts), 0) FROM Lanvoza_Products", null) + "</td><td>"
+                + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "</td>", html);
+            Assert.Contains("id=\"ctl03___grdOrderLineItem\"", this.shop.Send(this.cookies, "admin/sales/SaleList.aspx", null));
+        }
+
+        [Fact]
+        public void ProductSaleStatisticsListTheDemoProducts()
+        {
+            Assert.Contains("<td>演示手机 A</td>", this.shop.Send(this.cookies, "admin/sales/ProductSaleStatistics.aspx", null));
+            Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/ProductSaleRanking.aspx", null));
+        }
+
+        [Fact]
+        public void UserStatisticsCountTheShopsUsers()
+        {
+            this.NewMember("us1");
+            string html = this.shop.Send(this.cookies, "admin/sales/UserStatistics.aspx", null);
+
+            Assert.Contains("<td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0", null) + "</td>", html);
+            Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/MemberRanking.aspx", null));
+        }
+
+        [Fact]
+        public void OnlineServiceAddsAContact()
+        {
+            string html = this.Submit("admin/store/OnlineService.aspx", "txtServiceName", "小王", "dropShopType", "1", "txtServiceAccount", "12345678",
+                "txtaddDisplaySequence", "1", "radioShowLinks", "True", "btnSubmit", "添加");
+
+            Assert.Contains("<td>小王</td><td>12345678</td>", html);
+        }
+
+        [Fact]
+        public void SendMessageReachesTheChosenMember()
+        {
+            int userId = this.NewMember("ms1");
+            string html = this.Submit("admin/comment/SendMessage.aspx", "txtTitle", "新品通知", "txtContent", "本周上新", "btnRefer", "下一步");
+
+            // The next step finds the member; the message goes to the one ticked.
+            string path = "admin/comment/" + HttpUtility.HtmlDecode(Regex.Match(html, "action=\"(SendMessageSelectUser.aspx[^\"]*)\"").Groups[1].Value);
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtSearchUserName"), "ms1", AdminTests.Field(html, "btnSearchButton"), "查询");
+            string box = Regex.Match(html, "name=\"([^\"]*checkboxCol)\" /></td><td>ms1</td>").Groups[1].Value;
+            html = this.shop.Send(this.cookies, path, html, box, "on", AdminTests.Field(html, "btnSendSelect"), "发送给选中会员");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_ReceivedMessages WHERE Title = '新品通知' AND AddresseeId = @p", userId));
+        }
+
+        [Fact]
+        public void EmailTempletIsEditedAndListed()
+        {
+            string html = this.Submit("admin/tools/EditEmailTemplet.aspx?emailType=OrderPay", "txtEmailSubject", "订单已付款通知",
+                "fcContent", "<p>已付款</p>", "priority", "Normal", "btnSaveEmailTemplet", "保存");
+            Assert.Contains("保存邮件模板成功", html);
+
+            Assert.Contains("<td>OrderPay</td><td>订单已付款通知</td>", this.shop.Send(this.cookies, "admin/tools/EmailTemplets.aspx", null));
+        }
+
         // Posts the page back as a browser does a form holding a file box (multipart), the file box left empty.
         private string SendMultipart(string path, string previous, string fileField, params string[] fields)
         {
@@ -392,7 +454,7 @@ namespace Lanvoza.Tests
             {
                 connection.Open();
                 SqlCommand command = new SqlCommand(sql, connection);
-                command.Parameters.AddWithValue("@p", value);
+                command.Parameters.AddWithValue("@p", value ?? DBNull.Value);
                 return command.ExecuteScalar();
             }
         }

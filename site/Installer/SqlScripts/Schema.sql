@@ -828,7 +828,7 @@ CREATE TABLE [Lanvoza_InpourRequest] (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 CREATE TABLE [Lanvoza_OnlineServiceItem] (
-    [ServiceId] INT NOT NULL AUTO_INCREMENT,
+    [ServiceId] BIGINT NOT NULL AUTO_INCREMENT,
     [IsShowItem] TINYINT(1) DEFAULT 0,
     [DisplaySequence] INT,
     [ServiceAccount] NVARCHAR(255),
