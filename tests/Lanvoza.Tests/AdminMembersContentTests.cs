@@ -171,7 +171,7 @@ namespace Lanvoza.Tests
         public void SiteContentSavesTheSearchKeywords()
         {
             string html = this.shop.Send(this.cookies, "admin/store/SiteContent.aspx", null);
-            html = this.SendMultipart("admin/store/SiteContent.aspx", html, AdminTests.Field(html, "fileUpload"),
+            html = this.SendMultipart("admin/store/SiteContent.aspx", html, AdminTests.Field(html, "fileUpload"), null,
                 AdminTests.Field(html, "txtSiteName"), "测试网店", AdminTests.Field(html, "txtSearchMetaKeywords"), "演示手机网店",
                 AdminTests.Field(html, "btnChangeSiteSet"), "保存站点设置");
 
@@ -385,8 +385,70 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>OrderPay</td><td>订单已付款通知</td>", this.shop.Send(this.cookies, "admin/tools/EmailTemplets.aspx", null));
         }
 
-        // Posts the page back as a browser does a form holding a file box (multipart), the file box left empty.
-        private string SendMultipart(string path, string previous, string fileField, params string[] fields)
+        [Fact]
+        public void EtaoFeedSavesTheSellerId()
+        {
+            string html = this.shop.Send(this.cookies, "admin/tools/EtaoFeedIndex.aspx", null);
+            html = this.SendMultipart("admin/tools/EtaoFeedIndex.aspx", html, AdminTests.Field(html, "fudVerifyFile"), null,
+                AdminTests.Field(html, "txtSellerId"), "seller123", AdminTests.Field(html, "rdobltIsCreateFeed"), "False", AdminTests.Field(html, "btnSave"), "保存");
+
+            Assert.Contains("保存成功。", html);
+            Assert.Contains("value=\"seller123\"", this.shop.Send(this.cookies, "admin/tools/EtaoFeedIndex.aspx", null));
+        }
+
+        [Fact]
+        public void CnzzStatisticsWithoutAnAccountGoesToItsSetUpPage()
+        {
+            WebException e = Assert.Throws<WebException>(() => this.shop.Send(this.cookies, "admin/tools/FindCnzzStatistics.aspx", null));
+            Assert.EndsWith("/admin/tools/CnzzStatistics.aspx", e.Response.ResponseUri.AbsolutePath);
+        }
+
+        [Fact]
+        public void OpenIdServicesOfferTheQQPlugin()
+        {
+            Assert.Contains("<td>QQOpenNotify</td>", this.shop.Send(this.cookies, "admin/tools/OpenIdServices.aspx", null));
+        }
+
+        [Fact]
+        public void ForumIntegrationSettingsAreSaved()
+        {
+            string html = this.shop.Send(this.cookies, "admin/tools/IntegrationForum.aspx", null);
+            Assert.Contains("<td>DISCUZ!NT</td>", html);
+
+            int forumId = this.Scalar("SELECT MIN(IntegrationForumId) FROM Lanvoza_IntegrationForum", null);
+            html = this.Submit("admin/tools/IntegrationDZSetting.aspx?IntegrationForumId=" + forumId, "txtForumName", "本店论坛", "rblIsOff", "0",
+                "btnIntegrationDZSetting", "保存");
+            Assert.Contains("成功设置DISCUZ!NT论坛整合信息", html);
+        }
+
+        [Fact]
+        public void KeyBackupNeedsTheKeyFileAndCertificatePageSaysThereIsNone()
+        {
+            // The site holds no lanvoza.key and no certificate: the backup says so, the certificate page offers no backup.
+            Assert.Contains("备份文件已存在", this.Submit("admin/store/BackUpKey.aspx", "txtBackupPassWord", "keypass", "btnBackupOK", "备份"));
+            Assert.Contains("当前网店还没有证书", this.shop.Send(this.cookies, "admin/store/Certificate.aspx", null));
+        }
+
+        [Fact]
+        public void AdPositionAndAnAdInItAreAdded()
+        {
+            string html = this.Submit("admin/store/AddAdvPositions.aspx", "txtUpdateAdvPositionName", "首页横幅", "dropShopType", "5",
+                "fcContent", "<p>广告</p>", "btnAddAdvPosition", "添加");
+            Assert.Contains("成功的添加了广告位", html);
+            Assert.Contains("<td>首页横幅 </td>", this.shop.Send(this.cookies, "admin/store/AdvPositions.aspx", null));
+
+            // A one-pixel PNG as the ad's picture.
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+            string path = "admin/store/Advertisements.aspx?advPositionId=" + this.Scalar("SELECT MAX(AdvPositionId) FROM Lanvoza_AdvPositions WHERE AdvPositionName = @p", "首页横幅");
+            html = this.shop.Send(this.cookies, path, null);
+            html = this.SendMultipart(path, html, AdminTests.Field(html, "uploadedImageUrl"), png, AdminTests.Field(html, "txtAddAdvertisementName"), "夏季促销",
+                AdminTests.Field(html, "txtNavigateUrl"), "http://example.com", AdminTests.Field(html, "btnAddAdvertisement"), "添加");
+            Assert.Contains("添加广告成功", html);
+            Assert.Contains("<td>夏季促销</td>", html);
+        }
+
+        // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
+        private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {
             string boundary = "----lanvoza" + DateTime.Now.Ticks;
             StringBuilder body = new StringBuilder();
@@ -401,15 +463,19 @@ namespace Lanvoza.Tests
             {
                 body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + all[i] + "\"\r\n\r\n" + all[i + 1] + "\r\n");
             }
-            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"\"\r\nContent-Type: application/octet-stream\r\n\r\n\r\n--" + boundary + "--\r\n");
+            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + (file == null ? "" : "ad.png")
+                + "\"\r\nContent-Type: " + (file == null ? "application/octet-stream" : "image/png") + "\r\n\r\n");
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.CookieContainer = this.cookies;
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=" + boundary;
             byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            byte[] end = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
             using (Stream stream = request.GetRequestStream())
             {
                 stream.Write(data, 0, data.Length);
+                stream.Write(file ?? new byte[0], 0, file == null ? 0 : file.Length);
+                stream.Write(end, 0, end.Length);
             }
             using (WebResponse response = request.GetResponse())
             using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))

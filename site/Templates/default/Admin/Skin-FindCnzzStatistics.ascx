@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<div class="findcnzzstatistics"></div>
