@@ -1,0 +1,528 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The administrator's member, agent, account, content, site/system and statistics jobs over HTTP, on the
+    // installed shop: signed in once (AdminTests.SignIn), the administrator fills a back-office form and the
+    // test checks what the job leaves on the page and in the database.
+    [Collection("Installed shop")]
+    public class AdminMembersContentTests
+    {
+        private static InstalledShop signedInShop;
+        private static CookieContainer signedIn;
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies;
+
+        public AdminMembersContentTests(InstalledShop shop)
+        {
+            this.shop = shop;
+            lock (typeof(AdminMembersContentTests))
+            {
+                if (signedInShop != shop)
+                {
+                    string html;
+                    signedIn = AdminTests.SignIn(shop, out html);
+                    signedInShop = shop;
+                }
+                this.cookies = signedIn;
+            }
+        }
+
+        [Fact]
+        public void AddMemberCreatesAMemberOfTheChosenRank()
+        {
+            string html = this.Submit("admin/member/AddMember.aspx", "txtUserName", "am1", "txtPassword", "pass123",
+                "txtPasswordagain", "pass123", "txtEmail", "am1@example.com", "dropMember", "1", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE UserName = @p AND UserRank = 1", "am1"));
+        }
+
+        [Fact]
+        public void MemberRanksAddsARank()
+        {
+            string html = this.Submit("admin/member/MemberRanks.aspx", "txtRankName", "金牌会员", "txtRankDesc", "金牌会员",
+                "txtPoint", "500", "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.9", "chkIsDefault", "False",
+                "btnSubmitMemberRanks", "添加");
+
+            Assert.Contains("添加会员等级成功", html);
+            Assert.Contains("<td>金牌会员</td>", html);
+        }
+
+        [Fact]
+        public void AgentialRanksAddsAnAgentRank()
+        {
+            string html = this.Submit("admin/member/AgentialRanks.aspx", "txtRankName", "一级代理", "txtRankDesc", "一级代理",
+                "txtNumberOfMemberRanks", "3", "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.8",
+                "btnSubmitAgentialRanks", "添加");
+
+            Assert.Contains("添加代理商等级成功", html);
+            Assert.Contains("<td>一级代理</td>", html);
+        }
+
+        [Fact]
+        public void AddAgentCreatesAnAgentWithItsOwnMemberRank()
+        {
+            string name = "agent1";
+            string html = this.Submit("admin/member/AddAgent.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", name + "@example.com", "dropAgent", "2", "calendrExpires", "2030-01-01", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            // The new agent owns a default member rank of its own.
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserRanks r INNER JOIN Lanvoza_UserProfile p ON p.UserId = r.CreatorUserId"
+                + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p AND r.IsDefault = 1", name));
+        }
+
+        [Fact]
+        public void ReChargeAddsToAMembersBalance()
+        {
+            int userId = this.NewMember("rc1");
+            string html = this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "100", "txtRemark", "加款", "btnReChargeOK", "确定");
+
+            Assert.Contains("加款成功", html);
+            Assert.Contains("￥100.00", html);
+            Assert.Equal(100, this.Scalar("SELECT Balance FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Income = 100", userId));
+        }
+
+        [Fact]
+        public void BalanceDrawRequestPaidOfflineRecordsTheExpense()
+        {
+            int userId = this.NewMember("dr1");
+            this.Scalar("INSERT INTO Lanvoza_BalanceDrawRequest (Amount, Applicant, Remark, RequestStatus, RequestTime) VALUES (30, @p, '提现', 1, NOW())", userId);
+
+            // Listed among the requests in hand (status 1), the request is marked paid offline.
+            string html = this.Submit("admin/member/BalanceDrawRequest.aspx?DrawRequestStatus=1", "btnReCharge", "线下已付款");
+
+            Assert.DoesNotContain("btnReCharge", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Expenses = 30", userId));
+        }
+
+        [Fact]
+        public void ArticleCategoryAndArticleAreAddedAndListed()
+        {
+            string html = this.Submit("admin/comment/ArticleCategories.aspx", "txtArticleCategoryiesName", "新闻中心", "txtDisplaySequence", "1",
+                "txtArticleCategoryiesDesc", "店铺新闻", "btnSubmitArticleCategory", "添加");
+            Assert.Contains("<td>新闻中心</td>", html);
+
+            int categoryId = this.Scalar("SELECT MAX(CategoryId) FROM Lanvoza_ArticleCategories WHERE Name = @p", "新闻中心");
+            html = this.Submit("admin/comment/AddArticle.aspx", "dropArticleCategory", categoryId.ToString(), "txtArticleTitle", "开业公告",
+                "txtShortDesc", "开业", "fcContent", "<p>本店开业</p>", "btnAddArticle", "添加");
+            Assert.Contains("添加文章成功", html);
+
+            html = this.shop.Send(this.cookies, "admin/comment/ArticleList.aspx", null);
+            Assert.Contains("<td>开业公告</td><td>新闻中心</td>", html);
+        }
+
+        [Fact]
+        public void HelpCategoryAndHelpAreAddedAndListed()
+        {
+            string html = this.Submit("admin/comment/HelpCategories.aspx", "txtHelpCategoryName", "购物指南", "txtDisplaySequence", "1",
+                "radioShowFooter", "True", "txtHelpCategoryDesc", "购物", "btnSubmitHelpCategory", "添加");
+            Assert.Contains("添加帮助分类成功", html);
+
+            int categoryId = this.Scalar("SELECT MAX(CategoryId) FROM Lanvoza_HelpCategories WHERE Name = @p", "购物指南");
+            html = this.Submit("admin/comment/AddHelp.aspx", "dropHelpCategory", categoryId.ToString(), "txtHelpTitle", "如何购物",
+                "txtShortDesc", "购物", "fcContent", "<p>先注册</p>", "radioShowFooter", "True", "btnAddArticle", "添加");
+            Assert.Contains("添加文章成功", html);
+
+            html = this.shop.Send(this.cookies, "admin/comment/HelpList.aspx", null);
+            Assert.Contains("<td>如何购物</td><td>购物指南</td>", html);
+        }
+
+        [Fact]
+        public void AddAfficheCreatesANoticeThatEditAfficheShows()
+        {
+            string html = this.Submit("admin/comment/AddAffiche.aspx", "txtAfficheTitle", "春节放假", "fcContent", "<p>放假七天</p>", "btnAddAffiche", "添加");
+            Assert.Contains("添加公告成功", html);
+
+            int afficheId = this.Scalar("SELECT MAX(AfficheId) FROM Lanvoza_Affiche WHERE Title = @p", "春节放假");
+            html = this.shop.Send(this.cookies, "admin/comment/EditAffiche.aspx?afficheId=" + afficheId, null);
+            Assert.Contains("value=\"春节放假\"", html);
+        }
+
+        [Fact]
+        public void FriendlyLinksAddsALink()
+        {
+            string html = this.Submit("admin/store/FriendlyLinks.aspx", "txtaddTitle", "示例网站", "txtaddLinkUrl", "http://example.com",
+                "txtaddDisplaySequence", "1", "radioShowLinks", "True", "btnSubmitLinks", "添加");
+
+            Assert.Contains("添加友情链接成功", html);
+            Assert.Contains("<td>示例网站</td>", html);
+        }
+
+        [Fact]
+        public void VotesAddsAPollWithItsItems()
+        {
+            string html = this.Submit("admin/store/Votes.aspx", "txtAddVoteName", "您喜欢哪种手机", "txtMaxCheck", "1", "txtValues", "直板\n翻盖", "btnAddVote", "添加");
+
+            Assert.Contains("添加投票成功", html);
+            Assert.Contains("<td>翻盖</td>", html);
+        }
+
+        [Fact]
+        public void SiteContentSavesTheSearchKeywords()
+        {
+            string html = this.shop.Send(this.cookies, "admin/store/SiteContent.aspx", null);
+            html = this.SendMultipart("admin/store/SiteContent.aspx", html, AdminTests.Field(html, "fileUpload"), null,
+                AdminTests.Field(html, "txtSiteName"), "测试网店", AdminTests.Field(html, "txtSearchMetaKeywords"), "演示手机网店",
+                AdminTests.Field(html, "btnChangeSiteSet"), "保存站点设置");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%演示手机网店%"));
+        }
+
+        [Fact]
+        public void SalesSettingsSavesTheReferralDeduct()
+        {
+            this.Submit("admin/sales/SalesSettings.aspx", "ynrblAutoConfirmOrder", "True", "txtReferralDeduct", "5", "btnChangeSalesSettings", "保存");
+
+            string html = this.shop.Send(this.cookies, "admin/sales/SalesSettings.aspx", null);
+            Assert.Contains("value=\"5.00\"", html);
+        }
+
+        [Fact]
+        public void RegistrationSettingsSavesTheMinimumWithdrawal()
+        {
+            string html = this.Submit("admin/store/RegistrationSettings.aspx", "txtMinDrawMoney", "50", "dropPasswordRecovery", "EmailPassword",
+                "fkTermsOfService", "<p>服务条款</p>", "btnChangeRegistrationSettings", "保存");
+            Assert.Contains("class=\"success\"", html);
+
+            html = this.shop.Send(this.cookies, "admin/store/RegistrationSettings.aspx", null);
+            Assert.Contains("value=\"50\"", html);
+        }
+
+        [Fact]
+        public void DisallowedNamesAddsAName()
+        {
+            string html = this.Submit("admin/store/ManageDisallowedNames.aspx", "txtName", "kefu", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Matches("lblName_\\d+\">kefu<", html);
+        }
+
+        [Fact]
+        public void RolesAddsADepartmentWithPermissionsAndAManagerInIt()
+        {
+            string html = this.Submit("admin/store/Roles.aspx", "txtRoleName", "客服部", "txtRoleDesc", "客服", "btnSubmitRoles", "添加");
+            Assert.Contains("添加角色成功", html);
+
+            string roleId = this.Text("SELECT RoleId FROM aspnet_Roles WHERE RoleName = @p", "客服部");
+            html = this.Submit("admin/store/RolePermissions.aspx?roleId=" + roleId, "cbSummary", "on", "btnSet", "保存");
+            Assert.Contains("设置成功", html);
+            Assert.Matches("id=\"[^\"]*cbSummary\" type=\"checkbox\" name=\"[^\"]*\" checked", html);
+
+            html = this.Submit("admin/store/AddManager.aspx", "txtUserName", "kefu1", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "kefu1@example.com", "dropRole", roleId, "btnCreate", "添加");
+            Assert.Contains("创建成功", html);
+            Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
+                + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', '客服部')", "kefu1"));
+        }
+
+        [Fact]
+        public void EditMemberSavesTheProfile()
+        {
+            int userId = this.NewMember("em1");
+            string html = this.Submit("admin/member/EditMember.aspx?userId=" + userId, "txtRealName", "张三", "txtprivateEmail", "em1@example.com",
+                "gender", "1", "btnEditProfile", "保存个人资料");
+
+            Assert.Contains("编辑资料成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE UserName = 'em1' AND RealName = @p", "张三"));
+        }
+
+        [Fact]
+        public void AgentListAndMembersUnderAnAgentShowThem()
+        {
+            this.Submit("admin/member/AddAgent.aspx", "txtUserName", "agent2", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "agent2@example.com", "dropAgent", "2", "btnCreate", "添加");
+            Assert.Contains("<td>agent2</td>", this.shop.Send(this.cookies, "admin/member/ManageAgents.aspx", null));
+
+            // A member of the agent: under it, of the member rank the agent owns.
+            int memberId = this.NewMember("km1");
+            int agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "agent2");
+            int rankId = this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE CreatorUserId = @p", agentId);
+            this.Query("UPDATE Lanvoza_UserProfile SET ParentUserId = " + agentId + ", UserRank = " + rankId + " WHERE UserId = @p", memberId);
+            string html = this.shop.Send(this.cookies, "admin/member/ManageMembersForAgent.aspx", null);
+            Assert.Contains("<td>km1</td>", html);
+        }
+
+        [Fact]
+        public void BalanceDetailsListAMembersRecharge()
+        {
+            int userId = this.NewMember("bd1");
+            this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "88", "txtRemark", "充值", "btnReChargeOK", "确定");
+
+            // Up to tomorrow, so that today's trades are in.
+            string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
+                "btnQueryBalanceDetails", "查询");
+            Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
+        }
+
+        [Fact]
+        public void DeductRequestDetailsListAnAgentsCommission()
+        {
+            int userId = this.NewMember("dd1");
+            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 5, 12.5, 'T1001', @p)", userId);
+
+            string html = this.shop.Send(this.cookies, "admin/member/DeductRequestDetails.aspx?userId=" + userId, null);
+            Assert.Contains("<td>T1001</td><td>12.50</td>", html);
+        }
+
+        [Fact]
+        public void ManagersListTheAdministrator()
+        {
+            Assert.Contains(">" + this.shop.Admin + "</span>", this.shop.Send(this.cookies, "admin/store/Managers.aspx", null));
+        }
+
+        [Fact]
+        public void DateTimeSettingsSavesTheTimeFormat()
+        {
+            string html = this.Submit("admin/store/DateTimeSettings.aspx", "dropTimeFormat", "HH:mm:ss", "btnChangeDateTimeSettings", "保存");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Contains("<option selected=\"selected\" value=\"HH:mm:ss\">", this.shop.Send(this.cookies, "admin/store/DateTimeSettings.aspx", null));
+        }
+
+        [Fact]
+        public void EmailSettingsSavesTheSmtpServer()
+        {
+            string html = this.Submit("admin/tools/EmailSettings.aspx", "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
+                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%smtp.example.com%"));
+        }
+
+        [Fact]
+        public void IPBanningsBansAnAddress()
+        {
+            string html = this.Submit("admin/store/IPBannings.aspx", "txtIPAddress", "10.1.2.3", "btnAddIPAddress", "添加");
+
+            Assert.Contains("添加禁止IP成功", html);
+            Assert.Matches("lblIPAddress_\\d+\">10.1.2.3<", html);
+        }
+
+        [Fact]
+        public void OperationLogShowsWhatTheAdministratorDid()
+        {
+            this.Submit("admin/comment/AddAffiche.aspx", "txtAfficheTitle", "日志测试", "fcContent", "<p>日志</p>", "btnAddAffiche", "添加");
+
+            Assert.Contains("<td>创建公告：日志测试</td>", this.shop.Send(this.cookies, "admin/tools/ManageLogs.aspx", null));
+        }
+
+        [Fact]
+        public void SystemLogsShowTheEventLog()
+        {
+            Assert.Contains("id=\"ctl03___grdSystemLogs\"", this.shop.Send(this.cookies, "admin/tools/SystemLogs.aspx", null));
+        }
+
+        [Fact]
+        public void SaleStatisticsShowTheShopsVisitsAndOrders()
+        {
+            string html = this.shop.Send(this.cookies, "admin/sales/SaleTargetAnalyse.aspx", null);
+
+            Assert.Contains("<td>" + this.Scalar("SELECT IFNULL(SUM(VistiCounts), 0) FROM Lanvoza_Products", null) + "</td><td>"
+                + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "</td>", html);
+            Assert.Contains("id=\"ctl03___grdOrderLineItem\"", this.shop.Send(this.cookies, "admin/sales/SaleList.aspx", null));
+        }
+
+        [Fact]
+        public void ProductSaleStatisticsListTheDemoProducts()
+        {
+            Assert.Contains("<td>演示手机 A</td>", this.shop.Send(this.cookies, "admin/sales/ProductSaleStatistics.aspx", null));
+            Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/ProductSaleRanking.aspx", null));
+        }
+
+        [Fact]
+        public void UserStatisticsCountTheShopsUsers()
+        {
+            this.NewMember("us1");
+            string html = this.shop.Send(this.cookies, "admin/sales/UserStatistics.aspx", null);
+
+            Assert.Contains("<td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0", null) + "</td>", html);
+            Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/MemberRanking.aspx", null));
+        }
+
+        [Fact]
+        public void OnlineServiceAddsAContact()
+        {
+            string html = this.Submit("admin/store/OnlineService.aspx", "txtServiceName", "小王", "dropShopType", "1", "txtServiceAccount", "12345678",
+                "txtaddDisplaySequence", "1", "radioShowLinks", "True", "btnSubmit", "添加");
+
+            Assert.Contains("<td>小王</td><td>12345678</td>", html);
+        }
+
+        [Fact]
+        public void SendMessageReachesTheChosenMember()
+        {
+            int userId = this.NewMember("ms1");
+            string html = this.Submit("admin/comment/SendMessage.aspx", "txtTitle", "新品通知", "txtContent", "本周上新", "btnRefer", "下一步");
+
+            // The next step finds the member; the message goes to the one ticked.
+            string path = "admin/comment/" + HttpUtility.HtmlDecode(Regex.Match(html, "action=\"(SendMessageSelectUser.aspx[^\"]*)\"").Groups[1].Value);
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtSearchUserName"), "ms1", AdminTests.Field(html, "btnSearchButton"), "查询");
+            string box = Regex.Match(html, "name=\"([^\"]*checkboxCol)\" /></td><td>ms1</td>").Groups[1].Value;
+            html = this.shop.Send(this.cookies, path, html, box, "on", AdminTests.Field(html, "btnSendSelect"), "发送给选中会员");
+
+            Assert.Contains("class=\"success\"", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_ReceivedMessages WHERE Title = '新品通知' AND AddresseeId = @p", userId));
+        }
+
+        [Fact]
+        public void EmailTempletIsEditedAndListed()
+        {
+            string html = this.Submit("admin/tools/EditEmailTemplet.aspx?emailType=OrderPay", "txtEmailSubject", "订单已付款通知",
+                "fcContent", "<p>已付款</p>", "priority", "Normal", "btnSaveEmailTemplet", "保存");
+            Assert.Contains("保存邮件模板成功", html);
+
+            Assert.Contains("<td>OrderPay</td><td>订单已付款通知</td>", this.shop.Send(this.cookies, "admin/tools/EmailTemplets.aspx", null));
+        }
+
+        [Fact]
+        public void EtaoFeedSavesTheSellerId()
+        {
+            string html = this.shop.Send(this.cookies, "admin/tools/EtaoFeedIndex.aspx", null);
+            html = this.SendMultipart("admin/tools/EtaoFeedIndex.aspx", html, AdminTests.Field(html, "fudVerifyFile"), null,
+                AdminTests.Field(html, "txtSellerId"), "seller123", AdminTests.Field(html, "rdobltIsCreateFeed"), "False", AdminTests.Field(html, "btnSave"), "保存");
+
+            Assert.Contains("保存成功。", html);
+            Assert.Contains("value=\"seller123\"", this.shop.Send(this.cookies, "admin/tools/EtaoFeedIndex.aspx", null));
+        }
+
+        [Fact]
+        public void CnzzStatisticsWithoutAnAccountGoesToItsSetUpPage()
+        {
+            WebException e = Assert.Throws<WebException>(() => this.shop.Send(this.cookies, "admin/tools/FindCnzzStatistics.aspx", null));
+            Assert.EndsWith("/admin/tools/CnzzStatistics.aspx", e.Response.ResponseUri.AbsolutePath);
+        }
+
+        [Fact]
+        public void OpenIdServicesOfferTheQQPlugin()
+        {
+            Assert.Contains("<td>QQOpenNotify</td>", this.shop.Send(this.cookies, "admin/tools/OpenIdServices.aspx", null));
+        }
+
+        [Fact]
+        public void ForumIntegrationSettingsAreSaved()
+        {
+            string html = this.shop.Send(this.cookies, "admin/tools/IntegrationForum.aspx", null);
+            Assert.Contains("<td>DISCUZ!NT</td>", html);
+
+            int forumId = this.Scalar("SELECT MIN(IntegrationForumId) FROM Lanvoza_IntegrationForum", null);
+            html = this.Submit("admin/tools/IntegrationDZSetting.aspx?IntegrationForumId=" + forumId, "txtForumName", "本店论坛", "rblIsOff", "0",
+                "btnIntegrationDZSetting", "保存");
+            Assert.Contains("成功设置DISCUZ!NT论坛整合信息", html);
+        }
+
+        [Fact]
+        public void KeyBackupNeedsTheKeyFileAndCertificatePageSaysThereIsNone()
+        {
+            // The site holds no lanvoza.key and no certificate: the backup says so, the certificate page offers no backup.
+            Assert.Contains("备份文件已存在", this.Submit("admin/store/BackUpKey.aspx", "txtBackupPassWord", "keypass", "btnBackupOK", "备份"));
+            Assert.Contains("当前网店还没有证书", this.shop.Send(this.cookies, "admin/store/Certificate.aspx", null));
+        }
+
+        [Fact]
+        public void AdPositionAndAnAdInItAreAdded()
+        {
+            string html = this.Submit("admin/store/AddAdvPositions.aspx", "txtUpdateAdvPositionName", "首页横幅", "dropShopType", "5",
+                "fcContent", "<p>广告</p>", "btnAddAdvPosition", "添加");
+            Assert.Contains("成功的添加了广告位", html);
+            Assert.Contains("<td>首页横幅 </td>", this.shop.Send(this.cookies, "admin/store/AdvPositions.aspx", null));
+
+            // A one-pixel PNG as the ad's picture.
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+            string path = "admin/store/Advertisements.aspx?advPositionId=" + this.Scalar("SELECT MAX(AdvPositionId) FROM Lanvoza_AdvPositions WHERE AdvPositionName = @p", "首页横幅");
+            html = this.shop.Send(this.cookies, path, null);
+            html = this.SendMultipart(path, html, AdminTests.Field(html, "uploadedImageUrl"), png, AdminTests.Field(html, "txtAddAdvertisementName"), "夏季促销",
+                AdminTests.Field(html, "txtNavigateUrl"), "http://example.com", AdminTests.Field(html, "btnAddAdvertisement"), "添加");
+            Assert.Contains("添加广告成功", html);
+            Assert.Contains("<td>夏季促销</td>", html);
+        }
+
+        // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
+        private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
+        {
+            string boundary = "----lanvoza" + DateTime.Now.Ticks;
+            StringBuilder body = new StringBuilder();
+            List<string> all = new List<string>();
+            foreach (Match hidden in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                all.Add(hidden.Groups[1].Value);
+                all.Add(HttpUtility.HtmlDecode(hidden.Groups[2].Value));
+            }
+            all.AddRange(fields);
+            for (int i = 0; i < all.Count; i += 2)
+            {
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + all[i] + "\"\r\n\r\n" + all[i + 1] + "\r\n");
+            }
+            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + (file == null ? "" : "ad.png")
+                + "\"\r\nContent-Type: " + (file == null ? "application/octet-stream" : "image/png") + "\r\n\r\n");
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=" + boundary;
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            byte[] end = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+                stream.Write(file ?? new byte[0], 0, file == null ? 0 : file.Length);
+                stream.Write(end, 0, end.Length);
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        // Adds a member on the admin's AddMember page; gives its user id.
+        private int NewMember(string name)
+        {
+            this.Submit("admin/member/AddMember.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", name + "@example.com", "dropMember", "1", "btnCreate", "添加");
+            return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
+        }
+
+        // Opens the page, then posts it back with the named fields (ids as the skin names them) set.
+        private string Submit(string path, params string[] idsAndValues)
+        {
+            string html = this.shop.Send(this.cookies, path, null);
+            string[] fields = (string[])idsAndValues.Clone();
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                fields[i] = AdminTests.Field(html, fields[i]);
+            }
+            return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        private int Scalar(string sql, object value)
+        {
+            return Convert.ToInt32(this.Query(sql, value));
+        }
+
+        private string Text(string sql, object value)
+        {
+            return Convert.ToString(this.Query(sql, value));
+        }
+
+        private object Query(string sql, object value)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@p", value ?? DBNull.Value);
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
