@@ -77,8 +77,6 @@ namespace Lanvoza.SystemServices
         private bool _enableLeaveComment = true;
         private bool _enableHtmRewrite = false;
         private bool _isFeedOpen = false;
-        private bool _emailEnabled = false;
-        private bool _enableEmail = false;
         private int _emailThrottle = 10;
         private string _smtpServer;
         private int _smtpPortNumber = 25;
@@ -495,16 +493,17 @@ namespace Lanvoza.SystemServices
             set { this._isFeedOpen = value; }
         }
 
+        /// <summary>
+        /// The site sends e-mail once its SMTP server and administrator address are set (EmailSettings).
+        /// </summary>
         public bool EmailEnabled
         {
-            get { return this._emailEnabled; }
-            set { this._emailEnabled = value; }
+            get { return !string.IsNullOrEmpty(this._smtpServer) && !string.IsNullOrEmpty(this.AdminEmailAddress); }
         }
 
         public bool EnableEmail
         {
-            get { return this._enableEmail; }
-            set { this._enableEmail = value; }
+            get { return this.EmailEnabled; }
         }
 
         public int EmailThrottle
