@@ -313,12 +313,6 @@ namespace Lanvoza.Commodities.Components
 			notify.ProductId = (int)reader["ProductId"];
 			if (reader["Email"] != DBNull.Value)
 				notify.Email = (string)reader["Email"];
-			if (reader["CellPhone"] != DBNull.Value)
-				notify.CellPhone = (string)reader["CellPhone"];
-			if (reader["UserId"] != DBNull.Value)
-				notify.UserId = (int)reader["UserId"];
-			if (reader["SiteUrl"] != DBNull.Value)
-				notify.SiteUrl = (string)reader["SiteUrl"];
 			return notify;
 		}
 	}

@@ -226,7 +226,14 @@ namespace Lanvoza.Web.Controls
             {
                 return false;
             }
-            Control control = this.Page.ParseControl(source);
+            // Mono's Page.ParseControl can't compile a control (CS1576), so the prepared source is kept beside the
+            // skin as an .ascx and loaded from there.
+            string ascx = file + ".ascx";
+            if (!File.Exists(ascx) || File.ReadAllText(ascx, Encoding.UTF8) != source)
+            {
+                File.WriteAllText(ascx, source, Encoding.UTF8);
+            }
+            Control control = this.Page.LoadControl(path + ".ascx");
             control.ID = "_";
             this.Controls.Add(control);
             return true;

@@ -322,6 +322,8 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                 // SUM / arithmetic over int columns: SQL Server answers int (bigint for bigint columns)
                 if (computed && scale == 0 && precision == 32) return TdsType.ForInt(4);
                 if (computed && scale == 0 && precision == 41) return TdsType.ForInt(8);
+                // AVG of an int column, int / int: SQL Server answers int (MariaDB DECIMAL(14,4))
+                if (computed && scale == 4 && precision == 14) return TdsType.ForInt(4);
                 return new TdsType { Type = TdsType.DecimalN, Precision = 38, Scale = (byte)Math.Min(38, Math.Max(0, scale)) };
             }
             if (t == typeof(double)) return new TdsType { Type = TdsType.FltN, MaxLength = 8 };

@@ -216,7 +216,7 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                 case IntN:
                     if (isNull) { w.Byte(0); return; }
                     w.Byte((byte)this.MaxLength);
-                    long l = value is bool b0 ? (b0 ? 1 : 0) : Convert.ToInt64(value is ulong u ? (long)u : value, System.Globalization.CultureInfo.InvariantCulture);
+                    long l = value is bool b0 ? (b0 ? 1 : 0) : value is decimal m ? (long)m : Convert.ToInt64(value is ulong u ? (long)u : value, System.Globalization.CultureInfo.InvariantCulture);
                     if (this.MaxLength == 1) w.Byte((byte)l);
                     else if (this.MaxLength == 2) w.UShort((ushort)(short)l);
                     else if (this.MaxLength == 4) w.Int(unchecked((int)l));

@@ -187,7 +187,8 @@ namespace Lanvoza.Tests
         public void AdministratorChangesTheProductAndUploadSettings()
         {
             this.Post("admin/product/ProductSettings.aspx", "txtSearchKeywordLength", "24", "btnChangeProductSettings", "保存");
-            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "btnChangeSiteSet", "保存");
+            // Saved as database storage, the kind whose save leaves the image folder (ImageUrlPrefix) as it is.
+            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "dropUploadSaveType", "1", "btnChangeSiteSet", "保存");
             string settings = (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza");
             Assert.Contains("<SearchKeywordLength>24<", settings);
             Assert.Contains("<MaxUploadSize>2097152<", settings);

@@ -112,6 +112,23 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VisitorAsksToBeToldWhenAProductIsBackInStock()
+        {
+            int product = this.Product(0, "缺货" + this.mark, 10m);
+            using (SqlConnection connection = this.Open())
+            {
+                this.Scalar(connection, "UPDATE Lanvoza_Products SET Stock = 0 WHERE ProductId = @P0", product);
+            }
+            string html = this.shop.Send(this.cookies, "ProductNotify.aspx?ProductId=" + product, null);
+            this.shop.Send(this.cookies, "ProductNotify.aspx?ProductId=" + product, html, Name(html, "txt_Common_ProductNotify_Email"), "n" + this.mark + "@example.com",
+                Name(html, "btn_Common_ProductConsultation_OKButton"), "确定");
+            using (SqlConnection connection = this.Open())
+            {
+                Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_ProductNotify WHERE ProductId = @P0 AND Email = @P1", product, "n" + this.mark + "@example.com")));
+            }
+        }
+
+        [Fact]
         public void VisitorAsksForANewPassword()
         {
             // The shop mails new passwords (PasswordRecovery EmailUID) from the admin's e-mail address, which a fresh shop

@@ -1223,10 +1223,7 @@ CREATE TABLE [Lanvoza_ProductMemberPrices] (
 GO
 CREATE TABLE [Lanvoza_ProductNotify] (
     [Email] NVARCHAR(255),
-    [ProductId] INT,
-    [CellPhone] NVARCHAR(255),
-    [UserId] INT,
-    [SiteUrl] NVARCHAR(255)
+    [ProductId] INT
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 CREATE TABLE [Lanvoza_ProductOptions] (
