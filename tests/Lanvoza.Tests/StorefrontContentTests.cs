@@ -7,9 +7,9 @@ using Xunit;
 
 namespace Lanvoza.Tests
 {
-    // A visitor reads what the shop publishes (articles, notices, help) and uses the product pages around the
-    // demo products of the installer fixture. What the admin would have added is added through the admin's own
-    // stored procedures (spb_*_CreateUpdateDelete, action 0 = create).
+    // A visitor reads what the shop publishes (articles, notices, help, polls) and uses the pages around the demo
+    // products of the installer fixture (brand, images, reviews, questions, group, panic and package sales, sharing).
+    // What the admin or a member would have added is added through the program's own procedures and SQL.
     [Collection("Installed shop")]
     public class StorefrontContentTests
     {
