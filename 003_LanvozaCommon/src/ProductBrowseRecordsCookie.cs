@@ -107,7 +107,7 @@ namespace Lanvoza.Common
             }
 
             Cookie.Expires = System.DateTime.Now.AddDays(60);
-            Cookie.Value = Serializer.ConvertToString(productIdList);
+            Cookie.Value = HiContext.Current.Context.Server.UrlEncode(Serializer.ConvertToString(productIdList));
             System.Web.HttpContext.Current.Response.Cookies.Add(Cookie);
         }
     }

@@ -40,7 +40,7 @@ namespace Lanvoza.Business.Controls
 			// Defaults of 3 and 6. RepeatRows is handed to the repeater as its column count.
 			repeatRows = 3;
 			maxNum = 6;
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		private RepeatDirection repeatDirection;

@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
+using System.Net;
 using System.Net.Mail;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -24,9 +25,11 @@ namespace Lanvoza.Tests
     public class BackgroundJobTests
     {
         private readonly string connectionString;
+        private readonly InstalledShop shop;
 
         public BackgroundJobTests(InstalledShop shop)
         {
+            this.shop = shop;
             ConnectionStringSettingsCollection strings = HttpRuntime.Cache != null ? ConfigurationManager.ConnectionStrings : null;
             if (strings["LanvozaSqlServer"] == null)
             {
@@ -146,6 +149,37 @@ namespace Lanvoza.Tests
             Assert.Equal(2, Convert.ToInt32(this.Sql("SELECT ActivityStatus FROM Lanvoza_Orders WHERE OrderId = @P0", old)));
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_OrderActionHistorys WHERE OrderId = @P0 AND ActionCode = 'SELLER_FINISH_TRADE'", old)));
             Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT ActivityStatus FROM Lanvoza_Orders WHERE OrderId = @P0", recent)));
+        }
+
+        [Fact]
+        public void FinishedCardOrderTakesOneCardForEachShippedUnit()
+        {
+            int product = this.NewProduct(DateTime.UtcNow.AddDays(1));
+            string order = "C" + DateTime.Now.Ticks;
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, UserId, Username, OrderDate, OrderType, ShippingStatus, PaymentStatus, ActivityStatus, RefundStatus) VALUES (@P0, @P1, 'buyer', @P2, 5, 1, 1, 2, 0)",
+                order, this.Sql("SELECT MIN(UserId) FROM Lanvoza_UserProfile"), DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, SKU, AuctionType, Quantity, ShipmentQuantity, CostPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription) VALUES (@P0, @P1, 'CARD', 0, 2, 2, 0, 10, 10, '充值卡')", order, product);
+            this.Sql("INSERT INTO Lanvoza_RechargeableCards (ProductId, Numero, Password, DueTime, WarehousingTime) VALUES (@P0, 'N1', 'P1', @P1, @P2), (@P0, 'N2', 'P2', @P1, @P2), (@P0, 'N3', 'P3', @P1, @P2)", product, DateTime.Now.AddYears(1), DateTime.Now);
+            HiContext.Create();
+            HiEvents.OrderFinished(order, Lanvoza.Common.Order.GetOrderInfo(order));
+            Assert.Equal(2, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_TakeCardRecords r INNER JOIN Lanvoza_OrderItems i ON i.ItemId = r.ItemId WHERE i.OrderId = @P0", order)));
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_RechargeableCards WHERE ProductId = @P0", product)));
+        }
+
+        [Fact]
+        public void ViewingAProductCountsTheViewAndListsItAmongTheBrowsedProducts()
+        {
+            string count = "SELECT VistiCounts FROM Lanvoza_Products WHERE ProductId = 2";
+            int before;
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                before = Convert.ToInt32(new SqlCommand(count, connection).ExecuteScalar());
+                CookieContainer cookies = new CookieContainer();
+                this.shop.Send(cookies, "ProductDetails.aspx?productId=2", null);
+                Assert.Contains("href=\"/ProductDetails.aspx?productId=2\"", this.shop.Send(cookies, "ProductDetails.aspx?productId=1", null));
+                Assert.Equal(before + 1, Convert.ToInt32(new SqlCommand(count, connection).ExecuteScalar()));
+            }
         }
 
         // A group-purchase product on sale until the given (UTC) closing time, as the group-purchase editor stores it.

@@ -1325,7 +1325,7 @@ CREATE TABLE [Lanvoza_Products] (
     [TypeId] INT,
     [Unit] NVARCHAR(255),
     [UpSelling] TINYINT(1) DEFAULT 0,
-    [VistiCounts] INT,
+    [VistiCounts] INT DEFAULT 0,
     [Weight] INT,
     [xml] NVARCHAR(255),
     [Points] INT,

@@ -6,4 +6,14 @@
   <p>价格：<Lanvoza:Common_ViewProduct_Price ID="lit_Common_ViewProduct_Price" runat="server" /></p>
   <Hi:ProductOptionSelector ID="optionSelector" runat="server" />
   <p><Hi:ImageLinkButton ID="btnAddShoppingCart" runat="server" Text="加入购物车" /></p>
+  <Lanvoza:Common_GoodsList_Browsed runat="server">
+    <SkinTemplate>
+      <Hi:CustomRepeater ID="rptListItems" runat="server">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("productDetails", Eval("ProductId")) %>"><%# Eval("ProductName") %></a>
+        </ItemTemplate>
+      </Hi:CustomRepeater>
+      <table><tr id="tblrbtn" runat="server"><td><Hi:ImageLinkButton ID="btnDeleteListItems" runat="server" Text="清除浏览记录" /></td></tr></table>
+    </SkinTemplate>
+  </Lanvoza:Common_GoodsList_Browsed>
 </div>
