@@ -124,10 +124,12 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorAddsAGift()
+        public void AdministratorAddsAndRenamesAGift()
         {
             this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "小礼品", "txtSKU", "GIFT-1", "txtExchangePoints", "10", "txtStock", "5", "btnCreate", "添加");
             Assert.Contains("<td>小礼品</td><td>GIFT-1</td><td>10</td>", this.shop.Send(this.cookies, "admin/promotion/Gifts.aspx", null));
+            this.Post("admin/promotion/EditGift.aspx?giftId=" + this.Scalar("SELECT GiftId FROM Lanvoza_Gifts WHERE SKU = @P", "GIFT-1"), "txtGiftName", "大礼品", "btnUpdate", "保存");
+            Assert.Equal("大礼品", this.Scalar("SELECT Name FROM Lanvoza_Gifts WHERE SKU = @P", "GIFT-1"));
         }
 
         [Fact]
@@ -194,13 +196,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorRenamesAProductList()
+        public void AdministratorRenamesAProductListAndFillsIt()
         {
             this.Scalar("INSERT INTO Lanvoza_ProductLists (CategoryId, ListName) VALUES (2, @P)", "热卖推荐");
             string html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", null);
             html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnEdit"));
             this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnUpdate"), AdminTests.Field(html, "txtListName"), "本周热卖");
-            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖")));
+            object list = this.Scalar("SELECT ProductListId FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖");
+
+            this.Post("admin/product/ProductListItems.aspx?pListId=" + list, "checkboxCol", "on", "btnAddProduct", "加入列表");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductListItems WHERE ProductListId = @P", list)));
         }
 
         [Fact]
@@ -222,10 +227,14 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorAddsACardNumberGift()
+        public void AdministratorAddsACardNumberGiftWithItsCards()
         {
             this.Post("admin/promotion/AddDigitGift.aspx", "txtGiftName", "充值卡", "txtSKU", "CARD-1", "txtFaceValue", "50", "txtExchangePoints", "100", "chkEnabled", "on", "btnCreate", "添加");
-            Assert.Equal(5, this.Scalar("SELECT GiftType FROM Lanvoza_Gifts WHERE SKU = @P", "CARD-1"));
+            object gift = this.Scalar("SELECT GiftId FROM Lanvoza_Gifts WHERE SKU = @P AND GiftType = 5", "CARD-1");
+
+            // Two cards, one a line as number and password, go into the gift's card stock.
+            this.Post("admin/promotion/AddGiftRechargeableCard.aspx?giftId=" + gift, "dropRowContent", "3", "txtcontents", "10001 pw001\r\n10002 pw002", "btnLoad", "添加");
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Gifts_RechargeableCard WHERE GiftId = @P", gift)));
         }
 
         [Fact]
