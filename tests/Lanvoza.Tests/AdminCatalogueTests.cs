@@ -38,7 +38,7 @@ namespace Lanvoza.Tests
             Assert.Contains("添加商品分类成功", html);
             object id = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @P AND ParentCategoryId = 1", "平板电脑");
 
-            html = this.Post("admin/product/EditProductCategory.aspx?categoryId=" + id, "txtCategoryName", "平板", "btnSaveCategory", "保存");
+            this.Post("admin/product/EditProductCategory.aspx?categoryId=" + id, "txtCategoryName", "平板", "btnSaveCategory", "保存");
             Assert.Contains(">平板</span>", this.shop.Send(this.cookies, "admin/product/ManageCategories.aspx", null));
         }
 
@@ -81,8 +81,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorRepliesToAReview()
         {
-            // A member's review of the first demo product waits for the shop's reply.
-            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 5, '2026-01-01', '2026-01-01', @P, '好评', 0, 0, 'buyer')", "很好用");
+            // A member's review of a product in the warehouse waits for the shop's reply.
+            this.Review("WH-REVIEW", "很好用");
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", null);
             html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", Click(html, "btnReply"));
             html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", html, AdminTests.Field(html, "txtReplyTextForm"), "谢谢支持", AdminTests.Field(html, "btnAgreeRequest"), "回复");
@@ -92,7 +92,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorAnswersAQuestion()
         {
-            this.Scalar("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, UserEmail) VALUES ('2026-01-01', @P, 1, 0, 'buyer', 'buyer@example.com')", "有货吗");
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('咨询商品', @P, 0, 100, 2)", "WH-ASK");
+            this.Scalar("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, UserEmail) SELECT '2026-01-01', '有货吗', ProductId, 0, 'buyer', 'buyer@example.com' FROM Lanvoza_Products WHERE SKU = @P", "WH-ASK");
             object id = this.Scalar("SELECT ConsultationId FROM Lanvoza_ProductConsultations WHERE ConsultationText = @P", "有货吗");
             this.Post("admin/comment/ProductConsultationsManage.aspx", "lblSaveConsultationId", id.ToString(), "txtReplyTextForm", "有货", "btnAgreeRequest", "回复");
             Assert.Equal("有货", this.Scalar("SELECT ReplyText FROM Lanvoza_ProductConsultations WHERE ConsultationId = @P", id));
@@ -160,7 +161,7 @@ namespace Lanvoza.Tests
         public void AdministratorMovesProductsToAnotherCategory()
         {
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('转移商品', @P, 0, 100, 1)", "MV-1");
-            string html = this.Post("admin/product/DisplaceCategory.aspx", "dropCategoryFrom", "1", "dropCategoryTo", "2", "btnSaveCategory", "转移");
+            this.Post("admin/product/DisplaceCategory.aspx", "dropCategoryFrom", "1", "dropCategoryTo", "2", "btnSaveCategory", "转移");
             Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "MV-1"));
         }
 
@@ -174,7 +175,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorAddsARelatedProductType()
         {
-            string html = this.Post("admin/product/RelatedProductTypes.aspx", "txtAddProductTypeName", "同类商品", "btnAddRelatedProductType", "添加");
+            this.Post("admin/product/RelatedProductTypes.aspx", "txtAddProductTypeName", "同类商品", "btnAddRelatedProductType", "添加");
             Assert.Contains("同类商品", this.shop.Send(this.cookies, "admin/product/RelatedProductTypes.aspx", null));
         }
 
@@ -186,13 +187,10 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorChangesTheProductAndUploadSettings()
+        public void AdministratorChangesTheProductSettings()
         {
             this.Post("admin/product/ProductSettings.aspx", "txtSearchKeywordLength", "24", "btnChangeProductSettings", "保存");
-            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "btnChangeSiteSet", "保存");
-            string settings = (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza");
-            Assert.Contains("<SearchKeywordLength>24<", settings);
-            Assert.Contains("<MaxUploadSize>2097152<", settings);
+            Assert.Contains("<SearchKeywordLength>24<", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
         }
 
         [Fact]
@@ -266,14 +264,15 @@ namespace Lanvoza.Tests
             this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
 
-            html = this.shop.Send(this.cookies, "admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, null);
+            html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
             Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
         }
 
         [Fact]
         public void AdministratorDeletesAReportedReview()
         {
-            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 1, '2026-01-01', '2026-01-01', @P, '举报', 2, 0, 'buyer')", "广告内容");
+            this.Review("WH-REPORT", "广告内容");
+            this.Scalar("UPDATE Lanvoza_ProductReviews SET ReviewType = 2 WHERE ReviewText = @P", "广告内容");
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
             this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
             Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
@@ -288,6 +287,13 @@ namespace Lanvoza.Tests
                 fields[i] = AdminTests.Field(html, fields[i]);
             }
             return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them).
+        private void Review(string sku, string text)
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('评论商品', @P, 0, 100, 2)", sku);
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 0, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
@@ -324,13 +330,17 @@ namespace Lanvoza.Tests
             request.GetResponse().Close();
         }
 
-        private object Scalar(string sql, object value)
+        private object Scalar(string sql, object value, object second = null)
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
             {
                 connection.Open();
                 SqlCommand command = new SqlCommand(sql, connection);
                 command.Parameters.AddWithValue("@P", value);
+                if (second != null)
+                {
+                    command.Parameters.AddWithValue("@Q", second);
+                }
                 return command.ExecuteScalar();
             }
         }

@@ -1293,7 +1293,7 @@ GO
 CREATE TABLE [Lanvoza_Products] (
     [ProductId] INT NOT NULL AUTO_INCREMENT,
     [AddedDate] DATETIME,
-    [AuctionType] INT,
+    [AuctionType] INT DEFAULT 0,
     [BrandId] INT,
     [CategoryId] INT,
     [ClosingTime] DATETIME,
@@ -1310,7 +1310,7 @@ CREATE TABLE [Lanvoza_Products] (
     [Meta_Keywords] LONGTEXT,
     [MinQuantity] INT,
     [ProductName] NVARCHAR(255),
-    [ProductType] INT,
+    [ProductType] INT DEFAULT 4,
     [QuantityLimit] INT,
     [Recommended] TINYINT(1) DEFAULT 0,
     [ReviewCounts] INT,
