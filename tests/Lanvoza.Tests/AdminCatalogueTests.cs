@@ -38,7 +38,7 @@ namespace Lanvoza.Tests
             Assert.Contains("添加商品分类成功", html);
             object id = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @P AND ParentCategoryId = 1", "平板电脑");
 
-            html = this.Post("admin/product/EditProductCategory.aspx?categoryId=" + id, "txtCategoryName", "平板", "btnSaveCategory", "保存");
+            this.Post("admin/product/EditProductCategory.aspx?categoryId=" + id, "txtCategoryName", "平板", "btnSaveCategory", "保存");
             Assert.Contains(">平板</span>", this.shop.Send(this.cookies, "admin/product/ManageCategories.aspx", null));
         }
 
@@ -81,8 +81,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorRepliesToAReview()
         {
-            // A member's review of the first demo product waits for the shop's reply.
-            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 5, '2026-01-01', '2026-01-01', @P, '好评', 0, 0, 'buyer')", "很好用");
+            // A member's review of a product in the warehouse waits for the shop's reply.
+            this.Review("WH-REVIEW", "很好用");
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", null);
             html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", Click(html, "btnReply"));
             html = this.shop.Send(this.cookies, "admin/comment/ProductReviewsManage.aspx", html, AdminTests.Field(html, "txtReplyTextForm"), "谢谢支持", AdminTests.Field(html, "btnAgreeRequest"), "回复");
@@ -92,7 +92,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorAnswersAQuestion()
         {
-            this.Scalar("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, UserEmail) VALUES ('2026-01-01', @P, 1, 0, 'buyer', 'buyer@example.com')", "有货吗");
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('咨询商品', @P, 0, 100, 2)", "WH-ASK");
+            this.Scalar("INSERT INTO Lanvoza_ProductConsultations (ConsultationDate, ConsultationText, ProductId, UserId, UserName, UserEmail) SELECT '2026-01-01', '有货吗', ProductId, 0, 'buyer', 'buyer@example.com' FROM Lanvoza_Products WHERE SKU = @P", "WH-ASK");
             object id = this.Scalar("SELECT ConsultationId FROM Lanvoza_ProductConsultations WHERE ConsultationText = @P", "有货吗");
             this.Post("admin/comment/ProductConsultationsManage.aspx", "lblSaveConsultationId", id.ToString(), "txtReplyTextForm", "有货", "btnAgreeRequest", "回复");
             Assert.Equal("有货", this.Scalar("SELECT ReplyText FROM Lanvoza_ProductConsultations WHERE ConsultationId = @P", id));
@@ -124,10 +125,12 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorAddsAGift()
+        public void AdministratorAddsAndRenamesAGift()
         {
             this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "小礼品", "txtSKU", "GIFT-1", "txtExchangePoints", "10", "txtStock", "5", "btnCreate", "添加");
             Assert.Contains("<td>小礼品</td><td>GIFT-1</td><td>10</td>", this.shop.Send(this.cookies, "admin/promotion/Gifts.aspx", null));
+            this.Post("admin/promotion/EditGift.aspx?giftId=" + this.Scalar("SELECT GiftId FROM Lanvoza_Gifts WHERE SKU = @P", "GIFT-1"), "txtGiftName", "大礼品", "btnUpdate", "保存");
+            Assert.Equal("大礼品", this.Scalar("SELECT Name FROM Lanvoza_Gifts WHERE SKU = @P", "GIFT-1"));
         }
 
         [Fact]
@@ -158,7 +161,7 @@ namespace Lanvoza.Tests
         public void AdministratorMovesProductsToAnotherCategory()
         {
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('转移商品', @P, 0, 100, 1)", "MV-1");
-            string html = this.Post("admin/product/DisplaceCategory.aspx", "dropCategoryFrom", "1", "dropCategoryTo", "2", "btnSaveCategory", "转移");
+            this.Post("admin/product/DisplaceCategory.aspx", "dropCategoryFrom", "1", "dropCategoryTo", "2", "btnSaveCategory", "转移");
             Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE SKU = @P", "MV-1"));
         }
 
@@ -172,7 +175,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorAddsARelatedProductType()
         {
-            string html = this.Post("admin/product/RelatedProductTypes.aspx", "txtAddProductTypeName", "同类商品", "btnAddRelatedProductType", "添加");
+            this.Post("admin/product/RelatedProductTypes.aspx", "txtAddProductTypeName", "同类商品", "btnAddRelatedProductType", "添加");
             Assert.Contains("同类商品", this.shop.Send(this.cookies, "admin/product/RelatedProductTypes.aspx", null));
         }
 
@@ -195,13 +198,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorRenamesAProductList()
+        public void AdministratorRenamesAProductListAndFillsIt()
         {
             this.Scalar("INSERT INTO Lanvoza_ProductLists (CategoryId, ListName) VALUES (2, @P)", "热卖推荐");
             string html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", null);
             html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnEdit"));
             this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnUpdate"), AdminTests.Field(html, "txtListName"), "本周热卖");
-            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖")));
+            object list = this.Scalar("SELECT ProductListId FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖");
+
+            this.Post("admin/product/ProductListItems.aspx?pListId=" + list, "checkboxCol", "on", "btnAddProduct", "加入列表");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductListItems WHERE ProductListId = @P", list)));
         }
 
         [Fact]
@@ -223,10 +229,14 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorAddsACardNumberGift()
+        public void AdministratorAddsACardNumberGiftWithItsCards()
         {
             this.Post("admin/promotion/AddDigitGift.aspx", "txtGiftName", "充值卡", "txtSKU", "CARD-1", "txtFaceValue", "50", "txtExchangePoints", "100", "chkEnabled", "on", "btnCreate", "添加");
-            Assert.Equal(5, this.Scalar("SELECT GiftType FROM Lanvoza_Gifts WHERE SKU = @P", "CARD-1"));
+            object gift = this.Scalar("SELECT GiftId FROM Lanvoza_Gifts WHERE SKU = @P AND GiftType = 5", "CARD-1");
+
+            // Two cards, one a line as number and password, go into the gift's card stock.
+            this.Post("admin/promotion/AddGiftRechargeableCard.aspx?giftId=" + gift, "dropRowContent", "3", "txtcontents", "10001 pw001\r\n10002 pw002", "btnLoad", "添加");
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Gifts_RechargeableCard WHERE GiftId = @P", gift)));
         }
 
         [Fact]
@@ -258,14 +268,15 @@ namespace Lanvoza.Tests
             this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
 
-            html = this.shop.Send(this.cookies, "admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, null);
+            html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
             Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
         }
 
         [Fact]
         public void AdministratorDeletesAReportedReview()
         {
-            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) VALUES (1, 1, '2026-01-01', '2026-01-01', @P, '举报', 2, 0, 'buyer')", "广告内容");
+            this.Review("WH-REPORT", "广告内容");
+            this.Scalar("UPDATE Lanvoza_ProductReviews SET ReviewType = 2 WHERE ReviewText = @P", "广告内容");
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
             this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
             Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
@@ -280,6 +291,13 @@ namespace Lanvoza.Tests
                 fields[i] = AdminTests.Field(html, fields[i]);
             }
             return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them).
+        private void Review(string sku, string text)
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('评论商品', @P, 0, 100, 2)", sku);
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 0, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
@@ -316,13 +334,17 @@ namespace Lanvoza.Tests
             request.GetResponse().Close();
         }
 
-        private object Scalar(string sql, object value)
+        private object Scalar(string sql, object value, object second = null)
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
             {
                 connection.Open();
                 SqlCommand command = new SqlCommand(sql, connection);
                 command.Parameters.AddWithValue("@P", value);
+                if (second != null)
+                {
+                    command.Parameters.AddWithValue("@Q", second);
+                }
                 return command.ExecuteScalar();
             }
         }
