@@ -119,6 +119,12 @@ namespace Lanvoza.Tests
 
             html = this.shop.Send(this.cookies, "admin/comment/ArticleList.aspx", null);
             Assert.Contains("<td>开业公告</td><td>新闻中心</td>", html);
+
+            int articleId = this.Scalar("SELECT MAX(ArticleId) FROM Lanvoza_Articles WHERE Title = @p", "开业公告");
+            html = this.shop.Send(this.cookies, "admin/comment/EditArticle.aspx?articleId=" + articleId, null);
+            html = this.SendMultipart("admin/comment/EditArticle.aspx?articleId=" + articleId, html, AdminTests.Field(html, "fileUpload"), null,
+                AdminTests.Field(html, "txtArticleTitle"), "开业大吉", AdminTests.Field(html, "fcContent"), "<p>开业</p>", AdminTests.Field(html, "btnAddArticle"), "保存");
+            Assert.Contains("编辑文章成功", html);
         }
 
         [Fact]
@@ -135,6 +141,11 @@ namespace Lanvoza.Tests
 
             html = this.shop.Send(this.cookies, "admin/comment/HelpList.aspx", null);
             Assert.Contains("<td>如何购物</td><td>购物指南</td>", html);
+
+            int helpId = this.Scalar("SELECT MAX(HelpId) FROM Lanvoza_Helps WHERE Title = @p", "如何购物");
+            html = this.Submit("admin/comment/EditHelp.aspx?helpId=" + helpId, "txtHelpTitle", "怎样购物", "fcContent", "<p>先注册</p>",
+                "radioShowFooter", "True", "btnEditHelp", "保存");
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_Helps WHERE Title = @p", "怎样购物"));
         }
 
         [Fact]
@@ -224,6 +235,7 @@ namespace Lanvoza.Tests
             Assert.Contains("创建成功", html);
             Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
                 + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', '客服部')", "kefu1"));
+            Assert.Contains("<td>kefu1</td>", this.shop.Send(this.cookies, "admin/store/UserInRoles.aspx?roleId=" + roleId, null));
         }
 
         [Fact]
@@ -318,9 +330,11 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void SystemLogsShowTheEventLog()
+        public void SystemLogsJobsAndExceptionsAreShown()
         {
             Assert.Contains("id=\"ctl03___grdSystemLogs\"", this.shop.Send(this.cookies, "admin/tools/SystemLogs.aspx", null));
+            Assert.Contains("id=\"ctl03___grdSharedThreadJob\"", this.shop.Send(this.cookies, "admin/tools/JobsReports.aspx", null));
+            Assert.Contains("class=\"exceptionsreports\"", this.shop.Send(this.cookies, "admin/tools/ExceptionsReports.aspx", null));
         }
 
         [Fact]
