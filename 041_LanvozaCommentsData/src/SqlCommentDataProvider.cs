@@ -368,7 +368,7 @@ namespace Lanvoza.Comments.Data
             DataTable replys = new DataTable(tableName);
             if (parents.Rows.Count > 0)
             {
-                DbCommand replyCommand = this.database.GetSqlStringCommand(string.Empty);
+                DbCommand replyCommand = this.database.GetSqlStringCommand(sql);
                 StringBuilder ids = new StringBuilder();
                 for (int i = 0; i < parents.Rows.Count; i++)
                 {

@@ -93,6 +93,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ReChargeForAgentAddsToAnAgentsBalance()
+        {
+            this.Submit("admin/member/AddAgent.aspx", "txtUserName", "agent3", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "agent3@example.com", "dropAgent", "2", "btnCreate", "添加");
+            int agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "agent3");
+
+            string html = this.Submit("admin/member/ReChargeForAgent.aspx?userId=" + agentId, "txtReCharge", "50", "txtRemark", "代理加款", "btnReChargeOK", "确定");
+            Assert.Contains("加款成功", html);
+            Assert.Contains("￥50.00", html);
+        }
+
+        [Fact]
         public void BalanceDrawRequestPaidOfflineRecordsTheExpense()
         {
             int userId = this.NewMember("dr1");
@@ -283,8 +295,12 @@ namespace Lanvoza.Tests
             int userId = this.NewMember("dd1");
             this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 5, 12.5, 'T1001', @p)", userId);
 
+            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 4, 3.5, 'T2002', @p)", userId);
+
             string html = this.shop.Send(this.cookies, "admin/member/DeductRequestDetails.aspx?userId=" + userId, null);
             Assert.Contains("<td>T1001</td><td>12.50</td>", html);
+            Assert.DoesNotContain("T2002", html);
+            Assert.Contains("<td>T2002</td><td>3.50</td>", this.shop.Send(this.cookies, "admin/member/DeductDetails.aspx?userId=" + userId, null));
         }
 
         [Fact]
@@ -362,6 +378,7 @@ namespace Lanvoza.Tests
 
             Assert.Contains("<td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0", null) + "</td>", html);
             Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/MemberRanking.aspx", null));
+            Assert.Contains("查询结果共" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "个订单", this.shop.Send(this.cookies, "admin/sales/UserOrderStatistics.aspx", null));
         }
 
         [Fact]
@@ -459,6 +476,21 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txtNavigateUrl"), "http://example.com", AdminTests.Field(html, "btnAddAdvertisement"), "添加");
             Assert.Contains("添加广告成功", html);
             Assert.Contains("<td>夏季促销</td>", html);
+        }
+
+        [Fact]
+        public void GuestbookReplyIsSavedThroughTheCallback()
+        {
+            this.Query("INSERT INTO Lanvoza_LeaveComments (UserId, UserName, Title, PublishContent, PublishDate) VALUES (0, @p, '发货时间', '什么时候发货', NOW())", "访客");
+            int leaveId = this.Scalar("SELECT MAX(LeaveId) FROM Lanvoza_LeaveComments WHERE Title = @p", "发货时间");
+            string html = this.shop.Send(this.cookies, "admin/comment/ManageLeaveComments.aspx", null);
+            Assert.Contains("<strong>发货时间</strong>", html);
+
+            // The page's reply dialog calls back the list with the leave id, the title and the content.
+            html = this.shop.Send(this.cookies, "admin/comment/ManageLeaveComments.aspx", html, "__ASPNETCALLBACKID", "ctl03$_$CB_dlstLeaveComments",
+                AdminTests.Field(html, "leave"), "radiobtnOpenLeave", "__ASPNETCALLBACKPARAM", "ReplyRefer", "__ASPNETCALLBACKPARAM", leaveId.ToString(),
+                "__ASPNETCALLBACKPARAM", "回复：发货时间", "__ASPNETCALLBACKPARAM", "今天发货");
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_LeaveCommentReplys WHERE ReplyContent = '今天发货' AND LeaveId = @p", leaveId));
         }
 
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
