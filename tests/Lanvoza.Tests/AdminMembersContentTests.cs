@@ -404,6 +404,7 @@ namespace Lanvoza.Tests
 
             Assert.Contains("class=\"success\"", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_ReceivedMessages WHERE Title = '新品通知' AND AddresseeId = @p", userId));
+            Assert.Contains("<td>新品通知</td><td>ms1</td>", this.shop.Send(this.cookies, "admin/comment/SendedMessages.aspx", null));
         }
 
         [Fact]
@@ -491,6 +492,32 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "leave"), "radiobtnOpenLeave", "__ASPNETCALLBACKPARAM", "ReplyRefer", "__ASPNETCALLBACKPARAM", leaveId.ToString(),
                 "__ASPNETCALLBACKPARAM", "回复：发货时间", "__ASPNETCALLBACKPARAM", "今天发货");
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_LeaveCommentReplys WHERE ReplyContent = '今天发货' AND LeaveId = @p", leaveId));
+        }
+
+        [Fact]
+        public void AddGlobalManagerCreatesASystemAdministrator()
+        {
+            string html = this.Submit("admin/store/AddGlobalManager.aspx", "txtUserName", "boss1", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "boss1@example.com", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
+                + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', 'SystemAdministrator')", "boss1"));
+        }
+
+        [Fact]
+        public void ReceivedMessageIsAnsweredThroughTheCallback()
+        {
+            int userId = this.NewMember("rm1");
+            this.Query("INSERT INTO Lanvoza_ReceivedMessages (AddresserId, AddresseeId, Title, PublishContent, PublishDate, IsRead) VALUES (@p, 0, '咨询', '有货吗', NOW(), 0)", userId);
+            int messageId = this.Scalar("SELECT MAX(ReceiveMessageId) FROM Lanvoza_ReceivedMessages WHERE AddresserId = @p", userId);
+            string html = this.shop.Send(this.cookies, "admin/comment/ReceivedMessages.aspx", null);
+            Assert.Contains("<td>咨询</td><td>有货吗</td>", html);
+
+            this.shop.Send(this.cookies, "admin/comment/ReceivedMessages.aspx", html, "__ASPNETCALLBACKID", "ctl03$_$GridCallBack",
+                "__ASPNETCALLBACKPARAM", "MessageRefer", "__ASPNETCALLBACKPARAM", messageId.ToString(), "__ASPNETCALLBACKPARAM", "回复：咨询",
+                "__ASPNETCALLBACKPARAM", "有货", "__ASPNETCALLBACKPARAM", userId.ToString());
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SendedMessages WHERE PublishContent = '有货' AND ReceiveMessageId = @p", messageId));
         }
 
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
