@@ -115,6 +115,7 @@ namespace Lanvoza.Tests
 
             Assert.DoesNotContain("btnReCharge", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Expenses = 30", userId));
+            Assert.Contains("<td>" + userId + "</td><td>30.00</td>", this.shop.Send(this.cookies, "admin/member/BalanceDrawRequestStatistics.aspx", null));
         }
 
         [Fact]
@@ -248,6 +249,12 @@ namespace Lanvoza.Tests
             Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
                 + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', '客服部')", "kefu1"));
             Assert.Contains("<td>kefu1</td>", this.shop.Send(this.cookies, "admin/store/UserInRoles.aspx?roleId=" + roleId, null));
+
+            string path = "admin/store/EditManager.aspx?userid=" + this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "kefu1");
+            html = this.shop.Send(this.cookies, path, null);
+            html = this.SendMultipart(path, html, AdminTests.Field(html, "uploadedAvatar"), null, AdminTests.Field(html, "txtRealName"), "客服小李",
+                AdminTests.Field(html, "txtprivateEmail"), "kefu1@example.com", AdminTests.Field(html, "gender"), "1", AdminTests.Field(html, "btnEditProfile"), "保存个人资料");
+            Assert.Contains("编辑管理员资料成功", html);
         }
 
         [Fact]
@@ -287,6 +294,7 @@ namespace Lanvoza.Tests
             string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
                 "btnQueryBalanceDetails", "查询");
             Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
+            Assert.Contains("<td>" + userId + "</td>", this.shop.Send(this.cookies, "admin/member/BalanceDetailsStatistics.aspx", null));
         }
 
         [Fact]
