@@ -39,7 +39,7 @@ namespace Lanvoza.Web.Management
                 // The user's name and rank label are filled in only when the user is an agent or a
                 // member; any other user leaves both empty. The result of GetUser is used without
                 // a null check.
-                User user = Users.GetUser(this.userId, false);
+                User user = Users.GetUser(this.userId, false) ?? Users.GetAnonymousUser();
                 if (user.IsAgent)
                 {
                     this.txtUserName.Text = user.Username;

@@ -33,7 +33,7 @@ namespace Lanvoza.Web.Management
             this.pager.IndexChanged += new System.EventHandler(this.pager_IndexChanged);
             if (!base.Page.IsPostBack)
             {
-                User user = Users.GetUser(this.userId, false);
+                User user = Users.GetUser(this.userId, false) ?? Users.GetAnonymousUser();
                 if (user.IsAgent)
                 {
                     this.txtUserName.Text = user.Username;

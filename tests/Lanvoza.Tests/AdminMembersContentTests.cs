@@ -369,6 +369,7 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>" + this.Scalar("SELECT IFNULL(SUM(VistiCounts), 0) FROM Lanvoza_Products", null) + "</td><td>"
                 + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "</td>", html);
             Assert.Contains("id=\"ctl03___grdOrderLineItem\"", this.shop.Send(this.cookies, "admin/sales/SaleList.aspx", null));
+            Assert.Matches("grdMonthSaleTotalStatistics(?s:.*)<td>12</td>", this.shop.Send(this.cookies, "admin/sales/SaleTotalStatistics.aspx", null));
         }
 
         [Fact]
