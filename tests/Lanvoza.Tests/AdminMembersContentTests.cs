@@ -93,6 +93,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ReChargeForAgentAddsToAnAgentsBalance()
+        {
+            this.Submit("admin/member/AddAgent.aspx", "txtUserName", "agent3", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "agent3@example.com", "dropAgent", "2", "btnCreate", "添加");
+            int agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "agent3");
+
+            string html = this.Submit("admin/member/ReChargeForAgent.aspx?userId=" + agentId, "txtReCharge", "50", "txtRemark", "代理加款", "btnReChargeOK", "确定");
+            Assert.Contains("加款成功", html);
+            Assert.Contains("￥50.00", html);
+        }
+
+        [Fact]
         public void BalanceDrawRequestPaidOfflineRecordsTheExpense()
         {
             int userId = this.NewMember("dr1");
@@ -103,6 +115,7 @@ namespace Lanvoza.Tests
 
             Assert.DoesNotContain("btnReCharge", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Expenses = 30", userId));
+            Assert.Contains("<td>" + userId + "</td><td>30.00</td>", this.shop.Send(this.cookies, "admin/member/BalanceDrawRequestStatistics.aspx", null));
         }
 
         [Fact]
@@ -119,6 +132,12 @@ namespace Lanvoza.Tests
 
             html = this.shop.Send(this.cookies, "admin/comment/ArticleList.aspx", null);
             Assert.Contains("<td>开业公告</td><td>新闻中心</td>", html);
+
+            int articleId = this.Scalar("SELECT MAX(ArticleId) FROM Lanvoza_Articles WHERE Title = @p", "开业公告");
+            html = this.shop.Send(this.cookies, "admin/comment/EditArticle.aspx?articleId=" + articleId, null);
+            html = this.SendMultipart("admin/comment/EditArticle.aspx?articleId=" + articleId, html, AdminTests.Field(html, "fileUpload"), null,
+                AdminTests.Field(html, "txtArticleTitle"), "开业大吉", AdminTests.Field(html, "fcContent"), "<p>开业</p>", AdminTests.Field(html, "btnAddArticle"), "保存");
+            Assert.Contains("编辑文章成功", html);
         }
 
         [Fact]
@@ -135,6 +154,11 @@ namespace Lanvoza.Tests
 
             html = this.shop.Send(this.cookies, "admin/comment/HelpList.aspx", null);
             Assert.Contains("<td>如何购物</td><td>购物指南</td>", html);
+
+            int helpId = this.Scalar("SELECT MAX(HelpId) FROM Lanvoza_Helps WHERE Title = @p", "如何购物");
+            html = this.Submit("admin/comment/EditHelp.aspx?helpId=" + helpId, "txtHelpTitle", "怎样购物", "fcContent", "<p>先注册</p>",
+                "radioShowFooter", "True", "btnEditHelp", "保存");
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_Helps WHERE Title = @p", "怎样购物"));
         }
 
         [Fact]
@@ -224,6 +248,13 @@ namespace Lanvoza.Tests
             Assert.Contains("创建成功", html);
             Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
                 + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', '客服部')", "kefu1"));
+            Assert.Contains("<td>kefu1</td>", this.shop.Send(this.cookies, "admin/store/UserInRoles.aspx?roleId=" + roleId, null));
+
+            string path = "admin/store/EditManager.aspx?userid=" + this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "kefu1");
+            html = this.shop.Send(this.cookies, path, null);
+            html = this.SendMultipart(path, html, AdminTests.Field(html, "uploadedAvatar"), null, AdminTests.Field(html, "txtRealName"), "客服小李",
+                AdminTests.Field(html, "txtprivateEmail"), "kefu1@example.com", AdminTests.Field(html, "gender"), "1", AdminTests.Field(html, "btnEditProfile"), "保存个人资料");
+            Assert.Contains("编辑管理员资料成功", html);
         }
 
         [Fact]
@@ -263,6 +294,7 @@ namespace Lanvoza.Tests
             string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
                 "btnQueryBalanceDetails", "查询");
             Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
+            Assert.Contains("<td>" + userId + "</td>", this.shop.Send(this.cookies, "admin/member/BalanceDetailsStatistics.aspx", null));
         }
 
         [Fact]
@@ -271,8 +303,12 @@ namespace Lanvoza.Tests
             int userId = this.NewMember("dd1");
             this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 5, 12.5, 'T1001', @p)", userId);
 
+            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 4, 3.5, 'T2002', @p)", userId);
+
             string html = this.shop.Send(this.cookies, "admin/member/DeductRequestDetails.aspx?userId=" + userId, null);
             Assert.Contains("<td>T1001</td><td>12.50</td>", html);
+            Assert.DoesNotContain("T2002", html);
+            Assert.Contains("<td>T2002</td><td>3.50</td>", this.shop.Send(this.cookies, "admin/member/DeductDetails.aspx?userId=" + userId, null));
         }
 
         [Fact]
@@ -318,9 +354,11 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void SystemLogsShowTheEventLog()
+        public void SystemLogsJobsAndExceptionsAreShown()
         {
             Assert.Contains("id=\"ctl03___grdSystemLogs\"", this.shop.Send(this.cookies, "admin/tools/SystemLogs.aspx", null));
+            Assert.Contains("id=\"ctl03___grdSharedThreadJob\"", this.shop.Send(this.cookies, "admin/tools/JobsReports.aspx", null));
+            Assert.Contains("class=\"exceptionsreports\"", this.shop.Send(this.cookies, "admin/tools/ExceptionsReports.aspx", null));
         }
 
         [Fact]
@@ -331,6 +369,7 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>" + this.Scalar("SELECT IFNULL(SUM(VistiCounts), 0) FROM Lanvoza_Products", null) + "</td><td>"
                 + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "</td>", html);
             Assert.Contains("id=\"ctl03___grdOrderLineItem\"", this.shop.Send(this.cookies, "admin/sales/SaleList.aspx", null));
+            Assert.Matches("grdMonthSaleTotalStatistics(?s:.*)<td>12</td>", this.shop.Send(this.cookies, "admin/sales/SaleTotalStatistics.aspx", null));
         }
 
         [Fact]
@@ -348,6 +387,7 @@ namespace Lanvoza.Tests
 
             Assert.Contains("<td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0", null) + "</td>", html);
             Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/MemberRanking.aspx", null));
+            Assert.Contains("查询结果共" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "个订单", this.shop.Send(this.cookies, "admin/sales/UserOrderStatistics.aspx", null));
         }
 
         [Fact]
@@ -373,6 +413,7 @@ namespace Lanvoza.Tests
 
             Assert.Contains("class=\"success\"", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_ReceivedMessages WHERE Title = '新品通知' AND AddresseeId = @p", userId));
+            Assert.Contains("<td>新品通知</td><td>ms1</td>", this.shop.Send(this.cookies, "admin/comment/SendedMessages.aspx", null));
         }
 
         [Fact]
@@ -445,6 +486,47 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txtNavigateUrl"), "http://example.com", AdminTests.Field(html, "btnAddAdvertisement"), "添加");
             Assert.Contains("添加广告成功", html);
             Assert.Contains("<td>夏季促销</td>", html);
+        }
+
+        [Fact]
+        public void GuestbookReplyIsSavedThroughTheCallback()
+        {
+            this.Query("INSERT INTO Lanvoza_LeaveComments (UserId, UserName, Title, PublishContent, PublishDate) VALUES (0, @p, '发货时间', '什么时候发货', NOW())", "访客");
+            int leaveId = this.Scalar("SELECT MAX(LeaveId) FROM Lanvoza_LeaveComments WHERE Title = @p", "发货时间");
+            string html = this.shop.Send(this.cookies, "admin/comment/ManageLeaveComments.aspx", null);
+            Assert.Contains("<strong>发货时间</strong>", html);
+
+            // The page's reply dialog calls back the list with the leave id, the title and the content.
+            html = this.shop.Send(this.cookies, "admin/comment/ManageLeaveComments.aspx", html, "__ASPNETCALLBACKID", "ctl03$_$CB_dlstLeaveComments",
+                AdminTests.Field(html, "leave"), "radiobtnOpenLeave", "__ASPNETCALLBACKPARAM", "ReplyRefer", "__ASPNETCALLBACKPARAM", leaveId.ToString(),
+                "__ASPNETCALLBACKPARAM", "回复：发货时间", "__ASPNETCALLBACKPARAM", "今天发货");
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_LeaveCommentReplys WHERE ReplyContent = '今天发货' AND LeaveId = @p", leaveId));
+        }
+
+        [Fact]
+        public void AddGlobalManagerCreatesASystemAdministrator()
+        {
+            string html = this.Submit("admin/store/AddGlobalManager.aspx", "txtUserName", "boss1", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "boss1@example.com", "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Equal(2, this.Scalar("SELECT COUNT(*) FROM aspnet_Users u INNER JOIN aspnet_UsersInRoles ur ON ur.UserId = u.UserId"
+                + " INNER JOIN aspnet_Roles r ON r.RoleId = ur.RoleId WHERE u.UserName = @p AND r.RoleName IN ('Manager', 'SystemAdministrator')", "boss1"));
+        }
+
+        [Fact]
+        public void ReceivedMessageIsAnsweredThroughTheCallback()
+        {
+            int userId = this.NewMember("rm1");
+            this.Query("INSERT INTO Lanvoza_ReceivedMessages (AddresserId, AddresseeId, Title, PublishContent, PublishDate, IsRead) VALUES (@p, 0, '咨询', '有货吗', NOW(), 0)", userId);
+            int messageId = this.Scalar("SELECT MAX(ReceiveMessageId) FROM Lanvoza_ReceivedMessages WHERE AddresserId = @p", userId);
+            string html = this.shop.Send(this.cookies, "admin/comment/ReceivedMessages.aspx", null);
+            Assert.Contains("<td>咨询</td><td>有货吗</td>", html);
+
+            this.shop.Send(this.cookies, "admin/comment/ReceivedMessages.aspx", html, "__ASPNETCALLBACKID", "ctl03$_$GridCallBack",
+                "__ASPNETCALLBACKPARAM", "MessageRefer", "__ASPNETCALLBACKPARAM", messageId.ToString(), "__ASPNETCALLBACKPARAM", "回复：咨询",
+                "__ASPNETCALLBACKPARAM", "有货", "__ASPNETCALLBACKPARAM", userId.ToString());
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SendedMessages WHERE PublishContent = '有货' AND ReceiveMessageId = @p", messageId));
         }
 
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
