@@ -375,7 +375,9 @@ namespace Lanvoza.Tests
         [Fact]
         public void ProductSaleStatisticsListTheDemoProducts()
         {
-            Assert.Contains("<td>演示手机 A</td>", this.shop.Send(this.cookies, "admin/sales/ProductSaleStatistics.aspx", null));
+            // The first row (by buy percentage; other tests' orders may rank their products first) names a catalogue product.
+            string first = Regex.Match(this.shop.Send(this.cookies, "admin/sales/ProductSaleStatistics.aspx", null), "<td>([^<]+)</td><td>\\d+</td>").Groups[1].Value;
+            Assert.NotEqual(0, this.Scalar("SELECT COUNT(*) FROM Lanvoza_Products WHERE ProductName = @p", HttpUtility.HtmlDecode(first)));
             Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/ProductSaleRanking.aspx", null));
         }
 
