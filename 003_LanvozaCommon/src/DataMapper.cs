@@ -1117,7 +1117,7 @@ namespace Lanvoza.Common
 				{
 					agentialRankInfo.Description = (string)reader["Description"];
 				}
-				agentialRankInfo.DiscountRate = (decimal)reader["DiscountRate"];
+				agentialRankInfo.DiscountRate = System.Convert.ToDecimal(reader["DiscountRate"], System.Globalization.CultureInfo.InvariantCulture);
 				agentialRankInfo.NumberOfAgentialRanks = (int)reader["NumberOfAgentialRanks"];
 				agentialRankInfo.NumberOfMemberRanks = (int)reader["NumberOfMemberRanks"];
 				agentialRankInfo.NumberOfPriceTemplets = (int)reader["NumberOfPriceTemplets"];
@@ -1160,7 +1160,7 @@ namespace Lanvoza.Common
 				{
 					memberRankInfo.OrderQuantity = new int?((int)reader["OrderQuantity"]);
 				}
-				memberRankInfo.DiscountRate = (decimal)reader["DiscountRate"];
+				memberRankInfo.DiscountRate = System.Convert.ToDecimal(reader["DiscountRate"], System.Globalization.CultureInfo.InvariantCulture);
 				memberRankInfo.IsMemberCreated = (bool)reader["IsMemberCreated"];
 				if (reader["CreatorUserId"] != System.DBNull.Value)
 				{

@@ -60,8 +60,8 @@ namespace Lanvoza.Business.Controls
             this.btnCanel = ButtonManager.Create(this.FindControl("btnCanel"));
             this.lkbtnDeleteCheck = ButtonManager.Create(this.FindControl("lkbtnDeleteCheck"));
             this.lblCurrencyCode = (Label)this.FindControl("lblCurrencyCode");
-            RegionInfo region = new RegionInfo(HiContext.Current.SiteSettings.DefaultCurrency);
-            lblCurrencyCode.Text = region.CurrencyNativeName;
+            // DefaultCurrency is the currency's ISO code (CNY), not a region name: its name comes from the shop's currencies.
+            lblCurrencyCode.Text = CurrencyManager.GetCurrency(HiContext.Current.SiteSettings.DefaultCurrency).Name;
 
             this.btnSubmitMemberRanks.Click += new EventHandler(btnSubmitMemberRanks_Click);
             this.btnCanel.Click += new EventHandler(btnCanel_Click);

@@ -2821,7 +2821,9 @@ BEGIN
             (vApp, UUID(), 'SystemAdministrator', 'systemadministrator', '系统管理员'),
             (vApp, UUID(), 'Manager', 'manager', '管理员'),
             (vApp, UUID(), 'Everyone', 'everyone', '所有用户'),
-            (vApp, UUID(), 'Registered Users', 'registered users', '注册用户');
+            (vApp, UUID(), 'Registered Users', 'registered users', '注册用户'),
+            (vApp, UUID(), 'Member', 'member', '会员'),
+            (vApp, UUID(), 'Agent', 'agent', '代理商');
         SET vAnon = UUID();
         INSERT INTO [aspnet_Users] ([ApplicationId], [UserId], [UserName], [LoweredUserName], [IsAnonymous], [LastActivityDate])
         VALUES (vApp, vAnon, 'Anonymous', 'anonymous', 1, vNow);
@@ -6146,6 +6148,7 @@ CREATE PROCEDURE lzn_PopulateRows(IN SqlText LONGTEXT)
 BEGIN
     DROP TEMPORARY TABLE IF EXISTS lzn_Rows;
     SET @lzn_sql = REGEXP_REPLACE(IFNULL(SqlText, ''), '(?i)^\s*SET\s+TRANSACTION\s+ISOLATION\s+LEVEL\s+(READ\s+UNCOMMITTED|READ\s+COMMITTED|REPEATABLE\s+READ|SERIALIZABLE|SNAPSHOT)\s*;?', '');
+    SET @lzn_sql = REGEXP_REPLACE(@lzn_sql, '(?i)\b([0-9]+)(AND|OR|ORDER|GROUP)\b', '\1 \2');
     SET @lzn_query = @lzn_sql;
     SET @lzn_sql = CONCAT('CREATE TEMPORARY TABLE lzn_Rows (lzn_Index INT NOT NULL AUTO_INCREMENT PRIMARY KEY) ', @lzn_sql);
     PREPARE lzn_stmt FROM @lzn_sql;

@@ -1,0 +1,145 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The agent (distributor) centre over HTTP, on the shop the installer test set up in the same run: a user
+    // registers, is made an agent the way Users.CreateUserAgent makes one (Lanvoza_Agents row with a future
+    // Expires, Agent role), signs in and does one job on each page (A1-A20 of the survey's agent jobs).
+    [Collection("Installed shop")]
+    public class AgentCentreTests
+    {
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly string name = "a" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+
+        public AgentCentreTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void AgentSeesAccountSummary()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300, RequestBalance = 50 WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentAccountSummary.aspx", null);
+            Assert.Contains(this.name + "(普通代理商)", html);
+            Assert.Matches("账户余额：[^<]*300\\.00", html);
+            Assert.Matches("可用余额：[^<]*250\\.00", html);
+        }
+
+        [Fact]
+        public void AgentEditsProfile()
+        {
+            this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", html, Field(html, "txt_Common_Userinfo_Name"), "王五",
+                Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.net", Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
+            Assert.Contains("编辑资料成功", html);
+            Assert.Equal("王五", this.Sql("SELECT RealName FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
+        }
+
+        [Fact]
+        public void AgentChangesPasswordAndSignsInWithIt()
+        {
+            this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", html, Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
+                Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
+                Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
+            Assert.Contains("编辑会员密码成功", html);
+            Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), "newpass456"));
+        }
+
+        [Fact]
+        public void AgentAddsMemberRank()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", html, Field(html, "txtRankName"), "金牌会员", Field(html, "txtDiscountRate"), "8",
+                Field(html, "btnSubmitMemberRanks"), "添加");
+            Assert.Contains("添加会员等级成功", html);
+            Assert.Contains(">金牌会员</td>", html);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '金牌会员' AND CreatorUserId = @P0", agentId)));
+        }
+
+        [Fact]
+        public void AgentAddsPriceTemplet()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", html, Field(html, "txtAddTempletName"), "批发价",
+                Field(html, "btnAddAgentManagePriceTemplets"), "添加");
+            Assert.Contains("添加代理商管理价格模板成功", html);
+            Assert.Contains("批发价", this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null));
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE Name = '批发价' AND CreatorUserId = @P0", agentId)));
+        }
+
+        // Registers this test's user (password pass123), makes it an agent as CreateUserAgent does and signs in.
+        private int SignInAsAgent()
+        {
+            string html = this.shop.Send(this.cookies, "Register.aspx", null);
+            html = this.shop.Send(this.cookies, "Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
+                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(this.cookies), Field(html, "btn_Common_Register_Button"), "注册");
+            int agentId = Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
+            this.Sql("DELETE FROM Lanvoza_Members WHERE UserId = @P0", agentId);
+            this.Sql("INSERT INTO Lanvoza_Agents(UserId, TempletId, AgentRank, Expires, IsUrlBindApproved, SiteUrl, SiteName, Theme)"
+                + " VALUES(@P0, 0, (SELECT MIN(RankId) FROM Lanvoza_AgentialRanks), @P1, 0, @P2, @P3, 'default')", agentId, DateTime.Now.AddYears(1), this.name + ".example.org", this.name + "分站");
+            this.Sql("DELETE FROM aspnet_UsersInRoles WHERE UserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @P0)"
+                + " AND RoleId = (SELECT RoleId FROM aspnet_Roles WHERE LoweredRoleName = 'member')", this.name);
+            this.Sql("INSERT INTO aspnet_UsersInRoles(UserId, RoleId) SELECT u.UserId, r.RoleId FROM aspnet_Users u, aspnet_Roles r"
+                + " WHERE u.LoweredUserName = @P0 AND r.LoweredRoleName = 'agent'", this.name);
+            html = this.SignIn(this.cookies, "pass123");
+            Assert.Contains("您好，" + this.name, html);
+            return agentId;
+        }
+
+        private string SignIn(CookieContainer jar, string password)
+        {
+            string html = this.shop.Send(jar, "Login.aspx", null);
+            return this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
+                Field(html, "txt_Common_Login_Password"), password, Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar),
+                Field(html, "btn_Common_Login_Button"), "登录");
+        }
+
+        private object Sql(string text, params object[] values)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(text, connection);
+                for (int i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@P" + i, values[i]);
+                }
+                return command.ExecuteScalar();
+            }
+        }
+
+        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
+        private string VerifyCode(CookieContainer jar)
+        {
+            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
+            }
+            return "ab23";
+        }
+
+        private static string Field(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+    }
+}
