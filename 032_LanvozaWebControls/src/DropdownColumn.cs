@@ -81,10 +81,37 @@ namespace Lanvoza.Web.Controls
                 string[] values = new string[grid.Rows.Count];
                 for (int i = 0; i < grid.Rows.Count; i++)
                 {
-                    DropDownList list = grid.Rows[i].FindControl(DropDownListID) as DropDownList;
+                    DropDownList list = grid.Rows[i].FindControl(this.ListID) as DropDownList;
                     values[i] = (list == null) ? null : list.SelectedValue;
                 }
                 return values;
+            }
+        }
+
+        /// <summary>
+        /// The id of the column's lists: a grid may hold more than one drop-down column (rank, price templet), so each
+        /// column after the grid's first one adds its column index.
+        /// </summary>
+        private string ListID
+        {
+            get
+            {
+                GridView grid = this.Control as GridView;
+                if (grid != null)
+                {
+                    foreach (DataControlField column in grid.Columns)
+                    {
+                        if (column is DropdownColumn && column != this)
+                        {
+                            return DropDownListID + grid.Columns.IndexOf(this);
+                        }
+                        if (column == this)
+                        {
+                            break;
+                        }
+                    }
+                }
+                return DropDownListID;
             }
         }
 
@@ -94,7 +121,7 @@ namespace Lanvoza.Web.Controls
             if (cellType == DataControlCellType.DataCell)
             {
                 DropDownList list = new DropDownList();
-                list.ID = DropDownListID;
+                list.ID = this.ListID;
                 list.DataBinding += new EventHandler(this.list_DataBinding);
                 cell.Controls.Add(list);
             }

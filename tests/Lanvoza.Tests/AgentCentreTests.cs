@@ -82,6 +82,59 @@ namespace Lanvoza.Tests
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE Name = '批发价' AND CreatorUserId = @P0", agentId)));
         }
 
+        [Fact]
+        public void AgentAddsMember()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            Assert.Equal(agentId, Convert.ToInt32(this.Sql("SELECT ParentUserId FROM Lanvoza_Members WHERE UserId = @P0", memberId)));
+            Assert.Contains(">" + this.name + "m</td>", this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null));
+        }
+
+        [Fact]
+        public void AgentSetsMemberRankAndPriceTemplet()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("INSERT INTO Lanvoza_MemberRanks(Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES('银牌会员', @P0, 1, 9)", agentId);
+            this.Sql("INSERT INTO Lanvoza_PriceTemplets(Name, CreatorUserId, IsMemberCreated) VALUES('零售价', @P0, 1)", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null);
+            string rank = Regex.Match(html, "<option value=\"(\\d+)\">银牌会员<").Groups[1].Value;
+            string templet = Regex.Match(html, "<option value=\"(\\d+)\">零售价<").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", html, Field(html, "checkboxCol"), "on", Field(html, "dropdownCol"), rank,
+                Field(html, "dropdownCol6"), templet, Field(html, "lkbtnSave"), "保存会员等级");
+            Assert.Contains("保存资料成功", html);
+            Assert.Equal(rank, this.Sql("SELECT UserRank FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
+            Assert.Equal(templet, this.Sql("SELECT TempletId FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
+        }
+
+        [Fact]
+        public void AgentTransfersBalanceToMember()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, null);
+            Assert.Contains(this.name + "m(普通会员)", html);
+            html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, html, Field(html, "txtReCharge"), "30",
+                Field(html, "txtRemark"), "转给会员", Field(html, "btnReChargeToMember"), "转账");
+            Assert.Contains("成功的把你的账转入到该会员的账户中", html);
+            Assert.Equal(70m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
+            Assert.Equal(30m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId)));
+            Assert.Matches("<td>0\\.00</td><td>30\\.00</td><td>70\\.00</td><td>转给会员</td>", this.shop.Send(this.cookies, "user/AgentBalanceDetails.aspx", null));
+        }
+
+        // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
+        private int AddMember()
+        {
+            string html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", html, Field(html, "txtUserName"), this.name + "m", Field(html, "txtPassword"), "pass123",
+                Field(html, "txtPasswordagain"), "pass123", Field(html, "txtEmail"), this.name + "m@example.com",
+                Field(html, "dropMember"), Regex.Match(html, "<option value=\"(\\d+)\">").Groups[1].Value, Field(html, "btnCreate"), "添加");
+            Assert.Contains("创建成功", html);
+            return Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name + "m"));
+        }
+
         // Registers this test's user (password pass123), makes it an agent as CreateUserAgent does and signs in.
         private int SignInAsAgent()
         {

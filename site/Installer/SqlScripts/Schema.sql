@@ -1556,7 +1556,7 @@ SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [
     p.[EnableTradePassword] AS [EnableTradePassword], p.[TradePassword] AS [TradePassword], p.[TradePasswordSalt] AS [TradePasswordSalt],
     p.[TradePasswordFormat] AS [TradePasswordFormat], p.[RealName] AS [RealName], p.[RegionId] AS [RegionId], p.[Address] AS [Address],
     p.[QQ] AS [QQ], p.[MSN] AS [MSN], p.[TelPhone] AS [TelPhone], p.[CellPhone] AS [CellPhone],
-    p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], p.[ParentUserId] AS [ParentUserId], p.[ReferralUserId] AS [ReferralUserId],
+    p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], IFNULL(mb.[ParentUserId], p.[ParentUserId]) AS [ParentUserId], p.[ReferralUserId] AS [ReferralUserId],
     p.[Points] AS [Points], p.[Points] AS [UserPoints], p.[Expenditure] AS [Expenditure], p.[OrderNumber] AS [OrderNumber],
     p.[Balance] AS [Balance], p.[RequestBalance] AS [RequestBalance],
     p.[Agent_Expires] AS [Agent_Expires], p.[Agent_Footer] AS [Agent_Footer], p.[Agent_IsUrlBindApproved] AS [Agent_IsUrlBindApproved],
@@ -1568,6 +1568,7 @@ FROM [aspnet_Users] u
 INNER JOIN [Lanvoza_UserProfile] p ON p.[MembershipUserId] = u.[UserId]
 LEFT JOIN [aspnet_Membership] m ON m.[UserId] = u.[UserId]
 LEFT JOIN [Lanvoza_UserRanks] r ON r.[RankId] = p.[UserRank]
+LEFT JOIN [Lanvoza_Members] mb ON mb.[UserId] = p.[UserId]
 GO
 CREATE VIEW [vw_Users_FullUserMember] AS
 SELECT f.*, mb.[TempletId] AS [TempletId]
