@@ -124,6 +124,36 @@ namespace Lanvoza.Tests
             Assert.Matches("<td>0\\.00</td><td>30\\.00</td><td>70\\.00</td><td>转给会员</td>", this.shop.Send(this.cookies, "user/AgentBalanceDetails.aspx", null));
         }
 
+        [Fact]
+        public void AgentSetsMemberPriceOfAProduct()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_MemberRanks(Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES('铜牌会员', @P0, 1, 9)", agentId);
+            object rankId = this.Sql("SELECT MAX(RankId) FROM Lanvoza_MemberRanks WHERE CreatorUserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, null);
+            Assert.Contains("铜牌会员", html);
+            html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, html, Field(html, "checkboxCol"), "on", Field(html, "txtPrice"), "88.50",
+                Field(html, "btnOk"), "保存");
+            Assert.Contains("成功设置了1个商品的会员价格", html);
+            Assert.Equal(88.5m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductMemberPrices WHERE RankId = @P0", rankId)));
+        }
+
+        [Fact]
+        public void AgentRequestsWithdrawal()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300 WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", html, Field(html, "txt_Common_Advance_AddRequestCode"), "6222000011112222",
+                Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "150", Field(html, "txt_Common_Advance_AddRequestTradePassword"), "trade123",
+                Field(html, "txt_Common_Advance_AddRequestRemark"), "提现测试", Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
+            Assert.Contains("6222000011112222", html);
+            html = this.shop.Send(this.cookies, "user/AgentBalanceDrawConfirm.aspx", html, Field(html, "btn_Common_Advance_AddRequestDrawButton"), "确认提现");
+            Assert.Matches("<td>150\\.00</td><td>提现测试</td>", html);
+            Assert.Equal(150m, Convert.ToDecimal(this.Sql("SELECT Amount FROM Lanvoza_BalanceDrawRequest WHERE Applicant = @P0", agentId)));
+            Assert.Matches("<td>150\\.00</td><td>提现测试</td>", this.shop.Send(this.cookies, "user/AgentBalanceFreezeDetails.aspx", null));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {

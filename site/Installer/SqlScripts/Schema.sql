@@ -1579,6 +1579,7 @@ CREATE VIEW [vw_Users_FullUserAgent] AS
 SELECT f.[hi_UserId], f.[UserId], f.[UserName], f.[Email], f.[CreateDate], f.[LastActivityDate], f.[LastLoginDate], f.[IsApproved],
     f.[hi_UserAccountStatus], f.[RealName], f.[RegionId], f.[Address], f.[QQ], f.[MSN], f.[TelPhone], f.[CellPhone], f.[BirthDate], f.[Gender],
     f.[Points], f.[Balance], f.[Expenditure], f.[EnableDisplayInMemberList], f.[EnableTradePassword], f.[ParentUserId], f.[ReferralUserId],
+    f.[TradePassword], f.[TradePasswordSalt], f.[TradePasswordFormat],
     a.[TempletId] AS [TempletId], a.[AgentRank] AS [AgentRank], a.[AgentRank] AS [UserRank], a.[Expires] AS [Expires],
     a.[IsUrlBindApproved] AS [IsUrlBindApproved], a.[SiteUrl] AS [SiteUrl], a.[LogoUrl] AS [LogoUrl], a.[Footer] AS [Footer],
     a.[SiteName] AS [SiteName], a.[SiteDescription] AS [SiteDescription], a.[Theme] AS [Theme]
