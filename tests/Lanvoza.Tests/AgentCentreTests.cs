@@ -154,6 +154,38 @@ namespace Lanvoza.Tests
             Assert.Matches("<td>150\\.00</td><td>提现测试</td>", this.shop.Send(this.cookies, "user/AgentBalanceFreezeDetails.aspx", null));
         }
 
+        [Fact]
+        public void AgentAddsShippingAddress()
+        {
+            this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", html, Field(html, "txt_Common_Consignee_Name"), "赵六",
+                Field(html, "txt_Common_Consignee_Street"), "解放路9号", Field(html, "txt_Common_Consignee_Postalcode"), "310000",
+                Field(html, "txt_Common_Consignee_Handset"), "13900000000", Field(html, "btn_Common_Consignee_SaveButton"), "保存");
+            Assert.Contains("添加收货地址成功", html);
+            Assert.Matches("赵六[^<]*<span[^>]*>[^<]*</span> 解放路9号", this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null));
+        }
+
+        [Fact]
+        public void AgentSeesMemberBalanceDetails()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("INSERT INTO Lanvoza_BalanceDetails(UserId, TradeDate, TradeType, Income, Expenses, Balance, Remark) VALUES(@P0, @P1, 3, 20, 0, 20, '会员充值')", memberId, DateTime.UtcNow);
+            string html = this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceDetails.aspx?userId=" + memberId, null);
+            Assert.Contains(this.name + "m(普通会员)", html);
+            Assert.Matches("<td>20\\.00</td><td>0\\.00</td><td>20\\.00</td><td>会员充值</td>", html);
+        }
+
+        [Fact]
+        public void AgentSeesCommissionRecords()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("INSERT INTO Lanvoza_DeductRequest(DeductDate, DeductType, DeductValues, KidUserId, OrderId, UserId) VALUES(@P0, 1, 12.5, @P1, 'T20261215', @P2)", DateTime.UtcNow, memberId, agentId);
+            Assert.Matches("<td>T20261215</td><td>" + this.name + "m</td><td>12\\.50</td>", this.shop.Send(this.cookies, "user/AgentTakePercentageRecords.aspx", null));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
