@@ -186,6 +186,19 @@ namespace Lanvoza.Tests
             Assert.Matches("<td>T20261215</td><td>" + this.name + "m</td><td>12\\.50</td>", this.shop.Send(this.cookies, "user/AgentTakePercentageRecords.aspx", null));
         }
 
+        [Fact]
+        public void AgentEditsMember()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            string html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, null);
+            Assert.Contains("value=\"" + this.name + "m@example.com\"", html);
+            html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, html, Field(html, "txtRealName"), "孙七",
+                Field(html, "txtprivateEmail"), this.name + "m@example.org", Field(html, "btnEditProfile"), "保存");
+            Assert.Contains("编辑资料成功", html);
+            Assert.Equal("孙七", this.Sql("SELECT RealName FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
