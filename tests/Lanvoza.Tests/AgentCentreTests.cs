@@ -199,6 +199,18 @@ namespace Lanvoza.Tests
             Assert.Equal("孙七", this.Sql("SELECT RealName FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId));
         }
 
+        [Fact]
+        public void AgentChangesSubSiteSettings()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentSettings.aspx", null);
+            Assert.Contains("value=\"" + this.name + "分站\"", html);
+            html = this.PostForm("user/AgentSettings.aspx", html, Field(html, "txtSiteName"), "新分站", Field(html, "txtSiteDescription"), "分站描述",
+                Field(html, "fkFooter"), "<p>分站页脚</p>", Field(html, "btnChangeSiteSet"), "保存");
+            Assert.Contains("value=\"新分站\"", html);
+            Assert.Equal("<p>分站页脚</p>", this.Sql("SELECT Footer FROM Lanvoza_Agents WHERE UserId = @P0", agentId));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
@@ -238,6 +250,35 @@ namespace Lanvoza.Tests
             return this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
                 Field(html, "txt_Common_Login_Password"), password, Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar),
                 Field(html, "btn_Common_Login_Button"), "登录");
+        }
+
+        // Posts the page's form back as a browser does for a form with a file input (multipart, the file input left empty).
+        private string PostForm(string path, string previous, params string[] fields)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=LanvozaTestBoundary";
+            StringBuilder body = new StringBuilder();
+            foreach (Match hidden in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + hidden.Groups[1].Value + "\"\r\n\r\n" + System.Web.HttpUtility.HtmlDecode(hidden.Groups[2].Value) + "\r\n");
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + fields[i] + "\"\r\n\r\n" + fields[i + 1] + "\r\n");
+            }
+            body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + Field(previous, "fileUpload") + "\"; filename=\"\"\r\nContent-Type: application/octet-stream\r\n\r\n\r\n--LanvozaTestBoundary--\r\n");
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         private object Sql(string text, params object[] values)
