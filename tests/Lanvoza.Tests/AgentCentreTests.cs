@@ -211,6 +211,20 @@ namespace Lanvoza.Tests
             Assert.Equal("<p>分站页脚</p>", this.Sql("SELECT Footer FROM Lanvoza_Agents WHERE UserId = @P0", agentId));
         }
 
+        [Fact]
+        public void AgentSetsTempletPriceOfAProduct()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_PriceTemplets(Name, CreatorUserId, IsMemberCreated) VALUES('团购价', @P0, 1)", agentId);
+            object templetId = this.Sql("SELECT MAX(TempletId) FROM Lanvoza_PriceTemplets WHERE CreatorUserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, null);
+            Assert.Contains("团购价", html);
+            html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, html, Field(html, "checkboxCol"), "on",
+                Field(html, "txtTempletPrice"), "66.00", Field(html, "btnSetProductTempletPrice"), "保存");
+            Assert.Contains("成功保存了1个商品的价格", html);
+            Assert.Equal(66m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductTempletPrices WHERE TempletId = @P0", templetId)));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
