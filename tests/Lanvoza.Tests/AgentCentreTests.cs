@@ -225,6 +225,18 @@ namespace Lanvoza.Tests
             Assert.Equal(66m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductTempletPrices WHERE TempletId = @P0", templetId)));
         }
 
+        [Fact]
+        public void AgentAddsOnlineServiceContact()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", html, Field(html, "txtServiceName"), "售前客服", Field(html, "txtServiceAccount"), "12345678",
+                Field(html, "txtaddDisplaySequence"), "1", Field(html, "btnSubmit"), "添加");
+            Assert.Contains("添加在线客服项成功", html);
+            Assert.Contains(">12345678</td>", this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", null));
+            Assert.Equal("售前客服", this.Sql("SELECT ServiceName FROM Lanvoza_OnlineServiceItem WHERE UserId = @P0", agentId));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
