@@ -1553,8 +1553,8 @@ SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [
     p.[EnableTradePassword] AS [EnableTradePassword], p.[TradePassword] AS [TradePassword], p.[TradePasswordSalt] AS [TradePasswordSalt],
     p.[TradePasswordFormat] AS [TradePasswordFormat], p.[RealName] AS [RealName], p.[RegionId] AS [RegionId], p.[Address] AS [Address],
     p.[QQ] AS [QQ], p.[MSN] AS [MSN], p.[TelPhone] AS [TelPhone], p.[CellPhone] AS [CellPhone],
-    p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], p.[ParentUserId] AS [ParentUserId],
-    IFNULL(p.[ReferralUserId], (SELECT mb.[ReferralUserId] FROM [Lanvoza_Members] mb WHERE mb.[UserId] = p.[UserId])) AS [ReferralUserId],
+    p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], IFNULL(mb.[ParentUserId], p.[ParentUserId]) AS [ParentUserId],
+    IFNULL(p.[ReferralUserId], mb.[ReferralUserId]) AS [ReferralUserId],
     p.[Points] AS [Points], p.[Points] AS [UserPoints], p.[Expenditure] AS [Expenditure], p.[OrderNumber] AS [OrderNumber],
     p.[Balance] AS [Balance], p.[RequestBalance] AS [RequestBalance],
     p.[Agent_Expires] AS [Agent_Expires], p.[Agent_Footer] AS [Agent_Footer], p.[Agent_IsUrlBindApproved] AS [Agent_IsUrlBindApproved],
@@ -1566,6 +1566,7 @@ FROM [aspnet_Users] u
 INNER JOIN [Lanvoza_UserProfile] p ON p.[MembershipUserId] = u.[UserId]
 LEFT JOIN [aspnet_Membership] m ON m.[UserId] = u.[UserId]
 LEFT JOIN [Lanvoza_UserRanks] r ON r.[RankId] = p.[UserRank]
+LEFT JOIN [Lanvoza_Members] mb ON mb.[UserId] = p.[UserId]
 GO
 CREATE VIEW [vw_Users_FullUserMember] AS
 SELECT f.*, mb.[TempletId] AS [TempletId]
@@ -1576,6 +1577,7 @@ CREATE VIEW [vw_Users_FullUserAgent] AS
 SELECT f.[hi_UserId], f.[UserId], f.[UserName], f.[Email], f.[CreateDate], f.[LastActivityDate], f.[LastLoginDate], f.[IsApproved],
     f.[hi_UserAccountStatus], f.[RealName], f.[RegionId], f.[Address], f.[QQ], f.[MSN], f.[TelPhone], f.[CellPhone], f.[BirthDate], f.[Gender],
     f.[Points], f.[Balance], f.[Expenditure], f.[EnableDisplayInMemberList], f.[EnableTradePassword], f.[ParentUserId], f.[ReferralUserId],
+    f.[TradePassword], f.[TradePasswordSalt], f.[TradePasswordFormat],
     a.[TempletId] AS [TempletId], a.[AgentRank] AS [AgentRank], a.[AgentRank] AS [UserRank], a.[Expires] AS [Expires],
     a.[IsUrlBindApproved] AS [IsUrlBindApproved], a.[SiteUrl] AS [SiteUrl], a.[LogoUrl] AS [LogoUrl], a.[Footer] AS [Footer],
     a.[SiteName] AS [SiteName], a.[SiteDescription] AS [SiteDescription], a.[Theme] AS [Theme]
@@ -2819,7 +2821,9 @@ BEGIN
             (vApp, UUID(), 'SystemAdministrator', 'systemadministrator', '系统管理员'),
             (vApp, UUID(), 'Manager', 'manager', '管理员'),
             (vApp, UUID(), 'Everyone', 'everyone', '所有用户'),
-            (vApp, UUID(), 'Registered Users', 'registered users', '注册用户');
+            (vApp, UUID(), 'Registered Users', 'registered users', '注册用户'),
+            (vApp, UUID(), 'Member', 'member', '会员'),
+            (vApp, UUID(), 'Agent', 'agent', '代理商');
         SET vAnon = UUID();
         INSERT INTO [aspnet_Users] ([ApplicationId], [UserId], [UserName], [LoweredUserName], [IsAnonymous], [LastActivityDate])
         VALUES (vApp, vAnon, 'Anonymous', 'anonymous', 1, vNow);
@@ -6144,7 +6148,7 @@ CREATE PROCEDURE lzn_PopulateRows(IN SqlText LONGTEXT)
 BEGIN
     DROP TEMPORARY TABLE IF EXISTS lzn_Rows;
     SET @lzn_sql = REGEXP_REPLACE(IFNULL(SqlText, ''), '(?i)^\s*SET\s+TRANSACTION\s+ISOLATION\s+LEVEL\s+(READ\s+UNCOMMITTED|READ\s+COMMITTED|REPEATABLE\s+READ|SERIALIZABLE|SNAPSHOT)\s*;?', '');
-    SET @lzn_sql = REGEXP_REPLACE(@lzn_sql, '(?i)(?<![\w.])(\d+)(AND|OR|ORDER)\b', '\1 \2');
+    SET @lzn_sql = REGEXP_REPLACE(@lzn_sql, '(?i)(?<![\w.])(\d+)(AND|OR|ORDER|GROUP)\b', '\1 \2');
     SET @lzn_query = @lzn_sql;
     SET @lzn_sql = CONCAT('CREATE TEMPORARY TABLE lzn_Rows (lzn_Index INT NOT NULL AUTO_INCREMENT PRIMARY KEY) ', @lzn_sql);
     PREPARE lzn_stmt FROM @lzn_sql;

@@ -1,0 +1,340 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The agent (distributor) centre over HTTP, on the shop the installer test set up in the same run: a user
+    // registers, is made an agent the way Users.CreateUserAgent makes one (Lanvoza_Agents row with a future
+    // Expires, Agent role), signs in and does one job on each page (A1-A20 of the survey's agent jobs).
+    [Collection("Installed shop")]
+    public class AgentCentreTests
+    {
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly string name = "a" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+
+        public AgentCentreTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void AgentSeesAccountSummary()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300, RequestBalance = 50 WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentAccountSummary.aspx", null);
+            Assert.Contains(this.name + "(普通代理商)", html);
+            Assert.Matches("账户余额：[^<]*300\\.00", html);
+            Assert.Matches("可用余额：[^<]*250\\.00", html);
+        }
+
+        [Fact]
+        public void AgentEditsProfile()
+        {
+            this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", html, Field(html, "txt_Common_Userinfo_Name"), "王五",
+                Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.net", Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
+            Assert.Contains("编辑资料成功", html);
+            Assert.Equal("王五", this.Sql("SELECT RealName FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
+        }
+
+        [Fact]
+        public void AgentChangesPasswordAndSignsInWithIt()
+        {
+            this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", html, Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
+                Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
+                Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
+            Assert.Contains("编辑会员密码成功", html);
+            Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), "newpass456"));
+        }
+
+        [Fact]
+        public void AgentAddsMemberRank()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", html, Field(html, "txtRankName"), "金牌会员", Field(html, "txtDiscountRate"), "8",
+                Field(html, "btnSubmitMemberRanks"), "添加");
+            Assert.Contains("添加会员等级成功", html);
+            Assert.Contains(">金牌会员</td>", html);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '金牌会员' AND CreatorUserId = @P0", agentId)));
+        }
+
+        [Fact]
+        public void AgentAddsPriceTemplet()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", html, Field(html, "txtAddTempletName"), "批发价",
+                Field(html, "btnAddAgentManagePriceTemplets"), "添加");
+            Assert.Contains("添加代理商管理价格模板成功", html);
+            Assert.Contains("批发价", this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null));
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE Name = '批发价' AND CreatorUserId = @P0", agentId)));
+        }
+
+        [Fact]
+        public void AgentAddsMember()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            Assert.Equal(agentId, Convert.ToInt32(this.Sql("SELECT ParentUserId FROM Lanvoza_Members WHERE UserId = @P0", memberId)));
+            Assert.Contains(">" + this.name + "m</td>", this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null));
+        }
+
+        [Fact]
+        public void AgentSetsMemberRankAndPriceTemplet()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("INSERT INTO Lanvoza_MemberRanks(Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES('银牌会员', @P0, 1, 9)", agentId);
+            this.Sql("INSERT INTO Lanvoza_PriceTemplets(Name, CreatorUserId, IsMemberCreated) VALUES('零售价', @P0, 1)", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null);
+            string rank = Regex.Match(html, "<option value=\"(\\d+)\">银牌会员<").Groups[1].Value;
+            string templet = Regex.Match(html, "<option value=\"(\\d+)\">零售价<").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", html, Field(html, "checkboxCol"), "on", Field(html, "dropdownCol"), rank,
+                Field(html, "dropdownCol6"), templet, Field(html, "lkbtnSave"), "保存会员等级");
+            Assert.Contains("保存资料成功", html);
+            Assert.Equal(rank, this.Sql("SELECT UserRank FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
+            Assert.Equal(templet, this.Sql("SELECT TempletId FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
+        }
+
+        [Fact]
+        public void AgentTransfersBalanceToMember()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, null);
+            Assert.Contains(this.name + "m(普通会员)", html);
+            html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, html, Field(html, "txtReCharge"), "30",
+                Field(html, "txtRemark"), "转给会员", Field(html, "btnReChargeToMember"), "转账");
+            Assert.Contains("成功的把你的账转入到该会员的账户中", html);
+            Assert.Equal(70m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
+            Assert.Equal(30m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId)));
+            Assert.Matches("<td>0\\.00</td><td>30\\.00</td><td>70\\.00</td><td>转给会员</td>", this.shop.Send(this.cookies, "user/AgentBalanceDetails.aspx", null));
+        }
+
+        [Fact]
+        public void AgentSetsMemberPriceOfAProduct()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_MemberRanks(Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES('铜牌会员', @P0, 1, 9)", agentId);
+            object rankId = this.Sql("SELECT MAX(RankId) FROM Lanvoza_MemberRanks WHERE CreatorUserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, null);
+            Assert.Contains("铜牌会员", html);
+            html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, html, Field(html, "checkboxCol"), "on", Field(html, "txtPrice"), "88.50",
+                Field(html, "btnOk"), "保存");
+            Assert.Contains("成功设置了1个商品的会员价格", html);
+            Assert.Equal(88.5m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductMemberPrices WHERE RankId = @P0", rankId)));
+        }
+
+        [Fact]
+        public void AgentRequestsWithdrawal()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300 WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", html, Field(html, "txt_Common_Advance_AddRequestCode"), "6222000011112222",
+                Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "150", Field(html, "txt_Common_Advance_AddRequestTradePassword"), "trade123",
+                Field(html, "txt_Common_Advance_AddRequestRemark"), "提现测试", Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
+            Assert.Contains("6222000011112222", html);
+            html = this.shop.Send(this.cookies, "user/AgentBalanceDrawConfirm.aspx", html, Field(html, "btn_Common_Advance_AddRequestDrawButton"), "确认提现");
+            Assert.Matches("<td>150\\.00</td><td>提现测试</td>", html);
+            Assert.Equal(150m, Convert.ToDecimal(this.Sql("SELECT Amount FROM Lanvoza_BalanceDrawRequest WHERE Applicant = @P0", agentId)));
+            Assert.Matches("<td>150\\.00</td><td>提现测试</td>", this.shop.Send(this.cookies, "user/AgentBalanceFreezeDetails.aspx", null));
+        }
+
+        [Fact]
+        public void AgentAddsShippingAddress()
+        {
+            this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", html, Field(html, "txt_Common_Consignee_Name"), "赵六",
+                Field(html, "txt_Common_Consignee_Street"), "解放路9号", Field(html, "txt_Common_Consignee_Postalcode"), "310000",
+                Field(html, "txt_Common_Consignee_Handset"), "13900000000", Field(html, "btn_Common_Consignee_SaveButton"), "保存");
+            Assert.Contains("添加收货地址成功", html);
+            Assert.Matches("赵六[^<]*<span[^>]*>[^<]*</span> 解放路9号", this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null));
+        }
+
+        [Fact]
+        public void AgentSeesMemberBalanceDetails()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("INSERT INTO Lanvoza_BalanceDetails(UserId, TradeDate, TradeType, Income, Expenses, Balance, Remark) VALUES(@P0, @P1, 3, 20, 0, 20, '会员充值')", memberId, DateTime.UtcNow);
+            string html = this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceDetails.aspx?userId=" + memberId, null);
+            Assert.Contains(this.name + "m(普通会员)", html);
+            Assert.Matches("<td>20\\.00</td><td>0\\.00</td><td>20\\.00</td><td>会员充值</td>", html);
+        }
+
+        [Fact]
+        public void AgentSeesCommissionRecords()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("INSERT INTO Lanvoza_DeductRequest(DeductDate, DeductType, DeductValues, KidUserId, OrderId, UserId) VALUES(@P0, 1, 12.5, @P1, 'T20261215', @P2)", DateTime.UtcNow, memberId, agentId);
+            Assert.Matches("<td>T20261215</td><td>" + this.name + "m</td><td>12\\.50</td>", this.shop.Send(this.cookies, "user/AgentTakePercentageRecords.aspx", null));
+        }
+
+        [Fact]
+        public void AgentEditsMember()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            string html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, null);
+            Assert.Contains("value=\"" + this.name + "m@example.com\"", html);
+            html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, html, Field(html, "txtRealName"), "孙七",
+                Field(html, "txtprivateEmail"), this.name + "m@example.org", Field(html, "btnEditProfile"), "保存");
+            Assert.Contains("编辑资料成功", html);
+            Assert.Equal("孙七", this.Sql("SELECT RealName FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId));
+        }
+
+        [Fact]
+        public void AgentChangesSubSiteSettings()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentSettings.aspx", null);
+            Assert.Contains("value=\"" + this.name + "分站\"", html);
+            html = this.PostForm("user/AgentSettings.aspx", html, Field(html, "txtSiteName"), "新分站", Field(html, "txtSiteDescription"), "分站描述",
+                Field(html, "fkFooter"), "<p>分站页脚</p>", Field(html, "btnChangeSiteSet"), "保存");
+            Assert.Contains("value=\"新分站\"", html);
+            Assert.Equal("<p>分站页脚</p>", this.Sql("SELECT Footer FROM Lanvoza_Agents WHERE UserId = @P0", agentId));
+        }
+
+        [Fact]
+        public void AgentSetsTempletPriceOfAProduct()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_PriceTemplets(Name, CreatorUserId, IsMemberCreated) VALUES('团购价', @P0, 1)", agentId);
+            object templetId = this.Sql("SELECT MAX(TempletId) FROM Lanvoza_PriceTemplets WHERE CreatorUserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, null);
+            Assert.Contains("团购价", html);
+            html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, html, Field(html, "checkboxCol"), "on",
+                Field(html, "txtTempletPrice"), "66.00", Field(html, "btnSetProductTempletPrice"), "保存");
+            Assert.Contains("成功保存了1个商品的价格", html);
+            Assert.Equal(66m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductTempletPrices WHERE TempletId = @P0", templetId)));
+        }
+
+        [Fact]
+        public void AgentAddsOnlineServiceContact()
+        {
+            int agentId = this.SignInAsAgent();
+            string html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", html, Field(html, "txtServiceName"), "售前客服", Field(html, "txtServiceAccount"), "12345678",
+                Field(html, "txtaddDisplaySequence"), "1", Field(html, "btnSubmit"), "添加");
+            Assert.Contains("添加在线客服项成功", html);
+            Assert.Contains(">12345678</td>", this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", null));
+            Assert.Equal("售前客服", this.Sql("SELECT ServiceName FROM Lanvoza_OnlineServiceItem WHERE UserId = @P0", agentId));
+        }
+
+        // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
+        private int AddMember()
+        {
+            string html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", html, Field(html, "txtUserName"), this.name + "m", Field(html, "txtPassword"), "pass123",
+                Field(html, "txtPasswordagain"), "pass123", Field(html, "txtEmail"), this.name + "m@example.com",
+                Field(html, "dropMember"), Regex.Match(html, "<option value=\"(\\d+)\">").Groups[1].Value, Field(html, "btnCreate"), "添加");
+            Assert.Contains("创建成功", html);
+            return Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name + "m"));
+        }
+
+        // Registers this test's user (password pass123), makes it an agent as CreateUserAgent does and signs in.
+        private int SignInAsAgent()
+        {
+            string html = this.shop.Send(this.cookies, "Register.aspx", null);
+            html = this.shop.Send(this.cookies, "Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
+                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(this.cookies), Field(html, "btn_Common_Register_Button"), "注册");
+            int agentId = Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
+            this.Sql("DELETE FROM Lanvoza_Members WHERE UserId = @P0", agentId);
+            this.Sql("INSERT INTO Lanvoza_Agents(UserId, TempletId, AgentRank, Expires, IsUrlBindApproved, SiteUrl, SiteName, Theme)"
+                + " VALUES(@P0, 0, (SELECT MIN(RankId) FROM Lanvoza_AgentialRanks), @P1, 0, @P2, @P3, 'default')", agentId, DateTime.Now.AddYears(1), this.name + ".example.org", this.name + "分站");
+            this.Sql("DELETE FROM aspnet_UsersInRoles WHERE UserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @P0)"
+                + " AND RoleId = (SELECT RoleId FROM aspnet_Roles WHERE LoweredRoleName = 'member')", this.name);
+            this.Sql("INSERT INTO aspnet_UsersInRoles(UserId, RoleId) SELECT u.UserId, r.RoleId FROM aspnet_Users u, aspnet_Roles r"
+                + " WHERE u.LoweredUserName = @P0 AND r.LoweredRoleName = 'agent'", this.name);
+            html = this.SignIn(this.cookies, "pass123");
+            Assert.Contains("您好，" + this.name, html);
+            return agentId;
+        }
+
+        private string SignIn(CookieContainer jar, string password)
+        {
+            string html = this.shop.Send(jar, "Login.aspx", null);
+            return this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
+                Field(html, "txt_Common_Login_Password"), password, Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar),
+                Field(html, "btn_Common_Login_Button"), "登录");
+        }
+
+        // Posts the page's form back as a browser does for a form with a file input (multipart, the file input left empty).
+        private string PostForm(string path, string previous, params string[] fields)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
+            request.CookieContainer = this.cookies;
+            request.Method = "POST";
+            request.ContentType = "multipart/form-data; boundary=LanvozaTestBoundary";
+            StringBuilder body = new StringBuilder();
+            foreach (Match hidden in Regex.Matches(previous, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            {
+                body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + hidden.Groups[1].Value + "\"\r\n\r\n" + System.Web.HttpUtility.HtmlDecode(hidden.Groups[2].Value) + "\r\n");
+            }
+            for (int i = 0; i < fields.Length; i += 2)
+            {
+                body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + fields[i] + "\"\r\n\r\n" + fields[i + 1] + "\r\n");
+            }
+            body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + Field(previous, "fileUpload") + "\"; filename=\"\"\r\nContent-Type: application/octet-stream\r\n\r\n\r\n--LanvozaTestBoundary--\r\n");
+            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            using (Stream stream = request.GetRequestStream())
+            {
+                stream.Write(data, 0, data.Length);
+            }
+            using (WebResponse response = request.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
+        private object Sql(string text, params object[] values)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(text, connection);
+                for (int i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@P" + i, values[i]);
+                }
+                return command.ExecuteScalar();
+            }
+        }
+
+        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
+        private string VerifyCode(CookieContainer jar)
+        {
+            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
+            }
+            return "ab23";
+        }
+
+        private static string Field(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+    }
+}
