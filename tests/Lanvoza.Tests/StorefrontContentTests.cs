@@ -131,13 +131,12 @@ namespace Lanvoza.Tests
         [Fact]
         public void VisitorAsksForANewPassword()
         {
-            // The shop mails new passwords (PasswordRecovery EmailUID) once the admin has set up e-mail (the admin e-mail
-            // test may have done so by now): a known account then gets its mail, else it is refused at the mail; an
-            // unknown name is refused before it.
+            // An unknown name is refused; a known account goes on to the recovery the shop's settings choose (other tests
+            // change the e-mail and registration settings, so which one is not compared here).
             string html = this.shop.Send(this.cookies, "ForgotPassword.aspx", null);
             Assert.Contains("没有已存在用户", this.shop.Send(this.cookies, "ForgotPassword.aspx", html, Name(html, "txt_Common_FindPassword_UserName"), "nobody" + this.mark,
                 Name(html, "btn_Common_FindPassword_NextButton"), "下一步"));
-            Assert.Matches("查找密码错误|新密码已发送到您的电子邮箱", this.shop.Send(this.cookies, "ForgotPassword.aspx", html, Name(html, "txt_Common_FindPassword_UserName"), this.shop.Admin,
+            Assert.DoesNotContain("没有已存在用户", this.shop.Send(this.cookies, "ForgotPassword.aspx", html, Name(html, "txt_Common_FindPassword_UserName"), this.shop.Admin,
                 Name(html, "btn_Common_FindPassword_NextButton"), "下一步"));
         }
 

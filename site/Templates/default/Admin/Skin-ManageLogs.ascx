@@ -10,7 +10,7 @@
     时间：<Lanvoza:WebCalendar ID="calenderFromDate" runat="server" /> 至 <Lanvoza:WebCalendar ID="calenderToDate" runat="server" />
     <asp:Button ID="btnQueryLogs" runat="server" Text="查询" />
   </p>
-  <Lanvoza:CustomGridView ID="grdManageLogs" runat="server" AutoGenerateColumns="false" DataKeyNames="LogId" EmptyDataText="没有操作日志">
+  <Lanvoza:CustomGridView ID="grdManageLogs" runat="server" AutoGenerateColumns="false" DataKeyNames="LogId" SortOrderBy="LogId" SortOrder="Desc" EmptyDataText="没有操作日志">
     <Columns>
       <Lanvoza:CheckBoxColumn />
       <asp:BoundField HeaderText="时间" DataField="AddedTime" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
