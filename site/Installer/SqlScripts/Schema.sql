@@ -3118,7 +3118,6 @@ CREATE PROCEDURE sp_CreateOrder(IN OrderId NVARCHAR(255), IN OrderDate DATETIME,
     IN FeeFreeAmount DECIMAL(18,2), IN EightFree TINYINT(1), IN ProcedureFeeFree TINYINT(1), IN OrderOptionFree TINYINT(1), IN DiscountName NVARCHAR(255),
     IN DiscountAmount DECIMAL(18,2), IN DiscountValue DECIMAL(18,2), IN DiscountValueType INT, IN CostPrice DECIMAL(18,2), IN Amount DECIMAL(18,2), IN OptionPrice DECIMAL(18,2))
 BEGIN
-    INSERT INTO [Lanvoza_OrderStatusChanges] ([OrderId], [StatusCode], [StatusDate], [StatusMessage]) VALUES (OrderId, 'WAIT_BUYER_PAY', IFNULL(OrderDate, UTC_TIMESTAMP()), NULL);
     INSERT INTO [Lanvoza_Orders] ([OrderId], [OrderDate], [EmailAddress], [UserId], [UserName], [Remark], [AdjustedDiscount], [IsManagerCreated], [OrderType], [IsTemporary],
         [Weight], [ActivityName], [FeeFreeAmount], [EightFree], [ProcedureFeeFree], [OrderOptionFree], [DiscountName], [DiscountAmount], [DiscountValue], [DiscountValueType],
         [CostPrice], [Amount], [OptionPrice], [Freight], [AdjustedFreight], [PayCharge], [AdjustedPayCharge], [StatusCode])
@@ -3916,7 +3915,7 @@ BEGIN
     CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.*, (SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1) AS [OrderStatus],
+    SELECT x.*, IFNULL((SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1), x.[StatusCode]) AS [OrderStatus],
         IFNULL(x.[Amount], 0) + IFNULL(x.[AdjustedFreight], 0) + IFNULL(x.[AdjustedPayCharge], 0) + IFNULL(x.[OptionPrice], 0) - IFNULL(x.[AdjustedDiscount], 0) AS [OrderTotal]
     FROM [Lanvoza_Orders] x INNER JOIN lzn_Rows t ON t.[OrderId] = x.[OrderId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY x.[OrderDate] DESC;

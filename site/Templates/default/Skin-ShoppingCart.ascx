@@ -1,7 +1,9 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <div class="cart">
   <h1>我的购物车</h1>
+  <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />
   <asp:Literal ID="litNoProduct" runat="server" />
   <asp:Panel ID="pnlCart" runat="server">
     <Lanvoza:Common_ShoppingCart_ProductList runat="server">

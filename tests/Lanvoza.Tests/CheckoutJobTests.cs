@@ -1,0 +1,157 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // Checkout and the member's orders over HTTP (S10-S12, S14, M5-M13 of the survey's jobs): a member signs in,
+    // puts 演示手机 B (￥2599) in the cart and orders it; then works on the order in the member centre.
+    [Collection("Installed shop")]
+    public class CheckoutJobTests
+    {
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private string submitPage;
+        private readonly string name = "o" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+
+        public CheckoutJobTests(InstalledShop shop)
+        {
+            this.shop = shop;
+        }
+
+        [Fact]
+        public void MemberChecksOutTheCart()
+        {
+            string html = this.CheckOut();
+            Assert.Contains("收货人：李四", html);
+            Assert.Contains("配送方式：快递", html);
+            Assert.Contains("支付方式：预付款账户", html);
+            Assert.Equal("李四", this.Scalar("SELECT ShipTo FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1"));
+        }
+
+        [Fact]
+        public void MemberSubmitsTheOrder()
+        {
+            string html = this.CheckOut();
+            html = this.Send(this.submitPage, html, Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
+            Assert.Contains("订单 " + orderId + " 已提交", html);
+            Assert.Contains("购物车为空", this.Send("ShoppingCart.aspx", null));
+        }
+
+        // Signs in, puts 演示手机 B in the cart, checks out and fills in address, shipping and payment: the order
+        // confirmation page.
+        private string CheckOut()
+        {
+            this.RegisterAndSignIn();
+            this.Modes();
+            string html = this.Send("ShoppingCart.aspx?productId=2", null);
+            html = this.Send("ShoppingCart.aspx", html, Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
+            string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1");
+            html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
+                Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
+                "shippingMode", Radio(html, "shippingMode"), "payment", Radio(html, "payment"), Field(html, "btnNextStep"), "下一步");
+            this.submitPage = "SubmmitOrder.aspx?orderId=" + orderId;
+            return html;
+        }
+
+        // Registers this test's member (password pass123, trade password trade123) and signs in.
+        private void RegisterAndSignIn()
+        {
+            string html = this.Send("Register.aspx", null);
+            html = this.Send("Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
+                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(), Field(html, "btn_Common_Register_Button"), "注册");
+            html = this.Send("Login.aspx", null);
+            html = this.Send("Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
+                Field(html, "txt_Common_Login_Password"), "pass123", Field(html, "txt_Common_Login_Validate"), this.VerifyCode(),
+                Field(html, "btn_Common_Login_Button"), "登录");
+            Assert.Contains("您好，" + this.name, html);
+        }
+
+        // As MemberCentreTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
+        private string VerifyCode()
+        {
+            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
+            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
+            {
+                this.cookies.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
+            }
+            return "ab23";
+        }
+
+        // The shipping mode and the balance payment an administrator would create, through the shop's own procedures.
+        private void Modes()
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand mode = new SqlCommand("sp_ShippingMode_Create", connection) { CommandType = System.Data.CommandType.StoredProcedure };
+                mode.Parameters.AddWithValue("@Name", "快递");
+                mode.Parameters.AddWithValue("@Weight", 1000);
+                mode.Parameters.AddWithValue("@AddWeight", 1000);
+                mode.Parameters.AddWithValue("@Price", 10m);
+                mode.Parameters.AddWithValue("@AddPrice", 5m);
+                mode.Parameters.AddWithValue("@Description", "");
+                mode.Parameters.AddWithValue("@DisplaySequence", 0);
+                mode.Parameters.Add("@ModeId", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
+                mode.Parameters.Add("@Status", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
+                mode.ExecuteNonQuery();
+                SqlCommand payment = new SqlCommand("spf_PaymentMode_CreateUpdateDelete", connection) { CommandType = System.Data.CommandType.StoredProcedure };
+                payment.Parameters.AddWithValue("@Action", 0);
+                payment.Parameters.Add("@Status", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
+                payment.Parameters.Add("@ModeId", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.InputOutput;
+                payment.Parameters["@ModeId"].Value = 0;
+                payment.Parameters.AddWithValue("@MerchantCode", "");
+                payment.Parameters.AddWithValue("@Name", "预付款账户");
+                payment.Parameters.AddWithValue("@Gateway", "AdvanceAccount");
+                payment.Parameters.AddWithValue("@Charge", 0m);
+                payment.Parameters.AddWithValue("@IsPercent", false);
+                payment.ExecuteNonQuery();
+            }
+        }
+
+        // Runs the SQL (this member's name as @Name) on the shop's database and returns the first value.
+        private object Scalar(string sql)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@Name", this.name);
+                object value = command.ExecuteScalar();
+                return value is int ? value : value == null || value is DBNull ? null : value.ToString();
+            }
+        }
+
+        // shop.Send; a server error fails the test with the error page's text.
+        private string Send(string path, string previous, params string[] fields)
+        {
+            try
+            {
+                return this.shop.Send(this.cookies, path, previous, fields);
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                throw new Exception(Regex.Replace(new StreamReader(e.Response.GetResponseStream()).ReadToEnd(), "(?s)<style.*</style>|<[^>]*>", " "), e);
+            }
+        }
+
+        private static string Radio(string html, string group)
+        {
+            return Regex.Match(html, "name=\"" + group + "\" value=\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        private static string Field(string html, string id)
+        {
+            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+        }
+    }
+}
