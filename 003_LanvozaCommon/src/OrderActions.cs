@@ -2,7 +2,7 @@ namespace Lanvoza.Common
 {
     /// <summary>
     /// What a buyer, seller or manager does to an order; an order allows an action only in the
-    /// states its CheckAction accepts. Each name is its own action.
+    /// states its CheckAction accepts. Each name is its own action; PAYMENT is the buyer's payment (BUYER_PAY).
     /// </summary>
     public enum OrderActions
     {
@@ -27,7 +27,7 @@ namespace Lanvoza.Common
         BUYER_VIEW_DETAILS = 19,
         MODIFY_PAYMENT = 20,
         MODIFY_SHIP = 21,
-        PAYMENT = 22,
+        PAYMENT = BUYER_PAY,
         SELLER_ACCEPTREFUND = 23,
         SELLER_ACCEPT_REFUND = 24,
         SELLER_AGENT_PAY = 25,

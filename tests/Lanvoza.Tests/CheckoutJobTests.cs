@@ -38,10 +38,35 @@ namespace Lanvoza.Tests
         public void MemberSubmitsTheOrder()
         {
             string html = this.CheckOut();
+            int stock = (int)this.Scalar("SELECT Stock FROM Lanvoza_Products WHERE ProductId = 2");
             html = this.Send(this.submitPage, html, Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
             string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
             Assert.Contains("订单 " + orderId + " 已提交", html);
             Assert.Contains("购物车为空", this.Send("ShoppingCart.aspx", null));
+            Assert.Equal(stock - 1, this.Scalar("SELECT Stock FROM Lanvoza_Products WHERE ProductId = 2"));
+        }
+
+        [Fact]
+        public void MemberListsOrdersAndPaysFromBalance()
+        {
+            string orderId = this.Submit();
+            this.Scalar("UPDATE Lanvoza_UserProfile SET Balance = 5000 WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)");
+            string html = this.Send("user/UserOrders.aspx", null);
+            Assert.Contains("Pay.aspx?OrderId=" + orderId + "\"", html);
+
+            html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
+            html = this.Send("user/Pay.aspx?OrderId=" + orderId, html, Field(html, "txtPassword"), "trade123", Field(html, "btnRefer"), "确认支付");
+            Assert.Contains(orderId, html);
+            Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal("2391.00", this.Scalar("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
+        }
+
+        // Checks out and submits the order: its id.
+        private string Submit()
+        {
+            string html = this.CheckOut();
+            this.Send(this.submitPage, html, Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            return (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
         }
 
         // Signs in, puts 演示手机 B in the cart, checks out and fills in address, shipping and payment: the order
