@@ -1160,7 +1160,7 @@ namespace Lanvoza.Common
 				{
 					memberRankInfo.OrderQuantity = new int?((int)reader["OrderQuantity"]);
 				}
-				memberRankInfo.DiscountRate = (decimal)reader["DiscountRate"];
+				memberRankInfo.DiscountRate = Convert.ToDecimal(reader["DiscountRate"]);
 				memberRankInfo.IsMemberCreated = (bool)reader["IsMemberCreated"];
 				if (reader["CreatorUserId"] != System.DBNull.Value)
 				{

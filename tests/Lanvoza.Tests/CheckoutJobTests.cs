@@ -61,6 +61,30 @@ namespace Lanvoza.Tests
             Assert.Equal("2391.00", this.Scalar("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
         }
 
+        [Fact]
+        public void MemberConfirmsReceiptOfPaidOrder()
+        {
+            string orderId = this.Pay();
+            // The shop sends the goods (the administrator's order option procedure).
+            this.Scalar("CALL spb_Order_Option('" + orderId + "', 'WAIT_BUYER_CONFIRM_GOODS', '', 'SELLER_SEND_GOODS', '1', 'admin', NULL, @s)");
+            string html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, null);
+            Assert.Contains("收货人：<span id=\"ctl03___lblShipTo\">李四</span>", html);
+            html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, Field(html, "btnConfirmGoods"), "确认收货");
+            Assert.Contains(orderId, html);
+            Assert.Equal("TRADE_FINISHED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_PointDetails WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
+        }
+
+        // Submits the order and pays it from a balance of 5000: its id.
+        private string Pay()
+        {
+            string orderId = this.Submit();
+            this.Scalar("UPDATE Lanvoza_UserProfile SET Balance = 5000 WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)");
+            string html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
+            this.Send("user/Pay.aspx?OrderId=" + orderId, html, Field(html, "txtPassword"), "trade123", Field(html, "btnRefer"), "确认支付");
+            return orderId;
+        }
+
         // Checks out and submits the order: its id.
         private string Submit()
         {
