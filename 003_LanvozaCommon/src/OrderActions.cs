@@ -2,7 +2,8 @@ namespace Lanvoza.Common
 {
     /// <summary>
     /// What a buyer, seller or manager does to an order; an order allows an action only in the
-    /// states its CheckAction accepts. Each name is its own action; PAYMENT is the buyer's payment (BUYER_PAY).
+    /// states its CheckAction accepts. Each name is its own action; PAYMENT is the buyer's payment (BUYER_PAY),
+    /// BUYER_CLOSE the buyer's cancelling (BUYER_CANCEL).
     /// </summary>
     public enum OrderActions
     {
@@ -10,7 +11,7 @@ namespace Lanvoza.Common
         BUYER_CANCEL = 2,
         BUYER_CANCEL_REFUND = 3,
         BUYER_CHNAGE_SHIPPING = 4,
-        BUYER_CLOSE = 5,
+        BUYER_CLOSE = BUYER_CANCEL,
         BUYER_CLOSE_TRADE = 6,
         BUYER_CONFIRM_GOODS = 7,
         BUYER_MODIFY_DELIVER_ADDRESS = 8,

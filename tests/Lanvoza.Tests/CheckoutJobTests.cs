@@ -62,6 +62,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberCancelsUnpaidOrder()
+        {
+            string orderId = this.Submit();
+            string html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, null);
+            html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, html, Field(html, "txtCancelReasons"), "不想要了", Field(html, "btnCloseOrder"), "取消订单");
+            Assert.Contains("关闭订单原因成功", html);
+            Assert.Equal("TRADE_CLOSED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
         public void MemberConfirmsReceiptOfPaidOrder()
         {
             string orderId = this.Pay();
