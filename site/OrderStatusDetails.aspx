@@ -5,7 +5,7 @@
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
 <form id="form1" runat="server">
-<Lanvoza:OrderStatusDetails runat="server" />
+<Lanvoza:OrderStatusDetails runat="server" SkinName="Skin-OrderStatusDetails.ascx" />
 </form>
 </body>
 </html>

@@ -62,6 +62,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VisitorLooksUpOrderStatus()
+        {
+            string orderId = this.Submit();
+            CookieContainer visitor = new CookieContainer();
+            string html = this.Send(visitor, "OrderStatusDetails.aspx", null);
+            html = this.Send(visitor, "OrderStatusDetails.aspx", html, Field(html, "txt_Common_QueryOrder_Number"), orderId,
+                Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", Field(html, "btn_Common_QueryOrder_Button"), "查询");
+            Assert.Contains("金额：￥2609.00", html);
+            Assert.Contains("付款", html);
+        }
+
+        [Fact]
         public void MemberCancelsUnpaidOrder()
         {
             string orderId = this.Submit();
@@ -114,6 +126,7 @@ namespace Lanvoza.Tests
             string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1");
             html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
                 Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
+                Field(html, "txt_Common_ShoppingCart_ConsigneeEmail"), this.name + "@example.com",
                 "shippingMode", Radio(html, "shippingMode"), "payment", Radio(html, "payment"), Field(html, "btnNextStep"), "下一步");
             this.submitPage = "SubmmitOrder.aspx?orderId=" + orderId;
             return html;
@@ -190,12 +203,17 @@ namespace Lanvoza.Tests
             }
         }
 
-        // shop.Send; a server error fails the test with the error page's text.
         private string Send(string path, string previous, params string[] fields)
+        {
+            return this.Send(this.cookies, path, previous, fields);
+        }
+
+        // shop.Send; a server error fails the test with the error page's text.
+        private string Send(CookieContainer jar, string path, string previous, params string[] fields)
         {
             try
             {
-                return this.shop.Send(this.cookies, path, previous, fields);
+                return this.shop.Send(jar, path, previous, fields);
             }
             catch (WebException e) when (e.Response != null)
             {
