@@ -74,6 +74,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberSeesOrderDetails()
+        {
+            string orderId = this.Submit();
+            string html = this.Send("user/UserOrderDetails.aspx?orderId=" + orderId, null);
+            Assert.Contains("<p>演示手机 B × 1</p>", html);
+            Assert.Contains("收货人：李四", html);
+            Assert.Contains("订单总额：￥2609.00", html);
+            Assert.Contains("<td>WAIT_BUYER_PAY</td>", html);
+            Assert.Contains("MondifyPayment.aspx?orderId=" + orderId, html);
+        }
+
+        [Fact]
         public void MemberCancelsUnpaidOrder()
         {
             string orderId = this.Submit();
