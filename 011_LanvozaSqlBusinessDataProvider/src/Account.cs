@@ -662,7 +662,7 @@ namespace Lanvoza.SqlBusinessDataProvider
         public override bool UpdateOrderPayment(Lanvoza.Common.OrderInfo order)
         {
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand("Update Lanvoza_Orders Set PaymentGateway = @PaymentGateway," + "PaymentType = @PaymentType, PayCharge = @PayCharge,  AdjustedPayCharge=@AdjustedPayCharge, CurrencyCode=@CurrencyCode " + "Where OrderId = @OrderId");
-            dataHelper.Database.AddInParameter(dbCommand, "PaymentGateway", DbType.Int32, order.PaymentGateway);
+            dataHelper.Database.AddInParameter(dbCommand, "PaymentGateway", DbType.String, order.PaymentGateway);
             dataHelper.Database.AddInParameter(dbCommand, "PaymentType", DbType.String, order.PaymentType);
             // PayCharge and AdjustedPayCharge are both set from AdjustedPayCharge.
             dataHelper.Database.AddInParameter(dbCommand, "PayCharge", DbType.Currency, order.AdjustedPayCharge);

@@ -86,6 +86,28 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberChangesPaymentModeOfUnpaidOrder()
+        {
+            string orderId = this.Submit();
+            string html = this.Send("user/MondifyPayment.aspx?orderId=" + orderId, null);
+            string bank = Regex.Match(html, "name=\"payment\" value=\"([^\"]+)\" />\\s*<label[^>]*>银行汇款").Groups[1].Value;
+            html = this.Send("user/MondifyPayment.aspx?orderId=" + orderId, html, "payment", bank, Field(html, "btnEditPayment"), "修改");
+            Assert.Contains("更新", html);
+            Assert.Equal("银行汇款", this.Scalar("SELECT PaymentType FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
+        public void MemberChangesShippingModeOfUnpaidOrder()
+        {
+            string orderId = this.Submit();
+            string html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, null);
+            string post = Regex.Match(html, "name=\"shippingMode\" value=\"([^\"]+)\" />\\s*<label[^>]*>平邮").Groups[1].Value;
+            html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, html, "shippingMode", post, Field(html, "btnEditMode"), "修改");
+            Assert.Contains("更新", html);
+            Assert.Equal("平邮", this.Scalar("SELECT ModeName FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
         public void MemberCancelsUnpaidOrder()
         {
             string orderId = this.Submit();
@@ -188,6 +210,8 @@ namespace Lanvoza.Tests
                 mode.Parameters.Add("@ModeId", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
                 mode.Parameters.Add("@Status", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
                 mode.ExecuteNonQuery();
+                mode.Parameters["@Name"].Value = "平邮";
+                mode.ExecuteNonQuery();
                 SqlCommand payment = new SqlCommand("spf_PaymentMode_CreateUpdateDelete", connection) { CommandType = System.Data.CommandType.StoredProcedure };
                 payment.Parameters.AddWithValue("@Action", 0);
                 payment.Parameters.Add("@Status", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
@@ -198,6 +222,9 @@ namespace Lanvoza.Tests
                 payment.Parameters.AddWithValue("@Gateway", "AdvanceAccount");
                 payment.Parameters.AddWithValue("@Charge", 0m);
                 payment.Parameters.AddWithValue("@IsPercent", false);
+                payment.ExecuteNonQuery();
+                payment.Parameters["@Name"].Value = "银行汇款";
+                payment.Parameters["@Gateway"].Value = "Bank";
                 payment.ExecuteNonQuery();
             }
         }

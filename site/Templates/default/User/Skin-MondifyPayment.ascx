@@ -1,0 +1,14 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<div class="mondifypayment">
+  <h1>修改支付方式</h1>
+  <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />
+  <asp:GridView ID="grdPayment" runat="server" AutoGenerateColumns="false" DataKeyNames="ModeId" ShowHeader="false">
+    <Columns>
+      <asp:TemplateField>
+        <ItemTemplate><Hi:GroupRadioButton ID="radButton" runat="server" GroupName="payment" Text='<%# Eval("Name") %>' /></ItemTemplate>
+      </asp:TemplateField>
+    </Columns>
+  </asp:GridView>
+  <p><asp:Button ID="btnEditPayment" runat="server" Text="修改" Visible="false" /> <asp:Button ID="btnReturn" runat="server" Text="返回" /></p>
+</div>
