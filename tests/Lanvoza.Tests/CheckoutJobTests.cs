@@ -86,6 +86,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberChangesAddressOfUnpaidOrder()
+        {
+            string orderId = this.Submit();
+            string html = this.Send("user/MondifyAddress.aspx?orderId=" + orderId, null);
+            html = this.Send("user/MondifyAddress.aspx?orderId=" + orderId, html, Field(html, "txtShipTo"), "王五", Field(html, "txtAddress"), "解放路1号",
+                Field(html, "btnMondifyAddress"), "修改");
+            Assert.Contains("修改成功", html);
+            Assert.Equal("王五", this.Scalar("SELECT ShipTo FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
         public void MemberChangesPaymentModeOfUnpaidOrder()
         {
             string orderId = this.Submit();
