@@ -1584,6 +1584,9 @@ SELECT f.[hi_UserId], f.[UserId], f.[UserName], f.[Email], f.[CreateDate], f.[La
 FROM [vw_Users_FullUser] f
 INNER JOIN [Lanvoza_Agents] a ON a.[UserId] = f.[hi_UserId]
 GO
+CREATE VIEW [vw_Orders_Price] AS
+SELECT o.* FROM [Lanvoza_Orders] o
+GO
 CREATE PROCEDURE sp_SiteSettings_Get()
 BEGIN
     SELECT s.[SettingsId], s.[SettingsKey], s.[ApplicationName], s.[SiteUrl], s.[Disabled], s.[SettingsXml]
@@ -3120,7 +3123,6 @@ CREATE PROCEDURE sp_CreateOrder(IN OrderId NVARCHAR(255), IN OrderDate DATETIME,
     IN FeeFreeAmount DECIMAL(18,2), IN EightFree TINYINT(1), IN ProcedureFeeFree TINYINT(1), IN OrderOptionFree TINYINT(1), IN DiscountName NVARCHAR(255),
     IN DiscountAmount DECIMAL(18,2), IN DiscountValue DECIMAL(18,2), IN DiscountValueType INT, IN CostPrice DECIMAL(18,2), IN Amount DECIMAL(18,2), IN OptionPrice DECIMAL(18,2))
 BEGIN
-    INSERT INTO [Lanvoza_OrderStatusChanges] ([OrderId], [StatusCode], [StatusDate], [StatusMessage]) VALUES (OrderId, 'WAIT_BUYER_PAY', IFNULL(OrderDate, UTC_TIMESTAMP()), NULL);
     INSERT INTO [Lanvoza_Orders] ([OrderId], [OrderDate], [EmailAddress], [UserId], [UserName], [Remark], [AdjustedDiscount], [IsManagerCreated], [OrderType], [IsTemporary],
         [Weight], [ActivityName], [FeeFreeAmount], [EightFree], [ProcedureFeeFree], [OrderOptionFree], [DiscountName], [DiscountAmount], [DiscountValue], [DiscountValueType],
         [CostPrice], [Amount], [OptionPrice], [Freight], [AdjustedFreight], [PayCharge], [AdjustedPayCharge], [StatusCode])
@@ -3918,8 +3920,7 @@ BEGIN
     CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.*, (SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1) AS [OrderStatus],
-        IFNULL(x.[Amount], 0) + IFNULL(x.[AdjustedFreight], 0) + IFNULL(x.[AdjustedPayCharge], 0) + IFNULL(x.[OptionPrice], 0) - IFNULL(x.[AdjustedDiscount], 0) AS [OrderTotal]
+    SELECT x.*, IFNULL((SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1), x.[StatusCode]) AS [OrderStatus]
     FROM [Lanvoza_Orders] x INNER JOIN lzn_Rows t ON t.[OrderId] = x.[OrderId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY x.[OrderDate] DESC;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
