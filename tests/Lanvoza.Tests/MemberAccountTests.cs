@@ -156,6 +156,29 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberTurnsSuccessfulGroupPurchaseIntoPaidOrder()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 500 WHERE UserId = " + UserIdOfName);
+            string productId = this.GroupPurchaseProduct();
+            this.Sql("INSERT INTO Lanvoza_GroupPurchaseRecords (UserId, ProductId, ProductName, Quantity, Price, GroupPurchaseStatus, TradeTime) SELECT " + UserIdOfName + ", " + productId + ", @Name, 2, 160, 2, @Now");
+            this.Sql("INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddPrice, AddWeight, DisplaySequence) VALUES (@Name, 10, 1000, 5, 1000, 1)");
+            string html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", null);
+            html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", html, Field(html, "checkBox"), "on", Field(html, "btnCreateOrder"), "生成订单");
+            string orderId = Regex.Match(html, "GroupPurchaseAddress.aspx\\?orderId=(\\d+)").Groups[1].Value;
+            Assert.NotEqual(string.Empty, orderId);
+            string mode = Regex.Match(html, "name=\"shippingMode\" value=\"([^\"]+)\" /></td><td>" + this.name + "<").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "GroupPurchaseAddress.aspx?orderId=" + orderId, html, Field(html, "txtShipTo"), "张三", Field(html, "dropRegions_1"), "1",
+                Field(html, "txtAddress"), "人民路1号", Field(html, "txtZipcode"), "100000", "shippingMode", mode, Field(html, "btnNextStep"), "下一步");
+            Assert.Contains("订单总额：￥170.00", html);
+            Assert.Equal("/user/UserOrders.aspx", this.PostNoRedirect("SubmmitGroupPurchaseOrder.aspx?orderId=" + orderId, html, Field(html, "btnCreateOrder"), "提交订单"));
+            // Paid from the balance (160 and 10 freight); the group purchase record is used up.
+            Assert.Equal("WAIT_SELLER_SEND_GOODS AdvanceAccount 0", this.Sql("SELECT CONCAT(StatusCode, ' ', PaymentGateway, ' ', IsTemporary) FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal("330.00", this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = " + UserIdOfName).ToString());
+            Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_GroupPurchaseRecords WHERE UserId = " + UserIdOfName)));
+        }
+
+        [Fact]
         public void MemberSeesCardNumbersOfCardOrder()
         {
             this.Register(this.cookies, this.name);
