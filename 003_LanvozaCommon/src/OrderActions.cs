@@ -2,7 +2,8 @@ namespace Lanvoza.Common
 {
     /// <summary>
     /// What a buyer, seller or manager does to an order; an order allows an action only in the
-    /// states its CheckAction accepts. Each name is its own action.
+    /// states its CheckAction accepts. SELLER_CLOSE and SELLER_SENDGOODS, as the admin pages and OrderManager
+    /// spell them, are the order rules' SELLER_CLOSE_TRADE and SELLER_SEND_GOODS.
     /// </summary>
     public enum OrderActions
     {
@@ -31,7 +32,7 @@ namespace Lanvoza.Common
         SELLER_ACCEPTREFUND = 23,
         SELLER_ACCEPT_REFUND = 24,
         SELLER_AGENT_PAY = 25,
-        SELLER_CLOSE = 26,
+        SELLER_CLOSE = SELLER_CLOSE_TRADE,
         SELLER_CLOSE_TRADE = 27,
         SELLER_CONFIRM_ORDER = 28,
         SELLER_CONFIRM_PAY = 29,
@@ -44,7 +45,7 @@ namespace Lanvoza.Common
         SELLER_PAY_ORDER = 36,
         SELLER_REJECTREFUND = 37,
         SELLER_REJECT_REFUND = 38,
-        SELLER_SENDGOODS = 39,
+        SELLER_SENDGOODS = SELLER_SEND_GOODS,
         SELLER_SEND_GOODS = 40,
         SELLER_UPDATEORDERITEMS = 41,
         SELLER_UPDATE_ORDER_COSTPRICE = 42,

@@ -927,7 +927,7 @@ CREATE TABLE [Lanvoza_OrderItems] (
     [ShipmentQuantity] INT,
     [ThumbnailsUrl] NVARCHAR(255),
     [Weight] INT,
-    [AuctionType] INT,
+    [AuctionType] INT DEFAULT 0,
     [Points] INT,
     [Stock] INT,
     PRIMARY KEY ([ItemId])
@@ -1059,7 +1059,7 @@ CREATE TABLE [Lanvoza_Orders] (
     [Weight] INT,
     [ZipCode] NVARCHAR(255),
     [IsManagerCreated] TINYINT(1) DEFAULT 0,
-    [OrderType] INT,
+    [OrderType] INT DEFAULT 0,
     [StatusCode] NVARCHAR(255),
     [UserName] NVARCHAR(255),
     [PresentName] NVARCHAR(255),

@@ -1,0 +1,159 @@
+using System;
+using System.Data.SqlClient;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The administrator's order, logistics, payment and promotion jobs over HTTP, on the installed shop: signed in once
+    // (AdminTests.SignIn), the administrator fills a back-office form and the test reads what it left in the database.
+    // Orders are written into the shop's order tables as the order procedures write them (no storefront checkout).
+    [Collection("Installed shop")]
+    public class AdminSalesTests
+    {
+        private static CookieContainer signedIn;
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies;
+
+        public AdminSalesTests(InstalledShop shop)
+        {
+            this.shop = shop;
+            if (signedIn == null)
+            {
+                string html;
+                signedIn = AdminTests.SignIn(shop, out html);
+            }
+            this.cookies = signedIn;
+        }
+
+        [Fact]
+        public void PaymentModeIsAddedAndRenamed()
+        {
+            string html = this.Post("admin/sales/AddPaymentMode.aspx", null, "dropPayInterface", "tenpay", "txtName", "财付通H7", "txtCharge", "0", "txtDisplaySequence", "1", "btnCreate", "添加");
+            Assert.Contains("创建成功", html);
+            string modeId = this.Scalar("SELECT ModeId FROM Lanvoza_PaymentModes WHERE Name = @P", "财付通H7").ToString();
+
+            html = this.Post("admin/sales/EditPaymentMode.aspx?modeId=" + modeId, null, "txtName", "财付通H7改", "btnUpdate", "保存");
+            Assert.Contains("更新成功", html);
+            Assert.Equal("tenpay", this.Scalar("SELECT Gateway FROM Lanvoza_PaymentModes WHERE Name = @P", "财付通H7改"));
+        }
+
+        [Fact]
+        public void ShippingModeIsCreatedWithAPaymentModeAndListed()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, Charge, IsPercent, DisplaySequence) VALUES (@P, 'alipaydirect', '', 0, 0, 9)", "支付宝H7");
+            string html = this.Send("admin/sales/CreateShippingMode.aspx", null);
+            string payment = Regex.Match(html, "name=\"([^\"]*chkPayment\\$\\d+)\"[^>]*>\\s*<label[^>]*>支付宝H7<").Groups[1].Value;
+            html = this.Post("admin/sales/CreateShippingMode.aspx", html, "txtModeName", "顺丰H7", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "12", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnCreate", "添加");
+            Assert.Contains("没有付款", html);
+
+            html = this.Post("admin/sales/CreateShippingMode.aspx", html, "txtModeName", "顺丰H7", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "12", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnCreate", "添加", "!" + payment, "1");
+            Assert.Contains("创建成功", html);
+            Assert.Equal(12M, this.Scalar("SELECT Price FROM Lanvoza_ShippingModes WHERE Name = @P", "顺丰H7"));
+            Assert.Contains("<td>顺丰H7</td><td>申通快递</td><td>12.00</td>", this.Send("admin/sales/ShippingModes.aspx", null));
+        }
+
+        [Fact]
+        public void RegionAndShippingAreaAreAdded()
+        {
+            string html = this.Post("admin/sales/Regions.aspx", null, "txtRegionName", "测试省H7", "txtDisplaySequence", "9", "dropAreas", "1", "btnSubmitRegions", "添加");
+            Assert.Contains("添加成功", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT AreaId FROM Lanvoza_Regions WHERE RegionName = @P AND ParentId IS NULL", "测试省H7")));
+
+            html = this.Post("admin/sales/Areas.aspx", null, "txtAddName", "测试区域H7", "lkbCreate", "添加");
+            Assert.Contains("<td>测试区域H7</td>", html);
+        }
+
+        [Fact]
+        public void CurrencyIsAdded()
+        {
+            string html = this.Post("admin/store/Currencys.aspx", null, "dropCurrency", "JPY", "txtCurrencyName", "日元", "txtCurrencySymbol", "円", "txtExchangeRate", "15.5", "btnSubmitCurrencys", "添加");
+            Assert.Contains("添加货币成功", html);
+            Assert.Equal(15.5M, this.Scalar("SELECT ExchangeRate FROM Lanvoza_Currencys WHERE Code = @P", "JPY"));
+        }
+
+        [Fact]
+        public void OrderListConfirmsPaymentThenPacksTheGoods()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null);
+            Assert.Contains("<td>" + orderId + "</td>", html);
+
+            html = this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, Click(html, "lkbOption1"));
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT PaymentStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
+            this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, Click(html, "lkbOption1"));
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT ShippingStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
+        }
+
+        [Fact]
+        public void PaidOrderIsShippedWithItsWaybillNumber()
+        {
+            string orderId = this.Order("WAIT_SELLER_SEND_GOODS");
+            string html = this.Post("admin/sales/SendGoods.aspx?OrderId=" + orderId, null, "lblShipOrderNumber", "SF" + orderId, "btnSendGood", "发货");
+            Assert.Contains("发送商品成功", html);
+            Assert.Equal("WAIT_BUYER_CONFIRM_GOODS", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+            Assert.Equal("SF" + orderId, this.Scalar("SELECT ShipOrderNumber FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+        }
+
+        [Fact]
+        public void UnpaidOrderIsClosedWithTheChosenReason()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Post("admin/sales/CloseOrder.aspx?OrderId=" + orderId, null, "dropCloseOrder", "NoContactBuyer", "btnCloseOrder", "关闭订单");
+            Assert.Contains("关闭订单成功", html);
+            Assert.Equal("无法联系上买家", this.Scalar("SELECT StatusMessage FROM Lanvoza_OrderStatusChanges WHERE OrderId = @P AND StatusCode = 'TRADE_CLOSED'", orderId));
+        }
+
+        // An order of the administrator for one demo phone, in the given status of the older order rules.
+        private string Order(string status)
+        {
+            string orderId = "H7" + DateTime.Now.Ticks;
+            this.Scalar("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, EmailAddress, ShipTo, ShippingRegion, Address, RegionId, ShippingModeId, ModeName,"
+                + " PaymentTypeId, PaymentType, Amount, OrderTotal, GroupBuyId, StatusCode) SELECT @P, GETDATE(), p.UserId, u.UserName, 'buyer@example.com', '张三', '北京 东城区', '长安街1号', 101, 0, '快递',"
+                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = '" + this.shop.Admin.ToLowerInvariant() + "'", orderId);
+            this.Scalar("INSERT INTO Lanvoza_OrderItems (OrderId, SKU, ProductId, Quantity, ShipmentQuantity, CostPrice, ListPrice, AdjustedPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
+                + " SELECT @P, SKU, ProductId, 1, 1, 50, 100, 100, 100, 100, '演示手机 A' FROM Lanvoza_SKUs WHERE SKU = 'DEMO-A'", orderId);
+            this.Scalar("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P, '" + status + "', GETDATE())", orderId);
+            return orderId;
+        }
+
+        private string Send(string path, string previous, params string[] fields)
+        {
+            return this.shop.Send(this.cookies, path, previous, fields);
+        }
+
+        // Posts the page back (read first when previous is null) with its fields named by their ids; a name
+        // written "!name" is posted as it stands.
+        private string Post(string path, string previous, params string[] idValues)
+        {
+            string html = previous ?? this.Send(path, null);
+            string[] fields = new string[idValues.Length];
+            for (int i = 0; i < idValues.Length; i += 2)
+            {
+                fields[i] = idValues[i].StartsWith("!") ? idValues[i].Substring(1) : AdminTests.Field(html, idValues[i]);
+                fields[i + 1] = idValues[i + 1];
+            }
+            return this.Send(path, html, fields);
+        }
+
+        // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
+        private static string Click(string html, string id)
+        {
+            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
+        }
+
+        private object Scalar(string sql, object value)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@P", value);
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
