@@ -110,7 +110,7 @@ namespace Lanvoza.Web.Management
             OrderInfo orderInfo = Orders.GetOrderInfo(litOrderId.Text);
             // CheckAction checks the order's current state, so a second click after a refund is
             // already accepted or rejected is refused here.
-            if (!orderInfo.CheckAction(OrderActions.SELLER_CONFIRM_REFUND))
+            if (!orderInfo.CheckAction(OrderActions.SELLER_ACCEPT_REFUND))
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("RefundOrder", "IDS_Massage_OrderStatus_Error"), false);
                 return;

@@ -107,13 +107,34 @@ namespace Lanvoza.Tests
             Assert.Equal("无法联系上买家", this.Scalar("SELECT StatusMessage FROM Lanvoza_OrderStatusChanges WHERE OrderId = @P AND StatusCode = 'TRADE_CLOSED'", orderId));
         }
 
-        // An order of the administrator for one demo phone, in the given status of the older order rules.
+        [Fact]
+        public void OrderDetailsShowTheBuyerItemsAndTotal()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Send("admin/sales/OrderDetails.aspx?orderId=" + orderId, null);
+            Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
+            Assert.Contains("<td>收货人：</td><td>张三</td>", html);
+            Assert.Contains("<td>订单总额：</td><td>￥100.00</td>", html);
+        }
+
+        [Fact]
+        public void RequestedRefundIsAccepted()
+        {
+            string orderId = this.Order("WAIT_SELLER_SEND_GOODS");
+            this.Scalar("UPDATE Lanvoza_Orders SET PaymentStatus = 1, RefundStatus = 1 WHERE OrderId = @P", orderId);
+            this.Scalar("INSERT INTO Lanvoza_RefundOrders (OrderId, IsOrderRefund, Remark, TotalBalance) VALUES (@P, 0, '不想要了', 100)", orderId);
+            string html = this.Post("admin/sales/RefundOrder.aspx?OrderId=" + orderId, null, "btnComfirmRefund", "同意退款");
+            Assert.Contains("确认退款成功", html);
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RefundStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
+        }
+
+        // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.
         private string Order(string status)
         {
             string orderId = "H7" + DateTime.Now.Ticks;
             this.Scalar("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, EmailAddress, ShipTo, ShippingRegion, Address, RegionId, ShippingModeId, ModeName,"
                 + " PaymentTypeId, PaymentType, Amount, OrderTotal, GroupBuyId, StatusCode) SELECT @P, GETDATE(), p.UserId, u.UserName, 'buyer@example.com', '张三', '北京 东城区', '长安街1号', 101, 0, '快递',"
-                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = '" + this.shop.Admin.ToLowerInvariant() + "'", orderId);
+                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = 'anonymous'", orderId);
             this.Scalar("INSERT INTO Lanvoza_OrderItems (OrderId, SKU, ProductId, Quantity, ShipmentQuantity, CostPrice, ListPrice, AdjustedPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
                 + " SELECT @P, SKU, ProductId, 1, 1, 50, 100, 100, 100, 100, '演示手机 A' FROM Lanvoza_SKUs WHERE SKU = 'DEMO-A'", orderId);
             this.Scalar("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P, '" + status + "', GETDATE())", orderId);
