@@ -143,7 +143,14 @@ namespace Lanvoza.Stubs.SqlServerStandIn
         public static string Join(IEnumerable<Tok> toks)
         {
             var sb = new StringBuilder();
-            foreach (var t in toks) sb.Append(t.Text);
+            Tok prev = null;
+            foreach (var t in toks)
+            {
+                // T-SQL ends a number at its last digit ("Upselling = 1ORDER BY"); MariaDB would read "1ORDER" as one name.
+                if (prev != null && prev.Kind == TokKind.Num && t.Kind == TokKind.Word) sb.Append(' ');
+                sb.Append(t.Text);
+                prev = t;
+            }
             return sb.ToString().Trim();
         }
     }

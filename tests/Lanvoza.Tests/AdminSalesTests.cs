@@ -128,6 +128,46 @@ namespace Lanvoza.Tests
             Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RefundStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
         }
 
+        [Fact]
+        public void CouponIsAddedAndListedAsNew()
+        {
+            string html = this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", "满100减10H7", "txtAmount", "100", "txtDiscountValue", "10",
+                "txtDateTo", "30", "txtEnabledTimes", "1", "txtNeedPoint", "0", "btnAddCoupons", "添加");
+            Assert.Contains("添加优惠券成功", html);
+            Assert.Contains("<td>满100减10H7</td><td>100.00</td><td>10.00</td>", this.Send("admin/promotion/NewCoupons.aspx", null));
+        }
+
+        [Fact]
+        public void DiscountPromotionIsAdded()
+        {
+            string html = this.Post("admin/promotion/AddDiscount.aspx", null, "txtPromoteSalesName", "满200打九折H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "满200打九折", "txtAmount", "200", "txtDiscountValue", "9", "radioValueType", "1", "btnAddDiscount", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal(9M, this.Scalar("SELECT d.DiscountValue FROM Lanvoza_PromoteSales_Discount d INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = d.ActivityId WHERE p.Name = @P", "满200打九折H7"));
+        }
+
+        [Fact]
+        public void GroupBuyIsAddedForADemoPhoneAndListed()
+        {
+            string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-A").ToString();
+            this.Scalar("DELETE FROM Lanvoza_GroupBuy WHERE ProductId = @P", productId);
+            string html = this.Post("admin/promotion/AddGroupBuy.aspx", null, "dropGroupBuyProduct", productId, "calendarEnd", "2030-06-30", "dropHour", "12",
+                "txtNeedPrice", "10", "txtMaxCount", "100", "txtCount", "10", "txtPrice", "888", "txtContent", "团购", "btnAddGroupBuy", "添加");
+            Assert.Contains("添加团购活动成功", html);
+            Assert.Contains("<td>演示手机 A</td><td>888.00</td><td>10</td>", this.Send("admin/promotion/GroupBuys.aspx", null));
+        }
+
+        [Fact]
+        public void CountDownSaleIsAdded()
+        {
+            string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-B").ToString();
+            this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
+            string html = this.Post("admin/promotion/AddCountDown.aspx", null, "dropGroupBuyProduct", productId, "calendarEnd", "2030-06-30", "dropHour", "18",
+                "txtPrice", "999", "txtContent", "限时抢购", "btnAddCountDown", "添加");
+            Assert.Contains("添加限时抢购活动成功", html);
+            Assert.Equal(999M, this.Scalar("SELECT CountDownPrice FROM Lanvoza_CountDown WHERE ProductId = @P", productId));
+        }
+
         // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.
         private string Order(string status)
         {
