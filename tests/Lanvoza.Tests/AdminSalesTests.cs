@@ -168,6 +168,41 @@ namespace Lanvoza.Tests
             Assert.Equal(999M, this.Scalar("SELECT CountDownPrice FROM Lanvoza_CountDown WHERE ProductId = @P", productId));
         }
 
+        [Fact]
+        public void OrderOptionListIsAdded()
+        {
+            string html = this.Post("admin/sales/OrderLookupLists.aspx", null, "txtListName", "包装H7", "dropSelectMode", "1", "txtDescription", "礼品包装", "btnCreateOK", "添加");
+            Assert.Contains("创建成功", html);
+            Assert.Equal("礼品包装", this.Scalar("SELECT Description FROM Lanvoza_OrderLookupLists WHERE Name = @P", "包装H7"));
+        }
+
+        [Fact]
+        public void OrderQueryDaysAreSaved()
+        {
+            string html = this.Post("admin/sales/OrderSearchSet.aspx", null, "txtShowDays", "45", "btnSet", "保存");
+            Assert.Contains("设置成功", html);
+            Assert.Contains("<OrderShowDays>45</OrderShowDays>", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
+        }
+
+        [Fact]
+        public void FreeShippingPromotionIsAdded()
+        {
+            string html = this.Post("admin/promotion/AddFeeFree.aspx", null, "txtPromoteSalesName", "满300免运费H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "免运费", "txtAmount", "300", "chkShipChargeFee", "on", "btnAddFeeFree", "添加");
+            Assert.Contains("添加费用免成功", html);
+            Assert.True(Convert.ToBoolean(this.Scalar("SELECT f.ShipChargeFree FROM Lanvoza_PromoteSales_Fee f INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = f.ActivityId WHERE p.Name = @P", "满300免运费H7")));
+        }
+
+        [Fact]
+        public void RunningPromotionIsListedButNotAnExpiredOne()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '进行中', '2020-01-01', '2030-12-31' FROM Lanvoza_PromoteSales", "进行中H7");
+            this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '已过期', '2020-01-01', '2020-12-31' FROM Lanvoza_PromoteSales", "已过期H7");
+            string html = this.Send("admin/promotion/EngagedPromoteSales.aspx", null);
+            Assert.Contains("<td>进行中H7</td>", html);
+            Assert.DoesNotContain("已过期H7", html);
+        }
+
         // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.
         private string Order(string status)
         {
