@@ -203,6 +203,37 @@ namespace Lanvoza.Tests
             Assert.DoesNotContain("已过期H7", html);
         }
 
+        [Fact]
+        public void OrderIsPrintedWithItsItemsAndAddress()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Send("admin/sales/PrintOrder.aspx?orderId=" + orderId, null);
+            Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
+            Assert.Contains("<td>地址：</td><td>长安街1号</td>", html);
+        }
+
+        [Fact]
+        public void CouponIsSentToTheMembersFound()
+        {
+            // A visitor registers on the storefront; the coupon goes to every member the (empty) search finds.
+            string name = "c" + DateTime.Now.Ticks % 100000000;
+            CookieContainer visitor = new CookieContainer();
+            string html = this.shop.Send(visitor, "Register.aspx", null);
+            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
+            this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", name, "txtAmount", "100", "txtDiscountValue", "10", "txtDateTo", "30", "btnAddCoupons", "添加");
+            string couponId = this.Scalar("SELECT CouponId FROM Lanvoza_Coupons WHERE Name = @P", name).ToString();
+
+            string path = "admin/promotion/SendCouponToUsers.aspx?couponId=" + couponId;
+            html = this.Send(path, Click(this.Send(path, null), "lbtnSendCouponToSearchUser"));
+            Assert.Contains("个用户发送了优惠券", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT COUNT(*) FROM Lanvoza_CouponItems i INNER JOIN Lanvoza_UserProfile p ON p.UserId = i.UserId"
+                + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P AND i.CouponId = " + couponId, name)));
+        }
+
         // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.
         private string Order(string status)
         {
