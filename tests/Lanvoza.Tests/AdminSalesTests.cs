@@ -204,6 +204,15 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void UnpaidOrderAmountIsAdjusted()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Post("admin/sales/EditOrder.aspx?OrderId=" + orderId, null, "txtAdjustedFreight", "8", "txtAdjustedPayCharge", "0", "txtAdjustedDiscount", "-5", "btnUpdateOrderAmount", "修改订单金额");
+            Assert.Contains("编辑订单成功", html);
+            Assert.Equal(103M, this.Scalar("SELECT OrderTotal FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+        }
+
+        [Fact]
         public void OrderIsPrintedWithItsItemsAndAddress()
         {
             string orderId = this.Order("WAIT_BUYER_PAY");
