@@ -213,6 +213,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ShipperIsEdited()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Shippers (ShipperId, IsDefault, ShipperTag, ShipperName, RegionId, Address, CellPhone)"
+                + " SELECT ISNULL(MAX(ShipperId), 0) + 1, 0, @P, '李仓管', 1, '仓库路1号', '13800000000' FROM Lanvoza_Shippers", "总仓H7");
+            string shipperId = this.Scalar("SELECT ShipperId FROM Lanvoza_Shippers WHERE ShipperTag = @P", "总仓H7").ToString();
+            string html = this.Post("admin/sales/EditShipper.aspx?ShipperId=" + shipperId, null, "txtShipperTag", "总仓H7", "txtShipperName", "王仓管",
+                "dropRegions_1", "2", "txtCellPhone", "13900000000", "btnEditShipper", "保存");
+            Assert.Contains("成功修改了一个发货信息", html);
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RegionId FROM Lanvoza_Shippers WHERE ShipperTag = @P AND ShipperName = '王仓管'", "总仓H7")));
+        }
+
+        [Fact]
         public void OrderIsPrintedWithItsItemsAndAddress()
         {
             string orderId = this.Order("WAIT_BUYER_PAY");
