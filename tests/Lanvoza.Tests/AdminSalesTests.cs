@@ -194,6 +194,28 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void QuantityDiscountIsAddedForAPickedProduct()
+        {
+            // The picker lists products off the shelf; the demo phone B is taken off for the test.
+            this.Scalar("UPDATE Lanvoza_Products SET Upselling = 0 WHERE SKU = @P", "DEMO-B");
+            try
+            {
+                string html = this.Send("admin/promotion/AddQuantityDiscount.aspx", null);
+                string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"").Groups[1].Value;
+                html = this.Post("admin/promotion/AddQuantityDiscount.aspx", html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
+                html = this.Post("admin/promotion/AddQuantityDiscount.aspx", html, "txtPromoteSalesName", "满5件9折H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+                    "fckDescription", "批发", "txtBuyQuantity", "5", "txtDiscount", "9", "btnAddQuantityDiscount", "添加");
+                Assert.Contains("成功", html);
+                Assert.Equal("DEMO-B", this.Scalar("SELECT p.SKU FROM Lanvoza_PromoteSales_Products sp INNER JOIN Lanvoza_Products p ON p.ProductId = sp.ProductId"
+                    + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", "满5件9折H7"));
+            }
+            finally
+            {
+                this.Scalar("UPDATE Lanvoza_Products SET Upselling = 1 WHERE SKU = @P", "DEMO-B");
+            }
+        }
+
+        [Fact]
         public void RunningPromotionIsListedButNotAnExpiredOne()
         {
             this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '进行中', '2020-01-01', '2030-12-31' FROM Lanvoza_PromoteSales", "进行中H7");
