@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -196,18 +197,34 @@ namespace Lanvoza.Tests
         [Fact]
         public void QuantityDiscountIsAddedForAPickedProduct()
         {
-            // The picker lists products off the shelf; the demo phone B is taken off for the test.
+            string html = this.PromotionOfDemoB("admin/promotion/AddQuantityDiscount.aspx", "满5件9折H7", "txtBuyQuantity", "5", "txtDiscount", "9", "btnAddQuantityDiscount", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal(9M, this.Scalar("SELECT q.DiscountValue FROM Lanvoza_PromoteSales_QuantityDiscount q INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = q.ActivityId WHERE s.Name = @P", "满5件9折H7"));
+        }
+
+        [Fact]
+        public void BuyToSendIsAddedForAPickedProduct()
+        {
+            string html = this.PromotionOfDemoB("admin/promotion/AddBuyToSend.aspx", "买5送1H7", "txtBuyQuantity", "5", "txtGiveQuantity", "1", "btnAddBuyToSend", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT g.GiveQuantity FROM Lanvoza_PromoteSales_Give g INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = g.ActivityId WHERE s.Name = @P", "买5送1H7")));
+        }
+
+        // Adds a promotion on the given page for the demo phone B, picked in the product picker (it lists products off
+        // the shelf, so the phone is taken off for the while); checks that the promotion holds the phone.
+        private string PromotionOfDemoB(string path, string name, params string[] idValues)
+        {
             this.Scalar("UPDATE Lanvoza_Products SET Upselling = 0 WHERE SKU = @P", "DEMO-B");
             try
             {
-                string html = this.Send("admin/promotion/AddQuantityDiscount.aspx", null);
+                string html = this.Send(path, null);
                 string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"").Groups[1].Value;
-                html = this.Post("admin/promotion/AddQuantityDiscount.aspx", html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
-                html = this.Post("admin/promotion/AddQuantityDiscount.aspx", html, "txtPromoteSalesName", "满5件9折H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
-                    "fckDescription", "批发", "txtBuyQuantity", "5", "txtDiscount", "9", "btnAddQuantityDiscount", "添加");
-                Assert.Contains("成功", html);
+                html = this.Post(path, html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
+                string[] fields = new string[] { "txtPromoteSalesName", name, "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31", "fckDescription", name };
+                html = this.Post(path, html, fields.Concat(idValues).ToArray());
                 Assert.Equal("DEMO-B", this.Scalar("SELECT p.SKU FROM Lanvoza_PromoteSales_Products sp INNER JOIN Lanvoza_Products p ON p.ProductId = sp.ProductId"
-                    + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", "满5件9折H7"));
+                    + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", name));
+                return html;
             }
             finally
             {

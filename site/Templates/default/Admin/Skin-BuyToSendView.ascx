@@ -1,0 +1,7 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Management" Assembly="Lanvoza.Web.Management" %>
+<%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<div class="buytosendview">
+  <p>购买数量满：<asp:TextBox ID="txtBuyQuantity" runat="server" /> 件，赠送：<asp:TextBox ID="txtGiveQuantity" runat="server" /> 件</p>
+</div>
