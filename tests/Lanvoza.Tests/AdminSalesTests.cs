@@ -210,6 +210,20 @@ namespace Lanvoza.Tests
             Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT g.GiveQuantity FROM Lanvoza_PromoteSales_Give g INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = g.ActivityId WHERE s.Name = @P", "买5送1H7")));
         }
 
+        [Fact]
+        public void GiftPromotionIsAddedWithAPickedGift()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Gifts (GiftId, Name, CostPrice, SalePrice, Stock, NeedPoint, Enabled) SELECT ISNULL(MAX(GiftId), 0) + 1, @P, 1, 5, 100, 0, 1 FROM Lanvoza_Gifts", "钥匙扣H7");
+            string html = this.Send("admin/promotion/AddPresent.aspx", null);
+            string pick = Regex.Match(html, "name=\"([^\"]*grdGifts\\$ctl\\d+\\$checkboxCol)\"[^>]*>\\s*</td><td>钥匙扣H7<").Groups[1].Value;
+            html = this.Post("admin/promotion/AddPresent.aspx", html, "!" + pick, "on", "btnAddGift", "添加选中礼品");
+            html = this.Post("admin/promotion/AddPresent.aspx", html, "txtPromoteSalesName", "满500送钥匙扣H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "送礼", "txtAmount", "500", "btnAddPresent", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal("钥匙扣H7", this.Scalar("SELECT g.Name FROM Lanvoza_PromoteSales_Gifts pg INNER JOIN Lanvoza_Gifts g ON g.GiftId = pg.GiftId"
+                + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = pg.ActivityId WHERE s.Name = @P", "满500送钥匙扣H7"));
+        }
+
         // Adds a promotion on the given page for the demo phone B, picked in the product picker (it lists products off
         // the shelf, so the phone is taken off for the while); checks that the promotion holds the phone.
         private string PromotionOfDemoB(string path, string name, params string[] idValues)
