@@ -139,6 +139,19 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void SentCouponIsRunningUntilItCloses()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Coupons (Name, EnabledTimes, ClosingTime, Description, Amount, DiscountValue) VALUES (@P, 1, '2030-01-01', '进行中', 100, 10)", "进行券H7");
+            this.Scalar("INSERT INTO Lanvoza_Coupons (Name, EnabledTimes, ClosingTime, Description, Amount, DiscountValue) VALUES (@P, 1, '2020-01-01', '已过期', 100, 10)", "过期券H7");
+            this.Scalar("INSERT INTO Lanvoza_CouponItems (CouponId, ClaimCode, GenerateTime) SELECT CouponId, 'h7' + CAST(CouponId AS NVARCHAR(10)), GETDATE() FROM Lanvoza_Coupons WHERE Name = @P", "进行券H7");
+            string running = this.Send("admin/promotion/EngagedCoupons.aspx", null);
+            string expired = this.Send("admin/promotion/OverdueCoupons.aspx", null);
+            Assert.Contains("<td>进行券H7</td>", running);
+            Assert.DoesNotContain("过期券H7", running);
+            Assert.Contains("<td>过期券H7</td>", expired);
+        }
+
+        [Fact]
         public void DiscountPromotionIsAdded()
         {
             string html = this.Post("admin/promotion/AddDiscount.aspx", null, "txtPromoteSalesName", "满200打九折H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
