@@ -172,7 +172,7 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void CountDownSaleIsAdded()
+        public void CountDownSaleIsAddedAndListed()
         {
             string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-B").ToString();
             this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
@@ -180,6 +180,7 @@ namespace Lanvoza.Tests
                 "txtPrice", "999", "txtContent", "限时抢购", "btnAddCountDown", "添加");
             Assert.Contains("添加限时抢购活动成功", html);
             Assert.Equal(999M, this.Scalar("SELECT CountDownPrice FROM Lanvoza_CountDown WHERE ProductId = @P", productId));
+            Assert.Contains("<td>演示手机 B</td><td>999.00</td>", this.Send("admin/promotion/CountDowns.aspx", null));
         }
 
         [Fact]
