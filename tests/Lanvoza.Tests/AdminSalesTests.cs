@@ -161,7 +161,7 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void GroupBuyIsAddedForADemoPhoneAndListed()
+        public void GroupBuyIsAddedListedAndDeclaredASuccess()
         {
             string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-A").ToString();
             this.Scalar("DELETE FROM Lanvoza_GroupBuy WHERE ProductId = @P", productId);
@@ -169,6 +169,12 @@ namespace Lanvoza.Tests
                 "txtNeedPrice", "10", "txtMaxCount", "100", "txtCount", "10", "txtPrice", "888", "txtContent", "团购", "btnAddGroupBuy", "添加");
             Assert.Contains("添加团购活动成功", html);
             Assert.Contains("<td>演示手机 A</td><td>888.00</td><td>10</td>", this.Send("admin/promotion/GroupBuys.aspx", null));
+
+            // The running group buy is declared a success.
+            string groupBuyId = this.Scalar("SELECT GroupBuyId FROM Lanvoza_GroupBuy WHERE ProductId = @P", productId).ToString();
+            html = this.Post("admin/promotion/EditGroupBuy.aspx?GroupBuyId=" + groupBuyId, null, "btnSuccess", "团购成功");
+            Assert.Contains("成功设置团购活动为成功状态", html);
+            Assert.Equal(3, Convert.ToInt32(this.Scalar("SELECT Status FROM Lanvoza_GroupBuy WHERE GroupBuyId = @P", groupBuyId)));
         }
 
         [Fact]
