@@ -190,11 +190,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void OrderOptionListIsAdded()
+        public void OrderOptionListAndItsSurchargeAreAdded()
         {
             string html = this.Post("admin/sales/OrderLookupLists.aspx", null, "txtListName", "包装H7", "dropSelectMode", "1", "txtDescription", "礼品包装", "btnCreateOK", "添加");
             Assert.Contains("创建成功", html);
-            Assert.Equal("礼品包装", this.Scalar("SELECT Description FROM Lanvoza_OrderLookupLists WHERE Name = @P", "包装H7"));
+            string listId = this.Scalar("SELECT LookupListId FROM Lanvoza_OrderLookupLists WHERE Name = @P", "包装H7").ToString();
+
+            html = this.Post("admin/sales/OrderLookupItems.aspx?ListId=" + listId, null, "txtName", "精美礼盒", "radlUserInput", "False", "txtAppendMoney", "10",
+                "radlCalculateMode", "1", "txtRemark", "礼盒", "btnCreate", "添加");
+            Assert.Contains("<td>精美礼盒</td>", html);
+            Assert.Equal(10M, this.Scalar("SELECT AppendMoney FROM Lanvoza_OrderLookupItems WHERE LookupListId = @P", listId));
         }
 
         [Fact]
