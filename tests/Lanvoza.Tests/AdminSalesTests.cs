@@ -10,6 +10,7 @@ namespace Lanvoza.Tests
     // The administrator's order, logistics, payment and promotion jobs over HTTP, on the installed shop: signed in once
     // (AdminTests.SignIn), the administrator fills a back-office form and the test reads what it left in the database.
     // Orders are written into the shop's order tables as the order procedures write them (no storefront checkout).
+    // Promotions added here start in 2029 or are removed, so the storefront tests' carts are priced without them.
     [Collection("Installed shop")]
     public class AdminSalesTests
     {
@@ -154,7 +155,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void DiscountPromotionIsAdded()
         {
-            string html = this.Post("admin/promotion/AddDiscount.aspx", null, "txtPromoteSalesName", "满200打九折H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+            string html = this.Post("admin/promotion/AddDiscount.aspx", null, "txtPromoteSalesName", "满200打九折H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
                 "fckDescription", "满200打九折", "txtAmount", "200", "txtDiscountValue", "9", "radioValueType", "1", "btnAddDiscount", "添加");
             Assert.Contains("成功", html);
             Assert.Equal(9M, this.Scalar("SELECT d.DiscountValue FROM Lanvoza_PromoteSales_Discount d INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = d.ActivityId WHERE p.Name = @P", "满200打九折H7"));
@@ -187,6 +188,7 @@ namespace Lanvoza.Tests
             Assert.Contains("添加限时抢购活动成功", html);
             Assert.Equal(999M, this.Scalar("SELECT CountDownPrice FROM Lanvoza_CountDown WHERE ProductId = @P", productId));
             Assert.Contains("<td>演示手机 B</td><td>999.00</td>", this.Send("admin/promotion/CountDowns.aspx", null));
+            this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
         }
 
         [Fact]
@@ -213,7 +215,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void FreeShippingPromotionIsAdded()
         {
-            string html = this.Post("admin/promotion/AddFeeFree.aspx", null, "txtPromoteSalesName", "满300免运费H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+            string html = this.Post("admin/promotion/AddFeeFree.aspx", null, "txtPromoteSalesName", "满300免运费H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
                 "fckDescription", "免运费", "txtAmount", "300", "chkShipChargeFee", "on", "btnAddFeeFree", "添加");
             Assert.Contains("添加费用免成功", html);
             Assert.True(Convert.ToBoolean(this.Scalar("SELECT f.ShipChargeFree FROM Lanvoza_PromoteSales_Fee f INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = f.ActivityId WHERE p.Name = @P", "满300免运费H7")));
@@ -242,7 +244,7 @@ namespace Lanvoza.Tests
             string html = this.Send("admin/promotion/AddPresent.aspx", null);
             string pick = Regex.Match(html, "name=\"([^\"]*grdGifts\\$ctl\\d+\\$checkboxCol)\"[^>]*>\\s*</td><td>钥匙扣H7<").Groups[1].Value;
             html = this.Post("admin/promotion/AddPresent.aspx", html, "!" + pick, "on", "btnAddGift", "添加选中礼品");
-            html = this.Post("admin/promotion/AddPresent.aspx", html, "txtPromoteSalesName", "满500送钥匙扣H7", "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31",
+            html = this.Post("admin/promotion/AddPresent.aspx", html, "txtPromoteSalesName", "满500送钥匙扣H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
                 "fckDescription", "送礼", "txtAmount", "500", "btnAddPresent", "添加");
             Assert.Contains("成功", html);
             Assert.Equal("钥匙扣H7", this.Scalar("SELECT g.Name FROM Lanvoza_PromoteSales_Gifts pg INNER JOIN Lanvoza_Gifts g ON g.GiftId = pg.GiftId"
@@ -259,7 +261,7 @@ namespace Lanvoza.Tests
                 string html = this.Send(path, null);
                 string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"").Groups[1].Value;
                 html = this.Post(path, html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
-                string[] fields = new string[] { "txtPromoteSalesName", name, "calendarStart", "2026-01-01", "calendarEnd", "2030-12-31", "fckDescription", name };
+                string[] fields = new string[] { "txtPromoteSalesName", name, "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31", "fckDescription", name };
                 html = this.Post(path, html, fields.Concat(idValues).ToArray());
                 Assert.Equal("DEMO-B", this.Scalar("SELECT p.SKU FROM Lanvoza_PromoteSales_Products sp INNER JOIN Lanvoza_Products p ON p.ProductId = sp.ProductId"
                     + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", name));
@@ -279,6 +281,7 @@ namespace Lanvoza.Tests
             string html = this.Send("admin/promotion/EngagedPromoteSales.aspx", null);
             Assert.Contains("<td>进行中H7</td>", html);
             Assert.DoesNotContain("已过期H7", html);
+            this.Scalar("DELETE FROM Lanvoza_PromoteSales WHERE Name LIKE @P", "%H7");
         }
 
         [Fact]
