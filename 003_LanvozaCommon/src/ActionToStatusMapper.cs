@@ -42,7 +42,7 @@ namespace Lanvoza.Common
         {
             // The indexer throws KeyNotFoundException for an action missing from the table, so
             // every new action needs an entry above.
-            return mapper[action];
+            return mapper[StatusToActionMapper.RuleAction(action)];
         }
 
         private static Dictionary<OrderActions, OrderStatus> mapper;

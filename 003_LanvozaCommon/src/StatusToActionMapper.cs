@@ -53,13 +53,34 @@ namespace Lanvoza.Common
         {
             // A status missing from the table throws KeyNotFoundException instead of returning
             // false.
-            return sellerMapper[status].Contains(action);
+            return sellerMapper[status].Contains(RuleAction(action));
         }
 
         public static bool IsAllowBuyerAction(OrderStatus status, OrderActions action)
         {
-            return buyerMapper[status].Contains(action);
+            return buyerMapper[status].Contains(RuleAction(action));
         }
+
+        /// <summary>
+        /// The action of the tables that an older page's spelling of it stands for (PAYMENT is BUYER_PAY, SELLER_CLOSE is
+        /// SELLER_CLOSE_TRADE, ...); any other action is itself.
+        /// </summary>
+        internal static OrderActions RuleAction(OrderActions action)
+        {
+            OrderActions rule;
+            return spellings.TryGetValue(action, out rule) ? rule : action;
+        }
+
+        private static readonly Dictionary<OrderActions, OrderActions> spellings = new Dictionary<OrderActions, OrderActions>
+        {
+            { OrderActions.PAYMENT, OrderActions.BUYER_PAY }, { OrderActions.BUYER_PAYMENT, OrderActions.BUYER_PAY },
+            { OrderActions.BUYER_CLOSE, OrderActions.BUYER_CANCEL }, { OrderActions.BUYER_APPLY_REFUND, OrderActions.BUYER_REFUND },
+            { OrderActions.MODIFY_SHIP, OrderActions.BUYER_MODIFY_DELIVER_ADDRESS }, { OrderActions.BUYER_MOD_ADDRESS, OrderActions.BUYER_MODIFY_DELIVER_ADDRESS },
+            { OrderActions.BUYER_CHNAGE_SHIPPING, OrderActions.BUYER_MODIFY_SHIPPING_MODE }, { OrderActions.BUYER_MOD_EXPRESS, OrderActions.BUYER_MODIFY_SHIPPING_MODE },
+            { OrderActions.MODIFY_PAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE }, { OrderActions.BUYER_MOD_PAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE },
+            { OrderActions.BUYER_MONDIFYPAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE },
+            { OrderActions.SELLER_CLOSE, OrderActions.SELLER_CLOSE_TRADE }, { OrderActions.SELLER_SENDGOODS, OrderActions.SELLER_SEND_GOODS }
+        };
 
         public static IList<OrderActions> GetStatusSellerActions(OrderStatus status)
         {

@@ -1,0 +1,388 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lanvoza.Tests
+{
+    // The administrator's order, logistics, payment and promotion jobs over HTTP, on the installed shop: signed in once
+    // (AdminTests.SignIn), the administrator fills a back-office form and the test reads what it left in the database.
+    // Orders are written into the shop's order tables as the order procedures write them (no storefront checkout).
+    // Promotions added here start in 2029 or are removed, so the storefront tests' carts are priced without them.
+    [Collection("Installed shop")]
+    public class AdminSalesTests
+    {
+        private static CookieContainer signedIn;
+        private readonly InstalledShop shop;
+        private readonly CookieContainer cookies;
+
+        public AdminSalesTests(InstalledShop shop)
+        {
+            this.shop = shop;
+            if (signedIn == null)
+            {
+                string html;
+                signedIn = AdminTests.SignIn(shop, out html);
+            }
+            this.cookies = signedIn;
+        }
+
+        [Fact]
+        public void PaymentModeIsAddedAndRenamed()
+        {
+            string html = this.Post("admin/sales/AddPaymentMode.aspx", null, "dropPayInterface", "tenpay", "txtName", "财付通H7", "txtCharge", "0", "txtDisplaySequence", "1", "btnCreate", "添加");
+            Assert.Contains("创建成功", html);
+            string modeId = this.Scalar("SELECT ModeId FROM Lanvoza_PaymentModes WHERE Name = @P", "财付通H7").ToString();
+
+            html = this.Post("admin/sales/EditPaymentMode.aspx?modeId=" + modeId, null, "txtName", "财付通H7改", "btnUpdate", "保存");
+            Assert.Contains("更新成功", html);
+            Assert.Equal("tenpay", this.Scalar("SELECT Gateway FROM Lanvoza_PaymentModes WHERE Name = @P", "财付通H7改"));
+        }
+
+        [Fact]
+        public void ShippingModeIsCreatedWithAPaymentModeAndListed()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, Charge, IsPercent, DisplaySequence) VALUES (@P, 'alipaydirect', '', 0, 0, 9)", "支付宝H7");
+            string html = this.Send("admin/sales/CreateShippingMode.aspx", null);
+            string payment = Regex.Match(html, "name=\"([^\"]*chkPayment\\$\\d+)\"[^>]*>\\s*<label[^>]*>支付宝H7<").Groups[1].Value;
+            html = this.Post("admin/sales/CreateShippingMode.aspx", html, "txtModeName", "顺丰H7", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "12", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnCreate", "添加");
+            Assert.Contains("没有付款", html);
+
+            html = this.Post("admin/sales/CreateShippingMode.aspx", html, "txtModeName", "顺丰H7", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "12", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnCreate", "添加", "!" + payment, "1");
+            Assert.Contains("创建成功", html);
+            Assert.Equal(12M, this.Scalar("SELECT Price FROM Lanvoza_ShippingModes WHERE Name = @P", "顺丰H7"));
+            Assert.Contains("<td>顺丰H7</td><td>申通快递</td><td>12.00</td>", this.Send("admin/sales/ShippingModes.aspx", null));
+        }
+
+        [Fact]
+        public void RegionAndShippingAreaAreAdded()
+        {
+            string html = this.Post("admin/sales/Regions.aspx", null, "txtRegionName", "测试省H7", "txtDisplaySequence", "9", "dropAreas", "1", "btnSubmitRegions", "添加");
+            Assert.Contains("添加成功", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT AreaId FROM Lanvoza_Regions WHERE RegionName = @P AND ParentId IS NULL", "测试省H7")));
+
+            html = this.Post("admin/sales/Areas.aspx", null, "txtAddName", "测试区域H7", "lkbCreate", "添加");
+            Assert.Contains("<td>测试区域H7</td>", html);
+        }
+
+        [Fact]
+        public void CurrencyIsAdded()
+        {
+            string html = this.Post("admin/store/Currencys.aspx", null, "dropCurrency", "JPY", "txtCurrencyName", "日元", "txtCurrencySymbol", "円", "txtExchangeRate", "15.5", "btnSubmitCurrencys", "添加");
+            Assert.Contains("添加货币成功", html);
+            Assert.Equal(15.5M, this.Scalar("SELECT ExchangeRate FROM Lanvoza_Currencys WHERE Code = @P", "JPY"));
+        }
+
+        [Fact]
+        public void OrderListConfirmsPaymentThenPacksTheGoods()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null);
+            Assert.Contains("<td>" + orderId + "</td>", html);
+
+            html = this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, Click(html, "lkbOption1"));
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT PaymentStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
+            this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, Click(html, "lkbOption1"));
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT ShippingStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
+        }
+
+        [Fact]
+        public void PaidOrderIsShippedWithItsWaybillNumber()
+        {
+            string orderId = this.Order("WAIT_SELLER_SEND_GOODS");
+            string html = this.Post("admin/sales/SendGoods.aspx?OrderId=" + orderId, null, "lblShipOrderNumber", "SF" + orderId, "btnSendGood", "发货");
+            Assert.Contains("发送商品成功", html);
+            Assert.Equal("WAIT_BUYER_CONFIRM_GOODS", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+            Assert.Equal("SF" + orderId, this.Scalar("SELECT ShipOrderNumber FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+        }
+
+        [Fact]
+        public void UnpaidOrderIsClosedWithTheChosenReason()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Post("admin/sales/CloseOrder.aspx?OrderId=" + orderId, null, "dropCloseOrder", "NoContactBuyer", "btnCloseOrder", "关闭订单");
+            Assert.Contains("关闭订单成功", html);
+            Assert.Equal("无法联系上买家", this.Scalar("SELECT StatusMessage FROM Lanvoza_OrderStatusChanges WHERE OrderId = @P AND StatusCode = 'TRADE_CLOSED'", orderId));
+        }
+
+        [Fact]
+        public void OrderDetailsShowTheBuyerItemsAndTotal()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Send("admin/sales/OrderDetails.aspx?orderId=" + orderId, null);
+            Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
+            Assert.Contains("<td>收货人：</td><td>张三</td>", html);
+            Assert.Contains("<td>订单总额：</td><td>￥100.00</td>", html);
+        }
+
+        [Fact]
+        public void RequestedRefundIsAccepted()
+        {
+            string orderId = this.Order("WAIT_SELLER_SEND_GOODS");
+            this.Scalar("UPDATE Lanvoza_Orders SET PaymentStatus = 1, RefundStatus = 1 WHERE OrderId = @P", orderId);
+            this.Scalar("INSERT INTO Lanvoza_RefundOrders (OrderId, IsOrderRefund, Remark, TotalBalance) VALUES (@P, 0, '不想要了', 100)", orderId);
+            string html = this.Post("admin/sales/RefundOrder.aspx?OrderId=" + orderId, null, "btnComfirmRefund", "同意退款");
+            Assert.Contains("确认退款成功", html);
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RefundStatus FROM Lanvoza_Orders WHERE OrderId = @P", orderId)));
+        }
+
+        [Fact]
+        public void CouponIsAddedAndListedAsNew()
+        {
+            string html = this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", "满100减10H7", "txtAmount", "100", "txtDiscountValue", "10",
+                "txtDateTo", "30", "txtEnabledTimes", "1", "txtNeedPoint", "0", "btnAddCoupons", "添加");
+            Assert.Contains("添加优惠券成功", html);
+            Assert.Contains("<td>满100减10H7</td><td>100.00</td><td>10.00</td>", this.Send("admin/promotion/NewCoupons.aspx", null));
+        }
+
+        [Fact]
+        public void SentCouponIsRunningUntilItCloses()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Coupons (Name, EnabledTimes, ClosingTime, Description, Amount, DiscountValue) VALUES (@P, 1, '2030-01-01', '进行中', 100, 10)", "进行券H7");
+            this.Scalar("INSERT INTO Lanvoza_Coupons (Name, EnabledTimes, ClosingTime, Description, Amount, DiscountValue) VALUES (@P, 1, '2020-01-01', '已过期', 100, 10)", "过期券H7");
+            this.Scalar("INSERT INTO Lanvoza_CouponItems (CouponId, ClaimCode, GenerateTime) SELECT CouponId, 'h7' + CAST(CouponId AS NVARCHAR(10)), GETDATE() FROM Lanvoza_Coupons WHERE Name = @P", "进行券H7");
+            string running = this.Send("admin/promotion/EngagedCoupons.aspx", null);
+            string expired = this.Send("admin/promotion/OverdueCoupons.aspx", null);
+            Assert.Contains("<td>进行券H7</td>", running);
+            Assert.DoesNotContain("过期券H7", running);
+            Assert.Contains("<td>过期券H7</td>", expired);
+        }
+
+        [Fact]
+        public void DiscountPromotionIsAdded()
+        {
+            string html = this.Post("admin/promotion/AddDiscount.aspx", null, "txtPromoteSalesName", "满200打九折H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "满200打九折", "txtAmount", "200", "txtDiscountValue", "9", "radioValueType", "1", "btnAddDiscount", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal(9M, this.Scalar("SELECT d.DiscountValue FROM Lanvoza_PromoteSales_Discount d INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = d.ActivityId WHERE p.Name = @P", "满200打九折H7"));
+        }
+
+        [Fact]
+        public void GroupBuyIsAddedListedAndDeclaredASuccess()
+        {
+            string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-A").ToString();
+            this.Scalar("DELETE FROM Lanvoza_GroupBuy WHERE ProductId = @P", productId);
+            string html = this.Post("admin/promotion/AddGroupBuy.aspx", null, "dropGroupBuyProduct", productId, "calendarEnd", "2030-06-30", "dropHour", "12",
+                "txtNeedPrice", "10", "txtMaxCount", "100", "txtCount", "10", "txtPrice", "888", "txtContent", "团购", "btnAddGroupBuy", "添加");
+            Assert.Contains("添加团购活动成功", html);
+            Assert.Contains("<td>演示手机 A</td><td>888.00</td><td>10</td>", this.Send("admin/promotion/GroupBuys.aspx", null));
+
+            // The running group buy is declared a success.
+            string groupBuyId = this.Scalar("SELECT GroupBuyId FROM Lanvoza_GroupBuy WHERE ProductId = @P", productId).ToString();
+            html = this.Post("admin/promotion/EditGroupBuy.aspx?GroupBuyId=" + groupBuyId, null, "btnSuccess", "团购成功");
+            Assert.Contains("成功设置团购活动为成功状态", html);
+            Assert.Equal(3, Convert.ToInt32(this.Scalar("SELECT Status FROM Lanvoza_GroupBuy WHERE GroupBuyId = @P", groupBuyId)));
+        }
+
+        [Fact]
+        public void CountDownSaleIsAddedAndListed()
+        {
+            string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-B").ToString();
+            this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
+            string html = this.Post("admin/promotion/AddCountDown.aspx", null, "dropGroupBuyProduct", productId, "calendarEnd", "2030-06-30", "dropHour", "18",
+                "txtPrice", "999", "txtContent", "限时抢购", "btnAddCountDown", "添加");
+            Assert.Contains("添加限时抢购活动成功", html);
+            Assert.Equal(999M, this.Scalar("SELECT CountDownPrice FROM Lanvoza_CountDown WHERE ProductId = @P", productId));
+            Assert.Contains("<td>演示手机 B</td><td>999.00</td>", this.Send("admin/promotion/CountDowns.aspx", null));
+            this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
+        }
+
+        [Fact]
+        public void OrderOptionListAndItsSurchargeAreAdded()
+        {
+            string html = this.Post("admin/sales/OrderLookupLists.aspx", null, "txtListName", "包装H7", "dropSelectMode", "1", "txtDescription", "礼品包装", "btnCreateOK", "添加");
+            Assert.Contains("创建成功", html);
+            string listId = this.Scalar("SELECT LookupListId FROM Lanvoza_OrderLookupLists WHERE Name = @P", "包装H7").ToString();
+
+            html = this.Post("admin/sales/OrderLookupItems.aspx?ListId=" + listId, null, "txtName", "精美礼盒", "radlUserInput", "False", "txtAppendMoney", "10",
+                "radlCalculateMode", "1", "txtRemark", "礼盒", "btnCreate", "添加");
+            Assert.Contains("<td>精美礼盒</td>", html);
+            Assert.Equal(10M, this.Scalar("SELECT AppendMoney FROM Lanvoza_OrderLookupItems WHERE LookupListId = @P", listId));
+        }
+
+        [Fact]
+        public void OrderQueryDaysAreSaved()
+        {
+            string html = this.Post("admin/sales/OrderSearchSet.aspx", null, "txtShowDays", "45", "btnSet", "保存");
+            Assert.Contains("设置成功", html);
+            Assert.Contains("<OrderShowDays>45</OrderShowDays>", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
+        }
+
+        [Fact]
+        public void FreeShippingPromotionIsAdded()
+        {
+            string html = this.Post("admin/promotion/AddFeeFree.aspx", null, "txtPromoteSalesName", "满300免运费H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "免运费", "txtAmount", "300", "chkShipChargeFee", "on", "btnAddFeeFree", "添加");
+            Assert.Contains("添加费用免成功", html);
+            Assert.True(Convert.ToBoolean(this.Scalar("SELECT f.ShipChargeFree FROM Lanvoza_PromoteSales_Fee f INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = f.ActivityId WHERE p.Name = @P", "满300免运费H7")));
+        }
+
+        [Fact]
+        public void QuantityDiscountIsAddedForAPickedProduct()
+        {
+            string html = this.PromotionOfDemoB("admin/promotion/AddQuantityDiscount.aspx", "满5件9折H7", "txtBuyQuantity", "5", "txtDiscount", "9", "btnAddQuantityDiscount", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal(9M, this.Scalar("SELECT q.DiscountValue FROM Lanvoza_PromoteSales_QuantityDiscount q INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = q.ActivityId WHERE s.Name = @P", "满5件9折H7"));
+        }
+
+        [Fact]
+        public void BuyToSendIsAddedForAPickedProduct()
+        {
+            string html = this.PromotionOfDemoB("admin/promotion/AddBuyToSend.aspx", "买5送1H7", "txtBuyQuantity", "5", "txtGiveQuantity", "1", "btnAddBuyToSend", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT g.GiveQuantity FROM Lanvoza_PromoteSales_Give g INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = g.ActivityId WHERE s.Name = @P", "买5送1H7")));
+        }
+
+        [Fact]
+        public void GiftPromotionIsAddedWithAPickedGift()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Gifts (GiftId, Name, CostPrice, SalePrice, Stock, NeedPoint, Enabled) SELECT ISNULL(MAX(GiftId), 0) + 1, @P, 1, 5, 100, 0, 1 FROM Lanvoza_Gifts", "钥匙扣H7");
+            string html = this.Send("admin/promotion/AddPresent.aspx", null);
+            string pick = Regex.Match(html, "name=\"([^\"]*grdGifts\\$ctl\\d+\\$checkboxCol)\"[^>]*>\\s*</td><td>钥匙扣H7<").Groups[1].Value;
+            html = this.Post("admin/promotion/AddPresent.aspx", html, "!" + pick, "on", "btnAddGift", "添加选中礼品");
+            html = this.Post("admin/promotion/AddPresent.aspx", html, "txtPromoteSalesName", "满500送钥匙扣H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "送礼", "txtAmount", "500", "btnAddPresent", "添加");
+            Assert.Contains("成功", html);
+            Assert.Equal("钥匙扣H7", this.Scalar("SELECT g.Name FROM Lanvoza_PromoteSales_Gifts pg INNER JOIN Lanvoza_Gifts g ON g.GiftId = pg.GiftId"
+                + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = pg.ActivityId WHERE s.Name = @P", "满500送钥匙扣H7"));
+        }
+
+        // Adds a promotion on the given page for the demo phone B, picked in the product picker (it lists products off
+        // the shelf, so the phone is taken off for the while); checks that the promotion holds the phone.
+        private string PromotionOfDemoB(string path, string name, params string[] idValues)
+        {
+            this.Scalar("UPDATE Lanvoza_Products SET Upselling = 0 WHERE SKU = @P", "DEMO-B");
+            try
+            {
+                string html = this.Send(path, null);
+                string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"").Groups[1].Value;
+                html = this.Post(path, html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
+                string[] fields = new string[] { "txtPromoteSalesName", name, "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31", "fckDescription", name };
+                html = this.Post(path, html, fields.Concat(idValues).ToArray());
+                Assert.Equal("DEMO-B", this.Scalar("SELECT p.SKU FROM Lanvoza_PromoteSales_Products sp INNER JOIN Lanvoza_Products p ON p.ProductId = sp.ProductId"
+                    + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", name));
+                return html;
+            }
+            finally
+            {
+                this.Scalar("UPDATE Lanvoza_Products SET Upselling = 1 WHERE SKU = @P", "DEMO-B");
+            }
+        }
+
+        [Fact]
+        public void RunningPromotionIsListedButNotAnExpiredOne()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '进行中', '2020-01-01', '2030-12-31' FROM Lanvoza_PromoteSales", "进行中H7");
+            this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '已过期', '2020-01-01', '2020-12-31' FROM Lanvoza_PromoteSales", "已过期H7");
+            string html = this.Send("admin/promotion/EngagedPromoteSales.aspx", null);
+            Assert.Contains("<td>进行中H7</td>", html);
+            Assert.DoesNotContain("已过期H7", html);
+            this.Scalar("DELETE FROM Lanvoza_PromoteSales WHERE Name LIKE @P", "%H7");
+        }
+
+        [Fact]
+        public void UnpaidOrderAmountIsAdjusted()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Post("admin/sales/EditOrder.aspx?OrderId=" + orderId, null, "txtAdjustedFreight", "8", "txtAdjustedPayCharge", "0", "txtAdjustedDiscount", "-5", "btnUpdateOrderAmount", "修改订单金额");
+            Assert.Contains("编辑订单成功", html);
+            Assert.Equal(103M, this.Scalar("SELECT OrderTotal FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+        }
+
+        [Fact]
+        public void ShipperIsEdited()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Shippers (ShipperId, IsDefault, ShipperTag, ShipperName, RegionId, Address, CellPhone)"
+                + " SELECT ISNULL(MAX(ShipperId), 0) + 1, 0, @P, '李仓管', 1, '仓库路1号', '13800000000' FROM Lanvoza_Shippers", "总仓H7");
+            string shipperId = this.Scalar("SELECT ShipperId FROM Lanvoza_Shippers WHERE ShipperTag = @P", "总仓H7").ToString();
+            string html = this.Post("admin/sales/EditShipper.aspx?ShipperId=" + shipperId, null, "txtShipperTag", "总仓H7", "txtShipperName", "王仓管",
+                "dropRegions_1", "2", "txtCellPhone", "13900000000", "btnEditShipper", "保存");
+            Assert.Contains("成功修改了一个发货信息", html);
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RegionId FROM Lanvoza_Shippers WHERE ShipperTag = @P AND ShipperName = '王仓管'", "总仓H7")));
+        }
+
+        [Fact]
+        public void OrderIsPrintedWithItsItemsAndAddress()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            string html = this.Send("admin/sales/PrintOrder.aspx?orderId=" + orderId, null);
+            Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
+            Assert.Contains("<td>地址：</td><td>长安街1号</td>", html);
+        }
+
+        [Fact]
+        public void CouponIsSentToTheMembersFound()
+        {
+            // A visitor registers on the storefront; the coupon goes to every member the (empty) search finds.
+            string name = "c" + DateTime.Now.Ticks % 100000000;
+            CookieContainer visitor = new CookieContainer();
+            string html = this.shop.Send(visitor, "Register.aspx", null);
+            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
+            this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", name, "txtAmount", "100", "txtDiscountValue", "10", "txtDateTo", "30", "btnAddCoupons", "添加");
+            string couponId = this.Scalar("SELECT CouponId FROM Lanvoza_Coupons WHERE Name = @P", name).ToString();
+
+            string path = "admin/promotion/SendCouponToUsers.aspx?couponId=" + couponId;
+            html = this.Send(path, Click(this.Send(path, null), "lbtnSendCouponToSearchUser"));
+            Assert.Contains("个用户发送了优惠券", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT COUNT(*) FROM Lanvoza_CouponItems i INNER JOIN Lanvoza_UserProfile p ON p.UserId = i.UserId"
+                + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P AND i.CouponId = " + couponId, name)));
+        }
+
+        // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.
+        private string Order(string status)
+        {
+            string orderId = "H7" + DateTime.Now.Ticks;
+            this.Scalar("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, EmailAddress, ShipTo, ShippingRegion, Address, RegionId, ShippingModeId, ModeName,"
+                + " PaymentTypeId, PaymentType, Amount, OrderTotal, GroupBuyId, StatusCode) SELECT @P, GETDATE(), p.UserId, u.UserName, 'buyer@example.com', '张三', '北京 东城区', '长安街1号', 101, 0, '快递',"
+                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = 'anonymous'", orderId);
+            this.Scalar("INSERT INTO Lanvoza_OrderItems (OrderId, SKU, ProductId, Quantity, ShipmentQuantity, CostPrice, ListPrice, AdjustedPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
+                + " SELECT @P, SKU, ProductId, 1, 1, 50, 100, 100, 100, 100, '演示手机 A' FROM Lanvoza_SKUs WHERE SKU = 'DEMO-A'", orderId);
+            this.Scalar("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P, '" + status + "', GETDATE())", orderId);
+            return orderId;
+        }
+
+        private string Send(string path, string previous, params string[] fields)
+        {
+            return this.shop.Send(this.cookies, path, previous, fields);
+        }
+
+        // Posts the page back (read first when previous is null) with its fields named by their ids; a name
+        // written "!name" is posted as it stands.
+        private string Post(string path, string previous, params string[] idValues)
+        {
+            string html = previous ?? this.Send(path, null);
+            string[] fields = new string[idValues.Length];
+            for (int i = 0; i < idValues.Length; i += 2)
+            {
+                fields[i] = idValues[i].StartsWith("!") ? idValues[i].Substring(1) : AdminTests.Field(html, idValues[i]);
+                fields[i + 1] = idValues[i + 1];
+            }
+            return this.Send(path, html, fields);
+        }
+
+        // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
+        private static string Click(string html, string id)
+        {
+            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
+        }
+
+        private object Scalar(string sql, object value)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand(sql, connection);
+                command.Parameters.AddWithValue("@P", value);
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
