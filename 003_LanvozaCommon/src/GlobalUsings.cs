@@ -1,5 +1,6 @@
 // Domain types built once (issue 8): these stood in Lanvoza.Common too; the copy built is the newer part's
-// (036 Lanvoza.SalesManagement.Components, 022 Lanvoza.Promotions.Components), so every file of this part names it there.
+// (036 Lanvoza.SalesManagement.Components, 022 Lanvoza.Promotions.Components), so every file of the older parts
+// (001 002 003 004 007 008 011 012, which all compile this file) names it there.
 global using CalculateModeTypes = Lanvoza.SalesManagement.Components.CalculateModeTypes;
 global using SelectModeTypes = Lanvoza.SalesManagement.Components.SelectModeTypes;
 global using OrderActions = Lanvoza.SalesManagement.Components.OrderActions;
