@@ -45,7 +45,8 @@ if ! pid_alive "$RUN/mariadb.pid"; then
     mkdir -p "$DATA"
     mariadb-install-db --user=root --datadir="$DATA" --auth-root-authentication-method=socket >"$RUN/mariadb-install.log" 2>&1
   fi
-  nohup mariadbd --no-defaults --user=root --datadir="$DATA" --socket="$SOCK" --port="$MYPORT" \
+  mkdir -p "$RUN/tmp"   # its own temporary tables, out of the shared /tmp
+  nohup mariadbd --no-defaults --user=root --datadir="$DATA" --socket="$SOCK" --port="$MYPORT" --tmpdir="$RUN/tmp" \
     --bind-address=127.0.0.1 --pid-file="$RUN/mariadb.pid" --log-error="$RUN/mariadb.err" \
     --sql-mode=MSSQL,NO_BACKSLASH_ESCAPES,NO_ENGINE_SUBSTITUTION \
     --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci --lower-case-table-names=1 \
