@@ -92,7 +92,7 @@ namespace Lanvoza.SystemServices
         private bool _autoConfirmOrder = false;
         private int _autoConfirmDays = 10;
         private bool _defaultEnableTQ = false;
-        private string _tQCode;
+        private string _tQCode = string.Empty;
         private string _onlineService;
         private bool _isShowOnlineGift = true;
         private bool _isShowGroupBuy = true;

@@ -531,6 +531,15 @@ namespace Lanvoza.Tests
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SendedMessages WHERE PublishContent = '有货' AND ReceiveMessageId = @p", messageId));
         }
 
+        [Fact]
+        public void TQOnLineServerSetSavesTheCode()
+        {
+            string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");
+
+            Assert.Contains("设置成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%TQ-10001%"));
+        }
+
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
         private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {
