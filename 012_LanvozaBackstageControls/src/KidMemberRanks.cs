@@ -59,10 +59,8 @@ namespace Lanvoza.Backstage.Controls
 			this.btnCanel = ButtonManager.Create(this.FindControl("btnCanel"));
 			this.lkbtnDeleteCheck = ButtonManager.Create(this.FindControl("lkbtnDeleteCheck"));
 			this.lblCurrencyCode = (Label)this.FindControl("lblCurrencyCode");
-			// DefaultCurrency must be a name that RegionInfo accepts, or this constructor throws
-			// before any handler is wired.
-			RegionInfo myRI1 = new RegionInfo(HiContext.Current.SiteSettings.DefaultCurrency);
-			this.lblCurrencyCode.Text = myRI1.CurrencyNativeName;
+			// DefaultCurrency is the currency's ISO code (CNY), not a region name: its name comes from the shop's currencies.
+			this.lblCurrencyCode.Text = CurrencyManager.GetCurrency(HiContext.Current.SiteSettings.DefaultCurrency).Name;
 
 			// Handlers are attached on every request, postbacks included, because the control tree
 			// is rebuilt each time and postback events need them to fire.

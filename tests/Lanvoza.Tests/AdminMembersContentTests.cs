@@ -532,6 +532,24 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void KidMemberRanksRenamesAnAgentsMemberRank()
+        {
+            // An agent as the older parts keep one (Lanvoza_Agents row, an agential rank at 8, a member rank of its own).
+            int agentId = this.NewMember("agent4");
+            this.Query("INSERT INTO Lanvoza_AgentialRanks (Name, DiscountRate) VALUES (@p, 8)", "金牌代理");
+            this.Query("INSERT INTO Lanvoza_Agents (UserId, AgentRank, Expires) VALUES (@p, (SELECT MAX(RankId) FROM Lanvoza_AgentialRanks), '2030-01-01')", agentId);
+            this.Query("INSERT INTO Lanvoza_MemberRanks (Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES ('铜牌会员', @p, 1, 9)", agentId);
+            string path = "admin/member/KidMemberRanks.aspx?userId=" + agentId;
+            string html = this.shop.Send(this.cookies, path, null);
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "lkbEdit"), "编辑");
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtRankName"), "银牌会员", AdminTests.Field(html, "txtDiscountRate"), "9",
+                AdminTests.Field(html, "chkIsDefault"), "True", AdminTests.Field(html, "btnSubmitMemberRanks"), "添加");
+
+            Assert.Contains("<td>银牌会员</td>", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '银牌会员' AND CreatorUserId = @p", agentId));
+        }
+
+        [Fact]
         public void TQOnLineServerSetSavesTheCode()
         {
             string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");
