@@ -294,7 +294,7 @@ namespace Lanvoza.SystemServices
             if (TryGet(reader, columns, "CreateDate", out value)) user.DateCreated = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "LastLoginDate", out value)) user.LastLogin = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "LastActivityDate", out value)) user.LastActivity = Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
-            if (TryGet(reader, columns, "IsAgent", out value)) user.IsAgent = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
+            if (TryGet(reader, columns, "IsAgentRank", out value)) user.IsAgent = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsMember", out value)) user.IsMember = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsManager", out value)) user.IsManager = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);
             if (TryGet(reader, columns, "IsAdministrator", out value)) user.IsAdministrator = Convert.ToBoolean(value, System.Globalization.CultureInfo.InvariantCulture);

@@ -550,6 +550,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void EditAgentSavesTheExpiry()
+        {
+            int agentId = this.NewAgent("agent5");
+            string html = this.Submit("admin/member/EditAgent.aspx?userId=" + agentId, "calExpires", "2031-06-30", "radlIsUrlBindApproved", "False",
+                "btnEditManagerAccount", "保存账号信息");
+
+            Assert.Contains("编辑账户成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE Agent_Expires = '2031-06-30' AND UserId = @p", agentId));
+        }
+
+        [Fact]
         public void TQOnLineServerSetSavesTheCode()
         {
             string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");
@@ -600,6 +611,14 @@ namespace Lanvoza.Tests
         {
             this.Submit("admin/member/AddMember.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
                 "txtEmail", name + "@example.com", "dropMember", "1", "btnCreate", "添加");
+            return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
+        }
+
+        // Adds an agent on the admin's AddAgent page; gives its user id.
+        private int NewAgent(string name)
+        {
+            this.Submit("admin/member/AddAgent.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", name + "@example.com", "dropAgent", "2", "btnCreate", "添加");
             return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
         }
 
