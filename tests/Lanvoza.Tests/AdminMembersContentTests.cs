@@ -561,6 +561,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AccountSummaryShowsAMembersBalance()
+        {
+            int userId = this.NewMember("as1");
+            this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "66", "txtRemark", "加款", "btnReChargeOK", "确定");
+
+            string html = this.shop.Send(this.cookies, "admin/member/AccountSummarys.aspx?userId=" + userId, null);
+            Assert.Contains("as1(", html);
+            Assert.Contains("￥66.00", html);
+        }
+
+        [Fact]
         public void TQOnLineServerSetSavesTheCode()
         {
             string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");

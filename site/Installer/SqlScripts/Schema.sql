@@ -1687,6 +1687,11 @@ BEGIN
                 Agent_SiteUrl, Agent_Theme, Agent_OnlineServices, Address, QQ, MSN, TelPhone, CellPhone,
                 TradePassword, TradePasswordSalt, IFNULL(TradePasswordFormat, 0), UTC_TIMESTAMP());
             SET hi_UserId = LAST_INSERT_ID();
+            -- A member made with a member rank (the newer parts' AddMember; registration sends no rank and writes the row itself)
+            -- gets the Lanvoza_Members row the older parts read; its rank stays in the profile.
+            IF EXISTS (SELECT 1 FROM [Lanvoza_UserRanks] r WHERE r.[RankId] = UserRank AND r.[IsAgentRank] = 0) THEN
+                INSERT INTO [Lanvoza_Members] ([UserId], [ParentUserId], [ReferralUserId]) VALUES (hi_UserId, IFNULL(ParentUserId, 0), IFNULL(ReferralUserId, 0));
+            END IF;
             SELECT 1;
         END IF;
     ELSEIF Action = 1 THEN
