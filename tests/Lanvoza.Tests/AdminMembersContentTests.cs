@@ -572,6 +572,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void EmailToUserQueuesAMailOnceEmailIsSetUp()
+        {
+            this.NewMember("eu1");
+            this.Submit("admin/tools/EmailSettings.aspx", "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
+                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+
+            string html = this.Submit("admin/tools/EmailToUser.aspx", "sendTo", "radSendOne", "txtSearchText", "eu1", "txtSubject", "新品上市",
+                "fcEmailContent", "<p>欢迎选购</p>", "btnSendButton", "发送");
+            Assert.Contains("成功向1个用户发送了邮件", html);
+        }
+
+        [Fact]
         public void TQOnLineServerSetSavesTheCode()
         {
             string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");
