@@ -51,7 +51,7 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// The host of the current request, or the site url of the settings outside a request.
+        /// The host of the current request (with its port when not the default), or the site url of the settings outside a request.
         /// </summary>
         public static string DomainName
         {
@@ -61,7 +61,7 @@ namespace Lanvoza.SystemServices
                 {
                     return HiContext.Current.SiteSettings.SiteUrl;
                 }
-                return HttpContext.Current.Request.Url.Host;
+                return HttpContext.Current.Request.Url.Authority;
             }
         }
 

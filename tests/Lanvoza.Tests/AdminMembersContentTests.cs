@@ -584,6 +584,19 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void SetIndexHtmlWritesTheHomePageAndRemovesIt()
+        {
+            string html = this.Submit("admin/store/SetIndexHtml.aspx", "btnOpenIndexHtml", "生成静态首页");
+            Assert.Contains("首页真静态开通成功", html);
+            string file = Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), "index.htm");
+            Assert.Contains("</html>", File.ReadAllText(file));
+
+            html = this.shop.Send(this.cookies, "admin/store/SetIndexHtml.aspx", html, AdminTests.Field(html, "btnCloseIndexHtml"), "关闭静态首页");
+            Assert.Contains("关闭首页真静态成功", html);
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
         public void TQOnLineServerSetSavesTheCode()
         {
             string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");
