@@ -12,7 +12,7 @@ namespace Lanvoza.SystemServices
     public static class Roles
     {
         public const string Everyone = "Everyone";
-        public const string RegisteredUsers = "RegisteredUsers";
+        public const string RegisteredUsers = "Registered Users";
         public const string SystemAdministrator = "SystemAdministrator";
         public const string Manager = "Manager";
         public const string Member = "Member";

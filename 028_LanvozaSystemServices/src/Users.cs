@@ -115,7 +115,8 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// Creates the membership account and the profile of the user. A name the site refuses
+        /// Creates the membership account and the profile of the user, in the role Registered Users
+        /// (as the installer puts the administrator; the staff list counts on it). A name the site refuses
         /// ("anonymous" or one of DisallowedNames) gives DisallowedUsername unless
         /// ignoreDisallowNames; other failures throw CreateUserException.
         /// </summary>
@@ -133,6 +134,7 @@ namespace Lanvoza.SystemServices
             CoreDataProvider.Instance().CreateUpdateDeleteUser(user, DataProviderAction.Create, out status);
             if (status == CreateUserStatus.Created)
             {
+                Roles.AddUserToRole(user.Username, Roles.RegisteredUsers);
                 SetRoleFlags(user);
             }
             return status;

@@ -605,6 +605,18 @@ namespace Lanvoza.Tests
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%TQ-10001%"));
         }
 
+        [Fact]
+        public void AddManagerListsTheNewManager()
+        {
+            this.Submit("admin/store/Roles.aspx", "txtRoleName", "售后部", "txtRoleDesc", "售后", "btnSubmitRoles", "添加");
+            string roleId = this.Text("SELECT RoleId FROM aspnet_Roles WHERE RoleName = @p", "售后部");
+            string html = this.Submit("admin/store/AddManager.aspx", "txtUserName", "kefu2", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "kefu2@example.com", "dropRole", roleId, "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Contains(">kefu2</span>", this.shop.Send(this.cookies, "admin/store/Managers.aspx", null));
+        }
+
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
         private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {
