@@ -531,6 +531,92 @@ namespace Lanvoza.Tests
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SendedMessages WHERE PublishContent = '有货' AND ReceiveMessageId = @p", messageId));
         }
 
+        [Fact]
+        public void KidMemberRanksRenamesAnAgentsMemberRank()
+        {
+            // An agent as the older parts keep one (Lanvoza_Agents row, an agential rank at 8, a member rank of its own).
+            int agentId = this.NewMember("agent4");
+            this.Query("INSERT INTO Lanvoza_AgentialRanks (Name, DiscountRate) VALUES (@p, 8)", "金牌代理");
+            this.Query("INSERT INTO Lanvoza_Agents (UserId, AgentRank, Expires) VALUES (@p, (SELECT MAX(RankId) FROM Lanvoza_AgentialRanks), '2030-01-01')", agentId);
+            this.Query("INSERT INTO Lanvoza_MemberRanks (Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES ('铜牌会员', @p, 1, 9)", agentId);
+            string path = "admin/member/KidMemberRanks.aspx?userId=" + agentId;
+            string html = this.shop.Send(this.cookies, path, null);
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "lkbEdit"), "编辑");
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtRankName"), "银牌会员", AdminTests.Field(html, "txtDiscountRate"), "9",
+                AdminTests.Field(html, "chkIsDefault"), "True", AdminTests.Field(html, "btnSubmitMemberRanks"), "添加");
+
+            Assert.Contains("<td>银牌会员</td>", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '银牌会员' AND CreatorUserId = @p", agentId));
+        }
+
+        [Fact]
+        public void EditAgentSavesTheExpiry()
+        {
+            int agentId = this.NewAgent("agent5");
+            string html = this.Submit("admin/member/EditAgent.aspx?userId=" + agentId, "calExpires", "2031-06-30", "radlIsUrlBindApproved", "False",
+                "btnEditManagerAccount", "保存账号信息");
+
+            Assert.Contains("编辑账户成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE Agent_Expires = '2031-06-30' AND UserId = @p", agentId));
+        }
+
+        [Fact]
+        public void AccountSummaryShowsAMembersBalance()
+        {
+            int userId = this.NewMember("as1");
+            this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "66", "txtRemark", "加款", "btnReChargeOK", "确定");
+
+            string html = this.shop.Send(this.cookies, "admin/member/AccountSummarys.aspx?userId=" + userId, null);
+            Assert.Contains("as1(", html);
+            Assert.Contains("￥66.00", html);
+        }
+
+        [Fact]
+        public void EmailToUserQueuesAMailOnceEmailIsSetUp()
+        {
+            this.NewMember("eu1");
+            this.Submit("admin/tools/EmailSettings.aspx", "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
+                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+
+            string html = this.Submit("admin/tools/EmailToUser.aspx", "sendTo", "radSendOne", "txtSearchText", "eu1", "txtSubject", "新品上市",
+                "fcEmailContent", "<p>欢迎选购</p>", "btnSendButton", "发送");
+            Assert.Contains("成功向1个用户发送了邮件", html);
+        }
+
+        [Fact]
+        public void SetIndexHtmlWritesTheHomePageAndRemovesIt()
+        {
+            string html = this.Submit("admin/store/SetIndexHtml.aspx", "btnOpenIndexHtml", "生成静态首页");
+            Assert.Contains("首页真静态开通成功", html);
+            string file = Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), "index.htm");
+            Assert.Contains("</html>", File.ReadAllText(file));
+
+            html = this.shop.Send(this.cookies, "admin/store/SetIndexHtml.aspx", html, AdminTests.Field(html, "btnCloseIndexHtml"), "关闭静态首页");
+            Assert.Contains("关闭首页真静态成功", html);
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void TQOnLineServerSetSavesTheCode()
+        {
+            string html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ-10001", "btnSet", "保存");
+
+            Assert.Contains("设置成功", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%TQ-10001%"));
+        }
+
+        [Fact]
+        public void AddManagerListsTheNewManager()
+        {
+            this.Submit("admin/store/Roles.aspx", "txtRoleName", "售后部", "txtRoleDesc", "售后", "btnSubmitRoles", "添加");
+            string roleId = this.Text("SELECT RoleId FROM aspnet_Roles WHERE RoleName = @p", "售后部");
+            string html = this.Submit("admin/store/AddManager.aspx", "txtUserName", "kefu2", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "kefu2@example.com", "dropRole", roleId, "btnCreate", "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Contains(">kefu2</span>", this.shop.Send(this.cookies, "admin/store/Managers.aspx", null));
+        }
+
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
         private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {
@@ -573,6 +659,14 @@ namespace Lanvoza.Tests
         {
             this.Submit("admin/member/AddMember.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
                 "txtEmail", name + "@example.com", "dropMember", "1", "btnCreate", "添加");
+            return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
+        }
+
+        // Adds an agent on the admin's AddAgent page; gives its user id.
+        private int NewAgent(string name)
+        {
+            this.Submit("admin/member/AddAgent.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", name + "@example.com", "dropAgent", "2", "btnCreate", "添加");
             return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
         }
 
