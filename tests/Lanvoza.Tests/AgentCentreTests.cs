@@ -237,6 +237,24 @@ namespace Lanvoza.Tests
             Assert.Equal("售前客服", this.Sql("SELECT ServiceName FROM Lanvoza_OnlineServiceItem WHERE UserId = @P0", agentId));
         }
 
+        [Fact]
+        public void AgentTopsUpOnlineAndComesBackUnpaid()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, DisplaySequence, Charge, IsPercent, AllowRecharge) VALUES (@P0, 'alipaydirect', 'm001', 1, 0, 0, 1)", this.name);
+            string modeId = this.Sql("SELECT MAX(ModeId) FROM Lanvoza_PaymentModes WHERE Name = @P0", this.name).ToString();
+            string html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", html, Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
+                Field(html, "txt_Common_Advance_InpourAmont"), "80", Field(html, "btn_Common_Advance_InpourButton"), "充值");
+            Assert.Contains(this.name + "(普通代理商)", html);
+            Assert.Contains("充值金额：￥80.00", html);
+            // The gateway's stand-in sends the agent back unpaid: the top-up request stays, the balance does not grow.
+            html = this.shop.Send(this.cookies, "user/AgentRechargeConfirm.aspx?modeId=" + modeId + "&blance=80", html, Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
+            Assert.Contains("支付接口返回数据验证失败，操作已经终止", html);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_InpourRequest WHERE InpourBlance = 80 AND PaymentGateway = 'alipaydirect' AND UserId = @P0", agentId)));
+            Assert.Equal(0m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
