@@ -25,6 +25,7 @@ namespace Lanvoza.Common
             mapper.Add(OrderActions.BUYER_MODIFY_PAYMENT_MODE, OrderStatus.None);
             mapper.Add(OrderActions.BUYER_MODIFY_SHIPPING_MODE, OrderStatus.None);
             mapper.Add(OrderActions.BUYER_PAY, OrderStatus.WAIT_SELLER_SEND_GOODS);
+            mapper.Add(OrderActions.BUYER_PAY_MONEY, OrderStatus.WAIT_SELLER_SEND_GOODS);
             mapper.Add(OrderActions.BUYER_REFUND, OrderStatus.BUYER_REFUND);
             mapper.Add(OrderActions.BUYER_VIEW_DETAILS, OrderStatus.None);
             mapper.Add(OrderActions.SELLER_ACCEPT_REFUND, OrderStatus.REFUND_SUCCESS);

@@ -190,6 +190,7 @@ namespace Lanvoza.Common
             actions.Add(OrderActions.BUYER_CANCEL);
             actions.Add(OrderActions.BUYER_VIEW_DETAILS);
             actions.Add(OrderActions.BUYER_PAY);
+            actions.Add(OrderActions.SELLER_AGENT_PAY);
             return actions;
         }
         /// <summary>

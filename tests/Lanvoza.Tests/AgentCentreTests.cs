@@ -255,6 +255,27 @@ namespace Lanvoza.Tests
             Assert.Equal(0m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
         }
 
+        [Fact]
+        public void AgentPaysMemberOrderFromBalance()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @P0", agentId);
+            string orderId = "A" + this.name;
+            // A member's unpaid order as the checkout leaves it: the order, its status change and its line.
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) VALUES (@P0, @P1, @P2, @P3, 30, 0, 0, 'WAIT_BUYER_PAY')", orderId, DateTime.Now, memberId, this.name + "m");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P0, 'WAIT_BUYER_PAY', @P1)", orderId, DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, SKU, AuctionType, Quantity, ShipmentQuantity, CostPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
+                + " VALUES (@P0, 1, 'S1', 0, 1, 1, 20, 30, 30, '会员商品')", orderId);
+            string html = this.shop.Send(this.cookies, "user/AgentMemberOrders.aspx", null);
+            Assert.Contains("订单 " + orderId + " 会员：" + this.name + "m", html);
+            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*btnPay)&#39;").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "user/AgentMemberOrders.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\""));
+            Assert.Contains("已经成功的为该会员付款", html);
+            Assert.Equal(70m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
+            Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Sql("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P0", orderId));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {

@@ -1584,6 +1584,9 @@ SELECT f.[hi_UserId], f.[UserId], f.[UserName], f.[Email], f.[CreateDate], f.[La
 FROM [vw_Users_FullUser] f
 INNER JOIN [Lanvoza_Agents] a ON a.[UserId] = f.[hi_UserId]
 GO
+CREATE VIEW [vw_Orders_Price] AS
+SELECT o.* FROM [Lanvoza_Orders] o
+GO
 CREATE PROCEDURE sp_SiteSettings_Get()
 BEGIN
     SELECT s.[SettingsId], s.[SettingsKey], s.[ApplicationName], s.[SiteUrl], s.[Disabled], s.[SettingsXml]
@@ -3918,8 +3921,7 @@ BEGIN
     CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.*, (SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1) AS [OrderStatus],
-        IFNULL(x.[Amount], 0) + IFNULL(x.[AdjustedFreight], 0) + IFNULL(x.[AdjustedPayCharge], 0) + IFNULL(x.[OptionPrice], 0) - IFNULL(x.[AdjustedDiscount], 0) AS [OrderTotal]
+    SELECT x.*, IFNULL((SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = x.[OrderId] ORDER BY s.[JournalNumber] DESC LIMIT 1), x.[StatusCode]) AS [OrderStatus]
     FROM [Lanvoza_Orders] x INNER JOIN lzn_Rows t ON t.[OrderId] = x.[OrderId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY x.[OrderDate] DESC;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
