@@ -237,6 +237,45 @@ namespace Lanvoza.Tests
             Assert.Equal("售前客服", this.Sql("SELECT ServiceName FROM Lanvoza_OnlineServiceItem WHERE UserId = @P0", agentId));
         }
 
+        [Fact]
+        public void AgentTopsUpOnlineAndComesBackUnpaid()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, DisplaySequence, Charge, IsPercent, AllowRecharge) VALUES (@P0, 'alipaydirect', 'm001', 1, 0, 0, 1)", this.name);
+            string modeId = this.Sql("SELECT MAX(ModeId) FROM Lanvoza_PaymentModes WHERE Name = @P0", this.name).ToString();
+            string html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", null);
+            html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", html, Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
+                Field(html, "txt_Common_Advance_InpourAmont"), "80", Field(html, "btn_Common_Advance_InpourButton"), "充值");
+            Assert.Contains(this.name + "(普通代理商)", html);
+            Assert.Contains("充值金额：￥80.00", html);
+            // The gateway's stand-in sends the agent back unpaid: the top-up request stays, the balance does not grow.
+            html = this.shop.Send(this.cookies, "user/AgentRechargeConfirm.aspx?modeId=" + modeId + "&blance=80", html, Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
+            Assert.Contains("支付接口返回数据验证失败，操作已经终止", html);
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_InpourRequest WHERE InpourBlance = 80 AND PaymentGateway = 'alipaydirect' AND UserId = @P0", agentId)));
+            Assert.Equal(0m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
+        }
+
+        [Fact]
+        public void AgentPaysMemberOrderFromBalance()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @P0", agentId);
+            string orderId = "A" + this.name;
+            // A member's unpaid order as the checkout leaves it: the order, its status change and its line.
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) VALUES (@P0, @P1, @P2, @P3, 30, 0, 0, 'WAIT_BUYER_PAY')", orderId, DateTime.Now, memberId, this.name + "m");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P0, 'WAIT_BUYER_PAY', @P1)", orderId, DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, SKU, AuctionType, Quantity, ShipmentQuantity, CostPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
+                + " VALUES (@P0, 1, 'S1', 0, 1, 1, 20, 30, 30, '会员商品')", orderId);
+            string html = this.shop.Send(this.cookies, "user/AgentMemberOrders.aspx", null);
+            Assert.Contains("订单 " + orderId + " 会员：" + this.name + "m", html);
+            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*btnPay)&#39;").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "user/AgentMemberOrders.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\""));
+            Assert.Contains("已经成功的为该会员付款", html);
+            Assert.Equal(70m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
+            Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Sql("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P0", orderId));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
