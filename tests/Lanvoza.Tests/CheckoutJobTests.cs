@@ -172,7 +172,7 @@ namespace Lanvoza.Tests
             html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
                 Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
                 Field(html, "txt_Common_ShoppingCart_ConsigneeEmail"), this.name + "@example.com",
-                "shippingMode", Radio(html, "shippingMode"), "payment", Radio(html, "payment"), Field(html, "btnNextStep"), "下一步");
+                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", "预付款账户"), Field(html, "btnNextStep"), "下一步");
             this.submitPage = "SubmmitOrder.aspx?orderId=" + orderId;
             return html;
         }
@@ -271,9 +271,10 @@ namespace Lanvoza.Tests
             }
         }
 
-        private static string Radio(string html, string group)
+        // The radio of the group labelled with the mode's name (other tests add modes of their own).
+        private static string Radio(string html, string group, string label)
         {
-            return Regex.Match(html, "name=\"" + group + "\" value=\"([^\"]+)\"").Groups[1].Value;
+            return Regex.Match(html, "name=\"" + group + "\" value=\"([^\"]+)\" />\\s*<label[^>]*>" + label + "<").Groups[1].Value;
         }
 
         private static string Field(string html, string id)
