@@ -185,7 +185,8 @@ namespace Lanvoza.Tests
             {
                 this.Scalar(connection, "INSERT INTO Lanvoza_PackageItems (PackageProductId, ProductId, Quantity) VALUES (@P0, 1, 1), (@P0, 2, 2)", product);
             }
-            Assert.Matches("套餐" + this.mark + "</a>\\s*套餐价：￥4000.00\\s*\\[演示手机 A ×1\\]\\[演示手机 B ×2\\]", this.shop.Send(this.cookies, "PackageSale.aspx", null));
+            // The package's items, in no given order.
+            Assert.Matches("套餐" + this.mark + "</a>\\s*套餐价：￥4000.00\\s*(\\[演示手机 A ×1\\]\\[演示手机 B ×2\\]|\\[演示手机 B ×2\\]\\[演示手机 A ×1\\])", this.shop.Send(this.cookies, "PackageSale.aspx", null));
             string html = this.shop.Send(this.cookies, "PackageSalesDetails.aspx?productId=" + product, null);
             html = this.shop.Send(this.cookies, "PackageSalesDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
             Assert.Contains("<td>套餐" + this.mark + "</td>", html);
