@@ -252,7 +252,7 @@ namespace Lanvoza.Common
 				{
 					return 0;
 				}
-				string s = this.Path.Substring(2);
+				string s = this.Path.Replace('|', ',') + ",";
 				if (string.IsNullOrEmpty(s))
 				{
 					return 0;

@@ -282,6 +282,51 @@ namespace Lanvoza.Tests
             Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
         }
 
+        [Fact]
+        public void AdministratorPublishesAProductThroughTheOlderWizard()
+        {
+            // Type, sale type and category first; the form of the next page publishes the product.
+            string html = this.Post("admin/product/CategorySelectorForProduct.aspx", "radlProductTypes", "4", "radlAuctionTypes", "0", "dropCategories", "2", "btnNext", "下一步");
+            html = this.shop.Send(this.cookies, "admin/product/AddProductForm.aspx?pType=4&aType=0&cId=2&pEAId=", html, AdminTests.Field(html, "txtProductName"), "向导商品",
+                AdminTests.Field(html, "txtSKU"), "WZ-1", AdminTests.Field(html, "txtSalePrice"), "66", AdminTests.Field(html, "txtStock"), "3", AdminTests.Field(html, "btnAdd"), "发布");
+            Assert.Contains("lnkProductOnSales", html);
+            Assert.Equal(66m, this.Scalar("SELECT SalePrice FROM Lanvoza_Products WHERE SKU = @P AND CategoryId = 2", "WZ-1"));
+        }
+
+        [Fact]
+        public void AdministratorSetsAMemberRankPriceOfAProductOption()
+        {
+            this.PriceOption("admin/product/ProductLookupListMemberPrices.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员"), "OPT-M", "txtLookupListItemPrice");
+            Assert.Equal(8m, this.Scalar("SELECT m.SalePrice FROM Lanvoza_ProductOptionMemberPrices m INNER JOIN Lanvoza_Products p ON p.ProductId = m.ProductId WHERE p.SKU = @P", "OPT-M"));
+        }
+
+        [Fact]
+        public void AdministratorSetsAnAgentRankPriceOfAProductOption()
+        {
+            this.PriceOption("admin/product/ProductLookupListAgentPrices.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @P", "普通代理商"), "OPT-A", "txtLookupListItemPrice");
+            Assert.Equal(8m, this.Scalar("SELECT o.SalePrice FROM Lanvoza_ProductOptions o INNER JOIN Lanvoza_Products p ON p.ProductId = o.ProductId WHERE p.SKU = @P AND o.RankId > 0", "OPT-A"));
+        }
+
+        [Fact]
+        public void AdministratorSetsATempletPriceOfAProductOption()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PriceTemplets (Name, CreatorUserId) VALUES (@P, 0)", "选项模板");
+            this.PriceOption("admin/product/SetPLLTempletPrices.aspx?templetId=" + this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "选项模板"), "OPT-T", "txtTempletPrice");
+            Assert.Equal(8m, this.Scalar("SELECT t.SalePrice FROM Lanvoza_ProductOptionTempletPrices t INNER JOIN Lanvoza_Products p ON p.ProductId = t.ProductId WHERE p.SKU = @P", "OPT-T"));
+        }
+
+        // A product on sale (outside the categories) with one option priced 10; the page finds it by its code and the
+        // administrator prices the option 8.
+        private void PriceOption(string path, string sku, string priceField)
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('选项商品', @P, 1, 100, 999)", sku);
+            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", sku);
+            this.Scalar("INSERT INTO Lanvoza_OptionItems (CLListId, ItemValue, SalePrice) SELECT CLListId, 'XL', 10 FROM Lanvoza_Options WHERE Name = @P", sku);
+            this.Scalar("INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice) SELECT p.ProductId, i.CLListId, i.CLLItemId, 10 FROM Lanvoza_Products p, Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE p.SKU = @P AND o.Name = @P", sku);
+            string html = this.Post(path, "txtSKU", sku, "btnSearch", "查询");
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, priceField), "8", AdminTests.Field(html, "btnSave"), "保存");
+        }
+
         // Opens the page and posts its form back with the given fields (named by their control ids).
         private string Post(string path, params string[] fields)
         {
