@@ -315,6 +315,16 @@ namespace Lanvoza.Tests
             Assert.Equal(8m, this.Scalar("SELECT t.SalePrice FROM Lanvoza_ProductOptionTempletPrices t INNER JOIN Lanvoza_Products p ON p.ProductId = t.ProductId WHERE p.SKU = @P", "OPT-T"));
         }
 
+        [Fact]
+        public void AdministratorAddsCardNumbersToACardProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId, ProductType) VALUES ('点卡', @P, 0, 50, 999, 5)", "CARD-P");
+            object product = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "CARD-P");
+            this.Post("admin/product/AddDigitInventoryItem.aspx?productId=" + product, "dropRowContent", "3", "txtcontents", "20001 pw001\r\n20002 pw002", "btnLoad", "添加");
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_RechargeableCards WHERE ProductId = @P", product)));
+            Assert.Contains("**002</span>", this.shop.Send(this.cookies, "admin/product/DigitInventoryItem.aspx?productId=" + product, null));
+        }
+
         // A product on sale (outside the categories) with one option priced 10; the page finds it by its code and the
         // administrator prices the option 8.
         private void PriceOption(string path, string sku, string priceField)
