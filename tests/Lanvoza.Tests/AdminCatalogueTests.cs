@@ -325,6 +325,28 @@ namespace Lanvoza.Tests
             Assert.Contains("**002</span>", this.shop.Send(this.cookies, "admin/product/DigitInventoryItem.aspx?productId=" + product, null));
         }
 
+        [Fact]
+        public void AdministratorAddsATopCategoryThatTheCategoryTreeLists()
+        {
+            this.Post("admin/product/TopCategories.aspx", "txtCategoryName", "家用电器", "txtCategoryDisplaySequence", "5", "btnSubmit", "添加");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Categories WHERE Name = @P AND Depth = 1", "家用电器")));
+            string html = this.shop.Send(this.cookies, "admin/product/ProductCategories.aspx", null);
+            Assert.Contains("家用电器", html);
+            Assert.Contains("手机", html);
+        }
+
+        [Fact]
+        public void AdministratorAddsAValueToAnAttributeOnTheOlderValuesPage()
+        {
+            // The attribute and its first values come from the newer attributes page.
+            this.Post("admin/product/Attributes.aspx", "txtName", "尺寸", "dropProductType", "1", "radAttributeUseageMode", "1", "txtValues", "大", "btnCreate", "添加");
+            object attribute = this.Scalar("SELECT AttributeId FROM Lanvoza_Attributes WHERE AttributeName = @P", "尺寸");
+            string html = this.Post("admin/product/AttributeValues.aspx?attributeId=" + attribute, "txtName", "小", "btnAdd", "添加");
+            Assert.Contains("尺寸", html);
+            Assert.Contains("<td>大</td>", html);
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_AttributeValues WHERE AttributeId = @P", attribute)));
+        }
+
         // A product on sale (outside the categories) with one option priced 10; the page finds it by its code and the
         // administrator prices the option 8.
         private void PriceOption(string path, string sku, string priceField)

@@ -548,6 +548,13 @@ CREATE TABLE [Lanvoza_Attributes] (
     PRIMARY KEY ([AttributeId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+-- The type attributes (020) write AttributeName and ValueStr only; the older category pages (008) read Name and DisplayName.
+CREATE TRIGGER lz_Attributes_Insert BEFORE INSERT ON [Lanvoza_Attributes] FOR EACH ROW SET NEW.[Name] = IFNULL(NEW.[Name], NEW.[AttributeName]);
+GO
+CREATE TRIGGER lz_Attributes_Update BEFORE UPDATE ON [Lanvoza_Attributes] FOR EACH ROW SET NEW.[Name] = IF(NEW.[Name] <=> OLD.[Name], NEW.[AttributeName], NEW.[Name]);
+GO
+CREATE TRIGGER lz_AttributeValues_Insert BEFORE INSERT ON [Lanvoza_AttributeValues] FOR EACH ROW SET NEW.[DisplayName] = IFNULL(NEW.[DisplayName], NEW.[ValueStr]);
+GO
 CREATE TABLE [Lanvoza_BalanceDetails] (
     [JournalNumber] BIGINT NOT NULL AUTO_INCREMENT,
     [Balance] DECIMAL(18,2),
