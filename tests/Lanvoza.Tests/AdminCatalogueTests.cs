@@ -256,19 +256,10 @@ namespace Lanvoza.Tests
         public void AdministratorSeesTheMemberPricesOfAnAgent()
         {
             // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products.
-            string name = "a" + DateTime.Now.Ticks % 100000000;
-            CookieContainer visitor = new CookieContainer();
-            string html = this.shop.Send(visitor, "Register.aspx", null);
-            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
-                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
-                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
-            object agent = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", name);
-            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
+            object agent = this.Agent();
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
 
-            html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
+            string html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
             Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
         }
 
@@ -347,16 +338,64 @@ namespace Lanvoza.Tests
             Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_AttributeValues WHERE AttributeId = @P", attribute)));
         }
 
-        // A product on sale (outside the categories) with one option priced 10; the page finds it by its code and the
-        // administrator prices the option 8.
+        [Fact]
+        public void AdministratorReadsAndDeletesAnAgentsPriceTemplet()
+        {
+            object agent = this.Agent();
+            this.Scalar("INSERT INTO Lanvoza_PriceTemplets (Name, Remark, CreatorUserId, IsMemberCreated) VALUES (@P, '代理商备注', @Q, 1)", "代理模板", agent);
+            object templet = this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "代理模板");
+            this.Scalar("INSERT INTO Lanvoza_ProductTempletPrices (TempletId, ProductId, SalePrice) SELECT @Q, ProductId, 2300 FROM Lanvoza_Products WHERE SKU = @P", "DEMO-B", templet);
+            Assert.Contains("2300.00", this.Post("admin/product/SetProductTempletPriceForAgent.aspx?templetId=" + templet, "txtSKU", "DEMO-B", "btnSearch", "查询"));
+
+            string html = this.shop.Send(this.cookies, "admin/product/AgentPriceTemplets.aspx?userId=" + agent, null);
+            Assert.Contains("<td>代理模板</td><td>代理商备注</td>", html);
+            this.shop.Send(this.cookies, "admin/product/AgentPriceTemplets.aspx?userId=" + agent, Click(html, "lkbDeleteCheck"), AdminTests.Field(html, "checkboxCol"), "on");
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE TempletId = @P", templet)));
+        }
+
+        [Fact]
+        public void AdministratorReadsTheOptionPricesForAgents()
+        {
+            this.OptionProduct("OPT-R");
+            this.Scalar("INSERT INTO Lanvoza_PriceTemplets (Name, CreatorUserId, IsMemberCreated) VALUES (@P, 1, 1)", "代理选项模板");
+            object templet = this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "代理选项模板");
+            this.Scalar("INSERT INTO Lanvoza_ProductOptionTempletPrices (TempletId, ProductId, CLListId, CLLItemId, SalePrice) SELECT @Q, ProductId, CLListId, CLLItemId, 7 FROM Lanvoza_ProductOptions WHERE ProductId = (SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P)", "OPT-R", templet);
+            Assert.Contains("<td>7.00</td>", this.Post("admin/product/SetPLLTempletPricesForAgent.aspx?templetId=" + templet, "txtSKU", "OPT-R", "btnSearch", "查询"));
+            Assert.Contains("<td>OPT-R</td>", this.Post("admin/product/ProductLookupListMemberPricesForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员"), "txtSKU", "OPT-R", "btnSearch", "查询"));
+        }
+
+        // The page finds a product with one option (OptionProduct) by its code and the administrator prices the option 8.
         private void PriceOption(string path, string sku, string priceField)
+        {
+            this.OptionProduct(sku);
+            string html = this.Post(path, "txtSKU", sku, "btnSearch", "查询");
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, priceField), "8", AdminTests.Field(html, "btnSave"), "保存");
+        }
+
+        // A product on sale (outside the categories) with one option priced 10.
+        private void OptionProduct(string sku)
         {
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('选项商品', @P, 1, 100, 999)", sku);
             this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", sku);
             this.Scalar("INSERT INTO Lanvoza_OptionItems (CLListId, ItemValue, SalePrice) SELECT CLListId, 'XL', 10 FROM Lanvoza_Options WHERE Name = @P", sku);
             this.Scalar("INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice) SELECT p.ProductId, i.CLListId, i.CLLItemId, 10 FROM Lanvoza_Products p, Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE p.SKU = @P AND o.Name = @P", sku);
-            string html = this.Post(path, "txtSKU", sku, "btnSearch", "查询");
-            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, priceField), "8", AdminTests.Field(html, "btnSave"), "保存");
+        }
+
+        // A visitor who registers and is made an agent (agent rank, Lanvoza_Agents row); returns the agent's user id.
+        private object Agent()
+        {
+            string name = "a" + DateTime.Now.Ticks % 100000000;
+            CookieContainer visitor = new CookieContainer();
+            string html = this.shop.Send(visitor, "Register.aspx", null);
+            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
+            object agent = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", name);
+            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
+            this.Scalar("INSERT INTO Lanvoza_Agents (UserId, AgentRank, Expires) VALUES (@P, (SELECT MIN(RankId) FROM Lanvoza_AgentialRanks), @Q)", agent, DateTime.Now.AddYears(1));
+            return agent;
         }
 
         // Opens the page and posts its form back with the given fields (named by their control ids).
