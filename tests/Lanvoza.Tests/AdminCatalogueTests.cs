@@ -248,7 +248,7 @@ namespace Lanvoza.Tests
             // The exported file, renamed, comes back in as a new product in the warehouse.
             xml = xml.TrimStart('\uFEFF').Replace("DEMO-A", "IMP-A").Replace("演示手机 A", "导入手机");
             string html = this.shop.Send(this.cookies, "admin/product/ProductImport.aspx", null);
-            this.Upload("admin/product/ProductImport.aspx", html, AdminTests.Field(html, "fileImport"), xml, AdminTests.Field(html, "btnUploadButton"), "导入");
+            this.Upload("admin/product/ProductImport.aspx", html, AdminTests.Field(html, "fileImport"), "products.xml", "text/xml", Encoding.UTF8.GetBytes(xml), AdminTests.Field(html, "btnUploadButton"), "导入");
             Assert.Equal("导入手机", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE SKU = @P", "IMP-A"));
         }
 
@@ -282,6 +282,28 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txtSKU"), "WZ-1", AdminTests.Field(html, "txtSalePrice"), "66", AdminTests.Field(html, "txtStock"), "3", AdminTests.Field(html, "btnAdd"), "发布");
             Assert.Contains("lnkProductOnSales", html);
             Assert.Equal(66m, this.Scalar("SELECT SalePrice FROM Lanvoza_Products WHERE SKU = @P AND CategoryId = 2", "WZ-1"));
+        }
+
+        [Fact]
+        public void AdministratorMovesAndEditsAProductThroughTheOlderPages()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('旧编辑商品', @P, 0, 100, 999)", "ED-OLD");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "ED-OLD");
+            string html = this.Post("admin/product/EditProductTemplet.aspx?productId=" + id, "dropCategories", "2", "btnNext", "下一步");
+            this.shop.Send(this.cookies, "admin/product/EditProductForm.aspx?productId=" + id, html, AdminTests.Field(html, "txtProductName"), "旧页已编辑", AdminTests.Field(html, "txtSalePrice"), "90", AdminTests.Field(html, "btnSave"), "保存");
+            Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE ProductId = @P", id));
+            Assert.Equal("旧页已编辑", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE ProductId = @P", id));
+        }
+
+        [Fact]
+        public void AdministratorAddsAnImageToAProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('图片商品', @P, 0, 100, 999)", "IMG-1");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "IMG-1");
+            string html = this.shop.Send(this.cookies, "admin/product/ProductImages.aspx?productId=" + id, null);
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+            this.Upload("admin/product/ProductImages.aspx?productId=" + id, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", png, AdminTests.Field(html, "txtDescription"), "正面", AdminTests.Field(html, "btnAdd"), "上传");
+            Assert.Equal("正面", this.Scalar("SELECT Description FROM Lanvoza_ProductImages WHERE ProductId = @P", id));
         }
 
         [Fact]
@@ -422,8 +444,8 @@ namespace Lanvoza.Tests
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }
 
-        // Posts the page's form back as multipart/form-data, with the given fields and an XML file.
-        private void Upload(string path, string html, string fileField, string xml, params string[] fields)
+        // Posts the page's form back as multipart/form-data, with the given fields and a file.
+        private void Upload(string path, string html, string fileField, string fileName, string contentType, byte[] file, params string[] fields)
         {
             string boundary = "----lanvoza" + DateTime.Now.Ticks;
             StringBuilder body = new StringBuilder();
@@ -436,16 +458,17 @@ namespace Lanvoza.Tests
             {
                 part(fields[i], "", fields[i + 1]);
             }
-            part(fileField, "; filename=\"products.xml\"\r\nContent-Type: text/xml", xml);
-            body.Append("--" + boundary + "--\r\n");
+            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.CookieContainer = this.cookies;
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=" + boundary;
-            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            byte[] head = Encoding.UTF8.GetBytes(body.ToString()), tail = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
             using (Stream stream = request.GetRequestStream())
             {
-                stream.Write(data, 0, data.Length);
+                stream.Write(head, 0, head.Length);
+                stream.Write(file, 0, file.Length);
+                stream.Write(tail, 0, tail.Length);
             }
             request.GetResponse().Close();
         }

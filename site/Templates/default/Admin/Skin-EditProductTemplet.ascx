@@ -1,0 +1,13 @@
+<%@ Control Language="C#" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Backstage.Controls" Assembly="Lanvoza.Backstage.Controls" %>
+<div class="editproducttemplet">
+  <h2>编辑商品：类型和分类</h2>
+  <Lanvoza:StatusMessage ID="Status" runat="server" Visible="false" />
+  <table>
+    <tr><td>商品类型：</td><td><Lanvoza:ProductTypeRadioButtonList ID="radlProductTypes" runat="server" RepeatLayout="Flow" RepeatDirection="Horizontal" /></td></tr>
+    <tr><td>销售方式：</td><td><Lanvoza:AuctionTypeRadioButtonList ID="radlAuctionTypes" runat="server" RepeatLayout="Flow" RepeatDirection="Horizontal" /></td></tr>
+    <tr><td>商品分类：</td><td><Lanvoza:ProductCategoriesDropDownList ID="dropCategories" runat="server" /></td></tr>
+  </table>
+  <p><asp:Button ID="btnNext" runat="server" Text="下一步" /></p>
+</div>
