@@ -307,6 +307,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AdministratorUploadsProductsFromACsvFile()
+        {
+            // A header line, then one product a line in the shop's own 14 tab-separated columns.
+            string csv = "SKU\tName\n" + string.Join("\t", "CSV-1", "批量商品", "简介", "描述", "", "", "", "件", "", "", "40", "60", "55", "7") + "\n";
+            string html = this.shop.Send(this.cookies, "admin/product/ProductBatchUpload.aspx", null);
+            this.Upload("admin/product/ProductBatchUpload.aspx", html, AdminTests.Field(html, "FileUpload"), "products.csv", "text/csv", Encoding.UTF8.GetBytes(csv),
+                AdminTests.Field(html, "uploadType"), "rdbtnUploadType", AdminTests.Field(html, "dropCategories"), "2", AdminTests.Field(html, "btnUpload"), "上传");
+            Assert.Equal(55m, this.Scalar("SELECT SalePrice FROM Lanvoza_Products WHERE SKU = @P AND CategoryId = 2", "CSV-1"));
+        }
+
+        [Fact]
         public void AdministratorSetsAMemberRankPriceOfAProductOption()
         {
             this.PriceOption("admin/product/ProductLookupListMemberPrices.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员"), "OPT-M", "txtLookupListItemPrice");
