@@ -248,7 +248,7 @@ namespace Lanvoza.Tests
             // The exported file, renamed, comes back in as a new product in the warehouse.
             xml = xml.TrimStart('\uFEFF').Replace("DEMO-A", "IMP-A").Replace("演示手机 A", "导入手机");
             string html = this.shop.Send(this.cookies, "admin/product/ProductImport.aspx", null);
-            this.Upload("admin/product/ProductImport.aspx", html, AdminTests.Field(html, "fileImport"), xml, AdminTests.Field(html, "btnUploadButton"), "导入");
+            this.Upload("admin/product/ProductImport.aspx", html, AdminTests.Field(html, "fileImport"), "products.xml", "text/xml", Encoding.UTF8.GetBytes(xml), AdminTests.Field(html, "btnUploadButton"), "导入");
             Assert.Equal("导入手机", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE SKU = @P", "IMP-A"));
         }
 
@@ -256,19 +256,10 @@ namespace Lanvoza.Tests
         public void AdministratorSeesTheMemberPricesOfAnAgent()
         {
             // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products.
-            string name = "a" + DateTime.Now.Ticks % 100000000;
-            CookieContainer visitor = new CookieContainer();
-            string html = this.shop.Send(visitor, "Register.aspx", null);
-            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
-                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
-                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
-            object agent = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", name);
-            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
+            object agent = this.Agent();
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
 
-            html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
+            string html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
             Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
         }
 
@@ -280,6 +271,164 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
             this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
             Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
+        }
+
+        [Fact]
+        public void AdministratorPublishesAProductThroughTheOlderWizard()
+        {
+            // Type, sale type and category first; the form of the next page publishes the product.
+            string html = this.Post("admin/product/CategorySelectorForProduct.aspx", "radlProductTypes", "4", "radlAuctionTypes", "0", "dropCategories", "2", "btnNext", "下一步");
+            html = this.shop.Send(this.cookies, "admin/product/AddProductForm.aspx?pType=4&aType=0&cId=2&pEAId=", html, AdminTests.Field(html, "txtProductName"), "向导商品",
+                AdminTests.Field(html, "txtSKU"), "WZ-1", AdminTests.Field(html, "txtSalePrice"), "66", AdminTests.Field(html, "txtStock"), "3", AdminTests.Field(html, "btnAdd"), "发布");
+            Assert.Contains("lnkProductOnSales", html);
+            Assert.Equal(66m, this.Scalar("SELECT SalePrice FROM Lanvoza_Products WHERE SKU = @P AND CategoryId = 2", "WZ-1"));
+        }
+
+        [Fact]
+        public void AdministratorMovesAndEditsAProductThroughTheOlderPages()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('旧编辑商品', @P, 0, 100, 999)", "ED-OLD");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "ED-OLD");
+            string html = this.Post("admin/product/EditProductTemplet.aspx?productId=" + id, "dropCategories", "2", "btnNext", "下一步");
+            this.shop.Send(this.cookies, "admin/product/EditProductForm.aspx?productId=" + id, html, AdminTests.Field(html, "txtProductName"), "旧页已编辑", AdminTests.Field(html, "txtSalePrice"), "90", AdminTests.Field(html, "btnSave"), "保存");
+            Assert.Equal(2, this.Scalar("SELECT CategoryId FROM Lanvoza_Products WHERE ProductId = @P", id));
+            Assert.Equal("旧页已编辑", this.Scalar("SELECT ProductName FROM Lanvoza_Products WHERE ProductId = @P", id));
+        }
+
+        [Fact]
+        public void AdministratorAddsAnImageToAProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('图片商品', @P, 0, 100, 999)", "IMG-1");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "IMG-1");
+            string html = this.shop.Send(this.cookies, "admin/product/ProductImages.aspx?productId=" + id, null);
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+            this.Upload("admin/product/ProductImages.aspx?productId=" + id, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", png, AdminTests.Field(html, "txtDescription"), "正面", AdminTests.Field(html, "btnAdd"), "上传");
+            Assert.Equal("正面", this.Scalar("SELECT Description FROM Lanvoza_ProductImages WHERE ProductId = @P", id));
+        }
+
+        [Fact]
+        public void AdministratorUploadsProductsFromACsvFile()
+        {
+            // A header line, then one product a line in the shop's own 14 tab-separated columns.
+            string csv = "SKU\tName\n" + string.Join("\t", "CSV-1", "批量商品", "简介", "描述", "", "", "", "件", "", "", "40", "60", "55", "7") + "\n";
+            string html = this.shop.Send(this.cookies, "admin/product/ProductBatchUpload.aspx", null);
+            this.Upload("admin/product/ProductBatchUpload.aspx", html, AdminTests.Field(html, "FileUpload"), "products.csv", "text/csv", Encoding.UTF8.GetBytes(csv),
+                AdminTests.Field(html, "uploadType"), "rdbtnUploadType", AdminTests.Field(html, "dropCategories"), "2", AdminTests.Field(html, "btnUpload"), "上传");
+            Assert.Equal(55m, this.Scalar("SELECT SalePrice FROM Lanvoza_Products WHERE SKU = @P AND CategoryId = 2", "CSV-1"));
+        }
+
+        [Fact]
+        public void AdministratorSetsAMemberRankPriceOfAProductOption()
+        {
+            this.PriceOption("admin/product/ProductLookupListMemberPrices.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员"), "OPT-M", "txtLookupListItemPrice");
+            Assert.Equal(8m, this.Scalar("SELECT m.SalePrice FROM Lanvoza_ProductOptionMemberPrices m INNER JOIN Lanvoza_Products p ON p.ProductId = m.ProductId WHERE p.SKU = @P", "OPT-M"));
+        }
+
+        [Fact]
+        public void AdministratorSetsAnAgentRankPriceOfAProductOption()
+        {
+            this.PriceOption("admin/product/ProductLookupListAgentPrices.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @P", "普通代理商"), "OPT-A", "txtLookupListItemPrice");
+            Assert.Equal(8m, this.Scalar("SELECT o.SalePrice FROM Lanvoza_ProductOptions o INNER JOIN Lanvoza_Products p ON p.ProductId = o.ProductId WHERE p.SKU = @P AND o.RankId > 0", "OPT-A"));
+        }
+
+        [Fact]
+        public void AdministratorSetsATempletPriceOfAProductOption()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PriceTemplets (Name, CreatorUserId) VALUES (@P, 0)", "选项模板");
+            this.PriceOption("admin/product/SetPLLTempletPrices.aspx?templetId=" + this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "选项模板"), "OPT-T", "txtTempletPrice");
+            Assert.Equal(8m, this.Scalar("SELECT t.SalePrice FROM Lanvoza_ProductOptionTempletPrices t INNER JOIN Lanvoza_Products p ON p.ProductId = t.ProductId WHERE p.SKU = @P", "OPT-T"));
+        }
+
+        [Fact]
+        public void AdministratorAddsCardNumbersToACardProduct()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId, ProductType) VALUES ('点卡', @P, 0, 50, 999, 5)", "CARD-P");
+            object product = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "CARD-P");
+            this.Post("admin/product/AddDigitInventoryItem.aspx?productId=" + product, "dropRowContent", "3", "txtcontents", "20001 pw001\r\n20002 pw002", "btnLoad", "添加");
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_RechargeableCards WHERE ProductId = @P", product)));
+            Assert.Contains("**002</span>", this.shop.Send(this.cookies, "admin/product/DigitInventoryItem.aspx?productId=" + product, null));
+        }
+
+        [Fact]
+        public void AdministratorAddsATopCategoryThatTheCategoryTreeLists()
+        {
+            this.Post("admin/product/TopCategories.aspx", "txtCategoryName", "家用电器", "txtCategoryDisplaySequence", "5", "btnSubmit", "添加");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Categories WHERE Name = @P AND Depth = 1", "家用电器")));
+            string html = this.shop.Send(this.cookies, "admin/product/ProductCategories.aspx", null);
+            Assert.Contains("家用电器", html);
+            Assert.Contains("手机", html);
+        }
+
+        [Fact]
+        public void AdministratorAddsAValueToAnAttributeOnTheOlderValuesPage()
+        {
+            // The attribute and its first values come from the newer attributes page.
+            this.Post("admin/product/Attributes.aspx", "txtName", "尺寸", "dropProductType", "1", "radAttributeUseageMode", "1", "txtValues", "大", "btnCreate", "添加");
+            object attribute = this.Scalar("SELECT AttributeId FROM Lanvoza_Attributes WHERE AttributeName = @P", "尺寸");
+            string html = this.Post("admin/product/AttributeValues.aspx?attributeId=" + attribute, "txtName", "小", "btnAdd", "添加");
+            Assert.Contains("尺寸", html);
+            Assert.Contains("<td>大</td>", html);
+            Assert.Equal(2L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_AttributeValues WHERE AttributeId = @P", attribute)));
+        }
+
+        [Fact]
+        public void AdministratorReadsAndDeletesAnAgentsPriceTemplet()
+        {
+            object agent = this.Agent();
+            this.Scalar("INSERT INTO Lanvoza_PriceTemplets (Name, Remark, CreatorUserId, IsMemberCreated) VALUES (@P, '代理商备注', @Q, 1)", "代理模板", agent);
+            object templet = this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "代理模板");
+            this.Scalar("INSERT INTO Lanvoza_ProductTempletPrices (TempletId, ProductId, SalePrice) SELECT @Q, ProductId, 2300 FROM Lanvoza_Products WHERE SKU = @P", "DEMO-B", templet);
+            Assert.Contains("2300.00", this.Post("admin/product/SetProductTempletPriceForAgent.aspx?templetId=" + templet, "txtSKU", "DEMO-B", "btnSearch", "查询"));
+
+            string html = this.shop.Send(this.cookies, "admin/product/AgentPriceTemplets.aspx?userId=" + agent, null);
+            Assert.Contains("<td>代理模板</td><td>代理商备注</td>", html);
+            this.shop.Send(this.cookies, "admin/product/AgentPriceTemplets.aspx?userId=" + agent, Click(html, "lkbDeleteCheck"), AdminTests.Field(html, "checkboxCol"), "on");
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE TempletId = @P", templet)));
+        }
+
+        [Fact]
+        public void AdministratorReadsTheOptionPricesForAgents()
+        {
+            this.OptionProduct("OPT-R");
+            this.Scalar("INSERT INTO Lanvoza_PriceTemplets (Name, CreatorUserId, IsMemberCreated) VALUES (@P, 1, 1)", "代理选项模板");
+            object templet = this.Scalar("SELECT TempletId FROM Lanvoza_PriceTemplets WHERE Name = @P", "代理选项模板");
+            this.Scalar("INSERT INTO Lanvoza_ProductOptionTempletPrices (TempletId, ProductId, CLListId, CLLItemId, SalePrice) SELECT @Q, ProductId, CLListId, CLLItemId, 7 FROM Lanvoza_ProductOptions WHERE ProductId = (SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P)", "OPT-R", templet);
+            Assert.Contains("<td>7.00</td>", this.Post("admin/product/SetPLLTempletPricesForAgent.aspx?templetId=" + templet, "txtSKU", "OPT-R", "btnSearch", "查询"));
+            Assert.Contains("<td>OPT-R</td>", this.Post("admin/product/ProductLookupListMemberPricesForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员"), "txtSKU", "OPT-R", "btnSearch", "查询"));
+        }
+
+        // The page finds a product with one option (OptionProduct) by its code and the administrator prices the option 8.
+        private void PriceOption(string path, string sku, string priceField)
+        {
+            this.OptionProduct(sku);
+            string html = this.Post(path, "txtSKU", sku, "btnSearch", "查询");
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, priceField), "8", AdminTests.Field(html, "btnSave"), "保存");
+        }
+
+        // A product on sale (outside the categories) with one option priced 10.
+        private void OptionProduct(string sku)
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('选项商品', @P, 1, 100, 999)", sku);
+            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", sku);
+            this.Scalar("INSERT INTO Lanvoza_OptionItems (CLListId, ItemValue, SalePrice) SELECT CLListId, 'XL', 10 FROM Lanvoza_Options WHERE Name = @P", sku);
+            this.Scalar("INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice) SELECT p.ProductId, i.CLListId, i.CLLItemId, 10 FROM Lanvoza_Products p, Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE p.SKU = @P AND o.Name = @P", sku);
+        }
+
+        // A visitor who registers and is made an agent (agent rank, Lanvoza_Agents row); returns the agent's user id.
+        private object Agent()
+        {
+            string name = "a" + DateTime.Now.Ticks % 100000000;
+            CookieContainer visitor = new CookieContainer();
+            string html = this.shop.Send(visitor, "Register.aspx", null);
+            this.shop.Send(visitor, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, visitor), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
+            object agent = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", name);
+            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = '普通代理商') WHERE UserId = @P", agent);
+            this.Scalar("INSERT INTO Lanvoza_Agents (UserId, AgentRank, Expires) VALUES (@P, (SELECT MIN(RankId) FROM Lanvoza_AgentialRanks), @Q)", agent, DateTime.Now.AddYears(1));
+            return agent;
         }
 
         // Opens the page and posts its form back with the given fields (named by their control ids).
@@ -306,8 +455,8 @@ namespace Lanvoza.Tests
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }
 
-        // Posts the page's form back as multipart/form-data, with the given fields and an XML file.
-        private void Upload(string path, string html, string fileField, string xml, params string[] fields)
+        // Posts the page's form back as multipart/form-data, with the given fields and a file.
+        private void Upload(string path, string html, string fileField, string fileName, string contentType, byte[] file, params string[] fields)
         {
             string boundary = "----lanvoza" + DateTime.Now.Ticks;
             StringBuilder body = new StringBuilder();
@@ -320,16 +469,17 @@ namespace Lanvoza.Tests
             {
                 part(fields[i], "", fields[i + 1]);
             }
-            part(fileField, "; filename=\"products.xml\"\r\nContent-Type: text/xml", xml);
-            body.Append("--" + boundary + "--\r\n");
+            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.CookieContainer = this.cookies;
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=" + boundary;
-            byte[] data = Encoding.UTF8.GetBytes(body.ToString());
+            byte[] head = Encoding.UTF8.GetBytes(body.ToString()), tail = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
             using (Stream stream = request.GetRequestStream())
             {
-                stream.Write(data, 0, data.Length);
+                stream.Write(head, 0, head.Length);
+                stream.Write(file, 0, file.Length);
+                stream.Write(tail, 0, tail.Length);
             }
             request.GetResponse().Close();
         }
