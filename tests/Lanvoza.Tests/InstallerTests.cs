@@ -55,6 +55,9 @@ namespace Lanvoza.Tests
             {
                 System.Threading.Thread.Sleep(500);
             }
+            // A second rewrite of web.config by the installer can restart the site once more; the tests start after it.
+            System.Threading.Thread.Sleep(5000);
+            this.Location("");
         }
 
         public void Dispose()
