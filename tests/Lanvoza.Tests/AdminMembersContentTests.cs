@@ -206,7 +206,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void SalesSettingsSavesTheReferralDeduct()
         {
-            this.Submit("admin/sales/SalesSettings.aspx", "ynrblAutoConfirmOrder", "True", "txtReferralDeduct", "5", "btnChangeSalesSettings", "保存");
+            // Orders stay unconfirmed (as a new shop has it), so the checkout tests' orders still wait for payment.
+            this.Submit("admin/sales/SalesSettings.aspx", "ynrblAutoConfirmOrder", "False", "txtReferralDeduct", "5", "btnChangeSalesSettings", "保存");
 
             string html = this.shop.Send(this.cookies, "admin/sales/SalesSettings.aspx", null);
             Assert.Contains("value=\"5.00\"", html);
