@@ -123,6 +123,17 @@ namespace Lanvoza.Tests
         }
     }
 
+    internal static class TestRun
+    {
+        // ServicePointManager reads its configuration once; it is read as the test assembly loads, before any test (of
+        // any class, in parallel) lets System.Web take the configuration over.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void ReadNetConfiguration()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ServicePointManager).TypeHandle);
+        }
+    }
+
     [CollectionDefinition("Installed shop")]
     public class InstalledShopCollection : ICollectionFixture<InstalledShop>
     {
@@ -164,5 +175,14 @@ namespace Lanvoza.Tests
                 Assert.Contains("测试网店", (string)settings.ExecuteScalar());
             }
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    // The attribute C# compiles into a module initializer; .NET Framework 4.8 does not define it.
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
