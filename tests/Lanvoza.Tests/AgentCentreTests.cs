@@ -40,8 +40,8 @@ namespace Lanvoza.Tests
         {
             this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", html, Field(html, "txt_Common_Userinfo_Name"), "王五",
-                Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.net", Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
+            html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", html, AdminTests.Field(html, "txt_Common_Userinfo_Name"), "王五",
+                AdminTests.Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.net", AdminTests.Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
             Assert.Contains("编辑资料成功", html);
             Assert.Equal("王五", this.Sql("SELECT RealName FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
         }
@@ -51,9 +51,9 @@ namespace Lanvoza.Tests
         {
             this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", html, Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
-                Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
-                Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
+            html = this.shop.Send(this.cookies, "user/AgentUpdatePassword.aspx", html, AdminTests.Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", AdminTests.Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
+                AdminTests.Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
             Assert.Contains("编辑会员密码成功", html);
             Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), "newpass456"));
         }
@@ -63,8 +63,8 @@ namespace Lanvoza.Tests
         {
             int agentId = this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", html, Field(html, "txtRankName"), "金牌会员", Field(html, "txtDiscountRate"), "8",
-                Field(html, "btnSubmitMemberRanks"), "添加");
+            html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", html, AdminTests.Field(html, "txtRankName"), "金牌会员", AdminTests.Field(html, "txtDiscountRate"), "8",
+                AdminTests.Field(html, "btnSubmitMemberRanks"), "添加");
             Assert.Contains("添加会员等级成功", html);
             Assert.Contains(">金牌会员</td>", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '金牌会员' AND CreatorUserId = @P0", agentId)));
@@ -75,8 +75,8 @@ namespace Lanvoza.Tests
         {
             int agentId = this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", html, Field(html, "txtAddTempletName"), "批发价",
-                Field(html, "btnAddAgentManagePriceTemplets"), "添加");
+            html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", html, AdminTests.Field(html, "txtAddTempletName"), "批发价",
+                AdminTests.Field(html, "btnAddAgentManagePriceTemplets"), "添加");
             Assert.Contains("添加代理商管理价格模板成功", html);
             Assert.Contains("批发价", this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null));
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE Name = '批发价' AND CreatorUserId = @P0", agentId)));
@@ -101,8 +101,8 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null);
             string rank = Regex.Match(html, "<option value=\"(\\d+)\">银牌会员<").Groups[1].Value;
             string templet = Regex.Match(html, "<option value=\"(\\d+)\">零售价<").Groups[1].Value;
-            html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", html, Field(html, "checkboxCol"), "on", Field(html, "dropdownCol"), rank,
-                Field(html, "dropdownCol6"), templet, Field(html, "lkbtnSave"), "保存会员等级");
+            html = this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "dropdownCol"), rank,
+                AdminTests.Field(html, "dropdownCol6"), templet, AdminTests.Field(html, "lkbtnSave"), "保存会员等级");
             Assert.Contains("保存资料成功", html);
             Assert.Equal(rank, this.Sql("SELECT UserRank FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
             Assert.Equal(templet, this.Sql("SELECT TempletId FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
@@ -116,8 +116,8 @@ namespace Lanvoza.Tests
             this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, null);
             Assert.Contains(this.name + "m(普通会员)", html);
-            html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, html, Field(html, "txtReCharge"), "30",
-                Field(html, "txtRemark"), "转给会员", Field(html, "btnReChargeToMember"), "转账");
+            html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, html, AdminTests.Field(html, "txtReCharge"), "30",
+                AdminTests.Field(html, "txtRemark"), "转给会员", AdminTests.Field(html, "btnReChargeToMember"), "转账");
             Assert.Contains("成功的把你的账转入到该会员的账户中", html);
             Assert.Equal(70m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
             Assert.Equal(30m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId)));
@@ -132,8 +132,8 @@ namespace Lanvoza.Tests
             object rankId = this.Sql("SELECT MAX(RankId) FROM Lanvoza_MemberRanks WHERE CreatorUserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, null);
             Assert.Contains("铜牌会员", html);
-            html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, html, Field(html, "checkboxCol"), "on", Field(html, "txtPrice"), "88.50",
-                Field(html, "btnOk"), "保存");
+            html = this.shop.Send(this.cookies, "user/AgentSetProductMemberPrice.aspx?rankId=" + rankId, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtPrice"), "88.50",
+                AdminTests.Field(html, "btnOk"), "保存");
             Assert.Contains("成功设置了1个商品的会员价格", html);
             Assert.Equal(88.5m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductMemberPrices WHERE RankId = @P0", rankId)));
         }
@@ -144,11 +144,11 @@ namespace Lanvoza.Tests
             int agentId = this.SignInAsAgent();
             this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300 WHERE UserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", html, Field(html, "txt_Common_Advance_AddRequestCode"), "6222000011112222",
-                Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "150", Field(html, "txt_Common_Advance_AddRequestTradePassword"), "trade123",
-                Field(html, "txt_Common_Advance_AddRequestRemark"), "提现测试", Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
+            html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", html, AdminTests.Field(html, "txt_Common_Advance_AddRequestCode"), "6222000011112222",
+                AdminTests.Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "150", AdminTests.Field(html, "txt_Common_Advance_AddRequestTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Advance_AddRequestRemark"), "提现测试", AdminTests.Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
             Assert.Contains("6222000011112222", html);
-            html = this.shop.Send(this.cookies, "user/AgentBalanceDrawConfirm.aspx", html, Field(html, "btn_Common_Advance_AddRequestDrawButton"), "确认提现");
+            html = this.shop.Send(this.cookies, "user/AgentBalanceDrawConfirm.aspx", html, AdminTests.Field(html, "btn_Common_Advance_AddRequestDrawButton"), "确认提现");
             Assert.Matches("<td>150\\.00</td><td>提现测试</td>", html);
             Assert.Equal(150m, Convert.ToDecimal(this.Sql("SELECT Amount FROM Lanvoza_BalanceDrawRequest WHERE Applicant = @P0", agentId)));
             Assert.Matches("<td>150\\.00</td><td>提现测试</td>", this.shop.Send(this.cookies, "user/AgentBalanceFreezeDetails.aspx", null));
@@ -159,9 +159,9 @@ namespace Lanvoza.Tests
         {
             this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", html, Field(html, "txt_Common_Consignee_Name"), "赵六",
-                Field(html, "txt_Common_Consignee_Street"), "解放路9号", Field(html, "txt_Common_Consignee_Postalcode"), "310000",
-                Field(html, "txt_Common_Consignee_Handset"), "13900000000", Field(html, "btn_Common_Consignee_SaveButton"), "保存");
+            html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", html, AdminTests.Field(html, "txt_Common_Consignee_Name"), "赵六",
+                AdminTests.Field(html, "txt_Common_Consignee_Street"), "解放路9号", AdminTests.Field(html, "txt_Common_Consignee_Postalcode"), "310000",
+                AdminTests.Field(html, "txt_Common_Consignee_Handset"), "13900000000", AdminTests.Field(html, "btn_Common_Consignee_SaveButton"), "保存");
             Assert.Contains("添加收货地址成功", html);
             Assert.Matches("赵六[^<]*<span[^>]*>[^<]*</span> 解放路9号", this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null));
         }
@@ -193,8 +193,8 @@ namespace Lanvoza.Tests
             int memberId = this.AddMember();
             string html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, null);
             Assert.Contains("value=\"" + this.name + "m@example.com\"", html);
-            html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, html, Field(html, "txtRealName"), "孙七",
-                Field(html, "txtprivateEmail"), this.name + "m@example.org", Field(html, "btnEditProfile"), "保存");
+            html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, html, AdminTests.Field(html, "txtRealName"), "孙七",
+                AdminTests.Field(html, "txtprivateEmail"), this.name + "m@example.org", AdminTests.Field(html, "btnEditProfile"), "保存");
             Assert.Contains("编辑资料成功", html);
             Assert.Equal("孙七", this.Sql("SELECT RealName FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId));
         }
@@ -205,8 +205,8 @@ namespace Lanvoza.Tests
             int agentId = this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentSettings.aspx", null);
             Assert.Contains("value=\"" + this.name + "分站\"", html);
-            html = this.PostForm("user/AgentSettings.aspx", html, Field(html, "txtSiteName"), "新分站", Field(html, "txtSiteDescription"), "分站描述",
-                Field(html, "fkFooter"), "<p>分站页脚</p>", Field(html, "btnChangeSiteSet"), "保存");
+            html = this.PostForm("user/AgentSettings.aspx", html, AdminTests.Field(html, "txtSiteName"), "新分站", AdminTests.Field(html, "txtSiteDescription"), "分站描述",
+                AdminTests.Field(html, "fkFooter"), "<p>分站页脚</p>", AdminTests.Field(html, "btnChangeSiteSet"), "保存");
             Assert.Contains("value=\"新分站\"", html);
             Assert.Equal("<p>分站页脚</p>", this.Sql("SELECT Footer FROM Lanvoza_Agents WHERE UserId = @P0", agentId));
         }
@@ -219,8 +219,8 @@ namespace Lanvoza.Tests
             object templetId = this.Sql("SELECT MAX(TempletId) FROM Lanvoza_PriceTemplets WHERE CreatorUserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, null);
             Assert.Contains("团购价", html);
-            html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, html, Field(html, "checkboxCol"), "on",
-                Field(html, "txtTempletPrice"), "66.00", Field(html, "btnSetProductTempletPrice"), "保存");
+            html = this.shop.Send(this.cookies, "user/AgentSetProductTempletPrice.aspx?templetId=" + templetId, html, AdminTests.Field(html, "checkboxCol"), "on",
+                AdminTests.Field(html, "txtTempletPrice"), "66.00", AdminTests.Field(html, "btnSetProductTempletPrice"), "保存");
             Assert.Contains("成功保存了1个商品的价格", html);
             Assert.Equal(66m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductTempletPrices WHERE TempletId = @P0", templetId)));
         }
@@ -230,8 +230,8 @@ namespace Lanvoza.Tests
         {
             int agentId = this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", html, Field(html, "txtServiceName"), "售前客服", Field(html, "txtServiceAccount"), "12345678",
-                Field(html, "txtaddDisplaySequence"), "1", Field(html, "btnSubmit"), "添加");
+            html = this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", html, AdminTests.Field(html, "txtServiceName"), "售前客服", AdminTests.Field(html, "txtServiceAccount"), "12345678",
+                AdminTests.Field(html, "txtaddDisplaySequence"), "1", AdminTests.Field(html, "btnSubmit"), "添加");
             Assert.Contains("添加在线客服项成功", html);
             Assert.Contains(">12345678</td>", this.shop.Send(this.cookies, "user/AgentOnlineService.aspx", null));
             Assert.Equal("售前客服", this.Sql("SELECT ServiceName FROM Lanvoza_OnlineServiceItem WHERE UserId = @P0", agentId));
@@ -244,12 +244,12 @@ namespace Lanvoza.Tests
             this.Sql("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, DisplaySequence, Charge, IsPercent, AllowRecharge) VALUES (@P0, 'alipaydirect', 'm001', 1, 0, 0, 1)", this.name);
             string modeId = this.Sql("SELECT MAX(ModeId) FROM Lanvoza_PaymentModes WHERE Name = @P0", this.name).ToString();
             string html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", html, Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
-                Field(html, "txt_Common_Advance_InpourAmont"), "80", Field(html, "btn_Common_Advance_InpourButton"), "充值");
+            html = this.shop.Send(this.cookies, "user/AgentReCharge.aspx", html, AdminTests.Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
+                AdminTests.Field(html, "txt_Common_Advance_InpourAmont"), "80", AdminTests.Field(html, "btn_Common_Advance_InpourButton"), "充值");
             Assert.Contains(this.name + "(普通代理商)", html);
             Assert.Contains("充值金额：￥80.00", html);
             // The gateway's stand-in sends the agent back unpaid: the top-up request stays, the balance does not grow.
-            html = this.shop.Send(this.cookies, "user/AgentRechargeConfirm.aspx?modeId=" + modeId + "&blance=80", html, Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
+            html = this.shop.Send(this.cookies, "user/AgentRechargeConfirm.aspx?modeId=" + modeId + "&blance=80", html, AdminTests.Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
             Assert.Contains("支付接口返回数据验证失败，操作已经终止", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_InpourRequest WHERE InpourBlance = 80 AND PaymentGateway = 'alipaydirect' AND UserId = @P0", agentId)));
             Assert.Equal(0m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
@@ -280,9 +280,9 @@ namespace Lanvoza.Tests
         private int AddMember()
         {
             string html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", html, Field(html, "txtUserName"), this.name + "m", Field(html, "txtPassword"), "pass123",
-                Field(html, "txtPasswordagain"), "pass123", Field(html, "txtEmail"), this.name + "m@example.com",
-                Field(html, "dropMember"), Regex.Match(html, "<option value=\"(\\d+)\">").Groups[1].Value, Field(html, "btnCreate"), "添加");
+            html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", html, AdminTests.Field(html, "txtUserName"), this.name + "m", AdminTests.Field(html, "txtPassword"), "pass123",
+                AdminTests.Field(html, "txtPasswordagain"), "pass123", AdminTests.Field(html, "txtEmail"), this.name + "m@example.com",
+                AdminTests.Field(html, "dropMember"), Regex.Match(html, "<option value=\"(\\d+)\">").Groups[1].Value, AdminTests.Field(html, "btnCreate"), "添加");
             Assert.Contains("创建成功", html);
             return Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name + "m"));
         }
@@ -291,11 +291,11 @@ namespace Lanvoza.Tests
         private int SignInAsAgent()
         {
             string html = this.shop.Send(this.cookies, "Register.aspx", null);
-            html = this.shop.Send(this.cookies, "Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
-                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
-                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(this.cookies), Field(html, "btn_Common_Register_Button"), "注册");
+            html = this.shop.Send(this.cookies, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), this.name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, this.cookies), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
             int agentId = Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
             this.Sql("DELETE FROM Lanvoza_Members WHERE UserId = @P0", agentId);
             this.Sql("INSERT INTO Lanvoza_Agents(UserId, TempletId, AgentRank, Expires, IsUrlBindApproved, SiteUrl, SiteName, Theme)"
@@ -312,9 +312,9 @@ namespace Lanvoza.Tests
         private string SignIn(CookieContainer jar, string password)
         {
             string html = this.shop.Send(jar, "Login.aspx", null);
-            return this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
-                Field(html, "txt_Common_Login_Password"), password, Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar),
-                Field(html, "btn_Common_Login_Button"), "登录");
+            return this.shop.Send(jar, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), this.name,
+                AdminTests.Field(html, "txt_Common_Login_Password"), password, AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, jar),
+                AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
         }
 
         // Posts the page's form back as a browser does for a form with a file input (multipart, the file input left empty).
@@ -333,7 +333,7 @@ namespace Lanvoza.Tests
             {
                 body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + fields[i] + "\"\r\n\r\n" + fields[i + 1] + "\r\n");
             }
-            body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + Field(previous, "fileUpload") + "\"; filename=\"\"\r\nContent-Type: application/octet-stream\r\n\r\n\r\n--LanvozaTestBoundary--\r\n");
+            body.Append("--LanvozaTestBoundary\r\nContent-Disposition: form-data; name=\"" + AdminTests.Field(previous, "fileUpload") + "\"; filename=\"\"\r\nContent-Type: application/octet-stream\r\n\r\n\r\n--LanvozaTestBoundary--\r\n");
             byte[] data = Encoding.UTF8.GetBytes(body.ToString());
             using (Stream stream = request.GetRequestStream())
             {
@@ -360,20 +360,6 @@ namespace Lanvoza.Tests
             }
         }
 
-        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
-        private string VerifyCode(CookieContainer jar)
-        {
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
-            }
-            return "ab23";
-        }
 
-        private static string Field(string html, string id)
-        {
-            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
-        }
     }
 }

@@ -39,7 +39,7 @@ namespace Lanvoza.Tests
         {
             string html = this.CheckOut();
             int stock = (int)this.Scalar("SELECT Stock FROM Lanvoza_Products WHERE ProductId = 2");
-            html = this.Send(this.submitPage, html, Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            html = this.Send(this.submitPage, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
             string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
             Assert.Contains("订单 " + orderId + " 已提交", html);
             Assert.Contains("购物车为空", this.Send("ShoppingCart.aspx", null));
@@ -55,7 +55,7 @@ namespace Lanvoza.Tests
             Assert.Contains("Pay.aspx?OrderId=" + orderId + "\"", html);
 
             html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
-            html = this.Send("user/Pay.aspx?OrderId=" + orderId, html, Field(html, "txtPassword"), "trade123", Field(html, "btnRefer"), "确认支付");
+            html = this.Send("user/Pay.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtPassword"), "trade123", AdminTests.Field(html, "btnRefer"), "确认支付");
             Assert.Contains(orderId, html);
             Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
             Assert.Equal("2391.00", this.Scalar("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
@@ -67,8 +67,8 @@ namespace Lanvoza.Tests
             string orderId = this.Submit();
             CookieContainer visitor = new CookieContainer();
             string html = this.Send(visitor, "OrderStatusDetails.aspx", null);
-            html = this.Send(visitor, "OrderStatusDetails.aspx", html, Field(html, "txt_Common_QueryOrder_Number"), orderId,
-                Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", Field(html, "btn_Common_QueryOrder_Button"), "查询");
+            html = this.Send(visitor, "OrderStatusDetails.aspx", html, AdminTests.Field(html, "txt_Common_QueryOrder_Number"), orderId,
+                AdminTests.Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", AdminTests.Field(html, "btn_Common_QueryOrder_Button"), "查询");
             Assert.Contains("金额：￥2609.00", html);
             Assert.Contains("付款", html);
         }
@@ -90,8 +90,8 @@ namespace Lanvoza.Tests
         {
             string orderId = this.Submit();
             string html = this.Send("user/MondifyAddress.aspx?orderId=" + orderId, null);
-            html = this.Send("user/MondifyAddress.aspx?orderId=" + orderId, html, Field(html, "txtShipTo"), "王五", Field(html, "txtAddress"), "解放路1号",
-                Field(html, "btnMondifyAddress"), "修改");
+            html = this.Send("user/MondifyAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txtShipTo"), "王五", AdminTests.Field(html, "txtAddress"), "解放路1号",
+                AdminTests.Field(html, "btnMondifyAddress"), "修改");
             Assert.Contains("修改成功", html);
             Assert.Equal("王五", this.Scalar("SELECT ShipTo FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
         }
@@ -102,7 +102,7 @@ namespace Lanvoza.Tests
             string orderId = this.Submit();
             string html = this.Send("user/MondifyPayment.aspx?orderId=" + orderId, null);
             string bank = Regex.Match(html, "name=\"payment\" value=\"([^\"]+)\" />\\s*<label[^>]*>银行汇款").Groups[1].Value;
-            html = this.Send("user/MondifyPayment.aspx?orderId=" + orderId, html, "payment", bank, Field(html, "btnEditPayment"), "修改");
+            html = this.Send("user/MondifyPayment.aspx?orderId=" + orderId, html, "payment", bank, AdminTests.Field(html, "btnEditPayment"), "修改");
             Assert.Contains("更新", html);
             Assert.Equal("银行汇款", this.Scalar("SELECT PaymentType FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
         }
@@ -113,7 +113,7 @@ namespace Lanvoza.Tests
             string orderId = this.Submit();
             string html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, null);
             string post = Regex.Match(html, "name=\"shippingMode\" value=\"([^\"]+)\" />\\s*<label[^>]*>平邮").Groups[1].Value;
-            html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, html, "shippingMode", post, Field(html, "btnEditMode"), "修改");
+            html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, html, "shippingMode", post, AdminTests.Field(html, "btnEditMode"), "修改");
             Assert.Contains("更新", html);
             Assert.Equal("平邮", this.Scalar("SELECT ModeName FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
         }
@@ -123,7 +123,7 @@ namespace Lanvoza.Tests
         {
             string orderId = this.Submit();
             string html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, null);
-            html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, html, Field(html, "txtCancelReasons"), "不想要了", Field(html, "btnCloseOrder"), "取消订单");
+            html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtCancelReasons"), "不想要了", AdminTests.Field(html, "btnCloseOrder"), "取消订单");
             Assert.Contains("关闭订单原因成功", html);
             Assert.Equal("TRADE_CLOSED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
         }
@@ -136,7 +136,7 @@ namespace Lanvoza.Tests
             this.Scalar("CALL spb_Order_Option('" + orderId + "', 'WAIT_BUYER_CONFIRM_GOODS', '', 'SELLER_SEND_GOODS', '1', 'admin', NULL, @s)");
             string html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, null);
             Assert.Contains("收货人：<span id=\"ctl03___lblShipTo\">李四</span>", html);
-            html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, Field(html, "btnConfirmGoods"), "确认收货");
+            html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
             Assert.Contains(orderId, html);
             Assert.Equal("TRADE_FINISHED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_PointDetails WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
@@ -148,7 +148,7 @@ namespace Lanvoza.Tests
             string orderId = this.Submit();
             this.Scalar("UPDATE Lanvoza_UserProfile SET Balance = 5000 WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)");
             string html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
-            this.Send("user/Pay.aspx?OrderId=" + orderId, html, Field(html, "txtPassword"), "trade123", Field(html, "btnRefer"), "确认支付");
+            this.Send("user/Pay.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtPassword"), "trade123", AdminTests.Field(html, "btnRefer"), "确认支付");
             return orderId;
         }
 
@@ -156,7 +156,7 @@ namespace Lanvoza.Tests
         private string Submit()
         {
             string html = this.CheckOut();
-            this.Send(this.submitPage, html, Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            this.Send(this.submitPage, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
             return (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
         }
 
@@ -167,12 +167,12 @@ namespace Lanvoza.Tests
             this.RegisterAndSignIn();
             this.Modes();
             string html = this.Send("ShoppingCart.aspx?productId=2", null);
-            html = this.Send("ShoppingCart.aspx", html, Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
+            html = this.Send("ShoppingCart.aspx", html, AdminTests.Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
             string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1");
-            html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
-                Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
-                Field(html, "txt_Common_ShoppingCart_ConsigneeEmail"), this.name + "@example.com",
-                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", "预付款账户"), Field(html, "btnNextStep"), "下一步");
+            html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
+                AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
+                AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeEmail"), this.name + "@example.com",
+                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", "预付款账户"), AdminTests.Field(html, "btnNextStep"), "下一步");
             this.submitPage = "SubmmitOrder.aspx?orderId=" + orderId;
             return html;
         }
@@ -181,28 +181,18 @@ namespace Lanvoza.Tests
         private void RegisterAndSignIn()
         {
             string html = this.Send("Register.aspx", null);
-            html = this.Send("Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
-                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
-                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(), Field(html, "btn_Common_Register_Button"), "注册");
+            html = this.Send("Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), this.name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, this.cookies), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
             html = this.Send("Login.aspx", null);
-            html = this.Send("Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
-                Field(html, "txt_Common_Login_Password"), "pass123", Field(html, "txt_Common_Login_Validate"), this.VerifyCode(),
-                Field(html, "btn_Common_Login_Button"), "登录");
+            html = this.Send("Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), this.name,
+                AdminTests.Field(html, "txt_Common_Login_Password"), "pass123", AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, this.cookies),
+                AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
             Assert.Contains("您好，" + this.name, html);
         }
 
-        // As MemberCentreTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
-        private string VerifyCode()
-        {
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                this.cookies.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
-            }
-            return "ab23";
-        }
 
         // The shipping mode and the balance payment an administrator would create, through the shop's own procedures.
         private void Modes()
@@ -277,9 +267,5 @@ namespace Lanvoza.Tests
             return Regex.Match(html, "name=\"" + group + "\" value=\"([^\"]+)\" />\\s*<label[^>]*>" + label + "<").Groups[1].Value;
         }
 
-        private static string Field(string html, string id)
-        {
-            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
-        }
     }
 }

@@ -73,7 +73,7 @@ namespace Lanvoza.Tests
             string name = this.Register();
             string text = "能用多久？" + name;
             Assert.Equal("{\"Status\":\"1\"}", this.shop.Send(this.cookies, "ProductHandler.ashx", "", "action", "ProductConsultation", "productId", "2",
-                "code", this.VerifyCode(), "username", name, "password", "pass123", "Email", name + "@example.com", "name", name, "Content", text));
+                "code", AdminTests.VerifyCode(this.shop, this.cookies), "username", name, "password", "pass123", "Email", name + "@example.com", "name", name, "Content", text));
             Assert.Equal("2", this.Scalar("SELECT ProductId FROM Lanvoza_ProductConsultations WHERE ConsultationText = @Name", text));
         }
 
@@ -120,24 +120,14 @@ namespace Lanvoza.Tests
             string name = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
             CookieContainer visitor = new CookieContainer();
             string html = this.shop.Send(visitor, "Register.aspx", null);
-            this.VerifyCode(visitor);
+            string code = AdminTests.VerifyCode(this.shop, visitor);
             html = this.shop.Send(visitor, "Register.aspx", html, Field(html, "UserName"), name, Field(html, "Password"), "pass123",
                 Field(html, "AffirmPassword"), "pass123", Field(html, "Email"), name + "@example.com", Field(html, "TradePassword"), "trade123",
-                Field(html, "AffirmTradePassword"), "trade123", Field(html, "Validate"), "ab23", Field(html, "Button"), "注册");
+                Field(html, "AffirmTradePassword"), "trade123", Field(html, "Validate"), code, Field(html, "Button"), "注册");
             Assert.Contains("RegisterClew.aspx", html);
             return name;
         }
 
-        // VerifyCodeImage.aspx keeps only the keyed hash of its code in the VerifyCode cookie; so does the test.
-        private string VerifyCode(CookieContainer jar = null)
-        {
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                (jar ?? this.cookies).Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
-            }
-            return "ab23";
-        }
 
         private string Scalar(string sql, string name)
         {

@@ -55,7 +55,7 @@ namespace Lanvoza.Tests
             Assert.Contains("可用余额：￥300.00", html);
             html = this.RequestDraw(html, "trade123");
             Assert.Contains("提现金额：￥120.00", html);
-            html = this.shop.Send(this.cookies, "user/RequestBalanceDrawConfirm.aspx", html, Field(html, "btn_Common_Advance_AddRequestDrawButton"), "提现");
+            html = this.shop.Send(this.cookies, "user/RequestBalanceDrawConfirm.aspx", html, AdminTests.Field(html, "btn_Common_Advance_AddRequestDrawButton"), "提现");
             Assert.Contains("提现金额：120.00 状态：1", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceDrawRequest WHERE Amount = 120 AND Applicant = " + UserIdOfName)));
         }
@@ -77,11 +77,11 @@ namespace Lanvoza.Tests
             this.Sql("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, DisplaySequence, Charge, IsPercent, AllowRecharge) VALUES (@Name, 'alipaydirect', 'm001', 1, 0, 0, 1)");
             string modeId = this.Sql("SELECT MAX(ModeId) FROM Lanvoza_PaymentModes WHERE Name = @Name").ToString();
             string html = this.shop.Send(this.cookies, "user/InpourRequest.aspx", null);
-            html = this.shop.Send(this.cookies, "user/InpourRequest.aspx", html, Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
-                Field(html, "txt_Common_Advance_InpourAmont"), "50", Field(html, "btn_Common_Advance_InpourButton"), "充值");
+            html = this.shop.Send(this.cookies, "user/InpourRequest.aspx", html, AdminTests.Field(html, "radio_Common_Advance_InpourPayMentMode"), modeId,
+                AdminTests.Field(html, "txt_Common_Advance_InpourAmont"), "50", AdminTests.Field(html, "btn_Common_Advance_InpourButton"), "充值");
             Assert.Contains("充值金额：￥50.00", html);
             // The gateway's stand-in sends the buyer back unpaid: the top-up request stays, the balance does not grow.
-            html = this.shop.Send(this.cookies, "user/RechargeConfirm.aspx?modeId=" + modeId + "&blance=50", html, Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
+            html = this.shop.Send(this.cookies, "user/RechargeConfirm.aspx?modeId=" + modeId + "&blance=50", html, AdminTests.Field(html, "btn_Common_Advance_InpourConfirmButton"), "确认");
             Assert.Contains("支付接口返回数据验证失败，操作已经终止", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_InpourRequest WHERE InpourBlance = 50 AND PaymentGateway = 'alipaydirect' AND UserId = " + UserIdOfName)));
             Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = " + UserIdOfName)));
@@ -105,8 +105,8 @@ namespace Lanvoza.Tests
             this.Register(this.cookies, this.name);
             string html = this.shop.Send(this.cookies, "ProductReviewRefer.aspx?productId=1", null);
             Assert.Contains("评论类型讨论", html);
-            string location = this.PostNoRedirect("ProductReviewRefer.aspx?productId=1", html, Field(html, "ReviewType"), "radioBtnReviewTypeDiscuss",
-                Field(html, "txtReviewTitle"), "很好用", Field(html, "txtReviewText"), "屏幕清晰", Field(html, "btnRefer"), "发表");
+            string location = this.PostNoRedirect("ProductReviewRefer.aspx?productId=1", html, AdminTests.Field(html, "ReviewType"), "radioBtnReviewTypeDiscuss",
+                AdminTests.Field(html, "txtReviewTitle"), "很好用", AdminTests.Field(html, "txtReviewText"), "屏幕清晰", AdminTests.Field(html, "btnRefer"), "发表");
             Assert.StartsWith("/ReferOk.aspx?", location);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ProductId = 1 AND ReviewType = 2 AND ReviewTitle = '很好用' AND UserId = " + UserIdOfName)));
         }
@@ -120,10 +120,10 @@ namespace Lanvoza.Tests
             string reviewId = this.Sql("SELECT MAX(ReviewId) FROM Lanvoza_ProductReviews WHERE UserId = " + UserIdOfName).ToString();
             string html = this.shop.Send(this.cookies, "ProductReviewReply.aspx?ReviewId=" + reviewId, null);
             Assert.Contains("别人的评论", html);
-            Assert.StartsWith("/ReferOk.aspx?", this.PostNoRedirect("ProductReviewReply.aspx?ReviewId=" + reviewId, html, Field(html, "txtReplyText"), "同意", Field(html, "btnRefer"), "回复"));
+            Assert.StartsWith("/ReferOk.aspx?", this.PostNoRedirect("ProductReviewReply.aspx?ReviewId=" + reviewId, html, AdminTests.Field(html, "txtReplyText"), "同意", AdminTests.Field(html, "btnRefer"), "回复"));
             html = this.shop.Send(this.cookies, "ProductReviewReport.aspx?ReviewId=" + reviewId, null);
             Assert.StartsWith("/ReferOk.aspx?", this.PostNoRedirect("ProductReviewReport.aspx?ReviewId=" + reviewId, html,
-                Field(html, "txt_Common_CommentReport_ReplyText"), "广告", Field(html, "txt_Common_CommentReport_ReplyButton"), "举报"));
+                AdminTests.Field(html, "txt_Common_CommentReport_ReplyText"), "广告", AdminTests.Field(html, "txt_Common_CommentReport_ReplyButton"), "举报"));
             // A member's reply is ReplyType 1, a report 2.
             Assert.Equal(2, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_ProductReviewReplys WHERE ReviewId = " + reviewId
                 + " AND ((ReplyType = 1 AND ReplyContent = '同意') OR (ReplyType = 2 AND ReplyContent = '广告'))")));
@@ -147,8 +147,8 @@ namespace Lanvoza.Tests
             string productId = this.GroupPurchaseProduct();
             string html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, null);
             Assert.Contains("团购价：￥80.00", html);
-            html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, html, Field(html, "txtQuantity"), "2",
-                Field(html, "txtPassWord"), "trade123", Field(html, "btnDestined"), "参团");
+            html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, html, AdminTests.Field(html, "txtQuantity"), "2",
+                AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
             Assert.Contains(this.name + " 数量：2 定金：160.00", html);
             // The deposit (price times quantity) is frozen once, and the stock is taken.
             Assert.Equal("160.00", this.Sql("SELECT Amount FROM Lanvoza_BalanceFreezeDetails WHERE FreezeType = 2 AND UserId = " + UserIdOfName).ToString());
@@ -164,14 +164,14 @@ namespace Lanvoza.Tests
             this.Sql("INSERT INTO Lanvoza_GroupPurchaseRecords (UserId, ProductId, ProductName, Quantity, Price, GroupPurchaseStatus, TradeTime) SELECT " + UserIdOfName + ", " + productId + ", @Name, 2, 160, 2, @Now");
             this.Sql("INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddPrice, AddWeight, DisplaySequence) VALUES (@Name, 10, 1000, 5, 1000, 1)");
             string html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", null);
-            html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", html, Field(html, "checkBox"), "on", Field(html, "btnCreateOrder"), "生成订单");
+            html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", html, AdminTests.Field(html, "checkBox"), "on", AdminTests.Field(html, "btnCreateOrder"), "生成订单");
             string orderId = Regex.Match(html, "GroupPurchaseAddress.aspx\\?orderId=(\\d+)").Groups[1].Value;
             Assert.NotEqual(string.Empty, orderId);
             string mode = Regex.Match(html, "name=\"shippingMode\" value=\"([^\"]+)\" /></td><td>" + this.name + "<").Groups[1].Value;
-            html = this.shop.Send(this.cookies, "GroupPurchaseAddress.aspx?orderId=" + orderId, html, Field(html, "txtShipTo"), "张三", Field(html, "dropRegions_1"), "1",
-                Field(html, "txtAddress"), "人民路1号", Field(html, "txtZipcode"), "100000", "shippingMode", mode, Field(html, "btnNextStep"), "下一步");
+            html = this.shop.Send(this.cookies, "GroupPurchaseAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txtShipTo"), "张三", AdminTests.Field(html, "dropRegions_1"), "1",
+                AdminTests.Field(html, "txtAddress"), "人民路1号", AdminTests.Field(html, "txtZipcode"), "100000", "shippingMode", mode, AdminTests.Field(html, "btnNextStep"), "下一步");
             Assert.Contains("订单总额：￥170.00", html);
-            Assert.Equal("/user/UserOrders.aspx", this.PostNoRedirect("SubmmitGroupPurchaseOrder.aspx?orderId=" + orderId, html, Field(html, "btnCreateOrder"), "提交订单"));
+            Assert.Equal("/user/UserOrders.aspx", this.PostNoRedirect("SubmmitGroupPurchaseOrder.aspx?orderId=" + orderId, html, AdminTests.Field(html, "btnCreateOrder"), "提交订单"));
             // Paid from the balance (160 and 10 freight); the group purchase record is used up.
             Assert.Equal("WAIT_SELLER_SEND_GOODS AdvanceAccount 0", this.Sql("SELECT CONCAT(StatusCode, ' ', PaymentGateway, ' ', IsTemporary) FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
             Assert.Equal("330.00", this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = " + UserIdOfName).ToString());
@@ -207,9 +207,9 @@ namespace Lanvoza.Tests
 
         private string RequestDraw(string html, string tradePassword)
         {
-            return this.shop.Send(this.cookies, "user/RequestBalanceDraw.aspx", html, Field(html, "txt_Common_Advance_AddRequestCode"), "工资卡 6222000011112222",
-                Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "120", Field(html, "txt_Common_Advance_AddRequestTradePassword"), tradePassword,
-                Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
+            return this.shop.Send(this.cookies, "user/RequestBalanceDraw.aspx", html, AdminTests.Field(html, "txt_Common_Advance_AddRequestCode"), "工资卡 6222000011112222",
+                AdminTests.Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "120", AdminTests.Field(html, "txt_Common_Advance_AddRequestTradePassword"), tradePassword,
+                AdminTests.Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
         }
 
         // Registers a member (password pass123, trade password trade123) with the given extra register fields and
@@ -219,18 +219,18 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(jar, "Register.aspx", null);
             string[] fields = { "txt_Common_Register_UserName", user, "txt_Common_Register_Password", "pass123", "txt_Common_Register_AffirmPassword", "pass123",
                 "txt_Common_Register_Email", user + "@example.com", "txt_Common_Register_TradePassword", "trade123",
-                "txt_Common_Register_AffirmTradePassword", "trade123", "txt_Common_Register_Validate", this.VerifyCode(jar), "btn_Common_Register_Button", "注册" };
+                "txt_Common_Register_AffirmTradePassword", "trade123", "txt_Common_Register_Validate", AdminTests.VerifyCode(this.shop, jar), "btn_Common_Register_Button", "注册" };
             string[] all = new string[fields.Length + extra.Length];
             fields.CopyTo(all, 0);
             extra.CopyTo(all, fields.Length);
             for (int i = 0; i < all.Length; i += 2)
             {
-                all[i] = Field(html, all[i]);
+                all[i] = AdminTests.Field(html, all[i]);
             }
             this.shop.Send(jar, "Register.aspx", html, all);
             html = this.shop.Send(jar, "Login.aspx", null);
-            html = this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), user, Field(html, "txt_Common_Login_Password"), "pass123",
-                Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar), Field(html, "btn_Common_Login_Button"), "登录");
+            html = this.shop.Send(jar, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), user, AdminTests.Field(html, "txt_Common_Login_Password"), "pass123",
+                AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, jar), AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
             Assert.Contains("您好，" + user, html);
         }
 
@@ -289,20 +289,6 @@ namespace Lanvoza.Tests
             }
         }
 
-        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
-        private string VerifyCode(CookieContainer jar)
-        {
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
-            }
-            return "ab23";
-        }
 
-        private static string Field(string html, string id)
-        {
-            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
-        }
     }
 }

@@ -45,8 +45,8 @@ namespace Lanvoza.Tests
         {
             this.RegisterAndSignIn();
             string html = this.shop.Send(this.cookies, "user/UserProfile.aspx", null);
-            html = this.shop.Send(this.cookies, "user/UserProfile.aspx", html, Field(html, "txt_Common_Userinfo_Name"), "张三",
-                Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.org", Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
+            html = this.shop.Send(this.cookies, "user/UserProfile.aspx", html, AdminTests.Field(html, "txt_Common_Userinfo_Name"), "张三",
+                AdminTests.Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.org", AdminTests.Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
             Assert.Contains("编辑资料成功", html);
             html = this.shop.Send(this.cookies, "user/UserProfile.aspx", null);
             Assert.Contains("value=\"张三\"", html);
@@ -58,9 +58,9 @@ namespace Lanvoza.Tests
         {
             this.RegisterAndSignIn();
             string html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", null);
-            html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", html, Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
-                Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
-                Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
+            html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", html, AdminTests.Field(html, "txt_Common_ChangePassword_OldPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", AdminTests.Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
+                AdminTests.Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
             Assert.Contains("编辑会员密码成功", html);
             Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), "newpass456"));
         }
@@ -70,9 +70,9 @@ namespace Lanvoza.Tests
         {
             this.RegisterAndSignIn();
             string html = this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", null);
-            html = this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", html, Field(html, "txt_Common_Consignee_Name"), "李四",
-                Field(html, "txt_Common_Consignee_Street"), "人民路88号", Field(html, "txt_Common_Consignee_Postalcode"), "200000",
-                Field(html, "txt_Common_Consignee_Handset"), "13800000000", Field(html, "btn_Common_Consignee_SaveButton"), "保存");
+            html = this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", html, AdminTests.Field(html, "txt_Common_Consignee_Name"), "李四",
+                AdminTests.Field(html, "txt_Common_Consignee_Street"), "人民路88号", AdminTests.Field(html, "txt_Common_Consignee_Postalcode"), "200000",
+                AdminTests.Field(html, "txt_Common_Consignee_Handset"), "13800000000", AdminTests.Field(html, "btn_Common_Consignee_SaveButton"), "保存");
             Assert.Contains("添加收货地址成功", html);
             Assert.Matches("李四[^<]*<span[^>]*>[^<]*</span> 人民路88号", this.shop.Send(this.cookies, "user/UserShippingAddresses.aspx", null));
         }
@@ -92,7 +92,7 @@ namespace Lanvoza.Tests
             }
             string html = this.shop.Send(this.cookies, "user/Favorites.aspx?ProductId=" + productId, null);
             Assert.Contains(">" + productName + "</a>", html);
-            html = this.shop.Send(this.cookies, "user/Favorites.aspx", html, Field(html, "checkboxCol"), "on", Field(html, "btn_Common_Favorite_DeleteButton"), "删除");
+            html = this.shop.Send(this.cookies, "user/Favorites.aspx", html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "btn_Common_Favorite_DeleteButton"), "删除");
             Assert.DoesNotContain(">" + productName + "</a>", html);
         }
 
@@ -100,32 +100,22 @@ namespace Lanvoza.Tests
         private void RegisterAndSignIn()
         {
             string html = this.shop.Send(this.cookies, "Register.aspx", null);
-            html = this.shop.Send(this.cookies, "Register.aspx", html, Field(html, "txt_Common_Register_UserName"), this.name,
-                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
-                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(this.cookies), Field(html, "btn_Common_Register_Button"), "注册");
+            html = this.shop.Send(this.cookies, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), this.name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, this.cookies), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
             Assert.Contains("您好，" + this.name, this.SignIn(this.cookies, "pass123"));
         }
 
         private string SignIn(CookieContainer jar, string password)
         {
             string html = this.shop.Send(jar, "Login.aspx", null);
-            return this.shop.Send(jar, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), this.name,
-                Field(html, "txt_Common_Login_Password"), password, Field(html, "txt_Common_Login_Validate"), this.VerifyCode(jar),
-                Field(html, "btn_Common_Login_Button"), "登录");
+            return this.shop.Send(jar, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), this.name,
+                AdminTests.Field(html, "txt_Common_Login_Password"), password, AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, jar),
+                AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
         }
 
-        // As StorefrontTests: the VerifyCode cookie holds the keyed hash of a code of the test's own.
-        private string VerifyCode(CookieContainer jar)
-        {
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                jar.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
-            }
-            return "ab23";
-        }
 
         private static SqlConnection Open(SqlConnection connection)
         {
@@ -133,9 +123,5 @@ namespace Lanvoza.Tests
             return connection;
         }
 
-        private static string Field(string html, string id)
-        {
-            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
-        }
     }
 }

@@ -37,37 +37,22 @@ namespace Lanvoza.Tests
         {
             string name = "m" + (DateTime.Now.Ticks % 1000000).ToString("D6");
             string html = this.shop.Send(this.cookies, "Register.aspx", null);
-            html = this.shop.Send(this.cookies, "Register.aspx", html, Field(html, "txt_Common_Register_UserName"), name,
-                Field(html, "txt_Common_Register_Password"), "pass123", Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                Field(html, "txt_Common_Register_Email"), name + "@example.com",
-                Field(html, "txt_Common_Register_TradePassword"), "trade123", Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                Field(html, "txt_Common_Register_Validate"), this.VerifyCode(), Field(html, "btn_Common_Register_Button"), "注册");
+            html = this.shop.Send(this.cookies, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), name + "@example.com",
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, this.cookies), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
             Assert.Contains("action=\"RegisterClew.aspx\"", html);
 
             html = this.shop.Send(this.cookies, "Login.aspx", null);
-            html = this.shop.Send(this.cookies, "Login.aspx", html, Field(html, "txt_Common_Login_UserName"), name,
-                Field(html, "txt_Common_Login_Password"), "pass123", Field(html, "txt_Common_Login_Validate"), this.VerifyCode(),
-                Field(html, "btn_Common_Login_Button"), "登录");
+            html = this.shop.Send(this.cookies, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), name,
+                AdminTests.Field(html, "txt_Common_Login_Password"), "pass123", AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, this.cookies),
+                AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
 
             // Signed in, the visitor is sent to the home page, which greets the member.
             Assert.Contains("您好，" + name, html);
         }
 
-        // A visitor reads the code off VerifyCodeImage.aspx, which keeps only its keyed hash in the VerifyCode
-        // cookie; the test keeps the hash of a code of its own, keyed with the key the installer wrote.
-        private string VerifyCode()
-        {
-            string key = Regex.Match(File.ReadAllText(this.shop.WebConfig), "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value;
-            using (HMACSHA256 hmac = new HMACSHA256(Convert.FromBase64String(key)))
-            {
-                this.cookies.Add(new Cookie("VerifyCode", Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes("AB23"))), "/", "127.0.0.1"));
-            }
-            return "ab23";
-        }
 
-        private static string Field(string html, string id)
-        {
-            return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
-        }
     }
 }
