@@ -221,16 +221,16 @@ namespace Lanvoza.Web.Controls
             {
                 return false;
             }
-            string source = PrepareHtmlSkin(File.ReadAllText(file, Encoding.UTF8), Globals.GetSkinPath(), Globals.ApplicationPath);
-            if (string.IsNullOrEmpty(source))
-            {
-                return false;
-            }
             // Mono's Page.ParseControl can't compile a control (CS1576), so the prepared source is kept beside the
-            // skin as an .ascx and loaded from there.
+            // skin as an .ascx, written again when the skin is newer, and loaded from there.
             string ascx = file + ".ascx";
-            if (!File.Exists(ascx) || File.ReadAllText(ascx, Encoding.UTF8) != source)
+            if (!File.Exists(ascx) || File.GetLastWriteTimeUtc(ascx) < File.GetLastWriteTimeUtc(file))
             {
+                string source = PrepareHtmlSkin(File.ReadAllText(file, Encoding.UTF8), Globals.GetSkinPath(), Globals.ApplicationPath);
+                if (string.IsNullOrEmpty(source))
+                {
+                    return false;
+                }
                 File.WriteAllText(ascx, source, Encoding.UTF8);
             }
             Control control = this.Page.LoadControl(path + ".ascx");
