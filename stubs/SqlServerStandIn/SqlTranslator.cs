@@ -485,6 +485,11 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                     outp.Add(new Tok(TokKind.Word, this.sysVar(x.Text)));
                     continue;
                 }
+                if (x.Kind == TokKind.Op && x.Text == "~")
+                {
+                    outp.Add(new Tok(TokKind.Word, "NOT "));   // ~ flips a bit column; MariaDB's ~ is a 64-bit complement
+                    continue;
+                }
                 if ((x.Is("dbo") || x.Text == "`dbo`") && next >= 0 && toks[next].Kind == TokKind.Dot)
                 {
                     i = next;   // drop the schema prefix
