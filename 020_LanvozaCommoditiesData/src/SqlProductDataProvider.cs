@@ -1636,9 +1636,45 @@ namespace Lanvoza.Commodities.Data
             return true;
         }
 
+        /// <summary>
+        /// Stores each product of the package's products table through UploadProduct, into the given category, with its
+        /// SKUs, attributes and images from the next three tables of the same DataSet (as GetExportProducts gives them).
+        /// </summary>
         public override bool ImportProducts(DataTable table, int categoryId, bool upselling, bool includeCostPrice, bool includeStock, bool includeImages)
         {
-            return true;
+            bool result = true;
+            DataTableCollection tables = table.DataSet.Tables;
+            foreach (DataRow row in table.Rows)
+            {
+                ProductInfo product = new ProductInfo();
+                product.CategoryId = categoryId;
+                product.TypeId = (row["TypeId"] == DBNull.Value) ? null : (int?)Convert.ToInt32(row["TypeId"], CultureInfo.InvariantCulture);
+                product.ProductName = row["ProductName"] as string;
+                product.SKU = row["SKU"] as string;
+                product.ShortDescription = row["ShortDescription"] as string;
+                product.Unit = row["Unit"] as string;
+                product.Description = row["Description"] as string;
+                product.Title = row["Title"] as string;
+                product.Meta_Description = row["Meta_Description"] as string;
+                product.Meta_Keywords = row["Meta_Keywords"] as string;
+                product.InFocusImageUrl = includeImages ? (row["InFocusImageUrl"] as string) : null;
+                product.Upselling = upselling;
+                product.CostPrice = (!includeCostPrice || (row["CostPrice"] == DBNull.Value)) ? null : (decimal?)Convert.ToDecimal(row["CostPrice"], CultureInfo.InvariantCulture);
+                product.MarketPrice = (row["MarketPrice"] == DBNull.Value) ? null : (decimal?)Convert.ToDecimal(row["MarketPrice"], CultureInfo.InvariantCulture);
+                product.SalePrice = (row["SalePrice"] == DBNull.Value) ? 0m : Convert.ToDecimal(row["SalePrice"], CultureInfo.InvariantCulture);
+                product.Weight = (row["Weight"] == DBNull.Value) ? null : (int?)Convert.ToInt32(row["Weight"], CultureInfo.InvariantCulture);
+                product.Stock = (!includeStock || (row["Stock"] == DBNull.Value)) ? 0 : Convert.ToInt32(row["Stock"], CultureInfo.InvariantCulture);
+                string ofProduct = "ProductId = " + Convert.ToInt32(row["ProductId"], CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
+                DataTable skus = new DataView(tables[1], ofProduct, null, DataViewRowState.CurrentRows).ToTable();
+                DataTable attributes = new DataView(tables[2], ofProduct + " AND AttributeId IS NOT NULL", null, DataViewRowState.CurrentRows).ToTable();
+                DataTable images = new DataView(tables[3], ofProduct + " AND ImageUrl IS NOT NULL", null, DataViewRowState.CurrentRows).ToTable();
+                if (!includeImages)
+                {
+                    images.Clear();
+                }
+                result &= this.UploadProduct(product, skus, attributes, images);
+            }
+            return result;
         }
     }
 }
