@@ -37,7 +37,7 @@ namespace Lanvoza.SystemServices
         private int _searchKeywordLength = 20;
         private int _searchKeywordQuantity = 10;
         private string _imageUrlPrefix = "/Storage/master/";
-        private string _imageGalleryPath = "/Storage/master/gallery/";
+        private string _imageGalleryPath = "Storage/master/gallery";
         private string _cnzzUsername;
         private string _cnzzPassword;
         private string _imageGalleryUploadPath = "/Storage/master/gallery/";

@@ -1109,6 +1109,7 @@ GO
 CREATE TABLE [Lanvoza_PhotoCategories] (
     [CategoryId] INT NOT NULL AUTO_INCREMENT,
     [CategoryName] NVARCHAR(255),
+    [DisplaySequence] INT,
     PRIMARY KEY ([CategoryId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
