@@ -397,6 +397,79 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>OPT-R</td>", this.Post("admin/product/ProductLookupListMemberPricesForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员"), "txtSKU", "OPT-R", "btnSearch", "查询"));
         }
 
+        [Fact]
+        public void AdministratorPutsAWarehouseProductOnSale()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId, Stock) VALUES ('待上架商品', @P, 0, 100, 2, 3)", "UP-1");
+            Assert.Contains("商品上架成功", this.Post("admin/product/ProductInStock.aspx?sku=UP-1", "checkboxCol", "on", "btnUpShelf", "上架"));
+            Assert.True(Convert.ToBoolean(this.Scalar("SELECT Upselling FROM Lanvoza_Products WHERE SKU = @P", "UP-1")));
+        }
+
+        [Fact]
+        public void AdministratorRecommendsAWarehouseProductAndTakesItBack()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('推荐商品', @P, 0, 100, 2)", "RC-1");
+            string path = "admin/product/ProductInStock.aspx?sku=RC-1";
+            string html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "lkbRecommended"));
+            Assert.True(Convert.ToBoolean(this.Scalar("SELECT Recommended FROM Lanvoza_Products WHERE SKU = @P", "RC-1")));
+            Assert.Contains(">取消推荐</a>", html);
+            this.shop.Send(this.cookies, path, Click(html, "lkbRecommended"));
+            Assert.False(Convert.ToBoolean(this.Scalar("SELECT Recommended FROM Lanvoza_Products WHERE SKU = @P", "RC-1")));
+        }
+
+        [Fact]
+        public void AdministratorExportsAPackageAndImportsItBack()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId, Stock) VALUES ('打包商品', @P, 0, 88, 2, 4)", "PKG-1");
+            string path = "admin/product/ExportToLanvoza.aspx?sku=PKG-1&UnSale=0";
+            string html = this.shop.Send(this.cookies, path, null);
+            byte[] package = this.Upload(path, html, null, null, null, null, AdminTests.Field(html, "dropExportVersions"), "Lanvoza.TransferManager.LanvozaExporter",
+                AdminTests.Field(html, "chkExportStock"), "on", AdminTests.Field(html, "btnExport"), "导出");
+
+            // The product leaves the warehouse; the package brings it back, into another category.
+            this.Post("admin/product/ProductInStock.aspx?sku=PKG-1", "checkboxCol", "on", "btnDelete", "删除");
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Products WHERE SKU = @P", "PKG-1")));
+            path = "admin/product/ImportFromLanvoza.aspx";
+            html = this.shop.Send(this.cookies, path, null);
+            html = Encoding.UTF8.GetString(this.Upload(path, html, AdminTests.Field(html, "fileUploader"), "pkg1.zip", "application/x-zip-compressed", package,
+                AdminTests.Field(html, "dropImportVersions"), "Lanvoza.TransferManager.LanvozaImporter", AdminTests.Field(html, "btnUpload"), "上传"));
+            Assert.Contains("<option selected=\"selected\" value=\"pkg1.zip\">", html);
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "dropImportVersions"), "Lanvoza.TransferManager.LanvozaImporter", AdminTests.Field(html, "dropFiles"), "pkg1.zip",
+                AdminTests.Field(html, "chkIncludeStock"), "on", AdminTests.Field(html, "dropCategories"), "1", AdminTests.Field(html, "cblIsDel"), "on", AdminTests.Field(html, "btnImport"), "导入");
+            Assert.Contains("此次商品批量导入操作已成功", html);
+            Assert.Equal(4, this.Scalar("SELECT Stock FROM Lanvoza_Products WHERE SKU = @P AND ProductName = '打包商品' AND CategoryId = 1", "PKG-1"));
+        }
+
+        [Fact]
+        public void ImagePickerShowsTheImagesOfAGalleryFolder()
+        {
+            // A folder of the image gallery with one picture; the picker lists the folder and, once it is chosen, its picture.
+            string folder = "t" + DateTime.Now.Ticks;
+            string dir = Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), "Storage/master/gallery", folder);
+            Directory.CreateDirectory(dir);
+            File.WriteAllBytes(Path.Combine(dir, "a.png"), Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg=="));
+            try
+            {
+                string path = "admin/product/ImageUploadSelector.aspx?target=txtImageUrl";
+                string html = this.shop.Send(this.cookies, path, null);
+                Match node = Regex.Match(html, "__doPostBack\\(&#39;([^&]*folders[^&]*)&#39;,&#39;([^&]*)&#39;\\)\">" + folder + "</a>");
+                html = this.shop.Send(this.cookies, path, html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + node.Groups[1].Value + "\"")
+                    .Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"" + node.Groups[2].Value + "\""));
+                Assert.Contains("<input type=\"hidden\" value=\"/Storage/master/gallery/" + folder + "/a.png\" />", html);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void EditorReadsTheAlbumsOfTheImageGallery()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PhotoCategories (CategoryName, DisplaySequence) VALUES (@P, 1)", "products");
+            Assert.Contains("\"cName\":\"products\"", this.shop.Send(this.cookies, "admin/product/FileCategoryJson.aspx", null));
+        }
+
         // The page finds a product with one option (OptionProduct) by its code and the administrator prices the option 8.
         private void PriceOption(string path, string sku, string priceField)
         {
@@ -455,8 +528,9 @@ namespace Lanvoza.Tests
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }
 
-        // Posts the page's form back as multipart/form-data, with the given fields and a file.
-        private void Upload(string path, string html, string fileField, string fileName, string contentType, byte[] file, params string[] fields)
+        // Posts the page's form back as multipart/form-data, with the given fields and a file (none when fileField is null);
+        // gives the answer as it came.
+        private byte[] Upload(string path, string html, string fileField, string fileName, string contentType, byte[] file, params string[] fields)
         {
             string boundary = "----lanvoza" + DateTime.Now.Ticks;
             StringBuilder body = new StringBuilder();
@@ -469,19 +543,27 @@ namespace Lanvoza.Tests
             {
                 part(fields[i], "", fields[i + 1]);
             }
-            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
+            if (fileField != null)
+            {
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
+            }
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.CookieContainer = this.cookies;
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=" + boundary;
-            byte[] head = Encoding.UTF8.GetBytes(body.ToString()), tail = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+            byte[] head = Encoding.UTF8.GetBytes(body.ToString()), tail = Encoding.UTF8.GetBytes((fileField == null ? "--" : "\r\n--") + boundary + "--\r\n");
             using (Stream stream = request.GetRequestStream())
             {
                 stream.Write(head, 0, head.Length);
-                stream.Write(file, 0, file.Length);
+                stream.Write(file ?? new byte[0], 0, file == null ? 0 : file.Length);
                 stream.Write(tail, 0, tail.Length);
             }
-            request.GetResponse().Close();
+            using (WebResponse response = request.GetResponse())
+            using (MemoryStream answer = new MemoryStream())
+            {
+                response.GetResponseStream().CopyTo(answer);
+                return answer.ToArray();
+            }
         }
 
         private object Scalar(string sql, object value, object second = null)

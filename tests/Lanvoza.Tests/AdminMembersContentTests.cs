@@ -618,6 +618,81 @@ namespace Lanvoza.Tests
             Assert.Contains(">kefu2</span>", this.shop.Send(this.cookies, "admin/store/Managers.aspx", null));
         }
 
+        [Fact]
+        public void PollOptionIsAddedToAPoll()
+        {
+            this.Query("INSERT INTO Lanvoza_Votes (VoteName, IsBackup, MaxCheck) VALUES (@p, 0, 1)", "您用哪种系统");
+            string path = "admin/store/VoteItems.aspx?VoteId=" + this.Scalar("SELECT MAX(VoteId) FROM Lanvoza_Votes WHERE VoteName = @p", "您用哪种系统");
+            string html = this.Submit(path, "txtAddVoteItemName", "安卓", "btnAddVoteItem", "添加");
+
+            Assert.Contains("添加投票项成功", html);
+            Assert.Contains("<td>安卓</td>", html);
+            Assert.Contains("投票“您用哪种系统”的选项", this.shop.Send(this.cookies, path, null));
+        }
+
+        [Fact]
+        public void AdPositionIsRenamedAndResized()
+        {
+            this.Query("INSERT INTO Lanvoza_AdvPositions (AdvPositionName, ShowType, Width, Height) VALUES (@p, 1, 100, 50)", "侧栏广告");
+            int id = this.Scalar("SELECT MAX(AdvPositionId) FROM Lanvoza_AdvPositions WHERE AdvPositionName = @p", "侧栏广告");
+            string html = this.Submit("admin/store/EditAdvPositions.aspx?AdvPositionId=" + id, "txtUpdateAdvPositionName", "右侧栏广告", "dropShopType", "1",
+                "txtWidth", "200", "txtHeight", "300", "btnUpdateAdvPosition", "保存");
+
+            Assert.Contains("更新广告位置成功", html);
+            Assert.Equal(200, this.Scalar("SELECT Width FROM Lanvoza_AdvPositions WHERE AdvPositionName = @p", "右侧栏广告"));
+        }
+
+        [Fact]
+        public void ChosenThemeIsSavedAndTheStorefrontKeepsItsSkins()
+        {
+            string html = this.shop.Send(this.cookies, "admin/store/ManageThemes.aspx", null);
+            Assert.Contains(">默认主题</label>", html);
+
+            // The stored theme is set apart from the one the site holds in memory, so that only the page's save puts "default" back.
+            this.Query("UPDATE Lanvoza_SiteSettings SET SettingsXml = REPLACE(SettingsXml, '<DefaultTheme>default<', '<DefaultTheme>none<') WHERE ApplicationName = @p", "Lanvoza");
+            try
+            {
+                html = this.shop.Send(this.cookies, "admin/store/ManageThemes.aspx", html, "rbCheckThemes", Regex.Match(html, "name=\"rbCheckThemes\" value=\"([^\"]+)\"").Groups[1].Value,
+                    AdminTests.Field(html, "btnManageThemesOK"), "使用选中的主题");
+                Assert.Contains("管理主题成功", html);
+                Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%<DefaultTheme>default</DefaultTheme>%"));
+                Assert.Contains("推荐商品", this.shop.Send(new CookieContainer(), "Default.aspx", null));
+            }
+            finally
+            {
+                this.Query("UPDATE Lanvoza_SiteSettings SET SettingsXml = REPLACE(SettingsXml, '<DefaultTheme>none<', '<DefaultTheme>default<') WHERE ApplicationName = @p", "Lanvoza");
+            }
+        }
+
+        [Fact]
+        public void ManagerWithoutTheRightIsSentToAccessDenied()
+        {
+            this.Submit("admin/store/Roles.aspx", "txtRoleName", "仓管部", "txtRoleDesc", "仓管", "btnSubmitRoles", "添加");
+            this.Submit("admin/store/AddManager.aspx", "txtUserName", "cangguan", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", "cangguan@example.com", "dropRole", this.Text("SELECT RoleId FROM aspnet_Roles WHERE RoleName = @p", "仓管部"), "btnCreate", "添加");
+            CookieContainer manager = new CookieContainer();
+            string html = this.shop.Send(manager, "admin/AdminLogin.aspx", null);
+            this.shop.Send(manager, "admin/AdminLogin.aspx", html, AdminTests.Field(html, "txtAdminName"), "cangguan", AdminTests.Field(html, "txtAdminPassWord"), "pass123",
+                AdminTests.Field(html, "txtCode"), AdminTests.VerifyCode(this.shop, manager), AdminTests.Field(html, "btnAdminLogin"), "登录");
+
+            // The new department holds no rights: the theme page sends the manager on.
+            Assert.Contains("用户“cangguan”没有访问后台管理的权限", this.shop.Send(manager, "admin/store/ManageThemes.aspx", null));
+        }
+
+        [Fact]
+        public void UnknownShipperIsReportedNotFound()
+        {
+            Assert.Contains("您要查看的内容不存在或已被删除", this.shop.Send(this.cookies, "admin/sales/EditShipper.aspx?ShipperId=999999", null));
+        }
+
+        [Fact]
+        public void AdminErrorShowsTheErrorOfItsIdAndLeadsBack()
+        {
+            string html = this.shop.Send(this.cookies, "admin/AdminError.aspx?ErrorId=13", null);
+            Assert.Contains("您没有访问该页面的权限", html);
+            Assert.Contains("productNumbOnSale", this.shop.Send(this.cookies, "admin/AdminError.aspx?ErrorId=13", html, AdminTests.Field(html, "btnBak"), "返回"));
+        }
+
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
         private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {

@@ -276,6 +276,19 @@ namespace Lanvoza.Tests
             Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Sql("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P0", orderId));
         }
 
+        [Fact]
+        public void AgentChoosesTheSiteTheme()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("UPDATE Lanvoza_Agents SET Theme = NULL WHERE UserId = @P0", agentId);
+            string html = this.shop.Send(this.cookies, "user/AgentManageThemes.aspx", null);
+            Assert.Contains(">默认模板</label>", html);
+            html = this.shop.Send(this.cookies, "user/AgentManageThemes.aspx", html, "rbCheckThemes", Regex.Match(html, "name=\"rbCheckThemes\" value=\"([^\"]+)\"").Groups[1].Value,
+                AdminTests.Field(html, "btnManageThemesOK"), "使用选中的模板");
+            Assert.Equal("default", this.Sql("SELECT Theme FROM Lanvoza_Agents WHERE UserId = @P0", agentId));
+            Assert.Contains("您好，" + this.name, this.shop.Send(this.cookies, "Default.aspx", null));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
