@@ -1,14 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<%@ Register TagPrefix="Skin" TagName="Header" Src="Skin-Header.ascx" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
-<div class="header">
-<% if (Lanvoza.SystemServices.HiContext.Current.User.IsMember || Lanvoza.SystemServices.HiContext.Current.User.IsAgent) { %>
-  您好，<%= Lanvoza.SystemServices.HiContext.Current.User.Username %>，欢迎光临！<a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().Logout %>">退出</a>
-<% } else { %>
-  您好，欢迎光临！<a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("login_form") %>">请登录</a>
-  <a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("register") %>">免费注册</a>
-<% } %>
-</div>
+<Skin:Header runat="server" />
 <div class="main">
   <h2>推荐商品</h2>
   <Lanvoza:Common_GoodsList_Default runat="server" Type="1" MaxNum="8" RepeatColumns="4">

@@ -2,6 +2,8 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="managemembers">
   <h1>我的会员</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />
@@ -25,6 +27,17 @@
       <Hi:DropdownColumn HeaderText="会员等级" DataField="UserRank" DataTextField="Name" DataValueField="RankId" />
       <Hi:DropdownColumn HeaderText="价格模板" DataField="TempletId" DataTextField="Name" DataValueField="TempletId" />
       <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="管理">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentEditMember", Eval("UserId")) %>">编辑</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentBalanceToMember", Eval("UserId")) %>">转账</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceDetails", Eval("UserId")) %>">预付款明细</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceDrawDetails", Eval("UserId")) %>">提现明细</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceFreezeDetails", Eval("UserId")) %>">冻结明细</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetProductMemberPrice", Eval("UserRank")) %>">等级价格</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetProductTempletPrice", Eval("TempletId")) %>">模板价格</a>
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Hi:CustomGridView>
   <p>

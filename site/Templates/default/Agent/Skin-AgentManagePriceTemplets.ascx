@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="pricetemplets">
   <h1>价格模板</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />
@@ -18,6 +20,12 @@
         <EditItemTemplate><asp:TextBox ID="txtEditTempletRemark" runat="server" Text='<%# Lanvoza.SystemServices.Globals.HtmlDecode(Eval("Remark") as string) %>' /></EditItemTemplate>
       </asp:TemplateField>
       <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="价格">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetProductTempletPrice", Eval("TempletId")) %>">商品价格</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetPLLTempletPrices", Eval("TempletId")) %>">选项价格</a>
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Hi:CustomGridView>
   <p><asp:LinkButton ID="lkbDeleteCheck" runat="server" Text="删除选中" /></p>

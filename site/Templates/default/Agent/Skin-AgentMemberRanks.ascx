@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="membranks">
   <h1>会员等级</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />
@@ -13,6 +15,12 @@
       <asp:CheckBoxField HeaderText="默认" DataField="IsDefault" />
       <asp:ButtonField HeaderText="设为默认" CommandName="SetYesOrNo" Text="设为默认" />
       <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="价格">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetProductMemberPrice", Eval("RankId")) %>">商品价格</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetPLLMemberPrices", Eval("RankId")) %>">选项价格</a>
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </asp:GridView>
   <p><asp:LinkButton ID="lkbtnDeleteCheck" runat="server" Text="删除选中" /></p>

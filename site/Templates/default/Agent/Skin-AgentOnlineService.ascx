@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="onlineservice">
   <h1>在线客服</h1>
   <Lanvoza:SmallStatusMessage ID="Status" runat="server" Visible="false" />

@@ -2,6 +2,8 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="Tags" Namespace="Lanvoza.Web.Tags" Assembly="Lanvoza.Web.Tags" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="agentrechargeconfirm">
   <h1>确认充值</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />

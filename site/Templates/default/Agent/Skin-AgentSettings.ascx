@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="FCKeditorV2" Namespace="FredCK.FCKeditorV2" Assembly="FredCK.FCKeditorV2" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="agentsettings">
   <h1>分站设置</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />

@@ -2,6 +2,8 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Header" Src="../Skin-Header.ascx" %>
+<Skin:Header runat="server" />
 <div class="grouppurchase">
   <h1>团购</h1>
   <Lanvoza:Common_GoodsList_Group runat="server">

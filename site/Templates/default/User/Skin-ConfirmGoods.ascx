@@ -1,5 +1,7 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="confirmgoods">
   <h1>确认收货</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />

@@ -1,5 +1,7 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="accountsummary">
   <h1>我的预付款账户</h1>
   <p>账户余额：<Lanvoza:Common_Advance_BalanceMoney runat="server" /></p>

@@ -3,6 +3,8 @@
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="Tags" Namespace="Lanvoza.Web.Tags" Assembly="Lanvoza.Web.Tags" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="userconsultations">
   <h1>我的咨询</h1>
   <h2>已回复的咨询</h2>

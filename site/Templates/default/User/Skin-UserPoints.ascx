@@ -3,6 +3,8 @@
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="Tags" Namespace="Lanvoza.Web.Tags" Assembly="Lanvoza.Web.Tags" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="userpoints">
   <h1>我的积分</h1>
   <p><asp:Label ID="lblSettingsName" runat="server" /> 当前积分：<Lanvoza:Common_MyPoint_ValidPoint runat="server" /></p>
