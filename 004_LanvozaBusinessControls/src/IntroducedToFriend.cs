@@ -90,7 +90,7 @@ namespace Lanvoza.Business.Controls
                 mail.To.Add(new MailAddress(this.txtFriendEmail.Text.Trim()));
                 mail.Subject = string.Format((string)HttpContext.GetGlobalResourceObject("IntroducedToFriend", "IDS_Email_Subject") ,this.txtUserName.Text);
                 mail.Body = string.Format((string)HttpContext.GetGlobalResourceObject("IntroducedToFriend", "IDS_Email_Body") ,
-                    HiContext.Current.SiteSettings.SiteUrl, this.hlinkProductName.Text, litCurrntUrl.Text, txtMessage.Text);
+                    HiContext.Current.SiteSettings.SiteUrl, this.hlinkProductName.ProductName, litCurrntUrl.Text, txtMessage.Text);
                 Emails.EnqueuEmail(mail);
                 ShowMessage((string)HttpContext.GetGlobalResourceObject("IntroducedToFriend", "IDS_EmailSend_Success"), true);
             }
