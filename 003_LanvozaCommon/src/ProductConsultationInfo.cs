@@ -1,9 +1,11 @@
 namespace Lanvoza.Common
 {
     using System;
+    using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
 
     /// <summary>
-    /// A question a customer asked about a product, and the shop's reply.
+    /// A question a customer asked about a product, and the shop's reply. The storefront's question
+    /// form validates it with the rule set "RulesetProductConsultation".
     /// </summary>
     [Serializable]
     public class ProductConsultationInfo
@@ -37,12 +39,14 @@ namespace Lanvoza.Common
             set { this.userId = value; }
         }
 
+        [StringLengthValidator(1, 50, Ruleset = "RulesetProductConsultation", MessageTemplateResourceType = typeof(Resources), MessageTemplateResourceName = "IDS_Validation_ProductConsultation_UserName_StringLength")]
         public string UserName
         {
             get { return this.userName; }
             set { this.userName = value; }
         }
 
+        [StringLengthValidator(1, 300, Ruleset = "RulesetProductConsultation", MessageTemplateResourceType = typeof(Resources), MessageTemplateResourceName = "IDS_Validation_ProductConsultation_ConsultationText_StringLength")]
         public string ConsultationText
         {
             get { return this.consultationText; }
@@ -55,6 +59,8 @@ namespace Lanvoza.Common
             set { this.consultationDate = value; }
         }
 
+        [RegexValidator("^([a-zA-Z\\.0-9_-])+@([a-zA-Z0-9_-])+((\\.[a-zA-Z0-9_-]{2,4}){1,2})$", Ruleset = "RulesetProductConsultation", MessageTemplateResourceType = typeof(Resources), MessageTemplateResourceName = "IDS_Validation_ProductConsultation_UserEmail_Error")]
+        [StringLengthValidator(1, 256, Ruleset = "RulesetProductConsultation", MessageTemplateResourceType = typeof(Resources), MessageTemplateResourceName = "IDS_Validation_ProductConsultation_UserEmail_StringLength")]
         public string UserEmail
         {
             get { return this.userEmail; }

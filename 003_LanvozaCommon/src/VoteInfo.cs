@@ -1,6 +1,7 @@
 namespace Lanvoza.Common
 {
     using System;
+    using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
 
     /// <summary>
     /// A vote (poll) and its answers.
@@ -21,6 +22,7 @@ namespace Lanvoza.Common
             set { this.voteId = value; }
         }
 
+        [StringLengthValidator(1, 60, MessageTemplateResourceType = typeof(Resources), MessageTemplateResourceName = "IDS_Validation_Vote_VoteName_StringLength")]
         public string VoteName
         {
             get { return this.voteName; }
