@@ -181,9 +181,10 @@ namespace Lanvoza.Tests
         public void VisitorBuysAPackage()
         {
             int product = this.Product(2, "套餐" + this.mark, 4000);
+            // As the product form's own INSERT leaves them (ProductCatalog.AddItemToPackageProduct): ProductId the package, PackageProductId an item.
             using (SqlConnection connection = this.Open())
             {
-                this.Scalar(connection, "INSERT INTO Lanvoza_PackageItems (PackageProductId, ProductId, Quantity) VALUES (@P0, 1, 1), (@P0, 2, 2)", product);
+                this.Scalar(connection, "INSERT INTO Lanvoza_PackageItems (ProductId, PackageProductId, Quantity) VALUES (@P0, 1, 1), (@P0, 2, 2)", product);
             }
             // The package's items, in no given order.
             Assert.Matches("套餐" + this.mark + "</a>\\s*套餐价：￥4000.00\\s*(\\[演示手机 A ×1\\]\\[演示手机 B ×2\\]|\\[演示手机 B ×2\\]\\[演示手机 A ×1\\])", this.shop.Send(this.cookies, "PackageSale.aspx", null));

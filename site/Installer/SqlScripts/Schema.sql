@@ -3780,7 +3780,8 @@ BEGIN
     CALL lzn_PopulateRows(sqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[UserId]) AS [UserName]
+    SELECT x.[ReviewId], x.[IsTopReview], x.[ProductId], x.[RatingValue], x.[ReviewDate], x.[ReviewLastDate], x.[ReviewText], x.[ReviewTitle], x.[ReviewType],
+        x.[UserId], x.[UserEmail], IFNULL(x.[UserName], (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[UserId])) AS [UserName]
     FROM [Lanvoza_ProductReviews] x INNER JOIN lzn_Rows t ON t.[ReviewId] = x.[ReviewId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT r.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = r.[UserId]) AS [UserName]
@@ -4303,8 +4304,8 @@ BEGIN
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
-    SELECT pi.[PackageProductId] AS [ProductId], pi.[ProductId] AS [ItemProductId], pi.[Quantity], ip.[ProductName], ip.[SKU], ip.[SalePrice], ip.[MarketPrice], ip.[ThumbnailsUrl]
-    FROM [Lanvoza_PackageItems] pi INNER JOIN lzn_Rows t ON t.[ProductId] = pi.[PackageProductId] INNER JOIN [Lanvoza_Products] ip ON ip.[ProductId] = pi.[ProductId]
+    SELECT pi.[ProductId], pi.[PackageProductId] AS [ItemProductId], pi.[Quantity], ip.[ProductName], ip.[SKU], ip.[SalePrice], ip.[MarketPrice], ip.[ThumbnailsUrl]
+    FROM [Lanvoza_PackageItems] pi INNER JOIN lzn_Rows t ON t.[ProductId] = pi.[ProductId] INNER JOIN [Lanvoza_Products] ip ON ip.[ProductId] = pi.[PackageProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
