@@ -192,6 +192,15 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VotesRefusesAPollWithoutANameInWords()
+        {
+            string html = this.Submit("admin/store/Votes.aspx", "txtAddVoteName", "", "txtMaxCheck", "1", "txtValues", "直板\n翻盖", "btnAddVote", "添加");
+
+            Assert.Contains("投票名称不能为空", html);
+            Assert.DoesNotContain("添加投票成功", html);
+        }
+
+        [Fact]
         public void SiteContentSavesTheSearchKeywords()
         {
             string html = this.shop.Send(this.cookies, "admin/store/SiteContent.aspx", null);

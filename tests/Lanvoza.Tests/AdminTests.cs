@@ -52,6 +52,14 @@ namespace Lanvoza.Tests
             return "abcd";
         }
 
+        // Where the page's link of the given text leads, as a path below the site (what a user clicking it opens).
+        internal static string Link(string html, string text)
+        {
+            Match link = Regex.Match(html, "<a [^>]*href=['\"]/([^'\"]*)['\"][^>]*>\\s*" + Regex.Escape(text) + "\\s*</a>");
+            Assert.True(link.Success, "no link " + text);
+            return System.Web.HttpUtility.HtmlDecode(link.Groups[1].Value);
+        }
+
         internal static string Field(string html, string id)
         {
             return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;

@@ -277,6 +277,25 @@ namespace Lanvoza.Tests
         }
 
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
+        [Fact]
+        public void AgentReachesTheCentreAndTheMemberPagesFromTheStorefront()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "我的账户"), null);
+            Assert.Contains(this.name + "(普通代理商)", html);
+
+            // The member list links the pages the agent runs on each member (A8, A19) and the member's price pages (A13).
+            html = this.shop.Send(this.cookies, AdminTests.Link(html, "我的会员"), null);
+            Assert.Contains(">" + this.name + "m</td>", html);
+            Assert.Contains("value=\"" + this.name + "m@example.com\"", this.shop.Send(this.cookies, AdminTests.Link(html, "编辑"), null));
+            Assert.Contains(this.name + "m(普通会员)", this.shop.Send(this.cookies, AdminTests.Link(html, "转账"), null));
+            Assert.Equal("user/AgentSearchMemberBalanceDetails.aspx?userId=" + memberId, AdminTests.Link(html, "会员余额"));
+            Assert.Contains(this.name + "m(普通会员)", this.shop.Send(this.cookies, AdminTests.Link(html, "会员余额"), null));
+            Assert.StartsWith("user/AgentSetProductMemberPrice.aspx?rankId=", AdminTests.Link(html, "等级价格"));
+            Assert.Contains("checkboxCol", this.shop.Send(this.cookies, AdminTests.Link(html, "等级价格"), null));
+        }
+
         private int AddMember()
         {
             string html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", null);

@@ -130,6 +130,25 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberReachesTheReviewPagesFromTheProductPage()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_ProductReviews (ProductId, UserId, ReviewType, ReviewTitle, ReviewText, ReviewDate, ReviewLastDate, IsTopReview) SELECT 2, "
+                + UserIdOfName + ", 2, '续航' , '续航很久', @Now, @Now, 0");
+            string reviewId = this.Sql("SELECT MAX(ReviewId) FROM Lanvoza_ProductReviews WHERE UserId = " + UserIdOfName).ToString();
+            this.Sql("INSERT INTO Lanvoza_ProductReviewReplys (ReviewId, UserId, ReplyType, ReplyContent, ReplyDate) SELECT " + reviewId + ", " + UserIdOfName + ", 1, '确实很久', @Now");
+
+            // The review shows its writer and its reply, with the ways to write, reply and report.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null), "评论"), null);
+            Assert.Contains("<b>续航</b> " + this.name + " (", html);
+            Assert.Matches("回复：" + this.name + " \\([-0-9]+\\)：确实很久", html);
+            Assert.Contains("评论类型讨论", this.shop.Send(this.cookies, AdminTests.Link(html, "发表评论"), null));
+            Assert.Contains("href='/ProductReviewReply.aspx?ReviewId=" + reviewId + "'", html);
+            Assert.Contains("续航很久", this.shop.Send(this.cookies, "ProductReviewReply.aspx?ReviewId=" + reviewId, null));
+            Assert.Contains("href='/ProductReviewReport.aspx?ReviewId=" + reviewId + "'", html);
+        }
+
+        [Fact]
         public void MemberSeesQuestionsAnsweredAndWaiting()
         {
             this.Register(this.cookies, this.name);

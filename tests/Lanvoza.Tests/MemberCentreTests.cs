@@ -97,6 +97,27 @@ namespace Lanvoza.Tests
         }
 
         // Registers this test's member (password pass123) and signs in with this test's cookies.
+        [Fact]
+        public void MemberReachesTheCentreFromTheStorefrontAndMovesBetweenItsPages()
+        {
+            this.RegisterAndSignIn();
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "我的账户"), null);
+            Assert.Contains("<h1>我的预付款账户</h1>", html);
+            html = this.shop.Send(this.cookies, AdminTests.Link(html, "我的订单"), null);
+            Assert.Contains("<h1>我的订单</h1>", html);
+            html = this.shop.Send(this.cookies, AdminTests.Link(html, "收货地址"), null);
+            Assert.Contains("txt_Common_Consignee_Name", html);
+            Assert.Contains("<h2>推荐商品</h2>", this.shop.Send(this.cookies, AdminTests.Link(html, "首页"), null));
+        }
+
+        [Fact]
+        public void MemberAddsAFavouriteFromTheProductPage()
+        {
+            this.RegisterAndSignIn();
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null), "收藏"), null);
+            Assert.Contains(">演示手机 B</a>", html);
+        }
+
         private void RegisterAndSignIn()
         {
             string html = this.shop.Send(this.cookies, "Register.aspx", null);

@@ -30,6 +30,9 @@ namespace Lanvoza.Tests
         {
             string html = this.shop.Send(this.cookies, "ProductDetails.aspx?productId=1", null);
             Assert.Contains("演示手机 A", html);
+            // The demo product has no picture: the page shows the blank placeholder, which the site serves.
+            Assert.Contains("src=\"/utility/pics/none.gif\"", html);
+            Assert.Equal("200", this.shop.Location("utility/pics/none.gif"));
 
             // The cart button posts back; the visitor lands on the cart, which shows the line.
             html = this.shop.Send(this.cookies, "ProductDetails.aspx?productId=1", Click(html, "btnAddShoppingCart"));
@@ -58,6 +61,19 @@ namespace Lanvoza.Tests
             Assert.Contains("共找到1个与“B”相关的商品", html);
             Assert.Contains("演示手机 B", html);
             Assert.DoesNotContain("演示手机 A", html);
+        }
+
+        [Fact]
+        public void VisitorSearchesFromTheHomePageAndSearchesAgainByTheHotKeyword()
+        {
+            string html = this.shop.Send(this.cookies, "", null);
+            html = this.shop.Send(this.cookies, "Default.aspx", html, Name(html, "txt_Private_Search_Keywords"), "手机", Name(html, "btn_Private_Search_Button"), "搜索");
+            Assert.Contains("href=\"/ProductDetails.aspx?productId=2\">演示手机 B</a>", html);
+
+            // The search counted the keyword: the home page offers it among the hot keywords, and it searches again.
+            html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "手机"), null);
+            Assert.Contains("相关的商品", html);
+            Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link.

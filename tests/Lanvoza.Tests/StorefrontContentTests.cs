@@ -112,6 +112,21 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void QuestionWithABadEmailIsRefusedInWords()
+        {
+            string html = this.shop.Send(this.cookies, "ProductConsultations.aspx?productID=1", null);
+            html = this.shop.Send(this.cookies, "ProductConsultations.aspx?productID=1", html, Name(html, "txt_Common_ProductConsultation_UserName"), "访客",
+                Name(html, "txt_Common_ProductConsultation_UserEmail"), "not-an-email", Name(html, "txt_Common_ProductConsultation_Message"), "有货吗" + this.mark,
+                Name(html, "btn_Common_ProductConsultation_OKButton"), "提交");
+            Assert.Contains("邮箱格式不正确", html);
+            Assert.DoesNotContain("IDS_Validation", html);
+            using (SqlConnection connection = this.Open())
+            {
+                Assert.Equal(0, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_ProductConsultations WHERE ConsultationText = @P0", "有货吗" + this.mark)));
+            }
+        }
+
+        [Fact]
         public void VisitorAsksToBeToldWhenAProductIsBackInStock()
         {
             int product = this.Product(0, "缺货" + this.mark, 10m);
@@ -159,10 +174,13 @@ namespace Lanvoza.Tests
         public void VisitorSeesAGroupPurchase()
         {
             int product = this.Product(1, "团购" + this.mark, 999);
-            Assert.Contains("href=\"/GroupPurchaseDetails.aspx?productId=" + product + "\">团购" + this.mark + "</a>", this.shop.Send(this.cookies, "GroupPurchase.aspx", null));
+            string list = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "团购"), null);
+            Assert.Contains("href=\"/GroupPurchaseDetails.aspx?productId=" + product + "\">团购" + this.mark + "</a>", list);
             string html = this.shop.Send(this.cookies, "GroupPurchaseDetails.aspx?productId=" + product, null);
             Assert.Contains("<h1>团购" + this.mark + "</h1>", html);
             Assert.Contains("团购价：￥999.00", html);
+            // The way to reserve (M23).
+            Assert.Equal("DestinedGroupPurchase.aspx?productId=" + product, AdminTests.Link(html, "参加团购"));
         }
 
         [Fact]
@@ -172,6 +190,8 @@ namespace Lanvoza.Tests
             Assert.Contains("href=\"/PanicBuyingDetails.aspx?productId=" + product + "\">抢购" + this.mark + "</a>", this.shop.Send(this.cookies, "PanicBuying.aspx", null));
             string html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, null);
             Assert.Contains("剩余6天23小时", html);
+            // The element the countdown's script reads the clock difference from.
+            Assert.Contains("id=\"hideTimeSpan\"", html);
             html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
             Assert.Contains("<td>抢购" + this.mark + "</td>", html);
             Assert.Contains("合计：￥888.00", html);
@@ -189,6 +209,9 @@ namespace Lanvoza.Tests
             // The package's items, in no given order.
             Assert.Matches("套餐" + this.mark + "</a>\\s*套餐价：￥4000.00\\s*(\\[演示手机 A ×1\\]\\[演示手机 B ×2\\]|\\[演示手机 B ×2\\]\\[演示手机 A ×1\\])", this.shop.Send(this.cookies, "PackageSale.aspx", null));
             string html = this.shop.Send(this.cookies, "PackageSalesDetails.aspx?productId=" + product, null);
+            // The package's page lists its items.
+            Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);
+            Assert.Contains("href=\"/ProductDetails.aspx?productId=2\">演示手机 B</a>", html);
             html = this.shop.Send(this.cookies, "PackageSalesDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
             Assert.Contains("<td>套餐" + this.mark + "</td>", html);
         }

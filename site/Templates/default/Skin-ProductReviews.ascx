@@ -16,8 +16,8 @@
           <asp:DataList ID="dlstPtReviews" runat="server">
             <ItemTemplate>
               <b><%# Eval("ReviewTitle") %></b> <%# Eval("UserName") %> (<%# Eval("ReviewDate", "{0:yyyy-MM-dd}") %>)<br /><%# Eval("ReviewText") %>
-              <Tags:Private_ViewProduct_ReviewFun runat="server" ReviewId='<%# Eval("ReviewId") %>' Text="回复" />
-              <Tags:Private_ViewProduct_Reviewrport runat="server" ReviewId='<%# Eval("ReviewId") %>' Text="举报" />
+              <Tags:Private_ViewProduct_ReviewFun runat="server" ReviewId='<%# Convert.ToInt32(Eval("ReviewId")) %>' Text="回复" />
+              <Tags:Private_ViewProduct_Reviewrport runat="server" ReviewId='<%# Convert.ToInt32(Eval("ReviewId")) %>' Text="举报" />
               <asp:Repeater runat="server" DataSource='<%# ((System.Data.DataRowView)Container.DataItem).CreateChildView("ReviewReplys") %>'>
                 <ItemTemplate><br />回复：<%# Eval("UserName") %> (<%# Eval("ReplyDate", "{0:yyyy-MM-dd}") %>)：<%# Eval("ReplyContent") %></ItemTemplate>
               </asp:Repeater>

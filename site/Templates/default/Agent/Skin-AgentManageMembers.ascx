@@ -31,9 +31,9 @@
         <ItemTemplate>
           <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentEditMember", Eval("UserId")) %>">编辑</a>
           <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentBalanceToMember", Eval("UserId")) %>">转账</a>
-          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceDetails", Eval("UserId")) %>">预付款明细</a>
-          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceDrawDetails", Eval("UserId")) %>">提现明细</a>
-          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceFreezeDetails", Eval("UserId")) %>">冻结明细</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceDetails", Eval("UserId")) %>">会员余额</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceDrawDetails", Eval("UserId")) %>">会员提现</a>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSearchMemberBalanceFreezeDetails", Eval("UserId")) %>">会员冻结</a>
           <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetProductMemberPrice", Eval("UserRank")) %>">等级价格</a>
           <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSetProductTempletPrice", Eval("TempletId")) %>">模板价格</a>
         </ItemTemplate>
