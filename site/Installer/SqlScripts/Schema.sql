@@ -1072,7 +1072,7 @@ CREATE TABLE [Lanvoza_Orders] (
     [PresentName] NVARCHAR(255),
     [RefundStatus] INT DEFAULT 0,
     [GatewayOrderId] NVARCHAR(255),
-    [GroupBuyId] INT,
+    [GroupBuyId] INT DEFAULT 0,
     [NeedPrice] DECIMAL(18,2),
     PRIMARY KEY ([OrderId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
