@@ -79,7 +79,8 @@ namespace Lanvoza.Common
             { OrderActions.BUYER_CHNAGE_SHIPPING, OrderActions.BUYER_MODIFY_SHIPPING_MODE }, { OrderActions.BUYER_MOD_EXPRESS, OrderActions.BUYER_MODIFY_SHIPPING_MODE },
             { OrderActions.MODIFY_PAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE }, { OrderActions.BUYER_MOD_PAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE },
             { OrderActions.BUYER_MONDIFYPAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE },
-            { OrderActions.SELLER_CLOSE, OrderActions.SELLER_CLOSE_TRADE }, { OrderActions.SELLER_SENDGOODS, OrderActions.SELLER_SEND_GOODS }
+            { OrderActions.SELLER_CLOSE, OrderActions.SELLER_CLOSE_TRADE }, { OrderActions.SELLER_SENDGOODS, OrderActions.SELLER_SEND_GOODS },
+            { OrderActions.SELLER_UPDATE_ORDER_COSTPRICE, OrderActions.SELLER_MODIFY_TRADE }, { OrderActions.SELLER_UPDATEORDERITEMS, OrderActions.SELLER_MODIFY_TRADE }
         };
 
         public static IList<OrderActions> GetStatusSellerActions(OrderStatus status)
