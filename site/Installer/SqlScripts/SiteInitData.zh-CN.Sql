@@ -1,4 +1,4 @@
--- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas.
+-- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas, the shop's shipper.
 INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 100, 'SalePrice', '*', 1)
 GO
 INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 100, 'SalePrice', '*', 1)
@@ -20,6 +20,8 @@ GO
 INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId]) VALUES (101, '东城区', 1, 2, '1,101', 1, 1), (102, '西城区', 1, 2, '1,102', 2, 1), (201, '黄浦区', 2, 2, '2,201', 1, 2), (202, '浦东新区', 2, 2, '2,202', 2, 2), (501, '广州', 5, 2, '5,501', 1, 4), (502, '深圳', 5, 2, '5,502', 2, 4), (601, '杭州', 6, 2, '6,601', 1, 2), (701, '南京', 7, 2, '7,701', 1, 2), (801, '成都', 8, 2, '8,801', 1, 5)
 GO
 INSERT INTO [Lanvoza_ShippingAreas] ([AreaId], [Name]) VALUES (1, '华北'), (2, '华东'), (3, '东北'), (4, '华南'), (5, '西南'), (6, '西北'), (7, '华中')
+GO
+INSERT INTO [Lanvoza_Shippers] ([ShipperId], [IsDefault], [ShipperTag], [ShipperName], [RegionId], [Address]) VALUES (1, 1, '', '', 0, '')
 GO
 INSERT INTO [Lanvoza_ProductImageTypes] ([ImageTypeId], [Name]) VALUES (1, '商品图片')
 GO
