@@ -48,6 +48,11 @@
           <asp:HyperLink ID="lkbtnEdit" runat="server" Text="修改" Visible="false" />
           <asp:HyperLink ID="lkbtnBuyerRefund" runat="server" Text="处理退款" Visible="false" NavigateUrl='<%# "/admin/sales/RefundOrder.aspx?OrderId=" + Eval("OrderId") %>' />
           <asp:HyperLink ID="lkbtnSendGoods" runat="server" Text="发货" Visible="false" NavigateUrl='<%# "/admin/sales/SendGoods.aspx?OrderId=" + Eval("OrderId") %>' />
+          <asp:HyperLink ID="hlinkClose" runat="server" Text="关闭" NavigateUrl='<%# (Eval("OrderType", "{0}") == "5" ? "/admin/sales/CloseCardOrder.aspx?OrderId=" : "/admin/sales/CloseOrder.aspx?OrderId=") + Eval("OrderId") %>' />
+          <asp:HyperLink ID="hlinkCardOrder" runat="server" Text="点卡" Visible='<%# Eval("OrderType", "{0}") == "5" %>' NavigateUrl='<%# "/admin/sales/CardOrderDetails.aspx?OrderId=" + Eval("OrderId") %>' />
+          <asp:HyperLink ID="hlinkEditCardOrder" runat="server" Text="修改点卡订单" Visible='<%# Eval("OrderType", "{0}") == "5" %>' NavigateUrl='<%# "/admin/sales/EditCardOrder.aspx?OrderId=" + Eval("OrderId") %>' />
+          <asp:HyperLink ID="hlinkPrint" runat="server" Text="打印" Target="_blank" NavigateUrl='<%# "/admin/sales/PrintOrder.aspx?orderId=" + Eval("OrderId") %>' />
+          <asp:HyperLink ID="hlinkPrintPacking" runat="server" Text="配货单" Target="_blank" NavigateUrl='<%# "/admin/sales/PrintPackingOrder.aspx?OrderId=" + Eval("OrderId") %>' />
           <Lanvoza:ImageLinkButton ID="lkbOption1" runat="server" />
         </ItemTemplate>
       </asp:TemplateField>
