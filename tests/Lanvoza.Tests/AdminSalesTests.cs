@@ -104,6 +104,7 @@ namespace Lanvoza.Tests
         public void UnpaidOrderIsClosedWithTheChosenReason()
         {
             string orderId = this.Order("WAIT_BUYER_PAY");
+            Assert.Contains("href=\"/admin/sales/CloseOrder.aspx?OrderId=" + orderId + "\"", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
             string html = this.Post("admin/sales/CloseOrder.aspx?OrderId=" + orderId, null, "dropCloseOrder", "NoContactBuyer", "btnCloseOrder", "关闭订单");
             Assert.Contains("关闭订单成功", html);
             Assert.Equal("无法联系上买家", this.Scalar("SELECT StatusMessage FROM Lanvoza_OrderStatusChanges WHERE OrderId = @P AND StatusCode = 'TRADE_CLOSED'", orderId));
@@ -294,21 +295,103 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void ShipperIsEdited()
+        public void ShopShipperIsEdited()
         {
-            this.Scalar("INSERT INTO Lanvoza_Shippers (ShipperId, IsDefault, ShipperTag, ShipperName, RegionId, Address, CellPhone)"
-                + " SELECT ISNULL(MAX(ShipperId), 0) + 1, 0, @P, '李仓管', 1, '仓库路1号', '13800000000' FROM Lanvoza_Shippers", "总仓H7");
-            string shipperId = this.Scalar("SELECT ShipperId FROM Lanvoza_Shippers WHERE ShipperTag = @P", "总仓H7").ToString();
-            string html = this.Post("admin/sales/EditShipper.aspx?ShipperId=" + shipperId, null, "txtShipperTag", "总仓H7", "txtShipperName", "王仓管",
+            // The installer created the shop's shipper (ShipperId 1).
+            string html = this.Post("admin/sales/EditShipper.aspx?ShipperId=1", null, "txtShipperTag", "总仓H7", "txtShipperName", "王仓管",
                 "dropRegions_1", "2", "txtCellPhone", "13900000000", "btnEditShipper", "保存");
             Assert.Contains("成功修改了一个发货信息", html);
-            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RegionId FROM Lanvoza_Shippers WHERE ShipperTag = @P AND ShipperName = '王仓管'", "总仓H7")));
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT RegionId FROM Lanvoza_Shippers WHERE ShipperId = 1 AND ShipperName = @P", "王仓管")));
+        }
+
+        [Fact]
+        public void WaybillTemplateIsAddedFromASampleAndRenamed()
+        {
+            string html = this.Post("admin/sales/AddSampleExpressTemplate.aspx?ExpressName=EMS&XmlFile=ems.xml", null, "txtExpressName", "EMS H7", "btnSave", "保存");
+            Assert.Contains("成功添加了一个快递单模板", html);
+            string expressId = this.Scalar("SELECT ExpressId FROM Lanvoza_ExpressTemplates WHERE ExpressName = @P AND XmlFile = 'ems.xml'", "EMS H7").ToString();
+
+            html = this.Post("admin/sales/EditExpressTemplate.aspx?ExpressId=" + expressId + "&ExpressName=EMS&XmlFile=ems.xml", null, "txtExpressName", "EMS 改H7", "btnSave", "保存");
+            Assert.Contains("成功修改了一个快递单模板", html);
+            Assert.Equal("EMS 改H7", this.Scalar("SELECT ExpressName FROM Lanvoza_ExpressTemplates WHERE ExpressId = @P", expressId));
+        }
+
+        // The older five-page wizard: products picked on AddOrder, the shipping, payment and address set, the order
+        // confirmed; the administrator lands on the order list, which shows the order.
+        [Fact]
+        public void OrderIsPlacedForACustomerThroughTheWizard()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, Charge, IsPercent, DisplaySequence) VALUES (@P, 'chinabank', '', 0, 0, 9)", "网银H7");
+            this.Scalar("INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddPrice, AddWeight, DisplaySequence) VALUES (@P, 10, 1000, 5, 1000, 9)", "代客快递H7");
+            string modeId = this.Scalar("SELECT ModeId FROM Lanvoza_ShippingModes WHERE Name = @P", "代客快递H7").ToString();
+            string html = this.Send("admin/sales/AddOrder.aspx", null);
+            string pick = Regex.Match(html, "name=\"selectProduct\" value=\"([^\"]+)\" /></td><td>演示手机 A<").Groups[1].Value;
+            // Each post carries the checked radio buttons, as a browser does.
+            html = this.Post("admin/sales/AddOrder.aspx", html, "txtUserName", "客户H7", "!selectProduct", pick, "price", "radioSalePrice", "btnSelectProduct", "选择商品");
+            html = this.Post("admin/sales/AddOrder.aspx", html, "txtUserName", "客户H7", "!selectProduct", pick, "price", "radioSalePrice", "txtQuantity", "2", "btnAddToOrder", "加入订单");
+            html = this.Post("admin/sales/AddOrder.aspx", html, "txtUserName", "客户H7", "!selectProduct", pick, "price", "radioSalePrice", "btnCreateOrder", "下一步");
+            string orderId = Regex.Match(html, "SetOrderCommonPayment.aspx\\?orderId=(\\d+)").Groups[1].Value;
+            Assert.NotEqual(string.Empty, orderId);
+
+            html = this.Post("admin/sales/SetOrderCommonPayment.aspx?orderId=" + orderId, html, "txtShipTo", "李四", "dropRegions_1", "1", "txtAddress", "长安街2号",
+                "txtMPhone", "13800000001", "shippingModes", modeId, "paymentList", "chinabank", "btnNext", "下一步");
+            Assert.Contains("订单总额：</td><td>￥3408.00", html);
+            html = this.Post("admin/sales/ConfirmCommonOrder.aspx?orderId=" + orderId, html, "btnSetOrder", "提交订单");
+            Assert.Contains("订单管理", html);
+            Assert.Contains("<td>" + orderId + "</td><td>客户H7</td><td>李四</td>", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
+            Assert.Equal("WAIT_BUYER_PAY 0 3398.00", this.Scalar("SELECT CONCAT(StatusCode, ' ', IsTemporary, ' ', Amount) FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+        }
+
+        [Fact]
+        public void TemporaryOrderLineIsEdited()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            this.Scalar("UPDATE Lanvoza_Orders SET IsTemporary = 1, IsManagerCreated = 1 WHERE OrderId = @P", orderId);
+            string path = "admin/sales/EditOrderLineItem.aspx?orderId=" + orderId;
+            Assert.Contains("href=\"/" + path + "\"", this.Send("admin/sales/ManageOrderTemporary.aspx?OrderId=" + orderId, null));
+            string html = this.Send(path, null);
+            html = this.Post(path, Click(html, "lkbtnUpdate"), "txtQuantity", "3");
+            Assert.Contains("合计：￥300.00", html);
+            Assert.Equal(3, Convert.ToInt32(this.Scalar("SELECT Quantity FROM Lanvoza_OrderItems WHERE OrderId = @P", orderId)));
+        }
+
+        // A card order, from the order list: its details shown, its amount adjusted, then closed.
+        [Fact]
+        public void CardOrderIsShownAdjustedAndClosed()
+        {
+            string orderId = this.Order("WAIT_BUYER_PAY");
+            this.Scalar("UPDATE Lanvoza_Orders SET OrderType = 5 WHERE OrderId = @P", orderId);
+            string list = this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null);
+            Assert.Contains("href=\"/admin/sales/CardOrderDetails.aspx?OrderId=" + orderId + "\"", list);
+            Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", this.Send("admin/sales/CardOrderDetails.aspx?OrderId=" + orderId, null));
+
+            Assert.Contains("href=\"/admin/sales/EditCardOrder.aspx?OrderId=" + orderId + "\"", list);
+            string html = this.Post("admin/sales/EditCardOrder.aspx?OrderId=" + orderId, null, "txtAdjustedPayCharge", "3", "txtAdjustedDiscount", "-10", "btnUpdateOrderAmount", "修改订单金额");
+            Assert.Contains("编辑订单成功", html);
+            Assert.Equal(-10M, this.Scalar("SELECT AdjustedDiscount FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+
+            Assert.Contains("href=\"/admin/sales/CloseCardOrder.aspx?OrderId=" + orderId + "\"", list);
+            html = this.Post("admin/sales/CloseCardOrder.aspx?OrderId=" + orderId, null, "dropCloseOrder", "NoContactBuyer", "btnCloseOrder", "关闭订单");
+            Assert.Contains("关闭订单成功", html);
+            Assert.Equal("TRADE_CLOSED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
+        }
+
+        [Fact]
+        public void PackingSlipIsPrintedFromTheOrderList()
+        {
+            string orderId = this.Order("WAIT_SELLER_SEND_GOODS");
+            string path = "admin/sales/PrintPackingOrder.aspx?OrderId=" + orderId;
+            Assert.Contains("href=\"/" + path + "\"", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
+            string html = this.Send(path, null);
+            Assert.Contains("演示手机 A（DEMO-A） × 1", html);
+            Assert.Contains("<td>地址：</td><td>长安街1号</td>", html);
         }
 
         [Fact]
         public void OrderIsPrintedWithItsItemsAndAddress()
         {
             string orderId = this.Order("WAIT_BUYER_PAY");
+            Assert.Contains("href=\"/admin/sales/PrintOrder.aspx?orderId=" + orderId + "\"", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
             string html = this.Send("admin/sales/PrintOrder.aspx?orderId=" + orderId, null);
             Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
             Assert.Contains("<td>地址：</td><td>长安街1号</td>", html);
