@@ -9,10 +9,12 @@ namespace Lanvoza.SystemServices
     /// Lanvoza.SystemServices"). For each request it makes the HiContext, sends everything but the
     /// installer to the installer while the app setting "Installer" is present, turns away banned
     /// client addresses (403) and serves a friendly url (SiteUrls) by its real page. It starts the
-    /// background jobs once.
+    /// background jobs once, and restarts the application once the installer has written web.config.
     /// </summary>
     public class HiHttpModule : IHttpModule
     {
+        private static bool installing;
+
         public void Init(HttpApplication application)
         {
             application.BeginRequest += new EventHandler(this.Application_BeginRequest);
@@ -20,6 +22,10 @@ namespace Lanvoza.SystemServices
             if (ConfigurationManager.AppSettings["Installer"] == null)
             {
                 Jobs.Instance().Start();
+            }
+            else
+            {
+                installing = true;
             }
         }
 
@@ -43,6 +49,13 @@ namespace Lanvoza.SystemServices
                     application.CompleteRequest();
                 }
                 return;
+            }
+            if (installing)
+            {
+                // ASP.NET restarts an application whose web.config changed; Mono does not when the application saved
+                // the file itself, so the site started by the installer starts again on what the installer wrote.
+                installing = false;
+                HttpRuntime.UnloadAppDomain();
             }
 
             HiContext.Create(context);

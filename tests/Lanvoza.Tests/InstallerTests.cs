@@ -121,6 +121,21 @@ namespace Lanvoza.Tests
                 return reader.ReadToEnd();
             }
         }
+        // Restarts the site (its FastCGI server) as a hand restart does: scripts/start.sh starts what is not running.
+        public void RestartSite()
+        {
+            string root = Path.GetDirectoryName(Path.GetDirectoryName(this.WebConfig));
+            string server = "'[f]astcgi-mono-server4.exe /applications=/:" + root + "/site/'";
+            using (System.Diagnostics.Process restart = System.Diagnostics.Process.Start("bash", "-c \"pkill -f " + server
+                + "; while pgrep -f " + server + " >/dev/null; do sleep 0.5; done; " + root + "/scripts/start.sh --no-build\""))
+            {
+                restart.WaitForExit();
+            }
+            for (int i = 0; i < 240 && this.Location("") != "200"; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+            }
+        }
     }
 
     internal static class TestRun
@@ -174,6 +189,23 @@ namespace Lanvoza.Tests
                 SqlCommand settings = new SqlCommand("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = 'Lanvoza'", connection);
                 Assert.Contains("测试网店", (string)settings.ExecuteScalar());
             }
+        }
+        [Fact]
+        public void InstalledSiteRunsItsJobsAndKeepsItsAccountsAcrossARestart()
+        {
+            // Right after the install the site runs on what the installer wrote: the configured jobs are started.
+            string html;
+            CookieContainer cookies = AdminTests.SignIn(this.shop, out html);
+            Assert.Contains("<td>EmailJob</td>", this.shop.Send(cookies, "admin/tools/JobsReports.aspx", null));
+
+            // Passwords stored before a restart still verify after it.
+            string member = "r" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+            StorefrontTests.Register(this.shop, new CookieContainer(), member);
+            this.shop.RestartSite();
+            Assert.Contains("您好，" + member, StorefrontTests.SignIn(this.shop, new CookieContainer(), member));
+            cookies = AdminTests.SignIn(this.shop, out html);
+            Assert.Contains("src=\"/admin/AdminSummary.aspx\"", html);
+            Assert.Contains("<td>EmailJob</td>", this.shop.Send(cookies, "admin/tools/JobsReports.aspx", null));
         }
     }
 }
