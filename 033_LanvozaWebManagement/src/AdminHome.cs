@@ -35,6 +35,11 @@ namespace Lanvoza.Web.Management
             {
                 return false;
             }
+            // Mono reads a path of this site ("/admin/x.aspx") as an absolute file: URI; "//host/x" is another site.
+            if (uri.IsFile && url.Trim().StartsWith("/", StringComparison.Ordinal) && !url.Trim().StartsWith("//", StringComparison.Ordinal))
+            {
+                return true;
+            }
             return !uri.IsAbsoluteUri || uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps;
         }
     }

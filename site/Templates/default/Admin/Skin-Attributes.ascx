@@ -21,7 +21,12 @@
           <asp:LinkButton ID="btnFall" runat="server" CommandName="Fall" Text="下移" />
         </ItemTemplate>
       </asp:TemplateField>
-      <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate>
+          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" />
+          <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
   <p><asp:Button ID="lkbDelectCheck" runat="server" Text="删除选中" /></p>

@@ -26,7 +26,12 @@
       <asp:TemplateField HeaderText="库存">
         <ItemTemplate><asp:TextBox ID="txtStock" runat="server" Text='<%# Eval("Stock") %>' /> <asp:LinkButton ID="btnSetStock" runat="server" CommandName="SetStock" Text="保存库存" /></ItemTemplate>
       </asp:TemplateField>
-      <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate>
+          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" />
+          <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
   <p><asp:Button ID="lkbDelectCheck" runat="server" Text="删除选中" /></p>

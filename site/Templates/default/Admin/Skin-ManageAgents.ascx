@@ -26,6 +26,10 @@
       <asp:BoundField HeaderText="最后登录" DataField="LastLoginDate" DataFormatString="{0:yyyy-MM-dd}" />
       <Lanvoza:DropdownColumn HeaderText="代理商等级" DataField="UserRank" />
       <asp:HyperLinkField HeaderText="操作" Text="编辑" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/EditAgent.aspx?userId={0}" />
+      <asp:HyperLinkField Text="账户" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/AccountSummarys.aspx?userId={0}" />
+      <asp:HyperLinkField Text="加款" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/ReChargeForAgent.aspx?userId={0}" />
+      <asp:HyperLinkField Text="提成记录" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/DeductRequestDetails.aspx?userId={0}" />
+      <asp:HyperLinkField Text="扣点记录" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/DeductDetails.aspx?userId={0}" />
       <asp:CommandField ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>

@@ -22,7 +22,9 @@
         </ItemTemplate>
       </asp:TemplateField>
       <asp:HyperLinkField HeaderText="编辑" Text="编辑" DataNavigateUrlFields="CategoryId" DataNavigateUrlFormatString="/admin/product/EditProductCategory.aspx?categoryId={0}" />
-      <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate><asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </asp:GridView>
 </div>

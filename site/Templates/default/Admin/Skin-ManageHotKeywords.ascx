@@ -18,7 +18,16 @@
           <asp:LinkButton ID="btnFall" runat="server" CommandName="Fall" Text="下移" />
         </ItemTemplate>
       </asp:TemplateField>
-      <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate>
+          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" />
+          <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
+        </ItemTemplate>
+        <EditItemTemplate>
+          <asp:LinkButton ID="lkbUpdate" runat="server" CommandName="Update" Text="保存" />
+          <asp:LinkButton ID="lkbCancel" runat="server" CommandName="Cancel" Text="取消" />
+        </EditItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
   <p><asp:Button ID="lkbDelectCheck" runat="server" Text="删除选中" /></p>

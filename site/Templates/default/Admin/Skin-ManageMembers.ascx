@@ -25,7 +25,10 @@
       <asp:BoundField HeaderText="注册时间" DataField="CreateDate" DataFormatString="{0:yyyy-MM-dd}" />
       <asp:BoundField HeaderText="最后登录" DataField="LastLoginDate" DataFormatString="{0:yyyy-MM-dd}" />
       <Lanvoza:DropdownColumn HeaderText="会员等级" DataField="UserRank" />
-      <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:HyperLinkField HeaderText="操作" Text="编辑" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/EditMember.aspx?userId={0}" />
+      <asp:HyperLinkField Text="账户" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/AccountSummarys.aspx?userId={0}" />
+      <asp:HyperLinkField Text="加款" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/ReCharge.aspx?userId={0}" />
+      <asp:CommandField ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>
   <p>

@@ -13,14 +13,32 @@
   <Lanvoza:CustomGridView ID="grdProductTypes" runat="server" AutoGenerateColumns="false" DataKeyNames="TypeId" EmptyDataText="还没有商品类型">
     <Columns>
       <Lanvoza:CheckBoxColumn />
+      <asp:TemplateField HeaderText="编号"><ItemTemplate><span class="typeId"><%# Eval("TypeId") %></span></ItemTemplate></asp:TemplateField>
       <asp:BoundField HeaderText="类型名称" DataField="TypeName" />
       <asp:BoundField HeaderText="备注" DataField="Remark" />
-      <asp:ButtonField HeaderText="编辑" CommandName="EditType" Text="编辑" />
-      <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate>
+          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="EditType" Text="编辑" />
+          <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
-  <p><Lanvoza:DeleteImageLinkButton ID="lkbDelectCheck" runat="server" Text="删除选中" /> <asp:LinkButton ID="btnExport" runat="server" Text="导出选中" /><asp:HiddenField ID="hdExportIds" runat="server" /></p>
+  <p><Lanvoza:DeleteImageLinkButton ID="lkbDelectCheck" runat="server" Text="删除选中" /> <asp:LinkButton ID="btnExport" runat="server" Text="导出选中" OnClientClick="ExportProductTypes();" /><asp:HiddenField ID="hdExportIds" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
+  <script type="text/javascript">
+    // Puts the numbers of the ticked types into hdExportIds ("1,3,") for the export.
+    function ExportProductTypes() {
+      var inputs = document.getElementsByTagName("input"), ids = "", hidden = null;
+      for (var i = 0; i < inputs.length; i++) {
+        if (/\$hdExportIds$/.test(inputs[i].name)) { hidden = inputs[i]; }
+        if (inputs[i].type == "checkbox" && inputs[i].checked && /\$checkboxCol$/.test(inputs[i].name)) {
+          ids += inputs[i].parentNode.parentNode.querySelector(".typeId").innerHTML + ",";
+        }
+      }
+      hidden.value = ids;
+    }
+  </script>
   <h3><asp:Label ID="lblAddArticleCategoryiesTitle" runat="server" /></h3>
   <asp:TextBox ID="txtTypeId" runat="server" style="display:none" />
   <table>

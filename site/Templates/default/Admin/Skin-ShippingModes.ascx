@@ -18,7 +18,9 @@
           <asp:LinkButton ID="lkbFall" runat="server" CommandName="Fall" Text="下移" />
         </ItemTemplate>
       </asp:TemplateField>
-      <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate><asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </asp:GridView>
   <p><asp:Button ID="lkbDelectCheck" runat="server" Text="删除" /></p>

@@ -9,9 +9,18 @@
       <Lanvoza:CheckBoxColumn />
       <asp:BoundField HeaderText="分类名称" DataField="Name" HtmlEncode="false" />
       <asp:BoundField HeaderText="显示顺序" DataField="DisplaySequence" />
-      <asp:ButtonField HeaderText="排序" CommandName="Rise" Text="上移" />
-      <asp:ButtonField CommandName="Fall" Text="下移" />
-      <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" ShowDeleteButton="true" DeleteText="删除" />
+      <asp:TemplateField HeaderText="排序">
+        <ItemTemplate>
+          <asp:LinkButton ID="btnRise" runat="server" CommandName="Rise" Text="上移" />
+          <asp:LinkButton ID="btnFall" runat="server" CommandName="Fall" Text="下移" />
+        </ItemTemplate>
+      </asp:TemplateField>
+      <asp:TemplateField HeaderText="操作">
+        <ItemTemplate>
+          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" />
+          <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </asp:GridView>
   <p><asp:Button ID="btnDeleteCheck" runat="server" Text="删除选中" /></p>
