@@ -12,6 +12,8 @@
         <ItemTemplate><%# Eval("Description") %></ItemTemplate>
         <EditItemTemplate><asp:TextBox ID="txtDescription" runat="server" Text='<%# Bind("Description") %>' /></EditItemTemplate>
       </asp:TemplateField>
+      <asp:HyperLinkField HeaderText="商品价格" Text="设置" DataNavigateUrlFields="RankId" DataNavigateUrlFormatString="/admin/product/SetProductAgentPrice.aspx?rankId={0}" />
+      <asp:HyperLinkField HeaderText="选项价格" Text="设置" DataNavigateUrlFields="RankId" DataNavigateUrlFormatString="/admin/product/ProductLookupListAgentPrices.aspx?rankId={0}" />
       <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>

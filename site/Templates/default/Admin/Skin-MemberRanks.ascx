@@ -16,6 +16,8 @@
       <asp:TemplateField HeaderText="默认">
         <ItemTemplate><asp:LinkButton ID="lkbDefault" runat="server" CommandName="SetYesOrNo" Text='<%# (bool)Eval("IsDefault") ? "是" : "设为默认" %>' /></ItemTemplate>
       </asp:TemplateField>
+      <asp:HyperLinkField HeaderText="商品价格" Text="设置" DataNavigateUrlFields="RankId" DataNavigateUrlFormatString="/admin/product/SetProductMemberPrice.aspx?rankId={0}" />
+      <asp:HyperLinkField HeaderText="选项价格" Text="设置" DataNavigateUrlFields="RankId" DataNavigateUrlFormatString="/admin/product/ProductLookupListMemberPrices.aspx?rankId={0}" />
       <asp:TemplateField HeaderText="操作">
         <ItemTemplate>
           <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" />
