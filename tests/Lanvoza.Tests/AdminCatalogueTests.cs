@@ -51,6 +51,39 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AdministratorEditsAndDeletesABrandInItsGrid()
+        {
+            string html = this.Post("admin/product/BrandCategories.aspx", "txtBrandName", "旧品牌", "btnCreate", "添加");
+            html = this.shop.Send(this.cookies, "admin/product/BrandCategories.aspx", Click(html, "lkbEdit", "<td>旧品牌</td>"));
+            html = this.shop.Send(this.cookies, "admin/product/BrandCategories.aspx", html, AdminTests.Field(html, "txtBrandName"), "新品牌", AdminTests.Field(html, "btnCreate"), "保存");
+            Assert.Contains("<td>新品牌</td>", html);
+
+            this.shop.Send(this.cookies, "admin/product/BrandCategories.aspx", Click(html, "lkbDelete", "<td>新品牌</td>"));
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_BrandCategories WHERE BrandName IN (@P, '旧品牌')", "新品牌")));
+        }
+
+        [Fact]
+        public void AdministratorDeletesACategoryInItsGrid()
+        {
+            this.Post("admin/product/AddProductCategory.aspx", "txtCategoryName", "待删分类", "btnSaveCategory", "保存");
+            string html = this.shop.Send(this.cookies, "admin/product/ManageCategories.aspx", null);
+            this.shop.Send(this.cookies, "admin/product/ManageCategories.aspx", Click(html, "lkbDelete", ">待删分类</span>"));
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Categories WHERE Name = @P", "待删分类")));
+        }
+
+        [Fact]
+        public void AdministratorEditsAndDeletesAProductTypeInItsGrid()
+        {
+            string html = this.Post("admin/product/ProductTypes.aspx", "txtTypeName", "旧类型", "btnAddProductType", "添加");
+            html = this.shop.Send(this.cookies, "admin/product/ProductTypes.aspx", Click(html, "lkbEdit", "<td>旧类型</td>"));
+            html = this.shop.Send(this.cookies, "admin/product/ProductTypes.aspx", html, AdminTests.Field(html, "txtTypeName"), "新类型", AdminTests.Field(html, "btnEditProductType"), "保存");
+            Assert.Contains("<td>新类型</td>", html);
+
+            this.shop.Send(this.cookies, "admin/product/ProductTypes.aspx", Click(html, "lkbDelete", "<td>新类型</td>"));
+            Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductTypes WHERE TypeName IN (@P, '旧类型')", "新类型")));
+        }
+
+        [Fact]
         public void AdministratorAddsASupplier()
         {
             string html = this.Post("admin/product/Suppliers.aspx", "txtSupplierName", "测试供货商", "txtContace", "张三", "btnSubmitSuppliers", "保存");
@@ -449,10 +482,11 @@ namespace Lanvoza.Tests
             this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 0, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
         }
 
-        // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
-        private static string Click(string html, string id)
+        // The form of a postback link's click: the page with its __EVENTTARGET set to the link (the first one after the
+        // text given, e.g. in a grid's row).
+        private static string Click(string html, string id, string after = "")
         {
-            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
+            return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value + "\"");
         }
 
         // Posts the page's form back as multipart/form-data, with the given fields and a file.

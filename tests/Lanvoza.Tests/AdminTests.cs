@@ -30,6 +30,26 @@ namespace Lanvoza.Tests
             Assert.Contains("src=\"/admin/AdminSummary.aspx\"", html);
         }
 
+        [Fact]
+        public void AdminHomeHoldsTheMenuWhoseLinkOpensItsPageInTheFrame()
+        {
+            string html;
+            CookieContainer cookies = SignIn(this.shop, out html);
+
+            // The menu (HeadMenu, QuickMenu) opens its pages in the home's frame "Main".
+            string link = Regex.Match(html, "FrameRedirect\\('Main', '(/admin/product/BrandCategories\\.aspx)'\\)").Groups[1].Value;
+            Assert.Equal("/admin/product/BrandCategories.aspx", link);
+            Assert.Contains("id=\"tree_menu\"", html);
+
+            // A framed page opened on its own comes back through Admin.aspx?mainFrame=, whose frame holds that page.
+            html = this.shop.Send(cookies, "admin/Admin.aspx?mainFrame=" + Uri.EscapeDataString(link), null);
+            Assert.Contains("<iframe src=\"/admin/product/BrandCategories.aspx\"", html);
+            Assert.Contains("品牌管理", this.shop.Send(cookies, link.Substring(1), null));
+
+            // Another scheme is not opened in the frame.
+            Assert.Contains("<iframe src=\"/admin/AdminSummary.aspx\"", this.shop.Send(cookies, "admin/Admin.aspx?mainFrame=javascript%3Aalert(1)", null));
+        }
+
         // Signs the installed administrator in on /admin/AdminLogin.aspx; gives the signed-in cookies and the page reached.
         internal static CookieContainer SignIn(InstalledShop shop, out string html)
         {

@@ -21,9 +21,8 @@
           <asp:LinkButton ID="btnFall" runat="server" CommandName="Fall" Text="下移" />
         </ItemTemplate>
       </asp:TemplateField>
-      <asp:HyperLinkField HeaderText="编辑" Text="编辑" DataNavigateUrlFields="CategoryId" DataNavigateUrlFormatString="/admin/product/EditProductCategory.aspx?categoryId={0}" />
       <asp:TemplateField HeaderText="操作">
-        <ItemTemplate><asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
+        <ItemTemplate><a href='/admin/product/EditProductCategory.aspx?categoryId=<%# Eval("CategoryId") %>'>编辑</a> <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
       </asp:TemplateField>
     </Columns>
   </asp:GridView>
