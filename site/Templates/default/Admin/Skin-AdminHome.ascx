@@ -3,7 +3,8 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Web.Management" Assembly="Lanvoza.Web.Management" %>
 <style type="text/css">
   .submenuLayerHide, .BasicinfoHide, .porcelain2hide { display: none; }
-  #SubMenu td { display: inline-block; }
+  #SubMenu td { display: inline-block; padding: 2px 6px; }
+  .Item { padding: 2px 8px; }
   .Item div, .menushow, .treeview_unfocus, .treeview_focus { cursor: pointer; }
   .Item .focus, .treeview_focus, #tree li.focus { font-weight: bold; }
   .adminhome td { vertical-align: top; }
