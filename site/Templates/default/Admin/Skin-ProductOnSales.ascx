@@ -20,12 +20,12 @@
       <asp:BoundField HeaderText="商家编码" DataField="SKU" />
       <asp:BoundField HeaderText="一口价" DataField="SalePrice" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="库存" DataField="Stock" />
-      <asp:TemplateField HeaderText="推荐 / 热卖 / 特价 / 新品">
+      <asp:TemplateField HeaderText="推荐">
         <ItemTemplate>
-          <asp:LinkButton ID="lkbRecommended" runat="server" CommandName="Recommended" Text="推荐" />
-          <asp:LinkButton ID="lkbHotsale" runat="server" CommandName="Hotsale" Text="热卖" />
-          <asp:LinkButton ID="lkbSpecialOffer" runat="server" CommandName="SpecialOffer" Text="特价" />
-          <asp:LinkButton ID="lkbLatest" runat="server" CommandName="Latest" Text="新品" />
+          <asp:LinkButton ID="lkbRecommended" runat="server" CommandName="Recommended" Text='<%# Convert.ToBoolean(Eval("Recommended")) ? "取消推荐" : "推荐" %>' />
+          <asp:LinkButton ID="lkbHotsale" runat="server" CommandName="Hotsale" Text='<%# Convert.ToBoolean(Eval("Hotsale")) ? "取消热卖" : "热卖" %>' />
+          <asp:LinkButton ID="lkbSpecialOffer" runat="server" CommandName="SpecialOffer" Text='<%# Convert.ToBoolean(Eval("SpecialOffer")) ? "取消特价" : "特价" %>' />
+          <asp:LinkButton ID="lkbLatest" runat="server" CommandName="Latest" Text='<%# Convert.ToBoolean(Eval("Latest")) ? "取消新品" : "新品" %>' />
         </ItemTemplate>
       </asp:TemplateField>
       <Lanvoza:ProductEditColumn HeaderText="编辑" />
