@@ -6045,9 +6045,9 @@ BEGIN
     ELSEIF Action = 0 THEN
         INSERT INTO [Lanvoza_Gifts] ([Name], [SKU], [ShortDescription], [Unit], [LongDescription], [GiftType], [Stock], [Title], [Meta_Description],
             [Meta_Keywords], [ThumbnailsUrl], [InFocusImageUrl], [CostPrice], [MarketPrice], [Enabled], [AttributeXml], [SalePrice], [Weight],
-            [ExchangePoints], [Deleted])
+            [ExchangePoints], [NeedPoint], [Deleted])
         VALUES (Name, SKU, ShortDescription, Unit, LongDescription, GiftType, IFNULL(Stock, 0), Title, Meta_Description, Meta_Keywords, ThumbnailsUrl,
-            InFocusImageUrl, CostPrice, MarketPrice, IFNULL(Enabled, 0), AttributeXml, SalePrice, IFNULL(Weight, 0), IFNULL(ExchangePoints, 0), 0);
+            InFocusImageUrl, CostPrice, MarketPrice, IFNULL(Enabled, 0), AttributeXml, SalePrice, IFNULL(Weight, 0), IFNULL(ExchangePoints, 0), IFNULL(ExchangePoints, 0), 0);
         SET GiftId = LAST_INSERT_ID();
         SET Status = 0;
     ELSE
@@ -6055,7 +6055,8 @@ BEGIN
             g.[LongDescription] = LongDescription, g.[GiftType] = GiftType, g.[Stock] = IFNULL(Stock, g.[Stock]), g.[Title] = Title,
             g.[Meta_Description] = Meta_Description, g.[Meta_Keywords] = Meta_Keywords, g.[ThumbnailsUrl] = ThumbnailsUrl,
             g.[InFocusImageUrl] = InFocusImageUrl, g.[CostPrice] = CostPrice, g.[MarketPrice] = MarketPrice, g.[Enabled] = IFNULL(Enabled, 0),
-            g.[AttributeXml] = AttributeXml, g.[SalePrice] = SalePrice, g.[Weight] = IFNULL(Weight, 0), g.[ExchangePoints] = IFNULL(ExchangePoints, 0)
+            g.[AttributeXml] = AttributeXml, g.[SalePrice] = SalePrice, g.[Weight] = IFNULL(Weight, 0), g.[ExchangePoints] = IFNULL(ExchangePoints, 0),
+            g.[NeedPoint] = IFNULL(ExchangePoints, 0)
         WHERE g.[GiftId] = GiftId;
         SET Status = 0;
     END IF;
