@@ -131,12 +131,22 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void CouponIsAddedAndListedAsNew()
+        public void CouponIsAddedListedAsNewAndEdited()
         {
             string html = this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", "满100减10H7", "txtAmount", "100", "txtDiscountValue", "10",
                 "txtDateTo", "30", "txtEnabledTimes", "1", "txtNeedPoint", "0", "btnAddCoupons", "添加");
             Assert.Contains("添加优惠券成功", html);
-            Assert.Contains("<td>满100减10H7</td><td>100.00</td><td>10.00</td>", this.Send("admin/promotion/NewCoupons.aspx", null));
+            html = this.Send("admin/promotion/NewCoupons.aspx", null);
+            Assert.Contains("<td>满100减10H7</td><td>100.00</td><td>10.00</td>", html);
+
+            // The list links the unsent coupon to its edit page, which reads back what it stored.
+            string path = "admin/promotion/EditCoupon.aspx?couponId=" + this.Scalar("SELECT CouponId FROM Lanvoza_Coupons WHERE Name = @P", "满100减10H7");
+            Assert.Contains("/" + path + "\"", html);
+            html = this.Post(path, null, "txtCouponName", "满120减15H7", "txtAmount", "120", "txtDiscountValue", "15", "txtDateTo", "20", "txtEnabledTimes", "2", "btnEditCoupons", "保存");
+            Assert.Contains("编辑优惠券成功", html);
+            html = this.Send(path, null);
+            Assert.Contains("value=\"满120减15H7\"", html);
+            Assert.Contains("value=\"15.00\"", html);
         }
 
         [Fact]
@@ -153,12 +163,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void DiscountPromotionIsAdded()
+        public void DiscountPromotionIsAddedAndEdited()
         {
             string html = this.Post("admin/promotion/AddDiscount.aspx", null, "txtPromoteSalesName", "满200打九折H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
                 "fckDescription", "满200打九折", "txtAmount", "200", "txtDiscountValue", "9", "radioValueType", "1", "btnAddDiscount", "添加");
             Assert.Contains("成功", html);
             Assert.Equal(9M, this.Scalar("SELECT d.DiscountValue FROM Lanvoza_PromoteSales_Discount d INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = d.ActivityId WHERE p.Name = @P", "满200打九折H7"));
+
+            html = this.Edit("EditDiscount", "满200打九折H7", "txtPromoteSalesName", "满300打八折H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "满300打八折", "txtAmount", "300", "txtDiscountValue", "8", "radioValueType", "1", "btnSaveDiscount", "保存");
+            Assert.Contains("value=\"满300打八折H7\"", html);
+            Assert.Contains("value=\"8.00\"", html);
         }
 
         [Fact]
@@ -179,7 +194,7 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void CountDownSaleIsAddedAndListed()
+        public void CountDownSaleIsAddedListedAndEdited()
         {
             string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "DEMO-B").ToString();
             this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
@@ -187,7 +202,13 @@ namespace Lanvoza.Tests
                 "txtPrice", "999", "txtContent", "限时抢购", "btnAddCountDown", "添加");
             Assert.Contains("添加限时抢购活动成功", html);
             Assert.Equal(999M, this.Scalar("SELECT CountDownPrice FROM Lanvoza_CountDown WHERE ProductId = @P", productId));
-            Assert.Contains("<td>演示手机 B</td><td>999.00</td>", this.Send("admin/promotion/CountDowns.aspx", null));
+            html = this.Send("admin/promotion/CountDowns.aspx", null);
+            Assert.Contains("<td>演示手机 B</td><td>999.00</td>", html);
+
+            string path = "admin/promotion/EditCountDown.aspx?CountDownId=" + this.Scalar("SELECT CountDownId FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
+            Assert.Contains("/" + path + "\"", html);
+            this.Post(path, null, "dropGroupBuyProduct", productId, "calendarEnd", "2030-07-31", "dropHour", "18", "txtPrice", "888", "txtContent", "限时抢购", "btnUpdateCountDown", "保存");
+            Assert.Contains("value=\"888.00\"", this.Send(path, null));
             this.Scalar("DELETE FROM Lanvoza_CountDown WHERE ProductId = @P", productId);
         }
 
@@ -213,35 +234,60 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void FreeShippingPromotionIsAdded()
+        public void FreeShippingPromotionIsAddedAndEdited()
         {
             string html = this.Post("admin/promotion/AddFeeFree.aspx", null, "txtPromoteSalesName", "满300免运费H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
                 "fckDescription", "免运费", "txtAmount", "300", "chkShipChargeFee", "on", "btnAddFeeFree", "添加");
             Assert.Contains("添加费用免成功", html);
             Assert.True(Convert.ToBoolean(this.Scalar("SELECT f.ShipChargeFree FROM Lanvoza_PromoteSales_Fee f INNER JOIN Lanvoza_PromoteSales p ON p.ActivityId = f.ActivityId WHERE p.Name = @P", "满300免运费H7")));
+
+            html = this.Edit("EditFeeFree", "满300免运费H7", "txtPromoteSalesName", "满300免运费H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "免运费", "txtAmount", "250", "chkShipChargeFee", "on", "btnEditFeeFree", "保存");
+            Assert.Contains("value=\"250.00\"", html);
         }
 
         [Fact]
-        public void QuantityDiscountIsAddedForAPickedProduct()
+        public void QuantityDiscountIsAddedForAPickedProductAndEdited()
         {
             string html = this.PromotionOfDemoB("admin/promotion/AddQuantityDiscount.aspx", "满5件9折H7", "txtBuyQuantity", "5", "txtDiscount", "9", "btnAddQuantityDiscount", "添加");
             Assert.Contains("成功", html);
             Assert.Equal(9M, this.Scalar("SELECT q.DiscountValue FROM Lanvoza_PromoteSales_QuantityDiscount q INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = q.ActivityId WHERE s.Name = @P", "满5件9折H7"));
+
+            html = this.Edit("EditQuantityDiscount", "满5件9折H7", "txtPromoteSalesName", "满5件9折H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "批发", "txtBuyQuantity", "5", "txtDiscount", "8.5", "btnEditQuantityDiscount", "保存");
+            Assert.Contains("value=\"8.50\"", html);
+
+            // The promotion's product page adds the other demo phone.
+            object activityId = this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @P", "满5件9折H7");
+            string path = "admin/promotion/QuantityDiscountProducts.aspx?activityId=" + activityId;
+            html = this.Send(path, null);
+            string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"[^>]*>\\s*</td><td>演示手机 A<").Groups[1].Value;
+            Assert.Contains("成功添加了1个商品", this.Post(path, html, "!" + pick, "on", "btnAddProduct", "添加选中商品"));
+            Assert.Equal(2, Convert.ToInt32(this.Scalar("SELECT COUNT(*) FROM Lanvoza_PromoteSales_Products WHERE ActivityId = @P", activityId)));
         }
 
         [Fact]
-        public void BuyToSendIsAddedForAPickedProduct()
+        public void BuyToSendIsAddedForAPickedProductAndEdited()
         {
             string html = this.PromotionOfDemoB("admin/promotion/AddBuyToSend.aspx", "买5送1H7", "txtBuyQuantity", "5", "txtGiveQuantity", "1", "btnAddBuyToSend", "添加");
             Assert.Contains("成功", html);
             Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT g.GiveQuantity FROM Lanvoza_PromoteSales_Give g INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = g.ActivityId WHERE s.Name = @P", "买5送1H7")));
+
+            html = this.Edit("EditBuyToSend", "买5送1H7", "txtPromoteSalesName", "买5送2H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "买5送2", "txtBuyQuantity", "5", "txtGiveQuantity", "2", "btnEditBuyToSend", "保存");
+            Assert.Contains("value=\"买5送2H7\"", html);
+            Assert.Contains("<td>演示手机 B</td>", this.Send("admin/promotion/PromoteSalesProducts.aspx?activityId=" + this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @P", "买5送2H7"), null));
         }
 
         [Fact]
-        public void GiftPromotionIsAddedWithAPickedGift()
+        public void GiftPromotionIsAddedWithAGiftMadeOnTheGiftPagesAndEdited()
         {
-            this.Scalar("INSERT INTO Lanvoza_Gifts (GiftId, Name, CostPrice, SalePrice, Stock, NeedPoint, Enabled) SELECT ISNULL(MAX(GiftId), 0) + 1, @P, 1, 5, 100, 0, 1 FROM Lanvoza_Gifts", "钥匙扣H7");
-            string html = this.Send("admin/promotion/AddPresent.aspx", null);
+            // The gift is made on the gift pages: its type chosen first, then the form of that type.
+            string html = this.Post("admin/promotion/SelectGiftType.aspx", null, "radlGiftType", "4", "btnSelect", "下一步");
+            html = this.Post("admin/promotion/AddGift.aspx?giftTypes=4", html, "txtGiftName", "钥匙扣H7", "txtSKU", "GIFT-H7", "txtStock", "100",
+                "txtExchangePoints", "10", "txtCostPrice", "1", "txtSalePrice", "5", "btnCreate", "添加");
+            Assert.Contains("创建成功", html);
+            html = this.Send("admin/promotion/AddPresent.aspx", null);
             string pick = Regex.Match(html, "name=\"([^\"]*grdGifts\\$ctl\\d+\\$checkboxCol)\"[^>]*>\\s*</td><td>钥匙扣H7<").Groups[1].Value;
             html = this.Post("admin/promotion/AddPresent.aspx", html, "!" + pick, "on", "btnAddGift", "添加选中礼品");
             html = this.Post("admin/promotion/AddPresent.aspx", html, "txtPromoteSalesName", "满500送钥匙扣H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
@@ -249,6 +295,12 @@ namespace Lanvoza.Tests
             Assert.Contains("成功", html);
             Assert.Equal("钥匙扣H7", this.Scalar("SELECT g.Name FROM Lanvoza_PromoteSales_Gifts pg INNER JOIN Lanvoza_Gifts g ON g.GiftId = pg.GiftId"
                 + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = pg.ActivityId WHERE s.Name = @P", "满500送钥匙扣H7"));
+
+            html = this.Edit("EditPresent", "满500送钥匙扣H7", "txtPromoteSalesName", "满500送钥匙扣H7", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "送礼", "txtAmount", "450", "btnEditPresent", "保存");
+            Assert.Contains("value=\"450.00\"", html);
+            html = this.Send("admin/promotion/PromoteSalesGifts.aspx?activityId=" + this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @P", "满500送钥匙扣H7"), null);
+            Assert.Contains("<td>钥匙扣H7</td><td>5.00</td>", html);
         }
 
         // Adds a promotion on the given page for the demo phone B, picked in the product picker (it lists products off
@@ -273,14 +325,28 @@ namespace Lanvoza.Tests
             }
         }
 
+        // Saves the named promotion on its edit page, which the running promotions' list links to; gives the edit page
+        // read again.
+        private string Edit(string page, string name, params string[] idValues)
+        {
+            string path = "admin/promotion/" + page + ".aspx?activityId=" + this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @P", name);
+            Assert.Contains("/" + path + "\"", this.Send("admin/promotion/EngagedPromoteSales.aspx", null));
+            Assert.Contains("成功", this.Post(path, null, idValues));
+            return this.Send(path, null);
+        }
+
         [Fact]
-        public void RunningPromotionIsListedButNotAnExpiredOne()
+        public void RunningAndExpiredPromotionsAreListedApart()
         {
             this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '进行中', '2020-01-01', '2030-12-31' FROM Lanvoza_PromoteSales", "进行中H7");
             this.Scalar("INSERT INTO Lanvoza_PromoteSales (ActivityId, Name, PromoteType, Description, StartTime, ClosingTime) SELECT ISNULL(MAX(ActivityId), 0) + 1, @P, 2, '已过期', '2020-01-01', '2020-12-31' FROM Lanvoza_PromoteSales", "已过期H7");
             string html = this.Send("admin/promotion/EngagedPromoteSales.aspx", null);
             Assert.Contains("<td>进行中H7</td>", html);
             Assert.DoesNotContain("已过期H7", html);
+            html = this.Send("admin/promotion/OverduePromoteSales.aspx", null);
+            Assert.Contains("<td>已过期H7</td>", html);
+            Assert.Contains("/admin/promotion/EditDiscount.aspx?activityId=" + this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @P", "已过期H7") + "\"", html);
+            Assert.DoesNotContain("进行中H7", html);
             this.Scalar("DELETE FROM Lanvoza_PromoteSales WHERE Name LIKE @P", "%H7");
         }
 
@@ -334,6 +400,45 @@ namespace Lanvoza.Tests
             Assert.Contains("个用户发送了优惠券", html);
             Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT COUNT(*) FROM Lanvoza_CouponItems i INNER JOIN Lanvoza_UserProfile p ON p.UserId = i.UserId"
                 + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P AND i.CouponId = " + couponId, name)));
+        }
+
+        [Fact]
+        public void CouponIsSentToAnAgentToItsMemberAndByEmail()
+        {
+            // With e-mail set up every code sent is mailed. The agent is added on its page (with the agent row
+            // Users.CreateUserAgent writes, where the page left it out); a member added on its page is put under the agent,
+            // of the member rank the agent owns, as the agent's own adding of a member leaves it.
+            this.Post("admin/tools/EmailSettings.aspx", null, "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
+                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+            string agent = "g" + DateTime.Now.Ticks % 100000000;
+            this.Post("admin/member/AddAgent.aspx", null, "txtUserName", agent, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", agent + "@example.com", "dropAgent", "2", "btnCreate", "添加");
+            object agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", agent);
+            this.Scalar("INSERT INTO Lanvoza_Agents (UserId, AgentRank, Expires) SELECT @P, MIN(RankId), '2030-01-01' FROM Lanvoza_AgentialRanks"
+                + " WHERE @P NOT IN (SELECT UserId FROM Lanvoza_Agents)", agentId);
+            this.Post("admin/member/AddMember.aspx", null, "txtUserName", agent + "m", "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", agent + "m@example.com", "dropMember", "1", "btnCreate", "添加");
+            object memberId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", agent + "m");
+            this.Scalar("UPDATE Lanvoza_Members SET ParentUserId = " + agentId + " WHERE UserId = @P", memberId);
+            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE CreatorUserId = " + agentId + ") WHERE UserId = @P", memberId);
+            this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", agent, "txtAmount", "100", "txtDiscountValue", "10", "txtDateTo", "30",
+                "fckDesc", "您的优惠券：$CouponCode$", "btnAddCoupons", "添加");
+            string couponId = this.Scalar("SELECT CouponId FROM Lanvoza_Coupons WHERE Name = @P", agent).ToString();
+            Assert.Contains("/admin/promotion/SendCouponToAgent.aspx?couponId=" + couponId + "'", this.Send("admin/promotion/NewCoupons.aspx", null));
+
+            // To the agents found by the agent's name, to the members found under the agent, and to a list of addresses.
+            string path = "admin/promotion/SendCouponToAgent.aspx?couponId=" + couponId;
+            string html = this.Send(path, null);
+            Assert.Contains("成功向1个用户发送了优惠券", this.Send(path, Click(html, "lbtnSendCouponToSearchUser"), AdminTests.Field(html, "txtSearchText"), agent));
+            path = "admin/promotion/SendCouponToUsersForAgent.aspx?couponId=" + couponId;
+            html = this.Send(path, null);
+            Assert.Contains("成功向1个用户发送了优惠券", this.Send(path, Click(html, "lbtnSendCouponToSearchUser"), AdminTests.Field(html, "txtAgentName"), agent));
+            html = this.Post("admin/promotion/SendCouponEmails.aspx?couponId=" + couponId, null, "txtEmailList", "x1@example.com\r\nno-address\r\nx2@example.com", "btnAdd", "发送");
+            Assert.Contains("成功发送了2封优惠券邮件", html);
+
+            Assert.Equal(4, Convert.ToInt32(this.Scalar("SELECT COUNT(*) FROM Lanvoza_CouponItems WHERE CouponId = @P", couponId)));
+            Assert.Equal(4, Convert.ToInt32(this.Scalar("SELECT COUNT(*) FROM Lanvoza_EmailQueue WHERE EmailSubject = @P"
+                + " AND EmailTo IN ('x1@example.com', 'x2@example.com', '" + agent + "@example.com', '" + agent + "m@example.com')", agent)));
         }
 
         // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.

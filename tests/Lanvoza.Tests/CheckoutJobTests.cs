@@ -142,6 +142,39 @@ namespace Lanvoza.Tests
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_PointDetails WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
         }
 
+        [Fact]
+        public void CheckoutTakesOffADiscountTheAdministratorEdited()
+        {
+            // A discount promotion added to start in 2029 is edited to run from 2020 and to take 100 off 1000.
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.Send(admin, "admin/promotion/AddDiscount.aspx", null);
+            this.Send(admin, "admin/promotion/AddDiscount.aspx", html, this.Discount(html, "2029-01-01", "200", "9", "1", "btnAddDiscount", "添加"));
+            string path = "admin/promotion/EditDiscount.aspx?activityId=" + this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @Name");
+            html = this.Send(admin, path, null);
+            Assert.Contains("成功", this.Send(admin, path, html, this.Discount(html, "2020-01-01", "1000", "100", "0", "btnSaveDiscount", "保存")));
+            try
+            {
+                html = this.CheckOut();
+                Assert.Contains("<p>" + this.name + " -￥100.00</p>", html);
+                Assert.Contains("订单总额：￥2509.00", html);
+            }
+            finally
+            {
+                // Back to 2029, so that the other checkouts are priced without it.
+                html = this.Send(admin, path, null);
+                this.Send(admin, path, html, this.Discount(html, "2029-01-01", "1000", "100", "0", "btnSaveDiscount", "保存"));
+            }
+        }
+
+        // The fields of the discount promotion form, named after this test's member.
+        private string[] Discount(string html, string start, string amount, string value, string valueType, string button, string text)
+        {
+            return new string[] { AdminTests.Field(html, "txtPromoteSalesName"), this.name, AdminTests.Field(html, "calendarStart"), start,
+                AdminTests.Field(html, "calendarEnd"), "2030-12-31", AdminTests.Field(html, "fckDescription"), this.name, AdminTests.Field(html, "txtAmount"), amount,
+                AdminTests.Field(html, "txtDiscountValue"), value, AdminTests.Field(html, "radioValueType"), valueType, AdminTests.Field(html, button), text };
+        }
+
         // Submits the order and pays it from a balance of 5000: its id.
         private string Pay()
         {

@@ -17,6 +17,7 @@
   </asp:GridView>
   <p><Lanvoza:DeleteImageLinkButton ID="lbtnDeleteCheck" runat="server" Text="删除" /></p>
   <UI:Pager ID="presentPager" runat="server" />
+  <p><a href="javascript:window['dialogGifts'].show();">选择礼品</a></p>
   <UI:Dialog ID="dialogGifts" runat="server" Title="选择礼品">
     <Content>
       礼品名称：<asp:TextBox ID="txtGiftName" runat="server" />

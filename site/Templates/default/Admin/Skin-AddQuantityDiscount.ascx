@@ -17,6 +17,7 @@
   </asp:GridView>
   <p><Lanvoza:DeleteImageLinkButton ID="lbtnDeleteCheck" runat="server" Text="删除" /></p>
   <UI:Pager ID="butToSendPager" runat="server" />
+  <p><a href="javascript:window['dialogProducts'].show();">选择商品</a></p>
   <UI:Dialog ID="dialogProducts" runat="server" Title="选择商品">
     <Content>
       商品名称：<asp:TextBox ID="txtSearchText" runat="server" />

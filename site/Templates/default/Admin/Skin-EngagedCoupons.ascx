@@ -11,6 +11,14 @@
       <asp:BoundField HeaderText="满足金额" DataField="Amount" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="抵扣金额" DataField="DiscountValue" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="截止日期" DataField="ClosingTime" DataFormatString="{0:yyyy-MM-dd}" />
+      <asp:TemplateField HeaderText="发送">
+        <ItemTemplate>
+          <a href='/admin/promotion/SendCouponToUsers.aspx?couponId=<%# Eval("CouponId") %>'>会员</a>
+          <a href='/admin/promotion/SendCouponToAgent.aspx?couponId=<%# Eval("CouponId") %>'>代理商</a>
+          <a href='/admin/promotion/SendCouponToUsersForAgent.aspx?couponId=<%# Eval("CouponId") %>'>代理商的会员</a>
+          <a href='/admin/promotion/SendCouponEmails.aspx?couponId=<%# Eval("CouponId") %>'>电子邮件</a>
+        </ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
   <p><Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
