@@ -1072,10 +1072,76 @@ CREATE TABLE [Lanvoza_Orders] (
     [PresentName] NVARCHAR(255),
     [RefundStatus] INT DEFAULT 0,
     [GatewayOrderId] NVARCHAR(255),
-    [GroupBuyId] INT,
+    [GroupBuyId] INT DEFAULT 0,
     [NeedPrice] DECIMAL(18,2),
     PRIMARY KEY ([OrderId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+-- One order, written by both kinds of order page: the older ones (001, 008, 011, 012) write its state as StatusCode (with
+-- its journal, Lanvoza_OrderStatusChanges), its amounts as Amount and the charges, its payment mode as PaymentGateway; the
+-- newer ones (025, 033) read and write the payment, shipping, activity and refund statuses, OrderTotal and OrderProfit,
+-- and PaymentTypeId. The columns a statement leaves alone follow the ones it writes.
+CREATE PROCEDURE lzn_OrderStates(IN vFromCode TINYINT(1), INOUT vCode NVARCHAR(255), INOUT vPay INT, INOUT vShip INT, INOUT vActivity INT, INOUT vRefund INT)
+BEGIN
+    IF vFromCode THEN
+        SET vPay = IFNULL(vPay, 0), vShip = IFNULL(vShip, 0), vActivity = IFNULL(vActivity, 0), vRefund = IFNULL(vRefund, 0);
+        IF vCode IN ('WAIT_SELLER_CONFIRM_TRADE', 'WAIT_BUYER_PAY', 'WAIT_SELLER_SEND_GOODS') THEN
+            SET vPay = (vCode = 'WAIT_SELLER_SEND_GOODS'), vShip = 0, vActivity = 0, vRefund = 0;
+        ELSEIF vCode IN ('PREPARE_GOODS', 'WAIT_BUYER_CONFIRM_GOODS') THEN
+            SET vShip = IF(vCode = 'PREPARE_GOODS', 2, 1), vActivity = 0, vRefund = 0;
+        ELSEIF vCode IN ('TRADE_FINISHED', 'TRADE_CLOSED') THEN
+            SET vPay = IF(vCode = 'TRADE_FINISHED', 1, vPay), vActivity = IF(vCode = 'TRADE_FINISHED', 2, 1);
+        ELSE
+            SET vRefund = CASE vCode WHEN 'BUYER_REFUND' THEN 1 WHEN 'REFUND_SUCCESS' THEN 2 WHEN 'REFUND_CLOSED' THEN 3 ELSE vRefund END;
+        END IF;
+    ELSE
+        -- A refused refund (3) leaves the order where it was before the request, as the newer pages go on with it.
+        SET vCode = CASE WHEN vActivity = 1 THEN 'TRADE_CLOSED' WHEN vActivity = 2 THEN 'TRADE_FINISHED' WHEN vRefund = 1 THEN 'BUYER_REFUND'
+            WHEN vRefund = 2 THEN 'REFUND_SUCCESS' WHEN vShip = 1 THEN 'WAIT_BUYER_CONFIRM_GOODS' WHEN vShip = 2 THEN 'PREPARE_GOODS'
+            WHEN vPay = 1 THEN 'WAIT_SELLER_SEND_GOODS' ELSE 'WAIT_BUYER_PAY' END;
+    END IF;
+END
+GO
+CREATE TRIGGER lz_Orders_Insert BEFORE INSERT ON [Lanvoza_Orders] FOR EACH ROW
+    CALL lzn_OrderStates(NEW.[StatusCode] IS NOT NULL, NEW.[StatusCode], NEW.[PaymentStatus], NEW.[ShippingStatus], NEW.[ActivityStatus], NEW.[RefundStatus]);
+GO
+-- A statement that changes the amounts but not the totals (older code) gets the total as the older order computes it (003
+-- OrderInfo.GetTotal) and the profit as the newer one does (036 OrderInfo.GetProfit).
+CREATE TRIGGER lz_Orders_Update BEFORE UPDATE ON [Lanvoza_Orders] FOR EACH ROW
+BEGIN
+    DECLARE vCharges DECIMAL(18,2) DEFAULT IFNULL(NEW.[AdjustedFreight], 0) + IFNULL(NEW.[AdjustedPayCharge], 0) + IFNULL(NEW.[OptionPrice], 0);
+    DECLARE vFromCode TINYINT(1) DEFAULT NOT (NEW.[StatusCode] <=> OLD.[StatusCode]);
+    IF vFromCode XOR NOT ((NEW.[PaymentStatus], NEW.[ShippingStatus], NEW.[ActivityStatus], NEW.[RefundStatus])
+        <=> (OLD.[PaymentStatus], OLD.[ShippingStatus], OLD.[ActivityStatus], OLD.[RefundStatus])) THEN
+        CALL lzn_OrderStates(vFromCode, NEW.[StatusCode], NEW.[PaymentStatus], NEW.[ShippingStatus], NEW.[ActivityStatus], NEW.[RefundStatus]);
+    END IF;
+    IF (NEW.[OrderTotal], NEW.[OrderProfit]) <=> (OLD.[OrderTotal], OLD.[OrderProfit]) AND (OLD.[OrderTotal] IS NULL
+        OR (NEW.[Amount], NEW.[CostPrice], vCharges, NEW.[DiscountName], NEW.[DiscountAmount], NEW.[DiscountValue], NEW.[DiscountValueType], NEW.[CouponCode], NEW.[CouponValue], NEW.[AdjustedDiscount])
+        <=> (OLD.[Amount], OLD.[CostPrice], IFNULL(OLD.[AdjustedFreight], 0) + IFNULL(OLD.[AdjustedPayCharge], 0) + IFNULL(OLD.[OptionPrice], 0), OLD.[DiscountName], OLD.[DiscountAmount],
+            OLD.[DiscountValue], OLD.[DiscountValueType], OLD.[CouponCode], OLD.[CouponValue], OLD.[AdjustedDiscount]) = 0) THEN
+        SET NEW.[OrderTotal] = IF(IFNULL(NEW.[DiscountName], '') <> '' AND NEW.[DiscountAmount] > 0 AND NEW.[DiscountValue] > 0 AND NEW.[DiscountValueType] IN (0, 1),
+                IF(NEW.[DiscountValueType] = 0, IFNULL(NEW.[Amount], 0) - NEW.[DiscountValue], IFNULL(NEW.[Amount], 0) * NEW.[DiscountValue] / 10), IFNULL(NEW.[Amount], 0))
+            + vCharges - IF(IFNULL(NEW.[CouponCode], '') <> '', IFNULL(NEW.[CouponValue], 0), 0) + IFNULL(NEW.[AdjustedDiscount], 0);
+        SET NEW.[OrderProfit] = NEW.[OrderTotal] - IFNULL(NEW.[CostPrice], 0) - vCharges;
+    END IF;
+    -- The older pages name the payment mode by its gateway, as their own look-up does (the first mode of that gateway).
+    IF NEW.[PaymentTypeId] <=> OLD.[PaymentTypeId] AND NOT (NEW.[PaymentGateway] <=> OLD.[PaymentGateway]) THEN
+        SET NEW.[PaymentTypeId] = IFNULL((SELECT m.[ModeId] FROM [Lanvoza_PaymentModes] m WHERE m.[Gateway] = NEW.[PaymentGateway] ORDER BY m.[ModeId] LIMIT 1), NEW.[PaymentTypeId]);
+    END IF;
+END
+GO
+-- The older pages read the last entry of the journal as the order's state: an entry sets StatusCode (some older code writes
+-- the entry alone), and the state a newer page gave the order is entered.
+CREATE TRIGGER lz_OrderStatusChanges_Insert AFTER INSERT ON [Lanvoza_OrderStatusChanges] FOR EACH ROW
+    UPDATE [Lanvoza_Orders] o SET o.[StatusCode] = NEW.[StatusCode] WHERE o.[OrderId] = NEW.[OrderId];
+GO
+CREATE PROCEDURE lzn_OrderStatusJournal(IN vOrderId NVARCHAR(255), IN vDate DATETIME)
+BEGIN
+    DECLARE vCode NVARCHAR(255) DEFAULT (SELECT o.[StatusCode] FROM [Lanvoza_Orders] o WHERE o.[OrderId] = vOrderId);
+    IF NOT (vCode <=> (SELECT s.[StatusCode] FROM [Lanvoza_OrderStatusChanges] s WHERE s.[OrderId] = vOrderId ORDER BY s.[JournalNumber] DESC LIMIT 1)) THEN
+        INSERT INTO [Lanvoza_OrderStatusChanges] ([OrderId], [StatusCode], [StatusDate], [StatusMessage]) VALUES (vOrderId, vCode, IFNULL(vDate, UTC_TIMESTAMP()), '');
+    END IF;
+END
 GO
 CREATE TABLE [Lanvoza_PackageItems] (
     [PackageProductId] INT,
@@ -1313,7 +1379,7 @@ CREATE TABLE [Lanvoza_Products] (
     [MarketPrice] DECIMAL(18,2),
     [Meta_Description] LONGTEXT,
     [Meta_Keywords] LONGTEXT,
-    [MinQuantity] INT,
+    [MinQuantity] INT DEFAULT 1,
     [ProductName] NVARCHAR(255),
     [ProductType] INT DEFAULT 4,
     [QuantityLimit] INT,
@@ -1440,8 +1506,8 @@ CREATE TABLE [Lanvoza_RelatedProducts] (
 GO
 CREATE TABLE [Lanvoza_SKUs] (
     [SKU] NVARCHAR(255) NOT NULL,
-    [AttributeNames] LONGTEXT,
-    [AttributeValues] LONGTEXT,
+    [AttributeNames] LONGTEXT DEFAULT '',
+    [AttributeValues] LONGTEXT DEFAULT '',
     [Price] DECIMAL(18,2),
     [ProductId] INT,
     [Stock] INT,
@@ -6220,7 +6286,7 @@ BEGIN
         CurrencyCode, CurrencyName, IFNULL(PayCharge, 0), IFNULL(AdjustedPayCharge, 0), IFNULL(RefundStatus, 0), IFNULL(PaymentStatus, 0), IFNULL(OrderTotal, 0),
         IFNULL(OrderPoint, 0), IFNULL(OrderCostPrice, 0), IFNULL(OrderProfit, 0), IFNULL(OptionPrice, 0), IFNULL(Amount, 0), ActivityName, FeeFreeAmount,
         IFNULL(EightFree, 0), IFNULL(ProcedureFeeFree, 0), IFNULL(OrderOptionFree, 0), DiscountName, DiscountAmount, DiscountValue, DiscountValueType,
-        PresentName, CouponName, CouponCode, CouponAmount, CouponValue, GroupBuyId, NeedPrice, GroupBuyStatus, 0);
+        PresentName, CouponName, CouponCode, CouponAmount, CouponValue, IFNULL(GroupBuyId, 0), NeedPrice, GroupBuyStatus, 0);
 END
 GO
 CREATE PROCEDURE sp_ShoppingCart_AddLineItem(IN UserId INT, IN Quantity INT, IN SKU NVARCHAR(255), IN ItemType INT, IN Attributes LONGTEXT)
@@ -6288,6 +6354,7 @@ BEGIN
         WHERE o.[OrderId] = OrderId;
         INSERT INTO [Lanvoza_OrderActionHistorys] ([OrderId], [ActionCode], [ActionDate], [UserId], [Username], [Remark])
         VALUES (OrderId, ActionCode, IFNULL(ChangeDate, NOW()), CAST(UserId AS SIGNED), Username, Remark);
+        CALL lzn_OrderStatusJournal(OrderId, ChangeDate);
     END IF;
 END
 GO
@@ -6300,6 +6367,7 @@ BEGIN
         WHERE o.[OrderId] = OrderId;
         INSERT INTO [Lanvoza_OrderActionHistorys] ([OrderId], [ActionCode], [ActionDate], [UserId], [Username])
         VALUES (OrderId, ActionCode, IFNULL(ChangeDate, NOW()), CAST(UserId AS SIGNED), Username);
+        CALL lzn_OrderStatusJournal(OrderId, ChangeDate);
     END IF;
 END
 GO
@@ -6346,6 +6414,7 @@ BEGIN
         UPDATE [Lanvoza_Orders] o SET o.[PaymentStatus] = 1, o.[PaymentGateway] = 'balance' WHERE o.[OrderId] = OrderId;
         INSERT INTO [Lanvoza_OrderActionHistorys] ([OrderId], [ActionCode], [ActionDate], [UserId], [Username])
         VALUES (OrderId, ActionCode, IFNULL(ChangeDate, NOW()), UserId, Username);
+        CALL lzn_OrderStatusJournal(OrderId, ChangeDate);
         SET Status = 0;
     END IF;
 END
@@ -6364,6 +6433,7 @@ BEGIN
         UPDATE [Lanvoza_Orders] o SET o.[PaymentStatus] = 1, o.[GatewayOrderId] = GatewayOrderId WHERE o.[OrderId] = OrderId;
         INSERT INTO [Lanvoza_OrderActionHistorys] ([OrderId], [ActionCode], [ActionDate], [UserId], [Username])
         VALUES (OrderId, ActionCode, IFNULL(ChangeDate, NOW()), UserId, Username);
+        CALL lzn_OrderStatusJournal(OrderId, ChangeDate);
         SET Status = 0;
     END IF;
 END
