@@ -383,6 +383,33 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AdminSummaryCountsWhatAwaitsAnAnswer()
+        {
+            string before = this.shop.Send(this.cookies, "admin/AdminSummary.aspx", null);
+            // A question, a guestbook entry and a message to the shop each wait for an answer; one more of each is answered or read.
+            this.Query("INSERT INTO Lanvoza_ProductConsultations (ProductId, UserId, UserName, ConsultationText, ConsultationDate) VALUES (1, 0, @p, '有货吗', NOW())", "问者");
+            this.Query("INSERT INTO Lanvoza_ProductConsultations (ProductId, UserId, UserName, ConsultationText, ConsultationDate, ReplyText, ReplyUserId, ReplyDate)"
+                + " VALUES (1, 0, @p, '包邮吗', NOW(), '包邮', 1, NOW())", "问者");
+            this.Query("INSERT INTO Lanvoza_LeaveComments (UserId, UserName, Title, PublishContent, PublishDate) VALUES (0, @p, '待回复', '何时到货', NOW())", "访客");
+            this.Query("INSERT INTO Lanvoza_LeaveComments (UserId, UserName, Title, PublishContent, PublishDate) VALUES (0, @p, '已回复', '何时发货', NOW())", "访客");
+            this.Query("INSERT INTO Lanvoza_LeaveCommentReplys (LeaveId, UserId, ReplyTitle, ReplyContent, ReplyDate) SELECT MAX(LeaveId), 1, '回复', '明天', NOW() FROM Lanvoza_LeaveComments WHERE Title = @p", "已回复");
+            this.Query("INSERT INTO Lanvoza_ReceivedMessages (AddresserId, AddresseeId, Title, PublishContent, PublishDate, IsRead) VALUES (1, 0, @p, '未读', NOW(), 0), (1, 0, @p, '已读', NOW(), 1)", "来信");
+
+            string after = this.shop.Send(this.cookies, "admin/AdminSummary.aspx", null);
+            foreach (string figure in new string[] { "待回复留言", "待回复咨询", "未读站内信" })
+            {
+                Assert.Equal(Figure(before, figure) + 1, Figure(after, figure));
+            }
+        }
+
+        // A count the dashboard shows (0 when it shows none).
+        private static int Figure(string summary, string label)
+        {
+            string value = Regex.Match(summary, label + "：(?:<span class=\"colorRed\">(\\d+)</span>)?").Groups[1].Value;
+            return value.Length == 0 ? 0 : int.Parse(value);
+        }
+
+        [Fact]
         public void ProductSaleStatisticsListTheDemoProducts()
         {
             // The first row (by buy percentage; other tests' orders may rank their products first) names a catalogue product.

@@ -369,7 +369,7 @@ namespace Lanvoza.Tests
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
-        private static string Click(string html, string id)
+        internal static string Click(string html, string id)
         {
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }

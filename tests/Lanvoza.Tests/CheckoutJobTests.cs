@@ -64,11 +64,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void VisitorLooksUpOrderStatus()
         {
-            string orderId = this.Submit();
-            CookieContainer visitor = new CookieContainer();
-            string html = this.Send(visitor, "OrderStatusDetails.aspx", null);
-            html = this.Send(visitor, "OrderStatusDetails.aspx", html, AdminTests.Field(html, "txt_Common_QueryOrder_Number"), orderId,
-                AdminTests.Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", AdminTests.Field(html, "btn_Common_QueryOrder_Button"), "查询");
+            string html = this.LookUp(this.Submit());
             Assert.Contains("金额：￥2609.00", html);
             Assert.Contains("付款", html);
         }
@@ -142,6 +138,102 @@ namespace Lanvoza.Tests
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_PointDetails WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
         }
 
+        [Fact]
+        public void BackOfficeShipsTheOrderAndTheMemberReceivesIt()
+        {
+            string orderId = this.Submit();
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            // The order list shows the order with its total; there the administrator confirms the payment and packs the goods.
+            string list = "admin/sales/ManageOrder.aspx?OrderId=" + orderId;
+            html = this.Send(admin, list, null);
+            Assert.Contains("<td>" + orderId + "</td><td>" + this.name + "</td><td>李四</td>", html);
+            Assert.Contains("<td>2609.00</td>", html);
+            html = this.Send(admin, list, AdminSalesTests.Click(html, "lkbOption1"));
+            this.Send(admin, list, AdminSalesTests.Click(html, "lkbOption1"));
+            // The shipping page (of the older admin) ships the packed order; the member confirms its receipt.
+            html = this.Send(admin, "admin/sales/SendGoods.aspx?OrderId=" + orderId, null);
+            html = this.Send(admin, "admin/sales/SendGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "lblShipOrderNumber"), "SF" + orderId,
+                AdminTests.Field(html, "btnSendGood"), "发货");
+            Assert.Contains("发送商品成功", html);
+            html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, null);
+            this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
+
+            // The order's details, the member's order list and the look-up page show it finished.
+            Assert.Matches(">已付款</span>\\s*<span[^>]*>已发货</span>\\s*<span[^>]*></span>\\s*<span[^>]*>交易成功<", this.Send(admin, "admin/sales/OrderDetails.aspx?orderId=" + orderId, null));
+            Assert.Matches("订单 " + orderId + " [^<]*状态：<span[^>]*>交易完成<", this.Send("user/UserOrders.aspx", null));
+            Assert.Matches("订单状态：<span[^>]*>交易成功</span> 付款状态：<span[^>]*>已付款</span>\\s*发货状态：<span[^>]*>已发货<", this.LookUp(orderId));
+        }
+
+        [Fact]
+        public void UnpaidOrderGoesToTheGatewayAndIsClosedByTheBackOffice()
+        {
+            string orderId = this.Submit("财付通");
+            // The look-up page offers the payment: its button opens SendPayment.aspx, which sends the buyer to the gateway of the
+            // order's payment mode; the gateway (stand-in) sends him back to the shop's return address, unpaid.
+            Assert.NotEqual(string.Empty, AdminTests.Field(this.LookUp(orderId), "btn_Common_QueryOrder_PayButton"));
+            Assert.EndsWith("/PaymentReturn.aspx?HIGW=tenpay&out_trade_no=" + orderId + "&total_fee=2609.00&trade_status=WAIT_BUYER_PAY",
+                this.shop.Location("SendPayment.aspx?orderId=" + orderId));
+
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.Send(admin, "admin/sales/CloseOrder.aspx?OrderId=" + orderId, null);
+            html = this.Send(admin, "admin/sales/CloseOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "dropCloseOrder"), "NoContactBuyer",
+                AdminTests.Field(html, "btnCloseOrder"), "关闭订单");
+            Assert.Contains("关闭订单成功", html);
+            Assert.Matches(">未付款</span>\\s*<span[^>]*>未发货</span>\\s*<span[^>]*></span>\\s*<span[^>]*>已关闭<", this.Send(admin, "admin/sales/OrderDetails.aspx?orderId=" + orderId, null));
+            Assert.Matches("订单 " + orderId + " [^<]*状态：<span[^>]*>交易关闭<", this.Send("user/UserOrders.aspx", null));
+            Assert.Matches("订单状态：<span[^>]*>已关闭</span> 付款状态：<span[^>]*>未付款<", this.LookUp(orderId));
+        }
+
+        [Fact]
+        public void BackOfficeAddsADemoProductToTheUnpaidOrder()
+        {
+            string orderId = this.Submit();
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.Send(admin, "admin/sales/EditOrder.aspx?OrderId=" + orderId, null);
+            html = this.Send(admin, "admin/sales/EditOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtSKU"), "DEMO-A", AdminTests.Field(html, "txtQuantity"), "1",
+                AdminTests.Field(html, "btnSubmit"), "添加商品");
+            Assert.Contains("添加该商品的成功", html);
+            Assert.Equal("4308.00", this.Scalar("SELECT OrderTotal FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
+        public void PaidOrderCountsInTheDashboardAndTheOrderStatistics()
+        {
+            string orderId = this.Submit();
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            string before = this.Send(admin, "admin/AdminSummary.aspx", null);
+            string list = "admin/sales/ManageOrder.aspx?OrderId=" + orderId;
+            this.Send(admin, list, AdminSalesTests.Click(this.Send(admin, list, null), "lkbOption1"));
+
+            // Today's sales grow by the order's total and its profit (goods less their cost).
+            string after = this.Send(admin, "admin/AdminSummary.aspx", null);
+            Assert.Equal(Today(before, "订单金额") + 2609M, Today(after, "订单金额"));
+            Assert.Equal(Today(before, "订单毛利润") + 699M, Today(after, "订单毛利润"));
+            html = this.Send(admin, "admin/sales/UserOrderStatistics.aspx", null);
+            html = this.Send(admin, "admin/sales/UserOrderStatistics.aspx", html, AdminTests.Field(html, "txtOrderId"), orderId, AdminTests.Field(html, "btnSearchButton"), "查询");
+            Assert.Contains("<td>" + this.name + "</td><td>李四</td><td>2609.00</td><td>699.00</td>", html);
+        }
+
+        // One of today's figures on the dashboard (0 when it shows none).
+        private static decimal Today(string summary, string label)
+        {
+            string value = Regex.Match(summary, "<h2>今日</h2>(?:(?!</ul>).)*" + label + "：(?:<span>￥([0-9,.]+)</span>)?", RegexOptions.Singleline).Groups[1].Value;
+            return value.Length == 0 ? 0M : decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // A visitor looks the order up by its number and the buyer's e-mail address: the page found.
+        private string LookUp(string orderId)
+        {
+            CookieContainer visitor = new CookieContainer();
+            string html = this.Send(visitor, "OrderStatusDetails.aspx", null);
+            return this.Send(visitor, "OrderStatusDetails.aspx", html, AdminTests.Field(html, "txt_Common_QueryOrder_Number"), orderId,
+                AdminTests.Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", AdminTests.Field(html, "btn_Common_QueryOrder_Button"), "查询");
+        }
+
         // Submits the order and pays it from a balance of 5000: its id.
         private string Pay()
         {
@@ -152,17 +244,17 @@ namespace Lanvoza.Tests
             return orderId;
         }
 
-        // Checks out and submits the order: its id.
-        private string Submit()
+        // Checks out (paying with the given payment mode) and submits the order: its id.
+        private string Submit(string payment = "预付款账户")
         {
-            string html = this.CheckOut();
+            string html = this.CheckOut(payment);
             this.Send(this.submitPage, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
             return (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
         }
 
         // Signs in, puts 演示手机 B in the cart, checks out and fills in address, shipping and payment: the order
         // confirmation page.
-        private string CheckOut()
+        private string CheckOut(string payment = "预付款账户")
         {
             this.RegisterAndSignIn();
             this.Modes();
@@ -172,7 +264,7 @@ namespace Lanvoza.Tests
             html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
                 AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
                 AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeEmail"), this.name + "@example.com",
-                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", "预付款账户"), AdminTests.Field(html, "btnNextStep"), "下一步");
+                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", payment), AdminTests.Field(html, "btnNextStep"), "下一步");
             this.submitPage = "SubmmitOrder.aspx?orderId=" + orderId;
             return html;
         }
@@ -194,7 +286,8 @@ namespace Lanvoza.Tests
         }
 
 
-        // The shipping mode and the balance payment an administrator would create, through the shop's own procedures.
+        // The shipping modes and the payment modes (balance, bank, a gateway) an administrator would create, through the shop's own
+        // procedures.
         private void Modes()
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
@@ -226,6 +319,9 @@ namespace Lanvoza.Tests
                 payment.ExecuteNonQuery();
                 payment.Parameters["@Name"].Value = "银行汇款";
                 payment.Parameters["@Gateway"].Value = "Bank";
+                payment.ExecuteNonQuery();
+                payment.Parameters["@Name"].Value = "财付通";
+                payment.Parameters["@Gateway"].Value = "tenpay";
                 payment.ExecuteNonQuery();
             }
         }
