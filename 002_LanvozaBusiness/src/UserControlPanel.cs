@@ -346,7 +346,7 @@ namespace Lanvoza.Business
 							{
 								for (int i = 0; i < dt.Rows.Count; i++)
 								{
-									if ((OrderStatus)Enum.Parse(typeof(OrderStatus), dt.Rows[i]["StatusCode"].ToString()) == OrderStatus.WAIT_SELLER_SEND_GOODS)
+									if ((OrderStatus)Enum.Parse(typeof(OrderStatus), dt.Rows[i]["StatusCode"].ToString()) == OrderStatus.BUYER_REFUND)
 									{
 										break;
 									}

@@ -75,6 +75,7 @@ namespace Lanvoza.Common
         {
             { OrderActions.PAYMENT, OrderActions.BUYER_PAY }, { OrderActions.BUYER_PAYMENT, OrderActions.BUYER_PAY },
             { OrderActions.BUYER_CLOSE, OrderActions.BUYER_CANCEL }, { OrderActions.BUYER_APPLY_REFUND, OrderActions.BUYER_REFUND },
+            { OrderActions.BUYER_CLOSE_TRADE, OrderActions.BUYER_REFUND },
             { OrderActions.MODIFY_SHIP, OrderActions.BUYER_MODIFY_DELIVER_ADDRESS }, { OrderActions.BUYER_MOD_ADDRESS, OrderActions.BUYER_MODIFY_DELIVER_ADDRESS },
             { OrderActions.BUYER_CHNAGE_SHIPPING, OrderActions.BUYER_MODIFY_SHIPPING_MODE }, { OrderActions.BUYER_MOD_EXPRESS, OrderActions.BUYER_MODIFY_SHIPPING_MODE },
             { OrderActions.MODIFY_PAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE }, { OrderActions.BUYER_MOD_PAYMENT, OrderActions.BUYER_MODIFY_PAYMENT_MODE },

@@ -101,7 +101,7 @@ namespace Lanvoza.Business.Controls
 
         private void btnRefundBak_Click(object sender, EventArgs e)
         {
-            this.Page.Response.Redirect(string.Format(Globals.GetSiteUrls().UrlData.FormatUrl("user_RefundOrders"), this.refundOrder.OrderId));
+            this.Page.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("user_RefundOrders", this.refundOrder.OrderId));
         }
 
         protected override void OnInit(EventArgs e)

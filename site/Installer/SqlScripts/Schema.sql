@@ -3947,7 +3947,8 @@ BEGIN
     ELSE
     INSERT INTO [Lanvoza_OrderStatusChanges] ([OrderId], [StatusCode], [StatusDate], [StatusMessage]) VALUES (OrderId, StatusCode, IFNULL(ChangeDate, UTC_TIMESTAMP()), StatusMessage);
     INSERT INTO [Lanvoza_OrderActionHistorys] ([OrderId], [ActionCode], [ActionDate], [UserId], [Username]) VALUES (OrderId, ActionCode, IFNULL(ChangeDate, UTC_TIMESTAMP()), UserId, Username);
-    UPDATE [Lanvoza_Orders] o SET o.[StatusCode] = StatusCode WHERE o.[OrderId] = OrderId;
+    UPDATE [Lanvoza_Orders] o SET o.[StatusCode] = StatusCode,
+        o.[RefundStatus] = CASE WHEN StatusCode = 'BUYER_REFUND' THEN 1 WHEN ActionCode = 'BUYER_CANCEL_REFUND' THEN 0 ELSE o.[RefundStatus] END WHERE o.[OrderId] = OrderId;
         SET Status = 0;
     END IF;
 END
