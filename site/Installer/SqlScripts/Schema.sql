@@ -1003,7 +1003,7 @@ CREATE TABLE [Lanvoza_OrderStatusChanges] (
     [JournalNumber] BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
     [OrderId] NVARCHAR(255),
     [StatusCode] NVARCHAR(255),
-    [StatusDate] DATETIME,
+    [StatusDate] DATETIME(3),
     [StatusMessage] LONGTEXT
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
@@ -3940,7 +3940,7 @@ BEGIN
 END
 GO
 CREATE PROCEDURE spf_Order_UserOption(IN OrderId NVARCHAR(255), IN StatusCode NVARCHAR(255), IN StatusMessage LONGTEXT, IN ActionCode NVARCHAR(255), IN UserId INT,
-    IN Username NVARCHAR(255), IN ChangeDate DATETIME, OUT Status INT)
+    IN Username NVARCHAR(255), IN ChangeDate DATETIME(3), OUT Status INT)
 BEGIN
     IF NOT EXISTS (SELECT 1 FROM [Lanvoza_Orders] o WHERE o.[OrderId] = OrderId) THEN
         SET Status = 99;
@@ -3954,7 +3954,7 @@ BEGIN
 END
 GO
 CREATE PROCEDURE spf_Order_UserPay(IN OrderId NVARCHAR(255), IN StatusCode NVARCHAR(255), IN StatusMessage LONGTEXT, IN UserId INT, IN Username NVARCHAR(255),
-    IN ActionCode NVARCHAR(255), IN ChangeDate DATETIME, IN Expenses DECIMAL(18,2), IN Balance DECIMAL(18,2), IN VerifyCode NVARCHAR(255), OUT Status INT)
+    IN ActionCode NVARCHAR(255), IN ChangeDate DATETIME(3), IN Expenses DECIMAL(18,2), IN Balance DECIMAL(18,2), IN VerifyCode NVARCHAR(255), OUT Status INT)
 BEGIN
     DECLARE vBalance DECIMAL(18,2) DEFAULT NULL;
     SET vBalance = (SELECT p.[Balance] FROM [Lanvoza_UserProfile] p WHERE p.[UserId] = UserId);
@@ -5028,7 +5028,7 @@ BEGIN
 END
 GO
 CREATE PROCEDURE spb_Order_Option(IN OrderId NVARCHAR(255), IN StatusCode NVARCHAR(255), IN StatusMessage LONGTEXT, IN ActionCode NVARCHAR(255),
-    IN UserId NVARCHAR(64), IN Username NVARCHAR(255), IN ChangeDate DATETIME, OUT Status INT)
+    IN UserId NVARCHAR(64), IN Username NVARCHAR(255), IN ChangeDate DATETIME(3), OUT Status INT)
 BEGIN
     SET Status = 99;
     IF EXISTS (SELECT 1 FROM [Lanvoza_Orders] o WHERE o.[OrderId] = OrderId) THEN
