@@ -19,7 +19,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_AdvSearch_Button()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }

@@ -29,7 +29,7 @@ namespace Lanvoza.Web.Site
 					// already-paid resource message instead.
 					if (orderInfo.PaymentStatus == PaymentStatus.NoPayment)
 					{
-						PaymentModeInfo payMode = Sales.GetPaymentMode(orderInfo.PaymentTypeId);
+						PaymentModeInfo payMode = Sales.GetPaymentMode(orderInfo.PaymentTypeId) ?? Sales.GetPaymentMode(orderInfo.PaymentGateway);
 						if (payMode != null)
 						{
 							PayConfiguration configs = PayConfiguration.GetConfig();
