@@ -10,8 +10,9 @@ using Xunit;
 
 namespace Lanvoza.Tests
 {
-    // The AJAX handlers (Lanvoza.Web.Ajax) over HTTP, called as the storefront's scripts call them, on the shop the
-    // installer fixture set up with its demo data (products 1 and 2, SKUs DEMO-A and DEMO-B; regions).
+    // The AJAX handlers (Lanvoza.Web.Ajax) and the site's utility pages over HTTP, called as the storefront's scripts,
+    // the upload frames and the outside callers call them, on the shop the installer fixture set up with its demo data
+    // (products 1 and 2, SKUs DEMO-A and DEMO-B; regions).
     [Collection("Installed shop")]
     public class HandlerJobTests
     {
@@ -87,26 +88,55 @@ namespace Lanvoza.Tests
         [Fact]
         public void UploadHandler_SavesAnUploadedImage()
         {
-            // A 1x1 PNG, posted as the upload frame posts it.
+            string answer = this.Upload("UploadHandler.ashx?path=/Storage/master/gallery/", "a.png");
+            string url = Regex.Match(answer, "UploadComplate\\('(/Storage/master/gallery/\\w+\\.png)'\\)").Groups[1].Value;
+            Assert.True(File.Exists(Path.GetDirectoryName(this.shop.WebConfig) + url), answer);
+        }
+
+        [Fact]
+        public void FlashUpload_SavesAnImageAndRefusesOtherFiles()
+        {
+            string name = this.Upload("admin/uploadFile.aspx", "a.png");
+            Assert.Matches("^\\d+\\.png$", name);
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), "Storage", "flex", name)));
+            Assert.Equal("1", this.Upload("admin/uploadFile.aspx", "a.txt"));
+        }
+
+        [Fact]
+        public void LoginEntry_SendsTheBackOfficeToItsSignInAndOthersToTheMembers()
+        {
+            Assert.StartsWith("/admin/AdminLogin.aspx", this.shop.Location("loginEntry.aspx?ReturnUrl=/admin/Default.aspx"));
+            Assert.StartsWith("/Login.aspx", this.shop.Location("loginEntry.aspx?ReturnUrl=/user/UserOrders.aspx"));
+            Assert.Equal("200", this.shop.Location("admin/service.aspx"));
+        }
+
+        [Fact]
+        public void CreateCertificate_RefusesACertificateNotSignedWithTheLicenceKey()
+        {
+            string signature = HttpUtility.UrlEncode(Convert.ToBase64String(new byte[128]));
+            Assert.Equal("-2", this.shop.Send(this.cookies, "CreateCertificate.aspx?Host=127.0.0.1&Name=test&EndTime=2099-01-01&sign=" + signature, null));
+            Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), "Storage", "Certificates.cer")));
+        }
+
+        // Posts a 1x1 PNG under the given file name, as the upload frames post it: the answer.
+        private string Upload(string path, string fileName)
+        {
             byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(this.Url("UploadHandler.ashx?path=/Storage/master/gallery/"));
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(this.Url(path));
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=xx";
             using (Stream body = request.GetRequestStream())
             {
-                byte[] head = Encoding.ASCII.GetBytes("--xx\r\nContent-Disposition: form-data; name=\"file\"; filename=\"a.png\"\r\nContent-Type: image/png\r\n\r\n");
+                byte[] head = Encoding.ASCII.GetBytes("--xx\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + fileName + "\"\r\nContent-Type: image/png\r\n\r\n");
                 byte[] tail = Encoding.ASCII.GetBytes("\r\n--xx--\r\n");
                 body.Write(head, 0, head.Length);
                 body.Write(png, 0, png.Length);
                 body.Write(tail, 0, tail.Length);
             }
-            string answer;
             using (StreamReader reader = new StreamReader(request.GetResponse().GetResponseStream()))
             {
-                answer = reader.ReadToEnd();
+                return reader.ReadToEnd();
             }
-            string url = Regex.Match(answer, "UploadComplate\\('(/Storage/master/gallery/\\w+\\.png)'\\)").Groups[1].Value;
-            Assert.True(File.Exists(Path.GetDirectoryName(this.shop.WebConfig) + url), answer);
         }
 
         private string Url(string path)
