@@ -276,6 +276,72 @@ namespace Lanvoza.Tests
             Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Sql("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P0", orderId));
         }
 
+        [Fact]
+        public void AgentSeesMemberWithdrawalsAndFrozenFunds()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            // A withdrawal the member asked for, its amount frozen.
+            this.Sql("INSERT INTO Lanvoza_BalanceDrawRequest(Amount, Applicant, MerchantCode, Remark, RequestStatus, RequestTime) VALUES(40, @P0, '6222', '会员提现', 0, @P1)", memberId, DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails(Amount, FreezeTime, UserId, FreezeType, Remark) VALUES(40, @P1, @P0, 1, '提现冻结')", memberId, DateTime.Now);
+            string html = this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceDrawDetails.aspx?userId=" + memberId, null);
+            Assert.Contains(this.name + "m(普通会员)", html);
+            Assert.Matches("<td>40\\.00</td><td>会员提现</td>", html);
+            Assert.Matches("<td>40\\.00</td><td>提现冻结</td>", this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceFreezeDetails.aspx?userId=" + memberId, null));
+        }
+
+        [Fact]
+        public void AgentSeesMemberCardOrder()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            string orderId = "C" + this.name;
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode, PaymentType) VALUES (@P0, @P1, @P2, @P3, 30, 5, 0, 'WAIT_BUYER_PAY', '预付款账户')", orderId, DateTime.Now, memberId, this.name + "m");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P0, 'WAIT_BUYER_PAY', @P1)", orderId, DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, SKU, AuctionType, Quantity, ShipmentQuantity, CostPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
+                + " VALUES (@P0, 1, 'S1', 0, 1, 1, 20, 30, 30, '游戏点卡')", orderId);
+            string html = this.shop.Send(this.cookies, "user/AgentCardOrderDetails.aspx?orderId=" + orderId, null);
+            Assert.Contains("订单编号：" + orderId, html);
+            Assert.Contains("<p>游戏点卡 × 1</p>", html);
+            Assert.Contains("订单总额：￥30.00", html);
+        }
+
+        [Fact]
+        public void AgentSetsMemberPriceOfAProductOption()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_MemberRanks(Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES('选项会员', @P0, 1, 9)", agentId);
+            object rankId = this.Sql("SELECT MAX(RankId) FROM Lanvoza_MemberRanks WHERE CreatorUserId = @P0", agentId);
+            this.PriceOption("user/AgentSetPLLMemberPrices.aspx?rankId=" + rankId, "选项会员", "txtLookupListItemPrice");
+            Assert.Equal(8m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductOptionMemberPrices WHERE RankId = @P0", rankId)));
+        }
+
+        [Fact]
+        public void AgentSetsTempletPriceOfAProductOption()
+        {
+            int agentId = this.SignInAsAgent();
+            this.Sql("INSERT INTO Lanvoza_PriceTemplets(Name, CreatorUserId, IsMemberCreated) VALUES('选项模板', @P0, 1)", agentId);
+            object templetId = this.Sql("SELECT MAX(TempletId) FROM Lanvoza_PriceTemplets WHERE CreatorUserId = @P0", agentId);
+            this.PriceOption("user/AgentSetPLLTempletPrices.aspx?templetId=" + templetId, "选项模板", "txtTempletPrice");
+            Assert.Equal(8m, Convert.ToDecimal(this.Sql("SELECT SalePrice FROM Lanvoza_ProductOptionTempletPrices WHERE TempletId = @P0", templetId)));
+        }
+
+        // A product with one option valued 10 (its SKU this test's name); on the option-price page named after the rank or
+        // templet, the agent finds it by its SKU, ticks the option value and saves the price 8.
+        private void PriceOption(string path, string title, string priceField)
+        {
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('选项商品', @P0, 1, 100, 999)", this.name);
+            this.Sql("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P0)", this.name);
+            this.Sql("INSERT INTO Lanvoza_OptionItems (CLListId, ItemValue, SalePrice) SELECT CLListId, 'XL', 10 FROM Lanvoza_Options WHERE Name = @P0", this.name);
+            this.Sql("INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice) SELECT p.ProductId, i.CLListId, i.CLLItemId, 10 FROM Lanvoza_Products p, Lanvoza_OptionItems i"
+                + " INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE p.SKU = @P0 AND o.Name = @P0", this.name);
+            string html = this.shop.Send(this.cookies, path, null);
+            Assert.Contains(title, html);
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtSKU"), this.name, AdminTests.Field(html, "btnSearch"), "查询");
+            Assert.Contains("<td>XL</td>", html);
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, priceField), "8", AdminTests.Field(html, "btnSave"), "保存选中选项的价格");
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
