@@ -142,10 +142,133 @@ namespace Lanvoza.Tests
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_PointDetails WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
         }
 
+        [Fact]
+        public void MemberChangesQuantityOfTheOrderBeforeCheckingOut()
+        {
+            this.RegisterAndSignIn();
+            this.Modes();
+            string html = this.Send("ShoppingCart.aspx?productId=2", null);
+            html = this.Send("ShoppingCart.aspx", html, AdminTests.Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
+            string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1");
+            // Back from the address page to the order's goods.
+            html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "btnProStep"), "上一步");
+            html = this.Send("EditShoppingCart.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txt_Private_ShoppingCart_BuyNum"), "2", AdminTests.Field(html, "btnUpdateNum"), "修改");
+            Assert.Contains("合计：￥5198.00", html);
+            html = this.Send("EditShoppingCart.aspx?orderId=" + orderId, html, AdminTests.Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
+            Assert.Contains("填写收货信息", html);
+            Assert.Equal(2, this.Scalar("SELECT Quantity FROM Lanvoza_OrderItems WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
+        public void VisitorPaysOrderThroughTheGatewayAndComesBackUnpaid()
+        {
+            string orderId = this.Submit("支付宝即时到账");
+            CookieContainer visitor = new CookieContainer();
+            string html = this.Send(visitor, "OrderStatusDetails.aspx", null);
+            html = this.Send(visitor, "OrderStatusDetails.aspx", html, AdminTests.Field(html, "txt_Common_QueryOrder_Number"), orderId,
+                AdminTests.Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", AdminTests.Field(html, "btn_Common_QueryOrder_Button"), "查询");
+            // 付款 leads to SendPayment, which sends the visitor to the gateway; its stand-in sends him back to PaymentReturn unpaid.
+            html = this.Send(visitor, "OrderStatusDetails.aspx", html, AdminTests.Field(html, "btn_Common_QueryOrder_PayButton"), "付款");
+            Assert.Contains("支付接口返回数据验证失败，操作已经终止", html);
+            Assert.Equal("WAIT_BUYER_PAY", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
+        public void MemberRequestsRefundOfPaidOrder()
+        {
+            string orderId = this.Pay();
+            string html = this.RequestRefund(orderId);
+            Assert.Contains("撤销退款申请", html);
+            Assert.Equal("BUYER_REFUND", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            // The newer order pages (the administrator's refund page) read the request from RefundStatus.
+            Assert.Equal(1, this.Scalar("SELECT RefundStatus FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal("2609.00 不想要了", this.Scalar("SELECT CONCAT(TotalBalance, ' ', Remark) FROM Lanvoza_RefundOrders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
+        public void MemberWithdrawsRefundRequest()
+        {
+            string orderId = this.Pay();
+            string html = this.RequestRefund(orderId);
+            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*btnCancelRefund)&#39;").Groups[1].Value;
+            html = this.Send("user/UserOrders.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\""));
+            Assert.Contains("RefundOrders.aspx?orderId=" + orderId + "\"", html);
+            Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal(0, this.Scalar("SELECT RefundStatus FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal(0, this.Scalar("SELECT COUNT(*) FROM Lanvoza_RefundOrders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        [Fact]
+        public void MemberBuysACardAndSeesItsNumber()
+        {
+            string orderId = this.SubmitCardOrder();
+            Assert.Contains("UserCardOrderDetails.aspx?OrderId=" + orderId, this.Send("user/UserOrders.aspx", null));
+            this.Pay(orderId);
+            // Paid, the card order is finished at once and its card issued.
+            Assert.Equal("TRADE_FINISHED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Contains("<td>" + this.name + "</td><td>pw001</td>", this.Send("user/UserCardOrderDetails.aspx?OrderId=" + orderId, null));
+            string html = this.Send("user/CardOnline.aspx", null);
+            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*grdCardProduct)&#39;").Groups[1].Value;
+            html = this.Send("user/CardOnline.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\"")
+                .Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Delete$0\""));
+            Assert.Contains("卡号：" + this.name + " 密码：pw001", html);
+        }
+
+        [Fact]
+        public void MemberCancelsUnpaidCardOrder()
+        {
+            string orderId = this.SubmitCardOrder();
+            string html = this.Send("user/CancelCardOrder.aspx?OrderId=" + orderId, null);
+            html = this.Send("user/CancelCardOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtCancelReasons"), "买错了", AdminTests.Field(html, "btnCloseOrder"), "取消订单");
+            Assert.Contains("关闭订单原因成功", html);
+            Assert.Equal("TRADE_CLOSED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+        }
+
+        // From the order list to the refund of the whole order (trade password, reason) and its confirmation: the order
+        // list the member lands on.
+        private string RequestRefund(string orderId)
+        {
+            Assert.Contains("RefundOrders.aspx?orderId=" + orderId + "\"", this.Send("user/UserOrders.aspx", null));
+            string html = this.Send("user/RefundOrders.aspx?orderId=" + orderId, null);
+            html = this.Send("user/RefundOrders.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txt_Common_RefundOrder_TradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_RefundOrder_Remark"), "不想要了", AdminTests.Field(html, "btn_Common_RefundOrder_NextButton"), "下一步");
+            Assert.Contains("退款金额：￥2609.00", html);
+            return this.Send("user/RefundOrdersConfirm.aspx", html, AdminTests.Field(html, "btn_Common_RefundOrder_ConfirmButton"), "确认");
+        }
+
+        // A card product of this test (30 each) with one card, numbered after the member, that the administrator adds on
+        // the card page; the member signs in, buys one, chooses the balance payment and submits the order: its id.
+        private string SubmitCardOrder()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, MarketPrice, CategoryId, ProductType, Stock, AddedDate, VistiCounts, Points)"
+                + " VALUES ('游戏点卡', @Name, 1, 30, 30, 1, 5, 10, GETDATE(), 0, 0)");
+            string productId = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @Name").ToString();
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.Send(admin, "admin/product/AddDigitInventoryItem.aspx?productId=" + productId, null);
+            this.Send(admin, "admin/product/AddDigitInventoryItem.aspx?productId=" + productId, html, AdminTests.Field(html, "dropRowContent"), "3",
+                AdminTests.Field(html, "txtcontents"), this.name + " pw001", AdminTests.Field(html, "btnLoad"), "添加");
+            this.RegisterAndSignIn();
+            this.Modes();
+            html = this.Send("ShoppingCart.aspx?productId=" + productId, null);
+            html = this.Send("ShoppingCart.aspx", html, AdminTests.Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
+            string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1");
+            html = this.Send("CardOrderPayment.aspx?orderId=" + orderId, html, "payment", Radio(html, "payment", "预付款账户"), AdminTests.Field(html, "btnNextStep"), "下一步");
+            Assert.Contains("订单总额：￥30.00", html);
+            html = this.Send("SubmmitCardOrder.aspx?orderId=" + orderId, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            Assert.Contains("订单 " + orderId + " 已提交", html);
+            return orderId;
+        }
+
         // Submits the order and pays it from a balance of 5000: its id.
         private string Pay()
         {
-            string orderId = this.Submit();
+            return this.Pay(this.Submit());
+        }
+
+        // Pays the submitted order from a balance of 5000: its id.
+        private string Pay(string orderId)
+        {
             this.Scalar("UPDATE Lanvoza_UserProfile SET Balance = 5000 WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)");
             string html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
             this.Send("user/Pay.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtPassword"), "trade123", AdminTests.Field(html, "btnRefer"), "确认支付");
@@ -153,16 +276,16 @@ namespace Lanvoza.Tests
         }
 
         // Checks out and submits the order: its id.
-        private string Submit()
+        private string Submit(string payment = "预付款账户")
         {
-            string html = this.CheckOut();
+            string html = this.CheckOut(payment);
             this.Send(this.submitPage, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
             return (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
         }
 
-        // Signs in, puts 演示手机 B in the cart, checks out and fills in address, shipping and payment: the order
-        // confirmation page.
-        private string CheckOut()
+        // Signs in, puts 演示手机 B in the cart, checks out and fills in address, shipping and the payment mode of that
+        // name: the order confirmation page.
+        private string CheckOut(string payment = "预付款账户")
         {
             this.RegisterAndSignIn();
             this.Modes();
@@ -172,7 +295,7 @@ namespace Lanvoza.Tests
             html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
                 AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeAddress"), "人民路88号", AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeHandSet"), "13800000000",
                 AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeEmail"), this.name + "@example.com",
-                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", "预付款账户"), AdminTests.Field(html, "btnNextStep"), "下一步");
+                "shippingMode", Radio(html, "shippingMode", "快递"), "payment", Radio(html, "payment", payment), AdminTests.Field(html, "btnNextStep"), "下一步");
             this.submitPage = "SubmmitOrder.aspx?orderId=" + orderId;
             return html;
         }
@@ -194,7 +317,8 @@ namespace Lanvoza.Tests
         }
 
 
-        // The shipping mode and the balance payment an administrator would create, through the shop's own procedures.
+        // The shipping modes and the balance, bank and gateway payments an administrator would create, through the shop's
+        // own procedures.
         private void Modes()
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
@@ -226,6 +350,9 @@ namespace Lanvoza.Tests
                 payment.ExecuteNonQuery();
                 payment.Parameters["@Name"].Value = "银行汇款";
                 payment.Parameters["@Gateway"].Value = "Bank";
+                payment.ExecuteNonQuery();
+                payment.Parameters["@Name"].Value = "支付宝即时到账";
+                payment.Parameters["@Gateway"].Value = "alipaydirect";
                 payment.ExecuteNonQuery();
             }
         }

@@ -5,7 +5,7 @@ using Xunit;
 namespace Lanvoza.Tests
 {
     // A visitor browses the demo data the installer fixture set up (category 2 手机 with 演示手机 A and B) and
-    // shops without signing in: category, product page, cart, search.
+    // shops without signing in: category, product page, cart, search, advanced search.
     [Collection("Installed shop")]
     public class StorefrontBrowseTests
     {
@@ -58,6 +58,16 @@ namespace Lanvoza.Tests
             Assert.Contains("共找到1个与“B”相关的商品", html);
             Assert.Contains("演示手机 B", html);
             Assert.DoesNotContain("演示手机 A", html);
+        }
+
+        [Fact]
+        public void VisitorSearchesByPriceOnTheAdvancedSearch()
+        {
+            string html = this.shop.Send(this.cookies, "ProductSearch.aspx", null);
+            html = this.shop.Send(this.cookies, "ProductSearch.aspx", html, Name(html, "txt_Common_AdvSearch_Price1"), "1000",
+                Name(html, "txt_Common_AdvSearch_Price2"), "2000", Name(html, "btn_Common_AdvSearch_Button"), "搜索");
+            Assert.Contains("演示手机 A", html);
+            Assert.DoesNotContain("演示手机 B", html);
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link.
