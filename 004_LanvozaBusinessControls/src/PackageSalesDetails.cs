@@ -263,7 +263,7 @@ namespace Lanvoza.Business.Controls
                 {
                     // The ProductNotify URL is itself used as a format string, with the product id
                     // filling {0}.
-                    HttpContext.Current.Response.Redirect(string.Format(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify"), Globals.SafeInt(this.Page.Request.QueryString["productId"], 0)));
+                    HttpContext.Current.Response.Redirect(Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify", Globals.SafeInt(this.Page.Request.QueryString["productId"], 0)));
                 }
             
         }

@@ -300,7 +300,7 @@ namespace Lanvoza.Business.Controls
             {
                 // The URL pattern for "ProductNotify" is used as a format string, with the product
                 // id as its {0} argument.
-                HttpContext.Current.Response.Redirect(string.Format(Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify"), Globals.SafeInt(Page.Request.QueryString["productId"], 0)));
+                HttpContext.Current.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify", Globals.SafeInt(Page.Request.QueryString["productId"], 0)));
             }
         }
         private void BindAllOptions(ProductBrowseItem productDetails)

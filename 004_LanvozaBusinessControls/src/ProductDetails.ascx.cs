@@ -313,11 +313,10 @@ namespace Lanvoza.Business.Controls
 		private void btnAddNotify_Click(object sender, EventArgs e)
 		{
 			// Stock is checked again at click time, and the redirect happens only while it is
-			// still exactly zero. The URL from FormatUrl is itself a format string that takes the
-			// product id.
+			// still exactly zero.
 			if (this.ProductDetail.Stock == 0)
 			{
-				HttpContext.Current.Response.Redirect(String.Format(Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify"), Globals.SafeInt((this.Page.Request.QueryString["productId"]), 0)));
+				HttpContext.Current.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify", Globals.SafeInt((this.Page.Request.QueryString["productId"]), 0)));
 			}
 
 		}
