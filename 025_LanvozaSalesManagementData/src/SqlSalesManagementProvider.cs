@@ -755,7 +755,7 @@ namespace Lanvoza.SalesManagement.Data
         public override IList<UserStatisticsInfo> GetUserStatistics(Pagination page, out int totalProductSaleVisits)
         {
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT r.RegionId, r.RegionName, (SELECT COUNT(*) FROM Lanvoza_UserProfile p INNER JOIN Lanvoza_Regions pr ON pr.RegionId = p.RegionId"
-                + " WHERE pr.RegionId = r.RegionId OR pr.Path LIKE CONCAT(r.Path, '|%')) AS Usercounts, (SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0) AS AllUserCounts"
+                + " WHERE pr.RegionId = r.RegionId OR pr.Path LIKE CONCAT(r.Path, r.RegionId, ',%')) AS Usercounts, (SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0) AS AllUserCounts"
                 + " FROM Lanvoza_Regions r WHERE r.ParentId IS NULL OR r.ParentId = 0 ORDER BY Usercounts DESC, r.DisplaySequence");
             DataTable table = this.ExecuteDataTable(sqlCommand);
             totalProductSaleVisits = table.Rows.Count;

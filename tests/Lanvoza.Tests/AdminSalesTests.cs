@@ -70,6 +70,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void SubRegionIsAddedOnItsProvincesPageAndOpens()
+        {
+            string html = this.Post("admin/sales/Regions.aspx?ParentId=7", null, "txtRegionName", "测试区H7", "txtDisplaySequence", "9", "btnSubmitRegions", "添加");
+            Assert.Contains("添加成功", html);
+            object id = this.Scalar("SELECT RegionId FROM Lanvoza_Regions WHERE RegionName = @P AND ParentId = 7", "测试区H7");
+            // Its page lists nothing below it yet and leads back through its province.
+            html = this.Send("admin/sales/Regions.aspx?ParentId=" + id, null);
+            Assert.Contains("/admin/sales/Regions.aspx?ParentId=7'/>江苏</a>>>", html);
+            Assert.Contains("还没有地区", html);
+        }
+
+        [Fact]
         public void CurrencyIsAdded()
         {
             string html = this.Post("admin/store/Currencys.aspx", null, "dropCurrency", "JPY", "txtCurrencyName", "日元", "txtCurrencySymbol", "円", "txtExchangeRate", "15.5", "btnSubmitCurrencys", "添加");

@@ -31,6 +31,19 @@ namespace Lanvoza.Tests
             string district = this.shop.Send(this.cookies, "RegionHandler.ashx?action=getregioninfo&regionId=102", null);
             Assert.Contains("\"Depth\":\"2\"", district);
             Assert.Contains("\"ParentId\":\"1\"", district);
+            Assert.Contains("\"Path\":\"1,102\"", district);
+        }
+
+        [Fact]
+        public void PaymentHandler_ChargesADistrictTheFreightOfItsProvincesGroup()
+        {
+            // A shipping mode at 10 (first 1000 g) whose group for 北京 charges 25.
+            string mode = this.Scalar("INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddWeight, AddPrice, DisplaySequence) VALUES (@Name, 10, 1000, 1000, 5, 9);"
+                + " SELECT MAX(ModeId) FROM Lanvoza_ShippingModes", "区域运费");
+            this.Scalar("INSERT INTO Lanvoza_ShippingModeGroups (ModeId, Price, AddPrice) VALUES (@Name, 25, 5);"
+                + " INSERT INTO Lanvoza_ShippingRegions (ModeId, GroupId, RegionId) SELECT @Name, MAX(GroupId), 1 FROM Lanvoza_ShippingModeGroups", mode);
+            Assert.Contains("\"Price_v\":\"25", this.shop.Send(this.cookies, "PaymentHandler.ashx?Action=CreatePaymentList&ModeId=" + mode + "&Weight=500&RegionId=101", null));
+            Assert.Contains("\"Price_v\":\"10", this.shop.Send(this.cookies, "PaymentHandler.ashx?Action=CreatePaymentList&ModeId=" + mode + "&Weight=500&RegionId=501", null));
         }
 
         [Fact]

@@ -5245,12 +5245,12 @@ BEGIN
     IF Action = 2 THEN
         SELECT r.[Path] INTO vOldPath FROM [Lanvoza_Regions] r WHERE r.[RegionId] = RegionId;
         IF EXISTS (SELECT 1 FROM [Lanvoza_UserShippingAddresses] a INNER JOIN [Lanvoza_Regions] r ON r.[RegionId] = a.[RegionId]
-                   WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, ',%')) THEN
+                   WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, RegionId, ',%')) THEN
             SET Status = 2;
         ELSE
             DELETE FROM [Lanvoza_ShippingRegions] WHERE [Lanvoza_ShippingRegions].[RegionId] IN
-                (SELECT r.[RegionId] FROM [Lanvoza_Regions] r WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, ',%'));
-            DELETE FROM [Lanvoza_Regions] WHERE [Lanvoza_Regions].[RegionId] = RegionId OR [Lanvoza_Regions].[Path] LIKE CONCAT(vOldPath, ',%');
+                (SELECT r.[RegionId] FROM [Lanvoza_Regions] r WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, RegionId, ',%'));
+            DELETE FROM [Lanvoza_Regions] WHERE [Lanvoza_Regions].[RegionId] = RegionId OR [Lanvoza_Regions].[Path] LIKE CONCAT(vOldPath, RegionId, ',%');
             SET Status = 0;
         END IF;
     ELSE
@@ -5265,7 +5265,7 @@ BEGIN
             IF Action = 0 THEN
                 SELECT IFNULL(MAX(r.[RegionId]), 0) + 1 INTO vId FROM [Lanvoza_Regions] r;
                 INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId])
-                VALUES (vId, RegionName, vParent, vDepth, CASE WHEN vPath IS NULL THEN CAST(vId AS CHAR) ELSE CONCAT(vPath, ',', vId) END,
+                VALUES (vId, RegionName, vParent, vDepth, CASE WHEN vPath IS NULL THEN '0,' ELSE CONCAT(vPath, vParent, ',') END,
                     IFNULL(DisplaySequence, 0), AreaId);
             ELSE
                 UPDATE [Lanvoza_Regions] r SET r.[RegionName] = RegionName, r.[AreaId] = AreaId,

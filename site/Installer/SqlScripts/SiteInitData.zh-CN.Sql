@@ -15,9 +15,9 @@ INSERT INTO [Lanvoza_EmailTemplet] ([EmailType], [EmailDescription], [EmailSubje
 GO
 INSERT INTO [Lanvoza_EmailTemplet] ([EmailType], [EmailDescription], [EmailSubject], [EmailBody], [EmailPriority], [IsBodyHtml]) VALUES ('SendCoupon', '发送优惠券', '$SiteName$ 送您优惠券：$CouponName$', '<p>优惠券：$CouponName$</p><p>优惠券号码：$CouponCode$</p><p>满 $Amount$ 可减 $Discount$，有效期至 $CouponTime$，可使用 $Times$ 次。</p>', 2, 1)
 GO
-INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId]) VALUES (1, '北京', NULL, 1, '1', 1, 1), (2, '上海', NULL, 1, '2', 2, 2), (3, '天津', NULL, 1, '3', 3, 1), (4, '重庆', NULL, 1, '4', 4, 5), (5, '广东', NULL, 1, '5', 5, 4), (6, '浙江', NULL, 1, '6', 6, 2), (7, '江苏', NULL, 1, '7', 7, 2), (8, '四川', NULL, 1, '8', 8, 5)
+INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId]) VALUES (1, '北京', NULL, 1, '0,', 1, 1), (2, '上海', NULL, 1, '0,', 2, 2), (3, '天津', NULL, 1, '0,', 3, 1), (4, '重庆', NULL, 1, '0,', 4, 5), (5, '广东', NULL, 1, '0,', 5, 4), (6, '浙江', NULL, 1, '0,', 6, 2), (7, '江苏', NULL, 1, '0,', 7, 2), (8, '四川', NULL, 1, '0,', 8, 5)
 GO
-INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId]) VALUES (101, '东城区', 1, 2, '1,101', 1, 1), (102, '西城区', 1, 2, '1,102', 2, 1), (201, '黄浦区', 2, 2, '2,201', 1, 2), (202, '浦东新区', 2, 2, '2,202', 2, 2), (501, '广州', 5, 2, '5,501', 1, 4), (502, '深圳', 5, 2, '5,502', 2, 4), (601, '杭州', 6, 2, '6,601', 1, 2), (701, '南京', 7, 2, '7,701', 1, 2), (801, '成都', 8, 2, '8,801', 1, 5)
+INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId]) VALUES (101, '东城区', 1, 2, '0,1,', 1, 1), (102, '西城区', 1, 2, '0,1,', 2, 1), (201, '黄浦区', 2, 2, '0,2,', 1, 2), (202, '浦东新区', 2, 2, '0,2,', 2, 2), (501, '广州', 5, 2, '0,5,', 1, 4), (502, '深圳', 5, 2, '0,5,', 2, 4), (601, '杭州', 6, 2, '0,6,', 1, 2), (701, '南京', 7, 2, '0,7,', 1, 2), (801, '成都', 8, 2, '0,8,', 1, 5)
 GO
 INSERT INTO [Lanvoza_ShippingAreas] ([AreaId], [Name]) VALUES (1, '华北'), (2, '华东'), (3, '东北'), (4, '华南'), (5, '西南'), (6, '西北'), (7, '华中')
 GO
