@@ -266,11 +266,16 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorDeletesAReportedReview()
         {
+            // A member reported one review (a reply of ReplyType 2); the other stays off the list and is kept.
             this.Review("WH-REPORT", "广告内容");
-            this.Scalar("UPDATE Lanvoza_ProductReviews SET ReviewType = 2 WHERE ReviewText = @P", "广告内容");
+            this.Review("WH-UNREPORTED", "正常评论");
+            this.Scalar("INSERT INTO Lanvoza_ProductReviewReplys (ReviewId, UserId, ReplyType, ReplyContent, ReplyDate) SELECT ReviewId, 0, 2, '举报', '2026-01-02' FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容");
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
+            Assert.Contains("广告内容", html);
+            Assert.DoesNotContain("正常评论", html);
             this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
             Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "正常评论")));
         }
 
         [Fact]
@@ -515,11 +520,12 @@ namespace Lanvoza.Tests
             return this.shop.Send(this.cookies, path, html, fields);
         }
 
-        // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them).
+        // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them), of
+        // type 1 (appraisal), one of the types 1 to 4 the storefront writes.
         private void Review(string sku, string text)
         {
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('评论商品', @P, 0, 100, 2)", sku);
-            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 0, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 1, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link.

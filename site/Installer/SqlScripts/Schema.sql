@@ -6115,7 +6115,8 @@ BEGIN
     CREATE TEMPORARY TABLE lz_ReviewedProducts (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ProductId INT NOT NULL);
     INSERT INTO lz_ReviewedProducts (ProductId)
     SELECT t.[ProductId] FROM lzn_Rows t
-    WHERE EXISTS (SELECT 1 FROM [Lanvoza_ProductReviews] r WHERE r.[ProductId] = t.[ProductId] AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0))
+    WHERE EXISTS (SELECT 1 FROM [Lanvoza_ProductReviews] r WHERE r.[ProductId] = t.[ProductId] AND (IFNULL(Status, 0) = 0 OR EXISTS (SELECT 1 FROM [Lanvoza_ProductReviewReplys] x
+        WHERE x.[ReviewId] = r.[ReviewId] AND x.[ReplyType] = Status)))
     GROUP BY t.[ProductId] ORDER BY MIN(t.lzn_Index);
     SELECT p.[ProductId], p.[ProductName], p.[SKU], p.[ThumbnailsUrl], p.[SalePrice]
     FROM [Lanvoza_Products] p INNER JOIN lz_ReviewedProducts t ON t.ProductId = p.[ProductId]
@@ -6123,11 +6124,13 @@ BEGIN
     SELECT r.[ReviewId], r.[ProductId], r.[UserId], r.[ReviewType], r.[RatingValue], r.[ReviewTitle], r.[ReviewText], r.[ReviewDate],
         r.[ReviewLastDate], r.[IsTopReview]
     FROM [Lanvoza_ProductReviews] r INNER JOIN lz_ReviewedProducts t ON t.ProductId = r.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0) ORDER BY r.[ReviewDate] DESC;
+    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND (IFNULL(Status, 0) = 0 OR EXISTS (SELECT 1 FROM [Lanvoza_ProductReviewReplys] x
+        WHERE x.[ReviewId] = r.[ReviewId] AND x.[ReplyType] = Status)) ORDER BY r.[ReviewDate] DESC;
     SELECT y.[ReplyId], y.[ReviewId], y.[UserId], y.[ReplyType], y.[ReplyContent], y.[ReplyDate]
     FROM [Lanvoza_ProductReviewReplys] y INNER JOIN [Lanvoza_ProductReviews] r ON r.[ReviewId] = y.[ReviewId]
     INNER JOIN lz_ReviewedProducts t ON t.ProductId = r.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0) ORDER BY y.[ReplyDate];
+    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND (IFNULL(Status, 0) = 0 OR EXISTS (SELECT 1 FROM [Lanvoza_ProductReviewReplys] x
+        WHERE x.[ReviewId] = r.[ReviewId] AND x.[ReplyType] = Status)) ORDER BY y.[ReplyDate];
     SELECT COUNT(*) INTO Total FROM lz_ReviewedProducts;
 END
 GO
