@@ -198,16 +198,20 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AdministratorRenamesAProductListAndFillsIt()
+        public void AdministratorRenamesTheHomePageListAndFillsItAndTheStorefrontShowsIt()
         {
-            this.Scalar("INSERT INTO Lanvoza_ProductLists (CategoryId, ListName) VALUES (2, @P)", "热卖推荐");
+            // The new shop's one list (首页推荐), which the home page shows.
             string html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", null);
             html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnEdit"));
+            Assert.Contains("value=\"首页推荐\"", html);
             this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnUpdate"), AdminTests.Field(html, "txtListName"), "本周热卖");
-            object list = this.Scalar("SELECT ProductListId FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖");
+            Assert.Equal("本周热卖", this.Scalar("SELECT ListName FROM Lanvoza_ProductLists WHERE ProductListId = @P", 1));
 
-            this.Post("admin/product/ProductListItems.aspx?pListId=" + list, "checkboxCol", "on", "btnAddProduct", "加入列表");
-            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductListItems WHERE ProductListId = @P", list)));
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('列表商品', @P, 1, 88, 2)", "WH-LIST");
+            html = this.Post("admin/product/ProductListItems.aspx?pListId=1", "txtSearchText", "列表商品", "btnSearch", "查询");
+            this.shop.Send(this.cookies, "admin/product/ProductListItems.aspx?pListId=1", html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "btnAddProduct"), "加入列表");
+            string home = this.shop.Send(new CookieContainer(), "Default.aspx", null);
+            Assert.Contains(">列表商品</a>", home.Substring(home.IndexOf("首页推荐</h2>"), home.IndexOf("商城公告</h2>") - home.IndexOf("首页推荐</h2>")));
         }
 
         [Fact]

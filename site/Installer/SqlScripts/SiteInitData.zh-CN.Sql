@@ -1,4 +1,4 @@
--- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas.
+-- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas, the home page's product list.
 INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 100, 'SalePrice', '*', 1)
 GO
 INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 100, 'SalePrice', '*', 1)
@@ -20,6 +20,8 @@ GO
 INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId]) VALUES (101, '东城区', 1, 2, '0,1,', 1, 1), (102, '西城区', 1, 2, '0,1,', 2, 1), (201, '黄浦区', 2, 2, '0,2,', 1, 2), (202, '浦东新区', 2, 2, '0,2,', 2, 2), (501, '广州', 5, 2, '0,5,', 1, 4), (502, '深圳', 5, 2, '0,5,', 2, 4), (601, '杭州', 6, 2, '0,6,', 1, 2), (701, '南京', 7, 2, '0,7,', 1, 2), (801, '成都', 8, 2, '0,8,', 1, 5)
 GO
 INSERT INTO [Lanvoza_ShippingAreas] ([AreaId], [Name]) VALUES (1, '华北'), (2, '华东'), (3, '东北'), (4, '华南'), (5, '西南'), (6, '西北'), (7, '华中')
+GO
+INSERT INTO [Lanvoza_ProductLists] ([ProductListId], [CategoryId], [ListName]) VALUES (1, NULL, '首页推荐')
 GO
 INSERT INTO [Lanvoza_ProductImageTypes] ([ImageTypeId], [Name]) VALUES (1, '商品图片')
 GO

@@ -15,6 +15,17 @@
       </Hi:CustomRepeater>
     </SkinTemplate>
   </Lanvoza:Common_GoodsList_Default>
+  <h2>首页推荐</h2>
+  <Lanvoza:Common_GoodsList_Default runat="server" Type="0" ListId="1" MaxNum="8" RepeatColumns="4">
+    <SkinTemplate>
+      <Hi:CustomRepeater ID="rptListItems" runat="server">
+        <ItemTemplate>
+          <a href="<%# Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("productDetails", Eval("ProductId")) %>"><%# Eval("ProductName") %></a>
+          <br />￥<%# Eval("Price", "{0:F2}") %>
+        </ItemTemplate>
+      </Hi:CustomRepeater>
+    </SkinTemplate>
+  </Lanvoza:Common_GoodsList_Default>
   <h2>商城公告</h2>
   <Lanvoza:Common_Affiche runat="server" MaxNum="5">
     <SkinTemplate>
