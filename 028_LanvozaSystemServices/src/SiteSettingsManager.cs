@@ -86,6 +86,9 @@ namespace Lanvoza.SystemServices
             {
                 return;
             }
+            // The upload settings page keeps the pictures' folder without its leading "/"; the
+            // product pages join it to the application path with it ("/Storage/master/").
+            settings.ImageUrlPrefix = "/" + (settings.ImageUrlPrefix ?? string.Empty).TrimStart('/');
             SubSiteSettings subSite = settings as SubSiteSettings;
             if (subSite != null)
             {

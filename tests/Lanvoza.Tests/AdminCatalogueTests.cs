@@ -190,11 +190,28 @@ namespace Lanvoza.Tests
         public void AdministratorChangesTheProductAndUploadSettings()
         {
             this.Post("admin/product/ProductSettings.aspx", "txtSearchKeywordLength", "24", "btnChangeProductSettings", "保存");
-            // Saved as database storage, the kind whose save leaves the image folder (ImageUrlPrefix) as it is.
-            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "dropUploadSaveType", "1", "btnChangeSiteSet", "保存");
+            // Local storage in the installer's picture folder, which the page keeps without its leading "/".
+            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "dropUploadSaveType", "0", "txtImageUrlPrefix", "/Storage/master/", "btnChangeSiteSet", "保存");
             string settings = (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza");
             Assert.Contains("<SearchKeywordLength>24<", settings);
             Assert.Contains("<MaxUploadSize>2097152<", settings);
+
+            // Then a product is published and edited with a picture each (as the form's uploader leaves them in the album).
+            string site = Path.GetDirectoryName(this.shop.WebConfig);
+            string[] names = { Guid.NewGuid().ToString("N") + ".png", Guid.NewGuid().ToString("N") + ".png" };
+            Directory.CreateDirectory(site + "/Storage/master/Album/test");
+            foreach (string name in names)
+            {
+                File.WriteAllBytes(site + "/Storage/master/Album/test/" + name, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            }
+            this.Post("admin/product/AddProduct.aspx", "dropCategories", "2", "txtProductName", "带图商品", "txtSKU", "PIC-1", "radlPublishOptions", "True", "txtSalePrice", "99",
+                "txtStock", "1", "uploader_images", "/Storage/master/Album/test/" + names[0], "btnAdd", "发布");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "PIC-1");
+            Assert.Equal("/Storage/master/Thumbnails/x_" + names[0], this.Scalar("SELECT ThumbnailsUrl FROM Lanvoza_Products WHERE ProductId = @P", id));
+            this.Post("admin/product/EditProduct.aspx?productId=" + id, "uploader_images", "/Storage/master/Album/test/" + names[1], "btnUpdate", "保存");
+            string thumbnail = (string)this.Scalar("SELECT ThumbnailsUrl FROM Lanvoza_Products WHERE ProductId = @P", id);
+            Assert.Equal("/Storage/master/Thumbnails/x_" + names[1], thumbnail);
+            Assert.True(File.Exists(site + thumbnail));
         }
 
         [Fact]
