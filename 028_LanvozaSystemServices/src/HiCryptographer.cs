@@ -1,12 +1,11 @@
 namespace Lanvoza.SystemServices
 {
     using System;
-    using System.Configuration;
     using System.Security.Cryptography;
     using System.Text;
 
     /// <summary>
-    /// An AES (Rijndael) encryptor and/or decryptor over the site key (app settings "Key" and "IV")
+    /// An AES (Rijndael) encryptor and/or decryptor over the site key (Cryptographer's)
     /// or over a given Base64 key and IV (the assistant key of the site settings). Made for the
     /// directions asked for; disposing it releases the key.
     /// </summary>
@@ -17,7 +16,7 @@ namespace Lanvoza.SystemServices
         private ICryptoTransform encryptor;
 
         public HiCryptographer(bool decrypt, bool encrypt)
-            : this(decrypt, encrypt, ConfigurationManager.AppSettings["Key"], ConfigurationManager.AppSettings["IV"])
+            : this(decrypt, encrypt, Convert.ToBase64String(Cryptographer.GetKey()), Convert.ToBase64String(Cryptographer.GetIV()))
         {
         }
 

@@ -2,14 +2,17 @@ namespace Lanvoza.SystemServices
 {
     using System;
     using System.Configuration;
+    using System.IO;
     using System.Web;
+    using System.Web.Hosting;
 
     /// <summary>
     /// The HTTP module of the site (web.config: type="Lanvoza.SystemServices.HiHttpModule,
     /// Lanvoza.SystemServices"). For each request it makes the HiContext, sends everything but the
     /// installer to the installer while the app setting "Installer" is present, turns away banned
     /// client addresses (403) and serves a friendly url (SiteUrls) by its real page. It starts the
-    /// background jobs once.
+    /// background jobs once. The site's key file (Cryptographer) is written when missing, and removed
+    /// while the site is not installed.
     /// </summary>
     public class HiHttpModule : IHttpModule
     {
@@ -37,6 +40,8 @@ namespace Lanvoza.SystemServices
 
             if (ConfigurationManager.AppSettings["Installer"] != null)
             {
+                // A new install makes a new key: the key file of an earlier one goes.
+                File.Delete(HostingEnvironment.MapPath(Cryptographer.KeyFile));
                 if (!relativePath.StartsWith("/installer/", StringComparison.OrdinalIgnoreCase) && IsPage(relativePath))
                 {
                     context.Response.Redirect(applicationPath + "/Installer/Default.aspx", false);
@@ -46,6 +51,7 @@ namespace Lanvoza.SystemServices
             }
 
             HiContext.Create(context);
+            Cryptographer.GetSiteKey();
             if (!IsPage(relativePath))
             {
                 return;

@@ -25,7 +25,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Security.Cryptography
             return new ProtectedKey((byte[])encryptedKey.Clone(), dataProtectionScope);
         }
 
-        internal static ProtectedKey CreateFromPlaintextKey(byte[] plaintextKey, DataProtectionScope dataProtectionScope)
+        public static ProtectedKey CreateFromPlaintextKey(byte[] plaintextKey, DataProtectionScope dataProtectionScope)
         {
             if (plaintextKey == null)
             {
@@ -44,11 +44,23 @@ namespace Microsoft.Practices.EnterpriseLibrary.Security.Cryptography
 
         /// <summary>
         /// The plain key; only the account (CurrentUser) or machine (LocalMachine) that protected it
-        /// can read it.
+        /// can read it. DPAPI opens a key of either scope whichever is asked for; Mono's ProtectedData
+        /// only the scope asked for, so the other is tried next.
         /// </summary>
-        internal byte[] DecryptedKey
+        public byte[] DecryptedKey
         {
-            get { return ProtectedData.Unprotect(this.encryptedKey, null, this.protectionScope); }
+            get
+            {
+                try
+                {
+                    return ProtectedData.Unprotect(this.encryptedKey, null, this.protectionScope);
+                }
+                catch (CryptographicException)
+                {
+                    DataProtectionScope other = this.protectionScope == DataProtectionScope.CurrentUser ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser;
+                    return ProtectedData.Unprotect(this.encryptedKey, null, other);
+                }
+            }
         }
     }
 }

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using Microsoft.Practices.EnterpriseLibrary.Security.Cryptography;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -475,10 +477,27 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void KeyBackupNeedsTheKeyFileAndCertificatePageSaysThereIsNone()
+        public void SiteKeyIsBackedUpAndRestoredAndCertificatePageSaysThereIsNone()
         {
-            // The site holds no lanvoza.key and no certificate: the backup says so, the certificate page offers no backup.
-            Assert.Contains("备份文件已存在", this.Submit("admin/store/BackUpKey.aspx", "txtBackupPassWord", "keypass", "btnBackupOK", "备份"));
+            // The backup is the key the installer wrote (web.config's Key, then IV), under the password given.
+            string html = this.shop.Send(this.cookies, "admin/store/BackUpKey.aspx", null);
+            byte[] backup = this.PostFile("admin/store/BackUpKey.aspx", html, null, null, null, AdminTests.Field(html, "txtBackupPassWord"), "keypass", AdminTests.Field(html, "btnBackupOK"), "备份");
+            string config = File.ReadAllText(this.shop.WebConfig);
+            List<byte> key = new List<byte>(Convert.FromBase64String(Regex.Match(config, "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value));
+            key.AddRange(Convert.FromBase64String(Regex.Match(config, "key=\"IV\" value=\"([^\"]+)\"").Groups[1].Value));
+            byte[] archived = KeyManager.RestoreKey(new MemoryStream(backup), "keypass", DataProtectionScope.CurrentUser).DecryptedKey;
+            Assert.Equal(key.ToArray(), archived);
+
+            // Restored with a wrong password it is refused; with its own it is the site's key again.
+            html = this.shop.Send(this.cookies, "admin/store/RestoreKey.aspx", null);
+            Assert.Contains("恢复密钥失败", Encoding.UTF8.GetString(this.PostFile("admin/store/RestoreKey.aspx", html, AdminTests.Field(html, "keyFileUpLoad"), "shop.key", backup,
+                AdminTests.Field(html, "txtRestorePassWord"), "wrong", AdminTests.Field(html, "btnRestoreOK"), "恢复")));
+            Assert.Contains("恢复密钥成功", Encoding.UTF8.GetString(this.PostFile("admin/store/RestoreKey.aspx", html, AdminTests.Field(html, "keyFileUpLoad"), "shop.key", backup,
+                AdminTests.Field(html, "txtRestorePassWord"), "keypass", AdminTests.Field(html, "btnRestoreOK"), "恢复")));
+            html = this.shop.Send(this.cookies, "admin/store/BackUpKey.aspx", null);
+            backup = this.PostFile("admin/store/BackUpKey.aspx", html, null, null, null, AdminTests.Field(html, "txtBackupPassWord"), "again", AdminTests.Field(html, "btnBackupOK"), "备份");
+            Assert.Equal(archived, KeyManager.RestoreKey(new MemoryStream(backup), "again", DataProtectionScope.CurrentUser).DecryptedKey);
+
             Assert.Contains("当前网店还没有证书", this.shop.Send(this.cookies, "admin/store/Certificate.aspx", null));
         }
 
@@ -705,6 +724,12 @@ namespace Lanvoza.Tests
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
         private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {
+            return Encoding.UTF8.GetString(this.PostFile(path, previous, fileField, file == null ? "" : "ad.png", file, fields));
+        }
+
+        // The same with the file named as given (no file part when fileField is null); gives the answer as it came.
+        private byte[] PostFile(string path, string previous, string fileField, string fileName, byte[] file, params string[] fields)
+        {
             string boundary = "----lanvoza" + DateTime.Now.Ticks;
             StringBuilder body = new StringBuilder();
             List<string> all = new List<string>();
@@ -718,14 +743,17 @@ namespace Lanvoza.Tests
             {
                 body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + all[i] + "\"\r\n\r\n" + all[i + 1] + "\r\n");
             }
-            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + (file == null ? "" : "ad.png")
-                + "\"\r\nContent-Type: " + (file == null ? "application/octet-stream" : "image/png") + "\r\n\r\n");
+            if (fileField != null)
+            {
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName
+                    + "\"\r\nContent-Type: " + (file == null ? "application/octet-stream" : "image/png") + "\r\n\r\n");
+            }
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.CookieContainer = this.cookies;
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=" + boundary;
             byte[] data = Encoding.UTF8.GetBytes(body.ToString());
-            byte[] end = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+            byte[] end = Encoding.UTF8.GetBytes((fileField == null ? "--" : "\r\n--") + boundary + "--\r\n");
             using (Stream stream = request.GetRequestStream())
             {
                 stream.Write(data, 0, data.Length);
@@ -733,9 +761,10 @@ namespace Lanvoza.Tests
                 stream.Write(end, 0, end.Length);
             }
             using (WebResponse response = request.GetResponse())
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            using (MemoryStream answer = new MemoryStream())
             {
-                return reader.ReadToEnd();
+                response.GetResponseStream().CopyTo(answer);
+                return answer.ToArray();
             }
         }
 
