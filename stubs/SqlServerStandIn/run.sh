@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the SQL Server stand-in: a local MariaDB (data under $ROOT/.run/mariadb) and the TDS listener
-# (stubs/SqlServerStandIn) in the background. Idempotent: a part already running is left alone.
+# (stubs/SqlServerStandIn) in the background, and applies the forum's database (stubs/DiscuzNTForum).
+# Idempotent: a part already running is left alone.
 # Usage: run.sh [start|stop]
 # Settings (environment): LANVOZA_SQL_PORT (1433), LANVOZA_MARIADB_PORT (3306), LANVOZA_MARIADB_DIR,
 # LANVOZA_SQL_USER / LANVOZA_SQL_PASSWORD (the login created in MariaDB, lanvoza / lanvoza),
@@ -64,6 +65,8 @@ CREATE USER IF NOT EXISTS '$USER_NAME'@'localhost' IDENTIFIED BY '$USER_PASS';
 GRANT ALL PRIVILEGES ON *.* TO '$USER_NAME'@'127.0.0.1' WITH GRANT OPTION;
 GRANT ALL PRIVILEGES ON *.* TO '$USER_NAME'@'localhost' WITH GRANT OPTION;
 SQL
+# the forum's database, for the forum integration plug-in (stubs/DiscuzNTForum)
+mariadb --no-defaults -uroot --socket="$SOCK" <"$ROOT/stubs/DiscuzNTForum/forum.sql"
 
 # 2. The TDS listener
 if ! pid_alive "$RUN/standin.pid"; then

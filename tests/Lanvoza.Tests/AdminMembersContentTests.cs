@@ -465,15 +465,35 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void ForumIntegrationSettingsAreSaved()
+        public void MemberAddedWithTheForumConfiguredIsInTheForumAndSignsIntoIt()
         {
             string html = this.shop.Send(this.cookies, "admin/tools/IntegrationForum.aspx", null);
             Assert.Contains("<td>DISCUZ!NT</td>", html);
 
+            // The forum's database as the stand-in holds it (stubs/DiscuzNTForum), integration on.
             int forumId = this.Scalar("SELECT MIN(IntegrationForumId) FROM Lanvoza_IntegrationForum", null);
-            html = this.Submit("admin/tools/IntegrationDZSetting.aspx?IntegrationForumId=" + forumId, "txtForumName", "本店论坛", "rblIsOff", "0",
-                "btnIntegrationDZSetting", "保存");
+            html = this.Submit("admin/tools/IntegrationDZSetting.aspx?IntegrationForumId=" + forumId, "txtForumName", "本店论坛", "txtForumURL", "http://127.0.0.1/forum/",
+                "txtDataSource", "127.0.0.1," + this.shop.SqlPort, "txtInitialCatalog", "DiscuzNT", "txtUserID", "lanvoza", "txtPassword", "lanvoza",
+                "txtTableprefix", "dnt_", "txtPasswordkey", "forumkey", "rblIsOff", "1", "btnIntegrationDZSetting", "保存");
             Assert.Contains("成功设置DISCUZ!NT论坛整合信息", html);
+
+            string name = "fm" + DateTime.Now.Ticks % 100000000;
+            this.NewMember(name);
+            object uid;
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=DiscuzNT"))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand("SELECT uid FROM dnt_users WHERE username = @p", connection);
+                command.Parameters.AddWithValue("@p", name);
+                uid = command.ExecuteScalar();
+            }
+            Assert.NotNull(uid);
+
+            // Signing in on the storefront signs into the forum too (its cookie "dnt").
+            CookieContainer member = new CookieContainer();
+            Assert.Equal("{\"Status\":\"OK\"}", this.shop.Send(member, "ValidateLogin.ashx", "", "username", name, "password", "pass123"));
+            Cookie dnt = member.GetCookies(new Uri("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/"))["dnt"];
+            Assert.Contains("userid=" + uid + "&", dnt.Value);
         }
 
         [Fact]
