@@ -11,8 +11,7 @@ namespace Lanvoza.SystemServices
     /// Lanvoza.SystemServices"). For each request it makes the HiContext, sends everything but the
     /// installer to the installer while the app setting "Installer" is present, turns away banned
     /// client addresses (403) and serves a friendly url (SiteUrls) by its real page. It starts the
-    /// background jobs once. The site's key file (Cryptographer) is written when missing, and removed
-    /// while the site is not installed.
+    /// background jobs once.
     /// </summary>
     public class HiHttpModule : IHttpModule
     {
@@ -51,11 +50,12 @@ namespace Lanvoza.SystemServices
             }
 
             HiContext.Create(context);
-            Cryptographer.GetSiteKey();
             if (!IsPage(relativePath))
             {
                 return;
             }
+            // The site's key file (Cryptographer) is written when missing.
+            Cryptographer.GetSiteKey();
             if (IPBanningData.IsBanned(context.Request.UserHostAddress))
             {
                 context.Response.StatusCode = 403;

@@ -1,4 +1,4 @@
--- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas, the home page's product list.
+-- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas.
 INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 100, 'SalePrice', '*', 1)
 GO
 INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 100, 'SalePrice', '*', 1)
@@ -21,9 +21,9 @@ INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [P
 GO
 INSERT INTO [Lanvoza_ShippingAreas] ([AreaId], [Name]) VALUES (1, '华北'), (2, '华东'), (3, '东北'), (4, '华南'), (5, '西南'), (6, '西北'), (7, '华中')
 GO
-INSERT INTO [Lanvoza_ProductLists] ([ProductListId], [CategoryId], [ListName]) VALUES (1, NULL, '首页推荐')
-GO
 INSERT INTO [Lanvoza_ProductImageTypes] ([ImageTypeId], [Name]) VALUES (1, '商品图片')
+GO
+INSERT INTO [Lanvoza_ProductLists] ([ProductListId], [CategoryId], [ListName]) VALUES (1, NULL, '首页推荐')
 GO
 INSERT INTO [Lanvoza_ResourceGroups] ([GroupId], [ParentId], [GroupName], [DisplaySequence]) VALUES (1, NULL, '系统', 1)
 GO
