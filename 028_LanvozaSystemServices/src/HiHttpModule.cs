@@ -2,7 +2,9 @@ namespace Lanvoza.SystemServices
 {
     using System;
     using System.Configuration;
+    using System.IO;
     using System.Web;
+    using System.Web.Hosting;
 
     /// <summary>
     /// The HTTP module of the site (web.config: type="Lanvoza.SystemServices.HiHttpModule,
@@ -43,6 +45,8 @@ namespace Lanvoza.SystemServices
 
             if (ConfigurationManager.AppSettings["Installer"] != null)
             {
+                // A new install makes a new key: the key file of an earlier one goes.
+                File.Delete(HostingEnvironment.MapPath(Cryptographer.KeyFile));
                 if (!relativePath.StartsWith("/installer/", StringComparison.OrdinalIgnoreCase) && IsPage(relativePath))
                 {
                     context.Response.Redirect(applicationPath + "/Installer/Default.aspx", false);
@@ -63,6 +67,8 @@ namespace Lanvoza.SystemServices
             {
                 return;
             }
+            // The site's key file (Cryptographer) is written when missing.
+            Cryptographer.GetSiteKey();
             if (IPBanningData.IsBanned(context.Request.UserHostAddress))
             {
                 context.Response.StatusCode = 403;

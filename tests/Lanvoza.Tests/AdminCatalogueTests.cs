@@ -223,24 +223,45 @@ namespace Lanvoza.Tests
         public void AdministratorChangesTheProductAndUploadSettings()
         {
             this.Post("admin/product/ProductSettings.aspx", "txtSearchKeywordLength", "24", "btnChangeProductSettings", "保存");
-            // Saved as database storage, the kind whose save leaves the image folder (ImageUrlPrefix) as it is.
-            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "dropUploadSaveType", "1", "btnChangeSiteSet", "保存");
+            // Local storage in the installer's picture folder, which the page keeps without its leading "/".
+            this.Post("admin/store/PhotoSaveType.aspx", "txtMaxUploadSize", "2048", "dropUploadSaveType", "0", "txtImageUrlPrefix", "/Storage/master/", "btnChangeSiteSet", "保存");
             string settings = (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza");
             Assert.Contains("<SearchKeywordLength>24<", settings);
             Assert.Contains("<MaxUploadSize>2097152<", settings);
+
+            // Then a product is published and edited with a picture each (as the form's uploader leaves them in the album).
+            string site = Path.GetDirectoryName(this.shop.WebConfig);
+            string[] names = { Guid.NewGuid().ToString("N") + ".png", Guid.NewGuid().ToString("N") + ".png" };
+            Directory.CreateDirectory(site + "/Storage/master/Album/test");
+            foreach (string name in names)
+            {
+                File.WriteAllBytes(site + "/Storage/master/Album/test/" + name, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            }
+            this.Post("admin/product/AddProduct.aspx", "dropCategories", "2", "txtProductName", "带图商品", "txtSKU", "PIC-1", "radlPublishOptions", "True", "txtSalePrice", "99",
+                "txtStock", "1", "uploader_images", "/Storage/master/Album/test/" + names[0], "btnAdd", "发布");
+            object id = this.Scalar("SELECT ProductId FROM Lanvoza_Products WHERE SKU = @P", "PIC-1");
+            Assert.Equal("/Storage/master/Thumbnails/x_" + names[0], this.Scalar("SELECT ThumbnailsUrl FROM Lanvoza_Products WHERE ProductId = @P", id));
+            this.Post("admin/product/EditProduct.aspx?productId=" + id, "uploader_images", "/Storage/master/Album/test/" + names[1], "btnUpdate", "保存");
+            string thumbnail = (string)this.Scalar("SELECT ThumbnailsUrl FROM Lanvoza_Products WHERE ProductId = @P", id);
+            Assert.Equal("/Storage/master/Thumbnails/x_" + names[1], thumbnail);
+            Assert.True(File.Exists(site + thumbnail));
         }
 
         [Fact]
-        public void AdministratorRenamesAProductListAndFillsIt()
+        public void AdministratorRenamesTheHomePageListAndFillsItAndTheStorefrontShowsIt()
         {
-            this.Scalar("INSERT INTO Lanvoza_ProductLists (CategoryId, ListName) VALUES (2, @P)", "热卖推荐");
+            // The new shop's one list (首页推荐), which the home page shows.
             string html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", null);
             html = this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnEdit"));
+            Assert.Contains("value=\"首页推荐\"", html);
             this.shop.Send(this.cookies, "admin/product/ProductLists.aspx", Click(html, "btnUpdate"), AdminTests.Field(html, "txtListName"), "本周热卖");
-            object list = this.Scalar("SELECT ProductListId FROM Lanvoza_ProductLists WHERE ListName = @P", "本周热卖");
+            Assert.Equal("本周热卖", this.Scalar("SELECT ListName FROM Lanvoza_ProductLists WHERE ProductListId = @P", 1));
 
-            this.Post("admin/product/ProductListItems.aspx?pListId=" + list, "checkboxCol", "on", "btnAddProduct", "加入列表");
-            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductListItems WHERE ProductListId = @P", list)));
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('列表商品', @P, 1, 88, 2)", "WH-LIST");
+            html = this.Post("admin/product/ProductListItems.aspx?pListId=1", "txtSearchText", "列表商品", "btnSearch", "查询");
+            this.shop.Send(this.cookies, "admin/product/ProductListItems.aspx?pListId=1", html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "btnAddProduct"), "加入列表");
+            string home = this.shop.Send(new CookieContainer(), "Default.aspx", null);
+            Assert.Contains(">列表商品</a>", home.Substring(home.IndexOf("首页推荐</h2>"), home.IndexOf("商城公告</h2>") - home.IndexOf("首页推荐</h2>")));
         }
 
         [Fact]
@@ -299,11 +320,16 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorDeletesAReportedReview()
         {
+            // A member reported one review (a reply of ReplyType 2); the other stays off the list and is kept.
             this.Review("WH-REPORT", "广告内容");
-            this.Scalar("UPDATE Lanvoza_ProductReviews SET ReviewType = 2 WHERE ReviewText = @P", "广告内容");
+            this.Review("WH-UNREPORTED", "正常评论");
+            this.Scalar("INSERT INTO Lanvoza_ProductReviewReplys (ReviewId, UserId, ReplyType, ReplyContent, ReplyDate) SELECT ReviewId, 0, 2, '举报', '2026-01-02' FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容");
             string html = this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", null);
+            Assert.Contains("广告内容", html);
+            Assert.DoesNotContain("正常评论", html);
             this.shop.Send(this.cookies, "admin/comment/ProductReviewReportsManage.aspx", Click(html, "btnDelete"));
             Assert.Equal(0L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "广告内容")));
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ReviewText = @P", "正常评论")));
         }
 
         [Fact]
@@ -548,11 +574,12 @@ namespace Lanvoza.Tests
             return this.shop.Send(this.cookies, path, html, fields);
         }
 
-        // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them).
+        // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them), of
+        // type 1 (appraisal), one of the types 1 to 4 the storefront writes.
         private void Review(string sku, string text)
         {
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('评论商品', @P, 0, 100, 2)", sku);
-            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 0, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
+            this.Scalar("INSERT INTO Lanvoza_ProductReviews (ProductId, RatingValue, ReviewDate, ReviewLastDate, ReviewText, ReviewTitle, ReviewType, UserId, UserName) SELECT ProductId, 5, '2026-01-01', '2026-01-01', @Q, '评论', 1, 0, 'buyer' FROM Lanvoza_Products WHERE SKU = @P", sku, text);
         }
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link (the first one after the

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using Microsoft.Practices.EnterpriseLibrary.Security.Cryptography;
 using Xunit;
 
 namespace Lanvoza.Tests
@@ -490,22 +492,59 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void ForumIntegrationSettingsAreSaved()
+        public void MemberAddedWithTheForumConfiguredIsInTheForumAndSignsIntoIt()
         {
             string html = this.shop.Send(this.cookies, "admin/tools/IntegrationForum.aspx", null);
             Assert.Contains("<td>DISCUZ!NT</td>", html);
 
+            // The forum's database as the stand-in holds it (stubs/DiscuzNTForum), integration on.
             int forumId = this.Scalar("SELECT MIN(IntegrationForumId) FROM Lanvoza_IntegrationForum", null);
-            html = this.Submit("admin/tools/IntegrationDZSetting.aspx?IntegrationForumId=" + forumId, "txtForumName", "本店论坛", "rblIsOff", "0",
-                "btnIntegrationDZSetting", "保存");
+            html = this.Submit("admin/tools/IntegrationDZSetting.aspx?IntegrationForumId=" + forumId, "txtForumName", "本店论坛", "txtForumURL", "http://127.0.0.1/forum/",
+                "txtDataSource", "127.0.0.1," + this.shop.SqlPort, "txtInitialCatalog", "DiscuzNT", "txtUserID", "lanvoza", "txtPassword", "lanvoza",
+                "txtTableprefix", "dnt_", "txtPasswordkey", "forumkey", "rblIsOff", "1", "btnIntegrationDZSetting", "保存");
             Assert.Contains("成功设置DISCUZ!NT论坛整合信息", html);
+
+            string name = "fm" + DateTime.Now.Ticks % 100000000;
+            this.NewMember(name);
+            object uid;
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=DiscuzNT"))
+            {
+                connection.Open();
+                SqlCommand command = new SqlCommand("SELECT uid FROM dnt_users WHERE username = @p", connection);
+                command.Parameters.AddWithValue("@p", name);
+                uid = command.ExecuteScalar();
+            }
+            Assert.NotNull(uid);
+
+            // Signing in on the storefront signs into the forum too (its cookie "dnt").
+            CookieContainer member = new CookieContainer();
+            Assert.Equal("{\"Status\":\"OK\"}", this.shop.Send(member, "ValidateLogin.ashx", "", "username", name, "password", "pass123"));
+            Cookie dnt = member.GetCookies(new Uri("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/"))["dnt"];
+            Assert.Contains("userid=" + uid + "&", dnt.Value);
         }
 
         [Fact]
-        public void KeyBackupNeedsTheKeyFileAndCertificatePageSaysThereIsNone()
+        public void SiteKeyIsBackedUpAndRestoredAndCertificatePageSaysThereIsNone()
         {
-            // The site holds no lanvoza.key and no certificate: the backup says so, the certificate page offers no backup.
-            Assert.Contains("备份文件已存在", this.Submit("admin/store/BackUpKey.aspx", "txtBackupPassWord", "keypass", "btnBackupOK", "备份"));
+            // The backup is the key the installer wrote (web.config's Key, then IV), under the password given.
+            string html = this.shop.Send(this.cookies, "admin/store/BackUpKey.aspx", null);
+            byte[] backup = this.PostFile("admin/store/BackUpKey.aspx", html, null, null, null, AdminTests.Field(html, "txtBackupPassWord"), "keypass", AdminTests.Field(html, "btnBackupOK"), "备份");
+            string config = File.ReadAllText(this.shop.WebConfig);
+            List<byte> key = new List<byte>(Convert.FromBase64String(Regex.Match(config, "key=\"Key\" value=\"([^\"]+)\"").Groups[1].Value));
+            key.AddRange(Convert.FromBase64String(Regex.Match(config, "key=\"IV\" value=\"([^\"]+)\"").Groups[1].Value));
+            byte[] archived = KeyManager.RestoreKey(new MemoryStream(backup), "keypass", DataProtectionScope.CurrentUser).DecryptedKey;
+            Assert.Equal(key.ToArray(), archived);
+
+            // Restored with a wrong password it is refused; with its own it is the site's key again.
+            html = this.shop.Send(this.cookies, "admin/store/RestoreKey.aspx", null);
+            Assert.Contains("恢复密钥失败", Encoding.UTF8.GetString(this.PostFile("admin/store/RestoreKey.aspx", html, AdminTests.Field(html, "keyFileUpLoad"), "shop.key", backup,
+                AdminTests.Field(html, "txtRestorePassWord"), "wrong", AdminTests.Field(html, "btnRestoreOK"), "恢复")));
+            Assert.Contains("恢复密钥成功", Encoding.UTF8.GetString(this.PostFile("admin/store/RestoreKey.aspx", html, AdminTests.Field(html, "keyFileUpLoad"), "shop.key", backup,
+                AdminTests.Field(html, "txtRestorePassWord"), "keypass", AdminTests.Field(html, "btnRestoreOK"), "恢复")));
+            html = this.shop.Send(this.cookies, "admin/store/BackUpKey.aspx", null);
+            backup = this.PostFile("admin/store/BackUpKey.aspx", html, null, null, null, AdminTests.Field(html, "txtBackupPassWord"), "again", AdminTests.Field(html, "btnBackupOK"), "备份");
+            Assert.Equal(archived, KeyManager.RestoreKey(new MemoryStream(backup), "again", DataProtectionScope.CurrentUser).DecryptedKey);
+
             Assert.Contains("当前网店还没有证书", this.shop.Send(this.cookies, "admin/store/Certificate.aspx", null));
         }
 
@@ -732,6 +771,12 @@ namespace Lanvoza.Tests
         // Posts the page back as a browser does a form holding a file box (multipart), with the file given (or none).
         private string SendMultipart(string path, string previous, string fileField, byte[] file, params string[] fields)
         {
+            return Encoding.UTF8.GetString(this.PostFile(path, previous, fileField, file == null ? "" : "ad.png", file, fields));
+        }
+
+        // The same with the file named as given (no file part when fileField is null); gives the answer as it came.
+        private byte[] PostFile(string path, string previous, string fileField, string fileName, byte[] file, params string[] fields)
+        {
             string boundary = "----lanvoza" + DateTime.Now.Ticks;
             StringBuilder body = new StringBuilder();
             List<string> all = new List<string>();
@@ -745,14 +790,17 @@ namespace Lanvoza.Tests
             {
                 body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + all[i] + "\"\r\n\r\n" + all[i + 1] + "\r\n");
             }
-            body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + (file == null ? "" : "ad.png")
-                + "\"\r\nContent-Type: " + (file == null ? "application/octet-stream" : "image/png") + "\r\n\r\n");
+            if (fileField != null)
+            {
+                body.Append("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName
+                    + "\"\r\nContent-Type: " + (file == null ? "application/octet-stream" : "image/png") + "\r\n\r\n");
+            }
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + path);
             request.CookieContainer = this.cookies;
             request.Method = "POST";
             request.ContentType = "multipart/form-data; boundary=" + boundary;
             byte[] data = Encoding.UTF8.GetBytes(body.ToString());
-            byte[] end = Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+            byte[] end = Encoding.UTF8.GetBytes((fileField == null ? "--" : "\r\n--") + boundary + "--\r\n");
             using (Stream stream = request.GetRequestStream())
             {
                 stream.Write(data, 0, data.Length);
@@ -760,9 +808,10 @@ namespace Lanvoza.Tests
                 stream.Write(end, 0, end.Length);
             }
             using (WebResponse response = request.GetResponse())
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            using (MemoryStream answer = new MemoryStream())
             {
-                return reader.ReadToEnd();
+                response.GetResponseStream().CopyTo(answer);
+                return answer.ToArray();
             }
         }
 

@@ -5311,12 +5311,12 @@ BEGIN
     IF Action = 2 THEN
         SELECT r.[Path] INTO vOldPath FROM [Lanvoza_Regions] r WHERE r.[RegionId] = RegionId;
         IF EXISTS (SELECT 1 FROM [Lanvoza_UserShippingAddresses] a INNER JOIN [Lanvoza_Regions] r ON r.[RegionId] = a.[RegionId]
-                   WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, ',%')) THEN
+                   WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, RegionId, ',%')) THEN
             SET Status = 2;
         ELSE
             DELETE FROM [Lanvoza_ShippingRegions] WHERE [Lanvoza_ShippingRegions].[RegionId] IN
-                (SELECT r.[RegionId] FROM [Lanvoza_Regions] r WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, ',%'));
-            DELETE FROM [Lanvoza_Regions] WHERE [Lanvoza_Regions].[RegionId] = RegionId OR [Lanvoza_Regions].[Path] LIKE CONCAT(vOldPath, ',%');
+                (SELECT r.[RegionId] FROM [Lanvoza_Regions] r WHERE r.[RegionId] = RegionId OR r.[Path] LIKE CONCAT(vOldPath, RegionId, ',%'));
+            DELETE FROM [Lanvoza_Regions] WHERE [Lanvoza_Regions].[RegionId] = RegionId OR [Lanvoza_Regions].[Path] LIKE CONCAT(vOldPath, RegionId, ',%');
             SET Status = 0;
         END IF;
     ELSE
@@ -5331,7 +5331,7 @@ BEGIN
             IF Action = 0 THEN
                 SELECT IFNULL(MAX(r.[RegionId]), 0) + 1 INTO vId FROM [Lanvoza_Regions] r;
                 INSERT INTO [Lanvoza_Regions] ([RegionId], [RegionName], [ParentId], [Depth], [Path], [DisplaySequence], [AreaId])
-                VALUES (vId, RegionName, vParent, vDepth, CASE WHEN vPath IS NULL THEN CAST(vId AS CHAR) ELSE CONCAT(vPath, ',', vId) END,
+                VALUES (vId, RegionName, vParent, vDepth, CASE WHEN vPath IS NULL THEN '0,' ELSE CONCAT(vPath, vParent, ',') END,
                     IFNULL(DisplaySequence, 0), AreaId);
             ELSE
                 UPDATE [Lanvoza_Regions] r SET r.[RegionName] = RegionName, r.[AreaId] = AreaId,
@@ -6182,7 +6182,8 @@ BEGIN
     CREATE TEMPORARY TABLE lz_ReviewedProducts (IndexId INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ProductId INT NOT NULL);
     INSERT INTO lz_ReviewedProducts (ProductId)
     SELECT t.[ProductId] FROM lzn_Rows t
-    WHERE EXISTS (SELECT 1 FROM [Lanvoza_ProductReviews] r WHERE r.[ProductId] = t.[ProductId] AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0))
+    WHERE EXISTS (SELECT 1 FROM [Lanvoza_ProductReviews] r WHERE r.[ProductId] = t.[ProductId] AND (IFNULL(Status, 0) = 0 OR EXISTS (SELECT 1 FROM [Lanvoza_ProductReviewReplys] x
+        WHERE x.[ReviewId] = r.[ReviewId] AND x.[ReplyType] = Status)))
     GROUP BY t.[ProductId] ORDER BY MIN(t.lzn_Index);
     SELECT p.[ProductId], p.[ProductName], p.[SKU], p.[ThumbnailsUrl], p.[SalePrice]
     FROM [Lanvoza_Products] p INNER JOIN lz_ReviewedProducts t ON t.ProductId = p.[ProductId]
@@ -6190,11 +6191,13 @@ BEGIN
     SELECT r.[ReviewId], r.[ProductId], r.[UserId], r.[ReviewType], r.[RatingValue], r.[ReviewTitle], r.[ReviewText], r.[ReviewDate],
         r.[ReviewLastDate], r.[IsTopReview]
     FROM [Lanvoza_ProductReviews] r INNER JOIN lz_ReviewedProducts t ON t.ProductId = r.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0) ORDER BY r.[ReviewDate] DESC;
+    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND (IFNULL(Status, 0) = 0 OR EXISTS (SELECT 1 FROM [Lanvoza_ProductReviewReplys] x
+        WHERE x.[ReviewId] = r.[ReviewId] AND x.[ReplyType] = Status)) ORDER BY r.[ReviewDate] DESC;
     SELECT y.[ReplyId], y.[ReviewId], y.[UserId], y.[ReplyType], y.[ReplyContent], y.[ReplyDate]
     FROM [Lanvoza_ProductReviewReplys] y INNER JOIN [Lanvoza_ProductReviews] r ON r.[ReviewId] = y.[ReviewId]
     INNER JOIN lz_ReviewedProducts t ON t.ProductId = r.[ProductId]
-    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND IFNULL(r.[ReviewType], 0) = IFNULL(Status, 0) ORDER BY y.[ReplyDate];
+    WHERE t.IndexId > vStart AND t.IndexId <= vStart + vSize AND (IFNULL(Status, 0) = 0 OR EXISTS (SELECT 1 FROM [Lanvoza_ProductReviewReplys] x
+        WHERE x.[ReviewId] = r.[ReviewId] AND x.[ReplyType] = Status)) ORDER BY y.[ReplyDate];
     SELECT COUNT(*) INTO Total FROM lz_ReviewedProducts;
 END
 GO
