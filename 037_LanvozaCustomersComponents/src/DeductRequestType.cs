@@ -1,15 +1,16 @@
 namespace Lanvoza.Customers.Components
 {
     /// <summary>
-    /// 提成类型；None 为 0，表示不限类型
+    /// 提成类型，取值同 Lanvoza.Common.DeductRequestType（提成记录按它存）：None 为 0，表示不限类型；
+    /// 1 为代理商的提成，2 为推荐人的提成
     /// </summary>
     public enum DeductRequestType
     {
         None = 0,
         Agency = 1,
         Referral = 2,
-        RCommission = 3,
-        Deduct = 4,
-        Extraction = 5
+        RCommission = Referral,
+        Deduct = Referral,
+        Extraction = Agency
     }
 }

@@ -301,10 +301,11 @@ namespace Lanvoza.Tests
         [Fact]
         public void DeductRequestDetailsListAnAgentsCommission()
         {
+            // As the commission modules write them: type 1 an agent's commission, type 2 a referrer's.
             int userId = this.NewMember("dd1");
-            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 5, 12.5, 'T1001', @p)", userId);
+            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 1, 12.5, 'T1001', @p)", userId);
 
-            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 4, 3.5, 'T2002', @p)", userId);
+            this.Query("INSERT INTO Lanvoza_DeductRequest (DeductDate, DeductType, DeductValues, OrderId, UserId) VALUES (NOW(), 2, 3.5, 'T2002', @p)", userId);
 
             string html = this.shop.Send(this.cookies, "admin/member/DeductRequestDetails.aspx?userId=" + userId, null);
             Assert.Contains("<td>T1001</td><td>12.50</td>", html);

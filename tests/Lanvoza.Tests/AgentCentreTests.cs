@@ -55,7 +55,7 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txt_Common_ChangePassword_NewPassword"), "newpass456", AdminTests.Field(html, "txt_Common_ChangePassword_AffirmPassword"), "newpass456",
                 AdminTests.Field(html, "btn_Common_ChangePassword_OkButton1"), "确定");
             Assert.Contains("编辑会员密码成功", html);
-            Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), "newpass456"));
+            Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), this.name, "newpass456"));
         }
 
         [Fact]
@@ -276,6 +276,30 @@ namespace Lanvoza.Tests
             Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Sql("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P0", orderId));
         }
 
+        [Fact]
+        public void AgentIsCreditedWhenItsMemberConfirmsReceipt()
+        {
+            int agentId = this.SignInAsAgent();
+            int memberId = this.AddMember();
+            // 演示手机 B costs the member 2599 and the agent 2000 (the price of an agent rank of its own): 599 for the agent.
+            this.Sql("INSERT INTO Lanvoza_AgentialRanks (Name, DiscountRate) VALUES (@P0, 100)", this.name);
+            this.Sql("UPDATE Lanvoza_Agents SET AgentRank = (SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @P0) WHERE UserId = @P1", this.name, agentId);
+            this.Sql("INSERT INTO Lanvoza_ProductAgentPrices (RankId, ProductId, SalePrice) SELECT AgentRank, 2, 2000 FROM Lanvoza_Agents WHERE UserId = @P0", agentId);
+            // The member's order, paid and sent by the shop; the member (no referrer) confirms receipt.
+            string orderId = "R" + this.name;
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) VALUES (@P0, @P1, @P2, @P3, 2599, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS')", orderId, DateTime.Now, memberId, this.name + "m");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P0, 'WAIT_BUYER_CONFIRM_GOODS', @P1)", orderId, DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, SKU, AuctionType, Quantity, ShipmentQuantity, CostPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
+                + " VALUES (@P0, 2, 'DEMO-B', 0, 1, 1, 2000, 2599, 2599, '演示手机 B')", orderId);
+            CookieContainer member = new CookieContainer();
+            this.SignIn(member, this.name + "m", "pass123");
+            string html = this.shop.Send(member, "user/ConfirmGoods.aspx?OrderId=" + orderId, null);
+            this.shop.Send(member, "user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
+
+            Assert.Matches("账户余额：[^<]*599\\.00", this.shop.Send(this.cookies, "user/AgentAccountSummary.aspx", null));
+            Assert.Matches("<td>" + orderId + "</td><td>" + this.name + "m</td><td>599\\.00</td>", this.shop.Send(this.cookies, "user/AgentTakePercentageRecords.aspx", null));
+        }
+
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
         private int AddMember()
         {
@@ -304,15 +328,15 @@ namespace Lanvoza.Tests
                 + " AND RoleId = (SELECT RoleId FROM aspnet_Roles WHERE LoweredRoleName = 'member')", this.name);
             this.Sql("INSERT INTO aspnet_UsersInRoles(UserId, RoleId) SELECT u.UserId, r.RoleId FROM aspnet_Users u, aspnet_Roles r"
                 + " WHERE u.LoweredUserName = @P0 AND r.LoweredRoleName = 'agent'", this.name);
-            html = this.SignIn(this.cookies, "pass123");
+            html = this.SignIn(this.cookies, this.name, "pass123");
             Assert.Contains("您好，" + this.name, html);
             return agentId;
         }
 
-        private string SignIn(CookieContainer jar, string password)
+        private string SignIn(CookieContainer jar, string user, string password)
         {
             string html = this.shop.Send(jar, "Login.aspx", null);
-            return this.shop.Send(jar, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), this.name,
+            return this.shop.Send(jar, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), user,
                 AdminTests.Field(html, "txt_Common_Login_Password"), password, AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, jar),
                 AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
         }

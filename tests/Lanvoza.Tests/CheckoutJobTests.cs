@@ -18,6 +18,7 @@ namespace Lanvoza.Tests
         private readonly CookieContainer cookies = new CookieContainer();
         private string submitPage;
         private readonly string name = "o" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+        private string referrer = string.Empty;
 
         public CheckoutJobTests(InstalledShop shop)
         {
@@ -132,14 +133,41 @@ namespace Lanvoza.Tests
         public void MemberConfirmsReceiptOfPaidOrder()
         {
             string orderId = this.Pay();
-            // The shop sends the goods (the administrator's order option procedure).
-            this.Scalar("CALL spb_Order_Option('" + orderId + "', 'WAIT_BUYER_CONFIRM_GOODS', '', 'SELLER_SEND_GOODS', '1', 'admin', NULL, @s)");
-            string html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, null);
+            string html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, this.SendGoods(orderId));
             Assert.Contains("收货人：<span id=\"ctl03___lblShipTo\">李四</span>", html);
             html = this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
             Assert.Contains(orderId, html);
             Assert.Equal("TRADE_FINISHED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_PointDetails WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
+        }
+
+        [Fact]
+        public void ReferrerIsCreditedWhenTheMemberConfirmsReceipt()
+        {
+            // A referral commission of 5% (the administrator's sales settings; orders stay unconfirmed, as a new shop has it).
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.Send(admin, "admin/sales/SalesSettings.aspx", null);
+            this.Send(admin, "admin/sales/SalesSettings.aspx", html, AdminTests.Field(html, "ynrblAutoConfirmOrder"), "False", AdminTests.Field(html, "txtReferralDeduct"), "5",
+                AdminTests.Field(html, "btnChangeSalesSettings"), "保存");
+            this.referrer = this.name + "r";
+            this.Register(new CookieContainer(), this.referrer, string.Empty);
+
+            string orderId = this.Pay();
+            html = this.SendGoods(orderId);
+            this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
+
+            // 5% of the goods (2599): the referrer's balance and commission records.
+            string referrerId = this.Scalar("SELECT hi_UserId FROM vw_Users_FullUser WHERE UserName = CONCAT(@Name, 'r')").ToString();
+            Assert.Equal("129.95", this.Scalar("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = " + referrerId));
+            Assert.Contains("<td>" + orderId + "</td><td>129.95</td>", this.Send(admin, "admin/member/DeductDetails.aspx?userId=" + referrerId, null));
+        }
+
+        // The shop sends the goods of the order (the administrator's order option procedure): the member's confirm-receipt page.
+        private string SendGoods(string orderId)
+        {
+            this.Scalar("CALL spb_Order_Option('" + orderId + "', 'WAIT_BUYER_CONFIRM_GOODS', '', 'SELLER_SEND_GOODS', '1', 'admin', NULL, @s)");
+            return this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, null);
         }
 
         // Submits the order and pays it from a balance of 5000: its id.
@@ -177,20 +205,25 @@ namespace Lanvoza.Tests
             return html;
         }
 
-        // Registers this test's member (password pass123, trade password trade123) and signs in.
+        // Registers this test's member (password pass123, trade password trade123, referred by this.referrer) and signs in.
         private void RegisterAndSignIn()
         {
-            string html = this.Send("Register.aspx", null);
-            html = this.Send("Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), this.name,
-                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                AdminTests.Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
-                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, this.cookies), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
-            html = this.Send("Login.aspx", null);
+            this.Register(this.cookies, this.name, this.referrer);
+            string html = this.Send("Login.aspx", null);
             html = this.Send("Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), this.name,
                 AdminTests.Field(html, "txt_Common_Login_Password"), "pass123", AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, this.cookies),
                 AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
             Assert.Contains("您好，" + this.name, html);
+        }
+
+        private void Register(CookieContainer jar, string user, string commend)
+        {
+            string html = this.Send(jar, "Register.aspx", null);
+            this.Send(jar, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), user,
+                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
+                AdminTests.Field(html, "txt_Common_Register_Email"), user + "@example.com", AdminTests.Field(html, "txt_Common_Register_Commend"), commend,
+                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, jar), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
         }
 
 

@@ -40,7 +40,7 @@ namespace Lanvoza.Tests
         public void MemberSeesBalanceDetailsAndFrozenFunds()
         {
             this.Register(this.cookies, this.name);
-            this.Sql("INSERT INTO Lanvoza_BalanceDetails (UserId, TradeDate, TradeType, Income, Expenses, Balance, Remark) SELECT " + UserIdOfName + ", @Now, 1, 88.5, 0, 88.5, '线下充值'");
+            this.Sql("INSERT INTO Lanvoza_BalanceDetails (UserId, TradeDate, TradeType, Income, Expenses, Balance, Remark) VALUES (" + this.Sql("SELECT " + UserIdOfName) + ", @Now, 1, 88.5, 0, 88.5, '线下充值')");
             this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails (UserId, FreezeTime, FreezeType, Amount, Remark) SELECT " + UserIdOfName + ", @Now, 1, 20, '团购定金'");
             Assert.Contains("收入：88.50 支出：0.00 余额：88.50 线下充值", this.shop.Send(this.cookies, "user/MyBalanceDetails.aspx", null));
             Assert.Contains("冻结金额：20.00 团购定金", this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", null));

@@ -570,6 +570,16 @@ CREATE TABLE [Lanvoza_BalanceDetails] (
     PRIMARY KEY ([JournalNumber])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+-- The balance the pages read follows the newest balance row: the older parts (the commission modules, 001's InsertBalanceDetail)
+-- write the row with the new balance and nothing else; the procedures that update the profile write the balance it already holds,
+-- which is left alone (so their INSERT ... SELECT from the profile does not update the table it reads).
+CREATE TRIGGER lz_BalanceDetails_Insert AFTER INSERT ON [Lanvoza_BalanceDetails] FOR EACH ROW
+BEGIN
+    IF NEW.[Balance] IS NOT NULL AND NOT (NEW.[Balance] <=> (SELECT p.[Balance] FROM [Lanvoza_UserProfile] p WHERE p.[UserId] = NEW.[UserId])) THEN
+        UPDATE [Lanvoza_UserProfile] p SET p.[Balance] = NEW.[Balance] WHERE p.[UserId] = NEW.[UserId];
+    END IF;
+END
+GO
 CREATE TABLE [Lanvoza_BalanceDrawRequest] (
     [JournalNumber] BIGINT NOT NULL AUTO_INCREMENT,
     [Amount] DECIMAL(18,2),
@@ -1561,7 +1571,7 @@ SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [
     p.[TradePasswordFormat] AS [TradePasswordFormat], p.[RealName] AS [RealName], p.[RegionId] AS [RegionId], p.[Address] AS [Address],
     p.[QQ] AS [QQ], p.[MSN] AS [MSN], p.[TelPhone] AS [TelPhone], p.[CellPhone] AS [CellPhone],
     p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], IFNULL(mb.[ParentUserId], p.[ParentUserId]) AS [ParentUserId],
-    IFNULL(p.[ReferralUserId], mb.[ReferralUserId]) AS [ReferralUserId],
+    NULLIF(IFNULL(p.[ReferralUserId], mb.[ReferralUserId]), 0) AS [ReferralUserId],
     p.[Points] AS [Points], p.[Points] AS [UserPoints], p.[Expenditure] AS [Expenditure], p.[OrderNumber] AS [OrderNumber],
     p.[Balance] AS [Balance], p.[RequestBalance] AS [RequestBalance],
     p.[Agent_Expires] AS [Agent_Expires], p.[Agent_Footer] AS [Agent_Footer], p.[Agent_IsUrlBindApproved] AS [Agent_IsUrlBindApproved],
