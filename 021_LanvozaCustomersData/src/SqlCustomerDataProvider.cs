@@ -528,6 +528,13 @@ namespace Lanvoza.Customers.Data
                 this.database.AddInParameter(requestBalanceCommand, "UserId", DbType.Int32, applicant);
                 this.database.ExecuteNonQuery(requestBalanceCommand, dbTran);
 
+                // 申请时记下的冻结明细（申请人、金额与申请时间）随之删除
+                DbCommand freezeCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_BalanceFreezeDetails WHERE UserId = @UserId AND Amount = @Amount AND FreezeTime = (SELECT RequestTime FROM Lanvoza_BalanceDrawRequest WHERE JournalNumber = @JournalNumber)");
+                this.database.AddInParameter(freezeCommand, "UserId", DbType.Int32, applicant);
+                this.database.AddInParameter(freezeCommand, "Amount", DbType.Currency, amount);
+                this.database.AddInParameter(freezeCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
+                this.database.ExecuteNonQuery(freezeCommand, dbTran);
+
                 if (balanceDrawRequest.RequestStatus == BalanceDrawRequestStatus.DrawFinished)
                 {
                     DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");

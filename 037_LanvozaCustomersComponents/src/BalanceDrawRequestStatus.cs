@@ -1,8 +1,9 @@
 namespace Lanvoza.Customers.Components
 {
     /// <summary>
-    /// 提现申请状态；All 与 None 同为 0，表示不限状态。新申请即处理中（New = Dealing），
-    /// 完成的申请即已付款（DrawFinished = Paid）。
+    /// 提现申请状态，取值同 Lanvoza.Common.BalanceDrawRequestStatus 和状态列表：1 处理中，2 提现成功，3 提现失败；
+    /// All 与 None 同为 0，表示不限状态。新申请即处理中（New = Dealing），付款完成即提现成功（DrawFinished = Delayed），
+    /// 审核不通过即提现失败（AuditDecline = Paid）。
     /// </summary>
     public enum BalanceDrawRequestStatus
     {
@@ -11,8 +12,8 @@ namespace Lanvoza.Customers.Components
         New = 1,
         Dealing = 1,
         Delayed = 2,
+        DrawFinished = 2,
         Paid = 3,
-        DrawFinished = 3,
-        AuditDecline = 4
+        AuditDecline = 3
     }
 }

@@ -19,6 +19,15 @@ namespace Lanvoza.Customers.Components
 
         public DateTime? FromDate { get; set; }
 
-        public DateTime? ToDate { get; set; }
+        private DateTime? toDate;
+
+        /// <summary>
+        /// 截止日期，当天整天在内（日历回传的只是日期，即当天零点）
+        /// </summary>
+        public DateTime? ToDate
+        {
+            get { return this.toDate; }
+            set { this.toDate = value.HasValue ? value.Value.Date.AddDays(1).AddSeconds(-1) : value; }
+        }
     }
 }

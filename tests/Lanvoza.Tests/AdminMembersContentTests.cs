@@ -119,6 +119,32 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void BalanceDrawRequestsPaidAndRefusedShowTheirStatesAndLeaveNothingFrozen()
+        {
+            int userId = this.NewMember("dr2");
+            this.Query("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @p", userId);
+            // Two requests as the member's withdrawal page makes them, each with its frozen amount.
+            this.Query("CALL spf_BalanceDraw_Request(NOW(), 31, @p, 1, '', '提现', '', @s)", userId);
+            this.Query("CALL spf_BalanceDraw_Request(NOW(), 21, @p, 1, '', '提现', '', @s)", userId);
+
+            // Among the member's requests in hand, the 31 is paid offline and the 21 refused.
+            string path = "admin/member/BalanceDrawRequest.aspx?userId=" + userId + "&DrawRequestStatus=1";
+            string html = this.shop.Send(this.cookies, path, null);
+            html = this.shop.Send(this.cookies, path, html, Regex.Match(html, "(?s)<td>31\\.00</td>(?:(?!</tr>).)*name=\"([^\"]*btnReCharge)\"").Groups[1].Value, "线下已付款");
+            this.shop.Send(this.cookies, path, html, Regex.Match(html, "(?s)<td>21\\.00</td>(?:(?!</tr>).)*name=\"([^\"]*btnRefuse)\"").Groups[1].Value, "拒绝");
+
+            // The status list reads 2 提现成功 and 3 提现失败.
+            html = this.shop.Send(this.cookies, "admin/member/BalanceDrawRequest.aspx?userId=" + userId + "&DrawRequestStatus=2", null);
+            Assert.Contains("<td>31.00</td>", html);
+            Assert.DoesNotContain("<td>21.00</td>", html);
+            html = this.shop.Send(this.cookies, "admin/member/BalanceDrawRequest.aspx?userId=" + userId + "&DrawRequestStatus=3", null);
+            Assert.Contains("<td>21.00</td>", html);
+            Assert.DoesNotContain("<td>31.00</td>", html);
+            Assert.Equal(69, this.Scalar("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @p AND RequestBalance = 0", userId));
+            Assert.Equal(0, this.Scalar("SELECT COUNT(*) FROM Lanvoza_BalanceFreezeDetails WHERE UserId = @p", userId));
+        }
+
+        [Fact]
         public void ArticleCategoryAndArticleAreAddedAndListed()
         {
             string html = this.Submit("admin/comment/ArticleCategories.aspx", "txtArticleCategoryiesName", "新闻中心", "txtDisplaySequence", "1",
@@ -291,8 +317,8 @@ namespace Lanvoza.Tests
             int userId = this.NewMember("bd1");
             this.Submit("admin/member/ReCharge.aspx?userId=" + userId, "txtReCharge", "88", "txtRemark", "充值", "btnReChargeOK", "确定");
 
-            // Up to tomorrow, so that today's trades are in.
-            string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
+            // Up to today, as the page fills the end date in: today's trades are in.
+            string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.ToString("yyyy-MM-dd"),
                 "btnQueryBalanceDetails", "查询");
             Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
             Assert.Contains("<td>" + userId + "</td>", this.shop.Send(this.cookies, "admin/member/BalanceDetailsStatistics.aspx", null));
