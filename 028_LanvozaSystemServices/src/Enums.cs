@@ -67,14 +67,16 @@ namespace Lanvoza.SystemServices
     }
 
     /// <summary>
-    /// How a forgotten password is recovered.
+    /// How a forgotten password is recovered. The back office's choices (EmailLink, EmailPassword, QuestionAndAnswer) are
+    /// what the recovery page reads as EmailUID, EmailNewPwd and Queation; the back office's names come first, so that
+    /// its list keeps them as its values.
     /// </summary>
     public enum PasswordRecovery
     {
+        EmailLink = 0,
         EmailUID = 0,
+        EmailPassword = 1,
         EmailNewPwd = 1,
-        EmailPassword = 2,
-        EmailLink = 3,
         Queation = 4,
         QuestionAndAnswer = 4
     }

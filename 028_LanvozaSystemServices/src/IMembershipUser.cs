@@ -123,7 +123,16 @@ namespace Lanvoza.SystemServices
 
         public string ResetPassword(string answer)
         {
-            return string.IsNullOrEmpty(answer) ? this.member.ResetPassword() : this.member.ResetPassword(answer);
+            // Mono's provider encodes the answer even when it asks for none (requiresQuestionAndAnswer="false"),
+            // so no answer goes as an empty one; it refuses an old password with a comma, which the passwords
+            // it makes may hold, so such a one is made again.
+            string password;
+            do
+            {
+                password = this.member.ResetPassword(answer ?? string.Empty);
+            }
+            while (password.IndexOf(',') >= 0);
+            return password;
         }
 
         public string GetPassword(string answer)

@@ -426,15 +426,17 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// Changes the password question and answer; false when the password is wrong.
+        /// Sets the password question and answer the site keeps (sp_User_PasswordAnswer_Change); a user who has a question
+        /// already gives its answer first. False when that answer is wrong.
         /// </summary>
-        public bool ChangePasswordAnswer(string password, string newQuestion, string newAnswer)
+        public bool ChangePasswordAnswer(string oldAnswer, string newQuestion, string newAnswer)
         {
-            if (this._member == null)
+            if (this._member == null || (!string.IsNullOrEmpty(this._passwordQuestion) && !CoreDataProvider.Instance().ValidateUserPasswordAnswer(this._member.ProviderUserKey, oldAnswer)))
             {
                 return false;
             }
-            return this._member.ChangePasswordQuestionAndAnswer(password, newQuestion, newAnswer);
+            CoreDataProvider.Instance().UserChangePasswordAnswer(this.UserId, newQuestion, newAnswer);
+            return true;
         }
 
         /// <summary>
@@ -462,7 +464,8 @@ namespace Lanvoza.SystemServices
         public bool ResetPassword(string answer)
         {
             SiteSettings settings = HiContext.Current.SiteSettings;
-            if (this._member == null || string.IsNullOrEmpty(this._email) || string.IsNullOrEmpty(settings.AdminEmailAddress))
+            if (this._member == null || string.IsNullOrEmpty(this._email) || string.IsNullOrEmpty(settings.AdminEmailAddress)
+                || (answer != null && !CoreDataProvider.Instance().ValidateUserPasswordAnswer(this._member.ProviderUserKey, answer)))
             {
                 return false;
             }
@@ -530,7 +533,8 @@ namespace Lanvoza.SystemServices
 
         /// <summary>
         /// Changes the sign-in password through the membership provider; false when the old
-        /// password is wrong or the user has no account.
+        /// password is wrong or the user has no account. Set by another user (SetByAnother), the
+        /// password is reset and changed at once to the new one.
         /// </summary>
         public bool ChangePassword(string oldPassword, string newPassword)
         {
@@ -538,20 +542,33 @@ namespace Lanvoza.SystemServices
             {
                 return false;
             }
+            if (this.SetByAnother(oldPassword))
+            {
+                oldPassword = this._member.ResetPassword(null);
+            }
             return this._member.ChangePassword(oldPassword, newPassword);
         }
 
         /// <summary>
-        /// Changes the trade (payment) password: the old one must match; the new one is stored
-        /// salted and hashed.
+        /// Changes the trade (payment) password: the old one must match, unless set by another user
+        /// (SetByAnother); the new one is stored salted and hashed.
         /// </summary>
         public bool ChangeTradePassword(string oldPassword, string newPassword)
         {
-            if (!Users.ValidTradePassword(this, oldPassword))
+            if (!this.SetByAnother(oldPassword) && !Users.ValidTradePassword(this, oldPassword))
             {
                 return false;
             }
             return Users.ChangeTradePassword(this, newPassword);
+        }
+
+        /// <summary>
+        /// True when another signed-in user sets this user's password with no old one: the back office's and the agent
+        /// centre's member pages ask for none.
+        /// </summary>
+        private bool SetByAnother(string oldPassword)
+        {
+            return string.IsNullOrEmpty(oldPassword) && HiContext.Current.User.UserId != this.UserId;
         }
 
         /// <summary>

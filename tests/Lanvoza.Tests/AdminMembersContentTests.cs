@@ -145,6 +145,21 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void EditMemberSetsTheMembersPasswordAndTheMemberSignsInWithIt()
+        {
+            int userId = this.NewMember("pw1");
+            // The administrator is asked for no old password.
+            string html = this.Submit("admin/member/EditMember.aspx?userId=" + userId, "txtNewPassWord", "newpass456", "btnEditPassWordOK", "修改登录密码");
+            Assert.Contains("编辑密码成功", html);
+
+            CookieContainer member = new CookieContainer();
+            html = this.shop.Send(member, "Login.aspx", null);
+            html = this.shop.Send(member, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), "pw1", AdminTests.Field(html, "txt_Common_Login_Password"), "newpass456",
+                AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, member), AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
+            Assert.Contains("您好，pw1", html);
+        }
+
+        [Fact]
         public void ArticleCategoryAndArticleAreAddedAndListed()
         {
             string html = this.Submit("admin/comment/ArticleCategories.aspx", "txtArticleCategoryiesName", "新闻中心", "txtDisplaySequence", "1",

@@ -66,6 +66,45 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberSetsASecurityQuestionAndRecoversThePasswordWithIt()
+        {
+            // The shop recovers passwords by question and mails the new one (the administrator's settings).
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.shop.Send(admin, "admin/store/RegistrationSettings.aspx", null);
+            this.shop.Send(admin, "admin/store/RegistrationSettings.aspx", html, AdminTests.Field(html, "txtMinDrawMoney"), "50", AdminTests.Field(html, "dropPasswordRecovery"), "Queation",
+                AdminTests.Field(html, "fkTermsOfService"), "<p>服务条款</p>", AdminTests.Field(html, "btnChangeRegistrationSettings"), "保存");
+            html = this.shop.Send(admin, "admin/tools/EmailSettings.aspx", null);
+            this.shop.Send(admin, "admin/tools/EmailSettings.aspx", html, AdminTests.Field(html, "txtSmtpServer"), "smtp.example.com", AdminTests.Field(html, "txtSmtpPortNumber"), "25",
+                AdminTests.Field(html, "txtAdminEmailAddress"), "shop@example.com", AdminTests.Field(html, "txtEmailThrottle"), "10", AdminTests.Field(html, "btnChangeEmailSettings"), "保存");
+
+            this.RegisterAndSignIn();
+            html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", null);
+            html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", html, AdminTests.Field(html, "txt_Common_ChangePassword_ChoiceQuestion"), "我的小学",
+                AdminTests.Field(html, "txt_Common_ChangePassword_Result"), "实验小学", AdminTests.Field(html, "btn_Common_ChangePassword_OkButton3"), "确定");
+            Assert.Contains("编辑会员密码回答成功", html);
+
+            CookieContainer visitor = new CookieContainer();
+            html = this.shop.Send(visitor, "ForgotPassword.aspx", null);
+            html = this.shop.Send(visitor, "ForgotPassword.aspx", html, AdminTests.Field(html, "txt_Common_FindPassword_UserName"), this.name,
+                AdminTests.Field(html, "btn_Common_FindPassword_NextButton"), "下一步");
+            Assert.Contains("我的小学", html);
+            html = this.shop.Send(visitor, "ForgotPassword.aspx", html, AdminTests.Field(html, "txt_Common_FindPassword_Answer"), "实验小学",
+                AdminTests.Field(html, "Common_FindPassword_FindButton"), "找回密码");
+            Assert.DoesNotContain("txt_Common_FindPassword_Answer", html);
+
+            // The member signs in with the password the shop mailed.
+            string password;
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                SqlCommand command = new SqlCommand("SELECT EmailBody FROM Lanvoza_EmailQueue WHERE EmailTo = @To", Open(connection));
+                command.Parameters.AddWithValue("@To", this.name + "@example.com");
+                password = Regex.Match((string)command.ExecuteScalar(), "新密码为：([^<]+)<").Groups[1].Value;
+            }
+            Assert.Contains("您好，" + this.name, this.SignIn(new CookieContainer(), System.Web.HttpUtility.HtmlDecode(password)));
+        }
+
+        [Fact]
         public void MemberAddsShippingAddress()
         {
             this.RegisterAndSignIn();

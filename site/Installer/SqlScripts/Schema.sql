@@ -2475,18 +2475,16 @@ CREATE PROCEDURE aspnet_Membership_ResetPassword(IN ApplicationName NVARCHAR(256
     IN MaxInvalidPasswordAttempts INT, IN PasswordAttemptWindow INT, IN PasswordSalt NVARCHAR(128), IN CurrentTimeUtc DATETIME,
     IN PasswordFormat INT, IN PasswordAnswer NVARCHAR(128))
 BEGIN
+    -- No answer is checked: the site's membership asks for none (requiresQuestionAndAnswer="false"), Mono's provider sends an
+    -- encoded one all the same, and the site checks the answer to its question itself (sp_Users_ValidateAnswereAnswer).
     DECLARE vUser CHAR(36);
     DECLARE vLocked TINYINT DEFAULT 0;
-    DECLARE vAnswer NVARCHAR(128);
     SET vUser = lz_UserId(ApplicationName, UserName);
-    SELECT m.[IsLockedOut], m.[PasswordAnswer] INTO vLocked, vAnswer FROM [aspnet_Membership] m WHERE m.[UserId] = vUser;
+    SELECT m.[IsLockedOut] INTO vLocked FROM [aspnet_Membership] m WHERE m.[UserId] = vUser;
     IF vUser IS NULL THEN
         SET @RETURN_VALUE = 1;
     ELSEIF vLocked = 1 THEN
         SET @RETURN_VALUE = 99;
-    ELSEIF PasswordAnswer IS NOT NULL AND (vAnswer IS NULL OR LOWER(vAnswer) <> LOWER(PasswordAnswer)) THEN
-        CALL lz_Membership_AnswerFailed(vUser, MaxInvalidPasswordAttempts, PasswordAttemptWindow, IFNULL(CurrentTimeUtc, UTC_TIMESTAMP()));
-        SET @RETURN_VALUE = 3;
     ELSE
         UPDATE [aspnet_Membership] m SET m.[Password] = NewPassword, m.[PasswordSalt] = IFNULL(PasswordSalt, ''), m.[PasswordFormat] = IFNULL(PasswordFormat, 0),
             m.[LastPasswordChangedDate] = IFNULL(CurrentTimeUtc, UTC_TIMESTAMP()), m.[FailedPasswordAnswerAttemptCount] = 0
