@@ -203,7 +203,8 @@ namespace Lanvoza.Customers.Data
                 }
                 else
                 {
-                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
+                    // 修改只写价格设置（名称、描述、积分由 UpdateUserRankInfo 写）；默认标志只会被设上
+                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET IsDefault = CASE WHEN @IsDefault = 1 THEN 1 ELSE IsDefault END, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
                     this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
                 }
                 this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);

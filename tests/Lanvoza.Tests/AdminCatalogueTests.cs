@@ -112,6 +112,15 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void SavingARankPriceRuleChangesThePricesNotTheRank()
+        {
+            this.Scalar("INSERT INTO Lanvoza_UserRanks (Name, Description, Point, PriceType, PriceOperations, PriceValue) VALUES (@P, '银牌', 3000, 'SalePrice', '*', 1)", "银牌会员");
+            string path = "admin/product/SetProductMemberPrice.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "银牌会员");
+            this.Post(path, "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.9", "btnSaveRank", "保存等级价格");
+            Assert.Equal(0.9m, this.Scalar("SELECT PriceValue FROM Lanvoza_UserRanks WHERE Name = @P AND Description = '银牌' AND Point = 3000", "银牌会员"));
+        }
+
+        [Fact]
         public void AdministratorAddsAPriceTempletAndItsPrice()
         {
             string html = this.Post("admin/product/PriceTemplets.aspx", "txtAddTempletName", "批发价", "txtAddTempletRemark", "备注", "btnAddAdminPriceTemplet", "添加");
