@@ -1554,6 +1554,7 @@ CREATE FUNCTION GETDATE() RETURNS DATETIME NOT DETERMINISTIC RETURN NOW()
 GO
 CREATE FUNCTION NEWID() RETURNS CHAR(36) NOT DETERMINISTIC RETURN UUID()
 GO
+-- A member with no referrer is stored with ReferralUserId 0 (Lanvoza_Members) and read with none (NULL), as the referral module expects.
 CREATE VIEW [vw_Users_FullUser] AS
 SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [ApplicationId], u.[UserName] AS [UserName],
     u.[LoweredUserName] AS [LoweredUserName], u.[IsAnonymous] AS [IsAnonymous], u.[LastActivityDate] AS [LastActivityDate],
