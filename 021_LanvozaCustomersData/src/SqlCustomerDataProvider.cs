@@ -203,7 +203,8 @@ namespace Lanvoza.Customers.Data
                 }
                 else
                 {
-                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
+                    // 修改只写价格设置（名称、描述、积分由 UpdateUserRankInfo 写）；默认标志只会被设上
+                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET IsDefault = CASE WHEN @IsDefault = 1 THEN 1 ELSE IsDefault END, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
                     this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
                 }
                 this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
@@ -527,6 +528,13 @@ namespace Lanvoza.Customers.Data
                 this.database.AddInParameter(requestBalanceCommand, "Amount", DbType.Currency, amount);
                 this.database.AddInParameter(requestBalanceCommand, "UserId", DbType.Int32, applicant);
                 this.database.ExecuteNonQuery(requestBalanceCommand, dbTran);
+
+                // 申请时记下的冻结明细（申请人、金额与申请时间）随之删除
+                DbCommand freezeCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_BalanceFreezeDetails WHERE UserId = @UserId AND Amount = @Amount AND FreezeTime = (SELECT RequestTime FROM Lanvoza_BalanceDrawRequest WHERE JournalNumber = @JournalNumber)");
+                this.database.AddInParameter(freezeCommand, "UserId", DbType.Int32, applicant);
+                this.database.AddInParameter(freezeCommand, "Amount", DbType.Currency, amount);
+                this.database.AddInParameter(freezeCommand, "JournalNumber", DbType.Int64, balanceDrawRequest.JournalNumber);
+                this.database.ExecuteNonQuery(freezeCommand, dbTran);
 
                 if (balanceDrawRequest.RequestStatus == BalanceDrawRequestStatus.DrawFinished)
                 {

@@ -570,6 +570,16 @@ CREATE TABLE [Lanvoza_BalanceDetails] (
     PRIMARY KEY ([JournalNumber])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+-- The balance the pages read follows the newest balance row: the older parts (the commission modules, 001's InsertBalanceDetail)
+-- write the row with the new balance and nothing else; the procedures that update the profile write the balance it already holds,
+-- which is left alone (so their INSERT ... SELECT from the profile does not update the table it reads).
+CREATE TRIGGER lz_BalanceDetails_Insert AFTER INSERT ON [Lanvoza_BalanceDetails] FOR EACH ROW
+BEGIN
+    IF NEW.[Balance] IS NOT NULL AND NOT (NEW.[Balance] <=> (SELECT p.[Balance] FROM [Lanvoza_UserProfile] p WHERE p.[UserId] = NEW.[UserId])) THEN
+        UPDATE [Lanvoza_UserProfile] p SET p.[Balance] = NEW.[Balance] WHERE p.[UserId] = NEW.[UserId];
+    END IF;
+END
+GO
 CREATE TABLE [Lanvoza_BalanceDrawRequest] (
     [JournalNumber] BIGINT NOT NULL AUTO_INCREMENT,
     [Amount] DECIMAL(18,2),
@@ -1611,6 +1621,7 @@ CREATE FUNCTION GETDATE() RETURNS DATETIME NOT DETERMINISTIC RETURN NOW()
 GO
 CREATE FUNCTION NEWID() RETURNS CHAR(36) NOT DETERMINISTIC RETURN UUID()
 GO
+-- A member with no referrer is stored with ReferralUserId 0 (Lanvoza_Members) and read with none (NULL), as the referral module expects.
 CREATE VIEW [vw_Users_FullUser] AS
 SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [ApplicationId], u.[UserName] AS [UserName],
     u.[LoweredUserName] AS [LoweredUserName], u.[IsAnonymous] AS [IsAnonymous], u.[LastActivityDate] AS [LastActivityDate],
@@ -1628,7 +1639,7 @@ SELECT p.[UserId] AS [hi_UserId], u.[UserId] AS [UserId], u.[ApplicationId] AS [
     p.[TradePasswordFormat] AS [TradePasswordFormat], p.[RealName] AS [RealName], p.[RegionId] AS [RegionId], p.[Address] AS [Address],
     p.[QQ] AS [QQ], p.[MSN] AS [MSN], p.[TelPhone] AS [TelPhone], p.[CellPhone] AS [CellPhone],
     p.[UserRank] AS [UserRank], p.[UserRank] AS [AgentRank], IFNULL(mb.[ParentUserId], p.[ParentUserId]) AS [ParentUserId],
-    IFNULL(p.[ReferralUserId], mb.[ReferralUserId]) AS [ReferralUserId],
+    NULLIF(IFNULL(p.[ReferralUserId], mb.[ReferralUserId]), 0) AS [ReferralUserId],
     p.[Points] AS [Points], p.[Points] AS [UserPoints], p.[Expenditure] AS [Expenditure], p.[OrderNumber] AS [OrderNumber],
     p.[Balance] AS [Balance], p.[RequestBalance] AS [RequestBalance],
     p.[Agent_Expires] AS [Agent_Expires], p.[Agent_Footer] AS [Agent_Footer], p.[Agent_IsUrlBindApproved] AS [Agent_IsUrlBindApproved],
@@ -2532,18 +2543,16 @@ CREATE PROCEDURE aspnet_Membership_ResetPassword(IN ApplicationName NVARCHAR(256
     IN MaxInvalidPasswordAttempts INT, IN PasswordAttemptWindow INT, IN PasswordSalt NVARCHAR(128), IN CurrentTimeUtc DATETIME,
     IN PasswordFormat INT, IN PasswordAnswer NVARCHAR(128))
 BEGIN
+    -- No answer is checked: the site's membership asks for none (requiresQuestionAndAnswer="false"), Mono's provider sends an
+    -- encoded one all the same, and the site checks the answer to its question itself (sp_Users_ValidateAnswereAnswer).
     DECLARE vUser CHAR(36);
     DECLARE vLocked TINYINT DEFAULT 0;
-    DECLARE vAnswer NVARCHAR(128);
     SET vUser = lz_UserId(ApplicationName, UserName);
-    SELECT m.[IsLockedOut], m.[PasswordAnswer] INTO vLocked, vAnswer FROM [aspnet_Membership] m WHERE m.[UserId] = vUser;
+    SELECT m.[IsLockedOut] INTO vLocked FROM [aspnet_Membership] m WHERE m.[UserId] = vUser;
     IF vUser IS NULL THEN
         SET @RETURN_VALUE = 1;
     ELSEIF vLocked = 1 THEN
         SET @RETURN_VALUE = 99;
-    ELSEIF PasswordAnswer IS NOT NULL AND (vAnswer IS NULL OR LOWER(vAnswer) <> LOWER(PasswordAnswer)) THEN
-        CALL lz_Membership_AnswerFailed(vUser, MaxInvalidPasswordAttempts, PasswordAttemptWindow, IFNULL(CurrentTimeUtc, UTC_TIMESTAMP()));
-        SET @RETURN_VALUE = 3;
     ELSE
         UPDATE [aspnet_Membership] m SET m.[Password] = NewPassword, m.[PasswordSalt] = IFNULL(PasswordSalt, ''), m.[PasswordFormat] = IFNULL(PasswordFormat, 0),
             m.[LastPasswordChangedDate] = IFNULL(CurrentTimeUtc, UTC_TIMESTAMP()), m.[FailedPasswordAnswerAttemptCount] = 0
