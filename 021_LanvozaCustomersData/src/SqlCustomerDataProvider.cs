@@ -162,11 +162,12 @@ namespace Lanvoza.Customers.Data
 
         public override bool UpdateUserRankInfo(UserRankInfo userRank)
         {
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, Point = @Point, IsDefault = @IsDefault WHERE RankId = @RankId");
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, Point = @Point, IsDefault = @IsDefault, NumberOfMemberRanks = @NumberOfMemberRanks WHERE RankId = @RankId");
             this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
             this.database.AddInParameter(sqlCommand, "Description", DbType.String, userRank.Description);
             this.database.AddInParameter(sqlCommand, "Point", DbType.Int32, userRank.Point);
             this.database.AddInParameter(sqlCommand, "IsDefault", DbType.Boolean, userRank.IsDefault);
+            this.database.AddInParameter(sqlCommand, "NumberOfMemberRanks", DbType.Int32, userRank.NumberOfMemberRanks ?? 0);
             this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
             return this.database.ExecuteNonQuery(sqlCommand) > 0;
         }
@@ -199,11 +200,11 @@ namespace Lanvoza.Customers.Data
 
                 if (action == DataProviderAction.Create)
                 {
-                    sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_UserRanks (Name, Description, IsAgentRank, IsMemberCreated, CreatorUserId, IsDefault, Point, PriceType, PriceOperations, PriceValue) VALUES (@Name, @Description, @IsAgentRank, @IsMemberCreated, @CreatorUserId, @IsDefault, @Point, @PriceType, @PriceOperations, @PriceValue); SELECT @@IDENTITY");
+                    sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_UserRanks (Name, Description, IsAgentRank, IsMemberCreated, CreatorUserId, IsDefault, Point, PriceType, PriceOperations, PriceValue, NumberOfMemberRanks) VALUES (@Name, @Description, @IsAgentRank, @IsMemberCreated, @CreatorUserId, @IsDefault, @Point, @PriceType, @PriceOperations, @PriceValue, @NumberOfMemberRanks); SELECT @@IDENTITY");
                 }
                 else
                 {
-                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue WHERE RankId = @RankId; SELECT @RankId");
+                    sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserRanks SET Name = @Name, Description = @Description, IsDefault = @IsDefault, Point = @Point, PriceType = @PriceType, PriceOperations = @PriceOperations, PriceValue = @PriceValue, NumberOfMemberRanks = @NumberOfMemberRanks WHERE RankId = @RankId; SELECT @RankId");
                     this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
                 }
                 this.database.AddInParameter(sqlCommand, "Name", DbType.String, userRank.Name);
@@ -216,6 +217,7 @@ namespace Lanvoza.Customers.Data
                 this.database.AddInParameter(sqlCommand, "PriceType", DbType.String, userRank.PriceType);
                 this.database.AddInParameter(sqlCommand, "PriceOperations", DbType.String, userRank.PriceOperations);
                 this.database.AddInParameter(sqlCommand, "PriceValue", DbType.Currency, userRank.PriceValue);
+                this.database.AddInParameter(sqlCommand, "NumberOfMemberRanks", DbType.Int32, userRank.NumberOfMemberRanks ?? 0);
                 object obj = this.database.ExecuteScalar(sqlCommand, dbTran);
                 if (obj == null || obj == DBNull.Value)
                 {

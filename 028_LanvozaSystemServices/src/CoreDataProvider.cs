@@ -212,6 +212,7 @@ namespace Lanvoza.SystemServices
             rank.PriceValue = (reader["PriceValue"] == DBNull.Value) ? 0m : Convert.ToDecimal(reader["PriceValue"], System.Globalization.CultureInfo.InvariantCulture);
             rank.IsAgentRank = (reader["IsAgentRank"] != DBNull.Value) && Convert.ToBoolean(reader["IsAgentRank"], System.Globalization.CultureInfo.InvariantCulture);
             rank.IsMemberCreated = (reader["IsMemberCreated"] != DBNull.Value) && Convert.ToBoolean(reader["IsMemberCreated"], System.Globalization.CultureInfo.InvariantCulture);
+            rank.NumberOfMemberRanks = Convert.ToInt32(reader["NumberOfMemberRanks"], System.Globalization.CultureInfo.InvariantCulture);
             if (reader["CreatorUserId"] != DBNull.Value)
             {
                 rank.CreatorUserId = Convert.ToInt32(reader["CreatorUserId"], System.Globalization.CultureInfo.InvariantCulture);

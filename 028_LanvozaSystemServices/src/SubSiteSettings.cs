@@ -15,6 +15,14 @@ namespace Lanvoza.SystemServices
         private bool isShowTQServer;
         private string tqServices;
 
+        /// <summary>
+        /// A new own site is bound to no domain (not to the shop's SiteUrl) until one is approved.
+        /// </summary>
+        public SubSiteSettings()
+        {
+            this.SiteUrl = null;
+        }
+
         public int UserId
         {
             get { return this.userId; }

@@ -22,8 +22,6 @@ namespace Lanvoza.SystemServices
         private bool _forceLogin = false;
         private string _appUserToken;
         private string _realName;
-        private DateTime? _birthDate;
-        private int _gender = 0;
         private int? _regionId;
         private string _address;
         private string _qQ;
@@ -163,16 +161,22 @@ namespace Lanvoza.SystemServices
             set { this._realName = value; }
         }
 
+        /// <summary>
+        /// The birth date, one value with Profile.BirthDate (the older parts' name for it).
+        /// </summary>
         public DateTime? BirthDate
         {
-            get { return this._birthDate; }
-            set { this._birthDate = value; }
+            get { return this._profile.BirthDate; }
+            set { this._profile.BirthDate = value; }
         }
 
+        /// <summary>
+        /// The gender, one value with Profile.Gender (the older parts' name for it).
+        /// </summary>
         public int Gender
         {
-            get { return this._gender; }
-            set { this._gender = value; }
+            get { return this._profile.Gender; }
+            set { this._profile.Gender = value; }
         }
 
         public int? RegionId

@@ -118,13 +118,20 @@ namespace Lanvoza.SystemServices
         /// Creates the membership account and the profile of the user, in the role Registered Users
         /// (as the installer puts the administrator; the staff list counts on it). A name the site refuses
         /// ("anonymous" or one of DisallowedNames) gives DisallowedUsername unless
-        /// ignoreDisallowNames; other failures throw CreateUserException.
+        /// ignoreDisallowNames; other failures throw CreateUserException. An agent is made as
+        /// CreateUserAgent makes one, its rank given as UserRank.
         /// </summary>
         public static CreateUserStatus Create(User user, bool sendEmail, bool ignoreDisallowNames)
         {
             if (user == null || string.IsNullOrEmpty(user.Username))
             {
                 return CreateUserStatus.InvalidUserName;
+            }
+            UserAgent agent = user as UserAgent;
+            if (agent != null)
+            {
+                agent.AgentRank = agent.AgentRank ?? agent.UserRank;
+                return CreateUserAgent(agent, sendEmail, ignoreDisallowNames);
             }
             if (!ignoreDisallowNames && DisallowedNames.IsDisallowed(user.Username))
             {

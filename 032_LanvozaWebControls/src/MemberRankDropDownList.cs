@@ -1,7 +1,10 @@
 namespace Lanvoza.Web.Controls
 {
+    using Lanvoza.SystemServices;
+
     /// <summary>
-    /// The member ranks the shop has set up (ranks that are not agent ranks).
+    /// The member ranks the shop has set up (ranks that are not agent ranks); to an agent (in the
+    /// agent centre), the member ranks the agent has set up.
     /// </summary>
     public class MemberRankDropDownList : NullableIntDropDownList
     {
@@ -12,7 +15,16 @@ namespace Lanvoza.Web.Controls
 
         protected override void AddItems()
         {
-            UserRankDropDownList.AddRanks(this.Items, false);
+            User user = HiContext.Current.User;
+            if (user == null || !user.IsAgent)
+            {
+                UserRankDropDownList.AddRanks(this.Items, false);
+                return;
+            }
+            UserRankQuery query = new UserRankQuery();
+            query.IsMemberCreated = true;
+            query.CreatorUserId = user.UserId;
+            UserRankDropDownList.AddRanks(this.Items, query);
         }
     }
 }

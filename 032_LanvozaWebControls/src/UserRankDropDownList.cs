@@ -27,6 +27,11 @@ namespace Lanvoza.Web.Controls
         {
             UserRankQuery query = new UserRankQuery();
             query.IsAgentRank = isAgentRank;
+            AddRanks(items, query);
+        }
+
+        internal static void AddRanks(ListItemCollection items, UserRankQuery query)
+        {
             foreach (UserRankInfo rank in CoreDataProvider.Instance().GetUserRanks(query))
             {
                 items.Add(new ListItem(Globals.HtmlDecode(rank.Name), rank.RankId.ToString(CultureInfo.InvariantCulture)));

@@ -85,7 +85,7 @@ namespace Lanvoza.Web.Management
             get
             {
 
-                return new User()
+                return new UserAgent()
                 {
                     Username = Globals.HtmlEncode(this.txtUserName.Text.Trim()), 
                     Email = Globals.HtmlEncode(this.txtEmail.Text.Trim()),

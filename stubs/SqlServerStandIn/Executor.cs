@@ -115,7 +115,7 @@ namespace Lanvoza.Stubs.SqlServerStandIn
         {
             try
             {
-                // a CALL reports the rows its statements changed (MariaDB: those of its last statement)
+                // a CALL reports the rows its statements changed (MariaDB: those of all its statements), or @lzn_RowCount
                 await this.QueryAsync(sql, discard, countRows ? 0xE0 : 0);
                 return true;
             }
@@ -288,6 +288,11 @@ namespace Lanvoza.Stubs.SqlServerStandIn
             if (!anyResult || curCmd == 0xC3 || curCmd == 0xC4 || curCmd == 0xC5 || curCmd == 0xE0)
             {
                 long affected = reader.RecordsAffected;
+                if (curCmd == 0xE0)
+                {
+                    await reader.DisposeAsync();
+                    affected = await this.ProcedureRowCountAsync(affected);
+                }
                 if (curCmd != 0 && curCmd != 0xC1 && affected >= 0)
                 {
                     this.W.Done(this.DoneToken, TdsWriter.DoneMore | TdsWriter.DoneCount, curCmd, affected);
@@ -298,6 +303,17 @@ namespace Lanvoza.Stubs.SqlServerStandIn
                     this.lastCount = Math.Max(0, affected);
                 }
             }
+        }
+
+        /// <summary>
+        /// A CALL changes the rows of all its statements (MariaDB counts them all); a procedure that sets @lzn_RowCount reports
+        /// that many instead, as SET NOCOUNT ON around its other statements makes a SQL Server procedure do.
+        /// </summary>
+        private async Task<long> ProcedureRowCountAsync(long affected)
+        {
+            await using var cmd = new MySqlCommand("SELECT @lzn_RowCount; SET @lzn_RowCount = NULL", this.session.Db);
+            object v = await cmd.ExecuteScalarAsync(this.ct);
+            return v == null || v is DBNull ? affected : Convert.ToInt64(v, CultureInfo.InvariantCulture);
         }
 
         private static TdsType MapColumn(DbColumn c)

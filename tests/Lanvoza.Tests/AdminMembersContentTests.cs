@@ -65,7 +65,10 @@ namespace Lanvoza.Tests
                 "btnSubmitAgentialRanks", "添加");
 
             Assert.Contains("添加代理商等级成功", html);
-            Assert.Contains("<td>一级代理</td>", html);
+            Assert.Contains("<td>一级代理</td><td>3</td>", html);
+            // The one rank row is found where the older parts read agent ranks too, and its price page opens on it.
+            int rankId = this.Scalar("SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @p", "一级代理");
+            Assert.Contains("一级代理", this.shop.Send(this.cookies, "admin/product/SetProductAgentPrice.aspx?rankId=" + rankId, null));
         }
 
         [Fact]
@@ -95,13 +98,12 @@ namespace Lanvoza.Tests
         [Fact]
         public void ReChargeForAgentAddsToAnAgentsBalance()
         {
-            this.Submit("admin/member/AddAgent.aspx", "txtUserName", "agent3", "txtPassword", "pass123", "txtPasswordagain", "pass123",
-                "txtEmail", "agent3@example.com", "dropAgent", "2", "btnCreate", "添加");
-            int agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", "agent3");
+            int agentId = this.NewAgent("agent3");
 
             string html = this.Submit("admin/member/ReChargeForAgent.aspx?userId=" + agentId, "txtReCharge", "50", "txtRemark", "代理加款", "btnReChargeOK", "确定");
             Assert.Contains("加款成功", html);
             Assert.Contains("￥50.00", html);
+            Assert.Contains("￥50.00", this.shop.Send(this.cookies, "admin/member/AccountSummarys.aspx?userId=" + agentId, null));
         }
 
         [Fact]
@@ -535,11 +537,9 @@ namespace Lanvoza.Tests
         [Fact]
         public void KidMemberRanksRenamesAnAgentsMemberRank()
         {
-            // An agent as the older parts keep one (Lanvoza_Agents row, an agential rank at 8, a member rank of its own).
-            int agentId = this.NewMember("agent4");
-            this.Query("INSERT INTO Lanvoza_AgentialRanks (Name, DiscountRate) VALUES (@p, 8)", "金牌代理");
-            this.Query("INSERT INTO Lanvoza_Agents (UserId, AgentRank, Expires) VALUES (@p, (SELECT MAX(RankId) FROM Lanvoza_AgentialRanks), '2030-01-01')", agentId);
-            this.Query("INSERT INTO Lanvoza_MemberRanks (Name, CreatorUserId, IsMemberCreated, DiscountRate) VALUES ('铜牌会员', @p, 1, 9)", agentId);
+            // An agent of an agent rank at 8 (the older parts' discount rate out of 10): the member rank AddAgent made for it is renamed.
+            this.Query("INSERT INTO Lanvoza_UserRanks (Name, IsAgentRank, DiscountRate) VALUES (@p, 1, 8)", "金牌代理");
+            int agentId = this.NewAgent("agent4", this.Scalar("SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @p", "金牌代理"));
             string path = "admin/member/KidMemberRanks.aspx?userId=" + agentId;
             string html = this.shop.Send(this.cookies, path, null);
             html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "lkbEdit"), "编辑");
@@ -551,14 +551,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void EditAgentSavesTheExpiry()
+        public void EditAgentSavesTheExpiryOfAgentsThatBindNoDomain()
         {
-            int agentId = this.NewAgent("agent5");
-            string html = this.Submit("admin/member/EditAgent.aspx?userId=" + agentId, "calExpires", "2031-06-30", "radlIsUrlBindApproved", "False",
-                "btnEditManagerAccount", "保存账号信息");
+            // Two agents that bind no domain: neither holds a site url, so saving one is not refused as the other's.
+            int[] agents = { this.NewAgent("agent5"), this.NewAgent("agent6") };
+            foreach (int agentId in agents)
+            {
+                string html = this.Submit("admin/member/EditAgent.aspx?userId=" + agentId, "calExpires", "2031-06-30", "radlIsUrlBindApproved", "False",
+                    "btnEditManagerAccount", "保存账号信息");
 
-            Assert.Contains("编辑账户成功", html);
-            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE Agent_Expires = '2031-06-30' AND UserId = @p", agentId));
+                Assert.Contains("编辑账户成功", html);
+                Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE Agent_Expires = '2031-06-30' AND IFNULL(Agent_SiteUrl, '') = '' AND UserId = @p", agentId));
+            }
         }
 
         [Fact]
@@ -663,11 +667,12 @@ namespace Lanvoza.Tests
             return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
         }
 
-        // Adds an agent on the admin's AddAgent page; gives its user id.
-        private int NewAgent(string name)
+        // Adds an agent (of the shop's agent rank unless another is given, its site running until 2030) on the admin's AddAgent
+        // page; gives its user id.
+        private int NewAgent(string name, int rankId = 2)
         {
             this.Submit("admin/member/AddAgent.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123",
-                "txtEmail", name + "@example.com", "dropAgent", "2", "btnCreate", "添加");
+                "txtEmail", name + "@example.com", "dropAgent", rankId.ToString(), "calendrExpires", "2030-01-01", "btnCreate", "添加");
             return this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p", name);
         }
 

@@ -9,9 +9,9 @@ using Xunit;
 
 namespace Lanvoza.Tests
 {
-    // The agent (distributor) centre over HTTP, on the shop the installer test set up in the same run: a user
-    // registers, is made an agent the way Users.CreateUserAgent makes one (Lanvoza_Agents row with a future
-    // Expires, Agent role), signs in and does one job on each page (A1-A20 of the survey's agent jobs).
+    // The agent (distributor) centre over HTTP, on the shop the installer test set up in the same run: the administrator
+    // adds an agent on the back office's AddAgent page, the agent signs in and does one job on each page (A1-A20 of
+    // the survey's agent jobs).
     [Collection("Installed shop")]
     public class AgentCentreTests
     {
@@ -25,7 +25,7 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AgentSeesAccountSummary()
+        public void AgentAddedByTheAdministratorSignsInAndSeesItsAccountSummary()
         {
             int agentId = this.SignInAsAgent();
             this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300, RequestBalance = 50 WHERE UserId = @P0", agentId);
@@ -36,14 +36,26 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AgentWhoseSiteHasExpiredIsRefusedAtSignIn()
+        {
+            this.SignInAsAgent(DateTime.Today.AddDays(-1), "用户名或密码错误");
+            Assert.DoesNotContain("您好，" + this.name, this.shop.Send(this.cookies, "user/AgentAccountSummary.aspx", null));
+        }
+
+        [Fact]
         public void AgentEditsProfile()
         {
             this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", null);
             html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", html, AdminTests.Field(html, "txt_Common_Userinfo_Name"), "王五",
-                AdminTests.Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.net", AdminTests.Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
+                AdminTests.Field(html, "txt_Common_Userinfo_Email"), this.name + "@example.net", AdminTests.Field(html, "radio_Common_Userinfo_Sex"), "2",
+                AdminTests.Field(html, "calendar_Common_Userinfo_Birthday"), "1990-05-20", AdminTests.Field(html, "btn_Common_Userinfo_AffirmButton"), "保存");
             Assert.Contains("编辑资料成功", html);
             Assert.Equal("王五", this.Sql("SELECT RealName FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
+            // Gender and birthday are kept and shown again.
+            html = this.shop.Send(this.cookies, "user/AgentProfile.aspx", null);
+            Assert.Matches("value=\"2\" checked=\"checked\"|checked=\"checked\" value=\"2\"", html);
+            Assert.Contains("1990-05-20", html);
         }
 
         [Fact]
@@ -78,14 +90,26 @@ namespace Lanvoza.Tests
             html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", html, AdminTests.Field(html, "txtAddTempletName"), "批发价",
                 AdminTests.Field(html, "btnAddAgentManagePriceTemplets"), "添加");
             Assert.Contains("添加代理商管理价格模板成功", html);
-            Assert.Contains("批发价", this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null));
+            html = this.shop.Send(this.cookies, "user/AgentManagePriceTemplets.aspx", null);
+            Assert.Contains("批发价", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE Name = '批发价' AND CreatorUserId = @P0", agentId)));
+
+            // A member on it: the checked templet is deleted (its member is set back to none) and the page says so.
+            int memberId = this.AddMember();
+            this.Sql("UPDATE Lanvoza_Members SET TempletId = (SELECT TempletId FROM Lanvoza_PriceTemplets WHERE CreatorUserId = @P0) WHERE UserId = @P1", agentId, memberId);
+            html = this.PostBack("user/AgentManagePriceTemplets.aspx", html, "lkbDeleteCheck", AdminTests.Field(html, "checkboxCol"), "on");
+            Assert.Contains("删除选择成功", html);
+            Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_PriceTemplets WHERE CreatorUserId = @P0", agentId)));
         }
 
         [Fact]
         public void AgentAddsMember()
         {
             int agentId = this.SignInAsAgent();
+            // The ranks offered are the agent's own (the one AddAgent made), not the shop's.
+            string html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", null);
+            Assert.Contains(">初级会员<", html);
+            Assert.DoesNotContain(">普通会员<", html);
             int memberId = this.AddMember();
             Assert.Equal(agentId, Convert.ToInt32(this.Sql("SELECT ParentUserId FROM Lanvoza_Members WHERE UserId = @P0", memberId)));
             Assert.Contains(">" + this.name + "m</td>", this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null));
@@ -106,6 +130,8 @@ namespace Lanvoza.Tests
             Assert.Contains("保存资料成功", html);
             Assert.Equal(rank, this.Sql("SELECT UserRank FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
             Assert.Equal(templet, this.Sql("SELECT TempletId FROM Lanvoza_Members WHERE UserId = @P0", memberId).ToString());
+            // The list shows the member's rank as saved.
+            Assert.Contains("<option selected=\"selected\" value=\"" + rank + "\">银牌会员<", this.shop.Send(this.cookies, "user/AgentManageMembers.aspx", null));
         }
 
         [Fact]
@@ -115,7 +141,7 @@ namespace Lanvoza.Tests
             int memberId = this.AddMember();
             this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 100 WHERE UserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, null);
-            Assert.Contains(this.name + "m(普通会员)", html);
+            Assert.Contains(this.name + "m(初级会员)", html);
             html = this.shop.Send(this.cookies, "user/AgentBalanceToMember.aspx?userId=" + memberId, html, AdminTests.Field(html, "txtReCharge"), "30",
                 AdminTests.Field(html, "txtRemark"), "转给会员", AdminTests.Field(html, "btnReChargeToMember"), "转账");
             Assert.Contains("成功的把你的账转入到该会员的账户中", html);
@@ -145,7 +171,7 @@ namespace Lanvoza.Tests
             this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 300 WHERE UserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", null);
             html = this.shop.Send(this.cookies, "user/AgentBalanceDraw.aspx", html, AdminTests.Field(html, "txt_Common_Advance_AddRequestCode"), "6222000011112222",
-                AdminTests.Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "150", AdminTests.Field(html, "txt_Common_Advance_AddRequestTradePassword"), "trade123",
+                AdminTests.Field(html, "txt_Common_Advance_AddRequestDrawAmount"), "150", AdminTests.Field(html, "txt_Common_Advance_AddRequestTradePassword"), "pass123",
                 AdminTests.Field(html, "txt_Common_Advance_AddRequestRemark"), "提现测试", AdminTests.Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
             Assert.Contains("6222000011112222", html);
             html = this.shop.Send(this.cookies, "user/AgentBalanceDrawConfirm.aspx", html, AdminTests.Field(html, "btn_Common_Advance_AddRequestDrawButton"), "确认提现");
@@ -173,7 +199,7 @@ namespace Lanvoza.Tests
             int memberId = this.AddMember();
             this.Sql("INSERT INTO Lanvoza_BalanceDetails(UserId, TradeDate, TradeType, Income, Expenses, Balance, Remark) VALUES(@P0, @P1, 3, 20, 0, 20, '会员充值')", memberId, DateTime.UtcNow);
             string html = this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceDetails.aspx?userId=" + memberId, null);
-            Assert.Contains(this.name + "m(普通会员)", html);
+            Assert.Contains(this.name + "m(初级会员)", html);
             Assert.Matches("<td>20\\.00</td><td>0\\.00</td><td>20\\.00</td><td>会员充值</td>", html);
         }
 
@@ -203,12 +229,14 @@ namespace Lanvoza.Tests
         public void AgentChangesSubSiteSettings()
         {
             int agentId = this.SignInAsAgent();
+            this.Sql("UPDATE Lanvoza_UserProfile SET BirthDate = '1990-05-20', Address = '解放路9号' WHERE UserId = @P0", agentId);
             string html = this.shop.Send(this.cookies, "user/AgentSettings.aspx", null);
-            Assert.Contains("value=\"" + this.name + "分站\"", html);
             html = this.PostForm("user/AgentSettings.aspx", html, AdminTests.Field(html, "txtSiteName"), "新分站", AdminTests.Field(html, "txtSiteDescription"), "分站描述",
                 AdminTests.Field(html, "fkFooter"), "<p>分站页脚</p>", AdminTests.Field(html, "btnChangeSiteSet"), "保存");
             Assert.Contains("value=\"新分站\"", html);
-            Assert.Equal("<p>分站页脚</p>", this.Sql("SELECT Footer FROM Lanvoza_Agents WHERE UserId = @P0", agentId));
+            Assert.Equal("<p>分站页脚</p>", this.Sql("SELECT Agent_Footer FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId));
+            // The agent's profile stays as it was.
+            Assert.Equal("解放路9号", this.Sql("SELECT Address FROM Lanvoza_UserProfile WHERE UserId = @P0 AND BirthDate = '1990-05-20'", agentId));
         }
 
         [Fact]
@@ -269,8 +297,7 @@ namespace Lanvoza.Tests
                 + " VALUES (@P0, 1, 'S1', 0, 1, 1, 20, 30, 30, '会员商品')", orderId);
             string html = this.shop.Send(this.cookies, "user/AgentMemberOrders.aspx", null);
             Assert.Contains("订单 " + orderId + " 会员：" + this.name + "m", html);
-            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*btnPay)&#39;").Groups[1].Value;
-            html = this.shop.Send(this.cookies, "user/AgentMemberOrders.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\""));
+            html = this.PostBack("user/AgentMemberOrders.aspx", html, "btnPay");
             Assert.Contains("已经成功的为该会员付款", html);
             Assert.Equal(70m, Convert.ToDecimal(this.Sql("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @P0", agentId)));
             Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Sql("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = @P0", orderId));
@@ -287,26 +314,25 @@ namespace Lanvoza.Tests
             return Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name + "m"));
         }
 
-        // Registers this test's user (password pass123), makes it an agent as CreateUserAgent does and signs in.
+        // The administrator adds this test's user as an agent of the shop's agent rank on AddAgent (password and trade password
+        // pass123, its site running a year ahead); the agent signs in. Gives its user id.
         private int SignInAsAgent()
         {
-            string html = this.shop.Send(this.cookies, "Register.aspx", null);
-            html = this.shop.Send(this.cookies, "Register.aspx", html, AdminTests.Field(html, "txt_Common_Register_UserName"), this.name,
-                AdminTests.Field(html, "txt_Common_Register_Password"), "pass123", AdminTests.Field(html, "txt_Common_Register_AffirmPassword"), "pass123",
-                AdminTests.Field(html, "txt_Common_Register_Email"), this.name + "@example.com",
-                AdminTests.Field(html, "txt_Common_Register_TradePassword"), "trade123", AdminTests.Field(html, "txt_Common_Register_AffirmTradePassword"), "trade123",
-                AdminTests.Field(html, "txt_Common_Register_Validate"), AdminTests.VerifyCode(this.shop, this.cookies), AdminTests.Field(html, "btn_Common_Register_Button"), "注册");
-            int agentId = Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
-            this.Sql("DELETE FROM Lanvoza_Members WHERE UserId = @P0", agentId);
-            this.Sql("INSERT INTO Lanvoza_Agents(UserId, TempletId, AgentRank, Expires, IsUrlBindApproved, SiteUrl, SiteName, Theme)"
-                + " VALUES(@P0, 0, (SELECT MIN(RankId) FROM Lanvoza_AgentialRanks), @P1, 0, @P2, @P3, 'default')", agentId, DateTime.Now.AddYears(1), this.name + ".example.org", this.name + "分站");
-            this.Sql("DELETE FROM aspnet_UsersInRoles WHERE UserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @P0)"
-                + " AND RoleId = (SELECT RoleId FROM aspnet_Roles WHERE LoweredRoleName = 'member')", this.name);
-            this.Sql("INSERT INTO aspnet_UsersInRoles(UserId, RoleId) SELECT u.UserId, r.RoleId FROM aspnet_Users u, aspnet_Roles r"
-                + " WHERE u.LoweredUserName = @P0 AND r.LoweredRoleName = 'agent'", this.name);
-            html = this.SignIn(this.cookies, "pass123");
-            Assert.Contains("您好，" + this.name, html);
-            return agentId;
+            return this.SignInAsAgent(DateTime.Today.AddYears(1), "您好，" + this.name);
+        }
+
+        private int SignInAsAgent(DateTime expires, string signedIn)
+        {
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.shop.Send(admin, "admin/member/AddAgent.aspx", null);
+            html = this.shop.Send(admin, "admin/member/AddAgent.aspx", html, AdminTests.Field(html, "txtUserName"), this.name,
+                AdminTests.Field(html, "txtPassword"), "pass123", AdminTests.Field(html, "txtPasswordagain"), "pass123", AdminTests.Field(html, "txtEmail"), this.name + "@example.com",
+                AdminTests.Field(html, "dropAgent"), Regex.Match(html, "<option value=\"(\\d+)\">普通代理商<").Groups[1].Value,
+                AdminTests.Field(html, "calendrExpires"), expires.ToString("yyyy-MM-dd"), AdminTests.Field(html, "btnCreate"), "添加");
+            Assert.Contains("创建成功", html);
+            Assert.Contains(signedIn, this.SignIn(this.cookies, "pass123"));
+            return Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name));
         }
 
         private string SignIn(CookieContainer jar, string password)
@@ -315,6 +341,13 @@ namespace Lanvoza.Tests
             return this.shop.Send(jar, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), this.name,
                 AdminTests.Field(html, "txt_Common_Login_Password"), password, AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, jar),
                 AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
+        }
+
+        // Posts the page's form back as a link button of the given id does (the page's __doPostBack), with the fields set.
+        private string PostBack(string path, string previous, string linkId, params string[] fields)
+        {
+            string target = Regex.Match(previous, "__doPostBack\\(&#39;([^&]*" + linkId + ")&#39;").Groups[1].Value;
+            return this.shop.Send(this.cookies, path, previous.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\""), fields);
         }
 
         // Posts the page's form back as a browser does for a form with a file input (multipart, the file input left empty).

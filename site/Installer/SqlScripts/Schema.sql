@@ -186,35 +186,20 @@ CREATE TABLE [Lanvoza_UserRanks] (
     [PriceType] NVARCHAR(32),
     [PriceOperations] NVARCHAR(8),
     [PriceValue] DECIMAL(18,2) NOT NULL DEFAULT 0,
-    PRIMARY KEY ([RankId])
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-GO
-CREATE TABLE [Lanvoza_MemberRanks] (
-    [RankId] INT NOT NULL AUTO_INCREMENT,
-    [Name] NVARCHAR(64) NOT NULL,
-    [Description] NVARCHAR(512),
-    [CreatorUserId] INT,
-    [IsMemberCreated] TINYINT(1) NOT NULL DEFAULT 0,
-    [IsDefault] TINYINT(1) NOT NULL DEFAULT 0,
-    [Point] INT NOT NULL DEFAULT 0,
-    [Expenditure] DECIMAL(18,2) NOT NULL DEFAULT 0,
-    [OrderQuantity] INT NOT NULL DEFAULT 0,
-    [DiscountRate] INT NOT NULL DEFAULT 100,
-    PRIMARY KEY ([RankId])
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-GO
-CREATE TABLE [Lanvoza_AgentialRanks] (
-    [RankId] INT NOT NULL AUTO_INCREMENT,
-    [Name] NVARCHAR(64) NOT NULL,
-    [Description] NVARCHAR(512),
-    [CreatorUserId] INT,
-    [IsMemberCreated] TINYINT(1) NOT NULL DEFAULT 0,
-    [DiscountRate] INT NOT NULL DEFAULT 100,
-    [NumberOfAgentialRanks] INT NOT NULL DEFAULT 0,
     [NumberOfMemberRanks] INT NOT NULL DEFAULT 0,
-    [NumberOfPriceTemplets] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([RankId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+-- The older parts' member ranks and agent ranks are the rows of Lanvoza_UserRanks: one rank is one row, under one id.
+CREATE VIEW [Lanvoza_MemberRanks] AS
+SELECT r.[RankId], r.[Name], r.[Description], r.[CreatorUserId], r.[IsMemberCreated], r.[IsDefault], r.[Point], r.[Expenditure],
+    r.[OrderQuantity], r.[DiscountRate]
+FROM [Lanvoza_UserRanks] r WHERE r.[IsAgentRank] = 0
+GO
+CREATE VIEW [Lanvoza_AgentialRanks] AS
+SELECT r.[RankId], r.[Name], r.[Description], r.[CreatorUserId], r.[IsMemberCreated], r.[DiscountRate], 0 AS [NumberOfAgentialRanks],
+    r.[NumberOfMemberRanks], 0 AS [NumberOfPriceTemplets]
+FROM [Lanvoza_UserRanks] r WHERE r.[IsAgentRank] = 1
 GO
 CREATE TABLE [Lanvoza_Privilege] (
     [PrivilegeId] INT NOT NULL AUTO_INCREMENT,
@@ -1585,11 +1570,38 @@ SELECT f.[hi_UserId], f.[UserId], f.[UserName], f.[Email], f.[CreateDate], f.[La
     f.[hi_UserAccountStatus], f.[RealName], f.[RegionId], f.[Address], f.[QQ], f.[MSN], f.[TelPhone], f.[CellPhone], f.[BirthDate], f.[Gender],
     f.[Points], f.[Balance], f.[Expenditure], f.[EnableDisplayInMemberList], f.[EnableTradePassword], f.[ParentUserId], f.[ReferralUserId],
     f.[TradePassword], f.[TradePasswordSalt], f.[TradePasswordFormat],
-    a.[TempletId] AS [TempletId], a.[AgentRank] AS [AgentRank], a.[AgentRank] AS [UserRank], a.[Expires] AS [Expires],
-    a.[IsUrlBindApproved] AS [IsUrlBindApproved], a.[SiteUrl] AS [SiteUrl], a.[LogoUrl] AS [LogoUrl], a.[Footer] AS [Footer],
-    a.[SiteName] AS [SiteName], a.[SiteDescription] AS [SiteDescription], a.[Theme] AS [Theme]
+    a.[TempletId] AS [TempletId], f.[UserRank] AS [AgentRank], f.[UserRank] AS [UserRank], f.[Agent_Expires] AS [Expires],
+    f.[Agent_IsUrlBindApproved] AS [IsUrlBindApproved], f.[Agent_SiteUrl] AS [SiteUrl], f.[Agent_LogoUrl] AS [LogoUrl], f.[Agent_Footer] AS [Footer],
+    f.[Agent_SiteName] AS [SiteName], f.[Agent_SiteDescription] AS [SiteDescription], f.[Agent_Theme] AS [Theme]
 FROM [vw_Users_FullUser] f
 INNER JOIN [Lanvoza_Agents] a ON a.[UserId] = f.[hi_UserId]
+GO
+-- An agent's rank and own site, and a member's rank, are kept in the profile (the views above read them there); the
+-- older parts write them into Lanvoza_Agents and Lanvoza_Members, so what such a row takes in is carried to the profile.
+CREATE TRIGGER [tr_Lanvoza_Agents_Insert] AFTER INSERT ON [Lanvoza_Agents] FOR EACH ROW
+    UPDATE [Lanvoza_UserProfile] p SET p.[UserRank] = IFNULL(NEW.[AgentRank], p.[UserRank]), p.[Agent_Expires] = NEW.[Expires],
+        p.[Agent_IsUrlBindApproved] = NEW.[IsUrlBindApproved], p.[Agent_SiteUrl] = NEW.[SiteUrl], p.[Agent_LogoUrl] = NEW.[LogoUrl],
+        p.[Agent_Footer] = NEW.[Footer], p.[Agent_SiteName] = NEW.[SiteName], p.[Agent_SiteDescription] = NEW.[SiteDescription],
+        p.[Agent_Theme] = NEW.[Theme]
+    WHERE p.[UserId] = NEW.[UserId]
+GO
+CREATE TRIGGER [tr_Lanvoza_Agents_Update] AFTER UPDATE ON [Lanvoza_Agents] FOR EACH ROW
+    UPDATE [Lanvoza_UserProfile] p SET p.[UserRank] = IF(NEW.[AgentRank] <=> OLD.[AgentRank], p.[UserRank], NEW.[AgentRank]),
+        p.[Agent_Expires] = IF(NEW.[Expires] <=> OLD.[Expires], p.[Agent_Expires], NEW.[Expires]),
+        p.[Agent_IsUrlBindApproved] = IF(NEW.[IsUrlBindApproved] <=> OLD.[IsUrlBindApproved], p.[Agent_IsUrlBindApproved], NEW.[IsUrlBindApproved]),
+        p.[Agent_SiteUrl] = IF(NEW.[SiteUrl] <=> OLD.[SiteUrl], p.[Agent_SiteUrl], NEW.[SiteUrl]),
+        p.[Agent_LogoUrl] = IF(NEW.[LogoUrl] <=> OLD.[LogoUrl], p.[Agent_LogoUrl], NEW.[LogoUrl]),
+        p.[Agent_Footer] = IF(NEW.[Footer] <=> OLD.[Footer], p.[Agent_Footer], NEW.[Footer]),
+        p.[Agent_SiteName] = IF(NEW.[SiteName] <=> OLD.[SiteName], p.[Agent_SiteName], NEW.[SiteName]),
+        p.[Agent_SiteDescription] = IF(NEW.[SiteDescription] <=> OLD.[SiteDescription], p.[Agent_SiteDescription], NEW.[SiteDescription]),
+        p.[Agent_Theme] = IF(NEW.[Theme] <=> OLD.[Theme], p.[Agent_Theme], NEW.[Theme])
+    WHERE p.[UserId] = NEW.[UserId]
+GO
+CREATE TRIGGER [tr_Lanvoza_Members_Insert] AFTER INSERT ON [Lanvoza_Members] FOR EACH ROW
+    UPDATE [Lanvoza_UserProfile] p SET p.[UserRank] = IFNULL(NEW.[UserRank], p.[UserRank]) WHERE p.[UserId] = NEW.[UserId]
+GO
+CREATE TRIGGER [tr_Lanvoza_Members_Update] AFTER UPDATE ON [Lanvoza_Members] FOR EACH ROW
+    UPDATE [Lanvoza_UserProfile] p SET p.[UserRank] = IF(NEW.[UserRank] <=> OLD.[UserRank], p.[UserRank], NEW.[UserRank]) WHERE p.[UserId] = NEW.[UserId]
 GO
 CREATE VIEW [vw_Orders_Price] AS
 SELECT o.* FROM [Lanvoza_Orders] o
@@ -1711,7 +1723,7 @@ BEGIN
             UPDATE [Lanvoza_UserProfile] p SET
                 p.[UserAccountStatus] = IFNULL(UserAccountStatus, p.[UserAccountStatus]), p.[IsAnonymous] = IFNULL(IsAnonymous, p.[IsAnonymous]),
                 p.[IsIgnored] = IFNULL(IsIgnored, p.[IsIgnored]), p.[ForceLogin] = IFNULL(ForceLogin, p.[ForceLogin]), p.[AppUserToken] = AppUserToken,
-                p.[BirthDate] = BirthDate, p.[Gender] = IFNULL(Gender, p.[Gender]),
+                p.[BirthDate] = IFNULL(BirthDate, p.[BirthDate]), p.[Gender] = IFNULL(Gender, p.[Gender]),
                 p.[PropertyNames] = IFNULL(PropertyNames, p.[PropertyNames]), p.[PropertyValues] = IFNULL(PropertyValues, p.[PropertyValues]),
                 p.[TimeZone] = IFNULL(TimeZone, p.[TimeZone]), p.[IsAvatarApproved] = IFNULL(IsAvatarApproved, p.[IsAvatarApproved]),
                 p.[EnableAvatar] = IFNULL(EnableAvatar, p.[EnableAvatar]),
@@ -1727,7 +1739,8 @@ BEGIN
                 p.[Agent_LogoUrl] = IFNULL(Agent_LogoUrl, p.[Agent_LogoUrl]), p.[Agent_SiteDescription] = IFNULL(Agent_SiteDescription, p.[Agent_SiteDescription]),
                 p.[Agent_SiteName] = IFNULL(Agent_SiteName, p.[Agent_SiteName]), p.[Agent_SiteUrl] = IFNULL(Agent_SiteUrl, p.[Agent_SiteUrl]),
                 p.[Agent_Theme] = IFNULL(Agent_Theme, p.[Agent_Theme]), p.[Agent_OnlineServices] = IFNULL(Agent_OnlineServices, p.[Agent_OnlineServices]),
-                p.[Address] = Address, p.[QQ] = QQ, p.[MSN] = MSN, p.[TelPhone] = TelPhone, p.[CellPhone] = CellPhone,
+                p.[Address] = IFNULL(Address, p.[Address]), p.[QQ] = IFNULL(QQ, p.[QQ]), p.[MSN] = IFNULL(MSN, p.[MSN]),
+                p.[TelPhone] = IFNULL(TelPhone, p.[TelPhone]), p.[CellPhone] = IFNULL(CellPhone, p.[CellPhone]),
                 p.[TradePassword] = IFNULL(TradePassword, p.[TradePassword]), p.[TradePasswordSalt] = IFNULL(TradePasswordSalt, p.[TradePasswordSalt]),
                 p.[TradePasswordFormat] = IFNULL(TradePasswordFormat, p.[TradePasswordFormat])
             WHERE p.[UserId] = hi_UserId;
@@ -2932,11 +2945,11 @@ BEGIN
     END IF;
     IF UserKind = 1 AND UserId IS NOT NULL THEN
         SET @TempletId = (SELECT m.[TempletId] FROM [Lanvoza_Members] m WHERE m.[UserId] = UserId LIMIT 1);
-        SET @AgentRank = (SELECT IFNULL(m.[UserRank], up.[UserRank]) FROM [Lanvoza_UserProfile] up LEFT JOIN [Lanvoza_Members] m ON m.[UserId] = up.[UserId] WHERE up.[UserId] = UserId LIMIT 1);
+        SET @AgentRank = (SELECT up.[UserRank] FROM [Lanvoza_UserProfile] up WHERE up.[UserId] = UserId LIMIT 1);
         SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 100);
     ELSEIF UserKind = 2 AND UserId IS NOT NULL THEN
         SET @TempletId = (SELECT a.[TempletId] FROM [Lanvoza_Agents] a WHERE a.[UserId] = UserId LIMIT 1);
-        SET @AgentRank = (SELECT a.[AgentRank] FROM [Lanvoza_Agents] a WHERE a.[UserId] = UserId LIMIT 1);
+        SET @AgentRank = (SELECT up.[UserRank] FROM [Lanvoza_UserProfile] up WHERE up.[UserId] = UserId LIMIT 1);
         SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_AgentialRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 100);
     END IF;
 END
@@ -3220,7 +3233,7 @@ BEGIN
     ELSEIF Action = 2 THEN
         IF EXISTS (SELECT 1 FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = RankId AND r.[IsDefault] = 1) THEN
             SET Status = 6;
-        ELSEIF EXISTS (SELECT 1 FROM [Lanvoza_Members] m WHERE m.[UserRank] = RankId) THEN
+        ELSEIF EXISTS (SELECT 1 FROM [Lanvoza_UserProfile] p WHERE p.[UserRank] = RankId) THEN
             SET Status = 4;
         ELSE
             DELETE FROM [Lanvoza_ProductMemberPrices] WHERE [Lanvoza_ProductMemberPrices].[RankId] = RankId;
@@ -3340,6 +3353,8 @@ BEGIN
         UPDATE [Lanvoza_Members] m SET m.[TempletId] = 0 WHERE m.[TempletId] = TempletId;
         UPDATE [Lanvoza_Agents] a SET a.[TempletId] = 0 WHERE a.[TempletId] = TempletId;
         DELETE FROM [Lanvoza_PriceTemplets] WHERE [Lanvoza_PriceTemplets].[TempletId] = TempletId;
+        -- the call reports the templets it deleted (the stand-in's SET NOCOUNT ON around the statements above)
+        SET @lzn_RowCount = ROW_COUNT();
         SET Status = 0;
     END IF;
 END
