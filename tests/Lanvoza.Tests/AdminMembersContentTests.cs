@@ -548,6 +548,8 @@ namespace Lanvoza.Tests
 
             Assert.Contains("<td>银牌会员</td>", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '银牌会员' AND CreatorUserId = @p", agentId));
+            // Its default is among the agent's ranks: the shop's default member rank stays the default.
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserRanks WHERE IsDefault = 1 AND Name = @p", "普通会员"));
         }
 
         [Fact]

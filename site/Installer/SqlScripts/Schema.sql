@@ -183,8 +183,9 @@ CREATE TABLE [Lanvoza_UserRanks] (
     [Expenditure] DECIMAL(18,2) NOT NULL DEFAULT 0,
     [OrderQuantity] INT NOT NULL DEFAULT 0,
     [DiscountRate] INT NOT NULL DEFAULT 100,
-    [PriceType] NVARCHAR(32),
-    [PriceOperations] NVARCHAR(8),
+    -- a rank written with no price rule (the older parts' ranks, through the views below) gives the sale price
+    [PriceType] NVARCHAR(32) DEFAULT 'SalePrice',
+    [PriceOperations] NVARCHAR(8) DEFAULT '+',
     [PriceValue] DECIMAL(18,2) NOT NULL DEFAULT 0,
     [NumberOfMemberRanks] INT NOT NULL DEFAULT 0,
     PRIMARY KEY ([RankId])
@@ -3211,6 +3212,10 @@ CREATE PROCEDURE sp_MemberRank_CreateUpdateDelete(IN Action INT, OUT Status INT,
 BEGIN
     DECLARE vId INT DEFAULT NULL;
     SET Status = 99;
+    IF Action = 1 THEN
+        -- an edited rank stays its owner's: the name check and the default below are among the owner's ranks
+        SELECT r.[IsMemberCreated], r.[CreatorUserId] INTO IsMemberCreated, CreatorUserId FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = RankId;
+    END IF;
     IF Action = 0 OR Action = 1 THEN
         IF EXISTS (SELECT 1 FROM [Lanvoza_MemberRanks] r WHERE LOWER(r.[Name]) = LOWER(Name) AND r.[IsMemberCreated] = IFNULL(IsMemberCreated, 0)
                 AND IFNULL(r.[CreatorUserId], 0) = IFNULL(CreatorUserId, 0) AND (Action = 0 OR r.[RankId] <> RankId)) THEN
