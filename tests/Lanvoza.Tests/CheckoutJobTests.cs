@@ -19,6 +19,7 @@ namespace Lanvoza.Tests
         private string submitPage;
         private readonly string name = "o" + (DateTime.Now.Ticks % 1000000).ToString("D6");
         private string referrer = string.Empty;
+        private static bool paymentModes;
 
         public CheckoutJobTests(InstalledShop shop)
         {
@@ -52,14 +53,27 @@ namespace Lanvoza.Tests
         {
             string orderId = this.Submit();
             this.Scalar("UPDATE Lanvoza_UserProfile SET Balance = 5000 WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)");
-            string html = this.Send("user/UserOrders.aspx", null);
-            Assert.Contains("Pay.aspx?OrderId=" + orderId + "\"", html);
+            // 付款 opens SendPayment, which sends an order of the balance mode to the balance payment page.
+            Assert.Contains("href=\"../SendPayment.aspx?orderId=" + orderId + "\">付款</a>", this.Send("user/UserOrders.aspx", null));
+            Assert.EndsWith("/user/Pay.aspx?OrderId=" + orderId, this.shop.Location("SendPayment.aspx?orderId=" + orderId));
 
-            html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
+            string html = this.Send("user/Pay.aspx?OrderId=" + orderId, null);
             html = this.Send("user/Pay.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtPassword"), "trade123", AdminTests.Field(html, "btnRefer"), "确认支付");
             Assert.Contains(orderId, html);
             Assert.Equal("WAIT_SELLER_SEND_GOODS", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
             Assert.Equal("2391.00", this.Scalar("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)"));
+        }
+
+        [Fact]
+        public void MemberPaysByBankTransferSeeingTheShopsAccount()
+        {
+            // The bank mode's 付款 opens SendPayment, which sends the buyer to the bank page: the order and the mode's description.
+            string orderId = this.Submit("银行汇款");
+            Assert.Contains("href=\"../SendPayment.aspx?orderId=" + orderId + "\">付款</a>", this.Send("user/UserOrders.aspx", null));
+            Assert.EndsWith("/Bank.aspx?OrderId=" + orderId, this.shop.Location("SendPayment.aspx?orderId=" + orderId));
+            string html = this.Send("Bank.aspx?OrderId=" + orderId, null);
+            Assert.Contains("订单金额：<span id=\"ctl03___lblOrderAmount\">2609.00</span>", html);
+            Assert.Contains("开户行：工商银行人民路支行 账号：6222000011112222", html);
         }
 
         [Fact]
@@ -78,7 +92,7 @@ namespace Lanvoza.Tests
             Assert.Contains("<p>演示手机 B × 1</p>", html);
             Assert.Contains("收货人：李四", html);
             Assert.Contains("订单总额：￥2609.00", html);
-            Assert.Contains("<td>WAIT_BUYER_PAY</td>", html);
+            Assert.Matches("<td><span[^>]*>等待买家付款</span></td>", html);
             Assert.Contains("MondifyPayment.aspx?orderId=" + orderId, html);
         }
 
@@ -475,8 +489,8 @@ namespace Lanvoza.Tests
         }
 
 
-        // The shipping modes and the payment modes (balance, bank, a gateway) an administrator would create, through the shop's own
-        // procedures.
+        // The shipping modes an administrator would create, through the shop's own procedure, and the payment modes (balance,
+        // bank, two gateways) he creates on the payment mode page, once a run.
         private void Modes()
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
@@ -495,26 +509,22 @@ namespace Lanvoza.Tests
                 mode.ExecuteNonQuery();
                 mode.Parameters["@Name"].Value = "平邮";
                 mode.ExecuteNonQuery();
-                SqlCommand payment = new SqlCommand("spf_PaymentMode_CreateUpdateDelete", connection) { CommandType = System.Data.CommandType.StoredProcedure };
-                payment.Parameters.AddWithValue("@Action", 0);
-                payment.Parameters.Add("@Status", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.Output;
-                payment.Parameters.Add("@ModeId", System.Data.SqlDbType.Int).Direction = System.Data.ParameterDirection.InputOutput;
-                payment.Parameters["@ModeId"].Value = 0;
-                payment.Parameters.AddWithValue("@MerchantCode", "");
-                payment.Parameters.AddWithValue("@Name", "预付款账户");
-                payment.Parameters.AddWithValue("@Gateway", "AdvanceAccount");
-                payment.Parameters.AddWithValue("@Charge", 0m);
-                payment.Parameters.AddWithValue("@IsPercent", false);
-                payment.ExecuteNonQuery();
-                payment.Parameters["@Name"].Value = "银行汇款";
-                payment.Parameters["@Gateway"].Value = "Bank";
-                payment.ExecuteNonQuery();
-                payment.Parameters["@Name"].Value = "财付通";
-                payment.Parameters["@Gateway"].Value = "tenpay";
-                payment.ExecuteNonQuery();
-                payment.Parameters["@Name"].Value = "支付宝即时到账";
-                payment.Parameters["@Gateway"].Value = "alipaydirect";
-                payment.ExecuteNonQuery();
+            }
+            if (!paymentModes)
+            {
+                string html;
+                CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+                string[] modes = { "预付款账户", "AdvanceAccount", "", "银行汇款", "Bank", "开户行：工商银行人民路支行 账号：6222000011112222",
+                    "财付通", "tenpay", "", "支付宝即时到账", "alipaydirect", "" };
+                for (int i = 0; i < modes.Length; i += 3)
+                {
+                    html = this.Send(admin, "admin/sales/AddPaymentMode.aspx", null);
+                    html = this.Send(admin, "admin/sales/AddPaymentMode.aspx", html, AdminTests.Field(html, "dropPayInterface"), modes[i + 1], AdminTests.Field(html, "txtName"), modes[i],
+                        AdminTests.Field(html, "txtCharge"), "0", AdminTests.Field(html, "txtDisplaySequence"), "1", AdminTests.Field(html, "fcContent"), modes[i + 2],
+                        AdminTests.Field(html, "btnCreate"), "添加");
+                    Assert.Contains("创建成功", html);
+                }
+                paymentModes = true;
             }
         }
 

@@ -33,7 +33,7 @@
     <asp:Literal ID="litDiscount" runat="server" /> <asp:Literal ID="litDiscountValue" runat="server" /> <asp:Literal ID="litCoupon" runat="server" /> <asp:Literal ID="litCouponValue" runat="server" />
     订单总额：<asp:Literal ID="litTotalPrice" runat="server" /></p>
   <asp:GridView ID="grdOrderStatusChanges" runat="server" AutoGenerateColumns="false">
-    <Columns><asp:BoundField HeaderText="状态" DataField="StatusCode" /><asp:BoundField HeaderText="时间" DataField="StatusDate" /></Columns>
+    <Columns><asp:TemplateField HeaderText="状态"><ItemTemplate><Hi:OrderStatusLabel ID="lblStatusCode" runat="server" StatusCode='<%# Eval("StatusCode") %>' /></ItemTemplate></asp:TemplateField><asp:BoundField HeaderText="时间" DataField="StatusDate" /></Columns>
   </asp:GridView>
   <asp:GridView ID="grdOrderActionHistorys" runat="server" AutoGenerateColumns="false">
     <Columns><asp:BoundField HeaderText="操作" DataField="ActionCode" /><asp:BoundField HeaderText="时间" DataField="ActionDate" /></Columns>

@@ -19,7 +19,7 @@
             状态：<Hi:OrderStatusLabel ID="lblOrderStatus" runat="server" StatusCode='<%# Eval("OrderStatus") %>' />
             <asp:Label ID="lblOrderType" runat="server" Text='<%# Eval("OrderType") %>' Visible="false" />
             <asp:HyperLink ID="hlinkOrderDetails" runat="server" Text="查看" />
-            <asp:HyperLink ID="hlinkPay" runat="server" Text="付款" Visible="false" NavigateUrl='<%# "~/user/Pay.aspx?OrderId=" + Eval("OrderId") %>' />
+            <asp:HyperLink ID="hlinkPay" runat="server" Text="付款" Visible="false" NavigateUrl='<%# "~/SendPayment.aspx?orderId=" + Eval("OrderId") %>' />
             <asp:HyperLink ID="hlinkCancel" runat="server" Text="取消订单" Visible="false" />
             <asp:HyperLink ID="hlinkConfirmGoods" runat="server" Text="确认收货" Visible="false" NavigateUrl='<%# "~/user/ConfirmGoods.aspx?OrderId=" + Eval("OrderId") %>' />
             <asp:HyperLink ID="hlinkRefund" runat="server" Text="申请退款" Visible="false" NavigateUrl='<%# "~/user/RefundOrders.aspx?orderId=" + Eval("OrderId") %>' />
