@@ -77,6 +77,22 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void OrderTakesItsStockOnceWhenSubmittedNotAgainWhenTheBackOfficeConfirmsItsPayment()
+        {
+            string stock = "SELECT CONCAT(p.Stock, ' ', s.Stock) FROM Lanvoza_Products p INNER JOIN Lanvoza_SKUs s ON s.ProductId = p.ProductId WHERE p.ProductId = 2";
+            string[] before = ((string)this.Scalar(stock)).Split(' ');
+            string orderId = this.Submit("银行汇款");
+            string expected = (int.Parse(before[0]) - 1) + " " + (int.Parse(before[1]) - 1);
+            Assert.Equal(expected, this.Scalar(stock));
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            string list = "admin/sales/ManageOrder.aspx?OrderId=" + orderId;
+            this.Send(admin, list, AdminSalesTests.Click(this.Send(admin, list, null), "lkbOption1"));
+            Assert.Equal(1, this.Scalar("SELECT PaymentStatus FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
+            Assert.Equal(expected, this.Scalar(stock));
+        }
+
+        [Fact]
         public void VisitorLooksUpOrderStatus()
         {
             string html = this.LookUp(this.Submit());

@@ -1124,6 +1124,11 @@ BEGIN
     IF NEW.[PaymentTypeId] <=> OLD.[PaymentTypeId] AND NOT (NEW.[PaymentGateway] <=> OLD.[PaymentGateway]) THEN
         SET NEW.[PaymentTypeId] = IFNULL((SELECT m.[ModeId] FROM [Lanvoza_PaymentModes] m WHERE m.[Gateway] = NEW.[PaymentGateway] ORDER BY m.[ModeId] LIMIT 1), NEW.[PaymentTypeId]);
     END IF;
+    -- A common order takes its stock when it is submitted: the older checkout takes its products' own, its SKUs' and
+    -- gifts' go with it (paying takes none, sp_co_UpdatePayOrderStock).
+    IF OLD.[IsTemporary] = 1 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4 THEN
+        CALL lzn_TakeOrderStock(NEW.[OrderId]);
+    END IF;
 END
 GO
 -- The older pages read the last entry of the journal as the order's state: an entry sets StatusCode (some older code writes
@@ -6471,22 +6476,31 @@ BEGIN
     END IF;
 END
 GO
-CREATE PROCEDURE sp_co_UpdatePayOrderStock(IN OrderId NVARCHAR(255))
+-- An order's goods off its SKUs' stock and its gifts off theirs.
+CREATE PROCEDURE lzn_TakeOrderStock(IN vOrderId NVARCHAR(255))
 BEGIN
     UPDATE [Lanvoza_SKUs] s
-    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = OrderId GROUP BY oi.[SKU]) q
+    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
         ON q.lzSku = s.[SKU]
     SET s.[Stock] = s.[Stock] - q.lzQty
     WHERE s.[Stock] IS NOT NULL;
-    UPDATE [Lanvoza_Products] p
-    INNER JOIN (SELECT DISTINCT oi.[ProductId] AS lzPid FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = OrderId) q ON q.lzPid = p.[ProductId]
-    SET p.[Stock] = (SELECT SUM(s.[Stock]) FROM [Lanvoza_SKUs] s WHERE s.[ProductId] = p.[ProductId])
-    WHERE EXISTS (SELECT 1 FROM [Lanvoza_SKUs] s WHERE s.[ProductId] = p.[ProductId] AND s.[Stock] IS NOT NULL);
     UPDATE [Lanvoza_Gifts] g
-    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = OrderId GROUP BY og.[GiftId]) q
+    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
         ON q.lzGid = g.[GiftId]
     SET g.[Stock] = g.[Stock] - q.lzQty
     WHERE g.[Stock] IS NOT NULL;
+END
+GO
+-- An order the older checkout submitted (its submission writes the VerifyCode) had its stock taken then (lz_Orders_Update).
+CREATE PROCEDURE sp_co_UpdatePayOrderStock(IN OrderId NVARCHAR(255))
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM [Lanvoza_Orders] o WHERE o.[OrderId] = OrderId AND o.[VerifyCode] IS NOT NULL) THEN
+        CALL lzn_TakeOrderStock(OrderId);
+        UPDATE [Lanvoza_Products] p
+        INNER JOIN (SELECT DISTINCT oi.[ProductId] AS lzPid FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = OrderId) q ON q.lzPid = p.[ProductId]
+        SET p.[Stock] = (SELECT SUM(s.[Stock]) FROM [Lanvoza_SKUs] s WHERE s.[ProductId] = p.[ProductId])
+        WHERE EXISTS (SELECT 1 FROM [Lanvoza_SKUs] s WHERE s.[ProductId] = p.[ProductId] AND s.[Stock] IS NOT NULL);
+    END IF;
 END
 GO
 CREATE PROCEDURE sp_co_UpdateRefundOrderStock(IN OrderId NVARCHAR(255))
