@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lanvoza.Tests
 {
-    // A visitor browses the demo data the installer fixture set up (category 2 手机 with 演示手机 A and B) and
+    // A visitor browses the demo data the installer fixture set up (category 1 数码产品, its subcategory 2 手机 with 演示手机 A and B) and
     // shops without signing in: category, product page, cart, search, advanced search.
     [Collection("Installed shop")]
     public class StorefrontBrowseTests
@@ -18,9 +18,10 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void VisitorBrowsesACategory()
+        public void VisitorBrowsesACategoryFromTheHomePage()
         {
-            string html = this.shop.Send(this.cookies, "SubCategory.aspx?categoryId=2", null);
+            // The home page's categories lead to the category, which lists the products of its subcategory 手机.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "数码产品"), null);
             Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);
             Assert.Contains("演示手机 B", html);
         }

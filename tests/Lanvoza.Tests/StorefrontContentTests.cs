@@ -31,7 +31,8 @@ namespace Lanvoza.Tests
             int second = this.Create("spb_Article_CreateUpdateDelete", "SELECT MAX(ArticleId) FROM Lanvoza_Articles", "@CategoryId", category,
                 "@Title", "促销" + this.mark, "@Description", "摘要", "@Content", "促销正文", "@AddedDate", new DateTime(2026, 2, 1), "@UserId", 0);
 
-            string html = this.shop.Send(this.cookies, "AllArticles.aspx", null);
+            // The home page's article link leads to the article centre, which lists the categories.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "文章"), null);
             Assert.Contains("href=\"/AllArticles.aspx?CategoryId=" + category + "\">", html);
             html = this.shop.Send(this.cookies, "AllArticles.aspx?CategoryId=" + category, null);
             Assert.Contains("href=\"/ArticleDetails.aspx?articleId=" + second + "\">促销" + this.mark + "</a>", html);
@@ -61,9 +62,10 @@ namespace Lanvoza.Tests
             int category = this.Create("spb_HelpCategory_CreateUpdateDelete", "SELECT MAX(CategoryId) FROM Lanvoza_HelpCategories", "@Name", "新手" + this.mark);
             int help = this.Create("spb_Help_CreateUpdateDelete", "SELECT MAX(HelpId) FROM Lanvoza_Helps", "@CategoryId", category,
                 "@Title", "怎样购物" + this.mark, "@Description", "购物流程", "@Content", "<p>先加入购物车</p>", "@UserId", 0);
-            string html = this.shop.Send(this.cookies, "AllHelps.aspx?CategoryId=" + category, null);
+            // The home page's help link leads to the help centre, which lists the help; a category lists its own.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "帮助"), null);
             Assert.Contains("href=\"/HelpDetails.aspx?helpId=" + help + "\">怎样购物" + this.mark + "</a>", html);
-            Assert.Contains("共1条记录", html);
+            Assert.Contains("共1条记录", this.shop.Send(this.cookies, "AllHelps.aspx?CategoryId=" + category, null));
             html = this.shop.Send(this.cookies, "HelpDetails.aspx?helpId=" + help, null);
             Assert.Contains("<h1>怎样购物" + this.mark + "</h1>", html);
             Assert.Contains("<p>先加入购物车</p>", html);
@@ -72,8 +74,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void VisitorBrowsesABrand()
         {
-            // The demo products are of the demo brand 1; no product is of a brand 2.
-            Assert.Contains("<a href=\"Brand.aspx?brandId=1\">演示品牌</a>", this.shop.Send(this.cookies, "AllBrand.aspx", null));
+            // The demo products are of the demo brand 1, which the brands the home page leads to list; no product is of a brand 2.
+            Assert.Contains("<a href=\"Brand.aspx?brandId=1\">演示品牌</a>", this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "品牌"), null));
             string html = this.shop.Send(this.cookies, "Brand.aspx?brandId=1", null);
             Assert.Contains("<h1>演示品牌</h1>", html);
             Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);

@@ -2,8 +2,11 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Skin" TagName="Header" Src="Skin-Header.ascx" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Tags" Namespace="Lanvoza.Web.Tags" Assembly="Lanvoza.Web.Tags" %>
 <Skin:Header runat="server" />
 <div class="main">
+  <h2>商品分类</h2>
+  <Lanvoza:Common_AllClass runat="server" />
   <h2>推荐商品</h2>
   <Lanvoza:Common_GoodsList_Default runat="server" Type="1" MaxNum="8" RepeatColumns="4">
     <SkinTemplate>
@@ -26,6 +29,10 @@
       </Hi:CustomRepeater>
     </SkinTemplate>
   </Lanvoza:Common_GoodsList_Default>
+  <h2>团购</h2>
+  <Tags:Common_GoodsList_DefaultGroupBuy runat="server" MaxNum="4" RepeatColumns="4" />
+  <h2>限时抢购</h2>
+  <Tags:Common_GoodsList_DefaultCountDown runat="server" MaxNum="4" RepeatColumns="4" />
   <h2>商城公告</h2>
   <Lanvoza:Common_Affiche runat="server" MaxNum="5">
     <SkinTemplate>

@@ -14,6 +14,9 @@
     <Lanvoza:Common_Link_GroupPurchase runat="server" />
     <Lanvoza:Common_Link_PanicBuying runat="server" />
     <Lanvoza:Common_Link_PackageSales runat="server" />
+    <Lanvoza:Common_Link_Brand runat="server" />
+    <Tags:Common_Link_ArticleCenter runat="server" Text="文章" />
+    <Lanvoza:Common_Link_HelpCenter runat="server" />
     <a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("shoppingCart") %>">购物车</a>
   </p>
   <Lanvoza:Common_Search runat="server" />
