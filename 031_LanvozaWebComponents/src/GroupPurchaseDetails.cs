@@ -162,7 +162,9 @@ namespace Lanvoza.Web.Components
 
             if (this.litSalePrice != null)
             {
-                this.litSalePrice.Money = productDetails.SalePrice;
+                // A group buy the admin runs on the product (under way) sells it at the group buy's price.
+                GroupBuyInfo groupBuy = Promotion.GetProductGroupBuyInfo(productDetails.ProductId);
+                this.litSalePrice.Money = groupBuy == null ? productDetails.SalePrice : groupBuy.Price;
             }
 
             if (this.litMarkerPrice != null)

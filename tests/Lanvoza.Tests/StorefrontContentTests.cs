@@ -200,6 +200,46 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VisitorSeesAGroupBuyTheAdminMade()
+        {
+            int product = this.Product(0, "团购活动" + this.mark, 1500);
+            using (SqlConnection connection = this.Open())
+            {
+                // As the admin's group buy form leaves it (Promotion.AddGroupBuy): under way, for a week.
+                this.Scalar(connection, "INSERT INTO Lanvoza_GroupBuy(ProductId,NeedPrice,Count,Price,EndDate,MaxCount,Content,Status,DisplaySequence)"
+                    + " SELECT @P0, 10, 5, 888, @P1, 100, '', 1, COALESCE(MAX(DisplaySequence), 0) + 1 FROM Lanvoza_GroupBuy", product, DateTime.Now.AddDays(7));
+            }
+            // The home page's group buys, the group purchase list and the product's group purchase page sell it at the group buy's price.
+            string home = this.shop.Send(this.cookies, "", null);
+            Assert.Contains("href=\"/GroupPurchaseDetails.aspx?productId=" + product + "\">团购活动" + this.mark + "</a>", home);
+            Assert.Matches("团购活动" + this.mark + "</a>\\s*团购价：￥888.00", this.shop.Send(this.cookies, AdminTests.Link(home, "团购"), null));
+            string html = this.shop.Send(this.cookies, "GroupPurchaseDetails.aspx?productId=" + product, null);
+            Assert.Contains("团购价：￥888.00", html);
+            Assert.Equal("DestinedGroupPurchase.aspx?productId=" + product, AdminTests.Link(html, "参加团购"));
+        }
+
+        [Fact]
+        public void VisitorBuysInACountDownTheAdminMade()
+        {
+            int product = this.Product(0, "限时" + this.mark, 1500);
+            using (SqlConnection connection = this.Open())
+            {
+                // As the admin's count-down form leaves it (Promotion.AddCountDown), for a week.
+                this.Scalar(connection, "INSERT INTO Lanvoza_CountDown(ProductId,CountDownPrice,EndDate,Content,DisplaySequence)"
+                    + " SELECT @P0, 999, @P1, '', COALESCE(MAX(DisplaySequence), 0) + 1 FROM Lanvoza_CountDown", product, DateTime.Now.AddDays(7));
+            }
+            // The home page's count-downs, the panic-buying list and the product's panic-buying page sell it at the count-down price.
+            string home = this.shop.Send(this.cookies, "", null);
+            Assert.Contains("href=\"/PanicBuyingDetails.aspx?productId=" + product + "\">限时" + this.mark + "</a>", home);
+            Assert.Matches("限时" + this.mark + "</a>\\s*抢购价：￥999.00", this.shop.Send(this.cookies, AdminTests.Link(home, "限时抢购"), null));
+            string html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, null);
+            Assert.Contains("抢购价：￥999.00", html);
+            html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
+            Assert.Contains("<td>限时" + this.mark + "</td>", html);
+            Assert.Contains("合计：￥999.00", html);
+        }
+
+        [Fact]
         public void VisitorBuysAPackage()
         {
             int product = this.Product(2, "套餐" + this.mark, 4000);

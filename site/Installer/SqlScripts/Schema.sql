@@ -3014,6 +3014,21 @@ BEGIN
     DEALLOCATE PREPARE lzf_stmt;
 END
 GO
+-- The products as the older storefront reads their sale (sale type, price, closing time, group quantity): while a group buy the
+-- admin made (Lanvoza_GroupBuy, status 1) or a count-down (Lanvoza_CountDown) runs on a product, the product is on group purchase
+-- or panic buying at that price until its end date, on sale since the product was added.
+CREATE VIEW [vw_lzn_SaleProducts] AS
+SELECT p.[ProductId], p.[AddedDate], CASE WHEN g.[GroupBuyId] IS NOT NULL THEN 1 WHEN c.[CountDownId] IS NOT NULL THEN 3 ELSE p.[AuctionType] END AS [AuctionType],
+    p.[BrandId], p.[CategoryId], COALESCE(g.[EndDate], c.[EndDate], p.[ClosingTime]) AS [ClosingTime], p.[CostPrice], p.[Deleted], p.[Description],
+    p.[DisplaySequence], COALESCE(g.[Count], p.[GroupQuantity]) AS [GroupQuantity], p.[Hotsale], p.[InFocusImageUrl], p.[Latest], p.[MarketPrice],
+    p.[Meta_Description], p.[Meta_Keywords], p.[MinQuantity], p.[ProductName], p.[ProductType], p.[QuantityLimit], p.[Recommended], p.[ReviewCounts],
+    p.[SKU], COALESCE(g.[Price], c.[CountDownPrice], p.[SalePrice]) AS [SalePrice], p.[ShortDescription], p.[SpecialOffer], p.[Stock], p.[SupplierId],
+    p.[ThumbnailsUrl], p.[Title], p.[TypeId], p.[Unit], p.[UpSelling], p.[VistiCounts], p.[Weight], p.[xml], p.[Points], p.[ParticipateInDiscount],
+    IF(COALESCE(g.[GroupBuyId], c.[CountDownId]) IS NULL, p.[StartTime], p.[AddedDate]) AS [StartTime], p.[OriginalPrice], p.[AttributeXml]
+FROM [Lanvoza_Products] p
+LEFT JOIN [Lanvoza_GroupBuy] g ON g.[ProductId] = p.[ProductId] AND g.[Status] = 1 AND g.[EndDate] > NOW()
+LEFT JOIN [Lanvoza_CountDown] c ON c.[ProductId] = p.[ProductId] AND c.[EndDate] > NOW()
+GO
 CREATE PROCEDURE lzf_SetPriceVars(IN UserId INT, IN UserKind INT, IN CategoryId INT)
 BEGIN
     SET @TempletId = NULL, @AgentRank = NULL, @DiscountRate = NULL, @RateBase = 100, @CategoryId = CategoryId, @Path = NULL;
@@ -3039,7 +3054,7 @@ BEGIN
         (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = @TempletId AND tp.[ProductId] = p.[ProductId] LIMIT 1) AS [TemplatePrice],
         (SELECT rp.[SalePrice] FROM [Lanvoza_ProductAgentPrices] rp WHERE rp.[RankId] = @AgentRank AND rp.[ProductId] = p.[ProductId] LIMIT 1) AS [RankPrice],
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
 END
 GO
 CREATE PROCEDURE sp_CartProduct_GetByMember(IN ProductId INT, IN UserId INT)
@@ -3050,7 +3065,7 @@ BEGIN
         (SELECT tp.[SalePrice] FROM [Lanvoza_ProductTempletPrices] tp WHERE tp.[TempletId] = @TempletId AND tp.[ProductId] = p.[ProductId] LIMIT 1) AS [TemplatePrice],
         (SELECT rp.[SalePrice] FROM [Lanvoza_ProductMemberPrices] rp WHERE rp.[RankId] = @AgentRank AND rp.[ProductId] = p.[ProductId] LIMIT 1) AS [RankPrice],
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
 END
 GO
 CREATE PROCEDURE sp_CartProduct_GetByAnonymous(IN ProductId INT)
@@ -3059,7 +3074,7 @@ BEGIN
     SELECT p.[ProductId], p.[ProductName] AS [Name], p.[AuctionType], p.[ProductType], p.[CostPrice], p.[Weight], p.[Points], p.[SKU],
         p.[ThumbnailsUrl] AS [ImageUrl], p.[MarketPrice], p.[ParticipateInDiscount], p.[SalePrice],
         NULL AS [TemplatePrice], NULL AS [RankPrice], NULL AS [DiscountPrice]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
 END
 GO
 CREATE PROCEDURE sp_CartOption_GetByAgent(IN ProductId INT, IN UserId INT, IN CLListId INT, IN CLLItemId INT)
@@ -3115,7 +3130,7 @@ BEGIN
     SELECT p.[ProductId], p.[ProductName] AS [Name], p.[AuctionType], p.[ProductType], p.[CostPrice], p.[Weight], p.[Points], p.[SKU],
         p.[ThumbnailsUrl] AS [ImageUrl], p.[MarketPrice], p.[ParticipateInDiscount], p.[SalePrice],
         NULL AS [TemplatePrice], NULL AS [RankPrice], NULL AS [DiscountPrice]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT po.[CLListId], po.[CLLItemId], oi.[ItemValue] AS [CLLItemName], o.[Name] AS [CLListName], po.[ParticipateInDiscount],
         IFNULL(po.[SalePrice], oi.[SalePrice]) AS [SalePrice], oi.[CostPrice], oi.[Weight], oi.[MarketPrice], oi.[ImageUrl],
         NULL AS [TemplatePrice], NULL AS [RankPrice], NULL AS [DiscountPrice]
@@ -4329,7 +4344,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, NULL);
-    CALL lzn_PopulateRows(SqlPopulate);
+    CALL lzn_PopulateRows(REPLACE(SqlPopulate, 'FROM Lanvoza_Products p', 'FROM vw_lzn_SaleProducts p'));
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4344,7 +4359,7 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    FROM [vw_lzn_SaleProducts] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
@@ -4356,7 +4371,7 @@ BEGIN
     DECLARE vEnd INT;
     DECLARE vTotal INT DEFAULT 0;
     CALL lzf_SetPriceVars(NULL, 0, NULL);
-    CALL lzn_PopulateRows(SqlPopulate);
+    CALL lzn_PopulateRows(REPLACE(SqlPopulate, 'FROM Lanvoza_Products p', 'FROM vw_lzn_SaleProducts p'));
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
     SELECT p.[ProductType], p.[AuctionType], p.[ProductId], p.[CategoryId], p.[BrandId], p.[SKU], p.[ProductName], p.[ShortDescription], p.[Unit], p.[Points],
@@ -4371,7 +4386,7 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
+    FROM [vw_lzn_SaleProducts] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
@@ -4422,7 +4437,7 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
     SELECT i.[ProductImageId], i.[ProductId], i.[ImageTypeId], i.[Description], i.[ImageUrl] FROM [Lanvoza_ProductImages] i WHERE i.[ProductId] = ProductId ORDER BY i.[ProductImageId];
@@ -4450,7 +4465,7 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
     SELECT i.[ProductImageId], i.[ProductId], i.[ImageTypeId], i.[Description], i.[ImageUrl] FROM [Lanvoza_ProductImages] i WHERE i.[ProductId] = ProductId ORDER BY i.[ProductImageId];
@@ -4478,7 +4493,7 @@ BEGIN
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
         lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
-    FROM [Lanvoza_Products] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
+    FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
     SELECT i.[ProductImageId], i.[ProductId], i.[ImageTypeId], i.[Description], i.[ImageUrl] FROM [Lanvoza_ProductImages] i WHERE i.[ProductId] = ProductId ORDER BY i.[ProductImageId];
