@@ -31,7 +31,8 @@ namespace Lanvoza.Tests
             int second = this.Create("spb_Article_CreateUpdateDelete", "SELECT MAX(ArticleId) FROM Lanvoza_Articles", "@CategoryId", category,
                 "@Title", "促销" + this.mark, "@Description", "摘要", "@Content", "促销正文", "@AddedDate", new DateTime(2026, 2, 1), "@UserId", 0);
 
-            string html = this.shop.Send(this.cookies, "AllArticles.aspx", null);
+            // The home page's article link leads to the article centre, which lists the categories.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "文章"), null);
             Assert.Contains("href=\"/AllArticles.aspx?CategoryId=" + category + "\">", html);
             html = this.shop.Send(this.cookies, "AllArticles.aspx?CategoryId=" + category, null);
             Assert.Contains("href=\"/ArticleDetails.aspx?articleId=" + second + "\">促销" + this.mark + "</a>", html);
@@ -61,9 +62,10 @@ namespace Lanvoza.Tests
             int category = this.Create("spb_HelpCategory_CreateUpdateDelete", "SELECT MAX(CategoryId) FROM Lanvoza_HelpCategories", "@Name", "新手" + this.mark);
             int help = this.Create("spb_Help_CreateUpdateDelete", "SELECT MAX(HelpId) FROM Lanvoza_Helps", "@CategoryId", category,
                 "@Title", "怎样购物" + this.mark, "@Description", "购物流程", "@Content", "<p>先加入购物车</p>", "@UserId", 0);
-            string html = this.shop.Send(this.cookies, "AllHelps.aspx?CategoryId=" + category, null);
+            // The home page's help link leads to the help centre, which lists the help; a category lists its own.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "帮助"), null);
             Assert.Contains("href=\"/HelpDetails.aspx?helpId=" + help + "\">怎样购物" + this.mark + "</a>", html);
-            Assert.Contains("共1条记录", html);
+            Assert.Contains("共1条记录", this.shop.Send(this.cookies, "AllHelps.aspx?CategoryId=" + category, null));
             html = this.shop.Send(this.cookies, "HelpDetails.aspx?helpId=" + help, null);
             Assert.Contains("<h1>怎样购物" + this.mark + "</h1>", html);
             Assert.Contains("<p>先加入购物车</p>", html);
@@ -72,8 +74,8 @@ namespace Lanvoza.Tests
         [Fact]
         public void VisitorBrowsesABrand()
         {
-            // The demo products are of the demo brand 1; no product is of a brand 2.
-            Assert.Contains("<a href=\"Brand.aspx?brandId=1\">演示品牌</a>", this.shop.Send(this.cookies, "AllBrand.aspx", null));
+            // The demo products are of the demo brand 1, which the brands the home page leads to list; no product is of a brand 2.
+            Assert.Contains("<a href=\"Brand.aspx?brandId=1\">演示品牌</a>", this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "品牌"), null));
             string html = this.shop.Send(this.cookies, "Brand.aspx?brandId=1", null);
             Assert.Contains("<h1>演示品牌</h1>", html);
             Assert.Contains("href=\"/ProductDetails.aspx?productId=1\">演示手机 A</a>", html);
@@ -195,6 +197,46 @@ namespace Lanvoza.Tests
             html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
             Assert.Contains("<td>抢购" + this.mark + "</td>", html);
             Assert.Contains("合计：￥888.00", html);
+        }
+
+        [Fact]
+        public void VisitorSeesAGroupBuyTheAdminMade()
+        {
+            int product = this.Product(0, "团购活动" + this.mark, 1500);
+            using (SqlConnection connection = this.Open())
+            {
+                // As the admin's group buy form leaves it (Promotion.AddGroupBuy): under way, for a week.
+                this.Scalar(connection, "INSERT INTO Lanvoza_GroupBuy(ProductId,NeedPrice,Count,Price,EndDate,MaxCount,Content,Status,DisplaySequence)"
+                    + " SELECT @P0, 10, 5, 888, @P1, 100, '', 1, COALESCE(MAX(DisplaySequence), 0) + 1 FROM Lanvoza_GroupBuy", product, DateTime.Now.AddDays(7));
+            }
+            // The home page's group buys, the group purchase list and the product's group purchase page sell it at the group buy's price.
+            string home = this.shop.Send(this.cookies, "", null);
+            Assert.Contains("href=\"/GroupPurchaseDetails.aspx?productId=" + product + "\">团购活动" + this.mark + "</a>", home);
+            Assert.Matches("团购活动" + this.mark + "</a>\\s*团购价：￥888.00", this.shop.Send(this.cookies, AdminTests.Link(home, "团购"), null));
+            string html = this.shop.Send(this.cookies, "GroupPurchaseDetails.aspx?productId=" + product, null);
+            Assert.Contains("团购价：￥888.00", html);
+            Assert.Equal("DestinedGroupPurchase.aspx?productId=" + product, AdminTests.Link(html, "参加团购"));
+        }
+
+        [Fact]
+        public void VisitorBuysInACountDownTheAdminMade()
+        {
+            int product = this.Product(0, "限时" + this.mark, 1500);
+            using (SqlConnection connection = this.Open())
+            {
+                // As the admin's count-down form leaves it (Promotion.AddCountDown), for a week.
+                this.Scalar(connection, "INSERT INTO Lanvoza_CountDown(ProductId,CountDownPrice,EndDate,Content,DisplaySequence)"
+                    + " SELECT @P0, 999, @P1, '', COALESCE(MAX(DisplaySequence), 0) + 1 FROM Lanvoza_CountDown", product, DateTime.Now.AddDays(7));
+            }
+            // The home page's count-downs, the panic-buying list and the product's panic-buying page sell it at the count-down price.
+            string home = this.shop.Send(this.cookies, "", null);
+            Assert.Contains("href=\"/PanicBuyingDetails.aspx?productId=" + product + "\">限时" + this.mark + "</a>", home);
+            Assert.Matches("限时" + this.mark + "</a>\\s*抢购价：￥999.00", this.shop.Send(this.cookies, AdminTests.Link(home, "限时抢购"), null));
+            string html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, null);
+            Assert.Contains("抢购价：￥999.00", html);
+            html = this.shop.Send(this.cookies, "PanicBuyingDetails.aspx?productId=" + product, Click(html, "btnAddShoppingCart"));
+            Assert.Contains("<td>限时" + this.mark + "</td>", html);
+            Assert.Contains("合计：￥999.00", html);
         }
 
         [Fact]
