@@ -87,9 +87,9 @@ namespace Lanvoza.Commodities.Components
             set { this.maxSalePrice = value; }
         }
 
-        private bool upselling;
+        private bool upselling = true;
         /// <summary>
-        /// 上架或下架的商品
+        /// 上架或下架的商品（默认为只查询上架商品）
         /// </summary>
         public bool Upselling
         {

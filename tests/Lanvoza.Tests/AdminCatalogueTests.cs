@@ -136,8 +136,9 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorSetsAMemberRankPrice()
         {
-            // The rank price page lists the products in the warehouse; the administrator finds one by its code and prices it.
-            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('仓库商品', @P, 0, 100, 2)", "WH-RANK");
+            // The rank price page lists the products on the shelf (this one in no category the storefront lists); the
+            // administrator finds one by its code and prices it.
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('在售商品', @P, 1, 100, 999)", "WH-RANK");
             string path = "admin/product/SetProductMemberPrice.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员");
             string html = this.Post(path, "txtSKU", "WH-RANK", "btnSearch", "查询");
             html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtPrice"), "88", AdminTests.Field(html, "btnOk"), "保存");
@@ -320,7 +321,7 @@ namespace Lanvoza.Tests
         {
             // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products.
             object agent = this.Agent();
-            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 0, 100, 2)", "WH-AGENT");
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 1, 100, 999)", "WH-AGENT");
 
             string html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
             Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);

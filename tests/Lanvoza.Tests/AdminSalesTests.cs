@@ -316,26 +316,18 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>钥匙扣H7</td><td>5.00</td>", html);
         }
 
-        // Adds a promotion on the given page for the demo phone B, picked in the product picker (it lists products off
-        // the shelf, so the phone is taken off for the while); checks that the promotion holds the phone.
+        // Adds a promotion on the given page for the demo phone B, picked in the product picker (it lists the products on
+        // the shelf); checks that the promotion holds the phone.
         private string PromotionOfDemoB(string path, string name, params string[] idValues)
         {
-            this.Scalar("UPDATE Lanvoza_Products SET Upselling = 0 WHERE SKU = @P", "DEMO-B");
-            try
-            {
-                string html = this.Send(path, null);
-                string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"").Groups[1].Value;
-                html = this.Post(path, html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
-                string[] fields = new string[] { "txtPromoteSalesName", name, "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31", "fckDescription", name };
-                html = this.Post(path, html, fields.Concat(idValues).ToArray());
-                Assert.Equal("DEMO-B", this.Scalar("SELECT p.SKU FROM Lanvoza_PromoteSales_Products sp INNER JOIN Lanvoza_Products p ON p.ProductId = sp.ProductId"
-                    + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", name));
-                return html;
-            }
-            finally
-            {
-                this.Scalar("UPDATE Lanvoza_Products SET Upselling = 1 WHERE SKU = @P", "DEMO-B");
-            }
+            string html = this.Send(path, null);
+            string pick = Regex.Match(html, "name=\"([^\"]*grdProducts\\$ctl\\d+\\$checkboxCol)\"[^>]*>\\s*</td><td>演示手机 B<").Groups[1].Value;
+            html = this.Post(path, html, "!" + pick, "on", "btnAddProduct", "添加选中商品");
+            string[] fields = new string[] { "txtPromoteSalesName", name, "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31", "fckDescription", name };
+            html = this.Post(path, html, fields.Concat(idValues).ToArray());
+            Assert.Equal("DEMO-B", this.Scalar("SELECT p.SKU FROM Lanvoza_PromoteSales_Products sp INNER JOIN Lanvoza_Products p ON p.ProductId = sp.ProductId"
+                + " INNER JOIN Lanvoza_PromoteSales s ON s.ActivityId = sp.ActivityId WHERE s.Name = @P", name));
+            return html;
         }
 
         // Saves the named promotion on its edit page, which the running promotions' list links to; gives the edit page
