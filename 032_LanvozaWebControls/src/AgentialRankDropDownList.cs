@@ -1,7 +1,7 @@
 namespace Lanvoza.Web.Controls
 {
     /// <summary>
-    /// The agent ranks the shop has set up.
+    /// The agent ranks the shop has set up; without its empty item (AllowNull false) the default rank is chosen.
     /// </summary>
     public class AgentialRankDropDownList : NullableIntDropDownList
     {
@@ -12,7 +12,7 @@ namespace Lanvoza.Web.Controls
 
         protected override void AddItems()
         {
-            UserRankDropDownList.AddRanks(this.Items, true);
+            UserRankDropDownList.AddRanks(this.Items, true, !this.AllowNull);
         }
     }
 }

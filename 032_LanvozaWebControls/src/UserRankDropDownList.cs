@@ -21,20 +21,23 @@ namespace Lanvoza.Web.Controls
         }
 
         /// <summary>
-        /// Lists the agent ranks or the member ranks, each valued with its RankId.
+        /// Lists the agent ranks or the member ranks, each valued with its RankId; with selectDefault the default
+        /// rank is the chosen one.
         /// </summary>
-        internal static void AddRanks(ListItemCollection items, bool isAgentRank)
+        internal static void AddRanks(ListItemCollection items, bool isAgentRank, bool selectDefault = false)
         {
             UserRankQuery query = new UserRankQuery();
             query.IsAgentRank = isAgentRank;
-            AddRanks(items, query);
+            AddRanks(items, query, selectDefault);
         }
 
-        internal static void AddRanks(ListItemCollection items, UserRankQuery query)
+        internal static void AddRanks(ListItemCollection items, UserRankQuery query, bool selectDefault = false)
         {
             foreach (UserRankInfo rank in CoreDataProvider.Instance().GetUserRanks(query))
             {
-                items.Add(new ListItem(Globals.HtmlDecode(rank.Name), rank.RankId.ToString(CultureInfo.InvariantCulture)));
+                ListItem item = new ListItem(Globals.HtmlDecode(rank.Name), rank.RankId.ToString(CultureInfo.InvariantCulture));
+                item.Selected = selectDefault && rank.IsDefault;
+                items.Add(item);
             }
         }
     }

@@ -49,6 +49,23 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AddMemberGivesTheDefaultRankTheListOpensOn()
+        {
+            // The administrator leaves the rank list as it opens; a browser posts the option it shows chosen (else its first).
+            string html = this.shop.Send(this.cookies, "admin/member/AddMember.aspx", null);
+            string list = Regex.Match(html, "<select name=\"[^\"]*dropMember\".*?</select>", RegexOptions.Singleline).Value;
+            Match chosen = Regex.Match(list, "<option selected=\"selected\" value=\"([^\"]*)\"");
+            string rank = chosen.Success ? chosen.Groups[1].Value : Regex.Match(list, "<option value=\"([^\"]*)\"").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "admin/member/AddMember.aspx", html, AdminTests.Field(html, "txtUserName"), "am2", AdminTests.Field(html, "txtPassword"), "pass123",
+                AdminTests.Field(html, "txtPasswordagain"), "pass123", AdminTests.Field(html, "txtEmail"), "am2@example.com", AdminTests.Field(html, "dropMember"), rank,
+                AdminTests.Field(html, "btnCreate"), "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Equal(this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE IsAgentRank = 0 AND IsMemberCreated = 0 AND IsDefault = @p", 1),
+                this.Scalar("SELECT UserRank FROM vw_Users_FullUser WHERE UserName = @p", "am2"));
+        }
+
+        [Fact]
         public void MemberRanksAddsARank()
         {
             string html = this.Submit("admin/member/MemberRanks.aspx", "txtRankName", "金牌会员", "txtRankDesc", "金牌会员",

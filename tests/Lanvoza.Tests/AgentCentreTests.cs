@@ -431,7 +431,7 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", null);
             html = this.shop.Send(this.cookies, "user/AgentAddMember.aspx", html, AdminTests.Field(html, "txtUserName"), this.name + "m", AdminTests.Field(html, "txtPassword"), "pass123",
                 AdminTests.Field(html, "txtPasswordagain"), "pass123", AdminTests.Field(html, "txtEmail"), this.name + "m@example.com",
-                AdminTests.Field(html, "dropMember"), Regex.Match(html, "<option value=\"(\\d+)\">").Groups[1].Value, AdminTests.Field(html, "btnCreate"), "添加");
+                AdminTests.Field(html, "dropMember"), Regex.Match(html, "<option selected=\"selected\" value=\"(\\d+)\">").Groups[1].Value, AdminTests.Field(html, "btnCreate"), "添加");
             Assert.Contains("创建成功", html);
             return Convert.ToInt32(this.Sql("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P0", this.name + "m"));
         }
@@ -450,7 +450,7 @@ namespace Lanvoza.Tests
             html = this.shop.Send(admin, "admin/member/AddAgent.aspx", null);
             html = this.shop.Send(admin, "admin/member/AddAgent.aspx", html, AdminTests.Field(html, "txtUserName"), this.name,
                 AdminTests.Field(html, "txtPassword"), "pass123", AdminTests.Field(html, "txtPasswordagain"), "pass123", AdminTests.Field(html, "txtEmail"), this.name + "@example.com",
-                AdminTests.Field(html, "dropAgent"), Regex.Match(html, "<option value=\"(\\d+)\">普通代理商<").Groups[1].Value,
+                AdminTests.Field(html, "dropAgent"), Regex.Match(html, "<option (?:selected=\"selected\" )?value=\"(\\d+)\">普通代理商<").Groups[1].Value,
                 AdminTests.Field(html, "calendrExpires"), expires.ToString("yyyy-MM-dd"), AdminTests.Field(html, "btnCreate"), "添加");
             Assert.Contains("创建成功", html);
             Assert.Contains(signedIn, this.SignIn(this.cookies, this.name, "pass123"));

@@ -12,7 +12,7 @@
       <p>电子邮件：<asp:TextBox ID="txtEmail" runat="server" /></p>
     </SkinTemplate>
   </Lanvoza:AddUserControl>
-  <p>代理商等级：<Lanvoza:AgentialRankDropDownList ID="dropAgent" runat="server" /></p>
+  <p>代理商等级：<Lanvoza:AgentialRankDropDownList ID="dropAgent" runat="server" AllowNull="false" /></p>
   <p>到期时间：<Lanvoza:WebCalendar ID="calendrExpires" runat="server" /></p>
   <p><asp:Button ID="btnCreate" runat="server" Text="添加" /></p>
 </div>

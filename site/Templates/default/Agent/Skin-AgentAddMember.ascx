@@ -14,6 +14,6 @@
       <p>电子邮件：<asp:TextBox ID="txtEmail" runat="server" /></p>
     </SkinTemplate>
   </Lanvoza:AgentAddUserControl>
-  <p>会员等级：<Hi:MemberRankDropDownList ID="dropMember" runat="server" /></p>
+  <p>会员等级：<Hi:MemberRankDropDownList ID="dropMember" runat="server" AllowNull="false" /></p>
   <p><asp:Button ID="btnCreate" runat="server" Text="添加" /></p>
 </div>
