@@ -345,13 +345,21 @@ namespace Lanvoza.Customers.Data
             }
         }
 
+        /// <summary>
+        /// The older admin's upgrade (spb_UpgradeMemberToAgent): the member's Lanvoza_Agents row in place of its
+        /// Lanvoza_Members row, its rank and expiry in the profile; status 0 when upgraded.
+        /// </summary>
         public override bool UpgradeMemberToAgent(int userId, int agentRankId, DateTime expires)
         {
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET UserRank = @UserRank, Agent_Expires = @Expires WHERE UserId = @UserId");
-            this.database.AddInParameter(sqlCommand, "UserRank", DbType.Int32, agentRankId);
-            this.database.AddInParameter(sqlCommand, "Expires", DbType.DateTime, expires);
-            this.database.AddInParameter(sqlCommand, "UserId", DbType.Int32, userId);
-            return this.database.ExecuteNonQuery(sqlCommand) == 1;
+            DbCommand storedProcCommand = this.database.GetStoredProcCommand("spb_UpgradeMemberToAgent");
+            this.database.AddInParameter(storedProcCommand, "UserId", DbType.Int32, userId);
+            this.database.AddInParameter(storedProcCommand, "TempletId", DbType.Int32, 0);
+            this.database.AddInParameter(storedProcCommand, "AgentRank", DbType.Int32, agentRankId);
+            this.database.AddInParameter(storedProcCommand, "Expires", DbType.DateTime, expires);
+            this.database.AddInParameter(storedProcCommand, "IsUrlBindApproved", DbType.Boolean, false);
+            this.database.AddOutParameter(storedProcCommand, "Status", DbType.Int32, 4);
+            this.database.ExecuteNonQuery(storedProcCommand);
+            return (int)this.database.GetParameterValue(storedProcCommand, "Status") == 0;
         }
 
         public override bool IsExitSitUrl(string siteUrl, int userId)

@@ -104,6 +104,24 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberUpgradedToAnAgentSignsInToTheAgentCentre()
+        {
+            int userId = this.NewMember("toagent1");
+            // The member list, searched for the member, links to the upgrade dialog, which makes the member an agent.
+            string html = this.Submit("admin/member/ManageMembers.aspx", "txtSearchText", "toagent1", "btnSearchButton", "查询");
+            Assert.Contains("javascript:ToAgent('" + userId + "');", html);
+            html = this.shop.Send(this.cookies, "admin/member/ManageMembers.aspx", html, AdminTests.Field(html, "txtUserId"), userId.ToString(),
+                AdminTests.Field(html, "dropAgent"), "2", AdminTests.Field(html, "calendrExpires"), "2030-01-01", AdminTests.Field(html, "btnToAgent"), "确定");
+            Assert.Contains("会员到代理商成功", html);
+
+            CookieContainer agent = new CookieContainer();
+            html = this.shop.Send(agent, "Login.aspx", null);
+            html = this.shop.Send(agent, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), "toagent1", AdminTests.Field(html, "txt_Common_Login_Password"), "pass123",
+                AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, agent), AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
+            Assert.Contains("toagent1(普通代理商)", this.shop.Send(agent, "user/AgentAccountSummary.aspx", null));
+        }
+
+        [Fact]
         public void ReChargeAddsToAMembersBalance()
         {
             int userId = this.NewMember("rc1");

@@ -28,6 +28,9 @@
       <asp:HyperLinkField HeaderText="操作" Text="编辑" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/EditMember.aspx?userId={0}" />
       <asp:HyperLinkField Text="账户" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/AccountSummarys.aspx?userId={0}" />
       <asp:HyperLinkField Text="加款" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/ReCharge.aspx?userId={0}" />
+      <asp:TemplateField>
+        <ItemTemplate><a href="javascript:ToAgent('<%# Eval("hi_UserId") %>');">升级为代理商</a></ItemTemplate>
+      </asp:TemplateField>
       <asp:CommandField ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>
@@ -42,11 +45,17 @@
   </p>
   <UI:Dialog ID="dlgToAgent" runat="server" Title="升级为代理商">
     <Content>
-      代理商等级：<Lanvoza:AgentialRankDropDownList ID="dropAgent" runat="server" />
+      代理商等级：<Lanvoza:AgentialRankDropDownList ID="dropAgent" runat="server" AllowNull="false" />
       到期时间：<Lanvoza:WebCalendar ID="calendrExpires" runat="server" />
       <asp:TextBox ID="txtUserId" runat="server" style="display:none" />
       <asp:Button ID="btnToAgent" runat="server" Text="确定" />
       <asp:Button ID="btnExport" runat="server" Text="导出" />
     </Content>
   </UI:Dialog>
+  <script type="text/javascript">
+    function ToAgent(userId) {
+      document.querySelector("input[id$='txtUserId']").value = userId;
+      dlgToAgent.show();
+    }
+  </script>
 </div>
