@@ -211,8 +211,12 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorAddsAProductOptionList()
         {
-            this.Post("admin/member/CustomerLookupLists.aspx?CategoryId=2", "txtAddLookupListName", "颜色选项", "btnAddCustomerLookupList", "添加");
-            Assert.Contains("颜色选项", this.shop.Send(this.cookies, "admin/member/CustomerLookupLists.aspx?CategoryId=2", null));
+            // The menu's 选项 opens the top categories, whose category leads to its options page.
+            string html = this.shop.Send(this.cookies, "admin/Admin.aspx", null);
+            string path = Regex.Match(html, "FrameRedirect\\('Main', '/([^']*)'\\);\">(?:<div[^>]*>){3}<span>选项</span>").Groups[1].Value;
+            path = AdminTests.Link(this.shop.Send(this.cookies, path, null), "查看客户选项");
+            this.Post(path, "txtAddLookupListName", "颜色选项", "btnAddCustomerLookupList", "添加");
+            Assert.Contains("颜色选项", this.shop.Send(this.cookies, path, null));
         }
 
         [Fact]

@@ -21,6 +21,7 @@
           <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
         </ItemTemplate>
       </asp:TemplateField>
+      <asp:HyperLinkField Text="查看客户选项" DataNavigateUrlFields="CategoryId" DataNavigateUrlFormatString="/admin/member/CustomerLookupLists.aspx?CategoryId={0}" />
     </Columns>
   </asp:GridView>
   <p><asp:Button ID="btnDeleteCheck" runat="server" Text="删除选中" /></p>
