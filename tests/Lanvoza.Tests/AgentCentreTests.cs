@@ -325,7 +325,7 @@ namespace Lanvoza.Tests
             this.Sql("INSERT INTO Lanvoza_BalanceDrawRequest(Amount, Applicant, MerchantCode, Remark, RequestStatus, RequestTime) VALUES(40, @P0, '6222', '会员提现', 0, @P1)", memberId, DateTime.Now);
             this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails(Amount, FreezeTime, UserId, FreezeType, Remark) VALUES(40, @P1, @P0, 1, '提现冻结')", memberId, DateTime.Now);
             string html = this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceDrawDetails.aspx?userId=" + memberId, null);
-            Assert.Contains(this.name + "m(普通会员)", html);
+            Assert.Contains(this.name + "m(初级会员)", html);
             Assert.Matches("<td>40\\.00</td><td>会员提现</td>", html);
             Assert.Matches("<td>40\\.00</td><td>提现冻结</td>", this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceFreezeDetails.aspx?userId=" + memberId, null));
         }
@@ -419,9 +419,9 @@ namespace Lanvoza.Tests
             html = this.shop.Send(this.cookies, AdminTests.Link(html, "我的会员"), null);
             Assert.Contains(">" + this.name + "m</td>", html);
             Assert.Contains("value=\"" + this.name + "m@example.com\"", this.shop.Send(this.cookies, AdminTests.Link(html, "编辑"), null));
-            Assert.Contains(this.name + "m(普通会员)", this.shop.Send(this.cookies, AdminTests.Link(html, "转账"), null));
+            Assert.Contains(this.name + "m(初级会员)", this.shop.Send(this.cookies, AdminTests.Link(html, "转账"), null));
             Assert.Equal("user/AgentSearchMemberBalanceDetails.aspx?userId=" + memberId, AdminTests.Link(html, "会员余额"));
-            Assert.Contains(this.name + "m(普通会员)", this.shop.Send(this.cookies, AdminTests.Link(html, "会员余额"), null));
+            Assert.Contains(this.name + "m(初级会员)", this.shop.Send(this.cookies, AdminTests.Link(html, "会员余额"), null));
             Assert.StartsWith("user/AgentSetProductMemberPrice.aspx?rankId=", AdminTests.Link(html, "等级价格"));
             Assert.Contains("checkboxCol", this.shop.Send(this.cookies, AdminTests.Link(html, "等级价格"), null));
         }
