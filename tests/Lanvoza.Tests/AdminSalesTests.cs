@@ -492,14 +492,15 @@ namespace Lanvoza.Tests
         [Fact]
         public void CouponIsSentToAnAgentToItsMemberAndByEmail()
         {
-            // With e-mail set up every code sent is mailed. The agent is added on its page (which writes its agent row); a
-            // member added on its page is put under the agent, of the member rank the agent owns, as the agent's own adding
-            // of a member leaves it.
+            // With e-mail set up every code sent is mailed. The agent is added on its page; a member added on its page is put
+            // under the agent, of the member rank the agent owns, as the agent's own adding of a member leaves it.
             this.Post("admin/tools/EmailSettings.aspx", null, "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
                 "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
             string agent = "g" + DateTime.Now.Ticks % 100000000;
-            this.Post("admin/member/AddAgent.aspx", null, "txtUserName", agent, "txtPassword", "pass123", "txtPasswordagain", "pass123",
-                "txtEmail", agent + "@example.com", "dropAgent", "2", "btnCreate", "添加");
+            string form = this.Send("admin/member/AddAgent.aspx", null);
+            this.Post("admin/member/AddAgent.aspx", form, "txtUserName", agent, "txtPassword", "pass123", "txtPasswordagain", "pass123",
+                "txtEmail", agent + "@example.com", "dropAgent", Regex.Match(form, "<option value=\"(\\d+)\">普通代理商<").Groups[1].Value,
+                "calendrExpires", "2030-01-01", "btnCreate", "添加");
             object agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", agent);
             this.Post("admin/member/AddMember.aspx", null, "txtUserName", agent + "m", "txtPassword", "pass123", "txtPasswordagain", "pass123",
                 "txtEmail", agent + "m@example.com", "dropMember", "1", "btnCreate", "添加");
