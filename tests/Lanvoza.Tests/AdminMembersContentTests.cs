@@ -49,6 +49,23 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AddMemberGivesTheDefaultRankTheListOpensOn()
+        {
+            // The administrator leaves the rank list as it opens; a browser posts the option it shows chosen (else its first).
+            string html = this.shop.Send(this.cookies, "admin/member/AddMember.aspx", null);
+            string list = Regex.Match(html, "<select name=\"[^\"]*dropMember\".*?</select>", RegexOptions.Singleline).Value;
+            Match chosen = Regex.Match(list, "<option selected=\"selected\" value=\"([^\"]*)\"");
+            string rank = chosen.Success ? chosen.Groups[1].Value : Regex.Match(list, "<option value=\"([^\"]*)\"").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "admin/member/AddMember.aspx", html, AdminTests.Field(html, "txtUserName"), "am2", AdminTests.Field(html, "txtPassword"), "pass123",
+                AdminTests.Field(html, "txtPasswordagain"), "pass123", AdminTests.Field(html, "txtEmail"), "am2@example.com", AdminTests.Field(html, "dropMember"), rank,
+                AdminTests.Field(html, "btnCreate"), "添加");
+
+            Assert.Contains("创建成功", html);
+            Assert.Equal(this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE IsAgentRank = 0 AND IsMemberCreated = 0 AND IsDefault = @p", 1),
+                this.Scalar("SELECT UserRank FROM vw_Users_FullUser WHERE UserName = @p", "am2"));
+        }
+
+        [Fact]
         public void MemberRanksAddsARank()
         {
             string html = this.Submit("admin/member/MemberRanks.aspx", "txtRankName", "金牌会员", "txtRankDesc", "金牌会员",
@@ -84,6 +101,24 @@ namespace Lanvoza.Tests
             // The new agent owns a default member rank of its own.
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserRanks r INNER JOIN Lanvoza_UserProfile p ON p.UserId = r.CreatorUserId"
                 + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @p AND r.IsDefault = 1", name));
+        }
+
+        [Fact]
+        public void MemberUpgradedToAnAgentSignsInToTheAgentCentre()
+        {
+            int userId = this.NewMember("toagent1");
+            // The member list, searched for the member, links to the upgrade dialog, which makes the member an agent.
+            string html = this.Submit("admin/member/ManageMembers.aspx", "txtSearchText", "toagent1", "btnSearchButton", "查询");
+            Assert.Contains("javascript:ToAgent('" + userId + "');", html);
+            html = this.shop.Send(this.cookies, "admin/member/ManageMembers.aspx", html, AdminTests.Field(html, "txtUserId"), userId.ToString(),
+                AdminTests.Field(html, "dropAgent"), "2", AdminTests.Field(html, "calendrExpires"), "2030-01-01", AdminTests.Field(html, "btnToAgent"), "确定");
+            Assert.Contains("会员到代理商成功", html);
+
+            CookieContainer agent = new CookieContainer();
+            html = this.shop.Send(agent, "Login.aspx", null);
+            html = this.shop.Send(agent, "Login.aspx", html, AdminTests.Field(html, "txt_Common_Login_UserName"), "toagent1", AdminTests.Field(html, "txt_Common_Login_Password"), "pass123",
+                AdminTests.Field(html, "txt_Common_Login_Validate"), AdminTests.VerifyCode(this.shop, agent), AdminTests.Field(html, "btn_Common_Login_Button"), "登录");
+            Assert.Contains("toagent1(普通代理商)", this.shop.Send(agent, "user/AgentAccountSummary.aspx", null));
         }
 
         [Fact]
