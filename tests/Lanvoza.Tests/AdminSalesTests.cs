@@ -499,7 +499,7 @@ namespace Lanvoza.Tests
             string agent = "g" + DateTime.Now.Ticks % 100000000;
             string form = this.Send("admin/member/AddAgent.aspx", null);
             this.Post("admin/member/AddAgent.aspx", form, "txtUserName", agent, "txtPassword", "pass123", "txtPasswordagain", "pass123",
-                "txtEmail", agent + "@example.com", "dropAgent", Regex.Match(form, "<option value=\"(\\d+)\">普通代理商<").Groups[1].Value,
+                "txtEmail", agent + "@example.com", "dropAgent", Regex.Match(form, "<option (?:selected=\"selected\" )?value=\"(\\d+)\">普通代理商<").Groups[1].Value,
                 "calendrExpires", "2030-01-01", "btnCreate", "添加");
             object agentId = this.Scalar("SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @P", agent);
             this.Post("admin/member/AddMember.aspx", null, "txtUserName", agent + "m", "txtPassword", "pass123", "txtPasswordagain", "pass123",
