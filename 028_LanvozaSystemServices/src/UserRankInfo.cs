@@ -1,9 +1,11 @@
 namespace Lanvoza.SystemServices
 {
     using System;
+    using Microsoft.Practices.EnterpriseLibrary.Validation.Validators;
 
     /// <summary>
-    /// A member or agent rank (Lanvoza_UserRanks) and the price it gives.
+    /// A member or agent rank (Lanvoza_UserRanks) and the price it gives. The admin's rank pages
+    /// validate a member rank with the rule set "ValMember" and an agent rank with "ValAgent".
     /// </summary>
     [Serializable]
     public class UserRankInfo
@@ -27,12 +29,16 @@ namespace Lanvoza.SystemServices
             set { this.rankId = value; }
         }
 
+        [StringLengthValidator(1, 200, Ruleset = "ValMember", MessageTemplateResourceType = typeof(GlobalResources.Resources), MessageTemplateResourceName = "IDS_Validation_MemberRankInfo_Name_StringLength")]
+        [StringLengthValidator(1, 50, Ruleset = "ValAgent", MessageTemplateResourceType = typeof(GlobalResources.Resources), MessageTemplateResourceName = "IDS_Validation_AgentialRankInfo_Name_StringLength")]
         public string Name
         {
             get { return this.name; }
             set { this.name = value; }
         }
 
+        [StringLengthValidator(200, Ruleset = "ValMember", MessageTemplateResourceType = typeof(GlobalResources.Resources), MessageTemplateResourceName = "IDS_Validation_MemberRankInfo_Description_StringLength")]
+        [StringLengthValidator(200, Ruleset = "ValAgent", MessageTemplateResourceType = typeof(GlobalResources.Resources), MessageTemplateResourceName = "IDS_Validation_AgentialRankInfo_Description_StringLength")]
         public string Description
         {
             get { return this.description; }
@@ -42,6 +48,7 @@ namespace Lanvoza.SystemServices
         /// <summary>
         /// The points a member needs to reach this rank (0 when the row holds none).
         /// </summary>
+        [NotNullValidator(Ruleset = "ValMember", MessageTemplateResourceType = typeof(GlobalResources.MemberRanks), MessageTemplateResourceName = "IDS_ErrorMessage_Point")]
         public int? Point
         {
             get { return this.point; }
@@ -51,6 +58,7 @@ namespace Lanvoza.SystemServices
         /// <summary>
         /// For an agent rank: how many member ranks an agent of this rank may create.
         /// </summary>
+        [RangeValidator(1, RangeBoundaryType.Inclusive, int.MaxValue, RangeBoundaryType.Inclusive, Ruleset = "ValAgent", MessageTemplateResourceType = typeof(GlobalResources.Resources), MessageTemplateResourceName = "IDS_Validation_AgentialRankInfo_NumberOfMemberRanks_Error")]
         public int? NumberOfMemberRanks
         {
             get { return this.numberOfMemberRanks; }

@@ -593,7 +593,7 @@ namespace Lanvoza.Tests
 
         // The form of a postback link's click: the page with its __EVENTTARGET set to the link (the first one after the
         // text given, e.g. in a grid's row).
-        private static string Click(string html, string id, string after = "")
+        internal static string Click(string html, string id, string after = "")
         {
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, Regex.Escape(after) + ".*?__doPostBack\\(&#39;([^&]*" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value + "\"");
         }

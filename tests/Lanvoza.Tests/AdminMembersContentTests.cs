@@ -74,6 +74,21 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void RankPagesRefuseARankInWords()
+        {
+            // A member rank without a name and with points that are no number, an agent rank whose count of member ranks
+            // is no number: the pages say what is wrong and save neither.
+            string html = this.Submit("admin/member/MemberRanks.aspx", "txtRankName", "", "txtRankDesc", "无名等级", "txtPoint", "很多",
+                "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.9", "chkIsDefault", "False", "btnSubmitMemberRanks", "添加");
+            Assert.Contains("会员等级名称不能为空，长度限制在200个字符以内", html);
+            Assert.Contains("积分错误", html);
+            html = this.Submit("admin/member/AgentialRanks.aspx", "txtRankName", "无数代理", "txtRankDesc", "无数代理", "txtNumberOfMemberRanks", "几个",
+                "dropPriceType", "SalePrice", "dropPriceOperateions", "*", "txtValue", "0.8", "btnSubmitAgentialRanks", "添加");
+            Assert.Contains("可设置的会员等级数必须是大于0的整数", html);
+            Assert.Equal(0, this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserRanks WHERE Description IN ('无名等级', @p)", "无数代理"));
+        }
+
+        [Fact]
         public void AddAgentCreatesAnAgentWithItsOwnMemberRank()
         {
             string name = "agent1";
@@ -310,6 +325,18 @@ namespace Lanvoza.Tests
             html = this.SendMultipart(path, html, AdminTests.Field(html, "uploadedAvatar"), null, AdminTests.Field(html, "txtRealName"), "客服小李",
                 AdminTests.Field(html, "txtprivateEmail"), "kefu1@example.com", AdminTests.Field(html, "gender"), "1", AdminTests.Field(html, "btnEditProfile"), "保存个人资料");
             Assert.Contains("编辑管理员资料成功", html);
+        }
+
+        [Fact]
+        public void RolesRefusesAnEditedNameTooLongInWords()
+        {
+            this.Submit("admin/store/Roles.aspx", "txtRoleName", "售后部", "txtRoleDesc", "售后", "btnSubmitRoles", "添加");
+            string html = this.shop.Send(this.cookies, "admin/store/Roles.aspx", null);
+            html = this.shop.Send(this.cookies, "admin/store/Roles.aspx", AdminCatalogueTests.Click(html, "lkbEdit", ">售后部<"));
+            html = this.shop.Send(this.cookies, "admin/store/Roles.aspx", AdminCatalogueTests.Click(html, "lkbUpdate"), AdminTests.Field(html, "txtRoleNames"), new string('x', 101));
+
+            Assert.Contains("角色名称错误", html);
+            Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM aspnet_Roles WHERE RoleName = @p", "售后部"));
         }
 
         [Fact]
