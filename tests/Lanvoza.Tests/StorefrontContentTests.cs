@@ -261,12 +261,26 @@ namespace Lanvoza.Tests
         [Fact]
         public void VisitorSharesAProduct()
         {
-            string html = this.shop.Send(this.cookies, "IntroducedToFriend.aspx?productID=2", null);
+            // The mail is queued once the admin has set up e-mail.
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.shop.Send(admin, "admin/tools/EmailSettings.aspx", null);
+            this.shop.Send(admin, "admin/tools/EmailSettings.aspx", html, AdminTests.Field(html, "txtSmtpServer"), "smtp.example.com", AdminTests.Field(html, "txtSmtpPortNumber"), "25",
+                AdminTests.Field(html, "txtAdminEmailAddress"), "shop@example.com", AdminTests.Field(html, "txtEmailThrottle"), "10", AdminTests.Field(html, "btnChangeEmailSettings"), "保存");
+
+            // The product page's link leads to the form, which names the product; so does the mail to the friend.
+            string path = AdminTests.Link(this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null), "推荐给好友");
+            html = this.shop.Send(this.cookies, path, null);
             Assert.Contains(">演示手机 B</a>", html);
-            html = this.shop.Send(this.cookies, "IntroducedToFriend.aspx?productID=2", html, Name(html, "txt_Common_IntroducedToFriend_UserName"), "张三",
-                Name(html, "txt_Common_IntroducedToFriend_UserEmail"), "zs@example.com", Name(html, "txt_Common_IntroducedToFriend_FriendEmail"), "ls@example.com",
+            string friend = "ls" + this.mark + "@example.com";
+            html = this.shop.Send(this.cookies, path, html, Name(html, "txt_Common_IntroducedToFriend_UserName"), "张三",
+                Name(html, "txt_Common_IntroducedToFriend_UserEmail"), "zs@example.com", Name(html, "txt_Common_IntroducedToFriend_FriendEmail"), friend,
                 Name(html, "txt_Common_IntroducedToFriend_Message"), "看看这个", Name(html, "btn_Common_IntroducedToFriend_OKButton"), "发送");
             Assert.Contains("邮件发送成功", html);
+            using (SqlConnection connection = this.Open())
+            {
+                Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_EmailQueue WHERE EmailTo = @P0 AND EmailBody LIKE '%“演示手机 B”%'", friend)));
+            }
             // The blog snippet names the product and links its page and this page.
             html = this.shop.Send(this.cookies, "BlogIt.aspx?productID=2", null);
             Assert.Contains("推荐商品：演示手机 B", html);
