@@ -1,12 +1,11 @@
 namespace Lanvoza.Web.Controls
 {
-    using System.Web;
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
     /// <summary>
     /// The result of an action on a page: a box styled as success, warning or error. Hidden until
-    /// a message is shown.
+    /// a message is shown; the message is HTML (the pages put Formatter.FormatErrorMessage's list items in it).
     /// </summary>
     public class StatusMessage : WebControl
     {
@@ -76,7 +75,7 @@ namespace Lanvoza.Web.Controls
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            writer.Write(HttpUtility.HtmlEncode(this.Text));
+            writer.Write(this.Text);
         }
     }
 }

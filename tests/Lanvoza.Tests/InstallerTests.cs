@@ -50,14 +50,30 @@ namespace Lanvoza.Tests
                 "wizardInstaller$dropCurrency", currency, "wizardInstaller$chkSample", "on",
                 "wizardInstaller$txtSiteName", "测试网店", "wizardInstaller$txtDesciption", "安装测试");
 
-            // The site restarts on its new web.config (new machine key) a moment later; the shop's tests start after.
+            // The site restarts on its new web.config (new machine key) a moment later; the shop's tests start once it runs
+            // there: the restarted site lists its jobs (the site the installer ran in has none).
             for (int i = 0; i < 120 && this.Location("").Contains("Installer/"); i++)
             {
                 System.Threading.Thread.Sleep(500);
             }
-            // A second rewrite of web.config by the installer can restart the site once more; the tests start after it.
-            System.Threading.Thread.Sleep(5000);
-            this.Location("");
+            for (int i = 0; i < 60 && !this.RunsItsJobs(); i++)
+            {
+                System.Threading.Thread.Sleep(1000);
+            }
+        }
+
+        private bool RunsItsJobs()
+        {
+            try
+            {
+                string html;
+                CookieContainer cookies = AdminTests.SignIn(this, out html);
+                return this.Send(cookies, "admin/tools/JobsReports.aspx", null).Contains("<td>EmailJob</td>");
+            }
+            catch (WebException)
+            {
+                return false;
+            }
         }
 
         public void Dispose()
