@@ -67,8 +67,6 @@ namespace Lanvoza.SystemServices
             {
                 return;
             }
-            // The site's key file (Cryptographer) is written when missing.
-            Cryptographer.GetSiteKey();
             if (IPBanningData.IsBanned(context.Request.UserHostAddress))
             {
                 context.Response.StatusCode = 403;
