@@ -761,8 +761,7 @@ namespace Lanvoza.Tests
         public void EmailToUserQueuesAMailOnceEmailIsSetUp()
         {
             this.NewMember("eu1");
-            this.Submit("admin/tools/EmailSettings.aspx", "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
-                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+            AdminTests.SetUpEmail(this.shop, this.cookies);
 
             string html = this.Submit("admin/tools/EmailToUser.aspx", "sendTo", "radSendOne", "txtSearchText", "eu1", "txtSubject", "新品上市",
                 "fcEmailContent", "<p>欢迎选购</p>", "btnSendButton", "发送");

@@ -494,8 +494,7 @@ namespace Lanvoza.Tests
         {
             // With e-mail set up every code sent is mailed. The agent is added on its page; a member added on its page is put
             // under the agent, of the member rank the agent owns, as the agent's own adding of a member leaves it.
-            this.Post("admin/tools/EmailSettings.aspx", null, "txtSmtpServer", "smtp.example.com", "txtSmtpPortNumber", "25",
-                "txtAdminEmailAddress", "shop@example.com", "txtEmailThrottle", "10", "btnChangeEmailSettings", "保存");
+            AdminTests.SetUpEmail(this.shop, this.cookies);
             string agent = "g" + DateTime.Now.Ticks % 100000000;
             string form = this.Send("admin/member/AddAgent.aspx", null);
             this.Post("admin/member/AddAgent.aspx", form, "txtUserName", agent, "txtPassword", "pass123", "txtPasswordagain", "pass123",

@@ -80,6 +80,14 @@ namespace Lanvoza.Tests
             return System.Web.HttpUtility.HtmlDecode(link.Groups[1].Value);
         }
 
+        // The administrator saves the shop's e-mail settings (an SMTP server and the admin address), which switch e-mail on.
+        internal static void SetUpEmail(InstalledShop shop, CookieContainer admin)
+        {
+            string html = shop.Send(admin, "admin/tools/EmailSettings.aspx", null);
+            shop.Send(admin, "admin/tools/EmailSettings.aspx", html, Field(html, "txtSmtpServer"), "smtp.example.com", Field(html, "txtSmtpPortNumber"), "25",
+                Field(html, "txtAdminEmailAddress"), "shop@example.com", Field(html, "txtEmailThrottle"), "10", Field(html, "btnChangeEmailSettings"), "保存");
+        }
+
         internal static string Field(string html, string id)
         {
             return Regex.Match(html, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;

@@ -74,9 +74,7 @@ namespace Lanvoza.Tests
             html = this.shop.Send(admin, "admin/store/RegistrationSettings.aspx", null);
             this.shop.Send(admin, "admin/store/RegistrationSettings.aspx", html, AdminTests.Field(html, "txtMinDrawMoney"), "50", AdminTests.Field(html, "dropPasswordRecovery"), "Queation",
                 AdminTests.Field(html, "fkTermsOfService"), "<p>服务条款</p>", AdminTests.Field(html, "btnChangeRegistrationSettings"), "保存");
-            html = this.shop.Send(admin, "admin/tools/EmailSettings.aspx", null);
-            this.shop.Send(admin, "admin/tools/EmailSettings.aspx", html, AdminTests.Field(html, "txtSmtpServer"), "smtp.example.com", AdminTests.Field(html, "txtSmtpPortNumber"), "25",
-                AdminTests.Field(html, "txtAdminEmailAddress"), "shop@example.com", AdminTests.Field(html, "txtEmailThrottle"), "10", AdminTests.Field(html, "btnChangeEmailSettings"), "保存");
+            AdminTests.SetUpEmail(this.shop, admin);
 
             this.RegisterAndSignIn();
             html = this.shop.Send(this.cookies, "user/UpdatePassword.aspx", null);

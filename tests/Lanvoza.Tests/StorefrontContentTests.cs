@@ -264,9 +264,7 @@ namespace Lanvoza.Tests
             // The mail is queued once the admin has set up e-mail.
             string html;
             CookieContainer admin = AdminTests.SignIn(this.shop, out html);
-            html = this.shop.Send(admin, "admin/tools/EmailSettings.aspx", null);
-            this.shop.Send(admin, "admin/tools/EmailSettings.aspx", html, AdminTests.Field(html, "txtSmtpServer"), "smtp.example.com", AdminTests.Field(html, "txtSmtpPortNumber"), "25",
-                AdminTests.Field(html, "txtAdminEmailAddress"), "shop@example.com", AdminTests.Field(html, "txtEmailThrottle"), "10", AdminTests.Field(html, "btnChangeEmailSettings"), "保存");
+            AdminTests.SetUpEmail(this.shop, admin);
 
             // The product page's link leads to the form, which names the product; so does the mail to the friend.
             string path = AdminTests.Link(this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null), "推荐给好友");
