@@ -308,7 +308,9 @@ namespace Lanvoza.Tests
         {
             int agentId = this.SignInAsAgent();
             this.Sql("UPDATE Lanvoza_Agents SET Theme = NULL WHERE UserId = @P0", agentId);
-            string html = this.shop.Send(this.cookies, "user/AgentManageThemes.aspx", null);
+            // The centre's menu leads to the page, which opens within the menu.
+            string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "user/AgentAccountSummary.aspx", null), "子站模板"), null);
+            Assert.Equal("user/AgentManageThemes.aspx", AdminTests.Link(html, "子站模板"));
             Assert.Contains(">默认模板</label>", html);
             html = this.shop.Send(this.cookies, "user/AgentManageThemes.aspx", html, "rbCheckThemes", Regex.Match(html, "name=\"rbCheckThemes\" value=\"([^\"]+)\"").Groups[1].Value,
                 AdminTests.Field(html, "btnManageThemesOK"), "使用选中的模板");

@@ -1,5 +1,7 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="agentmanagethemes">
   <h1>分站模板</h1>
   <asp:DataList ID="dtManageThemes" runat="server" RepeatColumns="4">

@@ -8,6 +8,7 @@
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentUpdatePassword") %>">修改密码</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentShippingAddresses") %>">收货地址</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentSettings") %>">子站设置</a>
+  <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentManageThemes") %>">子站模板</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentOnlineService") %>">在线客服</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentManageMembers") %>">我的会员</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentAddMember") %>">添加会员</a>
@@ -24,7 +25,6 @@
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_MyAccountSummary") %>">我的账户</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_UserOrders") %>">我的订单</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_CardOnline") %>">点卡订单</a>
-  <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_RefundOrders") %>">退款申请</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_myGroupPurchase") %>">我的团购</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_Favorites") %>">我的收藏</a>
   <a href="<%= Globals.GetSiteUrls().UrlData.FormatUrl("user_UserConsultations") %>">我的咨询</a>
