@@ -170,9 +170,17 @@ namespace Lanvoza.Business.Controls
             if ((e.Item.ItemType == ListItemType.Item) || (e.Item.ItemType == ListItemType.AlternatingItem))
             {
                 int regionId = (int)this.dtlstRegionsSelect.DataKeys[e.Item.ItemIndex];
-                UserControlPanel.GetRegionByShipping(regionId);
+                RegionsInfo region = UserControlPanel.GetRegionByShipping(regionId);
                 Label label = (Label)e.Item.FindControl("lblRegion");
-                label.Text = this.dropRegionsSelect.SelectedRegions;
+                // The row's own region after its parent regions, joined as the region selector joins them.
+                if (region != null)
+                {
+                    label.Text = region.RegionName;
+                    while (region.ParentId.HasValue && (region = Sales.GetRegionsInfo(region.ParentId.Value)) != null)
+                    {
+                        label.Text = region.RegionName + this.dropRegionsSelect.Separator + label.Text;
+                    }
+                }
             }
         }
 

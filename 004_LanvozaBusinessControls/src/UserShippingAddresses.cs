@@ -200,9 +200,17 @@ namespace Lanvoza.Business.Controls
             // Header, footer and separator rows have no data key, so only data rows are handled.
             if ((e.Item.ItemType == ListItemType.Item) || (e.Item.ItemType == ListItemType.AlternatingItem))
             {
-                UserControlPanel.GetRegionByShipping((int) this.dtlstRegionsSelect.DataKeys[e.Item.ItemIndex]);
+                RegionsInfo region = UserControlPanel.GetRegionByShipping((int) this.dtlstRegionsSelect.DataKeys[e.Item.ItemIndex]);
                 Label lblRegion = (Label) e.Item.FindControl("lblRegion");
-                lblRegion.Text = this.dropRegionsSelect.SelectedRegions;
+                // The row's own region after its parent regions, joined as the region selector joins them.
+                if (region != null)
+                {
+                    lblRegion.Text = region.RegionName;
+                    while (region.ParentId.HasValue && (region = Sales.GetRegionsInfo(region.ParentId.Value)) != null)
+                    {
+                        lblRegion.Text = region.RegionName + this.dropRegionsSelect.Separator + lblRegion.Text;
+                    }
+                }
             }
         }
 
