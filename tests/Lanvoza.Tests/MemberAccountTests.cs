@@ -56,7 +56,7 @@ namespace Lanvoza.Tests
             html = this.RequestDraw(html, "trade123");
             Assert.Contains("提现金额：￥120.00", html);
             html = this.shop.Send(this.cookies, "user/RequestBalanceDrawConfirm.aspx", html, AdminTests.Field(html, "btn_Common_Advance_AddRequestDrawButton"), "提现");
-            Assert.Contains("提现金额：120.00 状态：1", html);
+            Assert.Contains("提现金额：120.00 状态：处理中", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceDrawRequest WHERE Amount = 120 AND Applicant = " + UserIdOfName)));
         }
 
