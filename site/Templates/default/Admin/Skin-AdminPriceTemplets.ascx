@@ -22,6 +22,7 @@
         <EditItemTemplate><asp:TextBox ID="txtEditTempletRemark" runat="server" Text='<%# Eval("Remark") %>' /></EditItemTemplate>
       </asp:TemplateField>
       <asp:HyperLinkField HeaderText="模板价格" Text="设置价格" DataNavigateUrlFields="TempletId" DataNavigateUrlFormatString="/admin/product/SetProductTempletPrice.aspx?templetId={0}" />
+      <asp:HyperLinkField HeaderText="选项价格" Text="设置价格" DataNavigateUrlFields="TempletId" DataNavigateUrlFormatString="/admin/product/SetPLLTempletPrices.aspx?templetId={0}" />
       <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>

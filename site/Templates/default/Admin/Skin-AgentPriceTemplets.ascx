@@ -21,6 +21,7 @@
         <EditItemTemplate><asp:TextBox ID="txtEditTempletRemark" runat="server" Text='<%# Eval("Remark") %>' /></EditItemTemplate>
       </asp:TemplateField>
       <asp:HyperLinkField HeaderText="模板价格" Text="查看价格" DataNavigateUrlFields="TempletId" DataNavigateUrlFormatString="/admin/product/SetProductTempletPriceForAgent.aspx?templetId={0}" />
+      <asp:HyperLinkField HeaderText="选项价格" Text="查看价格" DataNavigateUrlFields="TempletId" DataNavigateUrlFormatString="/admin/product/SetPLLTempletPricesForAgent.aspx?templetId={0}" />
       <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>

@@ -10,6 +10,8 @@
       <asp:BoundField HeaderText="等级名称" DataField="Name" HtmlEncode="false" />
       <asp:BoundField HeaderText="积分" DataField="Point" />
       <asp:BoundField HeaderText="折扣" DataField="DiscountRate" />
+      <asp:HyperLinkField HeaderText="商品价格" Text="查看" DataNavigateUrlFields="RankId,CreatorUserId" DataNavigateUrlFormatString="/admin/product/SetProductMemberPriceForAgent.aspx?rankId={0}&agentId={1}" />
+      <asp:HyperLinkField HeaderText="选项价格" Text="查看" DataNavigateUrlFields="RankId" DataNavigateUrlFormatString="/admin/product/ProductLookupListMemberPricesForAgent.aspx?rankId={0}" />
       <asp:TemplateField HeaderText="默认">
         <ItemTemplate><asp:LinkButton ID="lkbDefault" runat="server" CommandName="SetYesOrNo" Text='<%# (bool)Eval("IsDefault") ? "是" : "设为默认" %>' /></ItemTemplate>
       </asp:TemplateField>

@@ -30,6 +30,8 @@
       <asp:HyperLinkField Text="加款" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/ReChargeForAgent.aspx?userId={0}" />
       <asp:HyperLinkField Text="提成记录" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/DeductRequestDetails.aspx?userId={0}" />
       <asp:HyperLinkField Text="扣点记录" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/DeductDetails.aspx?userId={0}" />
+      <asp:HyperLinkField Text="会员等级" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/member/KidMemberRanks.aspx?userId={0}" />
+      <asp:HyperLinkField Text="价格模板" DataNavigateUrlFields="hi_UserId" DataNavigateUrlFormatString="/admin/product/AgentPriceTemplets.aspx?userId={0}" />
       <asp:CommandField ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>
