@@ -323,12 +323,15 @@ namespace Lanvoza.Tests
         [Fact]
         public void AdministratorSeesTheMemberPricesOfAnAgent()
         {
-            // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products.
+            // A visitor registers and is made an agent; the administrator reads the member prices on the agent's products,
+            // the price of the member rank as the agent centre keeps it.
             object agent = this.Agent();
             this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('代理商品', @P, 1, 100, 999)", "WH-AGENT");
+            object rank = this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员");
+            this.Scalar("INSERT INTO Lanvoza_ProductMemberPrices (ProductId, RankId, SalePrice) SELECT ProductId, @Q, 88 FROM Lanvoza_Products WHERE SKU = @P", "WH-AGENT", rank);
 
-            string html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "普通会员") + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
-            Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td>", html);
+            string html = this.Post("admin/product/SetProductMemberPriceForAgent.aspx?rankId=" + rank + "&agentId=" + agent, "txtSKU", "WH-AGENT", "btnSearch", "查询");
+            Assert.Contains("<td>代理商品</td><td>WH-AGENT</td><td>100.00</td><td>100.00</td><td>88.00</td>", html);
         }
 
         [Fact]

@@ -7002,7 +7002,7 @@ BEGIN
         RankId AS [RankId], pp.[SalePrice] AS [RankSalePrice], IFNULL(pp.[SalePrice], p.[SalePrice]) AS [RankPrice],
         AgentRankId AS [AgentRankId], IFNULL(ap.[SalePrice], p.[SalePrice]) AS [AgentPrice]
     FROM lzn_Rows r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[ProductId]
-    LEFT JOIN [Lanvoza_ProductPrices] pp ON pp.[ProductId] = p.[ProductId] AND pp.[RankId] = RankId
+    LEFT JOIN [Lanvoza_ProductMemberPrices] pp ON pp.[ProductId] = p.[ProductId] AND pp.[RankId] = RankId
     LEFT JOIN [Lanvoza_ProductPrices] ap ON ap.[ProductId] = p.[ProductId] AND ap.[RankId] = AgentRankId
     WHERE r.lzn_Index > vStart AND r.lzn_Index <= vStart + vSize ORDER BY r.lzn_Index;
     SELECT COUNT(*) AS [TotalRecords] FROM lzn_Rows;
