@@ -1219,12 +1219,6 @@ CREATE TABLE [Lanvoza_ProductAccessories] (
     [ProductId] INT
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
-CREATE TABLE [Lanvoza_ProductAgentPrices] (
-    [ProductId] INT,
-    [RankId] INT,
-    [SalePrice] DECIMAL(18,2)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-GO
 CREATE TABLE [Lanvoza_ProductAttributes] (
     [AttributeId] INT,
     [ProductId] INT,
@@ -1317,6 +1311,10 @@ CREATE TABLE [Lanvoza_ProductPrices] (
     [RankId] INT,
     [SalePrice] DECIMAL(18,2)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+-- Agent ranks are rows of Lanvoza_UserRanks like member ranks: their prices are the same rows, set and read under both names.
+CREATE VIEW [Lanvoza_ProductAgentPrices] AS
+SELECT pp.[ProductId], pp.[RankId], pp.[SalePrice] FROM [Lanvoza_ProductPrices] pp
 GO
 CREATE TABLE [Lanvoza_ProductReviewReplys] (
     [ReplyId] BIGINT NOT NULL AUTO_INCREMENT,
