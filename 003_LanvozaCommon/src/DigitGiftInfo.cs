@@ -36,5 +36,15 @@ namespace Lanvoza.Common
 		/// </summary>
 		public DigitGiftInfo() { }
 
+		private decimal faceValue;
+		/// <summary>
+		/// The card's face value. Unlike the base properties it is not [XmlIgnore], so it is kept
+		/// in the gift's AttributeXml.
+		/// </summary>
+		public decimal FaceValue
+		{
+			get { return faceValue; }
+			set { faceValue = value; }
+		}
 	}
 }

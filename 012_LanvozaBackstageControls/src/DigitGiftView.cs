@@ -88,6 +88,7 @@ namespace Lanvoza.Backstage.Controls
 					this.txtCostPrice.Text = gift.CostPrice.ToString("N2", CultureInfo.InvariantCulture);
 					this.txtMarketPrice.Text = gift.MarketPrice.ToString("N2", CultureInfo.InvariantCulture);
 					this.txtSalePrice.Text = gift.SalePrice.ToString("N2", CultureInfo.InvariantCulture);
+					this.txtFaceValue.Text = gift.FaceValue.ToString("N2", CultureInfo.InvariantCulture);
 					this.chkEnabled.Checked = this.gift.Enabled;
 					if (!string.IsNullOrEmpty(gift.ShortDescription))
 					{
@@ -151,6 +152,10 @@ namespace Lanvoza.Backstage.Controls
 				if (!String.IsNullOrEmpty(this.txtSalePrice.Text))
 				{
 					item.SalePrice = Globals.SafeDecimal(this.txtSalePrice.Text.Trim(), 0);
+				}
+				if (!String.IsNullOrEmpty(this.txtFaceValue.Text))
+				{
+					item.FaceValue = Globals.SafeDecimal(this.txtFaceValue.Text.Trim(), 0);
 				}
 				if (!String.IsNullOrEmpty(this.txtShortDescription.Text))
 				{

@@ -301,6 +301,7 @@ namespace Lanvoza.Tests
         {
             this.Post("admin/promotion/AddDigitGift.aspx", "txtGiftName", "充值卡", "txtSKU", "CARD-1", "txtFaceValue", "50", "txtExchangePoints", "100", "chkEnabled", "on", "btnCreate", "添加");
             object gift = this.Scalar("SELECT GiftId FROM Lanvoza_Gifts WHERE SKU = @P AND GiftType = 5", "CARD-1");
+            Assert.Contains("value=\"50.00\"", this.shop.Send(this.cookies, "admin/promotion/EditDigitGift.aspx?giftId=" + gift, null));
 
             // Two cards, one a line as number and password, go into the gift's card stock.
             this.Post("admin/promotion/AddGiftRechargeableCard.aspx?giftId=" + gift, "dropRowContent", "3", "txtcontents", "10001 pw001\r\n10002 pw002", "btnLoad", "添加");
