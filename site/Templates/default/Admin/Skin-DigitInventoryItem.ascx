@@ -16,6 +16,6 @@
       <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </asp:GridView>
-  <p><asp:Button ID="lkbDelectCheck" runat="server" Text="删除选中" /> 共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><asp:Button ID="lkbDelectCheck" runat="server" Text="删除选中" /> <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>

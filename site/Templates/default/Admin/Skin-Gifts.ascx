@@ -5,7 +5,7 @@
 <div class="gifts">
   <h2>礼品管理</h2>
   <Lanvoza:StatusMessage ID="Status" runat="server" Visible="false" />
-  <p><a href="/admin/promotion/AddGift.aspx?giftTypes=4">添加礼品</a></p>
+  <p><a href="/admin/promotion/AddGift.aspx?giftTypes=4">添加礼品</a> <a href="/admin/promotion/AddDigitGift.aspx">添加卡号礼品</a></p>
   <Lanvoza:GiftSearch ID="giftSearch" runat="server">
     <SkinTemplate>
       <p>
@@ -28,7 +28,9 @@
       </asp:TemplateField>
       <asp:TemplateField HeaderText="操作">
         <ItemTemplate>
-          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" />
+          <asp:LinkButton ID="lkbEdit" runat="server" CommandName="Edit" Text="编辑" Visible='<%# Eval("GiftType", "{0}") != "5" %>' />
+          <asp:HyperLink ID="hlinkEditDigitGift" runat="server" Text="编辑" Visible='<%# Eval("GiftType", "{0}") == "5" %>' NavigateUrl='<%# "/admin/promotion/EditDigitGift.aspx?giftId=" + Eval("GiftId") %>' />
+          <asp:HyperLink ID="hlinkGiftCard" runat="server" Text="充值卡" Visible='<%# Eval("GiftType", "{0}") == "5" %>' NavigateUrl='<%# "/admin/promotion/GiftRechargeableCard.aspx?giftId=" + Eval("GiftId") %>' />
           <asp:LinkButton ID="lkbDelete" runat="server" CommandName="Delete" Text="删除" />
         </ItemTemplate>
       </asp:TemplateField>

@@ -29,6 +29,9 @@
           <asp:LinkButton ID="lkbLatest" runat="server" CommandName="Latest" Text='<%# Convert.ToBoolean(Eval("Latest")) ? "取消新品" : "新品" %>' />
         </ItemTemplate>
       </asp:TemplateField>
+      <asp:TemplateField HeaderText="卡号">
+        <ItemTemplate><asp:HyperLink ID="hlinkDigitInventory" runat="server" Text="卡号库存" Visible='<%# Eval("ProductType", "{0}") == "5" %>' NavigateUrl='<%# "/admin/product/DigitInventoryItem.aspx?productId=" + Eval("ProductId") %>' /></ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
   <p>

@@ -29,6 +29,9 @@
         </ItemTemplate>
       </asp:TemplateField>
       <Lanvoza:ProductEditColumn HeaderText="编辑" />
+      <asp:TemplateField HeaderText="卡号">
+        <ItemTemplate><asp:HyperLink ID="hlinkDigitInventory" runat="server" Text="卡号库存" Visible='<%# Eval("ProductType", "{0}") == "5" %>' NavigateUrl='<%# "/admin/product/DigitInventoryItem.aspx?productId=" + Eval("ProductId") %>' /></ItemTemplate>
+      </asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
   <p>
