@@ -169,7 +169,7 @@ namespace Lanvoza.Tests
 
             Assert.DoesNotContain("btnReCharge", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_BalanceDetails WHERE UserId = @p AND Expenses = 30", userId));
-            Assert.Contains("<td>" + userId + "</td><td>30.00</td>", this.shop.Send(this.cookies, "admin/member/BalanceDrawRequestStatistics.aspx", null));
+            Assert.Contains(">dr1</a></td><td>30.00</td>", this.shop.Send(this.cookies, "admin/member/BalanceDrawRequestStatistics.aspx", null));
         }
 
         [Fact]
@@ -411,7 +411,7 @@ namespace Lanvoza.Tests
             string html = this.Submit("admin/member/BalanceDetails.aspx?userId=" + userId, "calendarEnd", DateTime.Today.ToString("yyyy-MM-dd"),
                 "btnQueryBalanceDetails", "查询");
             Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
-            Assert.Contains("<td>" + userId + "</td>", this.shop.Send(this.cookies, "admin/member/BalanceDetailsStatistics.aspx", null));
+            Assert.Contains(">bd1</a></td>", this.shop.Send(this.cookies, "admin/member/BalanceDetailsStatistics.aspx", null));
         }
 
         [Fact]

@@ -3376,7 +3376,7 @@ BEGIN
     CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_BalanceDetails] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
+    SELECT x.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[UserId]) AS [UserName] FROM [Lanvoza_BalanceDetails] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];
@@ -3390,7 +3390,7 @@ BEGIN
     CALL lzn_PopulateRows(SqlPopulate);
     SET vStart = (GREATEST(IFNULL(PageIndex, 1), 1) - 1) * IFNULL(PageSize, 10);
     SET vEnd = vStart + IFNULL(PageSize, 10);
-    SELECT x.* FROM [Lanvoza_BalanceDrawRequest] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
+    SELECT x.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = x.[Applicant]) AS [UserName] FROM [Lanvoza_BalanceDrawRequest] x INNER JOIN lzn_Rows t ON t.[JournalNumber] = x.[JournalNumber]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SELECT vTotal AS [TotalRecords];

@@ -15,7 +15,7 @@
     <Columns>
       <asp:BoundField HeaderText="流水号" DataField="JournalNumber" />
       <asp:BoundField HeaderText="交易时间" DataField="TradeDate" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
-      <asp:BoundField HeaderText="交易类型" DataField="TradeType" />
+      <asp:TemplateField HeaderText="交易类型"><ItemTemplate><%# HttpContext.GetGlobalResourceObject("Resources", "Utilty_TradeTypeDropDownList_Text" + Eval("TradeType")) %></ItemTemplate></asp:TemplateField>
       <asp:BoundField HeaderText="收入" DataField="Income" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="支出" DataField="Expenses" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="余额" DataField="Balance" DataFormatString="{0:F2}" />

@@ -11,7 +11,7 @@
   <Lanvoza:CustomGridView ID="grdBalanceDetails" runat="server" AutoGenerateColumns="false" DataKeyNames="JournalNumber" EmptyDataText="没有预付款明细">
     <Columns>
       <asp:BoundField HeaderText="流水号" DataField="JournalNumber" />
-      <asp:BoundField HeaderText="会员" DataField="UserId" />
+      <asp:TemplateField HeaderText="会员"><ItemTemplate><a href="javascript:void(0);" onclick="ShowUserBalanceDetails(this.textContent);"><%# HttpUtility.HtmlEncode(Eval("UserName", "{0}")) %></a></ItemTemplate></asp:TemplateField>
       <asp:BoundField HeaderText="交易时间" DataField="TradeDate" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
       <asp:BoundField HeaderText="收入" DataField="Income" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="支出" DataField="Expenses" DataFormatString="{0:F2}" />
@@ -33,7 +33,23 @@
           </UI:Grid>
         </Content>
       </UI:CallBack>
-      <UI:CallBack ID="PagerCallBack" runat="server"><Content><UI:Pager ID="cbpager" runat="server" /></Content></UI:CallBack>
+      <UI:CallBack ID="PagerCallBack" runat="server"><Content><UI:Pager ID="cbpager" runat="server" RunningMode="Callback" CallBackIDs="CB_cbGrdBalanceDetailList" /></Content></UI:CallBack>
     </Content>
   </UI:Dialog>
+  <script type="text/javascript">
+    // 按会员查询: the dialog's hidden user-name box takes the member clicked, the list is called back
+    // with "ShowWindow", and once it is there its paging values go to the dialog's pager.
+    function ShowUserBalanceDetails(userName) {
+      document.querySelector("input[id$='txtUserName']").value = userName;
+      window['dialogMessage'].show();
+      window['CB_cbGrdBalanceDetailList'].Events['CallbackComplete'] = function () {
+        var names = ['PageIndex', 'PageSize', 'TotalRecords'];
+        for (var i = 0; i < names.length; i++) {
+          document.querySelector("input[id$='cbpager_" + names[i] + "']").value = document.querySelector("input[id$='cbGrdBalanceDetailList_" + names[i] + "']").value;
+        }
+        window['PagerCallBack'].callback();
+      };
+      window['CB_cbGrdBalanceDetailList'].callback("ShowWindow");
+    }
+  </script>
 </div>

@@ -14,10 +14,10 @@
   <Lanvoza:CustomGridView ID="grdBalanceDrawRequest" runat="server" AutoGenerateColumns="false" DataKeyNames="JournalNumber" EmptyDataText="没有提现申请">
     <Columns>
       <asp:BoundField HeaderText="流水号" DataField="JournalNumber" />
-      <asp:BoundField HeaderText="申请人" DataField="Applicant" />
+      <asp:BoundField HeaderText="申请人" DataField="UserName" />
       <asp:BoundField HeaderText="金额" DataField="Amount" DataFormatString="{0:F2}" />
       <asp:BoundField HeaderText="申请时间" DataField="RequestTime" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
-      <asp:BoundField HeaderText="状态" DataField="RequestStatus" />
+      <asp:TemplateField HeaderText="状态"><ItemTemplate><%# HttpContext.GetGlobalResourceObject("Resources", "Utilty_RequestStatusDropDownList_Text" + Eval("RequestStatus")) %></ItemTemplate></asp:TemplateField>
       <asp:BoundField HeaderText="备注" DataField="Remark" />
       <asp:TemplateField HeaderText="操作">
         <ItemTemplate>
