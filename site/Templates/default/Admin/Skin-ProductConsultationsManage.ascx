@@ -22,6 +22,7 @@
       <asp:BoundField HeaderText="咨询内容" DataField="ConsultationText" />
       <asp:BoundField HeaderText="咨询人" DataField="UserName" />
       <asp:BoundField HeaderText="咨询时间" DataField="ConsultationDate" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
+      <asp:TemplateField HeaderText="回复"><ItemTemplate><a href="javascript:void(0);" onclick="ReplyConsultation(<%# Eval("ConsultationId") %>, this);">回复</a></ItemTemplate></asp:TemplateField>
       <asp:CommandField HeaderText="操作" ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>
@@ -34,4 +35,12 @@
       <p><asp:Button ID="btnAgreeRequest" runat="server" Text="回复" /></p>
     </Content>
   </UI:Dialog>
+  <script type="text/javascript">
+    // The dialog's hidden box takes the question's id, its read-only box the question of the row.
+    function ReplyConsultation(consultationId, link) {
+      document.querySelector("input[id$='lblSaveConsultationId']").value = consultationId;
+      document.querySelector("input[id$='lblReplyAsk']").value = link.parentNode.parentNode.cells[1].textContent;
+      window['dlgConsultation'].show();
+    }
+  </script>
 </div>
