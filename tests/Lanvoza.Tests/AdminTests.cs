@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -48,6 +49,28 @@ namespace Lanvoza.Tests
 
             // Another scheme is not opened in the frame.
             Assert.Contains("<iframe src=\"/admin/AdminSummary.aspx\"", this.shop.Send(cookies, "admin/Admin.aspx?mainFrame=javascript%3Aalert(1)", null));
+        }
+
+        [Fact]
+        public void DashboardsSevenDayChartIsAPngImage()
+        {
+            string html;
+            CookieContainer cookies = SignIn(this.shop, out html);
+
+            // The summary's chart of the last seven days points at the chart page with its labels and values.
+            html = this.shop.Send(cookies, "admin/AdminSummary.aspx", null);
+            string src = System.Web.HttpUtility.HtmlDecode(Regex.Match(html, "<img[^>]* src=\"/(admin/sales/UserStatisticeChart\\.aspx\\?type=bar&[^\"]*)\"").Groups[1].Value);
+            Assert.Contains("values=", src);
+
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/" + src);
+            request.CookieContainer = cookies;
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (MemoryStream image = new MemoryStream())
+            {
+                response.GetResponseStream().CopyTo(image);
+                Assert.Equal("image/png", response.ContentType);
+                Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, image.ToArray().Take(8).ToArray());
+            }
         }
 
         // Signs the installed administrator in on /admin/AdminLogin.aspx; gives the signed-in cookies and the page reached.
