@@ -112,12 +112,12 @@ namespace Lanvoza.Backstage.Controls
         }
 
         /// <summary>
-        /// Returns to the add-product page with the current query string, so the pType, aType and
-        /// cId choices are kept.
+        /// Returns to the wizard's first page (CategorySelectorForProduct) with the current query
+        /// string, so the pType, aType and cId choices are kept.
         /// </summary>
         private void productForm_RequestEditCategory(object sender, EventArgs e)
         {
-            string returnUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_AddProduct");
+            string returnUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_CategorySelectorForProduct");
             returnUrl = returnUrl + "?" + Page.Request.QueryString.ToString();
             HttpContext.Current.Response.Redirect(returnUrl);
         }

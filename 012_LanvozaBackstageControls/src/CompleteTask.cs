@@ -67,7 +67,7 @@ namespace Lanvoza.Backstage.Controls
                 // The publish link is set only when the product name label also exists.
                 if (lblProductName != null && lnkGotoPublish != null)
                 {
-                    lnkGotoPublish.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_AddProduct");
+                    lnkGotoPublish.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_CategorySelectorForProduct");
                 }
 
                 if (lnlGotoAddProduct != null)
