@@ -125,13 +125,17 @@ namespace Lanvoza.Web.Controls
             this.EnsureChildControls();
         }
 
+        /// <summary>
+        /// Before the control is in a page's tree, the page that runs the request: the page a
+        /// Server.Transfer went on to (CurrentHandler), not the one first asked for (Handler).
+        /// </summary>
         public override Page Page
         {
             get
             {
                 if (base.Page == null)
                 {
-                    base.Page = HttpContext.Current.Handler as Page;
+                    base.Page = HttpContext.Current.CurrentHandler as Page;
                 }
                 return base.Page;
             }
