@@ -378,6 +378,42 @@ namespace Lanvoza.Tests
             Assert.Equal("TRADE_CLOSED", this.Scalar("SELECT StatusCode FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"));
         }
 
+        [Fact]
+        public void MemberBuysAPackageTheAdministratorPublishedOnTheOlderWizard()
+        {
+            // Type 普通商品, sale type 套餐销售 and category 手机, then the form, with the two demo phones bundled.
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            html = this.Send(admin, "admin/product/CategorySelectorForProduct.aspx", null);
+            html = this.Send(admin, "admin/product/CategorySelectorForProduct.aspx", html, AdminTests.Field(html, "radlProductTypes"), "4",
+                AdminTests.Field(html, "radlAuctionTypes"), "2", AdminTests.Field(html, "dropCategories"), "2", AdminTests.Field(html, "btnNext"), "下一步");
+            string form = "admin/product/AddProductForm.aspx?pType=4&aType=2&cId=2&pEAId=";
+            html = this.Send(admin, form, html, AdminTests.Field(html, "dropPackageCategories"), "2");
+            foreach (string phone in new[] { "1", "2" })
+            {
+                html = this.Send(admin, form, html, AdminTests.Field(html, "dropPackageProducts"), phone, AdminTests.Field(html, "btnPackageAdd"), "加入捆绑");
+            }
+            html = this.Send(admin, form, html, AdminTests.Field(html, "txtProductName"), "套餐" + this.name, AdminTests.Field(html, "txtSKU"), this.name,
+                AdminTests.Field(html, "txtStock"), "5", AdminTests.Field(html, "txtSalePrice"), "3999", AdminTests.Field(html, "radlPublishOptions"), "1",
+                AdminTests.Field(html, "btnAdd"), "发布");
+            // Published: the completion page links on to the products on sale.
+            Assert.Contains("/admin/product/ProductOnSales.aspx", html);
+
+            // The member finds it on the package list, buys it from its page and submits the order.
+            this.RegisterAndSignIn();
+            this.Modes();
+            html = this.Send("PackageSale.aspx", null);
+            Assert.Matches("套餐" + this.name + "</a>\\s*套餐价：￥3999.00\\s*(\\[演示手机 A ×1\\]\\[演示手机 B ×1\\]|\\[演示手机 B ×1\\]\\[演示手机 A ×1\\])", html);
+            string page = AdminTests.Link(html, "套餐" + this.name);
+            html = this.Send(page, null);
+            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*btnAddShoppingCart)&#39;").Groups[1].Value;
+            html = this.CheckOut(this.Send(page, html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\"")), "预付款账户");
+            html = this.Send(this.submitPage, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0");
+            Assert.Contains("订单 " + orderId + " 已提交", html);
+            Assert.Equal(this.name, this.Scalar("SELECT SKU FROM Lanvoza_OrderItems WHERE OrderId = '" + orderId + "'"));
+        }
+
         // From the order list to the refund of the whole order (trade password, reason) and its confirmation: the order
         // list the member lands on.
         private string RequestRefund(string orderId)
@@ -472,7 +508,12 @@ namespace Lanvoza.Tests
         {
             this.RegisterAndSignIn();
             this.Modes();
-            string html = this.Send("ShoppingCart.aspx?productId=2", null);
+            return this.CheckOut(this.Send("ShoppingCart.aspx?productId=2", null), payment);
+        }
+
+        // Checks out the cart (its page given) and fills in address, shipping and payment: the order confirmation page.
+        private string CheckOut(string html, string payment)
+        {
             html = this.Send("ShoppingCart.aspx", html, AdminTests.Field(html, "btn_Private_ShoppingCart_Check_Out"), "去结算");
             string orderId = (string)this.Scalar("SELECT OrderId FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 1");
             html = this.Send("ShippingAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txt_Common_ShoppingCart_ConsigneeName"), "李四",
