@@ -70,6 +70,15 @@ namespace Lanvoza.Backstage.Controls
             btnAdd.Click += new EventHandler(btnAdd_Click);
             productForm.RequestEditCategory += new EditCategoryEventHandler(productForm_RequestEditCategory);
 
+            // Child controls are created here on every request, in the same order: Mono hands the
+            // grids (the bundled products', the option lists') their control state in the order
+            // they are created, and a postback that made the option grids first gave the bundled
+            // products' grid an option grid's keys.
+            this.productForm.EnsureControls();
+            this.productOptionView.EnsureControls();
+            this.packageProducts.EnsureControls();
+            this.relatedProducts.EnsureControls();
+
             // The ids are read from the query string only on first load. A Literal keeps its Text
             // in view state, so postbacks reuse the values captured here.
             if (!Page.IsPostBack)
@@ -336,11 +345,6 @@ namespace Lanvoza.Backstage.Controls
         private void LoadFromState()
         {
             CategoryInfo category = ProductCatalog.GetCategory(int.Parse(litCategoryId.Text));
-            // Child controls must be created before their properties are set below.
-            this.productForm.EnsureControls();
-            this.productOptionView.EnsureControls();
-            this.packageProducts.EnsureControls();
-            this.relatedProducts.EnsureControls();
 
             // Options and form fields are bound to the top-level category of the chosen one. If
             // the category is not found, neither CategoryId is set and the options bind without
