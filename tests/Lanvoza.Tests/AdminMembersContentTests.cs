@@ -622,8 +622,10 @@ namespace Lanvoza.Tests
             }
             Assert.NotNull(uid);
 
-            // Signing in on the storefront signs into the forum too (its cookie "dnt").
+            // Signing in on the storefront signs into the forum too (its cookie "dnt"): the login page's form posts to
+            // ValidateLogin.ashx first.
             CookieContainer member = new CookieContainer();
+            Assert.Contains("request.open(\"POST\", \"/ValidateLogin.ashx\"", this.shop.Send(member, "Login.aspx", null));
             Assert.Equal("{\"Status\":\"OK\"}", this.shop.Send(member, "ValidateLogin.ashx", "", "username", name, "password", "pass123"));
             Cookie dnt = member.GetCookies(new Uri("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/"))["dnt"];
             Assert.Contains("userid=" + uid + "&", dnt.Value);

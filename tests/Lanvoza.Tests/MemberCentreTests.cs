@@ -82,12 +82,14 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txt_Common_ChangePassword_Result"), "实验小学", AdminTests.Field(html, "btn_Common_ChangePassword_OkButton3"), "确定");
             Assert.Contains("编辑会员密码回答成功", html);
 
+            // The visitor follows the login page's 忘记密码.
             CookieContainer visitor = new CookieContainer();
-            html = this.shop.Send(visitor, "ForgotPassword.aspx", null);
-            html = this.shop.Send(visitor, "ForgotPassword.aspx", html, AdminTests.Field(html, "txt_Common_FindPassword_UserName"), this.name,
+            string page = AdminTests.Link(this.shop.Send(visitor, "Login.aspx", null), "忘记密码");
+            html = this.shop.Send(visitor, page, null);
+            html = this.shop.Send(visitor, page, html, AdminTests.Field(html, "txt_Common_FindPassword_UserName"), this.name,
                 AdminTests.Field(html, "btn_Common_FindPassword_NextButton"), "下一步");
             Assert.Contains("我的小学", html);
-            html = this.shop.Send(visitor, "ForgotPassword.aspx", html, AdminTests.Field(html, "txt_Common_FindPassword_Answer"), "实验小学",
+            html = this.shop.Send(visitor, page, html, AdminTests.Field(html, "txt_Common_FindPassword_Answer"), "实验小学",
                 AdminTests.Field(html, "Common_FindPassword_FindButton"), "找回密码");
             Assert.DoesNotContain("txt_Common_FindPassword_Answer", html);
 
