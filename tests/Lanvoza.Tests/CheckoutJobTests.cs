@@ -287,12 +287,14 @@ namespace Lanvoza.Tests
             return value.Length == 0 ? 0M : decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        // A visitor looks the order up by its number and the buyer's e-mail address: the page found.
+        // A visitor follows the home page's 订单状态 and looks the order up by its number and the buyer's e-mail address:
+        // the page found.
         private string LookUp(string orderId)
         {
             CookieContainer visitor = new CookieContainer();
-            string html = this.Send(visitor, "OrderStatusDetails.aspx", null);
-            return this.Send(visitor, "OrderStatusDetails.aspx", html, AdminTests.Field(html, "txt_Common_QueryOrder_Number"), orderId,
+            string page = AdminTests.Link(this.Send(visitor, "", null), "订单状态");
+            string html = this.Send(visitor, page, null);
+            return this.Send(visitor, page, html, AdminTests.Field(html, "txt_Common_QueryOrder_Number"), orderId,
                 AdminTests.Field(html, "txt_Common_QueryOrder_Email"), this.name + "@example.com", AdminTests.Field(html, "btn_Common_QueryOrder_Button"), "查询");
         }
 

@@ -18,6 +18,7 @@
     <Tags:Common_Link_ArticleCenter runat="server" Text="文章" />
     <Lanvoza:Common_Link_HelpCenter runat="server" />
     <a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("shoppingCart") %>">购物车</a>
+    <Lanvoza:Common_Link_OrderQuery runat="server" />
   </p>
   <Lanvoza:Common_Search runat="server" />
   <Tags:HotKeywords runat="server" MaxNum="8" />
