@@ -136,8 +136,12 @@ namespace Lanvoza.Tests
             {
                 this.Scalar(connection, "UPDATE Lanvoza_Products SET Stock = 0 WHERE ProductId = @P0", product);
             }
-            string html = this.shop.Send(this.cookies, "ProductNotify.aspx?ProductId=" + product, null);
-            this.shop.Send(this.cookies, "ProductNotify.aspx?ProductId=" + product, html, Name(html, "txt_Common_ProductNotify_Email"), "n" + this.mark + "@example.com",
+            // The sold-out product's page offers 到货通知 instead of 加入购物车.
+            string html = this.shop.Send(this.cookies, "ProductDetails.aspx?productId=" + product, null);
+            Assert.DoesNotContain("加入购物车", html);
+            html = this.shop.Send(this.cookies, "ProductDetails.aspx?productId=" + product, Click(html, "btnAddNotify"));
+            Assert.Contains("<h1>到货通知：", html);
+            this.shop.Send(this.cookies, "ProductNotify.aspx?productId=" + product, html, Name(html, "txt_Common_ProductNotify_Email"), "n" + this.mark + "@example.com",
                 Name(html, "btn_Common_ProductConsultation_OKButton"), "确定");
             using (SqlConnection connection = this.Open())
             {
@@ -279,8 +283,8 @@ namespace Lanvoza.Tests
             {
                 Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_EmailQueue WHERE EmailTo = @P0 AND EmailBody LIKE '%“演示手机 B”%'", friend)));
             }
-            // The blog snippet names the product and links its page and this page.
-            html = this.shop.Send(this.cookies, "BlogIt.aspx?productID=2", null);
+            // The blog snippet (the product page's 引用到博客) names the product and links its page and this page.
+            html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null), "引用到博客"), null);
             Assert.Contains("推荐商品：演示手机 B", html);
             Assert.Contains("<a href=\"/ProductDetails.aspx?productId=2\" target=\"_blank\">演示手机 B</a>", html);
             Assert.Matches("lblUrl\">http://[^<]*/BlogIt.aspx\\?productID=2<", html);
