@@ -4148,7 +4148,8 @@ GO
 CREATE PROCEDURE spf_MyGroupPurchaseProductLists_Get(IN UserId INT, IN GroupPurchaseStatus INT)
 BEGIN
     SELECT u.[UserName], g.[UserId], g.[TradeTime], g.[Quantity], g.[Price], IFNULL(g.[ProductName], p.[ProductName]) AS [ProductName], g.[ProductId],
-        IFNULL(g.[ThumbnailsUrl], p.[ThumbnailsUrl]) AS [ThumbnailsUrl], g.[GroupPurchaseStatus], p.[ClosingTime]
+        IFNULL(g.[ThumbnailsUrl], p.[ThumbnailsUrl]) AS [ThumbnailsUrl], g.[GroupPurchaseStatus],
+        IFNULL(p.[ClosingTime], (SELECT MAX(b.[EndDate]) FROM [Lanvoza_GroupBuy] b WHERE b.[ProductId] = g.[ProductId])) AS [ClosingTime]
     FROM [Lanvoza_GroupPurchaseRecords] g LEFT JOIN [Lanvoza_Products] p ON p.[ProductId] = g.[ProductId] LEFT JOIN [vw_Users_FullUser] u ON u.[hi_UserId] = g.[UserId]
     WHERE g.[UserId] = UserId AND (IFNULL(GroupPurchaseStatus, 0) = 0 OR g.[GroupPurchaseStatus] = GroupPurchaseStatus) ORDER BY g.[TradeTime] DESC;
 END
@@ -4156,7 +4157,8 @@ GO
 CREATE PROCEDURE spf_GroupPurchaseRecords_Get(IN ProductId INT)
 BEGIN
     SELECT u.[UserName], g.[UserId], g.[TradeTime], g.[Quantity], g.[Price], IFNULL(g.[ProductName], p.[ProductName]) AS [ProductName], g.[ProductId],
-        IFNULL(g.[ThumbnailsUrl], p.[ThumbnailsUrl]) AS [ThumbnailsUrl], g.[GroupPurchaseStatus], p.[ClosingTime]
+        IFNULL(g.[ThumbnailsUrl], p.[ThumbnailsUrl]) AS [ThumbnailsUrl], g.[GroupPurchaseStatus],
+        IFNULL(p.[ClosingTime], (SELECT MAX(b.[EndDate]) FROM [Lanvoza_GroupBuy] b WHERE b.[ProductId] = g.[ProductId])) AS [ClosingTime]
     FROM [Lanvoza_GroupPurchaseRecords] g LEFT JOIN [Lanvoza_Products] p ON p.[ProductId] = g.[ProductId] LEFT JOIN [vw_Users_FullUser] u ON u.[hi_UserId] = g.[UserId]
     WHERE g.[ProductId] = ProductId ORDER BY g.[TradeTime] DESC;
 END
