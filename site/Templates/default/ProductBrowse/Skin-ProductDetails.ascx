@@ -5,6 +5,7 @@
 <Skin:Header runat="server" />
 <div class="product">
   <Hi:Common_ProductImage ID="common_ProductImage" runat="server" />
+  <a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().UrlData.FormatUrl("ProductImages", Lanvoza.SystemServices.Globals.SafeInt(Request.QueryString["productId"], 0)) %>" target="_blank">查看图片</a>
   <h1><Lanvoza:Common_ViewProduct_Name ID="lit_Common_ViewProduct_Name" runat="server" /></h1>
   <p>价格：<Lanvoza:Common_ViewProduct_Price ID="lit_Common_ViewProduct_Price" runat="server" /></p>
   <Hi:ProductOptionSelector ID="optionSelector" runat="server" />
