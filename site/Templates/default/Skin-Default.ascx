@@ -44,6 +44,9 @@
       </asp:DataList>
     </SkinTemplate>
   </Lanvoza:Common_Affiche>
+  <style type="text/css">#frmVoteForm { width: 400px; height: 400px; }</style>
+  <Lanvoza:Common_VoteModule runat="server" />
+  <Tags:Common_FriendLinks runat="server" />
 </div>
 <Lanvoza:PageFooter runat="server">
   <SkinTemplate>

@@ -2,6 +2,7 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Tags" Namespace="Lanvoza.Web.Tags" Assembly="Lanvoza.Web.Tags" %>
 <div class="header">
+  <Tags:Common_Logo runat="server" />
 <% if (Lanvoza.SystemServices.HiContext.Current.User.IsMember || Lanvoza.SystemServices.HiContext.Current.User.IsAgent) { %>
   您好，<%= Lanvoza.SystemServices.HiContext.Current.User.Username %>，欢迎光临！<Tags:Common_Link_MyAccount runat="server" />
   <a href="<%= Lanvoza.SystemServices.Globals.GetSiteUrls().Logout %>">退出</a>
