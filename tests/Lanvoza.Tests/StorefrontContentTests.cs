@@ -302,7 +302,12 @@ namespace Lanvoza.Tests
                 this.Scalar(connection, "INSERT INTO Lanvoza_VoteItems (VoteId, VoteItemName, ItemCount) VALUES (@P0, '演示手机 A', 7);"
                     + "INSERT INTO Lanvoza_VoteItems (VoteId, VoteItemName, ItemCount) VALUES (@P0, '演示手机 B', 3)", vote.Parameters["@VoteId"].Value);
             }
-            Assert.Matches("<h2>最喜欢的手机" + this.mark + "</h2>\\s*<p>演示手机 A：7票</p><p>演示手机 B：3票</p>", this.shop.Send(this.cookies, "Vote.aspx", null));
+            string html = this.shop.Send(this.cookies, "Vote.aspx", null);
+            Match item = Regex.Match(html, "<h2>最喜欢的手机" + this.mark + "</h2>\\s*<p><label><input type=\"checkbox\" name=\"(vote\\d+)\" value=\"(\\d+)\"[^>]*>演示手机 A</label>：7票</p><p><label><input [^>]*>演示手机 B</label>：3票</p>");
+            Assert.True(item.Success);
+            // A visitor votes for A: the poll's script lists the items checked in the poll's "_Value" field.
+            html = this.shop.Send(this.cookies, "Vote.aspx", html, item.Groups[1].Value + "_Value", item.Groups[2].Value + ",");
+            Assert.Contains("value=\"" + item.Groups[2].Value + "\" onclick=\"setcheckbox(this)\" />演示手机 A</label>：8票", html);
         }
 
         [Fact]
