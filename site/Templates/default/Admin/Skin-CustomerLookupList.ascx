@@ -21,7 +21,7 @@
       <asp:CommandField HeaderText="操作" ShowEditButton="true" EditText="编辑" UpdateText="保存" CancelText="取消" ShowDeleteButton="true" DeleteText="删除" />
     </Columns>
   </Lanvoza:CustomGridView>
-  <p><asp:LinkButton ID="lkbDeleteCheck" runat="server" Text="删除选中" /> 共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><asp:LinkButton ID="lkbDeleteCheck" runat="server" Text="删除选中" /> <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
   <p>选项名称：<Lanvoza:DefaultButtonTextBox ID="txtAddLookupListName" runat="server" /> <asp:Button ID="btnAddCustomerLookupList" runat="server" Text="添加" /></p>
 </div>

@@ -31,6 +31,6 @@
       <asp:BoundField HeaderText="商家编码" DataField="SKU" />
     </Columns>
   </Lanvoza:CustomGridView>
-  <p><asp:Button ID="btnAddProduct" runat="server" Text="加入列表" /> 共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><asp:Button ID="btnAddProduct" runat="server" Text="加入列表" /> <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>

@@ -43,6 +43,6 @@
       </asp:TemplateField>
     </Columns>
   </asp:GridView>
-  <p><asp:Button ID="btnSave" runat="server" Text="保存选中选项的价格" /> 共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><asp:Button ID="btnSave" runat="server" Text="保存选中选项的价格" /> <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>

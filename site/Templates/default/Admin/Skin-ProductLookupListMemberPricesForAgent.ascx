@@ -42,6 +42,6 @@
       </asp:TemplateField>
     </Columns>
   </asp:GridView>
-  <p>共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>

@@ -30,6 +30,6 @@
       </asp:DataList>
     </ItemTemplate>
   </asp:DataList>
-  <p>共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>

@@ -33,7 +33,7 @@
       </asp:DataList>
     </ItemTemplate>
   </asp:DataList>
-  <p>共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
   <asp:Panel ID="pnlDealRequest" runat="server">
     <asp:Label ID="lblSaveReviewId" runat="server" style="display:none" />

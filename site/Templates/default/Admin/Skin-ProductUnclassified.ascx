@@ -40,7 +40,7 @@
     转移到：<Lanvoza:ProductCategoriesDropDownList ID="dropMoveToCategories" runat="server" />
     <asp:Button ID="btnMove" runat="server" Text="转移" />
     <asp:Button ID="btnDelete" runat="server" Text="删除" />
-    共 <Lanvoza:CurrentPage ID="currentPage" runat="server" />
+    <Lanvoza:CurrentPage ID="currentPage" runat="server" />
   </p>
   <UI:Pager ID="pager" runat="server" />
 </div>

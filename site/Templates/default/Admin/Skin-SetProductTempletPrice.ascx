@@ -26,6 +26,6 @@
       <asp:TemplateField HeaderText="模板价格"><ItemTemplate><asp:TextBox ID="txtTempletPrice" runat="server" Text='<%# Eval("TempletPrice", "{0:F2}") %>' /></ItemTemplate></asp:TemplateField>
     </Columns>
   </Lanvoza:CustomGridView>
-  <p><asp:Button ID="btnSetProductTempletPrice" runat="server" Text="保存选中商品的模板价格" /> 共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><asp:Button ID="btnSetProductTempletPrice" runat="server" Text="保存选中商品的模板价格" /> <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>

@@ -24,6 +24,6 @@
       <asp:BoundField HeaderText="模板价格" DataField="TempletPrice" DataFormatString="{0:F2}" />
     </Columns>
   </Lanvoza:CustomGridView>
-  <p>共 <Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
+  <p><Lanvoza:CurrentPage ID="currentPage" runat="server" /></p>
   <UI:Pager ID="pager" runat="server" />
 </div>
