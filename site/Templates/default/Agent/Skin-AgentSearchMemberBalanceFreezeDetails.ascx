@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="balancefreezedetails">
   <h1>会员冻结资金明细</h1>
   <p>用户：<asp:Literal ID="litUser" runat="server" /></p>

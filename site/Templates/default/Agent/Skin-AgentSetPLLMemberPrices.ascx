@@ -2,6 +2,8 @@
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
 <%@ Register TagPrefix="UI" Namespace="ASPNET.WebControls" Assembly="ASPNET.WebControls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="../User/Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="pllmemberprices">
   <h1>设置商品选项会员价格：<asp:Label ID="lblMemberRank" runat="server" /></h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />

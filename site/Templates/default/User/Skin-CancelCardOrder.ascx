@@ -1,6 +1,8 @@
 <%@ Control Language="C#" %>
 <%@ Register TagPrefix="Lanvoza" Namespace="Lanvoza.Business.Controls" Assembly="Lanvoza.Business.Controls" %>
 <%@ Register TagPrefix="Hi" Namespace="Lanvoza.Web.Controls" Assembly="Lanvoza.Web.Controls" %>
+<%@ Register TagPrefix="Skin" TagName="Menu" Src="Skin-Menu.ascx" %>
+<Skin:Menu runat="server" />
 <div class="cancelcardorder">
   <h1>取消订单</h1>
   <Hi:SmallStatusMessage ID="Status" runat="server" Visible="false" />
