@@ -324,11 +324,11 @@ namespace Lanvoza.Tests
             this.SignInAsAgent();
             int memberId = this.AddMember();
             // A withdrawal the member asked for, its amount frozen.
-            this.Sql("INSERT INTO Lanvoza_BalanceDrawRequest(Amount, Applicant, MerchantCode, Remark, RequestStatus, RequestTime) VALUES(40, @P0, '6222', '会员提现', 0, @P1)", memberId, DateTime.Now);
+            this.Sql("INSERT INTO Lanvoza_BalanceDrawRequest(Amount, Applicant, MerchantCode, Remark, RequestStatus, RequestTime) VALUES(40, @P0, '6222', '会员提现', 1, @P1)", memberId, DateTime.Now);
             this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails(Amount, FreezeTime, UserId, FreezeType, Remark) VALUES(40, @P1, @P0, 1, '提现冻结')", memberId, DateTime.Now);
             string html = this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceDrawDetails.aspx?userId=" + memberId, null);
             Assert.Contains(this.name + "m(初级会员)", html);
-            Assert.Matches("<td>40\\.00</td><td>会员提现</td>", html);
+            Assert.Matches("<td>40\\.00</td><td>处理中</td><td>会员提现</td>", html);
             Assert.Matches("<td>40\\.00</td><td>提现冻结</td>", this.shop.Send(this.cookies, "user/AgentSearchMemberBalanceFreezeDetails.aspx?userId=" + memberId, null));
         }
 
