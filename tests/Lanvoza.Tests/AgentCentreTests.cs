@@ -175,7 +175,7 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txt_Common_Advance_AddRequestRemark"), "提现测试", AdminTests.Field(html, "btn_Common_Advance_AddRequestNextButton"), "下一步");
             Assert.Contains("6222000011112222", html);
             html = this.shop.Send(this.cookies, "user/AgentBalanceDrawConfirm.aspx", html, AdminTests.Field(html, "btn_Common_Advance_AddRequestDrawButton"), "确认提现");
-            Assert.Matches("<td>150\\.00</td><td>提现测试</td>", html);
+            Assert.Matches("<td>150\\.00</td><td>处理中</td><td>提现测试</td>", html);
             Assert.Equal(150m, Convert.ToDecimal(this.Sql("SELECT Amount FROM Lanvoza_BalanceDrawRequest WHERE Applicant = @P0", agentId)));
             Assert.Matches("<td>150\\.00</td><td>提现测试</td>", this.shop.Send(this.cookies, "user/AgentBalanceFreezeDetails.aspx", null));
         }
