@@ -5,7 +5,7 @@ namespace Lanvoza.Web.Controls
     using System.Web.UI.WebControls;
 
     /// <summary>
-    /// An order's activity state in words; an order still in progress writes nothing.
+    /// An order's activity state in words.
     /// </summary>
     public class ActivityStatusLabel : Label
     {
@@ -29,6 +29,9 @@ namespace Lanvoza.Web.Controls
         {
             switch (status)
             {
+                case ActivityStatus.InProgress:
+                    return "进行中";
+
                 case ActivityStatus.Closed:
                     return "已关闭";
 

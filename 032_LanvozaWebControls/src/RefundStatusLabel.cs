@@ -5,7 +5,7 @@ namespace Lanvoza.Web.Controls
     using System.Web.UI.WebControls;
 
     /// <summary>
-    /// An order's refund state in words; an order with no refund request writes nothing.
+    /// An order's refund state in words.
     /// </summary>
     public class RefundStatusLabel : Label
     {
@@ -29,6 +29,9 @@ namespace Lanvoza.Web.Controls
         {
             switch (status)
             {
+                case RefundStatus.None:
+                    return "不退款";
+
                 case RefundStatus.Requested:
                     return "已申请退款";
 

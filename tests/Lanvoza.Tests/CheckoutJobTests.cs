@@ -97,6 +97,7 @@ namespace Lanvoza.Tests
         {
             string html = this.LookUp(this.Submit());
             Assert.Contains("金额：￥2609.00", html);
+            Assert.Matches("订单状态：<span[^>]*>进行中</span> 付款状态：<span[^>]*>未付款</span>\\s*发货状态：<span[^>]*>未发货</span> 退款状态：<span[^>]*>不退款<", html);
             Assert.Contains("付款", html);
         }
 
@@ -222,7 +223,7 @@ namespace Lanvoza.Tests
             this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
 
             // The order's details, the member's order list and the look-up page show it finished.
-            Assert.Matches(">已付款</span>\\s*<span[^>]*>已发货</span>\\s*<span[^>]*></span>\\s*<span[^>]*>交易成功<", this.Send(admin, "admin/sales/OrderDetails.aspx?orderId=" + orderId, null));
+            Assert.Matches(">已付款</span>\\s*<span[^>]*>已发货</span>\\s*<span[^>]*>不退款</span>\\s*<span[^>]*>交易成功<", this.Send(admin, "admin/sales/OrderDetails.aspx?orderId=" + orderId, null));
             Assert.Matches("订单 " + orderId + " [^<]*状态：<span[^>]*>交易完成<", this.Send("user/UserOrders.aspx", null));
             Assert.Matches("订单状态：<span[^>]*>交易成功</span> 付款状态：<span[^>]*>已付款</span>\\s*发货状态：<span[^>]*>已发货<", this.LookUp(orderId));
         }
@@ -243,7 +244,7 @@ namespace Lanvoza.Tests
             html = this.Send(admin, "admin/sales/CloseOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "dropCloseOrder"), "NoContactBuyer",
                 AdminTests.Field(html, "btnCloseOrder"), "关闭订单");
             Assert.Contains("关闭订单成功", html);
-            Assert.Matches(">未付款</span>\\s*<span[^>]*>未发货</span>\\s*<span[^>]*></span>\\s*<span[^>]*>已关闭<", this.Send(admin, "admin/sales/OrderDetails.aspx?orderId=" + orderId, null));
+            Assert.Matches(">未付款</span>\\s*<span[^>]*>未发货</span>\\s*<span[^>]*>不退款</span>\\s*<span[^>]*>已关闭<", this.Send(admin, "admin/sales/OrderDetails.aspx?orderId=" + orderId, null));
             Assert.Matches("订单 " + orderId + " [^<]*状态：<span[^>]*>交易关闭<", this.Send("user/UserOrders.aspx", null));
             Assert.Matches("订单状态：<span[^>]*>已关闭</span> 付款状态：<span[^>]*>未付款<", this.LookUp(orderId));
         }
