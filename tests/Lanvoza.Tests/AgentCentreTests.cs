@@ -390,7 +390,7 @@ namespace Lanvoza.Tests
             int agentId = this.SignInAsAgent();
             int memberId = this.AddMember();
             // 演示手机 B costs the member 2599 and the agent 2000 (the price of an agent rank of its own): 599 for the agent.
-            this.Sql("INSERT INTO Lanvoza_UserRanks (Name, DiscountRate, IsAgentRank) VALUES (@P0, 100, 1)", this.name);
+            this.Sql("INSERT INTO Lanvoza_UserRanks (Name, DiscountRate, IsAgentRank) VALUES (@P0, 10, 1)", this.name);
             this.Sql("UPDATE Lanvoza_Agents SET AgentRank = (SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @P0) WHERE UserId = @P1", this.name, agentId);
             this.Sql("INSERT INTO Lanvoza_ProductAgentPrices (RankId, ProductId, SalePrice) SELECT AgentRank, 2, 2000 FROM Lanvoza_Agents WHERE UserId = @P0", agentId);
             // The member's order, paid and sent by the shop; the member (no referrer) confirms receipt.

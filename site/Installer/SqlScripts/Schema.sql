@@ -182,7 +182,7 @@ CREATE TABLE [Lanvoza_UserRanks] (
     [Point] INT DEFAULT 0,
     [Expenditure] DECIMAL(18,2) NOT NULL DEFAULT 0,
     [OrderQuantity] INT NOT NULL DEFAULT 0,
-    [DiscountRate] INT NOT NULL DEFAULT 100,
+    [DiscountRate] DECIMAL(18,2) NOT NULL DEFAULT 10,
     -- a rank written with no price rule (the older parts' ranks, through the views below) gives the sale price
     [PriceType] NVARCHAR(32) DEFAULT 'SalePrice',
     [PriceOperations] NVARCHAR(8) DEFAULT '+',
@@ -3034,18 +3034,18 @@ LEFT JOIN [Lanvoza_CountDown] c ON c.[ProductId] = p.[ProductId] AND c.[EndDate]
 GO
 CREATE PROCEDURE lzf_SetPriceVars(IN UserId INT, IN UserKind INT, IN CategoryId INT)
 BEGIN
-    SET @TempletId = NULL, @AgentRank = NULL, @DiscountRate = NULL, @RateBase = 100, @CategoryId = CategoryId, @Path = NULL;
+    SET @TempletId = NULL, @AgentRank = NULL, @DiscountRate = NULL, @RateBase = 10, @CategoryId = CategoryId, @Path = NULL;
     IF CategoryId IS NOT NULL THEN
         SET @Path = (SELECT c.[Path] FROM [Lanvoza_Categories] c WHERE c.[CategoryId] = CategoryId LIMIT 1);
     END IF;
     IF UserKind = 1 AND UserId IS NOT NULL THEN
         SET @TempletId = (SELECT m.[TempletId] FROM [Lanvoza_Members] m WHERE m.[UserId] = UserId LIMIT 1);
         SET @AgentRank = (SELECT up.[UserRank] FROM [Lanvoza_UserProfile] up WHERE up.[UserId] = UserId LIMIT 1);
-        SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 100);
+        SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 10);
     ELSEIF UserKind = 2 AND UserId IS NOT NULL THEN
         SET @TempletId = (SELECT a.[TempletId] FROM [Lanvoza_Agents] a WHERE a.[UserId] = UserId LIMIT 1);
         SET @AgentRank = (SELECT up.[UserRank] FROM [Lanvoza_UserProfile] up WHERE up.[UserId] = UserId LIMIT 1);
-        SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_AgentialRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 100);
+        SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_AgentialRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 10);
     END IF;
 END
 GO
@@ -3321,10 +3321,10 @@ BEGIN
             END IF;
             IF Action = 0 THEN
                 INSERT INTO [Lanvoza_MemberRanks] ([Name], [Description], [CreatorUserId], [IsMemberCreated], [IsDefault], [Point], [Expenditure], [OrderQuantity], [DiscountRate])
-                VALUES (Name, Description, CreatorUserId, IFNULL(IsMemberCreated, 0), IFNULL(IsDefault, 0), IFNULL(Point, 0), IFNULL(Expenditure, 0), IFNULL(OrderQuantity, 0), IFNULL(DiscountRate, 100));
+                VALUES (Name, Description, CreatorUserId, IFNULL(IsMemberCreated, 0), IFNULL(IsDefault, 0), IFNULL(Point, 0), IFNULL(Expenditure, 0), IFNULL(OrderQuantity, 0), IFNULL(DiscountRate, 10));
             ELSE
                 UPDATE [Lanvoza_MemberRanks] r SET r.[Name] = Name, r.[Description] = Description, r.[IsDefault] = IFNULL(IsDefault, 0), r.[Point] = IFNULL(Point, 0),
-                    r.[Expenditure] = IFNULL(Expenditure, 0), r.[OrderQuantity] = IFNULL(OrderQuantity, 0), r.[DiscountRate] = IFNULL(DiscountRate, 100)
+                    r.[Expenditure] = IFNULL(Expenditure, 0), r.[OrderQuantity] = IFNULL(OrderQuantity, 0), r.[DiscountRate] = IFNULL(DiscountRate, 10)
                 WHERE r.[RankId] = RankId;
             END IF;
             SET Status = 0;
@@ -4979,7 +4979,7 @@ BEGIN
             INSERT INTO [Lanvoza_AgentialRanks] ([Name], [Description], [IsMemberCreated], [NumberOfAgentialRanks], [NumberOfMemberRanks],
                 [NumberOfPriceTemplets], [DiscountRate])
             VALUES (Name, Description, 0, IFNULL(NumberOfAgentialRanks, 0), IFNULL(NumberOfMemberRanks, 0), IFNULL(NumberOfPriceTemplets, 0),
-                IFNULL(DiscountRate, 100));
+                IFNULL(DiscountRate, 10));
             SET Status = 0;
         END IF;
     ELSEIF Action = 1 THEN

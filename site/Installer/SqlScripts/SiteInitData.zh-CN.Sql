@@ -1,7 +1,7 @@
 -- Rows a new shop needs: default ranks, e-mail templates, regions, shipping areas, the shop's shipper.
-INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 100, 'SalePrice', '*', 1)
+INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通会员', '新注册会员的默认等级', 0, 0, 1, 0, 10, 'SalePrice', '*', 1)
 GO
-INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 100, 'SalePrice', '*', 1)
+INSERT INTO [Lanvoza_UserRanks] ([Name], [Description], [IsAgentRank], [IsMemberCreated], [IsDefault], [Point], [DiscountRate], [PriceType], [PriceOperations], [PriceValue]) VALUES ('普通代理商', '新代理商的默认等级', 1, 0, 1, 0, 10, 'SalePrice', '*', 1)
 GO
 INSERT INTO [Lanvoza_EmailTemplet] ([EmailType], [EmailDescription], [EmailSubject], [EmailBody], [EmailPriority], [IsBodyHtml]) VALUES ('OrderPay', '订单付款通知', '$SiteName$：订单 $OrderId$ 已付款', '<p>尊敬的 $UserName$：</p><p>您在 $SiteName$ 的订单 $OrderId$ 已于 $Date$ 付款，金额 $Amount$。</p>', 2, 1)
 GO
