@@ -3032,20 +3032,22 @@ FROM [Lanvoza_Products] p
 LEFT JOIN [Lanvoza_GroupBuy] g ON g.[ProductId] = p.[ProductId] AND g.[Status] = 1 AND g.[EndDate] > NOW()
 LEFT JOIN [Lanvoza_CountDown] c ON c.[ProductId] = p.[ProductId] AND c.[EndDate] > NOW()
 GO
+-- @DiscountRate is the rank's rate (out of 10: 9 is 10% off) in hundredths, a whole number, so DiscountRate / RateBase is
+-- rate / 10: a decimal user variable would carry 38 decimals into every price worked out with it.
 CREATE PROCEDURE lzf_SetPriceVars(IN UserId INT, IN UserKind INT, IN CategoryId INT)
 BEGIN
-    SET @TempletId = NULL, @AgentRank = NULL, @DiscountRate = NULL, @RateBase = 10, @CategoryId = CategoryId, @Path = NULL;
+    SET @TempletId = NULL, @AgentRank = NULL, @DiscountRate = NULL, @RateBase = 1000, @CategoryId = CategoryId, @Path = NULL;
     IF CategoryId IS NOT NULL THEN
         SET @Path = (SELECT c.[Path] FROM [Lanvoza_Categories] c WHERE c.[CategoryId] = CategoryId LIMIT 1);
     END IF;
     IF UserKind = 1 AND UserId IS NOT NULL THEN
         SET @TempletId = (SELECT m.[TempletId] FROM [Lanvoza_Members] m WHERE m.[UserId] = UserId LIMIT 1);
         SET @AgentRank = (SELECT up.[UserRank] FROM [Lanvoza_UserProfile] up WHERE up.[UserId] = UserId LIMIT 1);
-        SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 10);
+        SET @DiscountRate = CAST(IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_MemberRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 10) * 100 AS SIGNED);
     ELSEIF UserKind = 2 AND UserId IS NOT NULL THEN
         SET @TempletId = (SELECT a.[TempletId] FROM [Lanvoza_Agents] a WHERE a.[UserId] = UserId LIMIT 1);
         SET @AgentRank = (SELECT up.[UserRank] FROM [Lanvoza_UserProfile] up WHERE up.[UserId] = UserId LIMIT 1);
-        SET @DiscountRate = IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_AgentialRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 10);
+        SET @DiscountRate = CAST(IFNULL((SELECT r.[DiscountRate] FROM [Lanvoza_AgentialRanks] r WHERE r.[RankId] = @AgentRank LIMIT 1), 10) * 100 AS SIGNED);
     END IF;
 END
 GO
