@@ -192,6 +192,22 @@ namespace Lanvoza.Tests
             }
         }
 
+        [Fact]
+        public void RankDiscountRatePricesTheCartAndTheOrder()
+        {
+            // The member's rank takes 9 (out of 10, as the rank pages take it): 演示手机 B (2599) at 2339.10, freight 10.
+            this.RegisterAndSignIn();
+            this.Scalar("INSERT INTO Lanvoza_UserRanks (Name, DiscountRate) VALUES (@Name, 9)");
+            this.Scalar("UPDATE Lanvoza_UserProfile SET UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @Name)"
+                + " WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE UserName = @Name)");
+            this.Modes();
+            Assert.Contains("￥2339.10", this.Send("ShoppingCart.aspx?productId=2", null));
+            string html = this.CheckOut(this.Send("ShoppingCart.aspx", null), "预付款账户");
+            Assert.Contains("订单总额：￥2349.10", html);
+            this.Send(this.submitPage, html, AdminTests.Field(html, "btn_Common_ShoppingCart_CreateOrderButton"), "提交订单");
+            Assert.Equal("2339.10", this.Scalar("SELECT Amount FROM Lanvoza_Orders WHERE Username = @Name AND IsTemporary = 0"));
+        }
+
         // The fields of the discount promotion form, named after this test's member.
         private string[] Discount(string html, string start, string amount, string value, string valueType, string button, string text)
         {
