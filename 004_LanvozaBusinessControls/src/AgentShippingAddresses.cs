@@ -172,15 +172,7 @@ namespace Lanvoza.Business.Controls
                 int regionId = (int)this.dtlstRegionsSelect.DataKeys[e.Item.ItemIndex];
                 RegionsInfo region = UserControlPanel.GetRegionByShipping(regionId);
                 Label label = (Label)e.Item.FindControl("lblRegion");
-                // The row's own region after its parent regions, joined as the region selector joins them.
-                if (region != null)
-                {
-                    label.Text = region.RegionName;
-                    while (region.ParentId.HasValue && (region = Sales.GetRegionsInfo(region.ParentId.Value)) != null)
-                    {
-                        label.Text = region.RegionName + this.dropRegionsSelect.Separator + label.Text;
-                    }
-                }
+                label.Text = UserShippingAddresses.RegionPath(region, this.dropRegionsSelect.Separator);
             }
         }
 

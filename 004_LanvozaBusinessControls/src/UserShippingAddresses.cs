@@ -202,16 +202,26 @@ namespace Lanvoza.Business.Controls
             {
                 RegionsInfo region = UserControlPanel.GetRegionByShipping((int) this.dtlstRegionsSelect.DataKeys[e.Item.ItemIndex]);
                 Label lblRegion = (Label) e.Item.FindControl("lblRegion");
-                // The row's own region after its parent regions, joined as the region selector joins them.
-                if (region != null)
+                lblRegion.Text = RegionPath(region, this.dropRegionsSelect.Separator);
+            }
+        }
+
+        /// <summary>
+        /// An address's own region after its parent regions, joined as the region selector joins them
+        /// (also the agent's address book's).
+        /// </summary>
+        internal static string RegionPath(RegionsInfo region, string separator)
+        {
+            string path = string.Empty;
+            if (region != null)
+            {
+                path = region.RegionName;
+                while (region.ParentId.HasValue && (region = Sales.GetRegionsInfo(region.ParentId.Value)) != null)
                 {
-                    lblRegion.Text = region.RegionName;
-                    while (region.ParentId.HasValue && (region = Sales.GetRegionsInfo(region.ParentId.Value)) != null)
-                    {
-                        lblRegion.Text = region.RegionName + this.dropRegionsSelect.Separator + lblRegion.Text;
-                    }
+                    path = region.RegionName + separator + path;
                 }
             }
+            return path;
         }
 
         /// <summary>
