@@ -13,7 +13,8 @@ RUN="$ROOT/.run"
 DATA="${LANVOZA_MARIADB_DIR:-$RUN/mariadb}"
 MYPORT="${LANVOZA_MARIADB_PORT:-3306}"
 SQLPORT="${LANVOZA_SQL_PORT:-1433}"
-# an instance on other ports keeps its pid files, socket and logs apart, so start / stop touch only that instance
+# an instance on other ports keeps its pid files, socket and logs apart, so start touches only that instance;
+# stop stops every instance this checkout started (its pid files under .run/), whatever the settings
 if [ "$SQLPORT" != 1433 ] || [ "$MYPORT" != 3306 ]; then RUN="$RUN/$SQLPORT-$MYPORT"; fi
 SOCK="$RUN/mariadb.sock"
 USER_NAME="${LANVOZA_SQL_USER:-lanvoza}"
@@ -25,7 +26,7 @@ port_open() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
 pid_alive() { [ -f "$1" ] && kill -0 "$(cat "$1")" 2>/dev/null; }
 
 stop_all() {
-  for f in "$RUN/standin.pid" "$RUN/mariadb.pid"; do
+  for f in "$ROOT/.run/standin.pid" "$ROOT/.run"/*-*/standin.pid "$ROOT/.run/mariadb.pid" "$ROOT/.run"/*-*/mariadb.pid; do
     if pid_alive "$f"; then
       p="$(cat "$f")"; kill "$p" 2>/dev/null || true
       for _ in $(seq 1 60); do kill -0 "$p" 2>/dev/null || break; sleep 0.5; done
