@@ -62,7 +62,7 @@ namespace Lanvoza.Comments.Data
         {
             DbCommand dbCommand = this.database.GetSqlStringCommand(
                 "SELECT COUNT(*) FROM Lanvoza_ProductReviews WHERE ProductId = @ProductId;" +
-                "SELECT TOP " + SqlArticleDataProvider.Fetch(query) + " r.*, (SELECT COUNT(*) FROM Lanvoza_ProductReviewReplys WHERE ReviewId = r.ReviewId) AS ReplyCount FROM Lanvoza_ProductReviews r WHERE r.ProductId = @ProductId ORDER BY " +
+                "SELECT TOP " + SqlArticleDataProvider.Fetch(query) + " r.*, (SELECT COUNT(*) FROM Lanvoza_ProductReviewReplys WHERE ReviewId = r.ReviewId AND ReplyType = 1) AS ReplyCount FROM Lanvoza_ProductReviews r WHERE r.ProductId = @ProductId ORDER BY " +
                 SqlArticleDataProvider.OrderBy(query, new string[] { "ReviewDate", "ReviewId" }, "r.", "r.ReviewDate"));
             this.database.AddInParameter(dbCommand, "ProductId", DbType.Int32, query.ProductId);
             DbQueryResult result = SqlArticleDataProvider.GetPage(this.database, dbCommand, query);
@@ -70,7 +70,7 @@ namespace Lanvoza.Comments.Data
             reviews.TableName = "Reviews";
             DataSet data = new DataSet();
             data.Tables.Add(reviews);
-            DataTable replys = this.GetReplys("Replys", reviews, "ReviewId", "SELECT r.*, (SELECT UserName FROM vw_Users_FullUser WHERE hi_UserId = r.UserId) AS ReplyUserName FROM Lanvoza_ProductReviewReplys r WHERE r.ReviewId IN ({0}) ORDER BY r.ReplyDate");
+            DataTable replys = this.GetReplys("Replys", reviews, "ReviewId", "SELECT r.*, (SELECT UserName FROM vw_Users_FullUser WHERE hi_UserId = r.UserId) AS ReplyUserName FROM Lanvoza_ProductReviewReplys r WHERE r.ReviewId IN ({0}) AND r.ReplyType = 1 ORDER BY r.ReplyDate");
             data.Tables.Add(replys);
             result.Data = data;
             return result;

@@ -99,6 +99,24 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void VisitorSeesAReviewsRepliesButNotItsReports()
+        {
+            // A member's reply (ReplyType 1) and another's report (2, which the admin's reported list reads) of one review.
+            using (SqlConnection connection = this.Open())
+            {
+                this.Scalar(connection, "INSERT INTO Lanvoza_ProductReviews (ProductId, UserId, ReviewText, ReviewTitle, ReviewDate, ReviewType, IsTopReview, ReviewLastDate)"
+                    + " VALUES(2, 0, '待机', @P0, @P1, 2, 0, @P1)", "有回复" + this.mark, DateTime.Now);
+                this.Scalar(connection, "INSERT INTO Lanvoza_ProductReviewReplys (ReviewId, UserId, ReplyType, ReplyContent, ReplyDate) SELECT ReviewId, 0, 1, @P1, @P2 FROM Lanvoza_ProductReviews WHERE ReviewTitle = @P0;"
+                    + "INSERT INTO Lanvoza_ProductReviewReplys (ReviewId, UserId, ReplyType, ReplyContent, ReplyDate) SELECT ReviewId, 0, 2, @P3, @P2 FROM Lanvoza_ProductReviews WHERE ReviewTitle = @P0",
+                    "有回复" + this.mark, "同意" + this.mark, DateTime.Now, "广告" + this.mark);
+            }
+            string html = this.shop.Send(this.cookies, "ProductReviews.aspx?ProductId=2", null);
+            Assert.Contains("<b>有回复" + this.mark + "</b>", html);
+            Assert.Contains("同意" + this.mark, html);
+            Assert.DoesNotContain("广告" + this.mark, html);
+        }
+
+        [Fact]
         public void VisitorAsksAProductQuestion()
         {
             string html = this.shop.Send(this.cookies, "ProductConsultations.aspx?productID=1", null);

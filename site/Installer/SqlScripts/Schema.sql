@@ -3902,7 +3902,7 @@ BEGIN
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT r.*, (SELECT u.[UserName] FROM [vw_Users_FullUser] u WHERE u.[hi_UserId] = r.[UserId]) AS [UserName]
     FROM [Lanvoza_ProductReviewReplys] r INNER JOIN lzn_Rows t ON t.[ReviewId] = r.[ReviewId]
-    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY r.[ReplyDate];
+    WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd AND r.[ReplyType] = 1 ORDER BY r.[ReplyDate];
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
     SET Total = vTotal;
 END
