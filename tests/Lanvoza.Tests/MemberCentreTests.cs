@@ -157,6 +157,33 @@ namespace Lanvoza.Tests
             Assert.Contains(">演示手机 B</a>", html);
         }
 
+        [Fact]
+        public void MemberSeesAReservationOfAGroupBuyTheAdminMadeInMyGroupPurchase()
+        {
+            this.RegisterAndSignIn();
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                // A product without a closing time, and a group buy on it as the admin's form leaves it (Promotion.AddGroupBuy).
+                SqlCommand command = new SqlCommand("UPDATE Lanvoza_UserProfile SET Balance = 3000 WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @Name);"
+                    + "INSERT INTO Lanvoza_Products (ProductType, AuctionType, CategoryId, SKU, ProductName, MarketPrice, SalePrice, Stock, Upselling, Deleted, AddedDate)"
+                    + " SELECT ProductType, 0, CategoryId, @Name, @Name, MarketPrice, 1500, 100, 1, 0, @Now FROM Lanvoza_Products WHERE ProductId = 1;"
+                    + "INSERT INTO Lanvoza_GroupBuy (ProductId, NeedPrice, Count, Price, EndDate, MaxCount, Content, Status, DisplaySequence)"
+                    + " SELECT MAX(ProductId), 10, 5, 888, @Week, 100, '', 1, 1 FROM Lanvoza_Products WHERE SKU = @Name", Open(connection));
+                command.Parameters.AddWithValue("@Name", this.name);
+                command.Parameters.AddWithValue("@Now", DateTime.Now);
+                command.Parameters.AddWithValue("@Week", DateTime.Now.AddDays(7));
+                command.ExecuteNonQuery();
+                command = new SqlCommand("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE SKU = @Name", connection);
+                command.Parameters.AddWithValue("@Name", this.name);
+                string path = "DestinedGroupPurchase.aspx?productId=" + command.ExecuteScalar();
+                string html = this.shop.Send(this.cookies, path, null);
+                this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtQuantity"), "2", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
+            }
+            // Under way (2 of 5), ending when the group buy ends.
+            Assert.Matches("进行中的团购</h2>\\s*<p class=\"groupbuy\">" + this.name + " 数量：2 定金：1776.00 结束时间：[^<]*" + DateTime.Now.AddDays(7).Year,
+                this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", null));
+        }
+
         private void RegisterAndSignIn()
         {
             string html = this.shop.Send(this.cookies, "Register.aspx", null);
