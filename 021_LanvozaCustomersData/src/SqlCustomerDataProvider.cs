@@ -202,6 +202,13 @@ namespace Lanvoza.Customers.Data
                 {
                     sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_UserRanks (Name, Description, IsAgentRank, IsMemberCreated, CreatorUserId, IsDefault, Point, PriceType, PriceOperations, PriceValue, NumberOfMemberRanks) VALUES (@Name, @Description, @IsAgentRank, @IsMemberCreated, @CreatorUserId, @IsDefault, @Point, @PriceType, @PriceOperations, @PriceValue, @NumberOfMemberRanks); SELECT @@IDENTITY");
                 }
+                else if (categoryId.HasValue)
+                {
+                    // 某分类的价格设置为该分类的规则（该分类新加的商品按它定价），等级自己的价格设置不变
+                    sqlCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_CategoryRankPrice WHERE RankId = @RankId AND CategoryId = @CategoryId; INSERT INTO Lanvoza_CategoryRankPrice (RankId, CategoryId, PriceType, PriceOperations, PriceValue) VALUES (@RankId, @CategoryId, @PriceType, @PriceOperations, @PriceValue); SELECT @RankId");
+                    this.database.AddInParameter(sqlCommand, "RankId", DbType.Int32, userRank.RankId);
+                    this.database.AddInParameter(sqlCommand, "CategoryId", DbType.Int32, categoryId.Value);
+                }
                 else
                 {
                     // 修改只写价格设置（名称、描述、积分由 UpdateUserRankInfo 写）；默认标志只会被设上

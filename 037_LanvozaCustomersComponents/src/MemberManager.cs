@@ -106,7 +106,7 @@ namespace Lanvoza.Customers.Components
         }
 
         /// <summary>
-        /// 修改会员等级及其价格设置，并按价格设置重算 categoryId 下（为空则为全部）商品的等级价
+        /// 修改会员等级（有 categoryId 时为该分类）的价格设置，并按价格设置重算 categoryId 下（为空则为全部）商品的等级价
         /// </summary>
         public static bool UpdateMemberRank(UserRankInfo memberRank, int? categoryId)
         {

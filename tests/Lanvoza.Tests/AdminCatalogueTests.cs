@@ -155,6 +155,28 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ARankPriceRuleForACategoryPricesThatCategorysProductsOnly()
+        {
+            // 金牌会员 (sale price × 1) takes × 0.9 in a new category, chosen in the page's category list (its postback)
+            // and saved; a product added there later costs the rank 90, one added in 手机 still 100.
+            this.Scalar("INSERT INTO Lanvoza_UserRanks (Name, Point, PriceType, PriceOperations, PriceValue) VALUES (@P, 5000, 'SalePrice', '*', 1)", "金牌会员");
+            this.Post("admin/product/AddProductCategory.aspx", "txtCategoryName", "平板分类", "btnSaveCategory", "保存");
+            string category = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @P", "平板分类").ToString();
+            object rank = this.Scalar("SELECT RankId FROM Lanvoza_UserRanks WHERE Name = @P", "金牌会员");
+            string path = "admin/product/SetProductMemberPrice.aspx?rankId=" + rank, html = this.shop.Send(this.cookies, path, null), list = AdminTests.Field(html, "dropCategoriesSet");
+            html = this.shop.Send(this.cookies, path, html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + list + "\""), list, category);
+            this.shop.Send(this.cookies, path, html, list, category, AdminTests.Field(html, "dropPriceType"), "SalePrice", AdminTests.Field(html, "dropPriceOperateions"), "*",
+                AdminTests.Field(html, "txtValue"), "0.9", AdminTests.Field(html, "btnSaveRank"), "保存等级价格");
+            foreach (string[] product in new[] { new[] { category, "CAT-IN" }, new[] { "2", "CAT-OUT" } })
+            {
+                this.Post("admin/product/AddProduct.aspx", "dropCategories", product[0], "txtProductName", product[1], "txtSKU", product[1], "radlPublishOptions", "False", "txtSalePrice", "100", "txtStock", "1", "btnAdd", "发布");
+            }
+            string price = "SELECT pp.SalePrice FROM Lanvoza_ProductPrices pp INNER JOIN Lanvoza_Products p ON p.ProductId = pp.ProductId WHERE p.SKU = @P AND pp.RankId = @Q";
+            Assert.Equal(90m, this.Scalar(price, "CAT-IN", rank));
+            Assert.Equal(100m, this.Scalar(price, "CAT-OUT", rank));
+        }
+
+        [Fact]
         public void AdministratorAddsAPriceTempletAndItsPrice()
         {
             string html = this.Post("admin/product/PriceTemplets.aspx", "txtAddTempletName", "批发价", "txtAddTempletRemark", "备注", "btnAddAdminPriceTemplet", "添加");
