@@ -412,6 +412,7 @@ namespace Lanvoza.Tests
                 "btnQueryBalanceDetails", "查询");
             Assert.Contains("<td>88.00</td><td>&nbsp;</td><td>88.00</td><td>充值</td>", html);
             Assert.Contains(">bd1</a></td>", this.shop.Send(this.cookies, "admin/member/BalanceDetailsStatistics.aspx", null));
+            Assert.Contains("\r\nbd1,", this.Submit("admin/member/BalanceDetailsStatistics.aspx", "btnCreateReport", "生成报表"));
         }
 
         [Fact]
