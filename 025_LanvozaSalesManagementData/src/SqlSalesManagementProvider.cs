@@ -254,12 +254,13 @@ namespace Lanvoza.SalesManagement.Data
         }
 
         /// <summary>
-        /// 支付方式与配送方式之间没有对应表，每个配送方式都可以使用全部支付方式
+        /// 给出配送方式时只返回该配送方式可用的支付方式（Lanvoza_ShippingPayments），否则返回全部支付方式
         /// </summary>
         public override IList<PaymentModeInfo> GetPaymentModes(int? shippingModeId)
         {
             IList<PaymentModeInfo> list = new List<PaymentModeInfo>();
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_PaymentModes ORDER BY DisplaySequence");
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT * FROM Lanvoza_PaymentModes WHERE @ShippingModeId IS NULL OR ModeId IN (SELECT PaymentModeId FROM Lanvoza_ShippingPayments WHERE ShippingModeId = @ShippingModeId) ORDER BY DisplaySequence");
+            this.database.AddInParameter(sqlCommand, "ShippingModeId", DbType.Int32, shippingModeId.HasValue ? (object)shippingModeId.Value : DBNull.Value);
             using (IDataReader reader = this.database.ExecuteReader(sqlCommand))
             {
                 while (reader.Read())
@@ -532,7 +533,7 @@ namespace Lanvoza.SalesManagement.Data
 
         #region 配送方式
         /// <summary>
-        /// 支付方式与配送方式之间没有对应表，返回全部配送方式
+        /// 返回全部配送方式，不按支付方式筛选
         /// </summary>
         public override IList<ShippingModeInfo> GetShippingModes(string paymentGateway)
         {
@@ -572,6 +573,20 @@ namespace Lanvoza.SalesManagement.Data
                     this.database.AddInParameter(regionCommand, "RegionId", DbType.Int32, shippingRegion.RegionId);
                     this.database.ExecuteNonQuery(regionCommand, dbTran);
                 }
+            }
+        }
+
+        /// <summary>
+        /// 在事务中写入配送方式可用的支付方式
+        /// </summary>
+        private void SaveShippingPayments(int modeId, ShippingModeInfo shippingMode, DbTransaction dbTran)
+        {
+            foreach (ShippingPaymentInfo shippingPayment in shippingMode.ShippingPayments)
+            {
+                DbCommand sqlCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_ShippingPayments (ShippingModeId, PaymentModeId) VALUES (@ShippingModeId, @PaymentModeId)");
+                this.database.AddInParameter(sqlCommand, "ShippingModeId", DbType.Int32, modeId);
+                this.database.AddInParameter(sqlCommand, "PaymentModeId", DbType.Int32, shippingPayment.PaymentModeId);
+                this.database.ExecuteNonQuery(sqlCommand, dbTran);
             }
         }
 
@@ -616,6 +631,7 @@ namespace Lanvoza.SalesManagement.Data
                     int modeId = (int)this.database.GetParameterValue(storedProcCommand, "ModeId");
                     this.SaveExpressCompany(modeId, shippingMode, dbTran);
                     this.SaveModeGroups(modeId, shippingMode, dbTran);
+                    this.SaveShippingPayments(modeId, shippingMode, dbTran);
                     dbTran.Commit();
                     shippingMode.ModeId = modeId;
                     return true;
@@ -662,6 +678,7 @@ namespace Lanvoza.SalesManagement.Data
                     this.database.AddInParameter(sqlCommand, "ModeId", DbType.Int32, shippingMode.ModeId);
                     this.database.ExecuteNonQuery(sqlCommand, dbTran);
                     this.SaveModeGroups(shippingMode.ModeId, shippingMode, dbTran);
+                    this.SaveShippingPayments(shippingMode.ModeId, shippingMode, dbTran);
                     dbTran.Commit();
                     return true;
                 }
@@ -712,6 +729,11 @@ namespace Lanvoza.SalesManagement.Data
                                 modeGroup.ModeRegions.Add(PopupShippingRegion(reader));
                             }
                         }
+                    }
+                    reader.NextResult();
+                    while (reader.Read())
+                    {
+                        shippingMode.ShippingPayments.Add(PopupShippingPayment(reader));
                     }
                 }
             }

@@ -58,6 +58,33 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>顺丰H7</td><td>申通快递</td><td>12.00</td>", this.Send("admin/sales/ShippingModes.aspx", null));
         }
 
+        // The shipping mode keeps the payment modes ticked on its form: its edit form opens with them ticked and saves as it
+        // stands, and checkout (the payment list for the shipping mode chosen) offers only them.
+        [Fact]
+        public void ShippingModeKeepsItsPaymentModes()
+        {
+            this.Scalar("INSERT INTO Lanvoza_PaymentModes (Name, Gateway, MerchantCode, Charge, IsPercent, DisplaySequence) VALUES (@P, 'alipaydirect', '', 0, 0, 9), ('网银L6', 'chinabank', '', 0, 0, 9)", "支付宝L6");
+            string html = this.Send("admin/sales/CreateShippingMode.aspx", null);
+            Match payment = Regex.Match(html, "name=\"([^\"]*chkPayment\\$\\d+)\"[^>]*value=\"(\\d+)\"[^>]*>\\s*<label[^>]*>支付宝L6<");
+            html = this.Post("admin/sales/CreateShippingMode.aspx", html, "txtModeName", "圆通L6", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "12", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnCreate", "添加", "!" + payment.Groups[1].Value, payment.Groups[2].Value);
+            Assert.Contains("创建成功", html);
+            string modeId = this.Scalar("SELECT ModeId FROM Lanvoza_ShippingModes WHERE Name = @P", "圆通L6").ToString();
+
+            html = this.Send("admin/sales/EditShippingMode.aspx?modeId=" + modeId, null);
+            payment = Regex.Match(html, "name=\"([^\"]*chkPayment\\$\\d+)\" checked=\"checked\" value=\"(\\d+)\"[^>]*>\\s*<label[^>]*>支付宝L6<");
+            Assert.True(payment.Success);
+            Assert.DoesNotMatch("checked=\"checked\"[^>]*>\\s*<label[^>]*>网银L6<", html);
+            html = this.Post("admin/sales/EditShippingMode.aspx?modeId=" + modeId, html, "txtModeName", "圆通L6", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "15", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnUpDate", "保存", "!" + payment.Groups[1].Value, payment.Groups[2].Value);
+            Assert.Contains("更新成功", html);
+            Assert.Equal(15M, this.Scalar("SELECT Price FROM Lanvoza_ShippingModes WHERE Name = @P", "圆通L6"));
+
+            html = this.shop.Send(new CookieContainer(), "PaymentHandler.ashx?Action=CreatePaymentList&ModeId=" + modeId + "&Weight=500&RegionId=101", null);
+            Assert.Contains("\"Name\":\"支付宝L6\"", html);
+            Assert.DoesNotContain("网银L6", html);
+        }
+
         [Fact]
         public void RegionAndShippingAreaAreAdded()
         {

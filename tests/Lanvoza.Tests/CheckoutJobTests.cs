@@ -566,7 +566,8 @@ namespace Lanvoza.Tests
 
 
         // The shipping modes an administrator would create, through the shop's own procedure, and the payment modes (balance,
-        // bank, two gateways) he creates on the payment mode page, once a run.
+        // bank, two gateways) he creates on the payment mode page, once a run; each shipping mode takes them all (as ticked on
+        // its form).
         private void Modes()
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
@@ -600,6 +601,8 @@ namespace Lanvoza.Tests
                         AdminTests.Field(html, "btnCreate"), "添加");
                     Assert.Contains("创建成功", html);
                 }
+                this.Scalar("INSERT INTO Lanvoza_ShippingPayments (ShippingModeId, PaymentModeId) SELECT s.ModeId, p.ModeId FROM Lanvoza_ShippingModes s, Lanvoza_PaymentModes p"
+                    + " WHERE s.Name IN ('快递', '平邮')");
                 paymentModes = true;
             }
         }

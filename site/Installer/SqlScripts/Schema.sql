@@ -1541,6 +1541,11 @@ CREATE TABLE [Lanvoza_ShippingModes] (
     PRIMARY KEY ([ModeId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+CREATE TABLE [Lanvoza_ShippingPayments] (
+    [ShippingModeId] INT,
+    [PaymentModeId] INT
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
 CREATE TABLE [Lanvoza_ShippingRegions] (
     [GroupId] INT,
     [ModeId] INT,
@@ -5087,6 +5092,7 @@ BEGIN
         SELECT g.[GroupId], g.[ModeId], g.[Price], g.[AddPrice] FROM [Lanvoza_ShippingModeGroups] g WHERE g.[ModeId] = ModeId ORDER BY g.[GroupId];
         SELECT r.[GroupId], r.[ModeId], r.[RegionId], g.[RegionName] FROM [Lanvoza_ShippingRegions] r
         LEFT JOIN [Lanvoza_Regions] g ON g.[RegionId] = r.[RegionId] WHERE r.[ModeId] = ModeId ORDER BY r.[GroupId], r.[RegionId];
+        SELECT p.[ShippingModeId], p.[PaymentModeId] FROM [Lanvoza_ShippingPayments] p WHERE p.[ShippingModeId] = ModeId;
     END IF;
 END
 GO
@@ -5094,6 +5100,7 @@ CREATE PROCEDURE sp_ShippingModes_Delete(IN ModeId INT, OUT Status INT)
 BEGIN
     DELETE FROM [Lanvoza_ShippingRegions] WHERE [Lanvoza_ShippingRegions].[ModeId] = ModeId;
     DELETE FROM [Lanvoza_ShippingModeGroups] WHERE [Lanvoza_ShippingModeGroups].[ModeId] = ModeId;
+    DELETE FROM [Lanvoza_ShippingPayments] WHERE [Lanvoza_ShippingPayments].[ShippingModeId] = ModeId;
     DELETE FROM [Lanvoza_ShippingModes] WHERE [Lanvoza_ShippingModes].[ModeId] = ModeId;
     SET Status = 0;
 END
@@ -5110,6 +5117,7 @@ BEGIN
         WHERE m.[ModeId] = ModeId;
         DELETE FROM [Lanvoza_ShippingRegions] WHERE [Lanvoza_ShippingRegions].[ModeId] = ModeId;
         DELETE FROM [Lanvoza_ShippingModeGroups] WHERE [Lanvoza_ShippingModeGroups].[ModeId] = ModeId;
+        DELETE FROM [Lanvoza_ShippingPayments] WHERE [Lanvoza_ShippingPayments].[ShippingModeId] = ModeId;
         SET Status = 0;
     END IF;
 END
