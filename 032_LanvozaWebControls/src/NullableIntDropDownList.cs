@@ -5,7 +5,8 @@ namespace Lanvoza.Web.Controls
 
     /// <summary>
     /// A list whose item values are ids, chosen as an int?. DataBind lists the items AddItems
-    /// gives, after the empty item when AllowNull is set.
+    /// gives, after the empty item when AllowNull is set; a list no caller bound lists them before
+    /// it is shown.
     /// </summary>
     public abstract class NullableIntDropDownList : DropDownList
     {
@@ -52,6 +53,15 @@ namespace Lanvoza.Web.Controls
                 this.Items.Add(new ListItem(this.NullToDisplay, string.Empty));
             }
             this.AddItems();
+        }
+
+        protected override void OnPreRender(System.EventArgs e)
+        {
+            if (this.Items.Count == 0)
+            {
+                this.DataBind();
+            }
+            base.OnPreRender(e);
         }
 
         /// <summary>

@@ -748,6 +748,16 @@ namespace Lanvoza.Tests
             }
         }
 
+        // The rank lists of EditMember and EditAgent hold the shop's member ranks and agent ranks.
+        [Fact]
+        public void EditMemberAndEditAgentListTheRanks()
+        {
+            string html = this.shop.Send(this.cookies, "admin/member/EditMember.aspx?userId=" + this.NewMember("rank1"), null);
+            Assert.Matches("name=\"[^\"]*drpMemberRankList\"[^>]*>(\\s*<option[^>]*>[^<]*</option>)*\\s*<option value=\"1\">普通会员</option>", html);
+            html = this.shop.Send(this.cookies, "admin/member/EditAgent.aspx?userId=" + this.NewAgent("rankagent1"), null);
+            Assert.Matches("name=\"[^\"]*drpAgentRankList\"[^>]*>(\\s*<option[^>]*>[^<]*</option>)*\\s*<option value=\"2\">普通代理商</option>", html);
+        }
+
         [Fact]
         public void AccountSummaryShowsAMembersBalance()
         {
