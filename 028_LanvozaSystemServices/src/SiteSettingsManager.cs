@@ -87,8 +87,12 @@ namespace Lanvoza.SystemServices
                 return;
             }
             // The upload settings page keeps the pictures' folder without its leading "/"; the
-            // product pages join it to the application path with it ("/Storage/master/").
-            settings.ImageUrlPrefix = "/" + (settings.ImageUrlPrefix ?? string.Empty).TrimStart('/');
+            // product pages join it to the application path with it ("/Storage/master/"). An
+            // address of another server (an FTP store's "http://img.example.com/") stays as given.
+            if ((settings.ImageUrlPrefix ?? string.Empty).IndexOf("://", StringComparison.Ordinal) < 0)
+            {
+                settings.ImageUrlPrefix = "/" + (settings.ImageUrlPrefix ?? string.Empty).TrimStart('/');
+            }
             SubSiteSettings subSite = settings as SubSiteSettings;
             if (subSite != null)
             {

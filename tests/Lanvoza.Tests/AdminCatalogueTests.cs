@@ -233,6 +233,24 @@ namespace Lanvoza.Tests
             Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductImageTypes WHERE Name = @P", "细节图")));
         }
 
+        // Pictures stored on an FTP server keep the picture server's address as their prefix; then local storage again.
+        [Fact]
+        public void FtpStorageKeepsThePictureServersAddress()
+        {
+            string path = "admin/store/PhotoSaveType.aspx";
+            string html = this.shop.Send(this.cookies, path, null);
+            string type = AdminTests.Field(html, "dropUploadSaveType");
+            html = this.shop.Send(this.cookies, path, html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + type + "\""), type, "2");
+            html = this.shop.Send(this.cookies, path, html, type, "2", AdminTests.Field(html, "txtFtpServer"), "ftp.example.com", AdminTests.Field(html, "txtFtpServerUserName"), "img",
+                AdminTests.Field(html, "txtFtpServerPassword"), "ftp123", AdminTests.Field(html, "txtFtpServerPassword2"), "ftp123",
+                AdminTests.Field(html, "txtImageUrlPrefix"), "http://img.example.com/", AdminTests.Field(html, "btnChangeSiteSet"), "保存");
+            Assert.Contains("<ImageUrlPrefix>http://img.example.com/<", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
+            Assert.Contains("value=\"http://img.example.com/\"", this.shop.Send(this.cookies, path, null));
+
+            this.Post(path, "dropUploadSaveType", "0", "txtImageUrlPrefix", "Storage/master/", "btnChangeSiteSet", "保存");
+            Assert.Contains("<ImageUrlPrefix>/Storage/master/<", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
+        }
+
         [Fact]
         public void AdministratorChangesTheProductAndUploadSettings()
         {
