@@ -23,10 +23,10 @@ namespace Lanvoza.Business
                     if (item.Status == GroupPurchaseStatus.Fail)
                     {
                         AccountSummaryInfo account = MemberDataProvider.Instance().GetAccountSummary(item.UserId);
-                        decimal balance = account.AccountAmount - item.Price;
+                        decimal balance = account.AccountAmount; //定金只是冻结，退还后账户总额不变
 
                         BalanceDetailsInfo balanceDetails = new BalanceDetailsInfo();
-                        balanceDetails.Expenses = item.Price; //还原金币
+                        balanceDetails.Income = item.Price; //还原金币
                         balanceDetails.Balance = balance; //当前资金
                         balanceDetails.TradeType = TradeTypes.Refund; //交易类型
                         balanceDetails.UserId = item.UserId; //会员Id

@@ -109,16 +109,29 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void BalanceJobRecordsTheRefundOfAFailedGroupPurchaseAndDropsItsFreeze()
+        public void BalanceJobGivesTheDepositOfAFailedGroupPurchaseBackToTheMember()
         {
-            int product = this.NewProduct(DateTime.UtcNow.AddDays(1));
-            int user = Convert.ToInt32(this.Sql("SELECT MIN(UserId) FROM Lanvoza_UserProfile"));
-            DateTime booked = DateTime.Today.AddHours(-3);
-            this.Sql("INSERT INTO Lanvoza_GroupPurchaseRecords (UserId, ProductId, Quantity, Price, GroupPurchaseStatus, TradeTime) VALUES (@P0, @P1, 1, 30, 3, @P2)", user, product, booked);
-            this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails (UserId, FreezeType, FreezeTime, Amount) VALUES (@P0, 2, @P1, 30)", user, booked);
+            // A member with 2391 reserves one (40) on the group purchase's page; it ends unfilled (J3) and the balance job runs.
+            string name = "g" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+            CookieContainer cookies = new CookieContainer();
+            StorefrontTests.Register(this.shop, cookies, name);
+            StorefrontTests.SignIn(this.shop, cookies, name);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 2391 WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE UserName = @P0)", name);
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, GroupQuantity, QuantityLimit, StartTime, ClosingTime, AddedDate, VistiCounts, Points, UpSelling, Deleted)"
+                + " SELECT @P0, ProductType, 1, CategoryId, 40, MarketPrice, 10, 5, 5, @P1, @P2, @P1, 0, 0, 1, 0 FROM Lanvoza_Products WHERE ProductId = 1", name, DateTime.Now, DateTime.UtcNow.AddDays(1));
+            int product = Convert.ToInt32(this.Sql("SELECT ProductId FROM Lanvoza_Products WHERE ProductName = @P0", name));
+            string page = "DestinedGroupPurchase.aspx?productId=" + product;
+            string html = this.shop.Send(cookies, page, null);
+            this.shop.Send(cookies, page, html, AdminTests.Field(html, "txtQuantity"), "1", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
+            Assert.Contains("可用余额：￥2351.00", this.shop.Send(cookies, "user/MyAccountSummary.aspx", null));
+            this.Sql("UPDATE Lanvoza_Products SET ClosingTime = @P1 WHERE ProductId = @P0", product, DateTime.UtcNow.AddHours(-1));
+            RunJob("ProductUnderJob");
             RunJob("BalanceJob");
-            Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceFreezeDetails WHERE UserId = @P0 AND FreezeTime = @P1", user, booked)));
-            Assert.Equal(30M, this.Sql("SELECT Expenses FROM Lanvoza_BalanceDetails WHERE UserId = @P0 AND TradeDate = @P1 AND TradeType = 9", user, booked));
+            html = this.shop.Send(cookies, "user/MyAccountSummary.aspx", null);
+            Assert.Contains("账户余额：￥2391.00", html);
+            Assert.Contains("可用余额：￥2391.00", html);
+            Assert.Contains("冻结金额：￥0.00", html);
+            Assert.Contains("收入：40.00 支出： 余额：2391.00", this.shop.Send(cookies, "user/MyBalanceDetails.aspx", null));
         }
 
         [Fact]

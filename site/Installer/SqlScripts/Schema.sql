@@ -589,6 +589,11 @@ CREATE TABLE [Lanvoza_BalanceFreezeDetails] (
     PRIMARY KEY ([JournalNumber])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+-- A group-purchase deposit (FreezeType 2, spf_GroupPurchaseProducts_Destined) is held in RequestBalance until the balance job
+-- (002 BalanceJob) drops its freeze row: then it is free again.
+CREATE TRIGGER lz_BalanceFreezeDetails_Delete AFTER DELETE ON [Lanvoza_BalanceFreezeDetails] FOR EACH ROW
+    UPDATE [Lanvoza_UserProfile] p SET p.[RequestBalance] = GREATEST(p.[RequestBalance] - OLD.[Amount], 0) WHERE p.[UserId] = OLD.[UserId] AND OLD.[FreezeType] = 2;
+GO
 CREATE TABLE [Lanvoza_BrandCategories] (
     [BrandId] INT NOT NULL AUTO_INCREMENT,
     [BrandName] NVARCHAR(255),
