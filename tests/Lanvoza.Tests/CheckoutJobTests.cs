@@ -157,6 +157,18 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void FinishedOrderCountsOnceInTheMembersSpendingAndOrders()
+        {
+            // Paying from the balance counts nothing yet; the member's receipt finishes the order, which counts it (J9).
+            string totals = "SELECT CONCAT(Expenditure, ' ', OrderNumber) FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)";
+            string orderId = this.Pay();
+            Assert.Equal("0.00 0", this.Scalar(totals));
+            string html = this.SendGoods(orderId);
+            this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
+            Assert.Equal("2609.00 1", this.Scalar(totals));
+        }
+
+        [Fact]
         public void MemberConfirmsReceiptOfPaidOrder()
         {
             string orderId = this.Pay();

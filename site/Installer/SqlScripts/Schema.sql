@@ -4084,8 +4084,7 @@ BEGIN
     ELSEIF vBalance - IFNULL(Expenses, 0) < 0 THEN
         SET Status = 1;
     ELSE
-        UPDATE [Lanvoza_UserProfile] p SET p.[Balance] = vBalance - IFNULL(Expenses, 0), p.[Expenditure] = p.[Expenditure] + IFNULL(Expenses, 0), p.[OrderNumber] = p.[OrderNumber] + 1
-        WHERE p.[UserId] = UserId;
+        UPDATE [Lanvoza_UserProfile] p SET p.[Balance] = vBalance - IFNULL(Expenses, 0) WHERE p.[UserId] = UserId;
         INSERT INTO [Lanvoza_BalanceDetails] ([UserId], [TradeDate], [TradeType], [Income], [Expenses], [Balance], [Payer], [Payee], [Remark], [VerifyCode])
         VALUES (UserId, IFNULL(ChangeDate, UTC_TIMESTAMP()), 6, 0, Expenses, vBalance - IFNULL(Expenses, 0), UserId, NULL, CONCAT('Order ', OrderId), VerifyCode);
         UPDATE [Lanvoza_Orders] o SET o.[PaymentStatus] = 1 WHERE o.[OrderId] = OrderId;
