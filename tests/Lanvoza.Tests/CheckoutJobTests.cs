@@ -157,6 +157,19 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void CancelledUnpaidOrderGivesItsStockBack()
+        {
+            string stock = "SELECT CONCAT(p.Stock, ' ', s.Stock) FROM Lanvoza_Products p INNER JOIN Lanvoza_SKUs s ON s.ProductId = p.ProductId WHERE p.ProductId = 2";
+            string before = (string)this.Scalar(stock);
+            string orderId = this.Submit();
+            Assert.NotEqual(before, this.Scalar(stock));
+            string html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, null);
+            html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtCancelReasons"), "不想要了", AdminTests.Field(html, "btnCloseOrder"), "取消订单");
+            Assert.Contains("关闭订单原因成功", html);
+            Assert.Equal(before, this.Scalar(stock));
+        }
+
+        [Fact]
         public void FinishedOrderCountsOnceInTheMembersSpendingAndOrders()
         {
             // Paying from the balance counts nothing yet; the member's receipt finishes the order, which counts it (J9).

@@ -1134,6 +1134,11 @@ BEGIN
     IF OLD.[IsTemporary] = 1 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4 THEN
         CALL lzn_TakeOrderStock(NEW.[OrderId]);
     END IF;
+    -- Closed unpaid (the member's 取消, the admin's 关闭), such an order gives back what its submission took.
+    IF NEW.[ActivityStatus] = 1 AND NOT (OLD.[ActivityStatus] <=> 1) AND NEW.[PaymentStatus] = 0 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4
+        AND NEW.[VerifyCode] IS NOT NULL THEN
+        CALL lzn_ReturnOrderStock(NEW.[OrderId]);
+    END IF;
 END
 GO
 -- The older pages read the last entry of the journal as the order's state: an entry sets StatusCode (some older code writes
@@ -6509,6 +6514,31 @@ BEGIN
     INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
         ON q.lzGid = g.[GiftId]
     SET g.[Stock] = g.[Stock] - q.lzQty
+    WHERE g.[Stock] IS NOT NULL;
+END
+GO
+-- What an older order's submission took back again: its products' and options' own (001 UpdateStock, as sp_Update_Stock takes
+-- it) and its SKUs' and gifts' (lzn_TakeOrderStock).
+CREATE PROCEDURE lzn_ReturnOrderStock(IN vOrderId NVARCHAR(255))
+BEGIN
+    UPDATE [Lanvoza_Products] p
+    INNER JOIN (SELECT oi.[ProductId] AS lzPid, SUM(oi.[ShipmentQuantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[ProductId]) q
+        ON q.lzPid = p.[ProductId]
+    SET p.[Stock] = p.[Stock] + q.lzQty;
+    UPDATE [Lanvoza_OptionItems] o
+    INNER JOIN (SELECT v.[CLLItemId] AS lzItem, SUM(oi.[ShipmentQuantity]) AS lzQty FROM [Lanvoza_OrderItemValues] v
+        INNER JOIN [Lanvoza_OrderItems] oi ON oi.[ItemId] = v.[ItemId] WHERE oi.[OrderId] = vOrderId GROUP BY v.[CLLItemId]) q
+        ON q.lzItem = o.[CLLItemId]
+    SET o.[Stock] = o.[Stock] + q.lzQty;
+    UPDATE [Lanvoza_SKUs] s
+    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
+        ON q.lzSku = s.[SKU]
+    SET s.[Stock] = s.[Stock] + q.lzQty
+    WHERE s.[Stock] IS NOT NULL;
+    UPDATE [Lanvoza_Gifts] g
+    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
+        ON q.lzGid = g.[GiftId]
+    SET g.[Stock] = g.[Stock] + q.lzQty
     WHERE g.[Stock] IS NOT NULL;
 END
 GO
