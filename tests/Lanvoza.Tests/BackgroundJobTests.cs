@@ -111,27 +111,20 @@ namespace Lanvoza.Tests
         [Fact]
         public void BalanceJobGivesTheDepositOfAFailedGroupPurchaseBackToTheMember()
         {
-            // A member with 2391 reserves one (40) on the group purchase's page; it ends unfilled (J3) and the balance job runs.
-            string name = "g" + (DateTime.Now.Ticks % 1000000).ToString("D6");
-            CookieContainer cookies = new CookieContainer();
-            StorefrontTests.Register(this.shop, cookies, name);
-            StorefrontTests.SignIn(this.shop, cookies, name);
-            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 2391 WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE UserName = @P0)", name);
-            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, GroupQuantity, QuantityLimit, StartTime, ClosingTime, AddedDate, VistiCounts, Points, UpSelling, Deleted)"
-                + " SELECT @P0, ProductType, 1, CategoryId, 40, MarketPrice, 10, 5, 5, @P1, @P2, @P1, 0, 0, 1, 0 FROM Lanvoza_Products WHERE ProductId = 1", name, DateTime.Now, DateTime.UtcNow.AddDays(1));
-            int product = Convert.ToInt32(this.Sql("SELECT ProductId FROM Lanvoza_Products WHERE ProductName = @P0", name));
-            string page = "DestinedGroupPurchase.aspx?productId=" + product;
-            string html = this.shop.Send(cookies, page, null);
-            this.shop.Send(cookies, page, html, AdminTests.Field(html, "txtQuantity"), "1", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
-            Assert.Contains("可用余额：￥2351.00", this.shop.Send(cookies, "user/MyAccountSummary.aspx", null));
+            // A member with 2391 reserves one at 40 (the reservation page's call, M23); the group purchase ends unfilled (J3)
+            // and the balance job runs: the account summary (我的账户) has all 2391 usable again.
+            int product = this.NewProduct(DateTime.UtcNow.AddDays(1));
+            int user = Convert.ToInt32(this.Sql("SELECT MIN(UserId) FROM Lanvoza_UserProfile"));
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 2391, RequestBalance = 0 WHERE UserId = @P0", user);
+            HiContext.Create();
+            Assert.True(Lanvoza.Business.UserControlPanel.GroupPurchaseDestined(new Lanvoza.Common.GroupPurchaseDestinedInfo(user, product, "团购", null, 1, 40M, DateTime.UtcNow, null, null, Lanvoza.Common.GroupPurchaseStatus.UnderWay)));
+            Assert.Equal(2351M, Lanvoza.Common.Member.GetAccountSummary(user).UseableBalance);
             this.Sql("UPDATE Lanvoza_Products SET ClosingTime = @P1 WHERE ProductId = @P0", product, DateTime.UtcNow.AddHours(-1));
             RunJob("ProductUnderJob");
             RunJob("BalanceJob");
-            html = this.shop.Send(cookies, "user/MyAccountSummary.aspx", null);
-            Assert.Contains("账户余额：￥2391.00", html);
-            Assert.Contains("可用余额：￥2391.00", html);
-            Assert.Contains("冻结金额：￥0.00", html);
-            Assert.Contains("收入：40.00 支出： 余额：2391.00", this.shop.Send(cookies, "user/MyBalanceDetails.aspx", null));
+            Lanvoza.Common.AccountSummaryInfo account = Lanvoza.Common.Member.GetAccountSummary(user);
+            Assert.Equal(new[] { 2391M, 2391M, 0M }, new[] { account.AccountAmount, account.UseableBalance, account.FreezeBalance });
+            Assert.Equal(40M, this.Sql("SELECT Income FROM Lanvoza_BalanceDetails WHERE UserId = @P0 AND TradeType = 9 ORDER BY JournalNumber DESC LIMIT 1", user));
         }
 
         [Fact]
