@@ -109,16 +109,22 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void BalanceJobRecordsTheRefundOfAFailedGroupPurchaseAndDropsItsFreeze()
+        public void BalanceJobGivesTheDepositOfAFailedGroupPurchaseBackToTheMember()
         {
+            // A member with 2391 reserves one at 40 (the reservation page's call, M23); the group purchase ends unfilled (J3)
+            // and the balance job runs: the account summary (我的账户) has all 2391 usable again.
             int product = this.NewProduct(DateTime.UtcNow.AddDays(1));
             int user = Convert.ToInt32(this.Sql("SELECT MIN(UserId) FROM Lanvoza_UserProfile"));
-            DateTime booked = DateTime.Today.AddHours(-3);
-            this.Sql("INSERT INTO Lanvoza_GroupPurchaseRecords (UserId, ProductId, Quantity, Price, GroupPurchaseStatus, TradeTime) VALUES (@P0, @P1, 1, 30, 3, @P2)", user, product, booked);
-            this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails (UserId, FreezeType, FreezeTime, Amount) VALUES (@P0, 2, @P1, 30)", user, booked);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 2391, RequestBalance = 0 WHERE UserId = @P0", user);
+            HiContext.Create();
+            Assert.True(Lanvoza.Business.UserControlPanel.GroupPurchaseDestined(new Lanvoza.Common.GroupPurchaseDestinedInfo(user, product, "团购", null, 1, 40M, DateTime.UtcNow, null, null, Lanvoza.Common.GroupPurchaseStatus.UnderWay)));
+            Assert.Equal(2351M, Lanvoza.Common.Member.GetAccountSummary(user).UseableBalance);
+            this.Sql("UPDATE Lanvoza_Products SET ClosingTime = @P1 WHERE ProductId = @P0", product, DateTime.UtcNow.AddHours(-1));
+            RunJob("ProductUnderJob");
             RunJob("BalanceJob");
-            Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_BalanceFreezeDetails WHERE UserId = @P0 AND FreezeTime = @P1", user, booked)));
-            Assert.Equal(30M, this.Sql("SELECT Expenses FROM Lanvoza_BalanceDetails WHERE UserId = @P0 AND TradeDate = @P1 AND TradeType = 9", user, booked));
+            Lanvoza.Common.AccountSummaryInfo account = Lanvoza.Common.Member.GetAccountSummary(user);
+            Assert.Equal(new[] { 2391M, 2391M, 0M }, new[] { account.AccountAmount, account.UseableBalance, account.FreezeBalance });
+            Assert.Equal(40M, this.Sql("SELECT Income FROM Lanvoza_BalanceDetails WHERE UserId = @P0 AND TradeType = 9 ORDER BY JournalNumber DESC LIMIT 1", user));
         }
 
         [Fact]

@@ -157,6 +157,31 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void CancelledUnpaidOrderGivesItsStockBack()
+        {
+            string stock = "SELECT CONCAT(p.Stock, ' ', s.Stock) FROM Lanvoza_Products p INNER JOIN Lanvoza_SKUs s ON s.ProductId = p.ProductId WHERE p.ProductId = 2";
+            string before = (string)this.Scalar(stock);
+            string orderId = this.Submit();
+            Assert.NotEqual(before, this.Scalar(stock));
+            string html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, null);
+            html = this.Send("user/CancelOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtCancelReasons"), "不想要了", AdminTests.Field(html, "btnCloseOrder"), "取消订单");
+            Assert.Contains("关闭订单原因成功", html);
+            Assert.Equal(before, this.Scalar(stock));
+        }
+
+        [Fact]
+        public void FinishedOrderCountsOnceInTheMembersSpendingAndOrders()
+        {
+            // Paying from the balance counts nothing yet; the member's receipt finishes the order, which counts it (J9).
+            string totals = "SELECT CONCAT(Expenditure, ' ', OrderNumber) FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)";
+            string orderId = this.Pay();
+            Assert.Equal("0.00 0", this.Scalar(totals));
+            string html = this.SendGoods(orderId);
+            this.Send("user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
+            Assert.Equal("2609.00 1", this.Scalar(totals));
+        }
+
+        [Fact]
         public void MemberConfirmsReceiptOfPaidOrder()
         {
             string orderId = this.Pay();

@@ -589,6 +589,11 @@ CREATE TABLE [Lanvoza_BalanceFreezeDetails] (
     PRIMARY KEY ([JournalNumber])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
+-- A group-purchase deposit (FreezeType 2, spf_GroupPurchaseProducts_Destined) is held in RequestBalance until the balance job
+-- (002 BalanceJob) drops its freeze row: then it is free again.
+CREATE TRIGGER lz_BalanceFreezeDetails_Delete AFTER DELETE ON [Lanvoza_BalanceFreezeDetails] FOR EACH ROW
+    UPDATE [Lanvoza_UserProfile] p SET p.[RequestBalance] = GREATEST(p.[RequestBalance] - OLD.[Amount], 0) WHERE p.[UserId] = OLD.[UserId] AND OLD.[FreezeType] = 2;
+GO
 CREATE TABLE [Lanvoza_BrandCategories] (
     [BrandId] INT NOT NULL AUTO_INCREMENT,
     [BrandName] NVARCHAR(255),
@@ -1128,6 +1133,11 @@ BEGIN
     -- gifts' go with it (paying takes none, sp_co_UpdatePayOrderStock).
     IF OLD.[IsTemporary] = 1 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4 THEN
         CALL lzn_TakeOrderStock(NEW.[OrderId]);
+    END IF;
+    -- Closed unpaid (the member's 取消, the admin's 关闭), such an order gives back what its submission took.
+    IF NEW.[ActivityStatus] = 1 AND NOT (OLD.[ActivityStatus] <=> 1) AND NEW.[PaymentStatus] = 0 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4
+        AND NEW.[VerifyCode] IS NOT NULL THEN
+        CALL lzn_ReturnOrderStock(NEW.[OrderId]);
     END IF;
 END
 GO
@@ -4084,8 +4094,7 @@ BEGIN
     ELSEIF vBalance - IFNULL(Expenses, 0) < 0 THEN
         SET Status = 1;
     ELSE
-        UPDATE [Lanvoza_UserProfile] p SET p.[Balance] = vBalance - IFNULL(Expenses, 0), p.[Expenditure] = p.[Expenditure] + IFNULL(Expenses, 0), p.[OrderNumber] = p.[OrderNumber] + 1
-        WHERE p.[UserId] = UserId;
+        UPDATE [Lanvoza_UserProfile] p SET p.[Balance] = vBalance - IFNULL(Expenses, 0) WHERE p.[UserId] = UserId;
         INSERT INTO [Lanvoza_BalanceDetails] ([UserId], [TradeDate], [TradeType], [Income], [Expenses], [Balance], [Payer], [Payee], [Remark], [VerifyCode])
         VALUES (UserId, IFNULL(ChangeDate, UTC_TIMESTAMP()), 6, 0, Expenses, vBalance - IFNULL(Expenses, 0), UserId, NULL, CONCAT('Order ', OrderId), VerifyCode);
         UPDATE [Lanvoza_Orders] o SET o.[PaymentStatus] = 1 WHERE o.[OrderId] = OrderId;
@@ -6513,6 +6522,31 @@ BEGIN
     INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
         ON q.lzGid = g.[GiftId]
     SET g.[Stock] = g.[Stock] - q.lzQty
+    WHERE g.[Stock] IS NOT NULL;
+END
+GO
+-- What an older order's submission took back again: its products' and options' own (001 UpdateStock, as sp_Update_Stock takes
+-- it) and its SKUs' and gifts' (lzn_TakeOrderStock).
+CREATE PROCEDURE lzn_ReturnOrderStock(IN vOrderId NVARCHAR(255))
+BEGIN
+    UPDATE [Lanvoza_Products] p
+    INNER JOIN (SELECT oi.[ProductId] AS lzPid, SUM(oi.[ShipmentQuantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[ProductId]) q
+        ON q.lzPid = p.[ProductId]
+    SET p.[Stock] = p.[Stock] + q.lzQty;
+    UPDATE [Lanvoza_OptionItems] o
+    INNER JOIN (SELECT v.[CLLItemId] AS lzItem, SUM(oi.[ShipmentQuantity]) AS lzQty FROM [Lanvoza_OrderItemValues] v
+        INNER JOIN [Lanvoza_OrderItems] oi ON oi.[ItemId] = v.[ItemId] WHERE oi.[OrderId] = vOrderId GROUP BY v.[CLLItemId]) q
+        ON q.lzItem = o.[CLLItemId]
+    SET o.[Stock] = o.[Stock] + q.lzQty;
+    UPDATE [Lanvoza_SKUs] s
+    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
+        ON q.lzSku = s.[SKU]
+    SET s.[Stock] = s.[Stock] + q.lzQty
+    WHERE s.[Stock] IS NOT NULL;
+    UPDATE [Lanvoza_Gifts] g
+    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
+        ON q.lzGid = g.[GiftId]
+    SET g.[Stock] = g.[Stock] + q.lzQty
     WHERE g.[Stock] IS NOT NULL;
 END
 GO
