@@ -43,7 +43,7 @@ namespace Lanvoza.Business
 
                         decimal orderCommission = GetAgentorderCommission(order,user);
 
-                        if (orderCommission == 0) return;
+                        if (orderCommission <= 0) return;
 
                         AccountSummaryInfo agentAccount = MemberDataProvider.Instance().GetAccountSummary(user.ParentUserId.Value);
 
