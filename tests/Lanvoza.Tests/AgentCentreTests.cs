@@ -75,11 +75,18 @@ namespace Lanvoza.Tests
         {
             int agentId = this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", null);
-            html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", html, AdminTests.Field(html, "txtRankName"), "金牌会员", AdminTests.Field(html, "txtDiscountRate"), "8",
-                AdminTests.Field(html, "btnSubmitMemberRanks"), "添加");
+            html = this.shop.Send(this.cookies, "user/AgentMemberRanks.aspx", html, AdminTests.Field(html, "txtRankName"), "金牌会员", AdminTests.Field(html, "txtDiscountRate"), "9",
+                AdminTests.Field(html, "chkIsDefault"), "True", AdminTests.Field(html, "btnSubmitMemberRanks"), "添加");
             Assert.Contains("添加会员等级成功", html);
             Assert.Contains(">金牌会员</td>", html);
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_MemberRanks WHERE Name = '金牌会员' AND CreatorUserId = @P0", agentId)));
+
+            // A member the agent adds in it (its default rank) pays 9 out of 10: 演示手机 A (1699) at 1529.10, on its page and in the cart.
+            this.AddMember();
+            CookieContainer member = new CookieContainer();
+            this.SignIn(member, this.name + "m", "pass123");
+            Assert.Contains("￥1529.10", this.shop.Send(member, "ProductDetails.aspx?productId=1", null));
+            Assert.Contains("￥1529.10", this.shop.Send(member, "ShoppingCart.aspx?productId=1", null));
         }
 
         [Fact]
@@ -392,7 +399,14 @@ namespace Lanvoza.Tests
             // 演示手机 B costs the member 2599 and the agent 2000 (the price of an agent rank of its own): 599 for the agent.
             this.Sql("INSERT INTO Lanvoza_UserRanks (Name, DiscountRate, IsAgentRank) VALUES (@P0, 10, 1)", this.name);
             this.Sql("UPDATE Lanvoza_Agents SET AgentRank = (SELECT RankId FROM Lanvoza_AgentialRanks WHERE Name = @P0) WHERE UserId = @P1", this.name, agentId);
-            this.Sql("INSERT INTO Lanvoza_ProductAgentPrices (RankId, ProductId, SalePrice) SELECT AgentRank, 2, 2000 FROM Lanvoza_Agents WHERE UserId = @P0", agentId);
+            // The administrator sets the rank's price on its agent price page; the agent buys at it.
+            string html;
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            string prices = "admin/product/SetProductAgentPrice.aspx?rankId=" + this.Sql("SELECT AgentRank FROM Lanvoza_Agents WHERE UserId = @P0", agentId);
+            html = this.shop.Send(admin, prices, null);
+            html = this.shop.Send(admin, prices, html, AdminTests.Field(html, "txtSKU"), "DEMO-B", AdminTests.Field(html, "btnSearch"), "查询");
+            this.shop.Send(admin, prices, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtPrice"), "2000", AdminTests.Field(html, "btnOk"), "保存选中商品的价格");
+            Assert.Contains("￥2000.00", this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null));
             // The member's order, paid and sent by the shop; the member (no referrer) confirms receipt.
             string orderId = "R" + this.name;
             this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) VALUES (@P0, @P1, @P2, @P3, 2599, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS')", orderId, DateTime.Now, memberId, this.name + "m");
@@ -401,11 +415,12 @@ namespace Lanvoza.Tests
                 + " VALUES (@P0, 2, 'DEMO-B', 0, 1, 1, 2000, 2599, 2599, '演示手机 B')", orderId);
             CookieContainer member = new CookieContainer();
             this.SignIn(member, this.name + "m", "pass123");
-            string html = this.shop.Send(member, "user/ConfirmGoods.aspx?OrderId=" + orderId, null);
+            html = this.shop.Send(member, "user/ConfirmGoods.aspx?OrderId=" + orderId, null);
             this.shop.Send(member, "user/ConfirmGoods.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "btnConfirmGoods"), "确认收货");
 
             Assert.Matches("账户余额：[^<]*599\\.00", this.shop.Send(this.cookies, "user/AgentAccountSummary.aspx", null));
             Assert.Matches("<td>" + orderId + "</td><td>" + this.name + "m</td><td>599\\.00</td>", this.shop.Send(this.cookies, "user/AgentTakePercentageRecords.aspx", null));
+            Assert.Contains("<td>" + orderId + "</td><td>599.00</td>", this.shop.Send(admin, "admin/member/DeductRequestDetails.aspx?userId=" + agentId, null));
         }
 
         // The agent adds the member this test's name + "m" (password pass123) on the add-member page; gives its id.
