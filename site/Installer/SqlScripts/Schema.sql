@@ -6525,6 +6525,21 @@ BEGIN
     WHERE g.[Stock] IS NOT NULL;
 END
 GO
+-- Gives back the stock of an order's SKUs and gifts (a closed unpaid order, a whole refund).
+CREATE PROCEDURE lzn_ReturnOrderSkuStock(IN vOrderId NVARCHAR(255))
+BEGIN
+    UPDATE [Lanvoza_SKUs] s
+    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
+        ON q.lzSku = s.[SKU]
+    SET s.[Stock] = s.[Stock] + q.lzQty
+    WHERE s.[Stock] IS NOT NULL;
+    UPDATE [Lanvoza_Gifts] g
+    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
+        ON q.lzGid = g.[GiftId]
+    SET g.[Stock] = g.[Stock] + q.lzQty
+    WHERE g.[Stock] IS NOT NULL;
+END
+GO
 -- What an older order's submission took back again: its products' and options' own (001 UpdateStock, as sp_Update_Stock takes
 -- it) and its SKUs' and gifts' (lzn_TakeOrderStock).
 CREATE PROCEDURE lzn_ReturnOrderStock(IN vOrderId NVARCHAR(255))
@@ -6538,16 +6553,7 @@ BEGIN
         INNER JOIN [Lanvoza_OrderItems] oi ON oi.[ItemId] = v.[ItemId] WHERE oi.[OrderId] = vOrderId GROUP BY v.[CLLItemId]) q
         ON q.lzItem = o.[CLLItemId]
     SET o.[Stock] = o.[Stock] + q.lzQty;
-    UPDATE [Lanvoza_SKUs] s
-    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
-        ON q.lzSku = s.[SKU]
-    SET s.[Stock] = s.[Stock] + q.lzQty
-    WHERE s.[Stock] IS NOT NULL;
-    UPDATE [Lanvoza_Gifts] g
-    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
-        ON q.lzGid = g.[GiftId]
-    SET g.[Stock] = g.[Stock] + q.lzQty
-    WHERE g.[Stock] IS NOT NULL;
+    CALL lzn_ReturnOrderSkuStock(vOrderId);
 END
 GO
 -- An order the older checkout submitted (its submission writes the VerifyCode) had its stock taken then (lz_Orders_Update).
@@ -6570,16 +6576,7 @@ BEGIN
         SET vWhole = 0;
     END IF;
     IF vWhole = 1 THEN
-        UPDATE [Lanvoza_SKUs] s
-        INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = OrderId GROUP BY oi.[SKU]) q
-            ON q.lzSku = s.[SKU]
-        SET s.[Stock] = s.[Stock] + q.lzQty
-        WHERE s.[Stock] IS NOT NULL;
-        UPDATE [Lanvoza_Gifts] g
-        INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = OrderId GROUP BY og.[GiftId]) q
-            ON q.lzGid = g.[GiftId]
-        SET g.[Stock] = g.[Stock] + q.lzQty
-        WHERE g.[Stock] IS NOT NULL;
+        CALL lzn_ReturnOrderSkuStock(OrderId);
     ELSE
         UPDATE [Lanvoza_SKUs] s
         INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(ri.[Quantity]) AS lzQty FROM [Lanvoza_RefundOrderItems] ri
