@@ -1132,7 +1132,7 @@ BEGIN
     -- A common order takes its stock when it is submitted: the older checkout takes its products' own, its SKUs' and
     -- gifts' go with it (paying takes none, sp_co_UpdatePayOrderStock).
     IF OLD.[IsTemporary] = 1 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4 THEN
-        CALL lzn_TakeOrderStock(NEW.[OrderId]);
+        CALL lzn_MoveOrderStock(NEW.[OrderId], -1);
     END IF;
     -- Closed unpaid (the member's 取消, the admin's 关闭), such an order gives back what its submission took.
     IF NEW.[ActivityStatus] = 1 AND NOT (OLD.[ActivityStatus] <=> 1) AND NEW.[PaymentStatus] = 0 AND NEW.[IsTemporary] = 0 AND NEW.[OrderType] = 4
@@ -6510,38 +6510,24 @@ BEGIN
     END IF;
 END
 GO
--- An order's goods off its SKUs' stock and its gifts off theirs.
-CREATE PROCEDURE lzn_TakeOrderStock(IN vOrderId NVARCHAR(255))
+-- An order's goods off its SKUs' stock and its gifts off theirs (vSign -1), or back on (vSign 1: a closed unpaid order,
+-- a whole refund).
+CREATE PROCEDURE lzn_MoveOrderStock(IN vOrderId NVARCHAR(255), IN vSign INT)
 BEGIN
     UPDATE [Lanvoza_SKUs] s
     INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
         ON q.lzSku = s.[SKU]
-    SET s.[Stock] = s.[Stock] - q.lzQty
+    SET s.[Stock] = s.[Stock] + vSign * q.lzQty
     WHERE s.[Stock] IS NOT NULL;
     UPDATE [Lanvoza_Gifts] g
     INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
         ON q.lzGid = g.[GiftId]
-    SET g.[Stock] = g.[Stock] - q.lzQty
-    WHERE g.[Stock] IS NOT NULL;
-END
-GO
--- Gives back the stock of an order's SKUs and gifts (a closed unpaid order, a whole refund).
-CREATE PROCEDURE lzn_ReturnOrderSkuStock(IN vOrderId NVARCHAR(255))
-BEGIN
-    UPDATE [Lanvoza_SKUs] s
-    INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(oi.[Quantity]) AS lzQty FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = vOrderId GROUP BY oi.[SKU]) q
-        ON q.lzSku = s.[SKU]
-    SET s.[Stock] = s.[Stock] + q.lzQty
-    WHERE s.[Stock] IS NOT NULL;
-    UPDATE [Lanvoza_Gifts] g
-    INNER JOIN (SELECT og.[GiftId] AS lzGid, COUNT(*) AS lzQty FROM [Lanvoza_OrderGifts] og WHERE og.[OrderId] = vOrderId GROUP BY og.[GiftId]) q
-        ON q.lzGid = g.[GiftId]
-    SET g.[Stock] = g.[Stock] + q.lzQty
+    SET g.[Stock] = g.[Stock] + vSign * q.lzQty
     WHERE g.[Stock] IS NOT NULL;
 END
 GO
 -- What an older order's submission took back again: its products' and options' own (001 UpdateStock, as sp_Update_Stock takes
--- it) and its SKUs' and gifts' (lzn_TakeOrderStock).
+-- it) and its SKUs' and gifts' (lzn_MoveOrderStock).
 CREATE PROCEDURE lzn_ReturnOrderStock(IN vOrderId NVARCHAR(255))
 BEGIN
     UPDATE [Lanvoza_Products] p
@@ -6553,14 +6539,14 @@ BEGIN
         INNER JOIN [Lanvoza_OrderItems] oi ON oi.[ItemId] = v.[ItemId] WHERE oi.[OrderId] = vOrderId GROUP BY v.[CLLItemId]) q
         ON q.lzItem = o.[CLLItemId]
     SET o.[Stock] = o.[Stock] + q.lzQty;
-    CALL lzn_ReturnOrderSkuStock(vOrderId);
+    CALL lzn_MoveOrderStock(vOrderId, 1);
 END
 GO
 -- An order the older checkout submitted (its submission writes the VerifyCode) had its stock taken then (lz_Orders_Update).
 CREATE PROCEDURE sp_co_UpdatePayOrderStock(IN OrderId NVARCHAR(255))
 BEGIN
     IF NOT EXISTS (SELECT 1 FROM [Lanvoza_Orders] o WHERE o.[OrderId] = OrderId AND o.[VerifyCode] IS NOT NULL) THEN
-        CALL lzn_TakeOrderStock(OrderId);
+        CALL lzn_MoveOrderStock(OrderId, -1);
         UPDATE [Lanvoza_Products] p
         INNER JOIN (SELECT DISTINCT oi.[ProductId] AS lzPid FROM [Lanvoza_OrderItems] oi WHERE oi.[OrderId] = OrderId) q ON q.lzPid = p.[ProductId]
         SET p.[Stock] = (SELECT SUM(s.[Stock]) FROM [Lanvoza_SKUs] s WHERE s.[ProductId] = p.[ProductId])
@@ -6576,7 +6562,7 @@ BEGIN
         SET vWhole = 0;
     END IF;
     IF vWhole = 1 THEN
-        CALL lzn_ReturnOrderSkuStock(OrderId);
+        CALL lzn_MoveOrderStock(OrderId, 1);
     ELSE
         UPDATE [Lanvoza_SKUs] s
         INNER JOIN (SELECT oi.[SKU] AS lzSku, SUM(ri.[Quantity]) AS lzQty FROM [Lanvoza_RefundOrderItems] ri
