@@ -218,11 +218,11 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// The requested host name.
+        /// The requested host name, with its port where it is not the scheme's default.
         /// </summary>
         public string SiteUrl
         {
-            get { return this.siteUrl; }
+            get { return this.httpContext == null ? this.siteUrl : this.httpContext.Request.Url.Authority; }
         }
 
         /// <summary>
