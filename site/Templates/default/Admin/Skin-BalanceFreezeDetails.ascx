@@ -14,7 +14,7 @@
       <asp:BoundField HeaderText="流水号" DataField="JournalNumber" />
       <asp:BoundField HeaderText="时间" DataField="FreezeTime" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
       <asp:BoundField HeaderText="金额" DataField="Amount" DataFormatString="{0:F2}" />
-      <asp:BoundField HeaderText="类型" DataField="FreezeType" />
+      <asp:TemplateField HeaderText="类型"><ItemTemplate><%# (Lanvoza.Common.FreezeTypes)Convert.ToInt32(Eval("FreezeType")) == Lanvoza.Common.FreezeTypes.GroupPurchase ? "团购定金" : "提现" %></ItemTemplate></asp:TemplateField>
       <asp:BoundField HeaderText="备注" DataField="Remark" />
     </Columns>
   </Lanvoza:CustomGridView>
