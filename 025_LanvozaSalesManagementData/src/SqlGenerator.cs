@@ -33,7 +33,7 @@ namespace Lanvoza.SalesManagement.Data
         }
 
         /// <summary>
-        /// 后台：按条件查询全部订单
+        /// 后台：按条件查询全部订单（未提交的临时订单不列出）
         /// </summary>
         public static string BuildOrdersQuery(OrderQuery query)
         {
@@ -42,7 +42,7 @@ namespace Lanvoza.SalesManagement.Data
                 throw new ArgumentNullException("query");
             }
             StringBuilder builder = new StringBuilder();
-            builder.Append("SELECT OrderId FROM Lanvoza_Orders WHERE 1 = 1");
+            builder.Append("SELECT OrderId FROM Lanvoza_Orders WHERE IsTemporary = 0");
             AppendConditions(builder, query);
             AppendOrderBy(builder, query);
             return builder.ToString();

@@ -1047,7 +1047,7 @@ namespace Lanvoza.SalesManagement.Data
         public override DbQueryResult SaleTargetAnalyseStatistics()
         {
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT (SELECT ISNULL(SUM(VistiCounts), 0) FROM Lanvoza_Products) AS VistiCounts,"
-                + " (SELECT COUNT(*) FROM Lanvoza_Orders) AS OrderNumb,"
+                + " (SELECT COUNT(*) FROM Lanvoza_Orders WHERE IsTemporary = 0) AS OrderNumb,"
                 + " (SELECT COUNT(*) FROM Lanvoza_Orders WHERE " + SaleOrderCondition + ") AS PayOrderNumb,"
                 + " (SELECT ISNULL(SUM(OrderTotal), 0) FROM Lanvoza_Orders WHERE " + SaleOrderCondition + ") AS SaleTotal");
             DataTable table = this.ExecuteDataTable(sqlCommand);
@@ -1190,7 +1190,7 @@ namespace Lanvoza.SalesManagement.Data
         }
 
         /// <summary>
-        /// 只给年：该年每月的新增用户；给年和月：该月每天的；再给日：该天每小时的
+        /// 只给年：该年每月的新增用户；给年和月：该月每天的；再给日：该天每小时的；只给日数：到今天为止这几天每天的（时间点为几号）
         /// </summary>
         public override IList<UserStatisticsForDate> GetUserAdd(int? year, int? month, int? days)
         {
@@ -1210,6 +1210,14 @@ namespace Lanvoza.SalesManagement.Data
                 for (int i = 1; i <= DateTime.DaysInMonth(y, month.Value); i++)
                 {
                     this.AddUserCount(list, i, first.AddDays(i - 1), first.AddDays(i));
+                }
+            }
+            else if (days.HasValue)
+            {
+                for (int i = days.Value - 1; i >= 0; i--)
+                {
+                    DateTime day = DateTime.Today.AddDays(-i);
+                    this.AddUserCount(list, day.Day, day, day.AddDays(1));
                 }
             }
             else

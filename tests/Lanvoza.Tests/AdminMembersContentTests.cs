@@ -486,7 +486,7 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, "admin/sales/SaleTargetAnalyse.aspx", null);
 
             Assert.Contains("<td>" + this.Scalar("SELECT IFNULL(SUM(VistiCounts), 0) FROM Lanvoza_Products", null) + "</td><td>"
-                + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "</td>", html);
+                + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders WHERE IsTemporary = 0", null) + "</td>", html);
             Assert.Contains("id=\"ctl03___grdOrderLineItem\"", this.shop.Send(this.cookies, "admin/sales/SaleList.aspx", null));
             Assert.Matches("grdMonthSaleTotalStatistics(?s:.*)<td>12</td>", this.shop.Send(this.cookies, "admin/sales/SaleTotalStatistics.aspx", null));
         }
@@ -534,6 +534,12 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, "admin/sales/UserStatistics.aspx", null);
 
             Assert.Contains("<td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0", null) + "</td>", html);
+            // 最近七天新增会员: seven bars up to today's, which counts the members added today (us1 among them).
+            Match chart = Regex.Match(html, "lables=([^&\"]*)&(?:amp;)?values=([^\"]*)\" id=\"[^\"]*imgChartOfSevenDay\"");
+            string[] days = chart.Groups[1].Value.Split('|'), counts = chart.Groups[2].Value.Split('|');
+            Assert.Equal(7, days.Length);
+            Assert.Equal(DateTime.Today.ToString("MM-dd"), days[6]);
+            Assert.Equal(this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE IsAnonymous = 0 AND CreateDate >= CURDATE()", null).ToString(), counts[6]);
             Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/MemberRanking.aspx", null));
             Assert.Contains("查询结果共" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "个订单", this.shop.Send(this.cookies, "admin/sales/UserOrderStatistics.aspx", null));
         }

@@ -414,7 +414,7 @@ namespace Lanvoza.Tests
         }
 
         // The older five-page wizard: products picked on AddOrder, the shipping, payment and address set, the order
-        // confirmed; the administrator lands on the order list, which shows the order.
+        // confirmed; the administrator lands on the order list, which shows the order only once it is submitted.
         [Fact]
         public void OrderIsPlacedForACustomerThroughTheWizard()
         {
@@ -429,6 +429,7 @@ namespace Lanvoza.Tests
             html = this.Post("admin/sales/AddOrder.aspx", html, "txtUserName", "客户H7", "!selectProduct", pick, "price", "radioSalePrice", "btnCreateOrder", "下一步");
             string orderId = Regex.Match(html, "SetOrderCommonPayment.aspx\\?orderId=(\\d+)").Groups[1].Value;
             Assert.NotEqual(string.Empty, orderId);
+            Assert.DoesNotContain("<td>" + orderId + "</td>", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
 
             html = this.Post("admin/sales/SetOrderCommonPayment.aspx?orderId=" + orderId, html, "txtShipTo", "李四", "dropRegions_1", "1", "txtAddress", "长安街2号",
                 "txtMPhone", "13800000001", "shippingModes", modeId, "paymentList", "chinabank", "btnNext", "下一步");
