@@ -184,6 +184,48 @@ namespace Lanvoza.Tests
                 this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", null));
         }
 
+        [Fact]
+        public void MemberPaysTheOrderOfHisGroupBuyWithTheDepositFreedWhenTheReservationIsUsed()
+        {
+            this.RegisterAndSignIn();
+            string path;
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                // 800 in the balance; a group buy of 5 at 100 the admin made; a shipping mode of 10.
+                SqlCommand command = new SqlCommand("UPDATE Lanvoza_UserProfile SET Balance = 800 WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @Name);"
+                    + "INSERT INTO Lanvoza_Products (ProductType, AuctionType, CategoryId, SKU, ProductName, MarketPrice, SalePrice, Stock, Upselling, Deleted, AddedDate)"
+                    + " SELECT ProductType, 0, CategoryId, @Name, @Name, MarketPrice, 150, 100, 1, 0, @Now FROM Lanvoza_Products WHERE ProductId = 1;"
+                    + "INSERT INTO Lanvoza_GroupBuy (ProductId, NeedPrice, Count, Price, EndDate, MaxCount, Content, Status, DisplaySequence)"
+                    + " SELECT MAX(ProductId), 10, 5, 100, @Week, 100, '', 1, 1 FROM Lanvoza_Products WHERE SKU = @Name;"
+                    + "INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddPrice, AddWeight, DisplaySequence) VALUES (@Name, 10, 1000, 5, 1000, 1)", Open(connection));
+                command.Parameters.AddWithValue("@Name", this.name);
+                command.Parameters.AddWithValue("@Now", DateTime.Now);
+                command.Parameters.AddWithValue("@Week", DateTime.Now.AddDays(7));
+                command.ExecuteNonQuery();
+                command = new SqlCommand("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE SKU = @Name", connection);
+                command.Parameters.AddWithValue("@Name", this.name);
+                path = "DestinedGroupPurchase.aspx?productId=" + command.ExecuteScalar();
+            }
+            // Reserving all 5 completes the group buy, its deposit of 500 frozen; its order (510) is made from 我的团购.
+            string html = this.shop.Send(this.cookies, path, null);
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtQuantity"), "5", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
+            html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", null);
+            html = this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", html, AdminTests.Field(html, "checkBox"), "on", AdminTests.Field(html, "btnCreateOrder"), "生成订单");
+            string orderId = Regex.Match(html, "GroupPurchaseAddress.aspx\\?orderId=(\\d+)").Groups[1].Value;
+            string mode = Regex.Match(html, "name=\"shippingMode\" value=\"([^\"]+)\" /></td><td>" + this.name + "<").Groups[1].Value;
+            html = this.shop.Send(this.cookies, "GroupPurchaseAddress.aspx?orderId=" + orderId, html, AdminTests.Field(html, "txtShipTo"), "张三", AdminTests.Field(html, "dropRegions_1"), "1",
+                AdminTests.Field(html, "txtAddress"), "人民路1号", AdminTests.Field(html, "txtZipcode"), "100000", "shippingMode", mode, AdminTests.Field(html, "btnNextStep"), "下一步");
+            Assert.Contains("订单总额：￥510.00", html);
+            this.shop.Send(this.cookies, "SubmmitGroupPurchaseOrder.aspx?orderId=" + orderId, html, AdminTests.Field(html, "btnCreateOrder"), "提交订单");
+
+            // The reservation used, its deposit is no longer frozen: the balance pays the order, and nothing stays frozen.
+            html = this.shop.Send(this.cookies, "user/Pay.aspx?OrderId=" + orderId, null);
+            this.shop.Send(this.cookies, "user/Pay.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtPassword"), "trade123", AdminTests.Field(html, "btnRefer"), "确认支付");
+            html = this.shop.Send(this.cookies, "user/MyAccountSummary.aspx", null);
+            Assert.Matches("账户余额：[^<]*290\\.00", html);
+            Assert.Matches("冻结金额：[^<0-9]*0\\.00", html);
+        }
+
         private void RegisterAndSignIn()
         {
             string html = this.shop.Send(this.cookies, "Register.aspx", null);

@@ -590,7 +590,7 @@ CREATE TABLE [Lanvoza_BalanceFreezeDetails] (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 -- A group-purchase deposit (FreezeType 2, spf_GroupPurchaseProducts_Destined) is held in RequestBalance until the balance job
--- (002 BalanceJob) drops its freeze row: then it is free again.
+-- (002 BalanceJob) or the deletion of its reservation (lz_GroupPurchaseRecords_Delete) drops its freeze row: then it is free again.
 CREATE TRIGGER lz_BalanceFreezeDetails_Delete AFTER DELETE ON [Lanvoza_BalanceFreezeDetails] FOR EACH ROW
     UPDATE [Lanvoza_UserProfile] p SET p.[RequestBalance] = GREATEST(p.[RequestBalance] - OLD.[Amount], 0) WHERE p.[UserId] = OLD.[UserId] AND OLD.[FreezeType] = 2;
 GO
@@ -788,6 +788,11 @@ CREATE TABLE [Lanvoza_GroupPurchaseRecords] (
     [Remark] LONGTEXT,
     [VerifyCode] NVARCHAR(255)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+GO
+-- A reservation that goes (its group-buy order is made, 004 SubmmitGroupPurchaseOrder) takes its deposit's freeze row with it,
+-- matched as the balance job matches it (user, amount and time).
+CREATE TRIGGER lz_GroupPurchaseRecords_Delete AFTER DELETE ON [Lanvoza_GroupPurchaseRecords] FOR EACH ROW
+    DELETE FROM [Lanvoza_BalanceFreezeDetails] WHERE [UserId] = OLD.[UserId] AND [Amount] = OLD.[Price] AND [FreezeTime] = OLD.[TradeTime] AND [FreezeType] = 2;
 GO
 CREATE TABLE [Lanvoza_HelpCategories] (
     [CategoryId] INT NOT NULL AUTO_INCREMENT,
