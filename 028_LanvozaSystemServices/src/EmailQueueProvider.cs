@@ -114,7 +114,8 @@ namespace Lanvoza.SystemServices
         }
 
         /// <summary>
-        /// Adds the recipients (comma separated lists; null or empty adds none) and sets the body format.
+        /// Adds the recipients (comma separated lists; null or empty adds none; an address that is not an
+        /// e-mail address is left out) and sets the body format.
         /// </summary>
         public static void PopulateHeaders(MailMessage email, string to, string cc, string bcc, bool isHtml)
         {
@@ -134,7 +135,13 @@ namespace Lanvoza.SystemServices
             {
                 if (address.Trim().Length > 0)
                 {
-                    collection.Add(new MailAddress(address.Trim()));
+                    try
+                    {
+                        collection.Add(new MailAddress(address.Trim()));
+                    }
+                    catch (FormatException)
+                    {
+                    }
                 }
             }
         }

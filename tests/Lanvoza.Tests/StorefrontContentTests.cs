@@ -165,6 +165,18 @@ namespace Lanvoza.Tests
             {
                 Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_ProductNotify WHERE ProductId = @P0 AND Email = @P1", product, "n" + this.mark + "@example.com")));
             }
+            // The form takes any text; a subscriber whose address can't be mailed doesn't stop the others' notices (J12).
+            html = this.shop.Send(this.cookies, "ProductNotify.aspx?productId=" + product, null);
+            this.shop.Send(this.cookies, "ProductNotify.aspx?productId=" + product, html, Name(html, "txt_Common_ProductNotify_Email"), "bad-address",
+                Name(html, "btn_Common_ProductConsultation_OKButton"), "确定");
+            CookieContainer admin = AdminTests.SignIn(this.shop, out html);
+            AdminTests.SetUpEmail(this.shop, admin);
+            html = this.shop.Send(admin, "admin/product/EditProduct.aspx?productId=" + product, null);
+            Assert.Contains("更新成功", this.shop.Send(admin, "admin/product/EditProduct.aspx?productId=" + product, html, Name(html, "txtStock"), "5", Name(html, "btnUpdate"), "保存"));
+            using (SqlConnection connection = this.Open())
+            {
+                Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_EmailQueue WHERE EmailTo = @P0", "n" + this.mark + "@example.com")));
+            }
         }
 
         [Fact]
