@@ -37,6 +37,16 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void CurrentPointsAreTheNewestRowWithinOneSecond()
+        {
+            // Two running totals written within one second (an order's points, then the next order's): the later one is read.
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_PointDetails (UserId, TradeDate, TradeType, Increased, Reduced, Points, Remark) SELECT " + UserIdOfName + ", '2026-01-05 10:00:00.100', 1, 30, 0, 30, '购物赠送积分'");
+            this.Sql("INSERT INTO Lanvoza_PointDetails (UserId, TradeDate, TradeType, Increased, Reduced, Points, Remark) SELECT " + UserIdOfName + ", '2026-01-05 10:00:00.400', 1, 30, 0, 60, '购物赠送积分'");
+            Assert.Contains("当前积分：60", this.shop.Send(this.cookies, "user/UserPoints.aspx", null));
+        }
+
+        [Fact]
         public void MemberSeesBalanceDetailsAndFrozenFunds()
         {
             this.Register(this.cookies, this.name);
@@ -172,6 +182,20 @@ namespace Lanvoza.Tests
             // The deposit (price times quantity) is frozen once, and the stock is taken.
             Assert.Equal("160.00", this.Sql("SELECT Amount FROM Lanvoza_BalanceFreezeDetails WHERE FreezeType = 2 AND UserId = " + UserIdOfName).ToString());
             Assert.Equal(98, Convert.ToInt32(this.Sql("SELECT Stock FROM Lanvoza_Products WHERE ProductId = " + productId)));
+        }
+
+        [Fact]
+        public void ReservationThatCompletesGroupPurchaseIsSuccessful()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("UPDATE Lanvoza_UserProfile SET Balance = 500 WHERE UserId = " + UserIdOfName);
+            string productId = this.GroupPurchaseProduct();
+            // Another member has reserved 5 of the 10; this member's 5 complete the group buy.
+            this.Sql("INSERT INTO Lanvoza_GroupPurchaseRecords (UserId, ProductId, ProductName, Quantity, Price, GroupPurchaseStatus, TradeTime) VALUES (0, " + productId + ", @Name, 5, 400, 1, @Now)");
+            string html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, null);
+            html = this.shop.Send(this.cookies, "DestinedGroupPurchase.aspx?productId=" + productId, html, AdminTests.Field(html, "txtQuantity"), "5",
+                AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
+            Assert.Contains(this.name + " 商品：" + productId + " 数量：5 定金：400.00", html);
         }
 
         [Fact]

@@ -1196,7 +1196,7 @@ CREATE TABLE [Lanvoza_PointDetails] (
     [Points] INT,
     [Reduced] INT,
     [Remark] LONGTEXT,
-    [TradeDate] DATETIME,
+    [TradeDate] DATETIME(3),
     [TradeType] INT,
     [UserId] INT,
     [VerifyCode] NVARCHAR(255),
@@ -4298,7 +4298,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4325,7 +4325,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4352,7 +4352,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4379,7 +4379,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4406,7 +4406,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4433,7 +4433,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT pi.[ProductId], pi.[PackageProductId] AS [ItemProductId], pi.[Quantity], ip.[ProductName], ip.[SKU], ip.[SalePrice], ip.[MarketPrice], ip.[ThumbnailsUrl]
@@ -4457,7 +4457,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
@@ -4485,7 +4485,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
@@ -4513,7 +4513,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
@@ -4579,7 +4579,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_ProductListItems] li INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = li.[ProductId]
     WHERE li.[ProductListId] = ProductListId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
     ORDER BY li.[DisplaySequence], p.[ProductId] LIMIT vLimit;
@@ -4601,7 +4601,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_ProductListItems] li INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = li.[ProductId]
     WHERE li.[ProductListId] = ProductListId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
     ORDER BY li.[DisplaySequence], p.[ProductId] LIMIT vLimit;
@@ -4623,7 +4623,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_ProductListItems] li INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = li.[ProductId]
     WHERE li.[ProductListId] = ProductListId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
     ORDER BY li.[DisplaySequence], p.[ProductId] LIMIT vLimit;
@@ -4647,7 +4647,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_RelatedProducts] r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[RelatedProductId]
     INNER JOIN [Lanvoza_RelatedProductTypes] rt ON rt.[RelatedTypeId] = r.[RelatedTypeId]
     WHERE r.[ProductId] = ProductId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
@@ -4670,7 +4670,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
@@ -4693,7 +4693,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_RelatedProducts] r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[RelatedProductId]
     INNER JOIN [Lanvoza_RelatedProductTypes] rt ON rt.[RelatedTypeId] = r.[RelatedTypeId]
     WHERE r.[ProductId] = ProductId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
@@ -4716,7 +4716,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
@@ -4739,7 +4739,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_RelatedProducts] r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[RelatedProductId]
     INNER JOIN [Lanvoza_RelatedProductTypes] rt ON rt.[RelatedTypeId] = r.[RelatedTypeId]
     WHERE r.[ProductId] = ProductId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
@@ -4762,7 +4762,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
