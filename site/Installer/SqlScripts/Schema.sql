@@ -1201,7 +1201,7 @@ CREATE TABLE [Lanvoza_PointDetails] (
     [Points] INT,
     [Reduced] INT,
     [Remark] LONGTEXT,
-    [TradeDate] DATETIME,
+    [TradeDate] DATETIME(3),
     [TradeType] INT,
     [UserId] INT,
     [VerifyCode] NVARCHAR(255),
@@ -4303,7 +4303,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4330,7 +4330,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4357,7 +4357,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4384,7 +4384,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4411,7 +4411,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT COUNT(*) INTO vTotal FROM lzn_Rows;
@@ -4438,7 +4438,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE t.lzn_Index > vStart AND t.lzn_Index <= vEnd ORDER BY t.lzn_Index;
     SELECT pi.[ProductId], pi.[PackageProductId] AS [ItemProductId], pi.[Quantity], ip.[ProductName], ip.[SKU], ip.[SalePrice], ip.[MarketPrice], ip.[ThumbnailsUrl]
@@ -4462,7 +4462,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
@@ -4490,7 +4490,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
@@ -4518,7 +4518,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [vw_lzn_SaleProducts] p WHERE p.[ProductId] = ProductId AND p.[Deleted] = 0;
     SELECT pa.[ProductId], pa.[AttributeId], pa.[ValueStr], a.[Name] AS [AttributeDisplayName] FROM [Lanvoza_ProductAttributes] pa
         INNER JOIN [Lanvoza_Attributes] a ON a.[AttributeId] = pa.[AttributeId] WHERE pa.[ProductId] = ProductId ORDER BY a.[DisplaySequence], a.[AttributeId];
@@ -4584,7 +4584,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_ProductListItems] li INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = li.[ProductId]
     WHERE li.[ProductListId] = ProductListId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
     ORDER BY li.[DisplaySequence], p.[ProductId] LIMIT vLimit;
@@ -4606,7 +4606,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_ProductListItems] li INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = li.[ProductId]
     WHERE li.[ProductListId] = ProductListId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
     ORDER BY li.[DisplaySequence], p.[ProductId] LIMIT vLimit;
@@ -4628,7 +4628,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_ProductListItems] li INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = li.[ProductId]
     WHERE li.[ProductListId] = ProductListId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
     ORDER BY li.[DisplaySequence], p.[ProductId] LIMIT vLimit;
@@ -4652,7 +4652,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_RelatedProducts] r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[RelatedProductId]
     INNER JOIN [Lanvoza_RelatedProductTypes] rt ON rt.[RelatedTypeId] = r.[RelatedTypeId]
     WHERE r.[ProductId] = ProductId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
@@ -4675,7 +4675,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
@@ -4698,7 +4698,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_RelatedProducts] r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[RelatedProductId]
     INNER JOIN [Lanvoza_RelatedProductTypes] rt ON rt.[RelatedTypeId] = r.[RelatedTypeId]
     WHERE r.[ProductId] = ProductId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
@@ -4721,7 +4721,7 @@ BEGIN
         p.[SalePrice] * @DiscountRate / @RateBase AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
@@ -4744,7 +4744,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_RelatedProducts] r INNER JOIN [Lanvoza_Products] p ON p.[ProductId] = r.[RelatedProductId]
     INNER JOIN [Lanvoza_RelatedProductTypes] rt ON rt.[RelatedTypeId] = r.[RelatedTypeId]
     WHERE r.[ProductId] = ProductId AND p.[Deleted] = 0 AND p.[UpSelling] = 1
@@ -4767,7 +4767,7 @@ BEGIN
         NULL AS [DiscountPrice],
         lzf_Int((SELECT COUNT(*) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [TotalReview],
         lzf_Int((SELECT AVG(pr.[RatingValue]) FROM [Lanvoza_ProductReviews] pr WHERE pr.[ProductId] = p.[ProductId])) AS [Rate],
-        lzf_Int((SELECT SUM(oi.[Quantity]) FROM [Lanvoza_OrderItems] oi WHERE oi.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
+        lzf_Int((SELECT SUM(g.[Quantity]) FROM [Lanvoza_GroupPurchaseRecords] g WHERE g.[ProductId] = p.[ProductId])) AS [PurchaseQuantity]
     FROM [Lanvoza_Products] p INNER JOIN lzn_Rows t ON t.[ProductId] = p.[ProductId]
     WHERE p.[ProductId] <> ProductId AND p.[Deleted] = 0 ORDER BY t.lzn_Index;
 END
