@@ -161,24 +161,9 @@ namespace Lanvoza.Tests
         public void MemberSeesAReservationOfAGroupBuyTheAdminMadeInMyGroupPurchase()
         {
             this.RegisterAndSignIn();
-            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
-            {
-                // A product without a closing time, and a group buy on it as the admin's form leaves it (Promotion.AddGroupBuy).
-                SqlCommand command = new SqlCommand("UPDATE Lanvoza_UserProfile SET Balance = 3000 WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @Name);"
-                    + "INSERT INTO Lanvoza_Products (ProductType, AuctionType, CategoryId, SKU, ProductName, MarketPrice, SalePrice, Stock, Upselling, Deleted, AddedDate)"
-                    + " SELECT ProductType, 0, CategoryId, @Name, @Name, MarketPrice, 1500, 100, 1, 0, @Now FROM Lanvoza_Products WHERE ProductId = 1;"
-                    + "INSERT INTO Lanvoza_GroupBuy (ProductId, NeedPrice, Count, Price, EndDate, MaxCount, Content, Status, DisplaySequence)"
-                    + " SELECT MAX(ProductId), 10, 5, 888, @Week, 100, '', 1, 1 FROM Lanvoza_Products WHERE SKU = @Name", Open(connection));
-                command.Parameters.AddWithValue("@Name", this.name);
-                command.Parameters.AddWithValue("@Now", DateTime.Now);
-                command.Parameters.AddWithValue("@Week", DateTime.Now.AddDays(7));
-                command.ExecuteNonQuery();
-                command = new SqlCommand("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE SKU = @Name", connection);
-                command.Parameters.AddWithValue("@Name", this.name);
-                string path = "DestinedGroupPurchase.aspx?productId=" + command.ExecuteScalar();
-                string html = this.shop.Send(this.cookies, path, null);
-                this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtQuantity"), "2", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
-            }
+            string path = this.GroupBuy(3000, 1500, 888, string.Empty);
+            string html = this.shop.Send(this.cookies, path, null);
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtQuantity"), "2", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
             // Under way (2 of 5), ending when the group buy ends.
             Assert.Matches("进行中的团购</h2>\\s*<p class=\"groupbuy\">" + this.name + " 数量：2 定金：1776.00 结束时间：[^<]*" + DateTime.Now.AddDays(7).Year,
                 this.shop.Send(this.cookies, "user/MyGroupPurchase.aspx", null));
@@ -188,24 +173,8 @@ namespace Lanvoza.Tests
         public void MemberPaysTheOrderOfHisGroupBuyWithTheDepositFreedWhenTheReservationIsUsed()
         {
             this.RegisterAndSignIn();
-            string path;
-            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
-            {
-                // 800 in the balance; a group buy of 5 at 100 the admin made; a shipping mode of 10.
-                SqlCommand command = new SqlCommand("UPDATE Lanvoza_UserProfile SET Balance = 800 WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @Name);"
-                    + "INSERT INTO Lanvoza_Products (ProductType, AuctionType, CategoryId, SKU, ProductName, MarketPrice, SalePrice, Stock, Upselling, Deleted, AddedDate)"
-                    + " SELECT ProductType, 0, CategoryId, @Name, @Name, MarketPrice, 150, 100, 1, 0, @Now FROM Lanvoza_Products WHERE ProductId = 1;"
-                    + "INSERT INTO Lanvoza_GroupBuy (ProductId, NeedPrice, Count, Price, EndDate, MaxCount, Content, Status, DisplaySequence)"
-                    + " SELECT MAX(ProductId), 10, 5, 100, @Week, 100, '', 1, 1 FROM Lanvoza_Products WHERE SKU = @Name;"
-                    + "INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddPrice, AddWeight, DisplaySequence) VALUES (@Name, 10, 1000, 5, 1000, 1)", Open(connection));
-                command.Parameters.AddWithValue("@Name", this.name);
-                command.Parameters.AddWithValue("@Now", DateTime.Now);
-                command.Parameters.AddWithValue("@Week", DateTime.Now.AddDays(7));
-                command.ExecuteNonQuery();
-                command = new SqlCommand("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE SKU = @Name", connection);
-                command.Parameters.AddWithValue("@Name", this.name);
-                path = "DestinedGroupPurchase.aspx?productId=" + command.ExecuteScalar();
-            }
+            // 800 in the balance; a group buy of 5 at 100 the admin made; a shipping mode of 10.
+            string path = this.GroupBuy(800, 150, 100, ";INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddPrice, AddWeight, DisplaySequence) VALUES (@Name, 10, 1000, 5, 1000, 1)");
             // Reserving all 5 completes the group buy, its deposit of 500 frozen; its order (510) is made from 我的团购.
             string html = this.shop.Send(this.cookies, path, null);
             this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtQuantity"), "5", AdminTests.Field(html, "txtPassWord"), "trade123", AdminTests.Field(html, "btnDestined"), "参团");
@@ -224,6 +193,30 @@ namespace Lanvoza.Tests
             html = this.shop.Send(this.cookies, "user/MyAccountSummary.aspx", null);
             Assert.Matches("账户余额：[^<]*290\\.00", html);
             Assert.Matches("冻结金额：[^<0-9]*0\\.00", html);
+        }
+
+        // The member's balance, a product without a closing time and a group buy of 5 on it as the admin's form leaves it
+        // (Promotion.AddGroupBuy), then the test's own statements; the product's reservation page.
+        private string GroupBuy(decimal balance, decimal salePrice, decimal price, string more)
+        {
+            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
+            {
+                SqlCommand command = new SqlCommand("UPDATE Lanvoza_UserProfile SET Balance = @Balance WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE LoweredUserName = @Name);"
+                    + "INSERT INTO Lanvoza_Products (ProductType, AuctionType, CategoryId, SKU, ProductName, MarketPrice, SalePrice, Stock, Upselling, Deleted, AddedDate)"
+                    + " SELECT ProductType, 0, CategoryId, @Name, @Name, MarketPrice, @SalePrice, 100, 1, 0, @Now FROM Lanvoza_Products WHERE ProductId = 1;"
+                    + "INSERT INTO Lanvoza_GroupBuy (ProductId, NeedPrice, Count, Price, EndDate, MaxCount, Content, Status, DisplaySequence)"
+                    + " SELECT MAX(ProductId), 10, 5, @Price, @Week, 100, '', 1, 1 FROM Lanvoza_Products WHERE SKU = @Name" + more, Open(connection));
+                command.Parameters.AddWithValue("@Name", this.name);
+                command.Parameters.AddWithValue("@Balance", balance);
+                command.Parameters.AddWithValue("@SalePrice", salePrice);
+                command.Parameters.AddWithValue("@Price", price);
+                command.Parameters.AddWithValue("@Now", DateTime.Now);
+                command.Parameters.AddWithValue("@Week", DateTime.Now.AddDays(7));
+                command.ExecuteNonQuery();
+                command = new SqlCommand("SELECT MAX(ProductId) FROM Lanvoza_Products WHERE SKU = @Name", connection);
+                command.Parameters.AddWithValue("@Name", this.name);
+                return "DestinedGroupPurchase.aspx?productId=" + command.ExecuteScalar();
+            }
         }
 
         private void RegisterAndSignIn()
