@@ -313,6 +313,8 @@ namespace Lanvoza.Commodities.Components
 			notify.ProductId = (int)reader["ProductId"];
 			if (reader["Email"] != DBNull.Value)
 				notify.Email = (string)reader["Email"];
+			// 登记都来自本店前台的到货通知（只记商品和邮箱），属于本店站点
+			notify.SiteUrl = HiContext.Current.SiteSettings.SiteUrl;
 			return notify;
 		}
 	}

@@ -776,8 +776,8 @@ namespace Lanvoza.SalesManagement.Data
         /// </summary>
         public override IList<UserStatisticsInfo> GetUserStatistics(Pagination page, out int totalProductSaleVisits)
         {
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT r.RegionId, r.RegionName, (SELECT COUNT(*) FROM Lanvoza_UserProfile p INNER JOIN Lanvoza_Regions pr ON pr.RegionId = p.RegionId"
-                + " WHERE pr.RegionId = r.RegionId OR pr.Path LIKE CONCAT(r.Path, r.RegionId, ',%')) AS Usercounts, (SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0) AS AllUserCounts"
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT r.RegionId, r.RegionName, (SELECT COUNT(*) FROM vw_Users_FullUserMember p INNER JOIN Lanvoza_Regions pr ON pr.RegionId = p.RegionId"
+                + " WHERE pr.RegionId = r.RegionId OR pr.Path LIKE CONCAT(r.Path, r.RegionId, ',%')) AS Usercounts, (SELECT COUNT(*) FROM vw_Users_FullUserMember WHERE IsAnonymous = 0) AS AllUserCounts"
                 + " FROM Lanvoza_Regions r WHERE r.ParentId IS NULL OR r.ParentId = 0 ORDER BY Usercounts DESC, r.DisplaySequence");
             DataTable table = this.ExecuteDataTable(sqlCommand);
             totalProductSaleVisits = table.Rows.Count;
@@ -1175,7 +1175,7 @@ namespace Lanvoza.SalesManagement.Data
         #region 用户新增
         private int GetUserAddCount(DateTime start, DateTime end)
         {
-            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM vw_Users_FullUser WHERE IsAnonymous = 0 AND CreateDate >= @StartDate AND CreateDate < @EndDate");
+            DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM vw_Users_FullUserMember WHERE IsAnonymous = 0 AND CreateDate >= @StartDate AND CreateDate < @EndDate");
             this.database.AddInParameter(sqlCommand, "StartDate", DbType.DateTime, start);
             this.database.AddInParameter(sqlCommand, "EndDate", DbType.DateTime, end);
             return this.ExecuteInt(sqlCommand);

@@ -63,7 +63,7 @@ namespace Lanvoza.Messages
         }
 
         /// <summary>
-        /// 通知登记了到货通知的会员商品已到货：用 "ProductNotify" 模板，$ProductName$、$ShortDescription$、
+        /// 通知登记了到货通知的会员商品已到货：用 "ProductNotify" 模板，$ProductName$、$Description$、
         /// $ProductUrl$ 替换为商品名称、简介和商品页地址；没有模板或没有邮箱时不发送
         /// </summary>
         public static void ProductNotifyMessages(string email, string cellPhone, int userId, string productName, string shortDescription, string productUrl)
@@ -94,7 +94,7 @@ namespace Lanvoza.Messages
             }
             return text.Replace("$SiteName$", settings.SiteName)
                 .Replace("$ProductName$", productName)
-                .Replace("$ShortDescription$", shortDescription)
+                .Replace("$Description$", shortDescription)
                 .Replace("$ProductUrl$", productUrl);
         }
 

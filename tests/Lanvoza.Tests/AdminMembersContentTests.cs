@@ -533,13 +533,14 @@ namespace Lanvoza.Tests
             this.NewMember("us1");
             string html = this.shop.Send(this.cookies, "admin/sales/UserStatistics.aspx", null);
 
-            Assert.Contains("<td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_UserProfile WHERE IsAnonymous = 0", null) + "</td>", html);
+            // Members only, as 客户 > 会员 lists them: not the installer's admin (added today too) nor the agents.
+            Assert.Matches("<td>\\d+</td><td>" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Members", null) + "</td>\\s*</tr>", html);
             // 最近七天新增会员: seven bars up to today's, which counts the members added today (us1 among them).
             Match chart = Regex.Match(html, "lables=([^&\"]*)&(?:amp;)?values=([^\"]*)\" id=\"[^\"]*imgChartOfSevenDay\"");
             string[] days = chart.Groups[1].Value.Split('|'), counts = chart.Groups[2].Value.Split('|');
             Assert.Equal(7, days.Length);
             Assert.Equal(DateTime.Today.ToString("MM-dd"), days[6]);
-            Assert.Equal(this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE IsAnonymous = 0 AND CreateDate >= CURDATE()", null).ToString(), counts[6]);
+            Assert.Equal(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Members m INNER JOIN vw_Users_FullUser f ON f.hi_UserId = m.UserId WHERE f.CreateDate >= CURDATE()", null).ToString(), counts[6]);
             Assert.Contains("id=\"ctl03___grdProductSaleStatistics\"", this.shop.Send(this.cookies, "admin/sales/MemberRanking.aspx", null));
             Assert.Contains("查询结果共" + this.Scalar("SELECT COUNT(*) FROM Lanvoza_Orders", null) + "个订单", this.shop.Send(this.cookies, "admin/sales/UserOrderStatistics.aspx", null));
         }

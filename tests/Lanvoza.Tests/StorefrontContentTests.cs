@@ -152,7 +152,7 @@ namespace Lanvoza.Tests
             int product = this.Product(0, "缺货" + this.mark, 10m);
             using (SqlConnection connection = this.Open())
             {
-                this.Scalar(connection, "UPDATE Lanvoza_Products SET Stock = 0 WHERE ProductId = @P0", product);
+                this.Scalar(connection, "UPDATE Lanvoza_Products SET Stock = 0, ShortDescription = @P1 WHERE ProductId = @P0", product, "简介" + this.mark);
             }
             // The sold-out product's page offers 到货通知 instead of 加入购物车.
             string html = this.shop.Send(this.cookies, "ProductDetails.aspx?productId=" + product, null);
@@ -175,7 +175,10 @@ namespace Lanvoza.Tests
             Assert.Contains("更新成功", this.shop.Send(admin, "admin/product/EditProduct.aspx?productId=" + product, html, Name(html, "txtStock"), "5", Name(html, "btnUpdate"), "保存"));
             using (SqlConnection connection = this.Open())
             {
-                Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_EmailQueue WHERE EmailTo = @P0", "n" + this.mark + "@example.com")));
+                // The mail links to the product on this shop's site and carries its short description.
+                string body = (string)this.Scalar(connection, "SELECT EmailBody FROM Lanvoza_EmailQueue WHERE EmailTo = @P0", "n" + this.mark + "@example.com");
+                Assert.Contains("href=\"http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/ProductDetails.aspx?productId=" + product + "\"", body);
+                Assert.Contains("<p>简介" + this.mark + "</p>", body);
             }
         }
 
