@@ -148,6 +148,7 @@ namespace Lanvoza.Web.Management
                 this.BindOrderItems(order);
                 this.BindShippingAddress(order);
                 this.BindPromte(order);
+                this.BindPurchaserInfo(order.UserId);
 
             }
         }

@@ -488,11 +488,18 @@ namespace Lanvoza.Tests
         [Fact]
         public void OrderIsPrintedWithItsItemsAndAddress()
         {
+            // The order is a member's, registered on the storefront; the print names the member in its buyer block.
             string orderId = this.Order("WAIT_BUYER_PAY");
+            string name = "b" + DateTime.Now.Ticks % 100000000;
+            StorefrontTests.Register(this.shop, new CookieContainer(), name);
+            this.Scalar("UPDATE Lanvoza_Orders SET UserName = @P, UserId = (SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId"
+                + " WHERE u.LoweredUserName = @P) WHERE OrderId = '" + orderId + "'", name);
             Assert.Contains("href=\"/admin/sales/PrintOrder.aspx?orderId=" + orderId + "\"", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
             string html = this.Send("admin/sales/PrintOrder.aspx?orderId=" + orderId, null);
             Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
             Assert.Contains("<td>地址：</td><td>长安街1号</td>", html);
+            Assert.Contains("<td>买家：</td><td>" + name + "</td>", html);
+            Assert.Contains("<td>买家邮箱：</td><td>" + name + "@example.com</td>", html);
         }
 
         [Fact]
