@@ -17,7 +17,7 @@ namespace Lanvoza.Tests
         private readonly InstalledShop shop;
         private readonly CookieContainer cookies = new CookieContainer();
         private string submitPage;
-        private readonly string name = "o" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+        private readonly string name = "o" + (DateTime.Now.Ticks % 100000000).ToString("D8");
         private string referrer = string.Empty;
         private static bool paymentModes;
 

@@ -19,7 +19,7 @@ namespace Lanvoza.Tests
         private const string UserIdOfName = "(SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @Name)";
         private readonly InstalledShop shop;
         private readonly CookieContainer cookies = new CookieContainer();
-        private readonly string name = "a" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+        private readonly string name = "a" + (DateTime.Now.Ticks % 100000000).ToString("D8");
 
         public MemberAccountTests(InstalledShop shop)
         {

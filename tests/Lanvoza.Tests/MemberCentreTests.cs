@@ -16,7 +16,7 @@ namespace Lanvoza.Tests
     {
         private readonly InstalledShop shop;
         private readonly CookieContainer cookies = new CookieContainer();
-        private readonly string name = "c" + (DateTime.Now.Ticks % 1000000).ToString("D6");
+        private readonly string name = "c" + (DateTime.Now.Ticks % 100000000).ToString("D8");
 
         public MemberCentreTests(InstalledShop shop)
         {
