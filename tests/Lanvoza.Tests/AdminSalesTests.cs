@@ -489,11 +489,9 @@ namespace Lanvoza.Tests
         public void OrderIsPrintedWithItsItemsAndAddress()
         {
             // The order is a member's, registered on the storefront; the print names the member in its buyer block.
-            string orderId = this.Order("WAIT_BUYER_PAY");
             string name = "b" + DateTime.Now.Ticks % 100000000;
             StorefrontTests.Register(this.shop, new CookieContainer(), name);
-            this.Scalar("UPDATE Lanvoza_Orders SET UserName = @P, UserId = (SELECT p.UserId FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId"
-                + " WHERE u.LoweredUserName = @P) WHERE OrderId = '" + orderId + "'", name);
+            string orderId = this.Order("WAIT_BUYER_PAY", name);
             Assert.Contains("href=\"/admin/sales/PrintOrder.aspx?orderId=" + orderId + "\"", this.Send("admin/sales/ManageOrder.aspx?OrderId=" + orderId, null));
             string html = this.Send("admin/sales/PrintOrder.aspx?orderId=" + orderId, null);
             Assert.Contains("演示手机 A（DEMO-A） × 1 100.00", html);
@@ -561,13 +559,13 @@ namespace Lanvoza.Tests
                 + " AND EmailTo IN ('x1@example.com', 'x2@example.com', '" + agent + "@example.com', '" + agent + "m@example.com')", agent)));
         }
 
-        // An order of the anonymous buyer for one demo phone, in the given status of the older order rules.
-        private string Order(string status)
+        // An order of the buyer (the anonymous one unless named) for one demo phone, in the given status of the older order rules.
+        private string Order(string status, string buyer = "anonymous")
         {
             string orderId = "H7" + DateTime.Now.Ticks;
             this.Scalar("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, EmailAddress, ShipTo, ShippingRegion, Address, RegionId, ShippingModeId, ModeName,"
                 + " PaymentTypeId, PaymentType, Amount, OrderTotal, GroupBuyId, StatusCode) SELECT @P, GETDATE(), p.UserId, u.UserName, 'buyer@example.com', '张三', '北京 东城区', '长安街1号', 101, 0, '快递',"
-                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = 'anonymous'", orderId);
+                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = '" + buyer + "'", orderId);
             this.Scalar("INSERT INTO Lanvoza_OrderItems (OrderId, SKU, ProductId, Quantity, ShipmentQuantity, CostPrice, ListPrice, AdjustedPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
                 + " SELECT @P, SKU, ProductId, 1, 1, 50, 100, 100, 100, 100, '演示手机 A' FROM Lanvoza_SKUs WHERE SKU = 'DEMO-A'", orderId);
             this.Scalar("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P, '" + status + "', GETDATE())", orderId);
