@@ -85,15 +85,18 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.dtlstRegionsSelect = (System.Web.UI.WebControls.DataList)this.FindControl("dtlstRegionsSelect");
-            // Both events are raised directly, so attach a handler to each before binding or
-            // command processing.
+            // ItemCommand is raised directly, so attach a handler to it before command
+            // processing.
             this.dtlstRegionsSelect.ItemDataBound += new DataListItemEventHandler(this.dtlstRegionsSelect_ItemDataBound);
             this.dtlstRegionsSelect.ItemCommand += new DataListCommandEventHandler(this.dtlstRegionsSelect_ItemCommand);
         }
 
         private void dtlstRegionsSelect_ItemDataBound(object sender, DataListItemEventArgs e)
         {
-            this.ItemDataBound(sender, e);
+            if (this.ItemDataBound != null)
+            {
+                this.ItemDataBound(sender, e);
+            }
         }
 
         private void dtlstRegionsSelect_ItemCommand(object source, DataListCommandEventArgs e)
