@@ -29,7 +29,7 @@ namespace Lanvoza.Web.Ajax
                         }
                         else if (orderInfo.ShippingStatus == ShippingStatus.Refunded)
                         {
-                            strJson = strJson + "\"OrderId\":" + orderInfo.OrderId + ",\"ShippingStatus\":\"" + Convert.ToString(HttpContext.GetGlobalResourceObject("Resources", "Utilty_ShippingStatus_Packing")) + "\"" + ",\"ShipOrderNumber\":\"\",\"ShipModeName\":\"" + orderInfo.ModeName + "\"";
+                            strJson = strJson + "\"OrderId\":\"" + orderInfo.OrderId + "\"" + ",\"ShippingStatus\":\"" + Convert.ToString(HttpContext.GetGlobalResourceObject("Resources", "Utilty_ShippingStatus_Packing")) + "\"" + ",\"ShipOrderNumber\":\"\",\"ShipModeName\":\"" + orderInfo.ModeName + "\"";
                         }
                     }
                 }
