@@ -58,7 +58,16 @@ namespace Lanvoza.Web.Management
                 return;
             }
             WebClient webClient = new WebClient();
-            byte[] array = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
+            byte[] array;
+            try
+            {
+                array = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
+            }
+            catch
+            {
+                this.ShowMsg("首页真静态更新失败，无法获取首页内容！", false);
+                return;
+            }
             string @string = Encoding.UTF8.GetString(array);
             try
             {
@@ -85,7 +94,16 @@ namespace Lanvoza.Web.Management
                 return;
             }
             WebClient webClient = new WebClient();
-            byte[] array = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
+            byte[] array;
+            try
+            {
+                array = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
+            }
+            catch
+            {
+                this.ShowMsg("首页真静态开通失败，无法获取首页内容！", false);
+                return;
+            }
             string @string = Encoding.UTF8.GetString(array);
             try
             {
