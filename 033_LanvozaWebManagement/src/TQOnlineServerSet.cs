@@ -79,9 +79,10 @@ namespace Lanvoza.Web.Management
                 return;
             }
 
-            // Saved as HTML-encoded text with each single quote turned into a backslash.
-            // GetSiteContent reverses both steps before showing it, so change the two together.
-            setting.TQCode = Globals.HtmlEncode(txtTQCode.Text).Replace("'", "\\");
+            // Saved as HTML-encoded text with each backslash kept as &#92; and each single quote
+            // turned into a backslash.
+            // GetSiteContent reverses these steps before showing it, so change the two together.
+            setting.TQCode = Globals.HtmlEncode(txtTQCode.Text).Replace("\\", "&#92;").Replace("'", "\\");
             setting.DefaultEnableTQ = ynrblEnableTQ.SelectedValue;
 
             SiteSettingsManager.Save(setting);
@@ -98,7 +99,7 @@ namespace Lanvoza.Web.Management
         {
             SiteSettings settings = HiContext.Current.SiteSettings;
 
-            txtTQCode.Text = Globals.HtmlDecode(settings.TQCode.Replace("\\", "'"));
+            txtTQCode.Text = Globals.HtmlDecode(settings.TQCode.Replace("\\", "'").Replace("&#92;", "\\"));
             ynrblEnableTQ.SelectedValue = settings.DefaultEnableTQ;
             // When switched on, Nullable is left as the markup sets it. Only the off branch
             // changes it.

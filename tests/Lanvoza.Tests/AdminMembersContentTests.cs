@@ -808,6 +808,9 @@ namespace Lanvoza.Tests
 
             Assert.Contains("设置成功", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_SiteSettings WHERE SettingsXml LIKE @p", "%TQ-10001%"));
+
+            html = this.Submit("admin/store/TQOnLineServerSet.aspx", "ynrblEnableTQ", "True", "txtTQCode", "TQ\\10002", "btnSet", "保存");
+            Assert.Contains("TQ\\10002</textarea>", html);
         }
 
         [Fact]
