@@ -1,5 +1,5 @@
 -- Stand-in for the database of the DISCUZ!NT forum, a host program the shop integrates with but does not hold:
--- the tables and columns (table prefix dnt_) that the forum integration plug-in (016 SqlServerCommand) reads and
+-- the tables and columns (table prefix dnt_) that the forum integration plug-in (Lanvoza.Integration.DiscuzNTPlugin SqlServerCommand) reads and
 -- writes, in the database DiscuzNT on the SQL Server stand-in. stubs/SqlServerStandIn/run.sh applies it at each start.
 CREATE DATABASE IF NOT EXISTS DiscuzNT CHARACTER SET utf8mb4;
 USE DiscuzNT;

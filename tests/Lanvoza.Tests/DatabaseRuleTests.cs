@@ -17,8 +17,8 @@ using Xunit;
 namespace Lanvoza.Tests
 {
     /// <summary>
-    /// Rules that live in the stored procedures, through the newer parts' own facades and providers (cart 026/027,
-    /// order creation 026/027, payment and stock 036/025, balances 037/021, rank prices 019/020), on a database made
+    /// Rules that live in the stored procedures, through the newer parts' own facades and providers (cart Lanvoza.Shopping.Components and Lanvoza.Shopping.Data,
+    /// order creation Lanvoza.Shopping.Components and Lanvoza.Shopping.Data, payment and stock Lanvoza.SalesManagement.Components and Lanvoza.SalesManagement.Data, balances Lanvoza.Customers.Components and Lanvoza.Customers.Data, rank prices Lanvoza.Commodities.Components and Lanvoza.Commodities.Data), on a database made
     /// by the installer's scripts on the SQL Server stand-in (LANVOZA_SQL_PORT, 1433).
     /// </summary>
     public class DatabaseRuleTests : IClassFixture<DatabaseRuleTests.ShopDatabase>

@@ -534,7 +534,7 @@ CREATE TABLE [Lanvoza_Attributes] (
     PRIMARY KEY ([AttributeId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
--- The type attributes (020) write AttributeName and ValueStr only; the older category pages (008) read Name and DisplayName.
+-- The type attributes (Lanvoza.Commodities.Data) write AttributeName and ValueStr only; the older category pages (Lanvoza.SqlBackstageDataProvider) read Name and DisplayName.
 CREATE TRIGGER lz_Attributes_Insert BEFORE INSERT ON [Lanvoza_Attributes] FOR EACH ROW SET NEW.[Name] = IFNULL(NEW.[Name], NEW.[AttributeName]);
 GO
 CREATE TRIGGER lz_Attributes_Update BEFORE UPDATE ON [Lanvoza_Attributes] FOR EACH ROW SET NEW.[Name] = IF(NEW.[Name] <=> OLD.[Name], NEW.[AttributeName], NEW.[Name]);
@@ -556,7 +556,7 @@ CREATE TABLE [Lanvoza_BalanceDetails] (
     PRIMARY KEY ([JournalNumber])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
--- The balance the pages read follows the newest balance row: the older parts (the commission modules, 001's InsertBalanceDetail)
+-- The balance the pages read follows the newest balance row: the older parts (the commission modules, Lanvoza.SqlCommonDataProvider's InsertBalanceDetail)
 -- write the row with the new balance and nothing else; the procedures that update the profile write the balance it already holds,
 -- which is left alone (so their INSERT ... SELECT from the profile does not update the table it reads).
 CREATE TRIGGER lz_BalanceDetails_Insert AFTER INSERT ON [Lanvoza_BalanceDetails] FOR EACH ROW
@@ -590,7 +590,7 @@ CREATE TABLE [Lanvoza_BalanceFreezeDetails] (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
 -- A group-purchase deposit (FreezeType 2, spf_GroupPurchaseProducts_Destined) is held in RequestBalance until the balance job
--- (002 BalanceJob) or the deletion of its reservation (lz_GroupPurchaseRecords_Delete) drops its freeze row: then it is free again.
+-- (Lanvoza.Business BalanceJob) or the deletion of its reservation (lz_GroupPurchaseRecords_Delete) drops its freeze row: then it is free again.
 CREATE TRIGGER lz_BalanceFreezeDetails_Delete AFTER DELETE ON [Lanvoza_BalanceFreezeDetails] FOR EACH ROW
     UPDATE [Lanvoza_UserProfile] p SET p.[RequestBalance] = GREATEST(p.[RequestBalance] - OLD.[Amount], 0) WHERE p.[UserId] = OLD.[UserId] AND OLD.[FreezeType] = 2;
 GO
@@ -789,7 +789,7 @@ CREATE TABLE [Lanvoza_GroupPurchaseRecords] (
     [VerifyCode] NVARCHAR(255)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
--- A reservation that goes (its group-buy order is made, 004 SubmmitGroupPurchaseOrder) takes its deposit's freeze row with it,
+-- A reservation that goes (its group-buy order is made, Lanvoza.Business.Controls SubmmitGroupPurchaseOrder) takes its deposit's freeze row with it,
 -- matched as the balance job matches it (user, amount and time).
 CREATE TRIGGER lz_GroupPurchaseRecords_Delete AFTER DELETE ON [Lanvoza_GroupPurchaseRecords] FOR EACH ROW
     DELETE FROM [Lanvoza_BalanceFreezeDetails] WHERE [UserId] = OLD.[UserId] AND [Amount] = OLD.[Price] AND [FreezeTime] = OLD.[TradeTime] AND [FreezeType] = 2;
@@ -1083,9 +1083,9 @@ CREATE TABLE [Lanvoza_Orders] (
     PRIMARY KEY ([OrderId])
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 GO
--- One order, written by both kinds of order page: the older ones (001, 008, 011, 012) write its state as StatusCode (with
+-- One order, written by both kinds of order page: the older ones (Lanvoza.SqlCommonDataProvider, Lanvoza.SqlBackstageDataProvider, Lanvoza.SqlBusinessDataProvider, Lanvoza.Backstage.Controls) write its state as StatusCode (with
 -- its journal, Lanvoza_OrderStatusChanges), its amounts as Amount and the charges, its payment mode as PaymentGateway; the
--- newer ones (025, 033) read and write the payment, shipping, activity and refund statuses, OrderTotal and OrderProfit,
+-- newer ones (Lanvoza.SalesManagement.Data, Lanvoza.Web.Management) read and write the payment, shipping, activity and refund statuses, OrderTotal and OrderProfit,
 -- and PaymentTypeId. The columns a statement leaves alone follow the ones it writes.
 CREATE PROCEDURE lzn_OrderStates(IN vFromCode TINYINT(1), INOUT vCode NVARCHAR(255), INOUT vPay INT, INOUT vShip INT, INOUT vActivity INT, INOUT vRefund INT)
 BEGIN
@@ -1111,8 +1111,8 @@ GO
 CREATE TRIGGER lz_Orders_Insert BEFORE INSERT ON [Lanvoza_Orders] FOR EACH ROW
     CALL lzn_OrderStates(NEW.[StatusCode] IS NOT NULL, NEW.[StatusCode], NEW.[PaymentStatus], NEW.[ShippingStatus], NEW.[ActivityStatus], NEW.[RefundStatus]);
 GO
--- A statement that changes the amounts but not the totals (older code) gets the total as the older order computes it (003
--- OrderInfo.GetTotal) and the profit as the newer one does (036 OrderInfo.GetProfit).
+-- A statement that changes the amounts but not the totals (older code) gets the total as the older order computes it (Lanvoza.Common
+-- OrderInfo.GetTotal) and the profit as the newer one does (Lanvoza.SalesManagement.Components OrderInfo.GetProfit).
 CREATE TRIGGER lz_Orders_Update BEFORE UPDATE ON [Lanvoza_Orders] FOR EACH ROW
 BEGIN
     DECLARE vCharges DECIMAL(18,2) DEFAULT IFNULL(NEW.[AdjustedFreight], 0) + IFNULL(NEW.[AdjustedPayCharge], 0) + IFNULL(NEW.[OptionPrice], 0);
@@ -2983,7 +2983,7 @@ BEGIN
     END IF;
 END
 GO
--- Stored procedures called by 001_LanvozaSqlCommonDataProvider and 011_LanvozaSqlBusinessDataProvider (older storefront providers).
+-- Stored procedures called by Lanvoza.SqlCommonDataProvider and Lanvoza.SqlBusinessDataProvider (older storefront providers).
 CREATE TABLE [Lanvoza_ProductOptionTempletPrices] (
     [TempletId] INT NOT NULL,
     [ProductId] INT NOT NULL,
@@ -6292,7 +6292,7 @@ BEGIN
     UPDATE [Lanvoza_Hotkeywords] k SET k.[Frequency] = vFreq1 WHERE k.[Hid] = Hid2;
 END
 GO
--- Stored procedures and views the newer SQL providers call (020 Commodities, 023 Promotions, 025 SalesManagement, 027 Shopping).
+-- Stored procedures and views the newer SQL providers call (Lanvoza.Commodities.Data Commodities, Lanvoza.Promotions.Data Promotions, Lanvoza.SalesManagement.Data SalesManagement, Lanvoza.Shopping.Data Shopping).
 CREATE TABLE [Lanvoza_GroupBuyCondition] (
     [GroupBuyId] INT NOT NULL,
     [Count] INT NOT NULL DEFAULT 0,
@@ -6531,7 +6531,7 @@ BEGIN
     WHERE g.[Stock] IS NOT NULL;
 END
 GO
--- What an older order's submission took back again: its products' and options' own (001 UpdateStock, as sp_Update_Stock takes
+-- What an older order's submission took back again: its products' and options' own (Lanvoza.SqlCommonDataProvider UpdateStock, as sp_Update_Stock takes
 -- it) and its SKUs' and gifts' (lzn_MoveOrderStock).
 CREATE PROCEDURE lzn_ReturnOrderStock(IN vOrderId NVARCHAR(255))
 BEGIN
