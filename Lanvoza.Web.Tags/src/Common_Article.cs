@@ -1,111 +1,141 @@
-using System;
-using System.Web.UI;
-using System.Web.UI.WebControls;
-using Lanvoza.SystemServices;
-
 namespace Lanvoza.Web.Tags
 {
-	/// <summary>
-	/// 文章内容
-	/// </summary>
-	public class Common_Article_Content : Literal
-	{
-		/// <summary> 
-		/// 唯一标识符 
-		/// </summary>  
-		public const string TagID = "lit_Common_Article_Content";
+    using Lanvoza.Comments.Components;
+    using Lanvoza.Web.Controls;
+    using System;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
 
-		public Common_Article_Content()
-		{
-			this.ID = TagID;
-		}
+    /// <summary>
+    /// Inner markup is parsed as property values rather than child controls.
+    /// </summary>
+    [ParseChildren(true)]
+    public class Common_Article : AscxTemplatedWebControl
+    {
+        /// <summary>
+        /// The null-able range and count settings are passed straight to the article query, so a
+        /// null leaves that limit to the query.
+        /// </summary>
+        private int? maxNum;
+        private int? startNum;
+        private int? endNum;
+        private string classId;
+        private int articleShowType;
+        private DataList rptArticle;
+        private RepeatDirection repeatDirection = RepeatDirection.Vertical;
+        /// <summary>
+        /// One vertical column by default.
+        /// </summary>
+        private int repeatColumns = 1;
 
-		public override string ID { get { return base.ID; } set { } }
-	}
+        public int? MaxNum
+        {
+            get
+            {
+                return this.maxNum;
+            }
+            set
+            {
+                this.maxNum = value;
+            }
+        }
 
-	/// <summary>
-	/// 文章简介
-	/// </summary>
-	public class Common_Article_Description : Literal
-	{
-		/// <summary> 
-		/// 唯一标识符 
-		/// </summary>  
-		public const string TagID = "lit_Common_Article_Description";
+        public int? StartNum
+        {
+            get
+            {
+                return this.startNum;
+            }
+            set
+            {
+                this.startNum = value;
+            }
+        }
 
-		public Common_Article_Description()
-		{
-			this.ID = TagID;
-		}
+        public int? EndNum
+        {
+            get
+            {
+                return this.endNum;
+            }
+            set
+            {
+                this.endNum = value;
+            }
+        }
 
-		public override string ID { get { return base.ID; } set { } }
-	}
+        public string ClassId
+        {
+            get
+            {
+                return this.classId;
+            }
+            set
+            {
+                this.classId = value;
+            }
+        }
 
-	/// <summary>
-	/// 文章添加时间
-	/// </summary>
-	public class Common_Article_Time : Literal
-	{
-		/// <summary> 
-		/// 唯一标识符 
-		/// </summary>  
-		public const string TagID = "lit_Common_Article_Time";
+        public int ArticleShowType
+        {
+            get
+            {
+                return this.articleShowType;
+            }
+            set
+            {
+                this.articleShowType = value;
+            }
+        }
 
-		public Common_Article_Time()
-		{
-			this.ID = TagID;
-		}
+        public int RepeatColumns
+        {
+            get
+            {
+                return this.repeatColumns;
+            }
+            set
+            {
+                this.repeatColumns = value;
+            }
+        }
 
-		public override string ID { get { return base.ID; } set { } }
+        public RepeatDirection RepeatDirection
+        {
+            get
+            {
+                return this.repeatDirection;
+            }
+            set
+            {
+                this.repeatDirection = value;
+            }
+        }
 
-		protected override void Render(HtmlTextWriter writer)
-		{
-			// Date format, plus a space and the time format when ShowTime is set.
-			string format = HiContext.Current.SiteSettings.DateFormat;
-			if (this.ShowTime)
-			{
-				format += " " + HiContext.Current.SiteSettings.TimeFormat;
-			}
-			this.Text = this.AddedDate.ToString(format);
+        protected override void OnInit(EventArgs e)
+        {
+            if (base.SkinName == null)
+            {
+                base.SkinName = "/ascx/tags/Default/Skin-Common_Article.ascx";
+            }
+            base.OnInit(e);
+        }
 
-			base.Render(writer);
-		}
-
-
-		/// <summary>
-		/// If never set, this is DateTime.MinValue, and that date is rendered.
-		/// </summary>
-		private DateTime addedDate;
-		public DateTime AddedDate
-		{
-			get { return this.addedDate; }
-			set { this.addedDate = value; }
-		}
-
-		private bool showTime;
-
-		public bool ShowTime
-		{
-			get { return this.showTime; }
-			set { this.showTime = value; }
-		}
-	}
-
-	/// <summary>
-	/// 文章标题
-	/// </summary>
-	public class Common_Article_Title : Literal
-	{
-		/// <summary> 
-		/// 唯一标识符 
-		/// </summary>  
-		public const string TagID = "lit_Common_Article_Title";
-
-		public Common_Article_Title()
-		{
-			this.ID = TagID;
-		}
-
-		public override string ID { get { return base.ID; } set { } }
-	}
+        /// <summary>
+        /// The skin must contain a DataList named rptArticle, or the cast throws.
+        /// </summary>
+        protected override void AttachChildControls()
+        {
+            this.rptArticle = (DataList) this.FindControl("rptArticle");
+            this.rptArticle.RepeatDirection = this.RepeatDirection;
+            this.rptArticle.RepeatColumns = this.RepeatColumns;
+            if (!base.Page.IsPostBack)
+            {
+                // The integer ArticleShowType is cast directly to the enum, so a value with no
+                // matching member still goes through unchecked.
+                this.rptArticle.DataSource = Articles.GetArticleList((Lanvoza.Comments.Components.ArticleShowType) this.ArticleShowType, this.startNum, this.endNum, this.MaxNum, this.ClassId);
+                this.rptArticle.DataBind();
+            }
+        }
+    }
 }
