@@ -1,4 +1,4 @@
-// Domain types built once (issue 8): these stood in Lanvoza.Common too; the copy built is the newer part's
+// Domain types built once: these stood in Lanvoza.Common too; the copy built is the newer part's
 // (Lanvoza.SalesManagement.Components, Lanvoza.Promotions.Components), so every file of the older parts
 // (Lanvoza.SqlCommonDataProvider Lanvoza.Business Lanvoza.Common Lanvoza.Business.Controls Lanvoza.Backstage Lanvoza.SqlBackstageDataProvider Lanvoza.SqlBusinessDataProvider Lanvoza.Backstage.Controls, which all compile this file) names it there.
 global using CalculateModeTypes = Lanvoza.SalesManagement.Components.CalculateModeTypes;
@@ -14,7 +14,7 @@ global using GiftTypes = Lanvoza.Promotions.Components.GiftTypes;
 global using PromoteSalesProductType = Lanvoza.Promotions.Components.PromoteSalesProductType;
 global using PromoteType = Lanvoza.Promotions.Components.PromoteType;
 
-// Order, payment, shipping, price and promotion info classes built once (issue 8), likewise.
+// Order, payment, shipping, price and promotion info classes built once, likewise.
 global using LogisticsInfo = Lanvoza.SalesManagement.Components.LogisticsInfo;
 global using OrderActionHistoryInfo = Lanvoza.SalesManagement.Components.OrderActionHistoryInfo;
 global using OrderGiftInfo = Lanvoza.SalesManagement.Components.OrderGiftInfo;
