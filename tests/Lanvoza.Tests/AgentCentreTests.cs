@@ -10,8 +10,7 @@ using Xunit;
 namespace Lanvoza.Tests
 {
     // The agent (distributor) centre over HTTP, on the shop the installer test set up in the same run: the administrator
-    // adds an agent on the back office's AddAgent page, the agent signs in and does one job on each page (A1-A20 of
-    // the survey's agent jobs).
+    // adds an agent on the back office's AddAgent page, the agent signs in and does one job on each page.
     [Collection("Installed shop")]
     public class AgentCentreTests
     {
@@ -432,7 +431,7 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "", null), "我的账户"), null);
             Assert.Contains(this.name + "(普通代理商)", html);
 
-            // The member list links the pages the agent runs on each member (A8, A19) and the member's price pages (A13).
+            // The member list links the pages the agent runs on each member and the member's price pages.
             html = this.shop.Send(this.cookies, AdminTests.Link(html, "我的会员"), null);
             Assert.Contains(">" + this.name + "m</td>", html);
             Assert.Contains("value=\"" + this.name + "m@example.com\"", this.shop.Send(this.cookies, AdminTests.Link(html, "编辑"), null));

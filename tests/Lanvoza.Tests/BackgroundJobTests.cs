@@ -111,7 +111,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void BalanceJobGivesTheDepositOfAFailedGroupPurchaseBackToTheMember()
         {
-            // A member with 2391 reserves one at 40 (the reservation page's call, M23); the group purchase ends unfilled (J3)
+            // A member with 2391 reserves one at 40 (the reservation page's call); the group purchase ends unfilled
             // and the balance job runs: the account summary (我的账户) has all 2391 usable again.
             int product = this.NewProduct(DateTime.UtcNow.AddDays(1));
             int user = Convert.ToInt32(this.Sql("SELECT MIN(UserId) FROM Lanvoza_UserProfile"));

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Lanvoza.Tests
 {
-    // Checkout and the member's orders over HTTP (S10-S12, S14, M5-M13 of the survey's jobs): a member signs in,
+    // Checkout and the member's orders over HTTP: a member signs in,
     // puts 演示手机 B (￥2599) in the cart and orders it; then works on the order in the member centre.
     [Collection("Installed shop")]
     public class CheckoutJobTests
@@ -172,7 +172,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void FinishedOrderCountsOnceInTheMembersSpendingAndOrders()
         {
-            // Paying from the balance counts nothing yet; the member's receipt finishes the order, which counts it (J9).
+            // Paying from the balance counts nothing yet; the member's receipt finishes the order, which counts it.
             string totals = "SELECT CONCAT(Expenditure, ' ', OrderNumber) FROM Lanvoza_UserProfile WHERE UserId = (SELECT UserId FROM Lanvoza_Orders WHERE Username = @Name)";
             string orderId = this.Pay();
             Assert.Equal("0.00 0", this.Scalar(totals));

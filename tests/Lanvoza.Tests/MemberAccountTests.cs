@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Lanvoza.Tests
 {
-    // The member centre's account jobs over HTTP (M15-M22 of the survey's member jobs): points, balance, withdrawals,
+    // The member centre's account jobs over HTTP: points, balance, withdrawals,
     // referrals, reviews and questions. Each test registers its own member; data a job only reads is put in by SQL.
     [Collection("Installed shop")]
     public class MemberAccountTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace Lanvoza.Tests
 {
     // The member centre over HTTP, on the shop the installer test set up in the same run: a member registers,
-    // signs in and does one job on each page (M1-M4, M14 of the survey's member jobs).
+    // signs in and does one job on each page.
     [Collection("Installed shop")]
     public class MemberCentreTests
     {

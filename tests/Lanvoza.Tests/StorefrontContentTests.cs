@@ -165,7 +165,7 @@ namespace Lanvoza.Tests
             {
                 Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_ProductNotify WHERE ProductId = @P0 AND Email = @P1", product, "n" + this.mark + "@example.com")));
             }
-            // The form takes any text; a subscriber whose address can't be mailed doesn't stop the others' notices (J12).
+            // The form takes any text; a subscriber whose address can't be mailed doesn't stop the others' notices.
             html = this.shop.Send(this.cookies, "ProductNotify.aspx?productId=" + product, null);
             this.shop.Send(this.cookies, "ProductNotify.aspx?productId=" + product, html, Name(html, "txt_Common_ProductNotify_Email"), "bad-address",
                 Name(html, "btn_Common_ProductConsultation_OKButton"), "确定");
@@ -218,7 +218,7 @@ namespace Lanvoza.Tests
             string html = this.shop.Send(this.cookies, "GroupPurchaseDetails.aspx?productId=" + product, null);
             Assert.Contains("<h1>团购" + this.mark + "</h1>", html);
             Assert.Contains("团购价：￥999.00", html);
-            // The way to reserve (M23).
+            // The way to reserve.
             Assert.Equal("DestinedGroupPurchase.aspx?productId=" + product, AdminTests.Link(html, "参加团购"));
         }
 
