@@ -115,9 +115,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             // if id 5 matched one row and id 9 matched none. Each id runs as its own statement
             // with no transaction, so an exception partway leaves the earlier deletions in place.
             // A null list throws here.
-            foreach (int num2 in articles)
+            foreach (int articleId in articles)
             {
-                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "ArticleId", num2);
+                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "ArticleId", articleId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
                 num++;
             }
@@ -279,9 +279,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             DbCommand sqlStringCommand = this.DataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Helps WHERE CategoryId=@CategoryId;DELETE FROM Lanvoza_HelpCategories WHERE CategoryId=@CategoryId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "CategoryId", DbType.Int32);
             int num = 0;
-            foreach (int num2 in categoryIds)
+            foreach (int categoryId in categoryIds)
             {
-                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "CategoryId", num2);
+                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "CategoryId", categoryId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
                 num++;
             }
@@ -325,9 +325,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             // Same pattern as DeleteArticles: the count is ids processed, and a null list throws.
             DbCommand sqlStringCommand = this.DataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Helps WHERE HelpId=@HelpId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "HelpId", DbType.Int32);
-            foreach (int num2 in helps)
+            foreach (int helpId in helps)
             {
-                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "HelpId", num2);
+                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "HelpId", helpId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
                 num++;
             }
@@ -350,9 +350,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             // Same pattern as DeleteArticles: the count is ids processed, and a null list throws.
             DbCommand sqlStringCommand = this.DataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Affiche WHERE AfficheId=@AfficheId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "AfficheId", DbType.Int32);
-            foreach (int num2 in afficheIds)
+            foreach (int afficheId in afficheIds)
             {
-                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "AfficheId", num2);
+                this.dataHelper.Database.SetParameterValue(sqlStringCommand, "AfficheId", afficheId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
                 num++;
             }

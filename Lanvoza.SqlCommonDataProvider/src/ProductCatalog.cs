@@ -814,9 +814,9 @@ namespace Lanvoza.SqlCommonDataProvider
 			dataHelper.Database.AddOutParameter(command, "Status", DbType.Int32, 4);
 
 			int num = 0;
-			foreach (int num2 in productIdList)
+			foreach (int productId in productIdList)
 			{
-				dataHelper.Database.SetParameterValue(command, "ProductId", num2);
+				dataHelper.Database.SetParameterValue(command, "ProductId", productId);
 				dataHelper.Database.ExecuteNonQuery(command);
 				// Only Status 0 counts as a deletion. The return value is the number of ids for
 				// which that happened.
@@ -1248,26 +1248,26 @@ namespace Lanvoza.SqlCommonDataProvider
 			// Each dictionary key is used as the CLLItemId of its option. num is incremented
 			// before use, so parameter suffixes start at 1: two options give @CLListId1 and
 			// @CLListId2.
-			foreach (int num2 in options.Keys)
+			foreach (int itemId in options.Keys)
             {
 				num++;
                 builder.Append(
                     "INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice, ParticipateInDiscount, Description, IsDefault) ").Append(
                         "VALUES(@ProductId, @CLListId").Append(num).Append(", @CLLItemId").Append(num).Append(", @SalePrice").Append(num).Append(", @ParticipateInDiscount").Append(num).Append(", @Description").Append(num).Append(", @IsDefault").Append(num).Append(")");
 
-				dataHelper.Database.AddInParameter(command, "CLListId" + num, DbType.Int32, options[num2].CLListId);
-				dataHelper.Database.AddInParameter(command, "CLLItemId" + num, DbType.Int32, num2);
+				dataHelper.Database.AddInParameter(command, "CLListId" + num, DbType.Int32, options[itemId].CLListId);
+				dataHelper.Database.AddInParameter(command, "CLLItemId" + num, DbType.Int32, itemId);
 				// SalePrice is added without a value and set only when the option has one.
 				dataHelper.Database.AddInParameter(command, "SalePrice" + num, DbType.Currency);
-				if (options[num2].SalePrice != null)
+				if (options[itemId].SalePrice != null)
 				{
-					dataHelper.Database.SetParameterValue(command, "SalePrice" + num, options[num2].SalePrice.Value);
+					dataHelper.Database.SetParameterValue(command, "SalePrice" + num, options[itemId].SalePrice.Value);
 				}
 				dataHelper.Database.AddInParameter(command, "ParticipateInDiscount" + num, DbType.Boolean,
-				                                   options[num2].ParticipateInDiscount);
+				                                   options[itemId].ParticipateInDiscount);
 				dataHelper.Database.AddInParameter(command, "Description" + num, DbType.String,
-				                                   options[num2].Description);
-				dataHelper.Database.AddInParameter(command, "IsDefault" + num, DbType.Boolean, options[num2].IsDefault);
+				                                   options[itemId].Description);
+				dataHelper.Database.AddInParameter(command, "IsDefault" + num, DbType.Boolean, options[itemId].IsDefault);
 			}
 			// The caller's dictionary is emptied once the statements are built.
 			options.Clear();
@@ -1681,9 +1681,9 @@ namespace Lanvoza.SqlCommonDataProvider
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("UPDATE Lanvoza_Products SET Upselling = 1 WHERE ProductId = @ProductId");
 			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32);
 			int num = 0;
-			foreach (int num2 in productIdList)
+			foreach (int productId in productIdList)
 			{
-				dataHelper.Database.SetParameterValue(command, "ProductId", num2);
+				dataHelper.Database.SetParameterValue(command, "ProductId", productId);
 				num += dataHelper.Database.ExecuteNonQuery(command);
 			}
 
@@ -1701,9 +1701,9 @@ namespace Lanvoza.SqlCommonDataProvider
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("UPDATE Lanvoza_Products SET Upselling = 0 WHERE ProductId = @ProductId");
 			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32);
 			int num = 0;
-			foreach (int num2 in productIdList)
+			foreach (int productId in productIdList)
 			{
-				dataHelper.Database.SetParameterValue(command, "ProductId", num2);
+				dataHelper.Database.SetParameterValue(command, "ProductId", productId);
 				num += dataHelper.Database.ExecuteNonQuery(command);
 			}
 
@@ -2110,9 +2110,9 @@ namespace Lanvoza.SqlCommonDataProvider
 			dataHelper.Database.AddInParameter(command, "ReviewId", DbType.Int32);
 			int num = 0;
 			// Returns the total of rows deleted across all ids. The list must not be null.
-			foreach (int num2 in reviews)
+			foreach (int reviewId in reviews)
 			{
-				dataHelper.Database.SetParameterValue(command, "ReviewId", num2);
+				dataHelper.Database.SetParameterValue(command, "ReviewId", reviewId);
 				num += dataHelper.Database.ExecuteNonQuery(command);
 			}
 
