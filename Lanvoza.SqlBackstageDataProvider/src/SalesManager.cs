@@ -773,11 +773,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
 
             decimal allSalesTotal = 0;
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            if (obj2 != null)
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            if (scalar != null)
             {
                 // A null or unparsable scalar, for instance SUM over no rows, ends up as zero.
-                allSalesTotal = Globals.SafeDecimal(obj2.ToString(), 0M);
+                allSalesTotal = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
 
             DataTable table = this.CreateTable();
@@ -811,11 +811,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddDays(1.0);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
             decimal num = 0M;
-            if (obj2 != null)
+            if (scalar != null)
             {
-                num = Globals.SafeDecimal(obj2.ToString(), 0M);
+                num = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return num;
         }
@@ -835,11 +835,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddMonths(1);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
             decimal num = 0M;
-            if (obj2 != null)
+            if (scalar != null)
             {
-                num = Globals.SafeDecimal(obj2.ToString(), 0M);
+                num = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return num;
         }
@@ -876,11 +876,11 @@ namespace Lanvoza.SqlBackstageDataProvider
                 DateTime end = start.AddDays(1.0);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
-                object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-                decimal num4 = (obj2 == null) ? 0M : Globals.SafeDecimal(obj2.ToString(), 0M);
+                object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+                decimal daySaleTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
                 // Each day's share is taken against the whole-month total from GetMonthSaleTotal,
                 // not against the sum of the rows produced here.
-                this.InsertToTable(table, i, num4, monthSaleTotal);
+                this.InsertToTable(table, i, daySaleTotal, monthSaleTotal);
             }
             return table;
         }
@@ -943,11 +943,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddYears(1);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
             decimal num = 0M;
-            if (obj2 != null)
+            if (scalar != null)
             {
-                num = Globals.SafeDecimal(obj2.ToString(), 0M);
+                num = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return num;
         }
@@ -973,8 +973,8 @@ namespace Lanvoza.SqlBackstageDataProvider
                 DateTime end = start.AddMonths(1);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
-                object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-                decimal salesTotal = (obj2 == null) ? 0M : Globals.SafeDecimal(obj2.ToString(), 0M);
+                object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+                decimal salesTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
                 // The year total is queried again on every pass and gives the same value for each
                 // row.
                 decimal allSalesTotal = this.GetYearSaleTotal(year, saleStatisticsType);
@@ -1086,8 +1086,8 @@ namespace Lanvoza.SqlBackstageDataProvider
                 DateTime end = start.AddMonths(i);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
-                object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-                decimal salesTotal = (obj2 == null) ? 0M : Globals.SafeDecimal(obj2.ToString(), 0M);
+                object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+                decimal salesTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
                 // Each row's share is taken against the whole year's count from GetAddUserTotal.
                 decimal allSalesTotal = this.GetAddUserTotal(year);
                 this.InsertToTable(table, i, salesTotal, allSalesTotal);
@@ -1102,10 +1102,10 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddYears(1);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            if (obj2 != null)
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            if (scalar != null)
             {
-                return Globals.SafeDecimal(obj2.ToString(), 0M);
+                return Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return 0M;
         }
