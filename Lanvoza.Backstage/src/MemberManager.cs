@@ -94,13 +94,13 @@ namespace Lanvoza.Backstage
                     str = str + "," + num.ToString();
                 }
             }
-            int num2 = MemberManagerDataProvider.Instance().DeleteAgentialRanks(list);
+            int deletedCount = MemberManagerDataProvider.Instance().DeleteAgentialRanks(list);
             // If nothing was deleted, including for an empty input list, no log entry is written.
-            if (num2 > 0)
+            if (deletedCount > 0)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteAgentialRank"), new object[] { str }));
             }
-            return num2;
+            return deletedCount;
         }
 
         public static RecordSet<int, User> GetAgents(AgentQuery query)
@@ -249,12 +249,12 @@ namespace Lanvoza.Backstage
                     str = str + "," + num.ToString();
                 }
             }
-            int num2 = MemberDataProvider.Instance().DeleteMemberRanks(list);
-            if (num2 > 0)
+            int deletedCount = MemberDataProvider.Instance().DeleteMemberRanks(list);
+            if (deletedCount > 0)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteMemberRanks"), new object[] { str }));
             }
-            return num2;
+            return deletedCount;
         }
 
         public static int GetDefaultMemberRank()

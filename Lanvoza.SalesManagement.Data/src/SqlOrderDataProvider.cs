@@ -935,12 +935,12 @@ namespace Lanvoza.SalesManagement.Data
             database.AddInParameter(sqlStringCommand, "UserRankId", DbType.Int32, memberRankId);
             database.AddInParameter(sqlStringCommand, "AgetnRnakId", DbType.Int32, agentRnakId);
             database.AddInParameter(sqlStringCommand, "ProductId", DbType.Int32, productId);
-            object value2 = database.ExecuteScalar(sqlStringCommand);
-            if ((value2 == null) || (value2 == DBNull.Value))
+            object profit = database.ExecuteScalar(sqlStringCommand);
+            if ((profit == null) || (profit == DBNull.Value))
             {
                 return 0M;
             }
-            return (decimal)value2;
+            return (decimal)profit;
         }
 
 
