@@ -1514,7 +1514,6 @@ namespace Lanvoza.Commodities.Data
 		public override DataTable GetGroupBuyProducts(ProductQuery query)
 		{
 			StringBuilder WhereSql = new StringBuilder(" WHERE p.Upselling = 1");
-			DataTable result;
 			if (!string.IsNullOrEmpty(query.Keywords))
 			{
 				WhereSql.AppendFormat(" AND LOWER(p.ProductName) LIKE '%{0}%'", DataHelper.CleanSearchString(query.Keywords));
@@ -1531,12 +1530,11 @@ namespace Lanvoza.Commodities.Data
 				WhereSql.AppendFormat(" AND (p.CategoryId = {0}  OR  p.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = {0}) + '|%'))", query.CategoryId.Value);
 			}
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(@"SELECT p.ProductId,p.ProductName FROM Lanvoza_Products p" + WhereSql.ToString() + "ORDER BY DisplaySequence DESC");
-			DataTable result2 = null;
+			DataTable result = null;
 			using (IDataReader reader = this.database.ExecuteReader(sqlStringCommand))
 			{
-				result2 = DataHelper.ConverDataReaderToDataTable(reader);
+				result = DataHelper.ConverDataReaderToDataTable(reader);
 			}
-			result = result2;
 			return result;
 		}
 
