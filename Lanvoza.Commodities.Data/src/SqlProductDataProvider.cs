@@ -77,21 +77,21 @@ namespace Lanvoza.Commodities.Data
 				{
 					num++;
 					int rankId = (int)dataRow["RankId"];
-					string text = (string)dataRow["PriceType"];
+					string priceType = (string)dataRow["PriceType"];
 					string operation = (string)dataRow["PriceOperations"];
-					decimal opreation = (decimal)dataRow["PriceValue"];
+					decimal priceValue = (decimal)dataRow["PriceValue"];
 					decimal? price = default(decimal?);
-					if (text == "CostPrice" && product.CostPrice.HasValue)
+					if (priceType == "CostPrice" && product.CostPrice.HasValue)
 					{
-						price = new decimal?(this.Opreateion(product.CostPrice.Value, opreation, operation));
+						price = new decimal?(this.ApplyPriceOperation(product.CostPrice.Value, priceValue, operation));
 					}
-					else if (text == "MarketPrice" && product.MarketPrice.HasValue)
+					else if (priceType == "MarketPrice" && product.MarketPrice.HasValue)
 					{
-						price = new decimal?(this.Opreateion(product.MarketPrice.Value, opreation, operation));
+						price = new decimal?(this.ApplyPriceOperation(product.MarketPrice.Value, priceValue, operation));
 					}
-					else if (text == "SalePrice")
+					else if (priceType == "SalePrice")
 					{
-						price = new decimal?(this.Opreateion(product.SalePrice, opreation, operation));
+						price = new decimal?(this.ApplyPriceOperation(product.SalePrice, priceValue, operation));
 					}
 					stringBuilder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(num).Append(", @ProductId, @SalePrice").Append(num).Append(")");
 					if (price.HasValue)
@@ -137,54 +137,54 @@ namespace Lanvoza.Commodities.Data
 		    {
 		        num++;
 		        int rankId = (int) row["RankId"];
-		        string str2 = (string) row["PriceType"];
+		        string priceType = (string) row["PriceType"];
 		        string operation = (string) row["PriceOperations"];
-		        decimal opreation = (decimal) row["PriceValue"];
-		        decimal? nullable = null;
-		        if ((str2 == "CostPrice"))
+		        decimal priceValue = (decimal) row["PriceValue"];
+		        decimal? price = null;
+		        if ((priceType == "CostPrice"))
 		        {
-		            nullable = new decimal?(this.Opreateion((decimal) row["CareatorProductPrice"], opreation, operation));
+		            price = new decimal?(this.ApplyPriceOperation((decimal) row["CareatorProductPrice"], priceValue, operation));
 		        }
-		        else if ((str2 == "MarketPrice"))
+		        else if ((priceType == "MarketPrice"))
 		        {
 		            decimal? marketPrice = product.MarketPrice;
 		            if (marketPrice.HasValue)
 		            {
-		                nullable = new decimal?(this.Opreateion(product.MarketPrice.Value, opreation, operation));
+		                price = new decimal?(this.ApplyPriceOperation(product.MarketPrice.Value, priceValue, operation));
 		            }
 		        }
-		        else if ((str2 == "SalePrice"))
+		        else if ((priceType == "SalePrice"))
 		        {
-		            nullable = new decimal?(this.Opreateion(product.SalePrice, opreation, operation));
+		            price = new decimal?(this.ApplyPriceOperation(product.SalePrice, priceValue, operation));
 		        }
 		        builder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(
 		            num).Append(", @ProductId, @SalePrice").Append(num).Append(")");
 		        this.database.AddInParameter(command, ("RankId" + num), DbType.Int32, rankId);
-		        this.database.AddInParameter(command, ("SalePrice" + num), DbType.Currency, nullable);
+		        this.database.AddInParameter(command, ("SalePrice" + num), DbType.Currency, price);
 		    }
 		    this.database.AddInParameter(command, "ProductId", DbType.Int32, product.ProductId);
 		    command.CommandText = builder.ToString();
 		    return (this.database.ExecuteNonQuery(command) > 0);
 		}
 
-        private decimal Opreateion(decimal opreation1,decimal  opreation2,string operation)
+        private decimal ApplyPriceOperation(decimal price,decimal  value,string operation)
         {
             decimal result = 0;
             switch (operation)
             {
                 case "+":
-                    result = opreation1 + opreation2;
+                    result = price + value;
                     break;
                 case "-":
-                    result = opreation1 - opreation2;
+                    result = price - value;
                     break;
                 case "*":
-                    result = opreation1 * opreation2;
+                    result = price * value;
                     break;
                 case "/":
-                    if (opreation2 != 0)
+                    if (value != 0)
                     {
-                        result = opreation1 / opreation2;
+                        result = price / value;
                     }
                     break;
                 default:
