@@ -139,7 +139,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                                 // to @Code0, @Code1 and @Code2, and the values never enter the SQL
                                 // text.
                                 sqlOfSupportedCurrency.Append("INSERT INTO Lanvoza_PaymentCurrencys(ModeId,Code) Values(")
-                                .Append((string)"@ModeId").Append((string)",@Code").Append(i).Append(");SET @intErrorCode = @intErrorCode + @@ERROR;");
+                                .Append("@ModeId").Append(",@Code").Append(i).Append(");SET @intErrorCode = @intErrorCode + @@ERROR;");
                                 this.dataHelper.Database.AddInParameter(dbCommandOfSupportedCurrency, "Code" + i, DbType.String, code);
                                 i++;
                             }
@@ -766,7 +766,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             // below cover only today and the six days before it, so each percentage is a share of
             // a total that also includes the earliest day. Example: at 15:00 UTC on the 10th, the
             // total starts at 00:00 on the 3rd, while the rows are the 10th down to the 4th.
-            DateTime date = System.DateTime.UtcNow.AddDays((double)(-7));
+            DateTime date = System.DateTime.UtcNow.AddDays(-7);
             DateTime start = new DateTime(date.Year, date.Month, date.Day);
             DateTime end = System.DateTime.UtcNow;
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
@@ -787,7 +787,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             {
                 // Days here are taken from UTC, while the month and year views below use local
                 // time through DateTime.Now.
-                DateTime dt = System.DateTime.UtcNow.AddDays((double)-i);
+                DateTime dt = System.DateTime.UtcNow.AddDays(-i);
                 // Each day is a separate query covering midnight to the next midnight of that UTC
                 // date.
                 decimal daySaleTotal = this.GetDaySaleTotal(dt.Year, dt.Month, dt.Day, saleStatisticsType);

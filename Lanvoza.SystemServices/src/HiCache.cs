@@ -36,7 +36,7 @@ namespace Lanvoza.SystemServices
         {
             if (obj != null)
             {
-                cache.Insert(key, obj, dep, DateTime.Now.AddSeconds((double)seconds), Cache.NoSlidingExpiration, CacheItemPriority.Normal, null);
+                cache.Insert(key, obj, dep, DateTime.Now.AddSeconds(seconds), Cache.NoSlidingExpiration, CacheItemPriority.Normal, null);
             }
         }
 
@@ -44,7 +44,7 @@ namespace Lanvoza.SystemServices
         {
             if (obj != null)
             {
-                cache.Insert(key, obj, null, DateTime.Now.AddSeconds((double)seconds), Cache.NoSlidingExpiration, priority, null);
+                cache.Insert(key, obj, null, DateTime.Now.AddSeconds(seconds), Cache.NoSlidingExpiration, priority, null);
             }
         }
 

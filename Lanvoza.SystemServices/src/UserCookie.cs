@@ -32,7 +32,7 @@ namespace Lanvoza.SystemServices
             }
             if (autoLogin)
             {
-                cookie.Expires = DateTime.Now.AddDays((double)days);
+                cookie.Expires = DateTime.Now.AddDays(days);
             }
             cookie.HttpOnly = true;
             HttpContext.Current.Response.Cookies.Add(cookie);
