@@ -146,8 +146,7 @@ namespace Lanvoza.Common
             {
                 return 0;
             }
-            int num = 0;
-            num = ProductCatalogDataProvider.Instance().DeleteProduct(productIdList);
+            int num = ProductCatalogDataProvider.Instance().DeleteProduct(productIdList);
             if (num > 0)
             {
                 object[] args = new object[] { num };
@@ -223,8 +222,7 @@ namespace Lanvoza.Common
             {
                 return false;
             }
-            bool b = false;
-            b = ProductCatalogDataProvider.Instance().AddAttributeToProduct(productId, attribute);
+            bool b = ProductCatalogDataProvider.Instance().AddAttributeToProduct(productId, attribute);
             if (b)
             {
                 object[] args = new object[] { productId, attribute.AttributeId };
@@ -235,8 +233,7 @@ namespace Lanvoza.Common
 
         public static bool RemoveAttributeFromProduct(int productId, int attributeId)
         {
-            bool flag = false;
-            flag = ProductCatalogDataProvider.Instance().RemoveAttributeFromProduct(productId, attributeId);
+            bool flag = ProductCatalogDataProvider.Instance().RemoveAttributeFromProduct(productId, attributeId);
             if (flag)
             {
                 object[] args = new object[] { productId, attributeId };
@@ -255,8 +252,7 @@ namespace Lanvoza.Common
             {
                 return false;
             }
-            bool b = false;
-            b = ProductCatalogDataProvider.Instance().AddLookupItemToProduct(productId, lookupItem);
+            bool b = ProductCatalogDataProvider.Instance().AddLookupItemToProduct(productId, lookupItem);
             if (b)
             {
                 object[] args = new object[] { productId, lookupItem.CLListId };
@@ -285,8 +281,7 @@ namespace Lanvoza.Common
             {
                 return false;
             }
-            bool b = false;
-            b = ProductCatalogDataProvider.Instance().AddOptionToLookupItem(productId, cLListId, option);
+            bool b = ProductCatalogDataProvider.Instance().AddOptionToLookupItem(productId, cLListId, option);
             if (b)
             {
                 object[] args = new object[] { productId, cLListId, option.CLLItemId };
@@ -297,8 +292,7 @@ namespace Lanvoza.Common
 
         public static bool RemoveOptionFromLookupItem(int productId, int cLListId, int cLLItemId)
         {
-            bool flag = false;
-            flag = ProductCatalogDataProvider.Instance().RemoveOptionFromLookupItem(productId, cLListId, cLLItemId);
+            bool flag = ProductCatalogDataProvider.Instance().RemoveOptionFromLookupItem(productId, cLListId, cLLItemId);
             if (flag)
             {
                 object[] args = new object[] { productId, cLListId, cLLItemId };
