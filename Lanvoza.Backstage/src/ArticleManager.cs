@@ -93,8 +93,7 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteArticles(articles);
+            int status = ArticleManagerDataProvider.Instance().DeleteArticles(articles);
             // Only a positive count is logged, so a batch that matched no rows leaves no trace in
             // the operation log.
             if (status > 0)
@@ -239,8 +238,7 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteHelpCategorys(categoryIds);
+            int status = ArticleManagerDataProvider.Instance().DeleteHelpCategorys(categoryIds);
             if (status > 0)
             {
                 // As with the other batch deletes, the logged value is the deleted-row count.
@@ -257,8 +255,7 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteHelps(helps);
+            int status = ArticleManagerDataProvider.Instance().DeleteHelps(helps);
             if (status > 0)
             {
                 // The logged value is the count of deleted help topics, not their ids.
@@ -334,8 +331,7 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteAffiches(affiches);
+            int status = ArticleManagerDataProvider.Instance().DeleteAffiches(affiches);
             if (status > 0)
             {
                 // The logged value is the count of deleted announcements. This key's casing

@@ -121,8 +121,7 @@ namespace Lanvoza.Backstage
         public static bool SetAgentialRank(int userId, int rankId)
         {
             Roles.CheckPrivilege();
-            bool flag = false;
-            flag = MemberManagerDataProvider.Instance().SetAgentialRank(userId, rankId);
+            bool flag = MemberManagerDataProvider.Instance().SetAgentialRank(userId, rankId);
             if (flag)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_SetAgentialRank"), new object[] { userId, rankId }));

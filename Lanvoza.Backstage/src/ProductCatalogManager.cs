@@ -163,8 +163,7 @@ namespace Lanvoza.Backstage
             // skipped.
             Roles.CheckPrivilege();
 
-            IList<CustomerLookupItemInfo> items = null;
-            items = GetCustomerLookupItems(cLListId);
+            IList<CustomerLookupItemInfo> items = GetCustomerLookupItems(cLListId);
             foreach (CustomerLookupItemInfo item in items)
             {
                 if (!string.IsNullOrEmpty(item.ImageUrl))

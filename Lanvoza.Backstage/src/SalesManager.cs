@@ -197,8 +197,7 @@ namespace Lanvoza.Backstage
         {
             Roles.CheckPrivilege();
 
-            int count = 0;
-            count = SalesDataProvider.Instance().SaveProductTempletPriceSettings(templetId, templetPrices);
+            int count = SalesDataProvider.Instance().SaveProductTempletPriceSettings(templetId, templetPrices);
             // The log entry requires every price row to be saved. A partial save still returns its
             // count but is not logged. Example: 10 rows in and 8 saved returns 8 with no log
             // entry.
@@ -221,8 +220,7 @@ namespace Lanvoza.Backstage
         {
             Roles.CheckPrivilege();
 
-            int count = 0;
-            count = SalesDataProvider.Instance().SaveLookupListTempletPriceSettings(templetId, templetPrices);
+            int count = SalesDataProvider.Instance().SaveLookupListTempletPriceSettings(templetId, templetPrices);
             // Same rule as product templet prices: logged only when the saved count equals the
             // number of rows passed.
             if (count == templetPrices.Count)
