@@ -133,8 +133,7 @@ namespace Lanvoza.Business
         /// <returns>result</returns>
         public static int SaveProductTempletPriceSettings(int templetId, IList<ProductTempletPriceInfo> templetPrices)
         {
-            int ret = 0;
-            ret = SalesDataProvider.Instance().SaveProductTempletPriceSettings(templetId, templetPrices);
+            int ret = SalesDataProvider.Instance().SaveProductTempletPriceSettings(templetId, templetPrices);
 
             return ret;
         }
@@ -147,8 +146,7 @@ namespace Lanvoza.Business
         /// <returns>result</returns>
         public static int SaveLookupListTempletPriceSettings(int templetId, IList<ProductLookupListTempletPriceInfo> templetPrices)
         {
-            int ret = 0;
-            ret = SalesDataProvider.Instance().SaveLookupListTempletPriceSettings(templetId, templetPrices);
+            int ret = SalesDataProvider.Instance().SaveLookupListTempletPriceSettings(templetId, templetPrices);
 
             return ret;
         }
@@ -161,8 +159,7 @@ namespace Lanvoza.Business
         /// <returns>result</returns>
         public static int SaveProductMemberPriceSettings(int rankId, IList<ProductMemberPriceInfo> memberPrices)
         {
-            int ret = 0;
-            ret = SalesDataProvider.Instance().SaveProductMemberPriceSettings(rankId, memberPrices);
+            int ret = SalesDataProvider.Instance().SaveProductMemberPriceSettings(rankId, memberPrices);
 
             return ret;
         }
@@ -175,8 +172,7 @@ namespace Lanvoza.Business
         /// <returns>result</returns>
         public static int SaveLookupListMemberPriceSettings(int rankId, IList<ProductLookupListMemberPriceInfo> memberPrices)
         {
-            int ret = 0;
-            ret = SalesDataProvider.Instance().SaveLookupListMemberPriceSettings(rankId, memberPrices);
+            int ret = SalesDataProvider.Instance().SaveLookupListMemberPriceSettings(rankId, memberPrices);
             return ret;
         }
         

@@ -1541,8 +1541,7 @@ namespace Lanvoza.Commodities.Data
 
 		public override IList<AttributeInfo> GetAttributeInfoByCategoryId(int categoryId)
 		{
-			IList<int> attributeIdSByCatId = new List<int>();
-			attributeIdSByCatId = this.GetAttributeIdSByCatId(categoryId);
+			IList<int> attributeIdSByCatId = this.GetAttributeIdSByCatId(categoryId);
 			IList<AttributeInfo> list = new List<AttributeInfo>();
 			if (attributeIdSByCatId != null && attributeIdSByCatId.Count > 0)
 			{

@@ -2528,8 +2528,7 @@ namespace Lanvoza.SqlBackstageDataProvider
         /// 
         public override ProductConsultationInfo GetProductConsultation(int consultationId)
         {
-            string sqlCmd = "";
-            sqlCmd = "SELECT * FROM Lanvoza_ProductConsultations WHERE ConsultationId=@ConsultationId ";
+            string sqlCmd = "SELECT * FROM Lanvoza_ProductConsultations WHERE ConsultationId=@ConsultationId ";
             DbCommand cmd = dataHelper.Database.GetSqlStringCommand(sqlCmd);
             dataHelper.Database.AddInParameter(cmd, "ConsultationId", DbType.Int32, consultationId);
             // A missing consultation returns an empty ProductConsultationInfo, not null.
