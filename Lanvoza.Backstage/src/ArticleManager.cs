@@ -34,8 +34,7 @@ namespace Lanvoza.Backstage
                 // sent to the provider.
                 return ArticleActionStatus.UnknowError;
             }
-            ArticleActionStatus status = ArticleActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_CREATE);
+            ArticleActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_CREATE);
             // The log entry is written only on Success, so every other status returns without one.
             if (status == ArticleActionStatus.Success)
             {
@@ -56,8 +55,7 @@ namespace Lanvoza.Backstage
             {
                 return ArticleActionStatus.UnknowError;
             }
-            ArticleActionStatus status = ArticleActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_UPDATE);
+            ArticleActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_UPDATE);
             if (status == ArticleActionStatus.Success)
             {
                 // The update entry records the category id, while the create entry above records
@@ -181,8 +179,7 @@ namespace Lanvoza.Backstage
             {
                 return HelpActionStatus.UnknowError;
             }
-            HelpActionStatus status = HelpActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_CREATE);
+            HelpActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_CREATE);
             if (status == HelpActionStatus.Success)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_CreateHelpCategory"), new object[] { helpCategory.Name }));
@@ -198,8 +195,7 @@ namespace Lanvoza.Backstage
             {
                 return HelpActionStatus.UnknowError;
             }
-            HelpActionStatus status = HelpActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_UPDATE);
+            HelpActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_UPDATE);
             if (status == HelpActionStatus.Success)
             {
                 // Unlike the other update methods, this entry records the name rather than the id.
