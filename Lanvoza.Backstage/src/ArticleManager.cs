@@ -91,17 +91,17 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = ArticleManagerDataProvider.Instance().DeleteArticles(articles);
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteArticles(articles);
             // Only a positive count is logged, so a batch that matched no rows leaves no trace in
             // the operation log.
-            if (status > 0)
+            if (deletedCount > 0)
             {
                 // The logged value is the number of rows the provider reported as deleted, not the
                 // ids. For example, a request for ids 4, 7 and 9 where only two rows existed logs
                 // 2.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteArticle"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteArticle"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_ARTICLE, ResourceOperation.IDOP_CREATE)]
@@ -234,13 +234,13 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = ArticleManagerDataProvider.Instance().DeleteHelpCategorys(categoryIds);
-            if (status > 0)
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteHelpCategorys(categoryIds);
+            if (deletedCount > 0)
             {
                 // As with the other batch deletes, the logged value is the deleted-row count.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelpCategory"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelpCategory"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_HELPS, ResourceOperation.IDOP_DELETE)]
@@ -251,13 +251,13 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = ArticleManagerDataProvider.Instance().DeleteHelps(helps);
-            if (status > 0)
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteHelps(helps);
+            if (deletedCount > 0)
             {
                 // The logged value is the count of deleted help topics, not their ids.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelp"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelp"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_HELPS, ResourceOperation.IDOP_CREATE)]
@@ -327,15 +327,15 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = ArticleManagerDataProvider.Instance().DeleteAffiches(affiches);
-            if (status > 0)
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteAffiches(affiches);
+            if (deletedCount > 0)
             {
                 // The logged value is the count of deleted announcements. This key's casing
                 // differs from the single-delete key below, so both keys must exist in the
                 // resource file.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_Deleteaffiches"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_Deleteaffiches"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_AFFICHES, ResourceOperation.IDOP_CREATE)]

@@ -945,8 +945,8 @@ namespace Lanvoza.SqlBusinessDataProvider
             dataHelper.Database.AddInParameter(dbCommand, "Amount", DbType.Currency, group.Price);
             dataHelper.Database.AddInParameter(dbCommand, "UserId", DbType.Int32, group.UserId);
             dataHelper.Database.AddInParameter(dbCommand, "FreezeTime", DbType.DateTime, group.TradeTime);
-            object num = dataHelper.Database.ExecuteScalar(dbCommand);
-            return (num != null && (int)num > 0);
+            object count = dataHelper.Database.ExecuteScalar(dbCommand);
+            return (count != null && (int)count > 0);
         }
 
         public override void DeleteBalanceFreeze(Lanvoza.Common.GroupPurchaseRecordsInfo group)
