@@ -142,9 +142,9 @@ namespace Lanvoza.Common
 			}
 
 			// This is the number of extra-weight steps, rounded up. Example: Weight 1000,
-			// AddWeight 500 and totalWeight 1700 give 700 extra with remainder 200, so num = 2.
+			// AddWeight 500 and totalWeight 1700 give 700 extra with remainder 200, so extraSteps = 2.
 			// Without a positive AddWeight, any excess is charged as one step.
-			int num = 1;
+			int extraSteps = 1;
 
 			if (totalWeight > Weight)
 			{
@@ -153,11 +153,11 @@ namespace Lanvoza.Common
 					int remainder = (totalWeight - Weight) % AddWeight.Value;
 					if (remainder == 0)
 					{
-						num = (totalWeight - Weight) / AddWeight.Value;
+						extraSteps = (totalWeight - Weight) / AddWeight.Value;
 					}
 					else
 					{
-						num = (totalWeight - Weight) / AddWeight.Value + 1;
+						extraSteps = (totalWeight - Weight) / AddWeight.Value + 1;
 					}
 				}
 			}
@@ -166,7 +166,7 @@ namespace Lanvoza.Common
 			{
 				if (totalWeight > Weight)
 				{
-					freight = ((decimal)num) * AddPrice.Value + Price;
+					freight = ((decimal)extraSteps) * AddPrice.Value + Price;
 				}
 				else
 				{
@@ -177,9 +177,9 @@ namespace Lanvoza.Common
 			{
 				// Only the first group that contains the province is used; later groups are not
 				// checked.
-				foreach (ShippingModeGroupInfo gruop in ModeGroup)
+				foreach (ShippingModeGroupInfo shippingGroup in ModeGroup)
 				{
-					foreach (ShippingRegionInfo sRegion in gruop.ModeRegions)
+					foreach (ShippingRegionInfo sRegion in shippingGroup.ModeRegions)
 					{
 						if (provinceId == sRegion.RegionId)
 						{
@@ -191,11 +191,11 @@ namespace Lanvoza.Common
 					{
 						if(totalWeight > Weight)
 						{
-							freight = ( (decimal)num ) * gruop.AddPrice + gruop.Price;
+							freight = ( (decimal)extraSteps ) * shippingGroup.AddPrice + shippingGroup.Price;
 						}
 						else
 						{
-							freight = gruop.Price;
+							freight = shippingGroup.Price;
 						}
 						break;
 					}
@@ -206,7 +206,7 @@ namespace Lanvoza.Common
 				{
 					if (totalWeight > Weight)
 					{
-						freight = ((decimal)num) * AddPrice.Value + Price;
+						freight = ((decimal)extraSteps) * AddPrice.Value + Price;
 					}
 					else
 					{
