@@ -491,17 +491,17 @@ namespace Lanvoza.Common
             // Instances are cached by provider Name, so two Provider objects with the same Name
             // share one instance. The as cast yields null when the entry under that name is
             // missing or of another type, and in both cases a new instance is built.
-            ProductCatalogDataProvider dataProvider2 = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as ProductCatalogDataProvider;
-            if (dataProvider2 == null)
+            ProductCatalogDataProvider instance = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as ProductCatalogDataProvider;
+            if (instance == null)
             {
                 // Built through Invoke, whereas the default instance comes from CreateInstance.
-                dataProvider2 = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as ProductCatalogDataProvider);
+                instance = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as ProductCatalogDataProvider);
                 // Stored under the key read above, so later calls with this name skip creation. If
                 // Invoke returned an object of another type, the value passed here is null and
                 // every later call tries creation again.
-                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, dataProvider2);
+                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, instance);
             }
-            return dataProvider2;
+            return instance;
         }
 
         /// <summary>

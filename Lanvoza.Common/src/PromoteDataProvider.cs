@@ -175,15 +175,15 @@ namespace Lanvoza.Common
             }
             // Cache key is the provider Name. The entry is reused only when it is a
             // PromoteDataProvider, and is otherwise rebuilt.
-            PromoteDataProvider dataProvider2 = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as PromoteDataProvider;
-            if (dataProvider2 == null)
+            PromoteDataProvider instance = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as PromoteDataProvider;
+            if (instance == null)
             {
-                dataProvider2 = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as PromoteDataProvider);
+                instance = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as PromoteDataProvider);
                 // Kept under the same Name, so subsequent calls skip Invoke. A null result from
                 // the cast is passed on as is.
-                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, dataProvider2);
+                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, instance);
             }
-            return dataProvider2;
+            return instance;
         }
 
         /// <summary>

@@ -248,16 +248,16 @@ namespace Lanvoza.Common
             // Instances are shared per provider Name. Two Provider objects with the same Name get
             // the same instance even if their other settings differ. An entry of another type
             // under that name yields null and triggers creation.
-            SalesDataProvider dataProvider2 = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as SalesDataProvider;
-            if (dataProvider2 == null)
+            SalesDataProvider instance = Lanvoza.SystemServices.HiCache.Get(dataProvider.Name) as SalesDataProvider;
+            if (instance == null)
             {
                 // Created through Invoke, not CreateInstance as the default instance is.
-                dataProvider2 = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as SalesDataProvider);
+                instance = (Lanvoza.SystemServices.DataProviders.Invoke(dataProvider) as SalesDataProvider);
                 // Stored under the key read above. When the created object is not a
                 // SalesDataProvider, null is passed here and each later call repeats the creation.
-                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, dataProvider2);
+                Lanvoza.SystemServices.HiCache.Max(dataProvider.Name, instance);
             }
-            return dataProvider2;
+            return instance;
         }
 
         /// <summary>
