@@ -547,16 +547,16 @@ namespace Lanvoza.Common
                 // for Get and Insert below, or removal and lookup would act on different entries.
                 HiCache.Remove("Lanvoza-Categories");
             }
-            DataTable table2;
-            if ((table2 = HiCache.Get("Lanvoza-Categories") as DataTable) == null)
+            DataTable categories;
+            if ((categories = HiCache.Get("Lanvoza-Categories") as DataTable) == null)
             {
-                table2 = ProductCatalogDataProvider.Instance().GetCategories();
-                if (cacheable && (table2 != null))
+                categories = ProductCatalogDataProvider.Instance().GetCategories();
+                if (cacheable && (categories != null))
                 {
-                    HiCache.Insert("Lanvoza-Categories", table2, 360, CacheItemPriority.Normal);
+                    HiCache.Insert("Lanvoza-Categories", categories, 360, CacheItemPriority.Normal);
                 }
             }
-            return table2;
+            return categories;
         }
 
         /// <summary>
@@ -818,16 +818,16 @@ namespace Lanvoza.Common
                 // below.
                 HiCache.Remove("Lanvoza-BrandCategories");
             }
-            DataTable table2;
-            if ((table2 = HiCache.Get("Lanvoza-BrandCategories") as DataTable) == null)
+            DataTable brandCategories;
+            if ((brandCategories = HiCache.Get("Lanvoza-BrandCategories") as DataTable) == null)
             {
-                table2 = ProductCatalogDataProvider.Instance().GetBrandCategories();
-                if (cacheable && (table2 != null))
+                brandCategories = ProductCatalogDataProvider.Instance().GetBrandCategories();
+                if (cacheable && (brandCategories != null))
                 {
-                    HiCache.Insert("Lanvoza-BrandCategories", table2, 360, CacheItemPriority.Normal);
+                    HiCache.Insert("Lanvoza-BrandCategories", brandCategories, 360, CacheItemPriority.Normal);
                 }
             }
-            return table2;
+            return brandCategories;
         }
 
         public static bool BrandIsHaveProducts(int brandId)
