@@ -1110,7 +1110,7 @@ namespace Lanvoza.Commodities.Data
 		public override DataTable GetSubjectList(SubjectListQuery query)
 		{
 		    StringBuilder builder = new StringBuilder();
-            StringBuilder builder2 = new StringBuilder();
+            StringBuilder subQueryFilter = new StringBuilder();
             User user = HiContext.Current.User;
             if ((query.StartNumb > 0) && (query.EndNumb > 0)
                 && ((query.EndNumb >= query.StartNumb)
@@ -1133,41 +1133,41 @@ namespace Lanvoza.Commodities.Data
             if (query.ProductId.HasValue)
             {
                 builder.AppendFormat(" AND ProductId<>{0}",query.ProductId.Value);
-                builder2.AppendFormat(" AND ProductId<>{0}", query.ProductId.Value);
+                subQueryFilter.AppendFormat(" AND ProductId<>{0}", query.ProductId.Value);
             }
             if (query.ProductState == ProductState.RECOMMED)
             {
                 builder.Append(" AND Recommended = 1");
-                builder2.Append(" AND Recommended = 1 ");
+                subQueryFilter.Append(" AND Recommended = 1 ");
             }
             else if (query.ProductState == ProductState.HOT)
             {
                 builder.Append(" AND Hotsale =1");
-                builder2.Append(" AND Hotsale = 1 ");
+                subQueryFilter.Append(" AND Hotsale = 1 ");
             }
             else if (query.ProductState == ProductState.NEW)
             {
                 builder.Append(" AND Latest = 1");
-                builder2.Append(" AND Latest = 1 ");
+                subQueryFilter.Append(" AND Latest = 1 ");
             }
             else if (query.ProductState == ProductState.PROMOTE)
             {
                 builder.Append(" AND SpecialOffer = 1");
-                builder2.Append(" AND SpecialOffer = 1 ");
+                subQueryFilter.Append(" AND SpecialOffer = 1 ");
             }
             if (query.BrandId.HasValue)
             {
                 builder.AppendFormat(" AND BrandId={0} ", query.BrandId.Value);
-                builder2.AppendFormat(" AND BrandId={0} ", query.BrandId.Value);
+                subQueryFilter.AppendFormat(" AND BrandId={0} ", query.BrandId.Value);
             }
             if (!string.IsNullOrEmpty(query.ClassId))
             {
                 builder.Append(" AND (p.CategoryId = @ClassId  OR  p.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = @ClassId) + '|%'))");
-                builder2.Append(" AND (CategoryId = @ClassId  OR  CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = @ClassId) + '|%')) ");
+                subQueryFilter.Append(" AND (CategoryId = @ClassId  OR  CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = @ClassId) + '|%')) ");
             }
             if ((query.StartNumb > 0) && (query.EndNumb > 0) && ((query.EndNumb >= query.StartNumb) && (query.EndNumb.HasValue && query.StartNumb.HasValue)))
             {
-                builder.AppendFormat(" and p.productId NOT IN (SELECT TOP {0} ProductId FROM Lanvoza_Products where 0=0 {1} order by {2} {3}) ", query.StartNumb - 1, builder2.ToString(), DataHelper.CleanSearchString(query.SortBy), DataHelper.CleanSearchString(query.SortOrder));
+                builder.AppendFormat(" and p.productId NOT IN (SELECT TOP {0} ProductId FROM Lanvoza_Products where 0=0 {1} order by {2} {3}) ", query.StartNumb - 1, subQueryFilter.ToString(), DataHelper.CleanSearchString(query.SortBy), DataHelper.CleanSearchString(query.SortOrder));
             }
             if (!string.IsNullOrEmpty(query.SortBy))
             {
@@ -1414,10 +1414,10 @@ namespace Lanvoza.Commodities.Data
                     if (productAttributes != null && productAttributes.Rows.Count > 0)
                     {
                         this.database.SetParameterValue(dbCommand2, "ProductId", productId);
-                        foreach (DataRow skuRow2 in productAttributes.Rows)
+                        foreach (DataRow attributeRow in productAttributes.Rows)
                         {
-                            this.database.SetParameterValue(dbCommand2, "AttributeId", skuRow2["AttributeId"]);
-                            this.database.SetParameterValue(dbCommand2, "ValueStr", skuRow2["ValueStr"]);
+                            this.database.SetParameterValue(dbCommand2, "AttributeId", attributeRow["AttributeId"]);
+                            this.database.SetParameterValue(dbCommand2, "ValueStr", attributeRow["ValueStr"]);
                             this.database.ExecuteNonQuery(dbCommand2, dbTran);
                         }
                     }

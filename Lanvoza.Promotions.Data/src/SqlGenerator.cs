@@ -160,9 +160,9 @@ namespace Lanvoza.Promotions.Data
 					{
 						break;
 					}
-					string str2 = DataHelper.CleanSearchString(query.Keywords[i]).ToLower(System.Globalization.CultureInfo.InvariantCulture);
-					str2 = ((str2.Length > current.SiteSettings.SearchKeywordLength) ? str2.Substring(0, current.SiteSettings.SearchKeywordLength) : str2);
-					stringBuilder.AppendFormat("LOWER([Name]) LIKE '%{0}%'", str2);
+					string keyword = DataHelper.CleanSearchString(query.Keywords[i]).ToLower(System.Globalization.CultureInfo.InvariantCulture);
+					keyword = ((keyword.Length > current.SiteSettings.SearchKeywordLength) ? keyword.Substring(0, current.SiteSettings.SearchKeywordLength) : keyword);
+					stringBuilder.AppendFormat("LOWER([Name]) LIKE '%{0}%'", keyword);
 					stringBuilder.Append((i + 1 < query.Keywords.Count && i + 1 <= current.SiteSettings.SearchKeywordQuantity) ? ") OR (" : "))");
 				}
 			}
