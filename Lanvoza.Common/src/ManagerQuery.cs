@@ -34,7 +34,7 @@ namespace Lanvoza.Common
 			get { return searchRealname; }
 			set { searchRealname = value; }
 		}
-		private UserAccountStatus status = (UserAccountStatus)9999;
+		private UserAccountStatus status = UserAccountStatus.All;
 
 		public UserAccountStatus Status
 		{

@@ -236,7 +236,7 @@ namespace Lanvoza.SqlCommonDataProvider
             builder.Append(" SELECT P.hi_UserId From vw_Users_FullUserMember P ");
             builder.Append(" where 1 = 1 ");
 
-            if (query.Status != (UserStatus)9999)
+            if (query.Status != UserStatus.All)
             {
                 builder.AppendFormat(" and hi_UserAccountStatus = {0}", (int)query.Status);
             }
@@ -339,7 +339,7 @@ namespace Lanvoza.SqlCommonDataProvider
             builder.Append("SET Transaction Isolation Level Read UNCOMMITTED ");
             builder.Append(" SELECT P.hi_UserId From vw_Users_FullUser P ");
             builder.Append(" where 1 = 1 ");
-            if (query.Status != (UserStatus)9999)
+            if (query.Status != UserStatus.All)
             {
                 builder.AppendFormat(" and hi_UserAccountStatus = {0}", (int)query.Status);
             }
