@@ -570,9 +570,8 @@ namespace Lanvoza.SalesManagement.Data
         /// </summary>
         public override DataSet GetOrderLookupList()
         {
-            DataSet ds = new DataSet();
             DbCommand sqlStringCommand = database.GetSqlStringCommand("SELECT * FROM Lanvoza_OrderLookupLists;SELECT * FROM Lanvoza_OrderLookupItems");
-            ds = database.ExecuteDataSet(sqlStringCommand);
+            DataSet ds = database.ExecuteDataSet(sqlStringCommand);
             // The relation is added without constraints, so items whose list is missing do not
             // make the call fail.
             ds.Relations.Add("orderLookupListItem", ds.Tables[0].Columns["LookupListId"], ds.Tables[1].Columns["LookupListId"], false);

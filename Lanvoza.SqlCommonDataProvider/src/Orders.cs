@@ -216,11 +216,10 @@ namespace Lanvoza.SqlCommonDataProvider
         /// <returns></returns>
         public override DataSet GetAreaRegion()
         {
-            DataSet dataSet = new DataSet();
             // Table 0 holds the areas and table 1 the regions that belong to an existing area.
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand(
                   "SELECT * FROM  Lanvoza_ShippingAreas ;SELECT r.* FROm Lanvoza_Regions r INNER JOIn Lanvoza_ShippingAreas a on a.AreaId = r.areaId");
-            dataSet = dataHelper.Database.ExecuteDataSet(dbCommand);
+            DataSet dataSet = dataHelper.Database.ExecuteDataSet(dbCommand);
             return dataSet;
         }
 
@@ -348,11 +347,10 @@ namespace Lanvoza.SqlCommonDataProvider
         /// <returns></returns>
         public override DataSet GetOrderLookupList()
         {
-            DataSet dataSet = new DataSet();
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand(
                  "SELECT * FROM Lanvoza_OrderLookupLists;SELECT * FROM Lanvoza_OrderLookupItems");
 
-            dataSet = dataHelper.Database.ExecuteDataSet(dbCommand);
+            DataSet dataSet = dataHelper.Database.ExecuteDataSet(dbCommand);
             // The last argument is false, so no constraints are created. An item whose
             // LookupListId has no matching list row still loads.
             dataSet.Relations.Add("orderLookupListItem", dataSet.Tables[0].Columns["LookupListId"], dataSet.Tables[1].Columns["LookupListId"], false);
