@@ -229,22 +229,22 @@ namespace Lanvoza.Commodities.Data
 		{
 			bool result;
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			string text = "(";
+			string inList = "(";
 			int num = 0;
 			foreach (SKUItem current in skus)
 			{
-				text = text + "@SKU" + num + ",";
+				inList = inList + "@SKU" + num + ",";
 				this.database.AddInParameter(sqlStringCommand, "SKU" + num, DbType.String, current.SKU);
 				num++;
 			}
-			if (text.Length < 2)
+			if (inList.Length < 2)
 			{
 				result = false;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				sqlStringCommand.CommandText = "SELECT COUNT(*) FROM Lanvoza_SKUs WHERE SKU IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				sqlStringCommand.CommandText = "SELECT COUNT(*) FROM Lanvoza_SKUs WHERE SKU IN " + inList;
 				object obj;
 				if (dbTran == null)
 				{
@@ -517,20 +517,20 @@ namespace Lanvoza.Commodities.Data
 		public override ArrayList GetProductImages(IList<int> productIdList)
 		{
 			ArrayList list = new ArrayList();
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			ArrayList result;
-			if (text.Length <= 1)
+			if (inList.Length <= 1)
 			{
 				result = list;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "SELECT * FROM Lanvoza_ProductImages WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "SELECT * FROM Lanvoza_ProductImages WHERE ProductId IN " + inList;
 				DbCommand sqlStringCommand = this.database.GetSqlStringCommand(commandText);
 				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
 				{
@@ -602,20 +602,20 @@ namespace Lanvoza.Commodities.Data
 		public override IList<ProductInfo> GetProducts(IList<int> productIds)
 		{
 			IList<ProductInfo> list = new List<ProductInfo>();
-			string text = "(";
-			foreach (int num in productIds)
+			string inList = "(";
+			foreach (int productId in productIds)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			IList<ProductInfo> result;
-			if (text.Length <= 1)
+			if (inList.Length <= 1)
 			{
 				result = list;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "SELECT * FROM Lanvoza_Products WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "SELECT * FROM Lanvoza_Products WHERE ProductId IN " + inList;
 				DbCommand sqlStringCommand = this.database.GetSqlStringCommand(commandText);
 				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
 				{
@@ -657,23 +657,23 @@ namespace Lanvoza.Commodities.Data
 		{
 			DataTable dataTable = null;
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			string text = "(";
+			string inList = "(";
 			int num = 0;
 			foreach (string sku in skus)
 			{
-				text = text + "@SKU" + num + ",";
+				inList = inList + "@SKU" + num + ",";
 				this.database.AddInParameter(sqlStringCommand, "SKU" + num, DbType.String, sku);
 				num++;
 			}
 			DataTable result;
-			if (text.Length <= 1)
+			if (inList.Length <= 1)
 			{
 				result = dataTable;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-                string commandText = "SELECT s.SKU AS RealSKU, s.Stock AS RealStock, ISNULL(s.Price,0) + p.SalePrice AS RealPrice, s.AttributeValues, p.* FROM Lanvoza_Products p left join Lanvoza_SKUs s on p.ProductId = s.ProductId WHERE s.SKU IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+                string commandText = "SELECT s.SKU AS RealSKU, s.Stock AS RealStock, ISNULL(s.Price,0) + p.SalePrice AS RealPrice, s.AttributeValues, p.* FROM Lanvoza_Products p left join Lanvoza_SKUs s on p.ProductId = s.ProductId WHERE s.SKU IN " + inList;
 				sqlStringCommand.CommandText = commandText;
 				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
 				{
@@ -951,28 +951,28 @@ namespace Lanvoza.Commodities.Data
 
 		public override int DeleteProduct(IList<int> productIdList)
 		{
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			int result;
-			if (text.Length == 1)
+			if (inList.Length == 1)
 			{
 				result = 0;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				DbCommand command = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_Products WHERE ProductId IN " + text);
-                command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductPrices WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_SKUs WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAttributes WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductImages WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAccessories WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_RelatedProducts WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductConsultations WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductReviews WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				DbCommand command = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_Products WHERE ProductId IN " + inList);
+                command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductPrices WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_SKUs WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAttributes WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductImages WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAccessories WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_RelatedProducts WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductConsultations WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductReviews WHERE ProductId IN " + inList;
 				result = this.database.ExecuteNonQuery(command);
 			}
 			return result;
@@ -980,20 +980,20 @@ namespace Lanvoza.Commodities.Data
 
 		public override int UpShelfProduct(IList<int> productIdList)
 		{
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			int result;
-			if (text.Length == 1)
+			if (inList.Length == 1)
 			{
 				result = 0;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "UPDATE Lanvoza_Products SET Upselling = 1 WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "UPDATE Lanvoza_Products SET Upselling = 1 WHERE ProductId IN " + inList;
 				DbCommand command = this.database.GetSqlStringCommand(commandText);
 				result = this.database.ExecuteNonQuery(command);
 			}
@@ -1002,20 +1002,20 @@ namespace Lanvoza.Commodities.Data
 
 		public override int OffShelfProduct(IList<int> productIdList)
 		{
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			int result;
-			if (text.Length == 1)
+			if (inList.Length == 1)
 			{
 				result = 0;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "UPDATE Lanvoza_Products SET Upselling = 0 WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "UPDATE Lanvoza_Products SET Upselling = 0 WHERE ProductId IN " + inList;
 				DbCommand command = this.database.GetSqlStringCommand(commandText);
 				result = this.database.ExecuteNonQuery(command);
 			}
