@@ -34,8 +34,7 @@ namespace Lanvoza.Backstage
                 // sent to the provider.
                 return ArticleActionStatus.UnknowError;
             }
-            ArticleActionStatus status = ArticleActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_CREATE);
+            ArticleActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_CREATE);
             // The log entry is written only on Success, so every other status returns without one.
             if (status == ArticleActionStatus.Success)
             {
@@ -56,8 +55,7 @@ namespace Lanvoza.Backstage
             {
                 return ArticleActionStatus.UnknowError;
             }
-            ArticleActionStatus status = ArticleActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_UPDATE);
+            ArticleActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteArticleCategory(articleCategory, DataProviderAction.IDTP_UPDATE);
             if (status == ArticleActionStatus.Success)
             {
                 // The update entry records the category id, while the create entry above records
@@ -93,18 +91,17 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteArticles(articles);
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteArticles(articles);
             // Only a positive count is logged, so a batch that matched no rows leaves no trace in
             // the operation log.
-            if (status > 0)
+            if (deletedCount > 0)
             {
                 // The logged value is the number of rows the provider reported as deleted, not the
                 // ids. For example, a request for ids 4, 7 and 9 where only two rows existed logs
                 // 2.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteArticle"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteArticle"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_ARTICLE, ResourceOperation.IDOP_CREATE)]
@@ -182,8 +179,7 @@ namespace Lanvoza.Backstage
             {
                 return HelpActionStatus.UnknowError;
             }
-            HelpActionStatus status = HelpActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_CREATE);
+            HelpActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_CREATE);
             if (status == HelpActionStatus.Success)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_CreateHelpCategory"), new object[] { helpCategory.Name }));
@@ -199,8 +195,7 @@ namespace Lanvoza.Backstage
             {
                 return HelpActionStatus.UnknowError;
             }
-            HelpActionStatus status = HelpActionStatus.UnknowError;
-            status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_UPDATE);
+            HelpActionStatus status = ArticleManagerDataProvider.Instance().CreateUpdateDeleteHelpCategory(helpCategory, DataProviderAction.IDTP_UPDATE);
             if (status == HelpActionStatus.Success)
             {
                 // Unlike the other update methods, this entry records the name rather than the id.
@@ -239,14 +234,13 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteHelpCategorys(categoryIds);
-            if (status > 0)
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteHelpCategorys(categoryIds);
+            if (deletedCount > 0)
             {
                 // As with the other batch deletes, the logged value is the deleted-row count.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelpCategory"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelpCategory"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_HELPS, ResourceOperation.IDOP_DELETE)]
@@ -257,14 +251,13 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteHelps(helps);
-            if (status > 0)
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteHelps(helps);
+            if (deletedCount > 0)
             {
                 // The logged value is the count of deleted help topics, not their ids.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelp"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteHelp"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_HELPS, ResourceOperation.IDOP_CREATE)]
@@ -334,16 +327,15 @@ namespace Lanvoza.Backstage
             {
                 return 0;
             }
-            int status = 0;
-            status = ArticleManagerDataProvider.Instance().DeleteAffiches(affiches);
-            if (status > 0)
+            int deletedCount = ArticleManagerDataProvider.Instance().DeleteAffiches(affiches);
+            if (deletedCount > 0)
             {
                 // The logged value is the count of deleted announcements. This key's casing
                 // differs from the single-delete key below, so both keys must exist in the
                 // resource file.
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_Deleteaffiches"), new object[] { status }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_Deleteaffiches"), new object[] { deletedCount }));
             }
-            return status;
+            return deletedCount;
         }
 
         [PrivilegeCheck(Resource.IDR_AFFICHES, ResourceOperation.IDOP_CREATE)]

@@ -77,21 +77,21 @@ namespace Lanvoza.Commodities.Data
 				{
 					num++;
 					int rankId = (int)dataRow["RankId"];
-					string text = (string)dataRow["PriceType"];
+					string priceType = (string)dataRow["PriceType"];
 					string operation = (string)dataRow["PriceOperations"];
-					decimal opreation = (decimal)dataRow["PriceValue"];
+					decimal priceValue = (decimal)dataRow["PriceValue"];
 					decimal? price = default(decimal?);
-					if (text == "CostPrice" && product.CostPrice.HasValue)
+					if (priceType == "CostPrice" && product.CostPrice.HasValue)
 					{
-						price = new decimal?(this.Opreateion(product.CostPrice.Value, opreation, operation));
+						price = new decimal?(this.ApplyPriceOperation(product.CostPrice.Value, priceValue, operation));
 					}
-					else if (text == "MarketPrice" && product.MarketPrice.HasValue)
+					else if (priceType == "MarketPrice" && product.MarketPrice.HasValue)
 					{
-						price = new decimal?(this.Opreateion(product.MarketPrice.Value, opreation, operation));
+						price = new decimal?(this.ApplyPriceOperation(product.MarketPrice.Value, priceValue, operation));
 					}
-					else if (text == "SalePrice")
+					else if (priceType == "SalePrice")
 					{
-						price = new decimal?(this.Opreateion(product.SalePrice, opreation, operation));
+						price = new decimal?(this.ApplyPriceOperation(product.SalePrice, priceValue, operation));
 					}
 					stringBuilder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(num).Append(", @ProductId, @SalePrice").Append(num).Append(")");
 					if (price.HasValue)
@@ -137,54 +137,54 @@ namespace Lanvoza.Commodities.Data
 		    {
 		        num++;
 		        int rankId = (int) row["RankId"];
-		        string str2 = (string) row["PriceType"];
+		        string priceType = (string) row["PriceType"];
 		        string operation = (string) row["PriceOperations"];
-		        decimal opreation = (decimal) row["PriceValue"];
-		        decimal? nullable = null;
-		        if ((str2 == "CostPrice"))
+		        decimal priceValue = (decimal) row["PriceValue"];
+		        decimal? price = null;
+		        if ((priceType == "CostPrice"))
 		        {
-		            nullable = new decimal?(this.Opreateion((decimal) row["CareatorProductPrice"], opreation, operation));
+		            price = new decimal?(this.ApplyPriceOperation((decimal) row["CareatorProductPrice"], priceValue, operation));
 		        }
-		        else if ((str2 == "MarketPrice"))
+		        else if ((priceType == "MarketPrice"))
 		        {
 		            decimal? marketPrice = product.MarketPrice;
 		            if (marketPrice.HasValue)
 		            {
-		                nullable = new decimal?(this.Opreateion(product.MarketPrice.Value, opreation, operation));
+		                price = new decimal?(this.ApplyPriceOperation(product.MarketPrice.Value, priceValue, operation));
 		            }
 		        }
-		        else if ((str2 == "SalePrice"))
+		        else if ((priceType == "SalePrice"))
 		        {
-		            nullable = new decimal?(this.Opreateion(product.SalePrice, opreation, operation));
+		            price = new decimal?(this.ApplyPriceOperation(product.SalePrice, priceValue, operation));
 		        }
 		        builder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(
 		            num).Append(", @ProductId, @SalePrice").Append(num).Append(")");
 		        this.database.AddInParameter(command, ("RankId" + num), DbType.Int32, rankId);
-		        this.database.AddInParameter(command, ("SalePrice" + num), DbType.Currency, nullable);
+		        this.database.AddInParameter(command, ("SalePrice" + num), DbType.Currency, price);
 		    }
 		    this.database.AddInParameter(command, "ProductId", DbType.Int32, product.ProductId);
 		    command.CommandText = builder.ToString();
 		    return (this.database.ExecuteNonQuery(command) > 0);
 		}
 
-        private decimal Opreateion(decimal opreation1,decimal  opreation2,string operation)
+        private decimal ApplyPriceOperation(decimal price,decimal  value,string operation)
         {
             decimal result = 0;
             switch (operation)
             {
                 case "+":
-                    result = opreation1 + opreation2;
+                    result = price + value;
                     break;
                 case "-":
-                    result = opreation1 - opreation2;
+                    result = price - value;
                     break;
                 case "*":
-                    result = opreation1 * opreation2;
+                    result = price * value;
                     break;
                 case "/":
-                    if (opreation2 != 0)
+                    if (value != 0)
                     {
-                        result = opreation1 / opreation2;
+                        result = price / value;
                     }
                     break;
                 default:
@@ -229,22 +229,22 @@ namespace Lanvoza.Commodities.Data
 		{
 			bool result;
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			string text = "(";
+			string inList = "(";
 			int num = 0;
 			foreach (SKUItem current in skus)
 			{
-				text = text + "@SKU" + num + ",";
+				inList = inList + "@SKU" + num + ",";
 				this.database.AddInParameter(sqlStringCommand, "SKU" + num, DbType.String, current.SKU);
 				num++;
 			}
-			if (text.Length < 2)
+			if (inList.Length < 2)
 			{
 				result = false;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				sqlStringCommand.CommandText = "SELECT COUNT(*) FROM Lanvoza_SKUs WHERE SKU IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				sqlStringCommand.CommandText = "SELECT COUNT(*) FROM Lanvoza_SKUs WHERE SKU IN " + inList;
 				object obj;
 				if (dbTran == null)
 				{
@@ -517,20 +517,20 @@ namespace Lanvoza.Commodities.Data
 		public override ArrayList GetProductImages(IList<int> productIdList)
 		{
 			ArrayList list = new ArrayList();
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			ArrayList result;
-			if (text.Length <= 1)
+			if (inList.Length <= 1)
 			{
 				result = list;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "SELECT * FROM Lanvoza_ProductImages WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "SELECT * FROM Lanvoza_ProductImages WHERE ProductId IN " + inList;
 				DbCommand sqlStringCommand = this.database.GetSqlStringCommand(commandText);
 				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
 				{
@@ -602,20 +602,20 @@ namespace Lanvoza.Commodities.Data
 		public override IList<ProductInfo> GetProducts(IList<int> productIds)
 		{
 			IList<ProductInfo> list = new List<ProductInfo>();
-			string text = "(";
-			foreach (int num in productIds)
+			string inList = "(";
+			foreach (int productId in productIds)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			IList<ProductInfo> result;
-			if (text.Length <= 1)
+			if (inList.Length <= 1)
 			{
 				result = list;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "SELECT * FROM Lanvoza_Products WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "SELECT * FROM Lanvoza_Products WHERE ProductId IN " + inList;
 				DbCommand sqlStringCommand = this.database.GetSqlStringCommand(commandText);
 				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
 				{
@@ -657,23 +657,23 @@ namespace Lanvoza.Commodities.Data
 		{
 			DataTable dataTable = null;
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			string text = "(";
+			string inList = "(";
 			int num = 0;
 			foreach (string sku in skus)
 			{
-				text = text + "@SKU" + num + ",";
+				inList = inList + "@SKU" + num + ",";
 				this.database.AddInParameter(sqlStringCommand, "SKU" + num, DbType.String, sku);
 				num++;
 			}
 			DataTable result;
-			if (text.Length <= 1)
+			if (inList.Length <= 1)
 			{
 				result = dataTable;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-                string commandText = "SELECT s.SKU AS RealSKU, s.Stock AS RealStock, ISNULL(s.Price,0) + p.SalePrice AS RealPrice, s.AttributeValues, p.* FROM Lanvoza_Products p left join Lanvoza_SKUs s on p.ProductId = s.ProductId WHERE s.SKU IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+                string commandText = "SELECT s.SKU AS RealSKU, s.Stock AS RealStock, ISNULL(s.Price,0) + p.SalePrice AS RealPrice, s.AttributeValues, p.* FROM Lanvoza_Products p left join Lanvoza_SKUs s on p.ProductId = s.ProductId WHERE s.SKU IN " + inList;
 				sqlStringCommand.CommandText = commandText;
 				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
 				{
@@ -951,28 +951,28 @@ namespace Lanvoza.Commodities.Data
 
 		public override int DeleteProduct(IList<int> productIdList)
 		{
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			int result;
-			if (text.Length == 1)
+			if (inList.Length == 1)
 			{
 				result = 0;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				DbCommand command = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_Products WHERE ProductId IN " + text);
-                command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductPrices WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_SKUs WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAttributes WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductImages WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAccessories WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_RelatedProducts WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductConsultations WHERE ProductId IN " + text;
-				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductReviews WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				DbCommand command = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_Products WHERE ProductId IN " + inList);
+                command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductPrices WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_SKUs WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAttributes WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductImages WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductAccessories WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_RelatedProducts WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductConsultations WHERE ProductId IN " + inList;
+				command.CommandText = command.CommandText + " DELETE FROM Lanvoza_ProductReviews WHERE ProductId IN " + inList;
 				result = this.database.ExecuteNonQuery(command);
 			}
 			return result;
@@ -980,20 +980,20 @@ namespace Lanvoza.Commodities.Data
 
 		public override int UpShelfProduct(IList<int> productIdList)
 		{
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			int result;
-			if (text.Length == 1)
+			if (inList.Length == 1)
 			{
 				result = 0;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "UPDATE Lanvoza_Products SET Upselling = 1 WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "UPDATE Lanvoza_Products SET Upselling = 1 WHERE ProductId IN " + inList;
 				DbCommand command = this.database.GetSqlStringCommand(commandText);
 				result = this.database.ExecuteNonQuery(command);
 			}
@@ -1002,20 +1002,20 @@ namespace Lanvoza.Commodities.Data
 
 		public override int OffShelfProduct(IList<int> productIdList)
 		{
-			string text = "(";
-			foreach (int num in productIdList)
+			string inList = "(";
+			foreach (int productId in productIdList)
 			{
-				text = text + num + ",";
+				inList = inList + productId + ",";
 			}
 			int result;
-			if (text.Length == 1)
+			if (inList.Length == 1)
 			{
 				result = 0;
 			}
 			else
 			{
-				text = text.Substring(0, text.Length - 1) + ")";
-				string commandText = "UPDATE Lanvoza_Products SET Upselling = 0 WHERE ProductId IN " + text;
+				inList = inList.Substring(0, inList.Length - 1) + ")";
+				string commandText = "UPDATE Lanvoza_Products SET Upselling = 0 WHERE ProductId IN " + inList;
 				DbCommand command = this.database.GetSqlStringCommand(commandText);
 				result = this.database.ExecuteNonQuery(command);
 			}
@@ -1110,7 +1110,7 @@ namespace Lanvoza.Commodities.Data
 		public override DataTable GetSubjectList(SubjectListQuery query)
 		{
 		    StringBuilder builder = new StringBuilder();
-            StringBuilder builder2 = new StringBuilder();
+            StringBuilder subQueryFilter = new StringBuilder();
             User user = HiContext.Current.User;
             if ((query.StartNumb > 0) && (query.EndNumb > 0)
                 && ((query.EndNumb >= query.StartNumb)
@@ -1133,41 +1133,41 @@ namespace Lanvoza.Commodities.Data
             if (query.ProductId.HasValue)
             {
                 builder.AppendFormat(" AND ProductId<>{0}",query.ProductId.Value);
-                builder2.AppendFormat(" AND ProductId<>{0}", query.ProductId.Value);
+                subQueryFilter.AppendFormat(" AND ProductId<>{0}", query.ProductId.Value);
             }
             if (query.ProductState == ProductState.RECOMMED)
             {
                 builder.Append(" AND Recommended = 1");
-                builder2.Append(" AND Recommended = 1 ");
+                subQueryFilter.Append(" AND Recommended = 1 ");
             }
             else if (query.ProductState == ProductState.HOT)
             {
                 builder.Append(" AND Hotsale =1");
-                builder2.Append(" AND Hotsale = 1 ");
+                subQueryFilter.Append(" AND Hotsale = 1 ");
             }
             else if (query.ProductState == ProductState.NEW)
             {
                 builder.Append(" AND Latest = 1");
-                builder2.Append(" AND Latest = 1 ");
+                subQueryFilter.Append(" AND Latest = 1 ");
             }
             else if (query.ProductState == ProductState.PROMOTE)
             {
                 builder.Append(" AND SpecialOffer = 1");
-                builder2.Append(" AND SpecialOffer = 1 ");
+                subQueryFilter.Append(" AND SpecialOffer = 1 ");
             }
             if (query.BrandId.HasValue)
             {
                 builder.AppendFormat(" AND BrandId={0} ", query.BrandId.Value);
-                builder2.AppendFormat(" AND BrandId={0} ", query.BrandId.Value);
+                subQueryFilter.AppendFormat(" AND BrandId={0} ", query.BrandId.Value);
             }
             if (!string.IsNullOrEmpty(query.ClassId))
             {
                 builder.Append(" AND (p.CategoryId = @ClassId  OR  p.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = @ClassId) + '|%'))");
-                builder2.Append(" AND (CategoryId = @ClassId  OR  CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = @ClassId) + '|%')) ");
+                subQueryFilter.Append(" AND (CategoryId = @ClassId  OR  CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = @ClassId) + '|%')) ");
             }
             if ((query.StartNumb > 0) && (query.EndNumb > 0) && ((query.EndNumb >= query.StartNumb) && (query.EndNumb.HasValue && query.StartNumb.HasValue)))
             {
-                builder.AppendFormat(" and p.productId NOT IN (SELECT TOP {0} ProductId FROM Lanvoza_Products where 0=0 {1} order by {2} {3}) ", query.StartNumb - 1, builder2.ToString(), DataHelper.CleanSearchString(query.SortBy), DataHelper.CleanSearchString(query.SortOrder));
+                builder.AppendFormat(" and p.productId NOT IN (SELECT TOP {0} ProductId FROM Lanvoza_Products where 0=0 {1} order by {2} {3}) ", query.StartNumb - 1, subQueryFilter.ToString(), DataHelper.CleanSearchString(query.SortBy), DataHelper.CleanSearchString(query.SortOrder));
             }
             if (!string.IsNullOrEmpty(query.SortBy))
             {
@@ -1414,10 +1414,10 @@ namespace Lanvoza.Commodities.Data
                     if (productAttributes != null && productAttributes.Rows.Count > 0)
                     {
                         this.database.SetParameterValue(dbCommand2, "ProductId", productId);
-                        foreach (DataRow skuRow2 in productAttributes.Rows)
+                        foreach (DataRow attributeRow in productAttributes.Rows)
                         {
-                            this.database.SetParameterValue(dbCommand2, "AttributeId", skuRow2["AttributeId"]);
-                            this.database.SetParameterValue(dbCommand2, "ValueStr", skuRow2["ValueStr"]);
+                            this.database.SetParameterValue(dbCommand2, "AttributeId", attributeRow["AttributeId"]);
+                            this.database.SetParameterValue(dbCommand2, "ValueStr", attributeRow["ValueStr"]);
                             this.database.ExecuteNonQuery(dbCommand2, dbTran);
                         }
                     }
@@ -1514,7 +1514,6 @@ namespace Lanvoza.Commodities.Data
 		public override DataTable GetGroupBuyProducts(ProductQuery query)
 		{
 			StringBuilder WhereSql = new StringBuilder(" WHERE p.Upselling = 1");
-			DataTable result;
 			if (!string.IsNullOrEmpty(query.Keywords))
 			{
 				WhereSql.AppendFormat(" AND LOWER(p.ProductName) LIKE '%{0}%'", DataHelper.CleanSearchString(query.Keywords));
@@ -1531,20 +1530,18 @@ namespace Lanvoza.Commodities.Data
 				WhereSql.AppendFormat(" AND (p.CategoryId = {0}  OR  p.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = {0}) + '|%'))", query.CategoryId.Value);
 			}
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(@"SELECT p.ProductId,p.ProductName FROM Lanvoza_Products p" + WhereSql.ToString() + "ORDER BY DisplaySequence DESC");
-			DataTable result2 = null;
+			DataTable result = null;
 			using (IDataReader reader = this.database.ExecuteReader(sqlStringCommand))
 			{
-				result2 = DataHelper.ConverDataReaderToDataTable(reader);
+				result = DataHelper.ConverDataReaderToDataTable(reader);
 			}
-			result = result2;
 			return result;
 		}
 
 
 		public override IList<AttributeInfo> GetAttributeInfoByCategoryId(int categoryId)
 		{
-			IList<int> attributeIdSByCatId = new List<int>();
-			attributeIdSByCatId = this.GetAttributeIdSByCatId(categoryId);
+			IList<int> attributeIdSByCatId = this.GetAttributeIdSByCatId(categoryId);
 			IList<AttributeInfo> list = new List<AttributeInfo>();
 			if (attributeIdSByCatId != null && attributeIdSByCatId.Count > 0)
 			{

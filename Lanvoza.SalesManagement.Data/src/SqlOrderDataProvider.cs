@@ -570,9 +570,8 @@ namespace Lanvoza.SalesManagement.Data
         /// </summary>
         public override DataSet GetOrderLookupList()
         {
-            DataSet ds = new DataSet();
             DbCommand sqlStringCommand = database.GetSqlStringCommand("SELECT * FROM Lanvoza_OrderLookupLists;SELECT * FROM Lanvoza_OrderLookupItems");
-            ds = database.ExecuteDataSet(sqlStringCommand);
+            DataSet ds = database.ExecuteDataSet(sqlStringCommand);
             // The relation is added without constraints, so items whose list is missing do not
             // make the call fail.
             ds.Relations.Add("orderLookupListItem", ds.Tables[0].Columns["LookupListId"], ds.Tables[1].Columns["LookupListId"], false);
@@ -935,12 +934,12 @@ namespace Lanvoza.SalesManagement.Data
             database.AddInParameter(sqlStringCommand, "UserRankId", DbType.Int32, memberRankId);
             database.AddInParameter(sqlStringCommand, "AgetnRnakId", DbType.Int32, agentRnakId);
             database.AddInParameter(sqlStringCommand, "ProductId", DbType.Int32, productId);
-            object value2 = database.ExecuteScalar(sqlStringCommand);
-            if ((value2 == null) || (value2 == DBNull.Value))
+            object profit = database.ExecuteScalar(sqlStringCommand);
+            if ((profit == null) || (profit == DBNull.Value))
             {
                 return 0M;
             }
-            return (decimal)value2;
+            return (decimal)profit;
         }
 
 

@@ -139,7 +139,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                                 // to @Code0, @Code1 and @Code2, and the values never enter the SQL
                                 // text.
                                 sqlOfSupportedCurrency.Append("INSERT INTO Lanvoza_PaymentCurrencys(ModeId,Code) Values(")
-                                .Append((string)"@ModeId").Append((string)",@Code").Append(i).Append(");SET @intErrorCode = @intErrorCode + @@ERROR;");
+                                .Append("@ModeId").Append(",@Code").Append(i).Append(");SET @intErrorCode = @intErrorCode + @@ERROR;");
                                 this.dataHelper.Database.AddInParameter(dbCommandOfSupportedCurrency, "Code" + i, DbType.String, code);
                                 i++;
                             }
@@ -766,18 +766,18 @@ namespace Lanvoza.SqlBackstageDataProvider
             // below cover only today and the six days before it, so each percentage is a share of
             // a total that also includes the earliest day. Example: at 15:00 UTC on the 10th, the
             // total starts at 00:00 on the 3rd, while the rows are the 10th down to the 4th.
-            DateTime date = System.DateTime.UtcNow.AddDays((double)(-7));
+            DateTime date = System.DateTime.UtcNow.AddDays(-7);
             DateTime start = new DateTime(date.Year, date.Month, date.Day);
             DateTime end = System.DateTime.UtcNow;
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
 
             decimal allSalesTotal = 0;
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            if (obj2 != null)
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            if (scalar != null)
             {
                 // A null or unparsable scalar, for instance SUM over no rows, ends up as zero.
-                allSalesTotal = Globals.SafeDecimal(obj2.ToString(), 0M);
+                allSalesTotal = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
 
             DataTable table = this.CreateTable();
@@ -787,7 +787,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             {
                 // Days here are taken from UTC, while the month and year views below use local
                 // time through DateTime.Now.
-                DateTime dt = System.DateTime.UtcNow.AddDays((double)-i);
+                DateTime dt = System.DateTime.UtcNow.AddDays(-i);
                 // Each day is a separate query covering midnight to the next midnight of that UTC
                 // date.
                 decimal daySaleTotal = this.GetDaySaleTotal(dt.Year, dt.Month, dt.Day, saleStatisticsType);
@@ -811,11 +811,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddDays(1.0);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
             decimal num = 0M;
-            if (obj2 != null)
+            if (scalar != null)
             {
-                num = Globals.SafeDecimal(obj2.ToString(), 0M);
+                num = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return num;
         }
@@ -835,11 +835,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddMonths(1);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
             decimal num = 0M;
-            if (obj2 != null)
+            if (scalar != null)
             {
-                num = Globals.SafeDecimal(obj2.ToString(), 0M);
+                num = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return num;
         }
@@ -876,11 +876,11 @@ namespace Lanvoza.SqlBackstageDataProvider
                 DateTime end = start.AddDays(1.0);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
-                object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-                decimal num4 = (obj2 == null) ? 0M : Globals.SafeDecimal(obj2.ToString(), 0M);
+                object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+                decimal daySaleTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
                 // Each day's share is taken against the whole-month total from GetMonthSaleTotal,
                 // not against the sum of the rows produced here.
-                this.InsertToTable(table, i, num4, monthSaleTotal);
+                this.InsertToTable(table, i, daySaleTotal, monthSaleTotal);
             }
             return table;
         }
@@ -943,11 +943,11 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddYears(1);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
             decimal num = 0M;
-            if (obj2 != null)
+            if (scalar != null)
             {
-                num = Globals.SafeDecimal(obj2.ToString(), 0M);
+                num = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return num;
         }
@@ -973,8 +973,8 @@ namespace Lanvoza.SqlBackstageDataProvider
                 DateTime end = start.AddMonths(1);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
-                object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-                decimal salesTotal = (obj2 == null) ? 0M : Globals.SafeDecimal(obj2.ToString(), 0M);
+                object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+                decimal salesTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
                 // The year total is queried again on every pass and gives the same value for each
                 // row.
                 decimal allSalesTotal = this.GetYearSaleTotal(year, saleStatisticsType);
@@ -1086,8 +1086,8 @@ namespace Lanvoza.SqlBackstageDataProvider
                 DateTime end = start.AddMonths(i);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
-                object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-                decimal salesTotal = (obj2 == null) ? 0M : Globals.SafeDecimal(obj2.ToString(), 0M);
+                object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+                decimal salesTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
                 // Each row's share is taken against the whole year's count from GetAddUserTotal.
                 decimal allSalesTotal = this.GetAddUserTotal(year);
                 this.InsertToTable(table, i, salesTotal, allSalesTotal);
@@ -1102,10 +1102,10 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime end = start.AddYears(1);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
-            object obj2 = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            if (obj2 != null)
+            object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
+            if (scalar != null)
             {
-                return Globals.SafeDecimal(obj2.ToString(), 0M);
+                return Globals.SafeDecimal(scalar.ToString(), 0M);
             }
             return 0M;
         }
