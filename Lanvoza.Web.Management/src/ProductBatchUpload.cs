@@ -220,30 +220,30 @@ namespace Lanvoza.Web.Management
                 // each end.
                 productToAdd.Description = this.Trim(productToAdd.Description);
             }
-            string str = m.Groups["f36"].Value;
-            if (string.IsNullOrEmpty(str))
+            string imageField = m.Groups["f36"].Value;
+            if (string.IsNullOrEmpty(imageField))
             {
-                str = m.Groups["f26"].Value;
-                str = this.Trim(str);
+                imageField = m.Groups["f26"].Value;
+                imageField = this.Trim(imageField);
             }
-            if (!string.IsNullOrEmpty(str))
+            if (!string.IsNullOrEmpty(imageField))
             {
                 // A value ending in ';' is a list of image entries, and only the first one is
                 // used. Its ":0:0:|" marker becomes ".jpg", and anything from "http:" onward is
                 // dropped. For example, "abc:0:0:|;def:0:0:|;" gives "abc.jpg".
-                if (str.EndsWith(";"))
+                if (imageField.EndsWith(";"))
                 {
-                    string[] strArray = str.Split(new char[] { ';' });
-                    string str2 = strArray[0].Replace(":0:0:|", ".jpg");
-                    if (str2.Contains("http:"))
+                    string[] imageEntries = imageField.Split(new char[] { ';' });
+                    string firstImage = imageEntries[0].Replace(":0:0:|", ".jpg");
+                    if (firstImage.Contains("http:"))
                     {
-                        str2 = str2.Substring(0, str2.IndexOf("http:"));
+                        firstImage = firstImage.Substring(0, firstImage.IndexOf("http:"));
                     }
-                    productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + str2;
+                    productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + firstImage;
                 }
                 else
                 {
-                    productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + str;
+                    productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + imageField;
                 }
             }
             productToAdd.ProductName = m.Groups["f1"].Value;
@@ -280,30 +280,30 @@ namespace Lanvoza.Web.Management
         {
             SiteSettings siteSettings = HiContext.Current.SiteSettings;
             int index = 1;
-            string str = this.Substring(aryline[0]);
+            string productName = this.Substring(aryline[0]);
             int number;
             // If no cell parses as an int, index runs past the array and throws. The caller counts
             // that row as failed.
             while (!int.TryParse(this.Substring(aryline[index]), out number))
             {
-                str = str + "," + this.Substring(aryline[index]);
+                productName = productName + "," + this.Substring(aryline[index]);
                 index++;
             }
             int descriptionIndex = index + 5;
-            string str2 = this.Substring(aryline[descriptionIndex]);
+            string description = this.Substring(aryline[descriptionIndex]);
             // The description may also be split by commas. Cells are concatenated, without the
             // commas, up to the last 82 (0x52) columns, which are treated as a fixed tail. The
             // image cell is 4 past where the description stops.
             for (descriptionIndex++; descriptionIndex < (aryline.Length - 0x52); descriptionIndex++)
             {
-                str2 = str2 + this.Substring(aryline[descriptionIndex]);
+                description = description + this.Substring(aryline[descriptionIndex]);
             }
-            productToAdd.Description = str2.Replace("\"\"", "\"");
+            productToAdd.Description = description.Replace("\"\"", "\"");
             if (!string.IsNullOrEmpty(aryline[descriptionIndex + 4]))
             {
                 productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + this.Substring(aryline[descriptionIndex + 4]).Substring(this.Substring(aryline[descriptionIndex + 4]).LastIndexOf(@"\") + 1);
             }
-            productToAdd.ProductName = str;
+            productToAdd.ProductName = productName;
             productToAdd.SalePrice = decimal.Parse(this.Substring(aryline[index + 4]));
             if (!string.IsNullOrEmpty(aryline[index + 1]))
             {
@@ -317,9 +317,9 @@ namespace Lanvoza.Web.Management
         }
 
         /// <summary>
-        /// Imports the uploaded file in the selected layout and reports the result. num2 is the
-        /// physical line count, num3 the failures, num5 the successes, and str2 the failed row
-        /// numbers joined by '、'. Rows run one by one, so products already added stay added when
+        /// Imports the uploaded file in the selected layout and reports the result. lineNumber is
+        /// the physical line count, and failedRows holds the failed row numbers joined by '、'.
+        /// Rows run one by one, so products already added stay added when
         /// later rows fail.
         /// </summary>
         private void btnUpload_Click(object sender, EventArgs e)
@@ -345,10 +345,10 @@ namespace Lanvoza.Web.Management
                     Random random;
                     SKUItemCollection items;
                     SKUItem item;
-                    int num2 = 0;
-                    int num3 = 0;
-                    int num5 = 0;
-                    string str2 = string.Empty;
+                    int lineNumber = 0;
+                    int failedCount = 0;
+                    int successCount = 0;
+                    string failedRows = string.Empty;
                     if (!(this.dropCategories.SelectedValue != null))
                     {
                         this.ShowMsg("请选择要上传的分类", false);
@@ -373,10 +373,10 @@ namespace Lanvoza.Web.Management
                         {
                             while ((line = reader.ReadLine()) != null)
                             {
-                                num2++;
-                                // Line 1 is the header. Reported row numbers are num2 - 1, so the
+                                lineNumber++;
+                                // Line 1 is the header. Reported row numbers are lineNumber - 1, so the
                                 // first data row is reported as 1.
-                                if (num2 <= 1)
+                                if (lineNumber <= 1)
                                 {
                                     continue;
                                 }
@@ -403,7 +403,7 @@ namespace Lanvoza.Web.Management
                                     if (string.IsNullOrEmpty(info.SKU))
                                     {
                                         random = new Random();
-                                        info.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), num2);
+                                        info.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), lineNumber);
                                     }
                                     items = new SKUItemCollection();
                                     item = new SKUItem
@@ -421,45 +421,45 @@ namespace Lanvoza.Web.Management
                                     }
                                     if (!this.CheckProductInfo(info))
                                     {
-                                        num3++;
-                                        if (string.IsNullOrEmpty(str2))
+                                        failedCount++;
+                                        if (string.IsNullOrEmpty(failedRows))
                                         {
-                                            str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         }
                                         else
                                         {
-                                            str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         }
                                     }
                                     else
                                     {
                                         if (ProductCatalog.AddProduct(info, items, null, imagesToAdd, null, null) == ProductActionStatus.Success)
                                         {
-                                            num5++;
+                                            successCount++;
                                             displaySequence++;
                                             continue;
                                         }
-                                        num3++;
-                                        if (string.IsNullOrEmpty(str2))
+                                        failedCount++;
+                                        if (string.IsNullOrEmpty(failedRows))
                                         {
-                                            str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             continue;
                                         }
-                                        str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                        failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         continue;
                                     }
                                     continue;
                                 }
                                 catch
                                 {
-                                    num3++;
-                                    if (string.IsNullOrEmpty(str2))
+                                    failedCount++;
+                                    if (string.IsNullOrEmpty(failedRows))
                                     {
-                                        str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                        failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                     }
                                     else
                                     {
-                                        str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                        failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                     }
                                     continue;
                                 }
@@ -472,16 +472,16 @@ namespace Lanvoza.Web.Management
                             // newlines. Records are therefore split on a newline followed by a
                             // quote, and not read line by line. Piece 0 is the header, so the loop
                             // starts at 1, and the reported row number is the piece index.
-                            string[] strArray3 = Regex.Split(input, "\n\"", RegexOptions.Multiline | RegexOptions.Compiled);
+                            string[] records = Regex.Split(input, "\n\"", RegexOptions.Multiline | RegexOptions.Compiled);
                             // Fixed 39-field layout. Fields wrapped in \" in the pattern must be
                             // quoted in the file. The lazy groups plus Singleline let text fields
                             // cross newlines.
                             string pattern = "(?<f1>.*?)\"(\\s+)(?<f2>.*?)\\t\"(?<f3>.*?)\"(\\s+)(?<f4>.*?)\\t\"(?<f5>.*?)\"(\\s+)\"(?<f6>.*?)\"\\t\"(?<f7>.*?)\"\\t(?<f8>.*?)\\t(?<f9>.*?)\\t(?<f10>.*?)\\t(?<f11>.*?)\\t(?<f12>.*?)\\t(?<f13>.*?)\\t(?<f14>.*?)\\t(?<f15>.*?)\\t(?<f16>.*?)\\t(?<f17>.*?)\\t(?<f18>.*?)\\t(?<f19>.*?)\\t(?<f20>.*?)\\t(?<f21>.*?)\\t(?<f22>.*?)\\t\"(?<f23>.*?)\"\\t(?<f24>.*?)\\t\"(?<f25>.*?)\"\\t(?<f26>.*?)\\t\"(?<f27>.*?)\"\\t(?<f28>.*?)\\t(?<f29>.*?)\\t(?<f30>.*?)\\t(?<f31>.*?)\\t\"(?<f32>.*?)\"\\t(?<f33>.*?)\\t(?<f34>.*?)\\t(?<f35>.*?)\\t\"(?<f36>.*?)\"\\t\"(?<f37>.*?)\"\\t\"(?<f38>.*?)\"\\t\"(?<f39>.*?)\"\\t";
                             Regex regex = new Regex(pattern, RegexOptions.Singleline | RegexOptions.Compiled | RegexOptions.ExplicitCapture);
                             int index = 1;
-                            while (index < strArray3.Length)
+                            while (index < records.Length)
                             {
-                                Match m = regex.Match(strArray3[index]);
+                                Match m = regex.Match(records[index]);
                                 ProductInfo info2 = this.FillProductInfo();
                                 info2 = this.FillProductOfTaobaoInfo(info2, m);
                                 info2.DisplaySequence = displaySequence;
@@ -489,15 +489,15 @@ namespace Lanvoza.Web.Management
                                 {
                                     string path = AppDomain.CurrentDomain.BaseDirectory + info2.InFocusImageUrl.Substring(info2.InFocusImageUrl.IndexOf("/") + 1).Replace("/", @"\");
                                     string destFileName = path.Replace(@"Original\", @"Album\");
-                                    FileInfo info4 = new FileInfo(path);
-                                    FileInfo info5 = new FileInfo(destFileName);
-                                    if (info4.Exists)
+                                    FileInfo originalFile = new FileInfo(path);
+                                    FileInfo albumFile = new FileInfo(destFileName);
+                                    if (originalFile.Exists)
                                     {
-                                        info4.MoveTo(path);
+                                        originalFile.MoveTo(path);
                                     }
-                                    if (info5.Exists)
+                                    if (albumFile.Exists)
                                     {
-                                        info5.MoveTo(destFileName);
+                                        albumFile.MoveTo(destFileName);
                                     }
                                 }
                                 if (string.IsNullOrEmpty(info2.SKU))
@@ -519,31 +519,31 @@ namespace Lanvoza.Web.Management
                                 }
                                 if (!this.CheckProductInfo(info2))
                                 {
-                                    num3++;
-                                    if (string.IsNullOrEmpty(str2))
+                                    failedCount++;
+                                    if (string.IsNullOrEmpty(failedRows))
                                     {
-                                        str2 = index.ToString(CultureInfo.InvariantCulture);
+                                        failedRows = index.ToString(CultureInfo.InvariantCulture);
                                     }
                                     else
                                     {
-                                        str2 = str2 + "、" + index.ToString(CultureInfo.InvariantCulture);
+                                        failedRows = failedRows + "、" + index.ToString(CultureInfo.InvariantCulture);
                                     }
                                 }
                                 else if (ProductCatalog.AddProduct(info2, items, null, manyImagesToAdd, null, null) == ProductActionStatus.Success)
                                 {
-                                    num5++;
+                                    successCount++;
                                     displaySequence++;
                                 }
                                 else
                                 {
-                                    num3++;
-                                    if (string.IsNullOrEmpty(str2))
+                                    failedCount++;
+                                    if (string.IsNullOrEmpty(failedRows))
                                     {
-                                        str2 = index.ToString(CultureInfo.InvariantCulture);
+                                        failedRows = index.ToString(CultureInfo.InvariantCulture);
                                     }
                                     else
                                     {
-                                        str2 = str2 + "、" + index.ToString(CultureInfo.InvariantCulture);
+                                        failedRows = failedRows + "、" + index.ToString(CultureInfo.InvariantCulture);
                                     }
                                 }
                                 index++;
@@ -553,11 +553,11 @@ namespace Lanvoza.Web.Management
                         {
                             while ((line = reader.ReadLine()) != null)
                             {
-                                num2++;
+                                lineNumber++;
                                 // Only lines ending in ",,0,0,0,0,0" are treated as product rows.
                                 // Other lines are skipped without being counted as failures,
                                 // though they still advance the line number.
-                                if ((num2 > 1) && line.EndsWith(",,0,0,0,0,0"))
+                                if ((lineNumber > 1) && line.EndsWith(",,0,0,0,0,0"))
                                 {
                                     try
                                     {
@@ -572,7 +572,7 @@ namespace Lanvoza.Web.Management
                                         if (string.IsNullOrEmpty(info.SKU))
                                         {
                                             random = new Random();
-                                            info.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), num2);
+                                            info.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), lineNumber);
                                         }
                                         items = new SKUItemCollection();
                                         item = new SKUItem
@@ -588,44 +588,44 @@ namespace Lanvoza.Web.Management
                                         }
                                         if (!this.CheckProductInfo(info))
                                         {
-                                            num3++;
-                                            if (string.IsNullOrEmpty(str2))
+                                            failedCount++;
+                                            if (string.IsNullOrEmpty(failedRows))
                                             {
-                                                str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
-                                                str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             }
                                         }
                                         else if (ProductCatalog.AddProduct(info, items, null, manyImages, null, null) == ProductActionStatus.Success)
                                         {
-                                            num5++;
+                                            successCount++;
                                             displaySequence++;
                                         }
                                         else
                                         {
-                                            num3++;
-                                            if (string.IsNullOrEmpty(str2))
+                                            failedCount++;
+                                            if (string.IsNullOrEmpty(failedRows))
                                             {
-                                                str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
-                                                str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             }
                                         }
                                     }
                                     catch
                                     {
-                                        num3++;
-                                        if (string.IsNullOrEmpty(str2))
+                                        failedCount++;
+                                        if (string.IsNullOrEmpty(failedRows))
                                         {
-                                            str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         }
                                         else
                                         {
-                                            str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         }
                                     }
                                 }
@@ -635,11 +635,11 @@ namespace Lanvoza.Web.Management
                         {
                             while ((line = reader.ReadLine()) != null)
                             {
-                                num2++;
+                                lineNumber++;
                                 // Only lines starting with "-1," are product rows, and the prefix
                                 // is removed before splitting. Other lines are skipped silently
                                 // but still count toward the reported line numbers.
-                                if ((num2 > 1) && line.StartsWith("-1,"))
+                                if ((lineNumber > 1) && line.StartsWith("-1,"))
                                 {
                                     try
                                     {
@@ -654,7 +654,7 @@ namespace Lanvoza.Web.Management
                                         if (string.IsNullOrEmpty(info.SKU))
                                         {
                                             random = new Random();
-                                            info.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), num2);
+                                            info.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), lineNumber);
                                         }
                                         info.DisplaySequence = displaySequence;
                                         items = new SKUItemCollection();
@@ -664,52 +664,52 @@ namespace Lanvoza.Web.Management
                                             Stock = info.Stock
                                         };
                                         items.Add(item);
-                                        ArrayList list3 = new ArrayList();
+                                        ArrayList imagesToAdd = new ArrayList();
                                         if (!string.IsNullOrEmpty(info.InFocusImageUrl))
                                         {
-                                            list3.Add(HiContext.Current.SiteSettings.ImageUrlPrefix + "Album/" + info.InFocusImageUrl.Substring(info.InFocusImageUrl.LastIndexOf("/") + 1));
+                                            imagesToAdd.Add(HiContext.Current.SiteSettings.ImageUrlPrefix + "Album/" + info.InFocusImageUrl.Substring(info.InFocusImageUrl.LastIndexOf("/") + 1));
                                         }
                                         if (!this.CheckProductInfo(info))
                                         {
-                                            num3++;
-                                            if (string.IsNullOrEmpty(str2))
+                                            failedCount++;
+                                            if (string.IsNullOrEmpty(failedRows))
                                             {
-                                                str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             }
                                             else
                                             {
-                                                str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             }
                                         }
                                         else
                                         {
-                                            if (ProductCatalog.AddProduct(info, items, null, list3, null, null) == ProductActionStatus.Success)
+                                            if (ProductCatalog.AddProduct(info, items, null, imagesToAdd, null, null) == ProductActionStatus.Success)
                                             {
-                                                num5++;
+                                                successCount++;
                                                 displaySequence++;
                                                 continue;
                                             }
-                                            num3++;
-                                            if (string.IsNullOrEmpty(str2))
+                                            failedCount++;
+                                            if (string.IsNullOrEmpty(failedRows))
                                             {
-                                                str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                                failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                                 continue;
                                             }
-                                            str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                             continue;
                                         }
                                         continue;
                                     }
                                     catch
                                     {
-                                        num3++;
-                                        if (string.IsNullOrEmpty(str2))
+                                        failedCount++;
+                                        if (string.IsNullOrEmpty(failedRows))
                                         {
-                                            str2 = (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         }
                                         else
                                         {
-                                            str2 = str2 + "、" + (num2 - 1).ToString(CultureInfo.InvariantCulture);
+                                            failedRows = failedRows + "、" + (lineNumber - 1).ToString(CultureInfo.InvariantCulture);
                                         }
                                         continue;
                                     }
@@ -720,13 +720,13 @@ namespace Lanvoza.Web.Management
                         // message lists the failed row numbers and the usual causes: missing name
                         // or price, duplicate SKU, bad image field, or forbidden characters in the
                         // SKU.
-                        if (string.IsNullOrEmpty(str2))
+                        if (string.IsNullOrEmpty(failedRows))
                         {
-                            this.ShowMsg(string.Format("成功上传{0}件商品，无失败上传商品", num5.ToString(CultureInfo.InvariantCulture)), true);
+                            this.ShowMsg(string.Format("成功上传{0}件商品，无失败上传商品", successCount.ToString(CultureInfo.InvariantCulture)), true);
                         }
                         else
                         {
-                            this.ShowMsg(string.Format("成功上传{0}件商品，同时 csv 中第{1}行记录的商品失败请检查商品名称、一口价是否填写;货号是否和网店中的商品货号重复;图片字段是否按要求填写;商品货号是否包含\"，\"、\",\"、\"'\"特殊符号", num5.ToString(CultureInfo.InvariantCulture), str2), false, true);
+                            this.ShowMsg(string.Format("成功上传{0}件商品，同时 csv 中第{1}行记录的商品失败请检查商品名称、一口价是否填写;货号是否和网店中的商品货号重复;图片字段是否按要求填写;商品货号是否包含\"，\"、\",\"、\"'\"特殊符号", successCount.ToString(CultureInfo.InvariantCulture), failedRows), false, true);
                         }
                     }
                 }
