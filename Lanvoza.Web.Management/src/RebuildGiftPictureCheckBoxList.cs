@@ -14,35 +14,33 @@ namespace Lanvoza.Web.Management
 		{
 			base.Items.Clear();
 			SiteSettings siteSettings = HiContext.Current.SiteSettings;
-			DirectoryInfo directoryInfo = new DirectoryInfo(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + siteSettings.ImageUrlPrefix + "Gifts/Original/"));
-			DirectoryInfo[] directories = directoryInfo.GetDirectories();
-			string[] array = new string[directories.Length];
+			DirectoryInfo originalDirectory = new DirectoryInfo(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + siteSettings.ImageUrlPrefix + "Gifts/Original/"));
+			DirectoryInfo[] folders = originalDirectory.GetDirectories();
+			string[] folderNames = new string[folders.Length];
 			// With no sub-folders, only a single "before" entry for the current year and month is
 			// added.
-			if (directories.Length > 0)
+			if (folders.Length > 0)
 			{
-				int num = 0;
-				DirectoryInfo[] array2 = directories;
-				for (int i = 0; i < array2.Length; i++)
+				int index = 0;
+				for (int i = 0; i < folders.Length; i++)
 				{
-					DirectoryInfo directoryInfo2 = array2[i];
-					array[num] = Path.GetFileName(directoryInfo2.FullName);
-					num++;
+					DirectoryInfo folder = folders[i];
+					folderNames[index] = Path.GetFileName(folder.FullName);
+					index++;
 				}
-				Array.Sort(array, new NameSorter(true));
-				int num2 = 1;
-				string[] array3 = array;
-				for (int j = 0; j < array3.Length; j++)
+				Array.Sort(folderNames, new NameSorter(true));
+				int position = 1;
+				for (int j = 0; j < folderNames.Length; j++)
 				{
-					string text = array3[j];
+					string folderName = folderNames[j];
 					// The first sorted folder also gets an extra "before" entry with an empty
 					// value in front of it, so older pictures can be picked.
-					if (num2 == 1)
+					if (position == 1)
 					{
-						base.Items.Add(new ListItem(text + "之前", ""));
+						base.Items.Add(new ListItem(folderName + "之前", ""));
 					}
-					base.Items.Add(new ListItem(text, text));
-					num2++;
+					base.Items.Add(new ListItem(folderName, folderName));
+					position++;
 				}
 				return;
 			}

@@ -15,65 +15,62 @@ namespace Lanvoza.Web.Management
 		{
 			base.Items.Clear();
 			SiteSettings siteSettings = HiContext.Current.SiteSettings;
-			DirectoryInfo directoryInfo = new DirectoryInfo(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + siteSettings.ImageUrlPrefix + "Original/"));
-			DirectoryInfo[] directories = directoryInfo.GetDirectories();
-			DirectoryInfo directoryInfo2 = new DirectoryInfo(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + siteSettings.ImageUrlPrefix + "Album/"));
-			DirectoryInfo[] directories2 = directoryInfo2.GetDirectories();
-			List<string> list = new List<string>();
-			if (directories.Length > 0)
+			DirectoryInfo originalDirectory = new DirectoryInfo(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + siteSettings.ImageUrlPrefix + "Original/"));
+			DirectoryInfo[] originalFolders = originalDirectory.GetDirectories();
+			DirectoryInfo albumDirectory = new DirectoryInfo(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + siteSettings.ImageUrlPrefix + "Album/"));
+			DirectoryInfo[] albumFolders = albumDirectory.GetDirectories();
+			List<string> folderNames = new List<string>();
+			if (originalFolders.Length > 0)
 			{
-				DirectoryInfo[] array = directories;
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < originalFolders.Length; i++)
 				{
-					DirectoryInfo directoryInfo3 = array[i];
-					list.Add(Path.GetFileName(directoryInfo3.FullName));
+					DirectoryInfo folder = originalFolders[i];
+					folderNames.Add(Path.GetFileName(folder.FullName));
 				}
 			}
-			List<string> list2 = new List<string>();
-			if (directories2.Length > 0)
+			List<string> albumFolderNames = new List<string>();
+			if (albumFolders.Length > 0)
 			{
-				DirectoryInfo[] array2 = directories2;
-				for (int j = 0; j < array2.Length; j++)
+				for (int j = 0; j < albumFolders.Length; j++)
 				{
-					DirectoryInfo directoryInfo4 = array2[j];
-					list2.Add(Path.GetFileName(directoryInfo4.FullName));
+					DirectoryInfo folder = albumFolders[j];
+					albumFolderNames.Add(Path.GetFileName(folder.FullName));
 				}
 			}
 			// Album folders are merged only when Original has folders; otherwise the list stays
 			// empty and only the current-month entry shows.
-			if (list.Count > 0)
+			if (folderNames.Count > 0)
 			{
-				foreach (string albumfile in list2)
+				foreach (string albumfile in albumFolderNames)
 				{
 					// Names already listed from Original are skipped, so each folder name appears
 					// once.
-					if (!list.Exists((string a) => a == albumfile))
+					if (!folderNames.Exists((string a) => a == albumfile))
 					{
-						list.Add(albumfile);
+						folderNames.Add(albumfile);
 					}
 				}
 			}
-			string[] array3 = new string[list.Count];
-			for (int k = 0; k <= list.Count - 1; k++)
+			string[] sortedNames = new string[folderNames.Count];
+			for (int k = 0; k <= folderNames.Count - 1; k++)
 			{
-				array3[k] = list[k];
+				sortedNames[k] = folderNames[k];
 			}
 			// Folders from both places are sorted together by name, so the earliest name gets the
 			// "before" entry.
-			Array.Sort(array3, new NameSorter(true));
-			if (array3.Length > 0)
+			Array.Sort(sortedNames, new NameSorter(true));
+			if (sortedNames.Length > 0)
 			{
-				int num = 1;
-				string[] array4 = array3;
-				for (int l = 0; l < array4.Length; l++)
+				int position = 1;
+				for (int l = 0; l < sortedNames.Length; l++)
 				{
-					string text = array4[l];
-					if (num == 1)
+					string folderName = sortedNames[l];
+					if (position == 1)
 					{
-						base.Items.Add(new ListItem(text + "之前", ""));
+						base.Items.Add(new ListItem(folderName + "之前", ""));
 					}
-					base.Items.Add(new ListItem(text, text));
-					num++;
+					base.Items.Add(new ListItem(folderName, folderName));
+					position++;
 				}
 				return;
 			}
