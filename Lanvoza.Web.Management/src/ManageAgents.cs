@@ -84,14 +84,14 @@ namespace Lanvoza.Web.Management
                 this.ShowMsg("请选择需要导出的会员信息", false);
                 return;
             }
-            IList<string> list = new List<string>();
-            IList<string> list2 = new List<string>();
+            IList<string> fieldNames = new List<string>();
+            IList<string> fieldHeaders = new List<string>();
             foreach (ListItem item in this.exportFieldsCheckBoxList.Items)
             {
                 if (item.Selected)
                 {
-                    list.Add(item.Value);
-                    list2.Add(item.Text);
+                    fieldNames.Add(item.Value);
+                    fieldHeaders.Add(item.Text);
                 }
             }
             UserSearchQuery query = this.agentSearch.Item;
@@ -102,13 +102,13 @@ namespace Lanvoza.Web.Management
             query.IsAgentSearch = true;
             DataTable membersNoPage = MemberManager.GetMembersNoPage(query);
             StringBuilder builder = new StringBuilder();
-            foreach (string str in list2)
+            foreach (string header in fieldHeaders)
             {
-                builder.Append(str + ",");
+                builder.Append(header + ",");
                 // The trailing comma is dropped when the text matches the last header. If two
                 // ticked fields share the same text, the line break is added at the first match as
                 // well.
-                if (str == list2[list2.Count - 1])
+                if (header == fieldHeaders[fieldHeaders.Count - 1])
                 {
                     builder = builder.Remove(builder.Length - 1, 1);
                     builder.Append("\r\n");
@@ -116,29 +116,30 @@ namespace Lanvoza.Web.Management
             }
             foreach (DataRow row in membersNoPage.Rows)
             {
-                foreach (string str2 in list)
+                foreach (string fieldName in fieldNames)
                 {
                     // Money columns are formatted with two decimals, for example 12.5 becomes
                     // "12.50". A null value is appended as-is and writes nothing between the
                     // commas.
-                    if ((str2 == "Expenditure") || (str2 == "Balance"))
+                    if ((fieldName == "Expenditure") || (fieldName == "Balance"))
                     {
-                        if (row[str2] == DBNull.Value)
+                        if (row[fieldName] == DBNull.Value)
                         {
-                            builder.Append(row[str2]).Append(",");
+                            builder.Append(row[fieldName]).Append(",");
                         }
                         else
                         {
-                            builder.Append(Convert.ToDouble(row[str2]).ToString("F2")).Append(",");
+                            builder.Append(Convert.ToDouble(row[fieldName]).ToString("F2")).Append(",");
                         }
                     }
                     else
                     {
-                        builder.Append(row[str2]).Append(",");
+                        builder.Append(row[fieldName]).Append(",");
                     }
-                    // Ends the data row after the last selected field. list and list2 always have
-                    // the same count, so list2.Count - 1 indexes the last item of list.
-                    if (str2 == list[list2.Count - 1])
+                    // Ends the data row after the last selected field. fieldNames and fieldHeaders
+                    // always have the same count, so fieldHeaders.Count - 1 indexes the last item of
+                    // fieldNames.
+                    if (fieldName == fieldNames[fieldHeaders.Count - 1])
                     {
                         builder = builder.Remove(builder.Length - 1, 1);
                         builder.Append("\r\n");
@@ -181,8 +182,8 @@ namespace Lanvoza.Web.Management
             // Column 6 must stay the rank dropdown. BindData and this handler both depend on that
             // position.
             DropdownColumn column = (DropdownColumn)this.grdAgentList.Columns[6];
-            int num = 0;
-            int num2 = 0;
+            int checkedCount = 0;
+            int updatedCount = 0;
             string[] selectedValues = column.SelectedValues;
             // Dropdown values are matched to rows by index, so SelectedValues must line up one to
             // one with the grid rows.
@@ -191,7 +192,7 @@ namespace Lanvoza.Web.Management
                 CheckBox box = (CheckBox)this.grdAgentList.Rows[i].FindControl("checkboxCol");
                 if (box.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     int key = (int)this.grdAgentList.DataKeys[i].Value;
                     int value = int.Parse(selectedValues[i]);
                     // A duplicate DataKey would throw here, since a dictionary key can be added
@@ -199,15 +200,15 @@ namespace Lanvoza.Web.Management
                     agents.Add(key, value);
                 }
             }
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ManageAgents", "IDS_ErrorMessage_Save_No_Check"), false, true);
                 return;
             }
-            num2 = MemberManager.UpdateAgentsRank(agents);
+            updatedCount = MemberManager.UpdateAgentsRank(agents);
             // Success means every ticked agent was updated. A partial update is reported as
             // failure and the grid is not rebound.
-            if (num2 == num)
+            if (updatedCount == checkedCount)
             {
                 this.BindData();
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ManageAgents", "IDS_Message_Save_Profile_Success"), true);
@@ -228,17 +229,17 @@ namespace Lanvoza.Web.Management
             // The user is loaded before the delete because its Username is needed later to find
             // the forum accounts.
             User user = Users.GetUser((int)this.grdAgentList.DataKeys[e.RowIndex].Value, false);
-            int num = Globals.SafeInt(this.grdAgentList.DataKeys[e.RowIndex].Value.ToString(), 0);
+            int agentId = Globals.SafeInt(this.grdAgentList.DataKeys[e.RowIndex].Value.ToString(), 0);
             // SafeInt yields 0 for unparsable keys, and such rows are skipped without any message.
-            if (num > 0)
+            if (agentId > 0)
             {
-                if (Users.DeleteUser(num) != 0)
+                if (Users.DeleteUser(agentId) != 0)
                 {
                     this.ShowMsg("删除代理商失败，不能删除关联了下属会员的代理商", false);
                     return;
                 }
                 UserQuery query = new UserQuery {
-                    ParentUserId = num
+                    ParentUserId = agentId
                 };
                 IList<IntegrationForumInfo> integrationForum = StoreManager.GetIntegrationForum();
                 foreach (IntegrationForumInfo info in integrationForum)
@@ -266,7 +267,7 @@ namespace Lanvoza.Web.Management
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
             Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteAgent);
-            int num = 0;
+            int deletedCount = 0;
             foreach (GridViewRow row in this.grdAgentList.Rows)
             {
                 CheckBox box = (CheckBox)row.FindControl("checkboxCol");
@@ -284,26 +285,26 @@ namespace Lanvoza.Web.Management
                         {
                             if (info.IsOff && info.IsUsing)
                             {
-                                int num3 = IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[info.ApplicationName], info.IntegrationForumXML).GetUserID(user.Username);
-                                if (num3 > 0)
+                                int forumUserId = IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[info.ApplicationName], info.IntegrationForumXML).GetUserID(user.Username);
+                                if (forumUserId > 0)
                                 {
-                                    IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[info.ApplicationName], info.IntegrationForumXML).DeleteUser(num3);
+                                    IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[info.ApplicationName], info.IntegrationForumXML).DeleteUser(forumUserId);
                                 }
                             }
                         }
-                        num++;
+                        deletedCount++;
                     }
                 }
             }
             // A count of zero covers both cases: nothing ticked, or every ticked agent was
             // refused.
-            if (num == 0)
+            if (deletedCount == 0)
             {
                 this.ShowMsg("删除代理商失败，不能删除关联了下属会员的代理商或者没有选择要删除的代理商", false, true);
             }
             else
             {
-                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("ManageAgents", "IDS_Message_Delete_Number"), new object[] { num }), true);
+                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("ManageAgents", "IDS_Message_Delete_Number"), new object[] { deletedCount }), true);
                 this.BindData();
             }
         }

@@ -106,18 +106,18 @@ namespace Lanvoza.Web.Management
                         texts.Add(item.Text);
                     }
                 }
-                UserSearchQuery item2 = this.memberSearch.Item;
-                item2.SortBy = this.grdMemberList.SortOrderBy;
-                item2.SortOrder = this.grdMemberList.SortOrder;
-                item2.IsMemberSearch = true;
-                DataTable membersNoPage = MemberManager.GetMembersNoPage(item2);
+                UserSearchQuery query = this.memberSearch.Item;
+                query.SortBy = this.grdMemberList.SortOrderBy;
+                query.SortOrder = this.grdMemberList.SortOrder;
+                query.IsMemberSearch = true;
+                DataTable membersNoPage = MemberManager.GetMembersNoPage(query);
                 StringBuilder builder = new StringBuilder();
-                foreach (string str in texts)
+                foreach (string label in texts)
                 {
-                    builder.Append(str + ",");
+                    builder.Append(label + ",");
                     // The header line is closed when the text equals the last label. If two labels
                     // share that text, the line break is written early.
-                    if (str == texts[texts.Count - 1])
+                    if (label == texts[texts.Count - 1])
                     {
                         builder = builder.Remove(builder.Length - 1, 1);
                         builder.Append("\r\n");
@@ -125,29 +125,29 @@ namespace Lanvoza.Web.Management
                 }
                 foreach (DataRow row in membersNoPage.Rows)
                 {
-                    foreach (string str2 in values)
+                    foreach (string fieldName in values)
                     {
                         // Money columns are fixed to two decimals, for example 12.5 becomes
                         // "12.50". A database null is appended as empty text.
-                        if ((str2 == "Expenditure") || (str2 == "Balance"))
+                        if ((fieldName == "Expenditure") || (fieldName == "Balance"))
                         {
-                            if (row[str2] == DBNull.Value)
+                            if (row[fieldName] == DBNull.Value)
                             {
-                                builder.Append(row[str2]).Append(",");
+                                builder.Append(row[fieldName]).Append(",");
                             }
                             else
                             {
-                                builder.Append(Convert.ToDouble(row[str2]).ToString("F2")).Append(",");
+                                builder.Append(Convert.ToDouble(row[fieldName]).ToString("F2")).Append(",");
                             }
                         }
                         else
                         {
-                            builder.Append(row[str2]).Append(",");
+                            builder.Append(row[fieldName]).Append(",");
                         }
                         // The last value of each row is found by comparing with values[texts.Count
                         // - 1], which is the same index because the lists are parallel. The
                         // trailing comma is then replaced by a line break.
-                        if (str2 == values[texts.Count - 1])
+                        if (fieldName == values[texts.Count - 1])
                         {
                             builder = builder.Remove(builder.Length - 1, 1);
                             builder.Append("\r\n");
@@ -189,32 +189,32 @@ namespace Lanvoza.Web.Management
         {
             IDictionary dictionary = new Dictionary<int, int>();
             // Column 6 must stay the rank dropdown, and BindData relies on the same index.
-            DropdownColumn column3 = (DropdownColumn) this.grdMemberList.Columns[6];
-            int num = 0;
-            int num2 = 0;
-            string[] textArray1 = column3.SelectedValues;
-            for (int i = 0; i < textArray1.Length; i++)
+            DropdownColumn column = (DropdownColumn) this.grdMemberList.Columns[6];
+            int checkedCount = 0;
+            int updatedCount = 0;
+            string[] selectedValues = column.SelectedValues;
+            for (int i = 0; i < selectedValues.Length; i++)
             {
                 if (((CheckBox) this.grdMemberList.Rows[i].FindControl("checkboxCol")).Checked)
                 {
-                    num++;
+                    checkedCount++;
                     int key = (int) this.grdMemberList.DataKeys[i].Value;
-                    int num4 = int.Parse(textArray1[i]);
+                    int rankId = int.Parse(selectedValues[i]);
                     // The dictionary maps member id to the new rank id. Each grid row has its own
                     // key, so there are no duplicate adds.
-                    dictionary.Add(key, num4);
+                    dictionary.Add(key, rankId);
                 }
             }
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("ManageMembers", "IDS_ErrorMessage_Save_No_Check"), false, true);
             }
             else
             {
-                num2 = MemberManager.UpdateMembersRank(dictionary);
+                updatedCount = MemberManager.UpdateMembersRank(dictionary);
                 // The save only counts as a success when every ticked row was updated. A partial
                 // update reports failure without rebinding.
-                if (num2 == num)
+                if (updatedCount == checkedCount)
                 {
                     this.BindData();
                     this.ShowMsg((string) HttpContext.GetGlobalResourceObject("ManageMembers", "IDS_Message_Save_Profile_Success"), true);
@@ -234,10 +234,10 @@ namespace Lanvoza.Web.Management
         {
             if (!string.IsNullOrEmpty(this.txtUserId.Text) && this.dropAgent.SelectedValue.HasValue)
             {
-                User user1 = new User();
+                User user = new User();
                 // Non-numeric id text becomes 0.
-                user1.UserId = Globals.SafeInt(this.txtUserId.Text, 0);
-                user1.UserRank = new int?(this.dropAgent.SelectedValue.Value);
+                user.UserId = Globals.SafeInt(this.txtUserId.Text, 0);
+                user.UserRank = new int?(this.dropAgent.SelectedValue.Value);
                 DateTime? selectedDate = this.calendrExpires.SelectedDate;
                 DateTime now = DateTime.Now;
                 // The expiry date must be strictly in the future. A missing date or one not after
@@ -250,13 +250,13 @@ namespace Lanvoza.Web.Management
                 }
                 // Settings are created fresh before setting Expires, so the property has an object
                 // to write to.
-                user1.RefreshSettings(new SubSiteSettings());
-                user1.Settings.Expires = this.calendrExpires.SelectedDate.Value;
-                if (AgentManager.UpgradeMemberToAgent(user1))
+                user.RefreshSettings(new SubSiteSettings());
+                user.Settings.Expires = this.calendrExpires.SelectedDate.Value;
+                if (AgentManager.UpgradeMemberToAgent(user))
                 {
                     // After a successful upgrade, a default rank is created owned by the new
                     // reseller, for that reseller's own members.
-                    UserRankInfo userAgentRank = this.ExamplesUserRankInfo(user1);
+                    UserRankInfo userAgentRank = this.ExamplesUserRankInfo(user);
                     MemberManager.CreateMemberRank(userAgentRank);
                     this.ShowMsg((string) HttpContext.GetGlobalResourceObject("ManageMembers", "IDS_MemberToAgent_Success"), true);
                     this.BindData();
@@ -301,10 +301,10 @@ namespace Lanvoza.Web.Management
             User user = Users.GetUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value, false);
             if (user != null)
             {
-                int num = Users.DeleteUser(user.UserId);
+                int deleteResult = Users.DeleteUser(user.UserId);
                 // A DeleteUser result of 0 means success. Any other value shows an error and
                 // leaves forum accounts alone.
-                if (num != 0)
+                if (deleteResult != 0)
                 {
                     this.ShowMsg((string) HttpContext.GetGlobalResourceObject("ManageMembers", "IDS_ErrorMessage_UnKnowError"), false);
                 }
@@ -337,14 +337,14 @@ namespace Lanvoza.Web.Management
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
             Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
-            int num = 0;
+            int deletedCount = 0;
             foreach (GridViewRow row in this.grdMemberList.Rows)
             {
                 if (((CheckBox) row.FindControl("checkboxCol")).Checked)
                 {
-                    int result = Convert.ToInt32(this.grdMemberList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
-                    User user = Users.GetUser(result, false);
-                    if (Users.DeleteUser(result) == 0)
+                    int memberId = Convert.ToInt32(this.grdMemberList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
+                    User user = Users.GetUser(memberId, false);
+                    if (Users.DeleteUser(memberId) == 0)
                     {
                         IList<IntegrationForumInfo> list = StoreManager.GetIntegrationForum();
                         foreach (IntegrationForumInfo info in list)
@@ -358,13 +358,13 @@ namespace Lanvoza.Web.Management
                                 }
                             }
                         }
-                        num++;
+                        deletedCount++;
                     }
                 }
             }
             // If nothing was deleted, whether because nothing was ticked or every delete failed,
             // the "none selected" message is shown.
-            if (num == 0)
+            if (deletedCount == 0)
             {
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("ManageMembers", "IDS_ErrorMessage_No_Check"), false, true);
             }
