@@ -65,25 +65,24 @@ namespace Lanvoza.Backstage.Controls
 		private void BindGiftTypeGiftList()
 		{
 			GiftQuery query = new GiftQuery();
-			string[] strArray = null;
+			string[] words = null;
 			string pattern = @"\s+";
-			IList<string> list = new List<string>();
+			IList<string> keywords = new List<string>();
 			if ((this.txtSearchText != null) && (this.txtSearchText.Text.Trim().Length > 0))
 			{
 				// Each run of whitespace becomes '$' and the text is split on it, so "red   mug"
 				// gives "red" and "mug". A '$' typed by staff also splits the text, and the empty
 				// pieces this can leave are skipped.
-				strArray = Regex.Replace(this.txtSearchText.Text.Trim(), pattern, "$").Split('$');
-				string[] strArray2 = strArray;
-				foreach (string str2 in strArray2)
+				words = Regex.Replace(this.txtSearchText.Text.Trim(), pattern, "$").Split('$');
+				foreach (string word in words)
 				{
-					if (!string.IsNullOrEmpty(str2))
+					if (!string.IsNullOrEmpty(word))
 					{
-						list.Add(str2);
+						keywords.Add(word);
 					}
 				}
 			}
-			query.Keywords = list;
+			query.Keywords = keywords;
 			query.GiftType = this.dropGiftType.SelectedValue;
 			// The fixed size of 8 replaces the query default and is copied to the pager before the
 			// page count is computed.
@@ -131,9 +130,9 @@ namespace Lanvoza.Backstage.Controls
 		/// </summary>
 		private void btnAddGift_Click(object sender, EventArgs e)
 		{
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
+			int checkedCount = 0;
+			int giftId = 0;
+			int addedCount = 0;
 			decimal amount = 0M;
 			int activityId = Globals.SafeInt(base.Page.Request.QueryString["activityId"].ToString(), 0);
 			foreach (GridViewRow row in this.grdGifts.Rows)
@@ -142,20 +141,20 @@ namespace Lanvoza.Backstage.Controls
 				FormatedMoneyLabelForAdmin admin = (FormatedMoneyLabelForAdmin)row.FindControl("lblPrice");
 				if (box.Checked)
 				{
-					num++;
-					num2 = int.Parse(this.grdGifts.DataKeys[row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture);
+					checkedCount++;
+					giftId = int.Parse(this.grdGifts.DataKeys[row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture);
 					// If the row's money value can't be parsed, the price falls back to 0.
 					amount = Globals.SafeDecimal(admin.Money.ToString(), 0M);
-					PromoteSalesGiftInfo gift = new PromoteSalesGiftInfo(activityId, num2, amount);
+					PromoteSalesGiftInfo gift = new PromoteSalesGiftInfo(activityId, giftId, amount);
 					PromoteSalesGiftActionStatus status = SalesManager.CreatePromoteSalesGift(gift);
 					if (status == PromoteSalesGiftActionStatus.Success)
 					{
-						num3++;
+						addedCount++;
 						box.Checked = false;
 					}
 				}
 			}
-			if (num == 0)
+			if (checkedCount == 0)
 			{
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("PromoteSaleGifts", "IDS_Message_AddGiftsUnCheck"), false, true);
 			}
@@ -192,36 +191,36 @@ namespace Lanvoza.Backstage.Controls
 		}
 
 		/// <summary>
-		/// Removes the checked gifts one call at a time. num2 counts checked rows and num3 counts
-		/// successful removals. A partial result counts as success.
+		/// Removes the checked gifts one call at a time. checkedCount counts checked rows and
+		/// deletedCount counts successful removals. A partial result counts as success.
 		/// </summary>
 		private void lbtnDeleteCheck_Click(object sender, EventArgs e)
 		{
 			int activityId = Globals.SafeInt(base.Page.Request.QueryString["activityId"].ToString(), 0);
-			int num2 = 0;
-			int num3 = 0;
+			int checkedCount = 0;
+			int deletedCount = 0;
 			foreach (GridViewRow row in this.grdPromoteSales.Rows)
 			{
 				CheckBox box = (CheckBox)row.FindControl("checkboxCol");
 				if (box.Checked)
 				{
-					num2++;
+					checkedCount++;
 					int giftId = int.Parse(this.grdPromoteSales.DataKeys[row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture);
 					PromoteSalesGiftInfo gift = new PromoteSalesGiftInfo(activityId, giftId, 0M);
 					PromoteSalesGiftActionStatus status = SalesManager.DeletePromoteSalesGift(gift);
 					if (status == PromoteSalesGiftActionStatus.Success)
 					{
-						num3++;
+						deletedCount++;
 					}
 				}
 			}
-			if (num2 == 0)
+			if (checkedCount == 0)
 			{
 				// Format gets no arguments here, so the resource string must hold no {n}
 				// placeholders, or it throws FormatException.
 				this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("PromoteSaleGifts", "IDS_Message_UnCheck"), new object[0]), false, true);
 			}
-			else if (num3 == 0)
+			else if (deletedCount == 0)
 			{
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("PromoteSaleGifts", "IDS_Message_DeleteGiftsError"), false);
 			}

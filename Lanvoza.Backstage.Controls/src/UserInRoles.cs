@@ -32,22 +32,22 @@ namespace Lanvoza.Backstage.Controls
         private CurrentPage currentPage1;
 
         /// <summary>
-        /// Adds each checked search result to the role. num counts checked rows and num2 counts
-        /// successful adds. An exception from AddUserToRole leaves that user out of num2, and the
-        /// loop goes on to the next row.
+        /// Adds each checked search result to the role. checkedCount counts checked rows and
+        /// addedCount counts successful adds. An exception from AddUserToRole leaves that user out
+        /// of addedCount, and the loop goes on to the next row.
         /// </summary>
         private void AddInRoles()
         {
             Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
             Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
-            int num = 0;
-            int num2 = 0;
+            int checkedCount = 0;
+            int addedCount = 0;
             foreach (GridViewRow row in this.grdSearChUserList.Rows)
             {
                 CheckBox box = (CheckBox) row.FindControl("chkChoise");
                 if (box.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     // The search grid's data key must hold the user id boxed as an int, or this
                     // cast throws.
                     int userId = (int) this.grdSearChUserList.DataKeys[row.RowIndex].Value;
@@ -55,7 +55,7 @@ namespace Lanvoza.Backstage.Controls
                     try
                     {
                         Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, role.Name);
-                        num2++;
+                        addedCount++;
                     }
                     catch
                     {
@@ -63,14 +63,14 @@ namespace Lanvoza.Backstage.Controls
                 }
             }
             // There are three outcomes: nothing checked, some users added (the message shows
-            // num2), or rows checked but none added.
-            if (num == 0)
+            // addedCount), or rows checked but none added.
+            if (checkedCount == 0)
             {
                 base.ShowMsg((string) HttpContext.GetGlobalResourceObject("UserInRoles", "IDS_ErrorMessage_CheckUser_Null"), false, true);
             }
-            else if (num2 != 0)
+            else if (addedCount != 0)
             {
-                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("UserInRoles", "IDS_Message_AddUserInRoles_Success"), new object[] { num2 }), true);
+                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("UserInRoles", "IDS_Message_AddUserInRoles_Success"), new object[] { addedCount }), true);
             }
             else
             {
@@ -89,8 +89,8 @@ namespace Lanvoza.Backstage.Controls
         {
             if (base.Page.Request.QueryString["roleId"] != null)
             {
-                string str = base.Page.Request.QueryString["roleId"];
-                Guid roleId = new Guid(str);
+                string roleIdText = base.Page.Request.QueryString["roleId"];
+                Guid roleId = new Guid(roleIdText);
                 Pagination page = new Pagination();
                 page.IsCount = true;
                 page.PageIndex = this.pager.PageIndex;
@@ -157,7 +157,7 @@ namespace Lanvoza.Backstage.Controls
         {
             Guid roleId = new Guid(base.Page.Request.QueryString["roleId"].ToString());
             Role role = Lanvoza.SystemServices.Roles.GetRole(roleId);
-            int num = 0;
+            int removedCount = 0;
             foreach (GridViewRow row in this.grdUserList.Rows)
             {
                 CheckBox box = (CheckBox) row.FindControl("checkboxCol");
@@ -165,13 +165,13 @@ namespace Lanvoza.Backstage.Controls
                 {
                     // Convert.ToInt32 accepts the key in any convertible numeric form, unlike the
                     // direct int cast in AddInRoles.
-                    int num2 = Convert.ToInt32(this.grdUserList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
-                    User user = Users.GetUser(num2, false);
+                    int userId = Convert.ToInt32(this.grdUserList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
+                    User user = Users.GetUser(userId, false);
                     Lanvoza.SystemServices.Roles.RemoveUserFromRole(user.Username, role.Name);
-                    num++;
+                    removedCount++;
                 }
             }
-            if (num > 0)
+            if (removedCount > 0)
             {
                 this.BindData();
                 this.SearChBindData();
