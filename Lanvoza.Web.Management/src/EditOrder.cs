@@ -102,7 +102,7 @@ namespace Lanvoza.Web.Management
         private string GetGiveDiscount(int productId, int quantity, out int shipmentQuantity)
         {
             shipmentQuantity = quantity;
-            string str = string.Empty;
+            string link = string.Empty;
             IList<Lanvoza.Promotions.Components.GiveInfo> giveDiscounts = ShoppingCartPromoteProcessor.GetGiveDiscounts();
             if ((giveDiscounts != null) && (giveDiscounts.Count > 0))
             {
@@ -136,10 +136,10 @@ namespace Lanvoza.Web.Management
                     // sets, so two free units are added and 9 units ship. Integer division drops
                     // the leftover unit.
                     shipmentQuantity = quantity + ((quantity / info.BuyQuantity) * info.GiveQuantity);
-                    str = "[<a target=\"_blank\" href=\"" + string.Format(Globals.GetSiteUrls().UrlData.FormatUrl("FavourableDetails"), info.ActivityId) + "\" >" + info.Name + "</a>]";
+                    link = "[<a target=\"_blank\" href=\"" + string.Format(Globals.GetSiteUrls().UrlData.FormatUrl("FavourableDetails"), info.ActivityId) + "\" >" + info.Name + "</a>]";
                 }
             }
-            return str;
+            return link;
         }
 
         /// <summary>
@@ -149,11 +149,11 @@ namespace Lanvoza.Web.Management
         private string GetQuantityDiscount(int productId, int quantity, decimal itemListPrice, out decimal itemAdjustedPrice)
         {
             itemAdjustedPrice = itemListPrice;
-            string str = string.Empty;
+            string link = string.Empty;
             IList<Lanvoza.Promotions.Components.QuantityDiscountInfo> quantityDiscounts = ShoppingCartPromoteProcessor.GetQuantityDiscounts();
             if ((quantityDiscounts != null) && (quantityDiscounts.Count > 0))
             {
-                int num = 0;
+                int discountQuantity = 0;
                 Lanvoza.Promotions.Components.QuantityDiscountInfo info = null;
                 foreach (Lanvoza.Promotions.Components.QuantityDiscountInfo info2 in quantityDiscounts)
                 {
@@ -161,13 +161,13 @@ namespace Lanvoza.Web.Management
                     {
                         // As with the gift rules, the highest reached quantity threshold wins.
                         // Thresholds of zero or less are never chosen.
-                        if (info2.Quantity <= num)
+                        if (info2.Quantity <= discountQuantity)
                         {
                             continue;
                         }
                         if (((info2.DisIncludeList.Count > 0) && !info2.DisIncludeList.Contains(productId)) || info2.IncludeList.Contains(productId))
                         {
-                            num = info2.Quantity;
+                            discountQuantity = info2.Quantity;
                             info = info2;
                         }
                     }
@@ -177,11 +177,10 @@ namespace Lanvoza.Web.Management
                     // DiscountValue is read on a ten-point scale. For example, a value of 8.5 with
                     // a list price of 100 gives 100 * 0.85 = 85.
                     itemAdjustedPrice = itemListPrice * (info.DiscountValue / 10M);
-                    string str2 = str;
-                    str = str2 + "[<a target=\"_blank\" href=\"" + string.Format(Globals.GetSiteUrls().UrlData.FormatUrl("FavourableDetails"), info.ActivityId) + "\" >" + info.Name + "</a>]";
+                    link = link + "[<a target=\"_blank\" href=\"" + string.Format(Globals.GetSiteUrls().UrlData.FormatUrl("FavourableDetails"), info.ActivityId) + "\" >" + info.Name + "</a>]";
                 }
             }
-            return str;
+            return link;
         }
 
         private void grdProducts_ReBindData(object sender)
@@ -247,8 +246,8 @@ namespace Lanvoza.Web.Management
             TextBox box = (TextBox) this.grdProducts.Rows[e.RowIndex].FindControl("txtQuantity");
             FormatedMoneyLabelForAdmin admin = (FormatedMoneyLabelForAdmin) this.grdProducts.Rows[e.RowIndex].FindControl("lblAmount");
             int productId = details.ProductId;
-            int num3 = 0;
-            if (!int.TryParse(box.Text, out num3) || (num3 <= 0))
+            int quantity = 0;
+            if (!int.TryParse(box.Text, out quantity) || (quantity <= 0))
             {
                 this.ShowMsg("购买数量只能为大于0的正整数", false);
             }
@@ -261,7 +260,7 @@ namespace Lanvoza.Web.Management
                 }
                 else
                 {
-                    int shipmentQuantity = num3;
+                    int shipmentQuantity = quantity;
                     // The price read back from the grid row becomes the adjusted price when no
                     // quantity discount applies. It is also the base for any discount that does
                     // apply.
@@ -271,26 +270,25 @@ namespace Lanvoza.Web.Management
                     // equals the ordered quantity and the price stays as shown.
                     if (orderInfo.GroupBuyId <= 0)
                     {
-                        remark = this.GetGiveDiscount(productId, num3, out shipmentQuantity);
+                        remark = this.GetGiveDiscount(productId, quantity, out shipmentQuantity);
                         if (!string.IsNullOrEmpty(remark))
                         {
                             remark = remark + "<br/>";
                         }
-                        remark = remark + this.GetQuantityDiscount(productId, num3, (decimal) admin.Money, out itemAdjustedPrice);
+                        remark = remark + this.GetQuantityDiscount(productId, quantity, (decimal) admin.Money, out itemAdjustedPrice);
                     }
                     foreach (LineItemInfo info3 in orderInfo.LineItems)
                     {
                         if (info3.ItemId == itemId)
                         {
                             int? stock = info3.Stock;
-                            int num5 = num3;
                             // A null Stock means stock is not tracked, so the check passes.
-                            if ((stock.GetValueOrDefault() < num5) && stock.HasValue)
+                            if ((stock.GetValueOrDefault() < quantity) && stock.HasValue)
                             {
                                 this.ShowMsg("该商品的库存不足添加失败", false);
                                 return;
                             }
-                            info3.Quantity = num3;
+                            info3.Quantity = quantity;
                             info3.ShipmentQuantity = shipmentQuantity;
                             info3.ItemAdjustedPrice = itemAdjustedPrice;
                             break;
@@ -304,7 +302,7 @@ namespace Lanvoza.Web.Management
                     }
                     else
                     {
-                        if (Lanvoza.SalesManagement.Components.Orders.UpdateOrderProductQuantity(itemId, orderId, num3, shipmentQuantity, itemAdjustedPrice, remark))
+                        if (Lanvoza.SalesManagement.Components.Orders.UpdateOrderProductQuantity(itemId, orderId, quantity, shipmentQuantity, itemAdjustedPrice, remark))
                         {
                             Lanvoza.SalesManagement.Components.Orders.UpdateOrderAmountByOrderId(orderInfo);
                             this.ShowMsg("成功修改商品数量", true);
@@ -354,9 +352,9 @@ namespace Lanvoza.Web.Management
 
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            int num = 0;
+            int deletedCount = 0;
             string orderId = base.Page.Request.QueryString["OrderId"];
-            List<LineItemInfo> list = new List<LineItemInfo>();
+            List<LineItemInfo> itemsToDelete = new List<LineItemInfo>();
             OrderInfo orderInfo = Lanvoza.SalesManagement.Components.Orders.GetOrderInfo(orderId);
             if (!orderInfo.CheckAction(OrderActions.SELLER_CONFIRM_PAY))
             {
@@ -377,12 +375,12 @@ namespace Lanvoza.Web.Management
                         {
                             if (info2.ItemId == itemId)
                             {
-                                list.Add(info2);
+                                itemsToDelete.Add(info2);
                             }
                         }
                     }
                 }
-                foreach (LineItemInfo info3 in list)
+                foreach (LineItemInfo info3 in itemsToDelete)
                 {
                     orderInfo.LineItems.Remove(info3);
                 }
@@ -398,16 +396,16 @@ namespace Lanvoza.Web.Management
                 }
                 else
                 {
-                    foreach (LineItemInfo info4 in list)
+                    foreach (LineItemInfo info4 in itemsToDelete)
                     {
                         if (Lanvoza.SalesManagement.Components.Orders.DeleteOrderProduct(info4.ItemId, orderId))
                         {
-                            num++;
+                            deletedCount++;
                         }
                     }
                     // The success message is shown when at least one delete was stored, even if
                     // others failed.
-                    if (num > 0)
+                    if (deletedCount > 0)
                     {
                         Lanvoza.SalesManagement.Components.Orders.UpdateOrderAmountByOrderId(orderInfo);
                         this.BindProducts();
@@ -438,12 +436,12 @@ namespace Lanvoza.Web.Management
             else
             {
                 LineItemInfo itemInfo;
-                int num = 0;
+                int rankId = 0;
                 // Guests have UserId 0 and are priced at rank 0. Members are priced at their rank.
                 if (orderInfo.UserId > 0)
                 {
                     User user = Users.GetUser(orderInfo.UserId, false);
-                    num = user.UserRank.Value;
+                    rankId = user.UserRank.Value;
                 }
                 // An SKU can appear only once in an order. To order more, staff change the
                 // quantity of the existing line.
@@ -457,7 +455,7 @@ namespace Lanvoza.Web.Management
                 }
                 // Convert.ToInt32 throws on empty or non-numeric quantity text. There is no
                 // friendly message for that case.
-                itemInfo = Lanvoza.SalesManagement.Components.Orders.GetLineItemInfoBySku(orderId, num, this.txtSKU.Text.Trim(), Convert.ToInt32(this.txtQuantity.Text.Trim()));
+                itemInfo = Lanvoza.SalesManagement.Components.Orders.GetLineItemInfoBySku(orderId, rankId, this.txtSKU.Text.Trim(), Convert.ToInt32(this.txtQuantity.Text.Trim()));
                 if (itemInfo == null)
                 {
                     this.ShowMsg("该SKU货号商品不存在添加失败", false);
