@@ -38,35 +38,35 @@ namespace Lanvoza.Web.Management
 		private void btnAdd_Click(object sender, EventArgs e)
 		{
             int couponId = Globals.SafeInt(base.Page.Request.QueryString["couponId"], 0);
-			CouponItemInfo result = new CouponItemInfo();
-			IList<CouponItemInfo> list = new List<CouponItemInfo>();
+			CouponItemInfo couponItem = new CouponItemInfo();
+			IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
 			if (!string.IsNullOrEmpty(this.txtEmailList.Text.Trim()))
 			{
 				// Normalises CRLF to LF so the list splits into one address per line whatever line
 				// endings the browser posts.
 				string emailAddressesString = this.txtEmailList.Text.Trim().Replace("\r\n", "\n");
-				string[] strArray = emailAddressesString.Replace("\n", "*").Split(new char[] { '*' });
-				int? nullable = null;
-				for (int i = 0; i < strArray.Length; i++)
+				string[] emailAddresses = emailAddressesString.Replace("\n", "*").Split(new char[] { '*' });
+				int? noUserId = null;
+				for (int i = 0; i < emailAddresses.Length; i++)
 				{
 					// Lines that fail the email pattern, blank lines included, are skipped without
 					// notice.
-					if (this.isEmail(strArray[i]))
+					if (this.isEmail(emailAddresses[i]))
 					{
 						Guid guid = Guid.NewGuid();
 						// Claim code: the first 15 hex digits of a new GUID with hyphens removed.
-						result = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), nullable, strArray[i], DateTime.Now);
-						list.Add(result);
+						couponItem = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), noUserId, emailAddresses[i], DateTime.Now);
+						couponItems.Add(couponItem);
 					}
 				}
 			}
-			if (list.Count > 0)
+			if (couponItems.Count > 0)
 			{
-				IList<string> list2 = Promotion.SendClaimCodes(couponId, list);
+				IList<string> sentCodes = Promotion.SendClaimCodes(couponId, couponItems);
 				this.txtEmailList.Text = string.Empty;
 				// The count shown is the number of entries SendClaimCodes returns, which may
 				// differ from the number of addresses submitted.
-				this.ShowMsg(string.Format((string) HttpContext.GetGlobalResourceObject("SendCouponEmails", "IDS_Message_AddSendCouponEmails_Success"), list2.Count), true);
+				this.ShowMsg(string.Format((string) HttpContext.GetGlobalResourceObject("SendCouponEmails", "IDS_Message_AddSendCouponEmails_Success"), sentCodes.Count), true);
 			}
 			else
 			{

@@ -53,13 +53,13 @@ namespace Lanvoza.Web.Management
         private void lbtnSendCouponToUser_Click(object sender, EventArgs e)
         {
             CheckBox checkbox;
-            int num = 0;
-            int? nullable = null;
+            int checkedCount = 0;
+            int? userId = null;
             // The couponId query parameter must be present, because ToString is called on it
             // before parsing. It is parsed with SafeInt, with 0 passed as the default.
             int couponId = Globals.SafeInt(base.Page.Request.QueryString["couponId"].ToString(), 0);
             CouponItemInfo item = new CouponItemInfo();
-            IList<CouponItemInfo> list = new List<CouponItemInfo>();
+            IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
             foreach (GridViewRow row in this.grdMemberList.Rows)
             {
                 checkbox = (CheckBox)row.FindControl("checkboxCol");
@@ -67,27 +67,27 @@ namespace Lanvoza.Web.Management
                 {
                     // DataKeys holds one key per row bound on the current page, and that key is
                     // the member id the code is issued to.
-                    nullable = (int?)this.grdMemberList.DataKeys[row.DataItemIndex].Value;
+                    userId = (int?)this.grdMemberList.DataKeys[row.DataItemIndex].Value;
                     Guid guid = Guid.NewGuid();
-                    num++;
+                    checkedCount++;
                     // The claim code is a new GUID with its dashes removed, cut to its first 15
                     // hex characters. For example, 0f8fad5b-d9cb-469f-a165-70867728950e gives
                     // 0f8fad5bd9cb469.
-                    item = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), nullable, string.Empty, DateTime.Now);
-                    list.Add(item);
+                    item = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), userId, string.Empty, DateTime.Now);
+                    couponItems.Add(item);
                 }
             }
             // If no rows are checked, nothing is sent and a warning is shown instead.
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_UnCheck"), false, true);
             }
             else
             {
-                IList<string> list2 = Promotion.SendClaimCodes(couponId, list);
+                IList<string> sentCodes = Promotion.SendClaimCodes(couponId, couponItems);
                 // The count shown is the length of the list SendClaimCodes returns, not the number
                 // of rows checked.
-                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { list2.Count }), true);
+                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { sentCodes.Count }), true);
             }
         }
         /// <summary>
@@ -101,17 +101,17 @@ namespace Lanvoza.Web.Management
             // target shop members.
             item.IsMemberSearch = true;
 
-            IList<int> list = Promotion.GetMemberId(item);
+            IList<int> userIds = Promotion.GetMemberId(item);
             int couponId = Globals.SafeInt(base.Page.Request.QueryString["couponId"].ToString(), 0);
-            IList<CouponItemInfo> list2 = new List<CouponItemInfo>();
-            foreach (int num2 in list)
+            IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
+            foreach (int userId in userIds)
             {
                 Guid guid = Guid.NewGuid();
-                CouponItemInfo info2 = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), new int?(num2), string.Empty, DateTime.Now);
-                list2.Add(info2);
+                CouponItemInfo couponItem = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), new int?(userId), string.Empty, DateTime.Now);
+                couponItems.Add(couponItem);
             }
-            IList<string> list3 = Promotion.SendClaimCodes(couponId, list2);
-            this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { list3.Count }), true);
+            IList<string> sentCodes = Promotion.SendClaimCodes(couponId, couponItems);
+            this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { sentCodes.Count }), true);
         }
 
         private void memberSearch_ReSearch(object sender, EventArgs e)

@@ -62,35 +62,35 @@ namespace Lanvoza.Web.Management
         private void lbtnSendCouponToUser_Click(object sender, EventArgs e)
         {
             CheckBox checkbox;
-            int num = 0;
-            int? nullable = null;
+            int checkedCount = 0;
+            int? userId = null;
             // The query value goes straight to SafeInt, so a missing couponId reaches it as null.
             int couponId = Globals.SafeInt(base.Page.Request.QueryString["couponId"], 0);
             CouponItemInfo item;
-            IList<CouponItemInfo> list = new List<CouponItemInfo>();
+            IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
             foreach (GridViewRow row in this.grdMemberList.Rows)
             {
                 checkbox = (CheckBox)row.FindControl("checkboxCol");
                 if (checkbox.Checked)
                 {
                     Guid guid = Guid.NewGuid();
-                    num++;
+                    checkedCount++;
                     // The key bound for this row is the member id the code is issued to.
-                    nullable = (int?)this.grdMemberList.DataKeys[row.DataItemIndex].Value;
-                    item = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), nullable, string.Empty, DateTime.Now);
-                    list.Add(item);
+                    userId = (int?)this.grdMemberList.DataKeys[row.DataItemIndex].Value;
+                    item = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), userId, string.Empty, DateTime.Now);
+                    couponItems.Add(item);
                 }
             }
             // If no rows are checked, nothing is sent and a warning is shown instead.
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_UnCheck"), false, true);
             }
             else
             {
                 // The message reports how many entries SendClaimCodes returned.
-                IList<string> list2 = Promotion.SendClaimCodes(couponId, list);
-                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { list2.Count }), true);
+                IList<string> sentCodes = Promotion.SendClaimCodes(couponId, couponItems);
+                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { sentCodes.Count }), true);
             }
         }
 
@@ -116,22 +116,22 @@ namespace Lanvoza.Web.Management
             // it cannot convert.
             DataTable table = MemberManager.GetMembersNoPage(item);
 
-            IList<int> list = new List<int>();
+            IList<int> userIds = new List<int>();
             foreach (DataRow row in table.Rows)
             {
-                list.Add(Convert.ToInt32(row["hi_UserId"]));
+                userIds.Add(Convert.ToInt32(row["hi_UserId"]));
             }
             int couponId = Globals.SafeInt(base.Page.Request.QueryString["couponId"], 0);
-            IList<CouponItemInfo> list2 = new List<CouponItemInfo>();
-            foreach (int num2 in list)
+            IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
+            foreach (int userId in userIds)
             {
                 Guid guid = Guid.NewGuid();
-                CouponItemInfo info2 = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), new int?(num2), string.Empty, DateTime.Now);
-                list2.Add(info2);
+                CouponItemInfo couponItem = new CouponItemInfo(couponId, guid.ToString().Replace("-", "").Substring(0, 15), new int?(userId), string.Empty, DateTime.Now);
+                couponItems.Add(couponItem);
             }
             // There is no empty check here, so a search with no matches sends an empty list.
-            IList<string> list3 = Promotion.SendClaimCodes(couponId, list2);
-            this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { list3.Count }), true);
+            IList<string> sentCodes = Promotion.SendClaimCodes(couponId, couponItems);
+            this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), new object[] { sentCodes.Count }), true);
         }
         private void btnSearchButton_Click(object sender, EventArgs e)
         {
