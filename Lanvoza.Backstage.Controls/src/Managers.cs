@@ -131,11 +131,11 @@ namespace Lanvoza.Backstage.Controls
 		/// </summary>
 		private void lkbDelectCheck_Click(object sender, System.EventArgs e)
 		{
-			int num = 0;
+			int deletedCount = 0;
 			string msg = string.Empty;
 			int i = 0;
 			CheckBox checkBox;
-			int num2;
+			int userId;
 			User user;
 			for (; i < this.grdManager.Rows.Count; i++)
 			{
@@ -144,21 +144,21 @@ namespace Lanvoza.Backstage.Controls
 				{
 					// Convert.ToInt32 accepts any numeric key type, unlike the direct unbox in
 					// RowDeleting.
-					num2 = Convert.ToInt32(this.grdManager.DataKeys[this.grdManager.Rows[i].RowIndex].Value, CultureInfo.InvariantCulture);
-					user = Users.GetUser(num2, false);
+					userId = Convert.ToInt32(this.grdManager.DataKeys[this.grdManager.Rows[i].RowIndex].Value, CultureInfo.InvariantCulture);
+					user = Users.GetUser(userId, false);
 					if (!user.IsAnonymous || user.EnableDisplayInMemberList)
 					{
-						if (!(HiContext.Current.User.UserId == num2))
+						if (!(HiContext.Current.User.UserId == userId))
 						{
-							if (Users.DeleteUser(num2) == 0)
+							if (Users.DeleteUser(userId) == 0)
 							{
-								num++;
+								deletedCount++;
 							}
 						}
 					}
 				}
 			}
-			if (num == 0)
+			if (deletedCount == 0)
 			{
 				this.ShowMsg(HttpContext.GetGlobalResourceObject("Managers", "IDS_ErrorMessage_No_Check") as string, false, true);
 				return;
@@ -166,7 +166,7 @@ namespace Lanvoza.Backstage.Controls
 			this.BindData();
 			msg = string.Format(CultureInfo.InvariantCulture, HttpContext.GetGlobalResourceObject("Managers", "IDS_ErrorMessage_Delete_Number") as string, new object[]
 			{
-				num
+				deletedCount
 			});
 			this.ShowMsg(msg, true);
 		}

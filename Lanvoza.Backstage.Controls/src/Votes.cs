@@ -104,12 +104,12 @@ namespace Lanvoza.Backstage.Controls
                 // CRLF becomes LF, then both LF and '*' split the text into items.
                 // "Red\r\nBlue*Green" gives Red, Blue and Green. Split keeps empty entries, so
                 // "A\n\nB" gives "A", "" and "B".
-                string str = this.txtValues.Text.Trim().Replace("\r\n", "\n");
+                string itemsText = this.txtValues.Text.Trim().Replace("\r\n", "\n");
                 char[] separator = new char[] { '*' };
-                foreach (string str2 in str.Replace("\n", "*").Split(separator))
+                foreach (string itemName in itemsText.Replace("\n", "*").Split(separator))
                 {
                     VoteItemInfo info2 = new VoteItemInfo();
-                    info2.VoteItemName = str2;
+                    info2.VoteItemName = itemName;
                     voteItems.Add(info2);
                 }
             }
@@ -277,32 +277,32 @@ namespace Lanvoza.Backstage.Controls
         }
 
         /// <summary>
-        /// Bulk delete: num counts checked rows and num2 counts rows actually deleted. Each row is
-        /// deleted alone, so some can succeed while others fail. Every item template must contain a
-        /// CheckBox named checkboxCol.
+        /// Bulk delete: checkedCount counts checked rows and deletedCount counts rows actually
+        /// deleted. Each row is deleted alone, so some can succeed while others fail. Every item
+        /// template must contain a CheckBox named checkboxCol.
         /// </summary>
         private void lkbDeleteCheck_Click(object sender, EventArgs e)
         {
             CheckBox chkControl;
-            int num = 0;
-            int num2 = 0;
+            int checkedCount = 0;
+            int deletedCount = 0;
             foreach (DataListItem item in this.dlstVote.Items)
             {
                 chkControl = (CheckBox)item.FindControl("checkboxCol");
                 if (chkControl.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     if (SalesManager.DeleteVote(Convert.ToInt64(this.dlstVote.DataKeys[item.ItemIndex])) > 0)
                     {
-                        num2++;
+                        deletedCount++;
                     }
                 }
             }
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Votes", "IDS_Message_UnCheck"), false, true);
             }
-            else if (num2 == 0)
+            else if (deletedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Votes", "IDS_Message_DeleteVote_Error"), false);
             }
@@ -311,7 +311,7 @@ namespace Lanvoza.Backstage.Controls
                 // The list is rebound only when at least one poll was deleted.
                 this.BindVote();
                 // The success text takes the deleted count as {0}.
-                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Votes", "IDS_Message_DeleteVote_Success"), new object[] { num2 }), true);
+                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Votes", "IDS_Message_DeleteVote_Success"), new object[] { deletedCount }), true);
             }
         }
 

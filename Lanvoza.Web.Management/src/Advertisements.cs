@@ -144,13 +144,14 @@ namespace Lanvoza.Web.Management
         }
 
         /// <summary>
-        /// num counts checked rows and num2 counts successful deletes. If 3 are checked and 2 are
-        /// deleted, the message reports 2. If none are deleted, the grid is not rebound.
+        /// checkedCount counts checked rows and deletedCount counts successful deletes. If 3 are
+        /// checked and 2 are deleted, the message reports 2. If none are deleted, the grid is not
+        /// rebound.
         /// </summary>
         private void lkbDeleteCheck_Click(object sender, EventArgs e)
         {
-            int num = 0;
-            int num2 = 0;
+            int checkedCount = 0;
+            int deletedCount = 0;
             foreach (GridViewRow gridViewRow in this.grdAdvertisement.Rows)
             {
                 int advertisementId = (int)this.grdAdvertisement.DataKeys[gridViewRow.RowIndex].Value;
@@ -158,26 +159,26 @@ namespace Lanvoza.Web.Management
                 CheckBox checkBox = (CheckBox)gridViewRow.FindControl("checkboxCol");
                 if (checkBox.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     if (StoreManager.DeleteAdvertisement(advertisementId) > 0)
                     {
-                        num2++;
+                        deletedCount++;
                     }
                 }
             }
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Advertisements", "IDS_Message_UnCheck"), false, true);
                 return;
             }
-            if (num2 == 0)
+            if (deletedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Advertisements", "IDS_Message_DeleteAdvertisement_Error"), false);
                 return;
             }
             this.BindAdvertisement();
             this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Advertisements", "IDS_Message_DeleteAdvertisements_Success"), new object[]{
-                num2
+                deletedCount
             }), true);
         }
 

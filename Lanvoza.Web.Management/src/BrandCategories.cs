@@ -185,17 +185,17 @@ namespace Lanvoza.Web.Management
         {
             // The row index comes from the naming container of the clicked button, not from the
             // command argument.
-            int num = ((GridViewRow)((Control)e.CommandSource).NamingContainer).RowIndex;
-            int num2 = (int)this.grdBrandCategries.DataKeys[num].Value;
+            int rowIndex = ((GridViewRow)((Control)e.CommandSource).NamingContainer).RowIndex;
+            int brandId = (int)this.grdBrandCategries.DataKeys[rowIndex].Value;
             // "Fall" moves the brand down in display order and "Rise" moves it up; any other
             // command is ignored.
             if (e.CommandName == "Fall")
             {
-                if (num >= this.grdBrandCategries.Rows.Count)
+                if (rowIndex >= this.grdBrandCategries.Rows.Count)
                 {
                     return;
                 }
-                ProductCatalog.UpdateBrandCategorieDisplaySequence(num2, SortAction.Desc);
+                ProductCatalog.UpdateBrandCategorieDisplaySequence(brandId, SortAction.Desc);
                 this.BindData();
             }
             else
@@ -204,11 +204,11 @@ namespace Lanvoza.Web.Management
                 {
                     return;
                 }
-                if (num < 0)
+                if (rowIndex < 0)
                 {
                     return;
                 }
-                ProductCatalog.UpdateBrandCategorieDisplaySequence(num2, SortAction.Asc);
+                ProductCatalog.UpdateBrandCategorieDisplaySequence(brandId, SortAction.Asc);
                 this.BindData();
             }
         }
@@ -359,28 +359,28 @@ namespace Lanvoza.Web.Management
 
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
-            int num = 0;
-            int num2 = 0;
+            int deletedCount = 0;
+            int checkedCount = 0;
             foreach (GridViewRow row in this.grdBrandCategries.Rows)
             {
                 CheckBox checkBox = (CheckBox)row.FindControl("checkboxCol");
                 if (checkBox.Checked)
                 {
-                    num2++;
-                    int num3 = (int)this.grdBrandCategries.DataKeys[row.RowIndex].Value;
+                    checkedCount++;
+                    int brandId = (int)this.grdBrandCategries.DataKeys[row.RowIndex].Value;
                     // Counts only brands that are deleted; brands that still have products, and
                     // failed deletes, are skipped.
-                    if (!(ProductCatalog.BrandIsHaveProducts(num3) || !ProductCatalog.DeleteBrandCategory(num3)))
+                    if (!(ProductCatalog.BrandIsHaveProducts(brandId) || !ProductCatalog.DeleteBrandCategory(brandId)))
                     {
-                        num++;
+                        deletedCount++;
                     }
                 }
             }
-            if (num2 == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("BrandCategories", "IDS_ErrorMessage_No_Check"), false, true);
             }
-            else if (num == 0)
+            else if (deletedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("BrandCategories", "IDS_ErrorMessage_BrandHaveProducts"), false, true);
             }
