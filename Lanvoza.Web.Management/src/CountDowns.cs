@@ -49,27 +49,27 @@ namespace Lanvoza.Web.Management
 			if (e.CommandName != "Sort")
 			{
 				int rowIndex = ((GridViewRow)((WebControl)e.CommandSource).NamingContainer).RowIndex;
-				int num = (int)this.grdCountDowns.DataKeys[rowIndex].Value;
-				int num2 = 0;
+				int countDownId = (int)this.grdCountDowns.DataKeys[rowIndex].Value;
+				int neighbourId = 0;
 				// Fall swaps with the next row and Rise with the previous one; at the last or
-				// first row num2 stays 0 and nothing is swapped.
+				// first row neighbourId stays 0 and nothing is swapped.
 				if (e.CommandName == "Fall")
 				{
 					// Neighbours are taken from the current page only, so a row cannot be moved
 					// across a page boundary.
 					if (rowIndex < this.grdCountDowns.Rows.Count - 1)
 					{
-						num2 = (int)this.grdCountDowns.DataKeys[rowIndex + 1].Value;
+						neighbourId = (int)this.grdCountDowns.DataKeys[rowIndex + 1].Value;
 					}
 				}
 				else if (e.CommandName == "Rise" && rowIndex > 0)
 				{
-					num2 = (int)this.grdCountDowns.DataKeys[rowIndex - 1].Value;
+					neighbourId = (int)this.grdCountDowns.DataKeys[rowIndex - 1].Value;
 				}
 				// Zero means no neighbour, so the swap and rebind are skipped.
-				if (num2 > 0)
+				if (neighbourId > 0)
 				{
-					Lanvoza.Promotions.Components.Promotion.SwapCountDownSequence(num, num2);
+					Lanvoza.Promotions.Components.Promotion.SwapCountDownSequence(countDownId, neighbourId);
 					this.BindData();
 				}
 			}

@@ -58,22 +58,22 @@ namespace Lanvoza.Web.Management
                 return;
             }
             WebClient webClient = new WebClient();
-            byte[] array;
+            byte[] homePageData;
             try
             {
-                array = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
+                homePageData = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
             }
             catch
             {
                 this.ShowMsg("首页真静态更新失败，无法获取首页内容！", false);
                 return;
             }
-            string @string = Encoding.UTF8.GetString(array);
+            string homePageHtml = Encoding.UTF8.GetString(homePageData);
             try
             {
                 FileStream stream = new FileStream(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + "/index.htm"), FileMode.Create);
                 StreamWriter streamWriter = new StreamWriter(stream);
-                streamWriter.Write(@string);
+                streamWriter.Write(homePageHtml);
                 streamWriter.Flush();
                 streamWriter.Close();
                 stream.Close();
@@ -94,22 +94,22 @@ namespace Lanvoza.Web.Management
                 return;
             }
             WebClient webClient = new WebClient();
-            byte[] array;
+            byte[] homePageData;
             try
             {
-                array = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
+                homePageData = webClient.DownloadData("http://" + Globals.DomainName + Globals.GetSiteUrls().UrlData.FormatUrl("home"));
             }
             catch
             {
                 this.ShowMsg("首页真静态开通失败，无法获取首页内容！", false);
                 return;
             }
-            string @string = Encoding.UTF8.GetString(array);
+            string homePageHtml = Encoding.UTF8.GetString(homePageData);
             try
             {
                 FileStream stream = new FileStream(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + "/index.htm"), FileMode.Create);
                 StreamWriter streamWriter = new StreamWriter(stream);
-                streamWriter.Write(@string);
+                streamWriter.Write(homePageHtml);
                 streamWriter.Flush();
                 streamWriter.Close();
                 stream.Close();
