@@ -72,7 +72,7 @@ namespace Lanvoza.Backstage.Controls
             string redirectUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_AddCommandProduct",
                                 (int)radlProductTypes.SelectedValue,
                                 (int)radlAuctionTypes.SelectedValue,
-                                (int)dropCategories.SelectedValue.Value);
+                                dropCategories.SelectedValue.Value);
             HttpContext.Current.Response.Redirect(redirectUrl);
         }
 

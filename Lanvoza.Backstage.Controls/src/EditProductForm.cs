@@ -334,7 +334,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     foreach (int attributeId in this.productForm.AttributeValues.Keys)
                     {
-                        this.product.Attributes.Add(new AttributeValueInfo(this.product.ProductId, attributeId, (string)this.productForm.AttributeValues[attributeId]));
+                        this.product.Attributes.Add(new AttributeValueInfo(this.product.ProductId, attributeId, this.productForm.AttributeValues[attributeId]));
                     }
                 }
                 // Keeps the old URLs, uploads a 300x300 thumbnail and the full image, and only

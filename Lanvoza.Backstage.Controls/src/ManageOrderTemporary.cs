@@ -210,7 +210,7 @@ namespace Lanvoza.Backstage.Controls
 			// The total must reach the pager before CalculateTotalPages, or the page count is
 			// computed from the old total.
 			pager.TotalRecords = this.currentPage.TotalRecords = count;
-			this.currentPage.TotalPages = (int)pager.CalculateTotalPages();
+			this.currentPage.TotalPages = pager.CalculateTotalPages();
 			this.currentPage.PageIndex = pager.PageIndex;
             //注册客户端事件
             CheckBoxColumn.RegisterClientCheckEvents(this.Page, this.Page.Form.ClientID);

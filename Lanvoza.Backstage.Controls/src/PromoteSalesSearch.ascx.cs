@@ -70,7 +70,7 @@ namespace Lanvoza.Backstage.Controls
                 }
                 if (this.dropPromoteType != null)
                 {
-                    item.PromoteSalesType = (Lanvoza.Promotions.Components.PromoteType)this.dropPromoteType.SelectedValue;
+                    item.PromoteSalesType = this.dropPromoteType.SelectedValue;
                 }
 
                 if (this.dropPageSize != null)

@@ -108,7 +108,7 @@ namespace Lanvoza.Web.Management
 		{
 			this.grdProducts.CallBackTrigger((ASPNET.WebControls.CallBack)sender, e);
 			// "BindProducts" is a new search, so the picker goes back to page 1.
-			if ((string)e.Parameters[0] == "BindProducts")
+			if (e.Parameters[0] == "BindProducts")
 			{
 				this.BindProducts(new int?(1));
 				this.grdProducts.RenderControl(e.Output);

@@ -84,7 +84,7 @@ namespace Lanvoza.Web.Management
             Lanvoza.StoreManagement.Components.AdvPositionInfo advPositionInfo = new AdvPositionInfo();
             advPositionInfo.AdvPositionId = advPositionId;
             advPositionInfo.AdvPositionName = Lanvoza.SystemServices.Globals.HtmlEncode(this.txtUpdateAdvPositionName.Text.Trim());
-            advPositionInfo.ShowType = (AdvPositionType)dropShopType.SelectedValue;
+            advPositionInfo.ShowType = dropShopType.SelectedValue;
 
             // An Html slot saves only the editor HTML. Other types save columns, width and height.
             // The fields of the branch not taken keep the defaults of a new AdvPositionInfo.

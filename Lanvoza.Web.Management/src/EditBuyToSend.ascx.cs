@@ -196,7 +196,7 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void btnEditBuyToSend_Click(object sender, System.EventArgs e)
         {
-            GiveInfo buy2send = (GiveInfo)this.editBuyToSend.Item;
+            GiveInfo buy2send = this.editBuyToSend.Item;
             PromoteSalesInfo promoteSales = this.editpromoteSales.Item;
             if (!this.editpromoteSales.IsValid)
             {

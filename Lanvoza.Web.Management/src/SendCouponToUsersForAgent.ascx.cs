@@ -33,7 +33,7 @@ namespace Lanvoza.Web.Management
             this.txtAgentName = (TextBox)this.FindControl("txtAgentName");
             this.dropUserStateList = (AccountStatusDropDownList)this.FindControl("dropUserStateList");
             this.dropPageSize = (PageSizeDropDownList)this.FindControl("dropPageSize");
-            this.btnSearchButton = (IButton)ButtonManager.Create(this.FindControl("btnSearchButton"));
+            this.btnSearchButton = ButtonManager.Create(this.FindControl("btnSearchButton"));
             this.grdMemberList = (CustomGridView)this.FindControl("grdMemberList");
             this.pager = (Pager)this.FindControl("pager");
             this.lbtnSendCouponToUser = (LinkButton)this.FindControl("lbtnSendCouponToUser");
