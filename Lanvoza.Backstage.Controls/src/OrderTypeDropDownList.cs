@@ -68,7 +68,7 @@ namespace Lanvoza.Backstage.Controls
 			if ( AllowNull )
 			{
 				// The value "0" marks the blank item.
-				this.Items.Insert(0, new ListItem(NullToDisplay, ((int)0).ToString(CultureInfo.InvariantCulture)));
+				this.Items.Insert(0, new ListItem(NullToDisplay, ((int)OrderType.NotSet).ToString(CultureInfo.InvariantCulture)));
 				nullItemCreated = true;
 			}
 		}

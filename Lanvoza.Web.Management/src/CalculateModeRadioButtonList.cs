@@ -2,6 +2,7 @@ using System;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.Globalization;
+using Lanvoza.SalesManagement.Components;
 
 namespace Lanvoza.Web.Management
 {
@@ -16,8 +17,8 @@ namespace Lanvoza.Web.Management
 		public CalculateModeRadioButtonList()
 		{
 
-			this.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("Resources","Utilty_CalculateMode_Fixedrate"), ((int)1).ToString(CultureInfo.InvariantCulture)));
-			this.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("Resources","Utilty_CalculateMode_Percentage"), ((int)2).ToString(CultureInfo.InvariantCulture)));
+			this.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("Resources","Utilty_CalculateMode_Fixedrate"), ((int)CalculateModeTypes.Fixedrate).ToString(CultureInfo.InvariantCulture)));
+			this.Items.Add(new ListItem((string)HttpContext.GetGlobalResourceObject("Resources","Utilty_CalculateMode_Percentage"), ((int)CalculateModeTypes.Percentage).ToString(CultureInfo.InvariantCulture)));
 		}
 
 		public new int SelectedValue
