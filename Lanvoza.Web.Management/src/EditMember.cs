@@ -314,25 +314,24 @@ namespace Lanvoza.Web.Management
 			if (this.lblUserLink != null)
 			{
 				Uri uri = HttpContext.Current.Request.Url;
-				string text;
+				string portSuffix;
 				if (uri.Port != 80)
 				{
 					int port = uri.Port;
-					text = ":" + port.ToString(CultureInfo.InvariantCulture);
+					portSuffix = ":" + port.ToString(CultureInfo.InvariantCulture);
 				}
 				else
 				{
-					text = string.Empty;
+					portSuffix = string.Empty;
 				}
-				string text2 = text;
-				string text3 = string.Format(CultureInfo.InvariantCulture, "{0}://{1}{2}", new object[]
+				string referralLink = string.Format(CultureInfo.InvariantCulture, "{0}://{1}{2}", new object[]
 				{
 					uri.Scheme,
 					HiContext.Current.SiteSettings.SiteUrl,
-					text2
+					portSuffix
 				});
-				text3 = text3 + Globals.ApplicationPath + "/?ReferralUserId=" + user.UserId;
-				this.lblUserLink.Text = text3;
+				referralLink = referralLink + Globals.ApplicationPath + "/?ReferralUserId=" + user.UserId;
+				this.lblUserLink.Text = referralLink;
 			}
 			if (this.lblLoginNameValue != null)
 			{

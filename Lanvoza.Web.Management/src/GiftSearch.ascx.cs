@@ -54,27 +54,26 @@ namespace Lanvoza.Web.Management
             get
             {
                 GiftQuery giftQuery = new GiftQuery();
-                string[] array = null;
+                string[] words = null;
                 string splitString = "$";
-                IList<string> list = new List<string>();
+                IList<string> keywords = new List<string>();
                 if (this.txtSearchText != null && this.txtSearchText.Text.Trim().Length > 0)
                 {
                     // Runs of whitespace become one "$" and the text is split on it, so "red  mug"
                     // gives the keywords "red" and "mug".
-                    array = Regex.Replace(this.txtSearchText.Text.Trim(), "\\s+", splitString).Split(splitString.ToCharArray());
-                    string[] array2 = array;
-                    for (int i = 0; i < array2.Length; i++)
+                    words = Regex.Replace(this.txtSearchText.Text.Trim(), "\\s+", splitString).Split(splitString.ToCharArray());
+                    for (int i = 0; i < words.Length; i++)
                     {
-                        string item = array2[i];
+                        string word = words[i];
                         // Empty pieces are dropped, so a text that is only spaces yields an empty
                         // keyword list, never null.
-                        if (!string.IsNullOrEmpty(item))
+                        if (!string.IsNullOrEmpty(word))
                         {
-                            list.Add(item);
+                            keywords.Add(word);
                         }
                     }
                 }
-                giftQuery.Keywords = list;
+                giftQuery.Keywords = keywords;
 
                 if (radlIsGetForManage != null)
                 {
