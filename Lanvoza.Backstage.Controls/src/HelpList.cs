@@ -122,10 +122,10 @@ namespace Lanvoza.Backstage.Controls
             }
             if (result > 0)
             {
-                int num3 = ArticleManager.DeleteHelps(ids);
+                int deletedCount = ArticleManager.DeleteHelps(ids);
                 this.BindSearch();
                 this.dropHelpCategory.DataBind();
-                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("HelpList", "IDS_Message_DeleteSuccessNum"), new object[] { num3 }), true);
+                this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("HelpList", "IDS_Message_DeleteSuccessNum"), new object[] { deletedCount }), true);
             }
             else
             {

@@ -289,34 +289,34 @@ namespace Lanvoza.Backstage.Controls
         }
 
         /// <summary>
-        /// num counts checked rows and num2 counts deletes that returned 0. If nothing is checked
-        /// or nothing is deleted, a warning is shown. Otherwise success is reported even if only
+        /// checkedCount counts checked rows and deletedCount counts deletes that returned 0. If
+        /// nothing is checked or nothing is deleted, a warning is shown. Otherwise success is reported even if only
         /// some rows were deleted. Only that last branch rebinds the grid.
         /// </summary>
         private void lkbtnDeleteCheck_Click(object sender, EventArgs e)
         {
-            int num = 0;
-            int num2 = 0;
+            int checkedCount = 0;
+            int deletedCount = 0;
             foreach (GridViewRow row in this.grdOnlineServiceItem.Rows)
             {
                 CheckBox box = (CheckBox)row.FindControl("checkboxCol");
                 if (box.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     long serviceId = Convert.ToInt64(this.grdOnlineServiceItem.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
                     OnlineServiceInfo item = new OnlineServiceInfo();
                     item.ServiceId = serviceId;
                     if (SalesManager.DeleteOnlineServiceItem(item) == 0)
                     {
-                        num2++;
+                        deletedCount++;
                     }
                 }
             }
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("OnlineServiceItem", "IDS_ErrorMessage_DeleteOnlineServiceItem_NoChoise"), false, true);
             }
-            else if (num2 == 0)
+            else if (deletedCount == 0)
             {
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("OnlineServiceItem", "IDS_Message_DeleteOnlineServiceItem_NoSuccess"), false, true);
             }

@@ -130,32 +130,32 @@ namespace Lanvoza.Backstage.Controls
 		}
 
 		/// <summary>
-		/// Deletes the checked promotions one call at a time. num counts checked rows and num2
-		/// counts successful deletes. If nothing is checked, a warning shows. If nothing was
+		/// Deletes the checked promotions one call at a time. checkedCount counts checked rows and
+		/// deletedCount counts successful deletes. If nothing is checked, a warning shows. If nothing was
 		/// deleted, the error shows and the grid is not rebound. A partial result counts as
 		/// success: with 3 checked and 1 deleted, the grid rebinds and the success message shows.
 		/// </summary>
 		private void lbtnDeleteCheck_Click(object sender, EventArgs e)
 		{
-			int num = 0;
-			int num2 = 0;
+			int checkedCount = 0;
+			int deletedCount = 0;
 			foreach (GridViewRow row in this.grdPromoteSales.Rows)
 			{
 				CheckBox box = (CheckBox) row.FindControl("checkboxCol");
 				if (box.Checked)
 				{
-					num++;
+					checkedCount++;
 					if (SalesManager.DeletePromote(int.Parse(this.grdPromoteSales.DataKeys[row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture)))
 					{
-						num2++;
+						deletedCount++;
 					}
 				}
 			}
-			if (num == 0)
+			if (checkedCount == 0)
 			{
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("OverduePromoteSales", "IDS_Message_UnCheck"), false, true);
 			}
-			else if (num2 == 0)
+			else if (deletedCount == 0)
 			{
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("OverduePromoteSales", "IDS_Message_DeletePromote_Error"), false);
 			}

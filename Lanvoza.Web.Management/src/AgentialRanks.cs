@@ -144,14 +144,14 @@ namespace Lanvoza.Web.Management
             if (count != 0)
             {
                 // Returns how many ranks were deleted; 0 means none could be removed.
-                int num3 = AgentManager.DeleteAgentialRanks(ranksId);
-                if (num3 == 0)
+                int deletedCount = AgentManager.DeleteAgentialRanks(ranksId);
+                if (deletedCount == 0)
                 {
                     this.ShowMsg(string.Format((string) HttpContext.GetGlobalResourceObject("AgentialRanks", "IDS_ErrorMessage_DeleteDenied"), new object[0]), false);
                 }
                 else
                 {
-                    this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("AgentialRanks", "IDS_Message_Delete_SuccessNum"), new object[] { num3 }), true);
+                    this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("AgentialRanks", "IDS_Message_Delete_SuccessNum"), new object[] { deletedCount }), true);
                 }
             }
             else

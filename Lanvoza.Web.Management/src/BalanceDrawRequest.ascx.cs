@@ -119,16 +119,16 @@ namespace Lanvoza.Web.Management
             // so at most one branch runs.
             if (e.CommandName == "RefuseRequest")
             {
-                long num2 = (long) this.grdBalanceDrawRequest.DataKeys[rowIndex].Value;
-                BalanceDrawRequestInfo info2 = Accounts.GetBalanceDrawRequest(num2);
-                if (info2.RequestStatus != BalanceDrawRequestStatus.Dealing)
+                long requestId = (long) this.grdBalanceDrawRequest.DataKeys[rowIndex].Value;
+                BalanceDrawRequestInfo balanceDrawRequest = Accounts.GetBalanceDrawRequest(requestId);
+                if (balanceDrawRequest.RequestStatus != BalanceDrawRequestStatus.Dealing)
                 {
                     this.ShowMsg((string) System.Web.HttpContext.GetGlobalResourceObject("BalanceDrawRequest", "IDS_Message_DealRequest_NotDealing"), false, true);
                 }
                 else
                 {
-                    info2.RequestStatus = BalanceDrawRequestStatus.AuditDecline;
-                    if (Accounts.DealBalanceDrawRequest(info2))
+                    balanceDrawRequest.RequestStatus = BalanceDrawRequestStatus.AuditDecline;
+                    if (Accounts.DealBalanceDrawRequest(balanceDrawRequest))
                     {
                         this.GetBalanceDrawRequest();
                     }

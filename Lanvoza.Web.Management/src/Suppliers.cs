@@ -81,8 +81,8 @@ namespace Lanvoza.Web.Management
 					this.CanelEdit();
 					num++;
 					int rowIndex = gridViewRow.RowIndex;
-					int num2 = (int)this.grdSuppliers.DataKeys[rowIndex].Value;
-					bool flag = ProductCatalog.DeleteSupplier(num2);
+					int supplierId = (int)this.grdSuppliers.DataKeys[rowIndex].Value;
+					bool flag = ProductCatalog.DeleteSupplier(supplierId);
 				}
 			}
 			// Nothing was checked, so nothing was deleted and the grid is left unbound.
