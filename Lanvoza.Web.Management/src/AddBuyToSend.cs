@@ -236,16 +236,16 @@ namespace Lanvoza.Web.Management
 		private void BindPromoteProducts()
 		{
 			IList<int> productIds = this.ProductIds;
-			IList<int> list = new List<int>();
+			IList<int> pageProductIds = new List<int>();
 			this.butToSendPager.PageSize = 10;
-			int num = this.butToSendPager.PageSize * (this.butToSendPager.PageIndex - 1);
-			int num2 = num;
-			while (num2 < num + this.butToSendPager.PageSize && num2 < productIds.Count)
+			int firstIndex = this.butToSendPager.PageSize * (this.butToSendPager.PageIndex - 1);
+			int index = firstIndex;
+			while (index < firstIndex + this.butToSendPager.PageSize && index < productIds.Count)
 			{
-				list.Add(productIds[num2]);
-				num2++;
+				pageProductIds.Add(productIds[index]);
+				index++;
 			}
-			this.grdPromoteSales.DataSource = ProductCatalog.GetProducts(list);
+			this.grdPromoteSales.DataSource = ProductCatalog.GetProducts(pageProductIds);
 			this.grdPromoteSales.DataBind();
 			this.butToSendPager.TotalRecords = productIds.Count;
 			CheckBoxColumn.RegisterClientCheckEvents(base.Page, base.Page.Form.ClientID);

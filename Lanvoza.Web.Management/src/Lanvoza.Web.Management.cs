@@ -470,10 +470,10 @@ namespace Lanvoza.Web.Management
         {
             get
             {
-                object obj2 = this.ViewState["PageSize"];
-                if (obj2 != null)
+                object storedSize = this.ViewState["PageSize"];
+                if (storedSize != null)
                 {
-                    return (int)obj2;
+                    return (int)storedSize;
                 }
                 // 20 rows per page until a search stores a size.
                 return 20;

@@ -373,15 +373,15 @@ namespace Lanvoza.Web.Management
                 // text stays.
                 this.litShipOrderNumber.Text = order.ShipOrderNumber;
             }
-            // freight holds the payment charge and num2 holds the freight. Each is shown next to
-            // its matching label: payment type with the pay charge, shipping mode with the
-            // freight. Unlike BindPromte, these use FormatMoneyForAdmin without scaling.
-            decimal freight = order.AdjustedPayCharge;
-            decimal num2 = order.AdjustedFreight;
+            // The pay charge and the freight are each shown next to their matching label:
+            // payment type with the pay charge, shipping mode with the freight. Unlike
+            // BindPromte, these use FormatMoneyForAdmin without scaling.
+            decimal payCharge = order.AdjustedPayCharge;
+            decimal freight = order.AdjustedFreight;
             this.lblPaymentType.Text = order.PaymentType;
-            this.litlPaymentPrice.Text = Sales.FormatMoneyForAdmin(freight);
+            this.litlPaymentPrice.Text = Sales.FormatMoneyForAdmin(payCharge);
             this.lblModeName.Text = order.ModeName;
-            this.litlShipPrice.Text = Sales.FormatMoneyForAdmin(num2);
+            this.litlShipPrice.Text = Sales.FormatMoneyForAdmin(freight);
             this.litRealModeName.Text = order.RealModeName;
             // Express tracking appears only for shipped orders with a carrier abbreviation.
             // Shipped orders without one still show the shipped panel below, but without tracking.
