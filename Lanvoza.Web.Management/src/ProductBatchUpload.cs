@@ -133,32 +133,32 @@ namespace Lanvoza.Web.Management
         private ProductInfo FillProductOfLanvozaInfo(ProductInfo productToAdd, string[] aryline)
         {
             SiteSettings siteSettings = HiContext.Current.SiteSettings;
-            productToAdd.SKU = Globals.HtmlEncode(this.Substring(aryline[0]));
-            productToAdd.ProductName = Globals.HtmlEncode(this.Substring(aryline[1]));
+            productToAdd.SKU = Globals.HtmlEncode(this.TrimQuotes(aryline[0]));
+            productToAdd.ProductName = Globals.HtmlEncode(this.TrimQuotes(aryline[1]));
             // Unlike the other columns, this one keeps its surrounding quotes.
             productToAdd.ShortDescription = Globals.HtmlEncode(aryline[2]);
             // In CSV, a literal quote inside a quoted field is written twice; this folds "" back
             // to ".
-            productToAdd.Description = Globals.HtmlEncode(this.Substring(aryline[3].Replace("\"\"", "\"")));
-            productToAdd.Title = Globals.HtmlEncode(this.Substring(aryline[4]));
-            productToAdd.Meta_Description = Globals.HtmlEncode(this.Substring(aryline[5]));
-            productToAdd.Meta_Keywords = Globals.HtmlEncode(this.Substring(aryline[6]));
-            productToAdd.Unit = Globals.HtmlEncode(this.Substring(aryline[7]));
+            productToAdd.Description = Globals.HtmlEncode(this.TrimQuotes(aryline[3].Replace("\"\"", "\"")));
+            productToAdd.Title = Globals.HtmlEncode(this.TrimQuotes(aryline[4]));
+            productToAdd.Meta_Description = Globals.HtmlEncode(this.TrimQuotes(aryline[5]));
+            productToAdd.Meta_Keywords = Globals.HtmlEncode(this.TrimQuotes(aryline[6]));
+            productToAdd.Unit = Globals.HtmlEncode(this.TrimQuotes(aryline[7]));
             // Weight and stock are set only when they parse as positive integers. Otherwise they
             // stay unset, and the caller turns stock 0 into 100.
             if (Globals.SafeInt(aryline[8], 0) > 0)
             {
-                productToAdd.Weight = new int?(Convert.ToInt32(this.Substring(aryline[8])));
+                productToAdd.Weight = new int?(Convert.ToInt32(this.TrimQuotes(aryline[8])));
             }
             if (!string.IsNullOrEmpty(aryline[9]))
             {
                 // The image column holds only a file name. It is placed under the Original folder
                 // of the image prefix.
-                productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + this.Substring(aryline[9]);
+                productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + this.TrimQuotes(aryline[9]);
             }
-            productToAdd.CostPrice = new decimal?(Globals.SafeDecimal(this.Substring(aryline[10]), 0M));
-            productToAdd.MarketPrice = new decimal?(Globals.SafeDecimal(this.Substring(aryline[11]), 0M));
-            productToAdd.SalePrice = Globals.SafeDecimal(this.Substring(aryline[12]), 0M);
+            productToAdd.CostPrice = new decimal?(Globals.SafeDecimal(this.TrimQuotes(aryline[10]), 0M));
+            productToAdd.MarketPrice = new decimal?(Globals.SafeDecimal(this.TrimQuotes(aryline[11]), 0M));
+            productToAdd.SalePrice = Globals.SafeDecimal(this.TrimQuotes(aryline[12]), 0M);
             if (Globals.SafeInt(aryline[13], 0) > 0)
             {
                 productToAdd.Stock = Convert.ToInt32(aryline[13]);
@@ -181,20 +181,20 @@ namespace Lanvoza.Web.Management
         private ProductInfo FillProductOfPaiPaiInfo(ProductInfo productToAdd, string[] aryline)
         {
             SiteSettings siteSettings = HiContext.Current.SiteSettings;
-            productToAdd.ProductName = this.Substring(aryline[0]);
-            productToAdd.Description = this.Substring(aryline[0x18]).Replace("\"\"", "\"");
+            productToAdd.ProductName = this.TrimQuotes(aryline[0]);
+            productToAdd.Description = this.TrimQuotes(aryline[0x18]).Replace("\"\"", "\"");
             string textToAdd = string.Empty;
             if (!string.IsNullOrEmpty(aryline[0x17]))
             {
                 // The image cell may hold a local Windows path. Only the part after the last
                 // backslash is kept, so "C:\pics\a.jpg" becomes "a.jpg".
-                textToAdd = this.Substring(aryline[0x17]).Substring(this.Substring(aryline[0x17]).LastIndexOf(@"\") + 1);
+                textToAdd = this.TrimQuotes(aryline[0x17]).Substring(this.TrimQuotes(aryline[0x17]).LastIndexOf(@"\") + 1);
                 productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + textToAdd;
             }
-            productToAdd.SalePrice = decimal.Parse(this.Substring(aryline[9]));
-            if (!string.IsNullOrEmpty(this.Substring(aryline[5])))
+            productToAdd.SalePrice = decimal.Parse(this.TrimQuotes(aryline[9]));
+            if (!string.IsNullOrEmpty(this.TrimQuotes(aryline[5])))
             {
-                productToAdd.Stock = int.Parse(this.Substring(aryline[5]));
+                productToAdd.Stock = int.Parse(this.TrimQuotes(aryline[5]));
             }
             if (!string.IsNullOrEmpty(textToAdd))
             {
@@ -280,34 +280,34 @@ namespace Lanvoza.Web.Management
         {
             SiteSettings siteSettings = HiContext.Current.SiteSettings;
             int index = 1;
-            string productName = this.Substring(aryline[0]);
+            string productName = this.TrimQuotes(aryline[0]);
             int number;
             // If no cell parses as an int, index runs past the array and throws. The caller counts
             // that row as failed.
-            while (!int.TryParse(this.Substring(aryline[index]), out number))
+            while (!int.TryParse(this.TrimQuotes(aryline[index]), out number))
             {
-                productName = productName + "," + this.Substring(aryline[index]);
+                productName = productName + "," + this.TrimQuotes(aryline[index]);
                 index++;
             }
             int descriptionIndex = index + 5;
-            string description = this.Substring(aryline[descriptionIndex]);
+            string description = this.TrimQuotes(aryline[descriptionIndex]);
             // The description may also be split by commas. Cells are concatenated, without the
             // commas, up to the last 82 (0x52) columns, which are treated as a fixed tail. The
             // image cell is 4 past where the description stops.
             for (descriptionIndex++; descriptionIndex < (aryline.Length - 0x52); descriptionIndex++)
             {
-                description = description + this.Substring(aryline[descriptionIndex]);
+                description = description + this.TrimQuotes(aryline[descriptionIndex]);
             }
             productToAdd.Description = description.Replace("\"\"", "\"");
             if (!string.IsNullOrEmpty(aryline[descriptionIndex + 4]))
             {
-                productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + this.Substring(aryline[descriptionIndex + 4]).Substring(this.Substring(aryline[descriptionIndex + 4]).LastIndexOf(@"\") + 1);
+                productToAdd.InFocusImageUrl = siteSettings.ImageUrlPrefix + "Original/" + this.TrimQuotes(aryline[descriptionIndex + 4]).Substring(this.TrimQuotes(aryline[descriptionIndex + 4]).LastIndexOf(@"\") + 1);
             }
             productToAdd.ProductName = productName;
-            productToAdd.SalePrice = decimal.Parse(this.Substring(aryline[index + 4]));
+            productToAdd.SalePrice = decimal.Parse(this.TrimQuotes(aryline[index + 4]));
             if (!string.IsNullOrEmpty(aryline[index + 1]))
             {
-                productToAdd.Stock = int.Parse(this.Substring(aryline[index + 1]));
+                productToAdd.Stock = int.Parse(this.TrimQuotes(aryline[index + 1]));
             }
             if (!string.IsNullOrEmpty(productToAdd.InFocusImageUrl))
             {
@@ -737,7 +737,7 @@ namespace Lanvoza.Web.Management
         /// Removes at most one quote from each end, so a CSV-quoted cell like "abc" becomes abc.
         /// The string must not be null.
         /// </summary>
-        private string Substring(string str)
+        private string TrimQuotes(string str)
         {
             if (str.StartsWith("\""))
             {
