@@ -22,8 +22,7 @@ namespace Lanvoza.API.Payment
             string value = string.Empty;
             if (!string.IsNullOrEmpty(gateway))
             {
-                string key = gateway;
-                switch (key)
+                switch (gateway)
                 {
                     case "99Bill":
                         value = parameters["orderId"];
@@ -84,97 +83,96 @@ namespace Lanvoza.API.Payment
         public static decimal? GetAmount(NameValueCollection parameters)
         {
             string gateway = ParseGateway(parameters);
-            decimal? nullable = null;
+            decimal? amount = null;
             if (!string.IsNullOrEmpty(gateway))
             {
-                string key = gateway;
-                switch (key)
+                switch (gateway)
                 {
                     // These gateways send integer minor units, so dividing by 100 gives the major
                     // unit: "1999" becomes 19.99.
                     case "99Bill":
                         if (!string.IsNullOrEmpty(parameters["payAmount"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["payAmount"]) / 100M);
+                            amount = new decimal?(decimal.Parse(parameters["payAmount"]) / 100M);
                         }
                         break;
                     case "Allbuy":
                         if (!string.IsNullOrEmpty(parameters["amount"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["amount"]));
+                            amount = new decimal?(decimal.Parse(parameters["amount"]));
                         }
                         break;
                     case "Chinabank":
                         if (!string.IsNullOrEmpty(parameters["v_amount"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["v_amount"]));
+                            amount = new decimal?(decimal.Parse(parameters["v_amount"]));
                         }
                         break;
                     case "Cncard":
                         if (!string.IsNullOrEmpty(parameters["c_orderamount"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["c_orderamount"]));
+                            amount = new decimal?(decimal.Parse(parameters["c_orderamount"]));
                         }
                         break;
                     case "IPS":
                         if (!string.IsNullOrEmpty(parameters["amount"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["amount"]));
+                            amount = new decimal?(decimal.Parse(parameters["amount"]));
                         }
                         break;
                     case "IPSExpress":
                         if (!string.IsNullOrEmpty(parameters["Amount"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["Amount"]));
+                            amount = new decimal?(decimal.Parse(parameters["Amount"]));
                         }
                         break;
                     case "PayPalStandard":
                         if (!string.IsNullOrEmpty(parameters["mc_gross"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["mc_gross"]));
+                            amount = new decimal?(decimal.Parse(parameters["mc_gross"]));
                         }
                         break;
                     case "Tenpay":
                         if (!string.IsNullOrEmpty(parameters["total_fee"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["total_fee"]) / 100M);
+                            amount = new decimal?(decimal.Parse(parameters["total_fee"]) / 100M);
                         }
                         break;
                     case "TenpayAssure":
                         if (!string.IsNullOrEmpty(parameters["total_fee"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["total_fee"]) / 100M);
+                            amount = new decimal?(decimal.Parse(parameters["total_fee"]) / 100M);
                         }
                         break;
                     case "xpay":
                         if (!string.IsNullOrEmpty(parameters["prc"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["prc"]));
+                            amount = new decimal?(decimal.Parse(parameters["prc"]));
                         }
                         break;
                     case "YeePay":
                         if (!string.IsNullOrEmpty(parameters["r3_Amt"]))
                         {
-                            nullable = new decimal?(decimal.Parse(parameters["r3_Amt"]));
+                            amount = new decimal?(decimal.Parse(parameters["r3_Amt"]));
                         }
                         break;
                 }
             }
             // The fallback keys are parsed without dividing by 100, so "total_fee" read here keeps
             // the value as sent, unlike the Tenpay cases.
-            if (nullable == null)
+            if (amount == null)
             {
                 for (int i = 0; i < AMOUNT_PARAMS.Length; i++)
                 {
                     if (!string.IsNullOrEmpty(parameters[AMOUNT_PARAMS[i]]))
                     {
-                        nullable = new decimal?(decimal.Parse(parameters[AMOUNT_PARAMS[i]]));
+                        amount = new decimal?(decimal.Parse(parameters[AMOUNT_PARAMS[i]]));
                         break;
                     }
                 }
             }
             // Null means no usable amount field was found, which is distinct from a parsed zero.
-            return nullable;
+            return amount;
         }
 
         /// <summary>
