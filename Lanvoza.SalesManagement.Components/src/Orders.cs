@@ -751,8 +751,8 @@ namespace Lanvoza.SalesManagement.Components
             if (user != null)
             {
                 int? parentUserId;
-                User user2;
-                if (((user.ParentUserId != null) && ((int) user.ParentUserId != 0)) && ((user2 = Lanvoza.SystemServices.Users.GetUser((int) user.ParentUserId, false)) != null) && user2.IsAgent)
+                User parentUser;
+                if (((user.ParentUserId != null) && ((int) user.ParentUserId != 0)) && ((parentUser = Lanvoza.SystemServices.Users.GetUser((int) user.ParentUserId, false)) != null) && parentUser.IsAgent)
                 {
                     using (DbConnection connection = CoreDataProvider.Instance().Database.CreateConnection())
                     {
@@ -766,14 +766,14 @@ namespace Lanvoza.SalesManagement.Components
                             // plus the commission. This is computed outside the database write, so
                             // it relies on nothing else changing that account between the read and
                             // the insert.
-                            decimal num2 = accountSummary.AccountAmount + agentOrderCommission;
+                            decimal newBalance = accountSummary.AccountAmount + agentOrderCommission;
                             BalanceDetailInfo balanceItem = new BalanceDetailInfo();
                             parentUserId = user.ParentUserId;
                             balanceItem.UserId = parentUserId.Value;
                             balanceItem.TradeDate = DateTime.Now;
                             balanceItem.TradeType = TradeTypes.AgentCommissions;
                             balanceItem.Income = new decimal?(agentOrderCommission);
-                            balanceItem.Balance = num2;
+                            balanceItem.Balance = newBalance;
                             balanceItem.Payee = user.ParentUserId;
                             if (!CustomerDataProvider.Instance().InsertBalanceDetail(balanceItem, dbTran))
                             {
@@ -817,19 +817,19 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         private static decimal GetAgentOrderCommission(OrderInfo order, User user)
         {
-            decimal num = new decimal(0L);
-            User user2 = Lanvoza.SystemServices.Users.GetUser((int) user.ParentUserId, false);
-            if ((user2 != null) && (user.UserRank.HasValue && user2.UserRank.HasValue))
+            decimal commission = new decimal(0L);
+            User parentUser = Lanvoza.SystemServices.Users.GetUser((int) user.ParentUserId, false);
+            if ((parentUser != null) && (user.UserRank.HasValue && parentUser.UserRank.HasValue))
             {
                 foreach (LineItemInfo info in order.LineItems)
                 {
                     if (info.Deduct.HasValue)
                     {
-                        num += info.Deduct.Value * info.Quantity;
+                        commission += info.Deduct.Value * info.Quantity;
                     }
                 }
             }
-            return num;
+            return commission;
         }
 
         /// <summary>
@@ -849,8 +849,8 @@ namespace Lanvoza.SalesManagement.Components
                 // once as referrer, for the same order.
                 if (referralUserId.HasValue && (referralUserId != parentUserId) && (referralUserId.Value > 0))
                 {
-                    User user2 = Lanvoza.SystemServices.Users.GetUser(referralUserId.Value, false);
-                    if ((user2 != null) && user2.IsMember)
+                    User referrer = Lanvoza.SystemServices.Users.GetUser(referralUserId.Value, false);
+                    if ((referrer != null) && referrer.IsMember)
                     {
                         using (DbConnection connection = CoreDataProvider.Instance().Database.CreateConnection())
                         {
@@ -863,17 +863,17 @@ namespace Lanvoza.SalesManagement.Components
                                 // applying the site's ReferralDeduct rate. For example, a total of
                                 // 110.00 with 8.00 freight, 2.00 pay charge and a rate of 0.05
                                 // gives (110 - 8 - 2) * 0.05 = 5.00.
-                                decimal num = (order.GetTotal() - order.AdjustedFreight - order.AdjustedPayCharge) * HiContext.Current.SiteSettings.ReferralDeduct;
+                                decimal commission = (order.GetTotal() - order.AdjustedFreight - order.AdjustedPayCharge) * HiContext.Current.SiteSettings.ReferralDeduct;
                                 referralUserId = user.ReferralUserId;
                                 AccountSummaryInfo accountSummary = CustomerDataProvider.Instance().GetAccountSummary(referralUserId.Value);
-                                decimal num2 = accountSummary.AccountAmount + num;
+                                decimal newBalance = accountSummary.AccountAmount + commission;
                                 BalanceDetailInfo balanceItem = new BalanceDetailInfo();
                                 referralUserId = user.ReferralUserId;
                                 balanceItem.UserId = referralUserId.Value;
                                 balanceItem.TradeDate = DateTime.Now;
                                 balanceItem.TradeType = TradeTypes.AgentCommissions;
-                                balanceItem.Income = new decimal?(num);
-                                balanceItem.Balance = num2;
+                                balanceItem.Income = new decimal?(commission);
+                                balanceItem.Balance = newBalance;
                                 referralUserId = user.ReferralUserId;
                                 balanceItem.Payee = referralUserId.Value;
                                 if (!CustomerDataProvider.Instance().InsertBalanceDetail(balanceItem, dbTran))
@@ -889,7 +889,7 @@ namespace Lanvoza.SalesManagement.Components
                                     info.KidUserId = user.UserId;
                                     info.OrderId = order.OrderId;
                                     info.DeductDate = DateTime.Now;
-                                    info.DeductValues = num;
+                                    info.DeductValues = commission;
                                     if (!CustomerDataProvider.Instance().InsertDeduct(info, dbTran))
                                     {
                                         dbTran.Rollback();
