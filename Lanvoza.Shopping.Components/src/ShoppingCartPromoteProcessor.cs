@@ -293,10 +293,10 @@ namespace Lanvoza.Shopping.Components
             if (shoppingCart != null)
             {
                 shoppingCart.DiscountAmount = discount.Amount;
-                shoppingCart.DiscountName = ((PromoteSalesInfo) discount).Name;
+                shoppingCart.DiscountName = discount.Name;
                 shoppingCart.DiscountValue = discount.DiscountValue;
                 shoppingCart.DiscountValueType = discount.ValueType;
-                shoppingCart.DiscountActivityId = ((PromoteSalesInfo) discount).ActivityId;
+                shoppingCart.DiscountActivityId = discount.ActivityId;
             }
         }
 
@@ -381,8 +381,8 @@ namespace Lanvoza.Shopping.Components
                 }
                 if (feeFree != null)
                 {
-                    shoppingCart.FeeFreeId = ((PromoteSalesInfo) feeFree).ActivityId;
-                    shoppingCart.FeeFreeName = ((PromoteSalesInfo) feeFree).Name;
+                    shoppingCart.FeeFreeId = feeFree.ActivityId;
+                    shoppingCart.FeeFreeName = feeFree.Name;
                     shoppingCart.FeeFreeAmount = feeFree.Amount;
                     shoppingCart.ServiceChargeFree = feeFree.ServiceChargeFree;
                     shoppingCart.PackingChargeFree = feeFree.PackingChargeFree;
