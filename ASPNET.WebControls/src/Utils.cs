@@ -323,10 +323,8 @@ namespace ASPNET.WebControls
             // Searches oControl's own subtree first, then climbs through naming containers and
             // skips the branch already searched at each level. oControl must have a naming
             // container, otherwise the first upward search gets a null root.
-            Control oFoundControl = null;
-
             // Try in all the children
-            oFoundControl = FindControl(oControl, null, sId);
+            Control oFoundControl = FindControl(oControl, null, sId);
             if(oFoundControl != null) return oFoundControl;
 
             // Then try in the parents.

@@ -318,9 +318,7 @@ namespace Lanvoza.Promotions.Components
         {
             if (coupon == null)
                 return CouponActionStatus.UnknowError;
-            CouponActionStatus status = CouponActionStatus.UnknowError;
-
-            status = PromotionDataProvider.Instance().CreateCoupon(coupon);
+            CouponActionStatus status = PromotionDataProvider.Instance().CreateCoupon(coupon);
             if (status == CouponActionStatus.Success)
             {
                 EventLogs.WriteOperationLog(Privilege.CreateCoupon, string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_CreateCoupon"), coupon.Name));
@@ -337,9 +335,7 @@ namespace Lanvoza.Promotions.Components
         {
             if (coupon == null)
                 return CouponActionStatus.UnknowError;
-            CouponActionStatus status = CouponActionStatus.UnknowError;
-
-            status = PromotionDataProvider.Instance().UpdateCoupon(coupon);
+            CouponActionStatus status = PromotionDataProvider.Instance().UpdateCoupon(coupon);
             if (status == CouponActionStatus.Success)
             {
 
@@ -356,8 +352,7 @@ namespace Lanvoza.Promotions.Components
         /// <returns></returns>
         public static bool DeleteCoupon(int couponId)
         {
-            bool bSuccess = false;
-            bSuccess = PromotionDataProvider.Instance().DeleteCoupon(couponId);
+            bool bSuccess = PromotionDataProvider.Instance().DeleteCoupon(couponId);
             if (bSuccess)
             {
                 EventLogs.WriteOperationLog(Privilege.UpdateCoupon, string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteCoupon"), couponId));
@@ -546,9 +541,7 @@ namespace Lanvoza.Promotions.Components
             if (gift == null)
                 return GiftActionStatus.UnknowError;
 
-            GiftActionStatus status = GiftActionStatus.UnknowError;
-
-            status = PromotionDataProvider.Instance().CreateUpdateDeleteGift(gift, DataProviderAction.Create);
+            GiftActionStatus status = PromotionDataProvider.Instance().CreateUpdateDeleteGift(gift, DataProviderAction.Create);
             if (status == GiftActionStatus.Success)
             {
                 EventLogs.WriteOperationLog(Privilege.AddGift, string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_CreateGift"), gift.Name));
@@ -567,9 +560,7 @@ namespace Lanvoza.Promotions.Components
             if (gift == null)
                 return GiftActionStatus.UnknowError;
 
-            GiftActionStatus status = GiftActionStatus.UnknowError;
-
-            status = PromotionDataProvider.Instance().CreateUpdateDeleteGift(gift, DataProviderAction.Update);
+            GiftActionStatus status = PromotionDataProvider.Instance().CreateUpdateDeleteGift(gift, DataProviderAction.Update);
             if (status == GiftActionStatus.Success)
             {
                 EventLogs.WriteOperationLog(Privilege.UpdateGift, string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_UpdateGift"), gift.GiftId));

@@ -320,8 +320,7 @@ namespace Lanvoza.SalesManagement.Components
         /// <returns></returns>
         private static MailMessage OrderEmail(string emailType, string orderId, string userName, string userEmail, string adminEmailAddress, string siteName, int? parentId, string siteUrl)
         {
-            MessageTemplate template = null;
-            template = MessageTemplateHelper.GetMessageTemplate(emailType);
+            MessageTemplate template = MessageTemplateHelper.GetMessageTemplate(emailType);
             template.EmailSubject = template.EmailSubject;
             template.EmailBody = OrderEmailFormatter(template.EmailBody, orderId, userName, siteName);
             if (parentId.HasValue)
