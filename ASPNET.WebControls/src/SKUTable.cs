@@ -917,13 +917,13 @@ namespace ASPNET.WebControls
         /// </summary>
         private string GetCallBackID()
         {
-            Control obj = this;
+            Control ancestor = this;
 
-            while (obj.Parent != null)
+            while (ancestor.Parent != null)
             {
-                obj = obj.Parent;
-                if (obj is CallBack)
-                    return obj.ID;
+                ancestor = ancestor.Parent;
+                if (ancestor is CallBack)
+                    return ancestor.ID;
             }
 
             return string.Empty;

@@ -28,13 +28,13 @@ namespace Lanvoza.SalesManagement.Components
             HiContext context = HiContext.Create();
             SiteSettings masterSettings = context.SiteSettings;
             // An empty list leaves the job with nothing to do, and no database work is started.
-            IList<string> ios = Orders.GetYetPayYetShipOrders();
-            if (ios.Count > 0)
+            IList<string> orderIds = Orders.GetYetPayYetShipOrders();
+            if (orderIds.Count > 0)
             {
-                foreach (string s in ios)
+                foreach (string orderId in orderIds)
                 {
                     bool operatesuccess = false;
-                    OrderInfo order = Orders.GetOrderInfo(s);
+                    OrderInfo order = Orders.GetOrderInfo(orderId);
                     // The user is looked up before the order is checked for null, so this line
                     // reads order.UserId first.
                     User user =

@@ -534,8 +534,8 @@ namespace Lanvoza.SalesManagement.Components
             StringBuilder regioReSb = new StringBuilder();
             foreach (int item in lstRegionsId)
             {
-                IList<RegionInfo> ltis = GetRegions(item);
-                if (ltis.Count <= 0)
+                IList<RegionInfo> childRegions = GetRegions(item);
+                if (childRegions.Count <= 0)
                 {
                     lstRegionsIdtemp.Add(item);
                     // Each kept id is prefixed with a comma, so ids 3 and 7 give ",3,7" in the log
