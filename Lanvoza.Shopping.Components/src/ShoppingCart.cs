@@ -601,7 +601,6 @@ namespace Lanvoza.Shopping.Components
         }
 
         private static XmlNode CreateLineItemNode(XmlDocument doc, ShoppingCartItemInfo lineItem) {
-            XmlNode root = doc.SelectSingleNode("//lis");
             XmlNode node = doc.CreateElement("l");
             XmlAttribute iNode = doc.CreateAttribute("i");
             int id = GenerateLastItemId(doc);
