@@ -38,7 +38,7 @@ namespace Lanvoza.QQOpenId
         }
         public override void Verify(int timeout, string configXml)
         {
-            bool flag = false;
+            bool verified = false;
             string msg = "验证失败";
             XmlDocument xmldoc = new XmlDocument();
             // With no resolver, external entities and DTDs in the configuration XML are not
@@ -58,14 +58,14 @@ namespace Lanvoza.QQOpenId
                 HttpCookie cookieSecret = HttpContext.Current.Request.Cookies[ReqSecret];
                 if (cookieSecret == null) cookieSecret = new HttpCookie(ReqSecret);
                 string reqSecret = cookieSecret.Value;
-                string string1 = parameters["oauth_vericode"];
+                string verifier = parameters["oauth_vericode"];
                 string partner = xmldoc.FirstChild.SelectSingleNode("Partner").InnerText;
                 string key = xmldoc.FirstChild.SelectSingleNode("Key").InnerText;
                 try
                 {
                     // First exchange turns the request token and verification code into an access
                     // token and OpenID.
-                    Qzone accessToken = new Qzone(partner, key, reqKey, reqSecret, string1, false, "");
+                    Qzone accessToken = new Qzone(partner, key, reqKey, reqSecret, verifier, false, "");
                     // Second client uses that access token to call the profile API for the same
                     // account.
                     Qzone qzone = new Qzone(partner, key, accessToken.OAuthTokenKey, accessToken.OAuthTokenSecret, string.Empty, true, accessToken.OpenID);
@@ -82,16 +82,16 @@ namespace Lanvoza.QQOpenId
                         HttpContext.Current.Response.Cookies.Add(cookieNickName);
                     }
                     openID = qzone.OpenID;
-                    flag = true;
+                    verified = true;
                 }
                 catch
                 {
                     // Any failure in the exchange or profile read is reported through OnFailed
                     // with the fixed message.
-                    flag = false;
+                    verified = false;
                 }
             }
-            if (flag)
+            if (verified)
             {
                 this.OnAuthenticated(openID);
             }
