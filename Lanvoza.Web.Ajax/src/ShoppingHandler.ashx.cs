@@ -26,9 +26,8 @@ namespace Lanvoza.Web.Ajax
 			try
 			{
 				provider = ShoppingCartProvider.CreateProvider();
-				string text = context.Request["action"];
-				string text2 = text;
-                switch (text2)
+				string action = context.Request["action"];
+                switch (action)
                 {
                     case "AddToCartById":
                         this.ProcessAddToCartById(context);
@@ -101,9 +100,9 @@ namespace Lanvoza.Web.Ajax
 				return;
 			}
 			HiContext current = HiContext.Current;
-			int intFromQueryString = current.GetIntFromQueryString("productId", 0);
+			int productId = current.GetIntFromQueryString("productId", 0);
 			context.Response.ContentType = "application/json";
-			DataTable productAndSku = ShoppingCartHelper.GetProductAndSku(intFromQueryString);
+			DataTable productAndSku = ShoppingCartHelper.GetProductAndSku(productId);
 			if (productAndSku == null)
 			{
 				context.Response.Write("{\"Status\":\"0\"}"); //表示新增失败！找不指定商品
@@ -119,12 +118,12 @@ namespace Lanvoza.Web.Ajax
 				context.Response.Write("{\"Status\":\"1\"}"); //表示新增失败商品不能上架！
 				return;
 			}
-			int num = 0;
+			int totalStock = 0;
 			for (int i = 0; i < productAndSku.Rows.Count; i++)
 			{
-				num += (int)productAndSku.Rows[i]["Stock"];
+				totalStock += (int)productAndSku.Rows[i]["Stock"];
 			}
-			if (num <= 0 || num < (int)productAndSku.Rows[0]["MinQuantity"])
+			if (totalStock <= 0 || totalStock < (int)productAndSku.Rows[0]["MinQuantity"])
 			{
 				context.Response.Write("{\"Status\":\"3\"}"); //表示商品库存不足
 				return;
@@ -132,18 +131,18 @@ namespace Lanvoza.Web.Ajax
 			SKUItemCollection skus = new SKUItemCollection();
 			foreach (DataRow row in productAndSku.Rows)
 			{
-				string text = string.Empty;
-				string text2 = string.Empty;
+				string attributeNames = string.Empty;
+				string attributeValues = string.Empty;
 				if (row["AttributeNames"] != DBNull.Value)
 				{
-					text = (string)row["AttributeNames"];
+					attributeNames = (string)row["AttributeNames"];
 				}
 				if (row["AttributeValues"] != DBNull.Value)
 				{
-					text2 = (string)row["AttributeValues"];
+					attributeValues = (string)row["AttributeValues"];
 				}
-				string[] akeys = text.Split(',');
-				string[] avalues = text2.Split(',');
+				string[] akeys = attributeNames.Split(',');
+				string[] avalues = attributeValues.Split(',');
 				SKUItem sKUItem = new SKUItem(akeys, avalues)
 				{
 					SKU = (string)row["SKU"]
@@ -165,24 +164,24 @@ namespace Lanvoza.Web.Ajax
 				stringBuilder.Append("\"ImageUrl\":\"" + productAndSku.Rows[0]["ThumbnailsUrl"] + "\",").Append(Environment.NewLine);
 				stringBuilder.Append("\"Skus\":[");
 				string[] allKeys = skus[0].SkuValues.AllKeys;
-				foreach (string text3 in allKeys)
+				foreach (string fieldName in allKeys)
 				{
-					stringBuilder.Append("{\"FieldName\":\"" + text3 + "\",");
-					ArrayList arrayList = new ArrayList();
-					string text4 = "";
+					stringBuilder.Append("{\"FieldName\":\"" + fieldName + "\",");
+					ArrayList fieldValues = new ArrayList();
+					string options = "";
 					foreach (SKUItem sku in skus)
 					{
-						if (!arrayList.Contains(sku.SkuValues[text3]))
+						if (!fieldValues.Contains(sku.SkuValues[fieldName]))
 						{
-							arrayList.Add(sku.SkuValues[text3]);
-							text4 = text4 + sku.SkuValues[text3] + ",";
+							fieldValues.Add(sku.SkuValues[fieldName]);
+							options = options + sku.SkuValues[fieldName] + ",";
 						}
 					}
-					if (text4.Length > 0)
+					if (options.Length > 0)
 					{
-						text4 = text4.Substring(0, text4.Length - 1);
+						options = options.Substring(0, options.Length - 1);
 					}
-					stringBuilder.Append("\"Options\":\"" + text4 + "\"");
+					stringBuilder.Append("\"Options\":\"" + options + "\"");
 					stringBuilder.Append("},");
 				}
 				stringBuilder.Remove(stringBuilder.Length - 1, 1);
@@ -201,7 +200,7 @@ namespace Lanvoza.Web.Ajax
 				shoppingCartItemInfo.Quantity = (int)productAndSku.Rows[0]["MinQuantity"]; //首次加入购物车数量为商品的起始购买数量
 				shoppingCartItemInfo.ItemType = default(CartItemType);
 				shoppingCartItemInfo.Identity = productAndSku.Rows[0]["SKU"];
-				shoppingCartItemInfo.ItemId = intFromQueryString;
+				shoppingCartItemInfo.ItemId = productId;
 				provider.AddLineItem(shoppingCartItemInfo);
 				context.Response.Write("{\"Status\":\"OK\"}");
 			}
@@ -250,9 +249,9 @@ namespace Lanvoza.Web.Ajax
 		private void FormatMoney(HttpContext context)
 		{
 			context.Response.ContentType = "plain/text";
-			if (decimal.TryParse(context.Request["value"], out decimal num))
+			if (decimal.TryParse(context.Request["value"], out decimal money))
 			{
-				context.Response.Write("\"" + Lanvoza.SalesManagement.Components.Sales.FormatMoney(num) + "\"");
+				context.Response.Write("\"" + Lanvoza.SalesManagement.Components.Sales.FormatMoney(money) + "\"");
 				return;
 			}
 			context.Response.Write("\"错误的货币格式!\"");
@@ -283,32 +282,32 @@ namespace Lanvoza.Web.Ajax
 		{
             _ = HiContext.Current;
             context.Response.ContentType = "application/json";
-			int intFromQueryString = Globals.SafeInt(context.Request["productId"], 0);
-			string text = context.Request["options"];
-			if (string.IsNullOrEmpty(text))
+			int productId = Globals.SafeInt(context.Request["productId"], 0);
+			string options = context.Request["options"];
+			if (string.IsNullOrEmpty(options))
 			{
 				context.Response.Write("{\"Status\":\"0\"}"); //表示商品规格选择不正确
 				return null;
 			}
-			if (text.EndsWith(","))
+			if (options.EndsWith(","))
 			{
-				text = text.Substring(0, text.Length - 1);
+				options = options.Substring(0, options.Length - 1);
 			}
-			DataTable productAndSku = ShoppingCartHelper.GetProductAndSku(intFromQueryString, text); //根据productId和选项的值获取本商品的某个sku
+			DataTable productAndSku = ShoppingCartHelper.GetProductAndSku(productId, options); //根据productId和选项的值获取本商品的某个sku
 			if (productAndSku == null || productAndSku.Rows.Count == 0)
 			{
 				context.Response.Write("{\"Status\":\"1\"}"); //表示无货
 				return null;
 			}
-			bool flag = (bool)productAndSku.Rows[0]["UpSelling"];
-			int num = (int)productAndSku.Rows[0]["Stock"];
-			int num2 = (int)productAndSku.Rows[0]["MinQuantity"];
-			if (!flag)
+			bool upSelling = (bool)productAndSku.Rows[0]["UpSelling"];
+			int stock = (int)productAndSku.Rows[0]["Stock"];
+			int minQuantity = (int)productAndSku.Rows[0]["MinQuantity"];
+			if (!upSelling)
 			{
 				context.Response.Write("{\"Status\":\"2\"}"); //表示该商品没有上架
 				return null;
 			}
-			if (num <= 0 || num < num2)
+			if (stock <= 0 || stock < minQuantity)
 			{
 				context.Response.Write("{\"Status\":\"3\"}"); //表示库存不足
 				return null;
@@ -332,45 +331,45 @@ namespace Lanvoza.Web.Ajax
 				return;
 			}
 			context.Response.ContentType = "application/json";
-			int num = Globals.SafeInt(context.Request["quantity"], 0);
-			string text = context.Request["productSku"];
-			string text2 = context.Request["accessorySkus"];
-			string text3 = context.Request["AttributeFill"];
-			DataTable productListBySkus = ShoppingCartHelper.GetProductListBySkus(string.IsNullOrEmpty(text2) ? text : (text + "," + text2)); //根据sku列表信息返回商品数据
-			bool flag = (bool)productListBySkus.Rows[0]["UpSelling"];
-			int num2 = (int)productListBySkus.Rows[0]["Stock"];
-			if (!flag)
+			int quantity = Globals.SafeInt(context.Request["quantity"], 0);
+			string productSku = context.Request["productSku"];
+			string accessorySkus = context.Request["accessorySkus"];
+			string attributeFill = context.Request["AttributeFill"];
+			DataTable productListBySkus = ShoppingCartHelper.GetProductListBySkus(string.IsNullOrEmpty(accessorySkus) ? productSku : (productSku + "," + accessorySkus)); //根据sku列表信息返回商品数据
+			bool upSelling = (bool)productListBySkus.Rows[0]["UpSelling"];
+			int stock = (int)productListBySkus.Rows[0]["Stock"];
+			if (!upSelling)
 			{
 				context.Response.Write("{\"Status\":\"0\"}"); //表示新增失败商品不能上架！
 				return;
 			}
-			if (num2 <= 0 || num2 < num)
+			if (stock <= 0 || stock < quantity)
 			{
 				context.Response.Write("{\"Status\":\"1\"}"); //表示商品库存不足
 				return;
 			}
-			ArrayList arrayList = new ArrayList();
+			ArrayList unavailableItems = new ArrayList();
 			for (int i = 1; i < productListBySkus.Rows.Count; i++)
 			{
-				flag = (bool)productListBySkus.Rows[i]["UpSelling"];
-				num2 = (int)productListBySkus.Rows[i]["Stock"];
-				if (!flag || num2 <= 0 || num2 < num)
+				upSelling = (bool)productListBySkus.Rows[i]["UpSelling"];
+				stock = (int)productListBySkus.Rows[i]["Stock"];
+				if (!upSelling || stock <= 0 || stock < quantity)
 				{
-					string text4 = (string)productListBySkus.Rows[i]["ProductName"];
+					string displayName = (string)productListBySkus.Rows[i]["ProductName"];
 					if (productListBySkus.Rows[i]["AttributeValues"] != DBNull.Value && !string.IsNullOrEmpty((string)productListBySkus.Rows[i]["AttributeValues"]))
 					{
-						text4 = text4 + " [" + (string)productListBySkus.Rows[i]["AttributeValues"] + "]";
+						displayName = displayName + " [" + (string)productListBySkus.Rows[i]["AttributeValues"] + "]";
 					}
-					arrayList.Add(text4);
+					unavailableItems.Add(displayName);
 				}
 			}
-			if (arrayList.Count > 0)
+			if (unavailableItems.Count > 0)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append("{");
 				stringBuilder.Append("\"Status\":\"2\",");
 				stringBuilder.Append("\"Items\":[");
-				foreach (string item in arrayList)
+				foreach (string item in unavailableItems)
 				{
 					stringBuilder.Append("{");
 					stringBuilder.AppendFormat("\"DisplayName\":\"{0}\"", item);
@@ -378,7 +377,7 @@ namespace Lanvoza.Web.Ajax
 				}
 				stringBuilder.Remove(stringBuilder.Length - 1, 1);
 				stringBuilder.Append("]}");
-				arrayList.Clear();
+				unavailableItems.Clear();
 				context.Response.Write(stringBuilder.ToString());
 			}
 			else
@@ -386,13 +385,13 @@ namespace Lanvoza.Web.Ajax
 				for (int j = 0; j < productListBySkus.Rows.Count; j++)
 				{
 					ShoppingCartItemInfo shoppingCartItemInfo = new ShoppingCartItemInfo();
-					shoppingCartItemInfo.Quantity = num;
+					shoppingCartItemInfo.Quantity = quantity;
 					shoppingCartItemInfo.ItemType = default(CartItemType);
 					shoppingCartItemInfo.Identity = (string)productListBySkus.Rows[j]["SKU"];
 					shoppingCartItemInfo.ItemId = (int)productListBySkus.Rows[j]["ProductId"];
 					if (j == 0)
 					{
-						shoppingCartItemInfo.AttributeFill = Globals.HtmlEncode(text3);
+						shoppingCartItemInfo.AttributeFill = Globals.HtmlEncode(attributeFill);
 					}
 					provider.AddLineItem(shoppingCartItemInfo);
 				}
