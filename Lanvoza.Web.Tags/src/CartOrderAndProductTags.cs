@@ -178,13 +178,13 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             ShoppingCartItemInfo dataItem = (ShoppingCartItemInfo)this.Page.GetDataItem();
-            object obj2 = dataItem.SubTotal;
+            object subTotal = dataItem.SubTotal;
             // If there is no value, Text keeps whatever the markup gave.
-            if ((obj2 != null) && (obj2 != DBNull.Value))
+            if ((subTotal != null) && (subTotal != DBNull.Value))
             {
                 // ScaleMoney runs before FormatMoney. The same pair is used for Price and for
                 // order lines, so row prices and subtotals are shown the same way.
-                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)obj2));
+                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)subTotal));
             }
             base.OnDataBinding(e);
         }
@@ -198,10 +198,10 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             LineItemInfo item = (LineItemInfo)this.Page.GetDataItem();
-            object obj2 = item.GetSubTotal();
-            if ((obj2 != null) && (obj2 != DBNull.Value))
+            object subTotal = item.GetSubTotal();
+            if ((subTotal != null) && (subTotal != DBNull.Value))
             {
-                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)obj2));
+                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)subTotal));
             }
             base.OnDataBinding(e);
         }
@@ -217,9 +217,8 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             // SkuList must be non-null. Its ToString output is written as is.
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "SkuList");
-            string objattr = obj2.ToString();
-            this.Text = objattr;
+            object skuList = DataBinder.Eval(this.Page.GetDataItem(), "SkuList");
+            this.Text = skuList.ToString();
             base.OnDataBinding(e);
         }
     }
@@ -237,16 +236,16 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "SubTotal");
+            object value = DataBinder.Eval(this.Page.GetDataItem(), "SubTotal");
             // ToString and Parse both use the current culture, so the round trip holds. SubTotal
             // must be non-null.
-            decimal d = decimal.Parse(obj2.ToString());
+            decimal subTotal = decimal.Parse(value.ToString());
             decimal pointSet = Lanvoza.SystemServices.HiContext.Current.SiteSettings.ProdectPointSet;
             // N0 rounds to no decimals and adds group separators. For example, 25.50 × 2 = 51.00
             // gives "51", and 10.4 × 1.5 = 15.6 gives "16".
-            string money = (d * pointSet).ToString("N0");
+            string points = (subTotal * pointSet).ToString("N0");
            
-                this.Text = money;
+                this.Text = points;
 
             
             base.OnDataBinding(e);
@@ -259,10 +258,10 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "Price");
-            if ((obj2 != null) && (obj2 != DBNull.Value))
+            object price = DataBinder.Eval(this.Page.GetDataItem(), "Price");
+            if ((price != null) && (price != DBNull.Value))
             {
-                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)obj2));
+                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)price));
             }
             base.OnDataBinding(e);
         }
@@ -273,7 +272,7 @@ namespace Lanvoza.Web.Tags
     /// </summary>
     public class Private_ShoppingCart_ProductImage : System.Web.UI.WebControls.Image
     {
-        private Unit weight;
+        private Unit width;
         private Unit height;
 
         /// <summary>
@@ -282,8 +281,8 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         public new Unit Width
         {
-            get { return weight; }
-            set { weight = value; }
+            get { return width; }
+            set { width = value; }
         }
 
         public new Unit Height
@@ -293,12 +292,12 @@ namespace Lanvoza.Web.Tags
         }
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "ImageUrl");
+            object imageUrl = DataBinder.Eval(this.Page.GetDataItem(), "ImageUrl");
             // The URL is replaced only by a non-empty string, so a markup ImageUrl serves as the
             // fallback. A non-null value must be a string for the cast.
-            if (((obj2 != null) && (obj2 != DBNull.Value)) && !string.IsNullOrEmpty((string)obj2))
+            if (((imageUrl != null) && (imageUrl != DBNull.Value)) && !string.IsNullOrEmpty((string)imageUrl))
             {
-                this.ImageUrl = obj2.ToString();
+                this.ImageUrl = imageUrl.ToString();
             }
             base.OnDataBinding(e);
         }
@@ -318,9 +317,9 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "Name");
+            object name = DataBinder.Eval(this.Page.GetDataItem(), "Name");
             // Name must be non-null.
-            this.Text = obj2.ToString();
+            this.Text = name.ToString();
             base.OnDataBinding(e);
         }
     }
@@ -359,11 +358,11 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "Remark");
-            if ((DBNull.Value != obj2) && (obj2 != null))
+            object remark = DataBinder.Eval(this.Page.GetDataItem(), "Remark");
+            if ((DBNull.Value != remark) && (remark != null))
             {
                 // The remark is HTML-encoded once on output, so it renders as text.
-                this.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode((string)obj2));
+                this.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode((string)remark));
             }
             base.OnDataBinding(e);
         }
@@ -373,12 +372,12 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "Stock");
-            if ((obj2 != null) && (obj2 != DBNull.Value))
+            object stock = DataBinder.Eval(this.Page.GetDataItem(), "Stock");
+            if ((stock != null) && (stock != DBNull.Value))
             {
                 // The boxed value must be an int exactly for the cast. Invariant culture gives
                 // plain digits, e.g. "1200" rather than "1,200".
-                this.Text = ((int)obj2).ToString(CultureInfo.InvariantCulture);
+                this.Text = ((int)stock).ToString(CultureInfo.InvariantCulture);
             }
             else
             {
