@@ -21,11 +21,11 @@ namespace Lanvoza.Business.Controls
         {
             get
             {
-                int num = Globals.SafeInt(this.Page.Request.QueryString["categoryId"], 0);
-                CategoryInfo category = ProductCatalog.GetCategory(num);
+                int categoryId = Globals.SafeInt(this.Page.Request.QueryString["categoryId"], 0);
+                CategoryInfo category = ProductCatalog.GetCategory(categoryId);
                 if (category != null)
                 {
-                    return new int?(num);
+                    return new int?(categoryId);
                 }
                 return 0;
             }
@@ -63,30 +63,30 @@ namespace Lanvoza.Business.Controls
         {
             get
             {
-                decimal? nullable = null;
-                decimal? nullable2 = null;
-                string str = string.Empty;
+                decimal? minPrice = null;
+                decimal? maxPrice = null;
+                string priceQuery = string.Empty;
                 if (this.Page.Request.QueryString["minprice"] != null)
                 {
-                    nullable = new decimal?(Globals.SafeDecimal(this.Page.Request.QueryString["minprice"], 0M));
+                    minPrice = new decimal?(Globals.SafeDecimal(this.Page.Request.QueryString["minprice"], 0M));
                 }
                 if (this.Page.Request.QueryString["maxprice"] != null)
                 {
-                    nullable2 = new decimal?(Globals.SafeDecimal(this.Page.Request.QueryString["maxprice"], 0M));
+                    maxPrice = new decimal?(Globals.SafeDecimal(this.Page.Request.QueryString["maxprice"], 0M));
                 }
-                if ((nullable == null) && (nullable2 == null))
+                if ((minPrice == null) && (maxPrice == null))
                 {
                     return string.Empty;
                 }
-                if (nullable != null)
+                if (minPrice != null)
                 {
-                    str = "&" + string.Format("minPrice={0}", nullable.Value);
+                    priceQuery = "&" + string.Format("minPrice={0}", minPrice.Value);
                 }
-                if (nullable2 != null)
+                if (maxPrice != null)
                 {
-                    str = str + "&" + string.Format("maxprice={0}", nullable2.Value);
+                    priceQuery = priceQuery + "&" + string.Format("maxprice={0}", maxPrice.Value);
                 }
-                return str;
+                return priceQuery;
             }
         }
 
@@ -121,17 +121,17 @@ namespace Lanvoza.Business.Controls
                     strArray = str.Split(new char[] { ',' });
                     for (int i = 1; i <= category.Depth; i++)
                     {
-                        CategoryInfo info2 = ProductCatalog.GetCategory(int.Parse(strArray[i].ToString()));
-                        if (info2 != null)
+                        CategoryInfo pathCategory = ProductCatalog.GetCategory(int.Parse(strArray[i].ToString()));
+                        if (pathCategory != null)
                         {
                             // Every level but the last is a link. The last level is a link only
                             // when attribute steps follow it; the " > " before those steps is
                             // added further down.
                             if ((i < category.Depth) || ((i == category.Depth) && !string.IsNullOrEmpty(this.Attributestr)))
                             {
-                                sb.AppendFormat("<a href ='{0}'", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { Globals.UrlEncode(this.keywords), info2.CategoryId }) + this.ProductPrice + this.ProductSearchType);
+                                sb.AppendFormat("<a href ='{0}'", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { Globals.UrlEncode(this.keywords), pathCategory.CategoryId }) + this.ProductPrice + this.ProductSearchType);
                                 sb.Append(">");
-                                sb.Append(info2.Name);
+                                sb.Append(pathCategory.Name);
                                 sb.Append("</a>");
                                 if (i < category.Depth)
                                 {
@@ -140,7 +140,7 @@ namespace Lanvoza.Business.Controls
                             }
                             else
                             {
-                                sb.Append(info2.Name);
+                                sb.Append(pathCategory.Name);
                             }
                         }
                     }
@@ -158,8 +158,8 @@ namespace Lanvoza.Business.Controls
                         // shown as plain text and ends the breadcrumb.
                         for (int i = strArray.Length - 2; i >= 0; i--)
                         {
-                            int num3 = 0;
-                            if ((strArray[i].IndexOf(":") != -1) && int.TryParse(strArray[i].Substring(0, strArray[i].IndexOf(":")), out num3))
+                            int attributeId = 0;
+                            if ((strArray[i].IndexOf(":") != -1) && int.TryParse(strArray[i].Substring(0, strArray[i].IndexOf(":")), out attributeId))
                             {
                                 index = i;
                                 i = 0;
@@ -170,8 +170,8 @@ namespace Lanvoza.Business.Controls
                             sb.Append(" > ");
                             for (int i = 0; i < (strArray.Length - 1); i++)
                             {
-                                int num4 = 0;
-                                if ((strArray[i].IndexOf(":") != -1) && int.TryParse(strArray[i].Substring(0, strArray[i].IndexOf(":")), out num4))
+                                int attributeId = 0;
+                                if ((strArray[i].IndexOf(":") != -1) && int.TryParse(strArray[i].Substring(0, strArray[i].IndexOf(":")), out attributeId))
                                 {
                                     if (i == index)
                                     {
@@ -181,20 +181,20 @@ namespace Lanvoza.Business.Controls
                                     }
                                     else
                                     {
-                                        string str2 = string.Empty;
+                                        string attributeQuery = string.Empty;
                                         // Each earlier attribute links to a search filtered by
                                         // every valid attribute up to and including it, with each
                                         // value URL-encoded. In "3:Red|7:Large|" the link for Red
                                         // carries "3:Red|".
                                         for (int j = 0; j <= i; j++)
                                         {
-                                            int num6 = 0;
-                                            if ((strArray[j].IndexOf(":") != -1) && int.TryParse(strArray[j].Substring(0, strArray[j].IndexOf(":")), out num6))
+                                            int earlierAttributeId = 0;
+                                            if ((strArray[j].IndexOf(":") != -1) && int.TryParse(strArray[j].Substring(0, strArray[j].IndexOf(":")), out earlierAttributeId))
                                             {
-                                                str2 = str2 + strArray[j].Substring(0, strArray[j].IndexOf(":")) + ":" + Globals.UrlEncode(strArray[j].Substring(strArray[j].IndexOf(":") + 1).Trim()) + "|";
+                                                attributeQuery = attributeQuery + strArray[j].Substring(0, strArray[j].IndexOf(":")) + ":" + Globals.UrlEncode(strArray[j].Substring(strArray[j].IndexOf(":") + 1).Trim()) + "|";
                                             }
                                         }
-                                        sb.AppendFormat("<a href ='{0}'", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultAttribute", new object[] { Globals.UrlEncode(this.keywords), this.CategoryId.Value, str2 + this.ProductPrice }));
+                                        sb.AppendFormat("<a href ='{0}'", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultAttribute", new object[] { Globals.UrlEncode(this.keywords), this.CategoryId.Value, attributeQuery + this.ProductPrice }));
                                         sb.AppendFormat(">", new object[0]);
                                         sb.Append(strArray[i].Substring(strArray[i].IndexOf(":") + 1).Trim());
                                         sb.Append("</a>");
