@@ -139,30 +139,30 @@ namespace Lanvoza.Web.Tags
 
         private void dlstMainCategories_ItemDataBound(object sender, DataListItemEventArgs e)
         {
-            DataList list1 = (DataList) e.Item.FindControl("dlstSubCategries");
-            if (list1 != null)
+            DataList subCategories = (DataList) e.Item.FindControl("dlstSubCategries");
+            if (subCategories != null)
             {
-                list1.ItemStyle.CssClass = this.TextStyle + "2";
-                list1.RepeatDirection = this.RepeatDirection;
-                list1.RepeatColumns = this.RepeatColumns;
-                list1.ItemDataBound += new DataListItemEventHandler(this.dlstSubCategries_ItemDataBound);
+                subCategories.ItemStyle.CssClass = this.TextStyle + "2";
+                subCategories.RepeatDirection = this.RepeatDirection;
+                subCategories.RepeatColumns = this.RepeatColumns;
+                subCategories.ItemDataBound += new DataListItemEventHandler(this.dlstSubCategries_ItemDataBound);
                 // The outer list's DataKeys must hold integer category IDs, because each key is
                 // unboxed to int to find that row's subcategories.
-                list1.DataSource = ProductCatalog.SearchCategories((int) this.dlstMainCategories.DataKeys[e.Item.ItemIndex], (string) null);
-                list1.DataBind();
+                subCategories.DataSource = ProductCatalog.SearchCategories((int) this.dlstMainCategories.DataKeys[e.Item.ItemIndex], (string) null);
+                subCategories.DataBind();
             }
-            Literal literal1 = (Literal) e.Item.FindControl("litNubblySeparator");
-            if (literal1 != null)
+            Literal nubblySeparator = (Literal) e.Item.FindControl("litNubblySeparator");
+            if (nubblySeparator != null)
             {
                 // With no separator image set, the placeholder is hidden so it does not render an
                 // empty image tag.
                 if (!string.IsNullOrEmpty(this.NubblySeparator))
                 {
-                    literal1.Text = string.Format("<img src=\"{0}\" border=\"0\" />", Globals.GetSkinPath() + "/" + this.NubblySeparator);
+                    nubblySeparator.Text = string.Format("<img src=\"{0}\" border=\"0\" />", Globals.GetSkinPath() + "/" + this.NubblySeparator);
                 }
                 else
                 {
-                    literal1.Visible = false;
+                    nubblySeparator.Visible = false;
                 }
             }
         }
@@ -177,8 +177,8 @@ namespace Lanvoza.Web.Tags
             // the cast then requires a Literal named litSeparator.
             if (e.Item.ItemType == ListItemType.Separator)
             {
-                Literal literal1 = (Literal) e.Item.FindControl("litSeparator");
-                literal1.Text = this.SeparatorString;
+                Literal separator = (Literal) e.Item.FindControl("litSeparator");
+                separator.Text = this.SeparatorString;
             }
         }
 

@@ -18,37 +18,37 @@ namespace Lanvoza.Web.Tags
         protected override void Render(HtmlTextWriter writer)
         {
             // The "?" is always appended, so with no filters set the link ends in a bare "?".
-            string text = Globals.GetSiteUrls().UrlData.FormatUrl("SearchResult", new object[0]) + "?";
-            string str2 = string.Empty;
+            string searchUrl = Globals.GetSiteUrls().UrlData.FormatUrl("SearchResult", new object[0]) + "?";
+            string query = string.Empty;
             if (this.categoryId.HasValue)
             {
                 // The "&" is added only after an earlier pair, so the order category, min, max is
                 // kept without a leading separator.
-                if (!string.IsNullOrEmpty(str2))
+                if (!string.IsNullOrEmpty(query))
                 {
-                    str2 = str2 + "&";
+                    query = query + "&";
                 }
-                str2 = str2 + "categoryId=" + this.categoryId;
+                query = query + "categoryId=" + this.categoryId;
             }
             // Example: MinPrice 10 and MaxPrice 50 with no category give
             // "SearchResult?minPrice=10&maxPrice=50".
             if (this.MinPrice.HasValue)
             {
-                if (!string.IsNullOrEmpty(str2))
+                if (!string.IsNullOrEmpty(query))
                 {
-                    str2 = str2 + "&";
+                    query = query + "&";
                 }
-                str2 = str2 + "minPrice=" + this.MinPrice;
+                query = query + "minPrice=" + this.MinPrice;
             }
             if (this.MaxPrice.HasValue)
             {
-                if (!string.IsNullOrEmpty(str2))
+                if (!string.IsNullOrEmpty(query))
                 {
-                    str2 = str2 + "&";
+                    query = query + "&";
                 }
-                str2 = str2 + "maxPrice=" + this.MaxPrice;
+                query = query + "maxPrice=" + this.MaxPrice;
             }
-            this.NavigateUrl = text + str2;
+            this.NavigateUrl = searchUrl + query;
             base.Render(writer);
         }
 

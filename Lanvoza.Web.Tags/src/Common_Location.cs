@@ -90,21 +90,20 @@ namespace Lanvoza.Web.Tags
                     char[] separator = new char[] { '|' };
                     // Path holds category ids separated by '|', root first. Each is looked up
                     // again for its name and rewrite name, so "3|17|42" gives three links.
-                    string[] strArray = path.Split(separator);
-                    string[] strArray2 = strArray;
+                    string[] categoryIds = path.Split(separator);
                     int index = 0;
-                    while (index < strArray2.Length)
+                    while (index < categoryIds.Length)
                     {
-                        string s = strArray2[index];
-                        CategoryInfo info2 = ProductCatalog.GetCategory(Globals.SafeInt(s, 0));
-                        if (info2 != null)
+                        string categoryId = categoryIds[index];
+                        CategoryInfo pathCategory = ProductCatalog.GetCategory(Globals.SafeInt(categoryId, 0));
+                        if (pathCategory != null)
                         {
-                            stringBuilder.AppendFormat("<a href ='{0}'>", Globals.GetSiteUrls().SubCategory(info2.CategoryId, info2.RewriteName));
-                            stringBuilder.Append(info2.Name);
+                            stringBuilder.AppendFormat("<a href ='{0}'>", Globals.GetSiteUrls().SubCategory(pathCategory.CategoryId, pathCategory.RewriteName));
+                            stringBuilder.Append(pathCategory.Name);
                             stringBuilder.Append("</a>");
                             // The separator follows every link except the current category's own.
                             // Ids that don't resolve are skipped along with their separator.
-                            if (s != category.CategoryId.ToString())
+                            if (categoryId != category.CategoryId.ToString())
                             {
                                 stringBuilder.Append(this.SeparatorString);
                             }

@@ -98,15 +98,15 @@ namespace Lanvoza.Web.Tags
             get
             {
                 string str = string.Empty;
-                decimal result = 0M;
-                if ((this.Page.Request.QueryString["minprice"] != null) && decimal.TryParse(this.Page.Request.QueryString["minprice"], out result))
+                decimal minPrice = 0M;
+                if ((this.Page.Request.QueryString["minprice"] != null) && decimal.TryParse(this.Page.Request.QueryString["minprice"], out minPrice))
                 {
-                    str = "&" + string.Format("minPrice={0}", result);
+                    str = "&" + string.Format("minPrice={0}", minPrice);
                 }
-                decimal num2 = 0M;
-                if ((this.Page.Request.QueryString["maxprice"] != null) && decimal.TryParse(this.Page.Request.QueryString["maxprice"], out num2))
+                decimal maxPrice = 0M;
+                if ((this.Page.Request.QueryString["maxprice"] != null) && decimal.TryParse(this.Page.Request.QueryString["maxprice"], out maxPrice))
                 {
-                    str = str + "&" + string.Format("maxprice={0}", num2);
+                    str = str + "&" + string.Format("maxprice={0}", maxPrice);
                 }
                 return str;
             }
@@ -128,7 +128,7 @@ namespace Lanvoza.Web.Tags
         protected override void Render(HtmlTextWriter writer)
         {
             IList<CategoryInfo> list = new List<CategoryInfo>();
-            int num = 0;
+            int cellCount = 0;
             // The keyword is decoded here and encoded again below before it goes into each link.
             string keyword = this.Page.Server.UrlDecode(this.Page.Request.QueryString["keywords"]);
 
@@ -157,10 +157,10 @@ namespace Lanvoza.Web.Tags
                     stringBuilder.Append(categoryInfo.Name);
                     stringBuilder.Append("</a></td>");
 
-                    ++num;
+                    ++cellCount;
                     // Starts a new row after every RepeatColumns cells. When the count is an exact
                     // multiple, the table ends with an empty row.
-                    if (num % this.RepeatColumns == 0)
+                    if (cellCount % this.RepeatColumns == 0)
                         stringBuilder.Append("</tr><tr>");
                 }
 

@@ -91,7 +91,7 @@ namespace Lanvoza.Web.Tags
         protected override void Render(HtmlTextWriter writer)
         {
             IList<CategoryInfo> list = new List<CategoryInfo>();
-            int num = 0;
+            int cellCount = 0;
             // The keyword is encoded without a prior decode. No price or search-type filters are
             // added here.
             string keyword = this.Page.Server.UrlEncode(this.Page.Request.QueryString["keywords"]);
@@ -111,15 +111,15 @@ namespace Lanvoza.Web.Tags
                 // The table is as wide as all columns together, e.g. 100 × 5 = 500px with the
                 // defaults.
                 stringBuilder.AppendFormat("<table width='{0}px' border='0' cellspacing='0' cellpadding='0' style='{1}' ><tr>", this.TDwidth * this.RepeatColumns, this.TextStyle);
-                foreach (CategoryInfo info2 in list)
+                foreach (CategoryInfo category in list)
                 {
-                    stringBuilder.AppendFormat("<td><a href='{0}' >", Globals.GetSiteUrls().UrlData.FormatUrl("subCategory", new object[] { info2.CategoryId }));
-                    stringBuilder.Append(info2.Name);
+                    stringBuilder.AppendFormat("<td><a href='{0}' >", Globals.GetSiteUrls().UrlData.FormatUrl("subCategory", new object[] { category.CategoryId }));
+                    stringBuilder.Append(category.Name);
                     stringBuilder.Append("</a></td>");
-                    num++;
+                    cellCount++;
                     // Starts a new row after every RepeatColumns cells. An exact multiple leaves
                     // an empty trailing row.
-                    if ((num % this.RepeatColumns) == 0)
+                    if ((cellCount % this.RepeatColumns) == 0)
                     {
                         stringBuilder.Append("</tr><tr>");
                     }
@@ -130,10 +130,10 @@ namespace Lanvoza.Web.Tags
             else
             {
                 stringBuilder.AppendFormat("<table width='{0}px' border='0' cellspacing='0' cellpadding='0' style='{1}' >", this.TDwidth * this.RepeatColumns, this.TextStyle);
-                foreach (CategoryInfo info3 in list)
+                foreach (CategoryInfo category in list)
                 {
-                    stringBuilder.AppendFormat("<tr><td><a href='{0}' >", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { keyword, info3.CategoryId }));
-                    stringBuilder.Append(info3.Name);
+                    stringBuilder.AppendFormat("<tr><td><a href='{0}' >", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { keyword, category.CategoryId }));
+                    stringBuilder.Append(category.Name);
                     stringBuilder.Append("</a></td></tr>");
                 }
                 stringBuilder.Append("</table>");
