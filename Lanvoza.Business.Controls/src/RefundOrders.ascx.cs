@@ -83,26 +83,26 @@ namespace Lanvoza.Business.Controls
             if (this.listOrderItems.Visible)
             {
                 ArrayList list = new ArrayList();
-                int num = 0;
+                int checkedCount = 0;
                 foreach (DataListItem item in this.listOrderItems.Items)
                 {
                     CheckBox box = (CheckBox) item.FindControl("checkboxCol");
-                    Literal literal = (Literal) item.FindControl("litItem");
-                    Literal literal2 = (Literal) item.FindControl("litQuantity");
+                    Literal litItem = (Literal) item.FindControl("litItem");
+                    Literal litQuantity = (Literal) item.FindControl("litQuantity");
                     FormatedMoneyLabel label = (FormatedMoneyLabel) item.FindControl("lblPrice");
-                    RefundOrderItemsInfo info2 = new RefundOrderItemsInfo();
-                    info2.ItemDescription = literal.Text.Trim();
-                    info2.Quantity = Globals.SafeInt(literal2.Text, 0);
-                    info2.AdjustedPrice = (decimal) label.Money;
-                    info2.OrderId = this.orderId;
-                    info2.ItemId = (long) this.listOrderItems.DataKeys[item.ItemIndex];
+                    RefundOrderItemsInfo refundItem = new RefundOrderItemsInfo();
+                    refundItem.ItemDescription = litItem.Text.Trim();
+                    refundItem.Quantity = Globals.SafeInt(litQuantity.Text, 0);
+                    refundItem.AdjustedPrice = (decimal) label.Money;
+                    refundItem.OrderId = this.orderId;
+                    refundItem.ItemId = (long) this.listOrderItems.DataKeys[item.ItemIndex];
                     if (box.Checked)
                     {
-                        num++;
-                        list.Add(info2);
+                        checkedCount++;
+                        list.Add(refundItem);
                     }
                 }
-                if (num == 0)
+                if (checkedCount == 0)
                 {
                     this.ShowMessage(HttpContext.GetGlobalResourceObject("RefundOrders", "IDS_ErrorMessage_refundOrderItems_NotNull") as string, false);
                     return;

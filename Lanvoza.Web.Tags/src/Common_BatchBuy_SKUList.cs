@@ -13,31 +13,31 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            string str = DataBinder.Eval(Page.GetDataItem(), "AttributeNames").ToString();
-            string str2 = DataBinder.Eval(Page.GetDataItem(),"AttributeValues").ToString();
-            string creditValue = string.Empty;
+            string attributeNames = DataBinder.Eval(Page.GetDataItem(), "AttributeNames").ToString();
+            string attributeValues = DataBinder.Eval(Page.GetDataItem(),"AttributeValues").ToString();
+            string skuText = string.Empty;
 
             // Text stays empty when either field is empty.
-            if (!string.IsNullOrEmpty(str) && !string.IsNullOrEmpty(str2))
+            if (!string.IsNullOrEmpty(attributeNames) && !string.IsNullOrEmpty(attributeValues))
             {
-                string[] strArray = str.Split(new char[] { ',' });
-                string[] strArray2 = str2.Split(new char[] { ',' });
+                string[] names = attributeNames.Split(new char[] { ',' });
+                string[] values = attributeValues.Split(new char[] { ',' });
                 // Names and values pair by position, so the value list needs at least as many
                 // entries as the name list.
-                for (int i = 0; i < strArray.Length; i++)
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (string.IsNullOrEmpty(creditValue))
+                    if (string.IsNullOrEmpty(skuText))
                     {
-                        creditValue = strArray[i] + ":" + strArray2[i];
+                        skuText = names[i] + ":" + values[i];
                     }
                     else
                     {
-                        creditValue = creditValue + ", " + strArray[i] + ":" + strArray2[i];
+                        skuText = skuText + ", " + names[i] + ":" + values[i];
                     }
                 }
             }
             
-            this.Text = creditValue;
+            this.Text = skuText;
             base.OnDataBinding(e);
         }
     }

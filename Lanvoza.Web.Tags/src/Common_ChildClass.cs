@@ -172,13 +172,13 @@ namespace Lanvoza.Web.Tags
             {
                 // Each nested item template needs a Label with this ID; a missing one makes the
                 // next line throw.
-                Label label1 = (Label)e.Item.FindControl("lbl_Private_Class_Name");
-                label1.CssClass = this.TextStyle + "2";
+                Label className = (Label)e.Item.FindControl("lbl_Private_Class_Name");
+                className.CssClass = this.TextStyle + "2";
             }
             if (e.Item.ItemType == ListItemType.Separator)
             {
-                Literal literal1 = (Literal)e.Item.FindControl("litSeparator");
-                literal1.Text = this.SeparatorString;
+                Literal separator = (Literal)e.Item.FindControl("litSeparator");
+                separator.Text = this.SeparatorString;
             }
         }
 
@@ -191,11 +191,11 @@ namespace Lanvoza.Web.Tags
                 // keeping the current category visible among its siblings.
                 if ((source == null) || (source.Count == 0))
                 {
-                    CategoryInfo info1 = ProductCatalog.GetCategory(this.ClassId.Value);
+                    CategoryInfo category = ProductCatalog.GetCategory(this.ClassId.Value);
                     // A top-level leaf has no parent, so the empty or null list is bound as it is.
-                    if ((info1 != null) && info1.ParentCategoryId.HasValue)
+                    if ((category != null) && category.ParentCategoryId.HasValue)
                     {
-                        source = ProductCatalog.GetMaxSubCategories(info1.ParentCategoryId.Value, this.MaxNum);
+                        source = ProductCatalog.GetMaxSubCategories(category.ParentCategoryId.Value, this.MaxNum);
                     }
                 }
                 this.dlstMainCategories.DataSource = source;

@@ -34,12 +34,12 @@ namespace Lanvoza.Web.Tags
         {
             if (this.ProductId > 0)
             {
-                int? nullable = this.Stock;
-                if (nullable.HasValue)
+                int? stock = this.Stock;
+                if (stock.HasValue)
                 {
-                    nullable = this.Stock;
+                    stock = this.Stock;
                     // Zero or negative stock shows the notify text and image instead of buy.
-                    if (nullable.Value <= 0)
+                    if (stock.Value <= 0)
                     {
                         this.Text = (string) HttpContext.GetGlobalResourceObject("Resources", "IDS_Product_Note");
                         this.ImageUrl = this.NoteImageUrl;
@@ -47,8 +47,8 @@ namespace Lanvoza.Web.Tags
                 }
                 // No stock value at all counts as available, so a product with unset stock always
                 // gets the buy text and image.
-                nullable = this.Stock;
-                if ((!nullable.HasValue || (this.Stock.Value > 0)))
+                stock = this.Stock;
+                if ((!stock.HasValue || (this.Stock.Value > 0)))
                 {
                     this.Text = (string) HttpContext.GetGlobalResourceObject("Resources", "IDS_Product_Buy");
                     this.ImageUrl = this.BuyImageUrl;
