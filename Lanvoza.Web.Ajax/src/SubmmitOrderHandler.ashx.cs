@@ -22,11 +22,10 @@ namespace Lanvoza.Web.Ajax
 		{
 			try
 			{
-				string text = context.Request["Action"];
-				string text2 = text;
-				if (text2 != null)
+				string action = context.Request["Action"];
+				if (action != null)
 				{
-					switch (text2)
+					switch (action)
 					{
 						case "UseCoupon":
 							this.UseCoupon(context);
@@ -97,24 +96,24 @@ namespace Lanvoza.Web.Ajax
 			decimal value;
 			if (decimal.TryParse(context.Request["value"], out value))
 			{
-				decimal num = 0m;
+				decimal points = 0m;
 				if (HiContext.Current.SiteSettings.ProdectPointSet != 0m && Lanvoza.SalesManagement.Components.Sales.ScaleMoney(value) / HiContext.Current.SiteSettings.ProdectPointSet > 2147483647m)
 				{
-					num = 2147483647m;
+					points = 2147483647m;
 				}
 				else if (HiContext.Current.SiteSettings.ProdectPointSet != 0m)
 				{
-					num = decimal.Round(Lanvoza.SalesManagement.Components.Sales.ScaleMoney(value) / HiContext.Current.SiteSettings.ProdectPointSet, 0);
+					points = decimal.Round(Lanvoza.SalesManagement.Components.Sales.ScaleMoney(value) / HiContext.Current.SiteSettings.ProdectPointSet, 0);
 				}
 				else
 				{
-					num = 0m;
+					points = 0m;
 				}
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append("{");
 				stringBuilder.AppendFormat("\"Money\":\"{0}\",", Lanvoza.SalesManagement.Components.Sales.FormatMoney(Lanvoza.SalesManagement.Components.Sales.ScaleMoney(value)));
 				stringBuilder.AppendFormat("\"Money_v\":\"{0}\",", value);
-				stringBuilder.AppendFormat("\"Point\":\"{0}\"", num.ToString());
+				stringBuilder.AppendFormat("\"Point\":\"{0}\"", points.ToString());
 				stringBuilder.Append("}");
 				context.Response.Write(stringBuilder);
 			}
