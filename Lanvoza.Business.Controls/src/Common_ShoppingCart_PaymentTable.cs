@@ -75,7 +75,7 @@ namespace Lanvoza.Business.Controls
         public void BindData()
         {
             IList<PaymentModeInfo> modes = UserControlPanel.GetPayments();
-            IList<PaymentModeInfo> modes2 = new List<PaymentModeInfo>();
+            IList<PaymentModeInfo> shownModes = new List<PaymentModeInfo>();
             // Anonymous users and managers never see the AdvanceAccount gateway. Everyone else
             // gets the full list.
             if (HiContext.Current.User.IsAnonymous || HiContext.Current.User.IsManager)
@@ -84,15 +84,15 @@ namespace Lanvoza.Business.Controls
                 {
                     if (modeInfo.Gateway != "AdvanceAccount")
                     {
-                        modes2.Add(modeInfo);
+                        shownModes.Add(modeInfo);
                     }
                 }
             }
             else
             {
-                modes2 = modes;
+                shownModes = modes;
             }
-            grdPayment.DataSource = modes2;
+            grdPayment.DataSource = shownModes;
             grdPayment.DataBind();
         }
 

@@ -294,11 +294,11 @@ namespace Lanvoza.Business.Controls
 			cartItem.Options.Clear();
 			if (selectedItems != null && selectedItems.Count > 0)
 			{
-				ShoppingCartItemOptionInfo info2;
+				ShoppingCartItemOptionInfo cartOption;
 				foreach (ProductLookupListInfo item in selectedItems)
 				{
-					info2 = ShoppingCartHelper.GetCartOption(this.productId, item.CLListId, item.CLLItemId);
-					cartItem.Options.Add(info2);
+					cartOption = ShoppingCartHelper.GetCartOption(this.productId, item.CLListId, item.CLLItemId);
+					cartItem.Options.Add(cartOption);
 				}
 			}
 			cartItem.Quantity = 1;

@@ -110,9 +110,9 @@ namespace Lanvoza.Business.Controls
 				{
 					// Saved options whose lookup item no longer exists are skipped.
 					IList<OrderLookupItemInfo> list = new List<OrderLookupItemInfo>();
-					foreach (OrderOptionInfo info2 in orderInfo.OrderOptions)
+					foreach (OrderOptionInfo option in orderInfo.OrderOptions)
 					{
-						OrderLookupItemInfo item = Order.GetOrderLookupItem(info2.LookupItemId);
+						OrderLookupItemInfo item = Order.GetOrderLookupItem(option.LookupItemId);
 						if (item != null)
 						{
 							list.Add(item);
@@ -200,37 +200,37 @@ namespace Lanvoza.Business.Controls
 				IList<OrderLookupItemInfo> selectedOptions = this.orderOptions.SelectedOptions;
 				if ((selectedOptions != null) && (selectedOptions.Count > 0))
 				{
-					foreach (OrderLookupItemInfo info2 in selectedOptions)
+					foreach (OrderLookupItemInfo selectedOption in selectedOptions)
 					{
 						OrderLookupListInfo orderLookupList;
 						OrderOptionInfo item = new OrderOptionInfo();
 						item.AdjustedPrice = 0M;
-						if (info2.AppendMoney != null)
+						if (selectedOption.AppendMoney != null)
 						{
                           // CalculateMode 1 adds AppendMoney as a fixed amount. Any other mode
                           // treats it as a percentage of the order amount: 5 on an amount of 200
                           // gives 10. A null CalculateMode throws when AppendMoney is set.
-                          if (info2.CalculateMode.Value == 1)
+                          if (selectedOption.CalculateMode.Value == 1)
 							{
-                              item.AdjustedPrice = info2.AppendMoney.Value;
+                              item.AdjustedPrice = selectedOption.AppendMoney.Value;
 							}
 							else
 							{
-                              item.AdjustedPrice = orderInfo.GetAmount() * (info2.AppendMoney.Value / 100M);
+                              item.AdjustedPrice = orderInfo.GetAmount() * (selectedOption.AppendMoney.Value / 100M);
 							}
 						}
 
-						item.CustomerDescription = info2.UserInputContent;
-						item.CustomerTitle = info2.UserInputTitle;
-						item.ItemDescription = info2.Name;
-						orderLookupList = Order.GetOrderLookupList(info2.LookupListId);
+						item.CustomerDescription = selectedOption.UserInputContent;
+						item.CustomerTitle = selectedOption.UserInputTitle;
+						item.ItemDescription = selectedOption.Name;
+						orderLookupList = Order.GetOrderLookupList(selectedOption.LookupListId);
 						if (orderLookupList != null)
 						{
 							item.ListDescription = orderLookupList.Name;
 						}
 
-						item.LookupItemId = info2.LookupItemId;
-						item.LookupListId = info2.LookupListId;
+						item.LookupItemId = selectedOption.LookupItemId;
+						item.LookupListId = selectedOption.LookupListId;
 						item.OrderId = orderInfo.OrderId;
 						orderInfo.OrderOptions.Add(item);
 					}

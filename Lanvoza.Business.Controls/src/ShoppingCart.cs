@@ -46,12 +46,12 @@ namespace Lanvoza.Business.Controls
                         if (options != null && options.Count > 0)
                         {
 
-                            foreach (ProductLookupListInfo options2 in options.Values)
+                            foreach (ProductLookupListInfo lookupList in options.Values)
                             {
 
-                                if (options2.IsDefault)
+                                if (lookupList.IsDefault)
                                 {
-                                    ShoppingCartItemOptionInfo itemOption = ShoppingCartHelper.GetCartOption(productId, options2.CLListId, options2.CLLItemId);
+                                    ShoppingCartItemOptionInfo itemOption = ShoppingCartHelper.GetCartOption(productId, lookupList.CLListId, lookupList.CLLItemId);
                                     if (itemOption != null)
                                     {
                                         cartItem.Options.Add(itemOption);
