@@ -210,7 +210,7 @@ namespace Lanvoza.Business.Controls
                           // CalculateMode 1 adds AppendMoney as a fixed amount. Any other mode
                           // treats it as a percentage of the order amount: 5 on an amount of 200
                           // gives 10. A null CalculateMode throws when AppendMoney is set.
-                          if (selectedOption.CalculateMode.Value == 1)
+                          if (selectedOption.CalculateMode.Value == (int)CalculateModeTypes.Fixedrate)
 							{
                               item.AdjustedPrice = selectedOption.AppendMoney.Value;
 							}
