@@ -58,7 +58,7 @@ namespace Lanvoza.Business.Controls
                             dlstAttribute.RepeatColumns = RepeatColumns;
                             // Attributes come from the top-level category, so subcategories share
                             // their root's filters. The current valueStr is passed along.
-                            dlstAttribute.DataSource = BrowseWizard.GetProductAttributeByCategoryAndValue((int) category.TopCategoryId, Attributestr);
+                            dlstAttribute.DataSource = BrowseWizard.GetProductAttributeByCategoryAndValue(category.TopCategoryId, Attributestr);
                             dlstAttribute.DataBind();
                         }
                     }

@@ -30,7 +30,7 @@ namespace Lanvoza.Business.Controls
                 }
                 else
                 {
-                    return (object)ViewState["Money"];
+                    return ViewState["Money"];
                 }
             }
             set

@@ -165,7 +165,7 @@ namespace Lanvoza.Business.Controls
             {
                 state.Success = success;
                 state.Text = msg;
-                ((Control) state).Visible = true;
+                state.Visible = true;
             }
         }
     }

@@ -148,7 +148,7 @@ namespace Lanvoza.Web.Tags
                 subCategories.ItemDataBound += new DataListItemEventHandler(this.dlstSubCategries_ItemDataBound);
                 // The outer list's DataKeys must hold integer category IDs, because each key is
                 // unboxed to int to find that row's subcategories.
-                subCategories.DataSource = ProductCatalog.SearchCategories((int) this.dlstMainCategories.DataKeys[e.Item.ItemIndex], (string) null);
+                subCategories.DataSource = ProductCatalog.SearchCategories((int) this.dlstMainCategories.DataKeys[e.Item.ItemIndex], null);
                 subCategories.DataBind();
             }
             Literal nubblySeparator = (Literal) e.Item.FindControl("litNubblySeparator");

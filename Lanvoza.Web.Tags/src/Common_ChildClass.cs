@@ -146,7 +146,7 @@ namespace Lanvoza.Web.Tags
                 dataList.RepeatDirection = this.RepeatDirection;
                 dataList.RepeatColumns = this.RepeatColumns;
                 dataList.ItemDataBound += new DataListItemEventHandler(this.dlstSubCategries_ItemDataBound);
-                dataList.DataSource = ProductCatalog.SearchCategories((int)this.dlstMainCategories.DataKeys[e.Item.ItemIndex], (string)null);
+                dataList.DataSource = ProductCatalog.SearchCategories((int)this.dlstMainCategories.DataKeys[e.Item.ItemIndex], null);
                 dataList.DataBind();
             }
             Literal literal = (Literal)e.Item.FindControl("litNubblySeparator");
