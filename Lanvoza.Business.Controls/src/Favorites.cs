@@ -57,7 +57,7 @@ namespace Lanvoza.Business.Controls
         {
             if (e.CommandName != "Sort")
             {
-                int num = (int) this.dtlstFavorite.DataKeys[e.Item.ItemIndex];
+                int favoriteId = (int) this.dtlstFavorite.DataKeys[e.Item.ItemIndex];
                 if (e.CommandName == "Edit")
                 {
                     this.dtlstFavorite.EditItemIndex = e.Item.ItemIndex;
@@ -72,7 +72,7 @@ namespace Lanvoza.Business.Controls
                 {
                     TextBox textBox = (TextBox) e.Item.FindControl("txtTags");
                     TextBox textBox2 = (TextBox) e.Item.FindControl("txtRemark");
-                    if (UserControlPanel.UpdateFavorite(num, textBox.Text, textBox2.Text) > 0)
+                    if (UserControlPanel.UpdateFavorite(favoriteId, textBox.Text, textBox2.Text) > 0)
                     {
                         this.dtlstFavorite.EditItemIndex = -1;
                         this.BindList();
@@ -85,7 +85,7 @@ namespace Lanvoza.Business.Controls
                 }
                 else if (e.CommandName == "Deleted")
                 {
-                    if (UserControlPanel.DeleteFavorite(num) > 0)
+                    if (UserControlPanel.DeleteFavorite(favoriteId) > 0)
                     {
                         this.BindList();
                         this.ShowMessage((string) HttpContext.GetGlobalResourceObject("Favorites", "IDS_Delete_Favorites_Success"), true);
@@ -100,22 +100,22 @@ namespace Lanvoza.Business.Controls
 
         private void lbtnDelete_Click(object sender, EventArgs e)
         {
-            int num = 0;
+            int deletedCount = 0;
             foreach (DataListItem item in this.dtlstFavorite.Items)
             {
                 CheckBox box = (CheckBox) item.FindControl("checkboxCol");
                 if (box.Checked)
                 {
-                    int num2 = Convert.ToInt32(this.dtlstFavorite.DataKeys[item.ItemIndex], CultureInfo.InvariantCulture);
-                    if (UserControlPanel.DeleteFavorite(num2) > 0)
+                    int favoriteId = Convert.ToInt32(this.dtlstFavorite.DataKeys[item.ItemIndex], CultureInfo.InvariantCulture);
+                    if (UserControlPanel.DeleteFavorite(favoriteId) > 0)
                     {
-                        num++;
+                        deletedCount++;
                     }
                 }
             }
-            if (num > 0)
+            if (deletedCount > 0)
             {
-                string message = string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Favorites", "IDS_Delete_FavoriteCheckNum_Seccess"), new object[] { num });
+                string message = string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Favorites", "IDS_Delete_FavoriteCheckNum_Seccess"), new object[] { deletedCount });
                 this.ShowMessage(message, true);
                 this.BindList();
             }

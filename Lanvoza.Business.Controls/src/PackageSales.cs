@@ -104,14 +104,14 @@ namespace Lanvoza.Business.Controls
             }
             // Table 0 holds the page's rows and table 2 holds the total count in its first cell.
             // The cast needs a row there with an int value, or it throws.
-            DataTable dataTable = dataSet.Tables[2];
-            DataTable dataTable2 = dataSet.Tables[0];
+            DataTable countTable = dataSet.Tables[2];
+            DataTable itemsTable = dataSet.Tables[0];
             if (this.rptListItems != null)
             {
-                this.rptListItems.DataSource = dataTable2;
+                this.rptListItems.DataSource = itemsTable;
                 this.rptListItems.DataBind();
             }
-            int totalRecords = (int)dataTable.Rows[0][0];
+            int totalRecords = (int)countTable.Rows[0][0];
            
             // Both pagers get the total before CalculateTotalPages is called, so the page counts
             // reflect this query.

@@ -63,12 +63,12 @@ namespace Lanvoza.Business.Controls
                 {
                     this.listOrderItems.DataSource = this.refundOrder.RefundOrderItems;
                     this.listOrderItems.DataBind();
-                    decimal num = 0M;
-                    foreach (RefundOrderItemsInfo info2 in this.refundOrder.RefundOrderItems)
+                    decimal refundTotal = 0M;
+                    foreach (RefundOrderItemsInfo refundItem in this.refundOrder.RefundOrderItems)
                     {
-                        num += info2.AdjustedPrice * info2.Quantity;
+                        refundTotal += refundItem.AdjustedPrice * refundItem.Quantity;
                     }
-                    this.lblRefundBanlance.Money = num;
+                    this.lblRefundBanlance.Money = refundTotal;
                 }
                 this.litRemarks.Text = this.refundOrder.Remark;
                 string orderStatus = Order.GetCurrentOrderStatu(this.litOrderIds.Text);

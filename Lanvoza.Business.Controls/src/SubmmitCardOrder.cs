@@ -215,22 +215,22 @@ namespace Lanvoza.Business.Controls
 			if (!string.IsNullOrEmpty(order.ActivityName))
 			{
 				this.litFeeFreeName.Text = order.ActivityName;
-				decimal num = 0M;
+				decimal waivedFees = 0M;
 				// Only the fees flagged as waived are added. For example, freight 10 and pay
 				// charge 2 with both flags set show 12.
 				if (order.EightFree)
 				{
-					num += order.AdjustedFreight;
+					waivedFees += order.AdjustedFreight;
 				}
 				if (order.ProcedureFeeFree)
 				{
-					num += order.AdjustedPayCharge;
+					waivedFees += order.AdjustedPayCharge;
 				}
 				if (order.OrderOptionFree)
 				{
-					num += order.OptionPrice;
+					waivedFees += order.OptionPrice;
 				}
-				this.litFeeFreePrice.Text = Formatter.FormatMoney(num);
+				this.litFeeFreePrice.Text = Formatter.FormatMoney(waivedFees);
 			}
 			if (!string.IsNullOrEmpty(order.DiscountName))
 			{
@@ -260,13 +260,13 @@ namespace Lanvoza.Business.Controls
 			OrderInfo orderInfo = Order.GetOrderInfo(this.orderId);
 			this.grdGifts.DataSource = orderInfo.Gifts;
 			this.grdGifts.DataBind();
-			decimal num = 0M;
+			decimal giftTotal = 0M;
 			// The gift total is the sum of adjusted prices, and 0 when the order has no gifts.
-			foreach (OrderGiftInfo info2 in orderInfo.Gifts)
+			foreach (OrderGiftInfo gift in orderInfo.Gifts)
 			{
-				num += info2.AdjustedPrice;
+				giftTotal += gift.AdjustedPrice;
 			}
-			this.litGiftPrice.Text = Formatter.FormatMoney(CurrencyManager.ScaleMoney(num));
+			this.litGiftPrice.Text = Formatter.FormatMoney(CurrencyManager.ScaleMoney(giftTotal));
 		}
 	}
 }
