@@ -30,10 +30,10 @@ namespace Lanvoza.Business.Controls
 		/// </summary>
 		protected override void OnDataBinding(EventArgs e)
 		{
-			object obj2 = DataBinder.Eval(Page.GetDataItem(), "MarketPrice");
-			if (obj2 != null && !DBNull.Value.Equals(obj2))
+			object marketPrice = DataBinder.Eval(Page.GetDataItem(), "MarketPrice");
+			if (marketPrice != null && !DBNull.Value.Equals(marketPrice))
 			{
-				this.Text = (string)obj2;				
+				this.Text = (string)marketPrice;				
 			}
 			base.OnDataBinding(e);
 		}	

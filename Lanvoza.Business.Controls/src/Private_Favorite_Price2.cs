@@ -29,10 +29,10 @@ namespace Lanvoza.Business.Controls
 		/// </summary>
 		protected override void OnDataBinding(EventArgs e)
 		{
-			object obj2 = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "SalePrice");
-			if (obj2 != null && !DBNull.Value.Equals(obj2))
+			object salePrice = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "SalePrice");
+			if (salePrice != null && !DBNull.Value.Equals(salePrice))
 			{
-				this.Text = (string)obj2;
+				this.Text = (string)salePrice;
 			}
 			base.OnDataBinding(e);
 		}

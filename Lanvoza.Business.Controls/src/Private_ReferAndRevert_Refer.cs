@@ -26,10 +26,10 @@ namespace Lanvoza.Business.Controls
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj2 = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), "ConsultationText");
-            if ((obj2 != null) && (obj2 != DBNull.Value))
+            object consultationText = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), "ConsultationText");
+            if ((consultationText != null) && (consultationText != DBNull.Value))
             {
-                this.Text = System.Web.HttpUtility.HtmlEncode((string)obj2);
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)consultationText);
             }
             base.OnDataBinding(e);
         }

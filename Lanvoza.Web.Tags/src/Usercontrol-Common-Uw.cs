@@ -339,9 +339,9 @@ namespace Lanvoza.Web.Tags
 
             // A null or DBNull Stock leaves stock at 0, so the notify link still renders for that
             // row.
-            object obj2 = DataBinder.Eval(this.Page.GetDataItem(), "Stock");
-            if ((obj2 != null) && (obj2 != DBNull.Value))
-                stock = (int)obj2;
+            object stockValue = DataBinder.Eval(this.Page.GetDataItem(), "Stock");
+            if ((stockValue != null) && (stockValue != DBNull.Value))
+                stock = (int)stockValue;
 
         }
 
