@@ -329,8 +329,8 @@ namespace Lanvoza.Business.Controls
             }
             User user = Users.GetUserWithWriteableProfile(currentUserId, null);
             user.RealName = Globals.HtmlEncode(this.txtRealName.Text.Trim());
-            DateTime? nullable = this.calBirthday.SelectedDate;
-            if (nullable.HasValue)
+            DateTime? birthDate = this.calBirthday.SelectedDate;
+            if (birthDate.HasValue)
             {
                 user.Profile.BirthDate = new DateTime?(this.calBirthday.SelectedDate.Value);
             }
@@ -472,9 +472,9 @@ namespace Lanvoza.Business.Controls
             if (this.txtRealName != null)
                 this.txtRealName.Text = user.RealName;
 
-            DateTime? nullable = user.Profile.BirthDate;
+            DateTime? birthDate = user.Profile.BirthDate;
             DateTime minValue = DateTime.MinValue;
-            if ((nullable.HasValue ? (nullable.GetValueOrDefault() > minValue) : false))
+            if ((birthDate.HasValue ? (birthDate.GetValueOrDefault() > minValue) : false))
             {
                 this.calBirthday.SelectedDate = user.Profile.BirthDate;
             }

@@ -98,8 +98,8 @@ namespace Lanvoza.Business.Controls
             userWithWriteableProfile.RealName = this.txtRealName.Text;
             userWithWriteableProfile.Email = this.txtEmail.Text;
             // When no region is selected, the region is stored as 0.
-            int? nullable = this.dropRegionsSelect.SelectedRegionId;
-            if (!nullable.HasValue)
+            int? regionId = this.dropRegionsSelect.SelectedRegionId;
+            if (!regionId.HasValue)
             {
                 userWithWriteableProfile.RegionId = 0;
             }

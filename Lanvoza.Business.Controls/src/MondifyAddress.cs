@@ -64,8 +64,8 @@ namespace Lanvoza.Business.Controls
                         }
                     }
                     ShippingAddressInfo shipInfo = new ShippingAddressInfo();
-                    int? nullable2 = this.dropRegions.SelectedRegionId;
-                    if (nullable2.HasValue)
+                    int? regionId = this.dropRegions.SelectedRegionId;
+                    if (regionId.HasValue)
                     {
                         shipInfo.RegionId = this.dropRegions.SelectedRegionId.Value;
                     }
