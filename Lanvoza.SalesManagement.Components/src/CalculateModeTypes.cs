@@ -26,12 +26,12 @@ namespace Lanvoza.SalesManagement.Components
     public enum CalculateModeTypes
     {
         /// <summary>
-        /// 百分比
+        /// 固定金额
         /// </summary>
         Fixedrate = 1,
 
         /// <summary>
-        /// 固定金额
+        /// 百分比
         /// </summary>
         Percentage,
     }

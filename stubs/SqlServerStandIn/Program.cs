@@ -2,7 +2,7 @@
 // Mono's System.Data.SqlClient talks to unchanged. It keeps the data in a local MariaDB (LANVOZA_MARIADB_HOST /
 // LANVOZA_MARIADB_PORT, default 127.0.0.1:3306) through MySqlConnector, logging in there with the client's own
 // user name, password and database. Text batches and sp_executesql are rewritten from the T-SQL forms the shop uses
-// (SqlTranslator.cs); stored-procedure calls become CALL as agreed in notes/sql-contract.md.
+// (SqlTranslator.cs); stored-procedure calls become CALL.
 using System.Net;
 using System.Net.Sockets;
 
