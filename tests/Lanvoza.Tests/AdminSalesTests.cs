@@ -565,7 +565,7 @@ namespace Lanvoza.Tests
             string orderId = "H7" + DateTime.Now.Ticks;
             this.Scalar("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, EmailAddress, ShipTo, ShippingRegion, Address, RegionId, ShippingModeId, ModeName,"
                 + " PaymentTypeId, PaymentType, Amount, OrderTotal, GroupBuyId, StatusCode) SELECT @P, GETDATE(), p.UserId, u.UserName, 'buyer@example.com', '张三', '北京 东城区', '长安街1号', 101, 0, '快递',"
-                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = '" + buyer + "'", orderId);
+                + " 0, '货到付款', 100, 100, 0, '" + status + "' FROM Lanvoza_UserProfile p INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.LoweredUserName = @P1", orderId, buyer);
             this.Scalar("INSERT INTO Lanvoza_OrderItems (OrderId, SKU, ProductId, Quantity, ShipmentQuantity, CostPrice, ListPrice, AdjustedPrice, ItemListPrice, ItemAdjustedPrice, ItemDescription)"
                 + " SELECT @P, SKU, ProductId, 1, 1, 50, 100, 100, 100, 100, '演示手机 A' FROM Lanvoza_SKUs WHERE SKU = 'DEMO-A'", orderId);
             this.Scalar("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@P, '" + status + "', GETDATE())", orderId);
@@ -597,13 +597,17 @@ namespace Lanvoza.Tests
             return html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value + "\"");
         }
 
-        private object Scalar(string sql, object value)
+        private object Scalar(string sql, object value, params object[] more)
         {
             using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=" + this.shop.Database))
             {
                 connection.Open();
                 SqlCommand command = new SqlCommand(sql, connection);
                 command.Parameters.AddWithValue("@P", value);
+                for (int i = 0; i < more.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@P" + (i + 1), more[i]);
+                }
                 return command.ExecuteScalar();
             }
         }
