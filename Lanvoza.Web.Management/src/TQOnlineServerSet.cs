@@ -81,7 +81,8 @@ namespace Lanvoza.Web.Management
 
             // Saved as HTML-encoded text with each backslash kept as &#92; and each single quote
             // turned into a backslash.
-            // GetSiteContent reverses these steps before showing it, so change the two together.
+            // GetSiteContent and the storefront reverse these steps (HtmlDecode turns &#92; back),
+            // so change them together.
             setting.TQCode = Globals.HtmlEncode(txtTQCode.Text).Replace("\\", "&#92;").Replace("'", "\\");
             setting.DefaultEnableTQ = ynrblEnableTQ.SelectedValue;
 
@@ -99,7 +100,7 @@ namespace Lanvoza.Web.Management
         {
             SiteSettings settings = HiContext.Current.SiteSettings;
 
-            txtTQCode.Text = Globals.HtmlDecode(settings.TQCode.Replace("\\", "'").Replace("&#92;", "\\"));
+            txtTQCode.Text = Globals.HtmlDecode(settings.TQCode.Replace("\\", "'"));
             ynrblEnableTQ.SelectedValue = settings.DefaultEnableTQ;
             // When switched on, Nullable is left as the markup sets it. Only the off branch
             // changes it.
