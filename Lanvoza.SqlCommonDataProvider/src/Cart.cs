@@ -192,7 +192,7 @@ namespace Lanvoza.SqlCommonDataProvider
                 // reading the product result set instead of the options.
                 reader.NextResult();
 
-                while (reader.Read())
+                while (info != null && reader.Read())
                 {
                     info.Options.Add(DataMapper.PopupCartItemOption(reader));
                 }
