@@ -1211,7 +1211,7 @@ namespace Lanvoza.SqlCommonDataProvider
             sqlStr.Append(" SELECT OI.* FROM Lanvoza_RefundOrderItems RO JOIN Lanvoza_OrderItems OI ON RO.ItemId = OI.ItemId");
             sqlStr.Append(" WHERE OI.OrderId = @OrderId;");
             sqlStr.Append("SELECT IV.* FROM Lanvoza_OrderItemValues IV INNER Join Lanvoza_RefundOrderItems RO On RO.ItemId =IV.ItemId");
-            sqlStr.Append(" WHERE IV.OrderId = @OrderId");
+            sqlStr.Append(" WHERE IV.ItemId IN (SELECT ItemId FROM Lanvoza_OrderItems WHERE OrderId = @OrderId)");
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand(sqlStr.ToString());
             dataHelper.Database.AddInParameter(dbCommand, "OrderId", DbType.String, orderId);
 
