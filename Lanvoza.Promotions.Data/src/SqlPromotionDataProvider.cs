@@ -573,8 +573,10 @@ namespace Lanvoza.Promotions.Data
 			// only when the first set produced a known promotion type.
 			if (promote != null && reader.NextResult())
 			{
-				reader.Read();
-				SetPromoteAttributes(promote, reader);
+				if (reader.Read())
+				{
+					SetPromoteAttributes(promote, reader);
+				}
 			}
 			return promote;
 		}

@@ -171,8 +171,10 @@ namespace Lanvoza.SqlCommonDataProvider
             // is null and the second result set is never read.
             if (promote != null && reader.NextResult())
             {
-                reader.Read();
-                SetPromoteAttributes(promote, reader);
+                if (reader.Read())
+                {
+                    SetPromoteAttributes(promote, reader);
+                }
             }
 
             return promote;
