@@ -37,9 +37,9 @@ namespace Lanvoza.SqlCommonDataProvider
             string keyword;
 
             spBuilder = new StringBuilder();
-            spBuilder.Append("SELECT p.ProductId, p.ProductName, p.SKU, p.AddedDate, p.SalePrice, p.Stock, p.Recommended, p.Latest, p.Hotsale, p.SpecialOffer, p.VistiCounts, p.ReviewCounts FROM Lanvoza_Products p");
+            spBuilder.Append("SELECT p.ProductId, p.ProductName, p.SKU, p.AddedDate, p.SalePrice, p.Stock, p.Recommended, p.Latest, p.Hotsale, p.SpecialOffer, p.VistiCounts, p.ReviewCounts FROM Lanvoza_Products p WHERE p.Deleted = 0");
 
-            spBuilder.AppendFormat(" WHERE p.Upselling = {0}", query.Upselling ? 1 : 0);
+            spBuilder.AppendFormat(" AND p.Upselling = {0}", query.Upselling ? 1 : 0);
             if (!String.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
             {
                 spBuilder.AppendFormat(" AND LOWER(p.SKU) = '{0}'", dataHelper.CleanSearchString(query.SKU).ToLower(CultureInfo.InvariantCulture));
@@ -105,6 +105,7 @@ namespace Lanvoza.SqlCommonDataProvider
                 spBuilder.Append(" WHERE (pec.CategoryId = @CategoryId");
                 spBuilder.Append(" OR ");
                 spBuilder.Append(" pec.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE @Path + '%'))");
+                spBuilder.AppendFormat(" AND pec.ProductId IN (SELECT ProductId FROM Lanvoza_Products WHERE Deleted = 0 AND Upselling = {0})", query.Upselling ? 1 : 0);
             }
 
             if (!String.IsNullOrEmpty(query.Page.SortBy))
