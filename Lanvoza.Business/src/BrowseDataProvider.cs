@@ -159,7 +159,7 @@ namespace Lanvoza.Business
 			// InvalidCastException.
 			productNotifyBrowseItem.ProductNotifyId = (int)reader["ProductNotifyId"];
 			productNotifyBrowseItem.ProductId = (int)reader["ProductId"];
-			productNotifyBrowseItem.Email = (int)reader["Email"];
+			productNotifyBrowseItem.Email = (string)reader["Email"];
 			productNotifyBrowseItem.ProductName = (string)reader["ProductName"];
 			productNotifyBrowseItem.SalePrice = (decimal)reader["SalePrice"];
 			// Optional columns are assigned only when not DBNull. Otherwise the property keeps its

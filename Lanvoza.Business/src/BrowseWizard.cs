@@ -226,7 +226,7 @@ namespace Lanvoza.Business
         /// <param name="shortDescription">商品简单介绍</param>
         /// <param name="thumbnailsUrl">商品缩略图图片地址</param>
         /// <param name="stock">商品库存</param>
-        public ProductNotifyBrowseItem(int productNotifyId, int productId, int email, string productName, decimal salePrice, decimal marketPrice, string shortDescription, string thumbnailsUrl, int stock)
+        public ProductNotifyBrowseItem(int productNotifyId, int productId, string email, string productName, decimal salePrice, decimal marketPrice, string shortDescription, string thumbnailsUrl, int stock)
         {
             this.productNotifyId = productNotifyId;
             this.productId = productId;
@@ -261,7 +261,7 @@ namespace Lanvoza.Business
         /// <summary>
         /// 获取或设置邮箱
         /// </summary>
-        public int Email
+        public string Email
         {
             get { return email; }
             set { email = value; }
@@ -324,7 +324,7 @@ namespace Lanvoza.Business
         #region 私有变量
         private int productNotifyId;
         private int productId;
-        private int email;
+        private string email;
         private string productName;
         private decimal salePrice;
         private decimal? marketPrice;
