@@ -21,7 +21,7 @@ namespace Lanvoza.Common
 			{
 				request = Serializer.ConvertToObject(HiContext.Current.Context.Server.UrlDecode(cookie.Value), typeof(BalanceDrawRequestInfo))as BalanceDrawRequestInfo;
 			}
-			if (cookie == null)
+			if (request == null)
 			{
 				request = new BalanceDrawRequestInfo();
 			}
