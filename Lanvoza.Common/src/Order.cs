@@ -158,7 +158,7 @@ namespace Lanvoza.Common
         /// <summary>
         /// 删除订单查找列表
         /// </summary>
-        [PrivilegeCheck(Resource.DocUrls, ResourceOperation.Update)]
+        [PrivilegeCheck(Resource.DocUrls, ResourceOperation.Delete)]
         public static bool DeleteOrderLookupList(int lookupListId)
         {
             Roles.CheckPrivilege();
