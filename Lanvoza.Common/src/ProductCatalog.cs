@@ -733,7 +733,7 @@ namespace Lanvoza.Common
                 // Doubling single quotes keeps a quote in the keyword from ending the string
                 // literal inside the Select expression.
                 string keyWords = categoryQuery.KeyWords.Replace("'", "''");
-                builder.Append("Name LIKE '%" + keyWords + "%' OR Description LIKE '%" + keyWords + "%' AND");
+                builder.Append("(Name LIKE '%" + keyWords + "%' OR Description LIKE '%" + keyWords + "%')");
             }
             // For SubCategory the id matches the parent column and returns children; for any other
             // search type it matches the category's own id.
@@ -741,12 +741,12 @@ namespace Lanvoza.Common
             {
                 if (categoryQuery.CategoryId.HasValue)
                 {
-                    builder.Append(" ParentCategoryId=" + categoryQuery.CategoryId);
+                    builder.Append((builder.Length > 0 ? " AND" : "") + " ParentCategoryId=" + categoryQuery.CategoryId);
                 }
             }
             else if (categoryQuery.CategoryId.HasValue)
             {
-                builder.Append(" CategoryId=" + categoryQuery.CategoryId);
+                builder.Append((builder.Length > 0 ? " AND" : "") + " CategoryId=" + categoryQuery.CategoryId);
             }
             foreach (DataRow row in categories.Select(builder.ToString(), "DisplaySequence ASC"))
             {
