@@ -538,7 +538,7 @@ namespace Lanvoza.Common
             if (reader["Meta_Description"] != System.DBNull.Value) categoryInfo.Meta_Description = (string)reader["Meta_Description"];
             if (reader["Meta_Keywords"] != System.DBNull.Value) categoryInfo.Meta_Keywords = (string)reader["Meta_Keywords"];
             if (reader["Description"] != System.DBNull.Value) categoryInfo.Description = (string)reader["Description"];
-            if (reader["Notes"] != System.DBNull.Value) categoryInfo.Meta_Description = (string)reader["Notes"];
+            if (reader["Notes"] != System.DBNull.Value) categoryInfo.Notes = (string)reader["Notes"];
             // ParentCategoryId stays null when the column is DBNull.
             if (reader["ParentCategoryId"] != System.DBNull.Value) categoryInfo.ParentCategoryId = (int?)((int)reader["ParentCategoryId"]);
             categoryInfo.Depth = (int)reader["Depth"];
