@@ -118,7 +118,7 @@ namespace Lanvoza.Common
 		{
 			if (!this.disposed)
 			{
-				if (this.itemsTable != null)
+				if (disposing && this.itemsTable != null)
 				{
 					this.itemsTable.Clear();
 					this.itemsTable.Dispose();
