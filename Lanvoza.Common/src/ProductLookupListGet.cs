@@ -173,10 +173,10 @@ namespace Lanvoza.Common
                     if (dt.Columns[columnname] == null)//如果属性名在列表的表头中不存在
                     {
                         // 则创建属性名对应的数据集表头列名
-                        DataColumn dc = new DataColumn(columnname, pi.PropertyType);
+                        DataColumn dc = new DataColumn(columnname, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                         dt.Columns.Add(dc);
                     }//添加数据表头
-                    row[columnname] = pi.GetValue(t, null);//将泛型列表中的值填入指定单元
+                    row[columnname] = pi.GetValue(t, null) ?? DBNull.Value;//将泛型列表中的值填入指定单元
                 }
                 dt.Rows.Add(row);//当列循环结束,tr添加完毕,添加数据行
             }
