@@ -41,7 +41,7 @@ namespace Lanvoza.Common
             }
 
             object obj;
-            for (int i = count; i > 1; i--)
+            for (int i = count; i > 0; i--)
             {
                 obj = queue[i - 1];
                 if (i < this.queueSize)
