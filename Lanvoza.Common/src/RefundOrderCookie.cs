@@ -14,7 +14,7 @@ namespace Lanvoza.Common
 			{
 				refundOrderInfo = (Lanvoza.SystemServices.Serializer.ConvertToObject(Lanvoza.SystemServices.HiContext.Current.Context.Server.UrlDecode(httpCookie.Value), typeof(RefundOrderInfo)) as RefundOrderInfo);
 			}
-			if (httpCookie == null)
+			if (refundOrderInfo == null)
 			{
 				refundOrderInfo = new RefundOrderInfo();
 			}
