@@ -209,7 +209,7 @@ namespace Lanvoza.Common
 				decimal totalAmount = 0;
 				foreach (ShoppingCartItemInfo cartItem in CartItems)
 				{
-					totalAmount += cartItem.Price;
+					totalAmount += cartItem.Price * cartItem.Quantity;
 				}
 				return totalAmount;
 			}
