@@ -207,7 +207,10 @@ namespace Lanvoza.Common
         public static void UpdateLineItemQuantity(long lineItemId, int quantity)
         {
             if (quantity <= 0)
+            {
                 RemoveLineItem(lineItemId);
+                return;
+            }
 
             XmlDocument doc = null;
             // An unreadable cookie is cleared. An unknown id leaves the cookie unwritten.
