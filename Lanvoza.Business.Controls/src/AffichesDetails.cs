@@ -78,7 +78,7 @@ namespace Lanvoza.Business.Controls
                     }
                     else
                     {
-                        this.btnFront.Visible = false;
+                        if (this.btnFront != null) this.btnFront.Visible = false;
                         if (lblFront != null)
                         {
                             this.lblFront.Visible = false;
@@ -97,7 +97,7 @@ namespace Lanvoza.Business.Controls
                     }
                     else
                     {
-                        this.btnNext.Visible = false;
+                        if (this.btnNext != null) this.btnNext.Visible = false;
                         if (lblNext != null)
                         {
                             this.lblNext.Visible = false;
