@@ -48,7 +48,7 @@ namespace Lanvoza.Business.Controls
                     if (user != null && user.ParentUserId == HiContext.Current.User.UserId)
                     {
                         MemberRankInfo rank = Member.GetMemberRank(Globals.SafeInt(user.UserRank.ToString(), 0));
-                        litUser.Text = Globals.HtmlDecode(user.Username) + "(" + rank.Name.ToString() + ")";
+                        litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(user.Username)) + "(" + rank.Name.ToString() + ")";
                         GetAccountSummary(uId);
                     }
                     else

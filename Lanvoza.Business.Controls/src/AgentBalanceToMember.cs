@@ -46,7 +46,7 @@ namespace Lanvoza.Business.Controls
                 if (member != null)
                 {
                     MemberRankInfo memberRank = Member.GetMemberRank(Globals.SafeInt(member.UserRank.ToString(),0));
-                    this.litUser.Text = Globals.HtmlDecode(member.Username) + "(" + memberRank.Name.ToString() + ")";
+                    this.litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(member.Username)) + "(" + memberRank.Name.ToString() + ")";
                 }
                 else
                 {
