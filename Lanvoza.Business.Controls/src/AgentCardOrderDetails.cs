@@ -87,7 +87,8 @@ namespace Lanvoza.Business.Controls
                 }
                 string orderId = Page.Request.QueryString["orderId"].ToString();
                 OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-                if (order == null)
+                Lanvoza.SystemServices.User buyer = (order == null) ? null : Users.GetUser(order.UserId, false);
+                if (order == null || (order.UserId != HiContext.Current.User.UserId && (buyer == null || buyer.ParentUserId != HiContext.Current.User.UserId)))
                 {
                     throw new ResourceNotFoundException(string.Format((string)HttpContext.GetGlobalResourceObject("UserOrderDetails", "IDS_Order_NUll"), orderId));
                 }
