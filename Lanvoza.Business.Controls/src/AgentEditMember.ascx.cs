@@ -460,6 +460,7 @@ namespace Lanvoza.Business.Controls
                 this.lblLastVisitTimeValue.Time = user.LastActivity;
             this.fontSizeList.SelectedValue = user.Profile.FontSize;
             this.timezoneList.SelectedValue = user.Profile.Timezone;
+            this.dateFormatDate.SelectedValue = user.Profile.DateFormat;
             this.lblTotalAmountValue.Text = Formatter.FormatMoneyForAdmin(user.Expenditure);
             this.dropAccountList.SelectedValue = user.AccountStatus;
         }
@@ -540,7 +541,8 @@ namespace Lanvoza.Business.Controls
         /// <param name="userId">用户ID</param>
         protected virtual void UpDateManagerAvater(int userId)
         {
-            ResourcesHelper.UpdateAvatar(userId, this.uploadedAvatar.PostedFile.InputStream);
+            if (this.uploadedAvatar.HasFile)
+                ResourcesHelper.UpdateAvatar(userId, this.uploadedAvatar.PostedFile.InputStream);
         }
         /// <summary>
         /// 用户信息变更状态信息显示
