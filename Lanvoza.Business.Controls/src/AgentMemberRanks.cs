@@ -123,6 +123,7 @@ namespace Lanvoza.Business.Controls
         private void grdMemberRankList_RowEditing(object sender, GridViewEditEventArgs e)
         {
             MemberRankInfo memberRank = Member.GetMemberRank((int)this.grdMemberRankList.DataKeys[e.NewEditIndex].Value);
+            Reset();
             txtRankName.Text = Globals.HtmlDecode(memberRank.Name);
             txtRankDesc.Text = Globals.HtmlDecode(memberRank.Description);
 
