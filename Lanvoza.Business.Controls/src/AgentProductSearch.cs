@@ -192,12 +192,13 @@ namespace Lanvoza.Business.Controls
                 if (this.txtMinSalePrice != null)
                 {
 
-                    // A blank box clears the bound to null. Non-numeric text makes
-                    // Convert.ToDecimal throw FormatException. The number is read with the current
+                    // A blank box clears the bound to null. Non-numeric text leaves
+                    // the bound null as well. The number is read with the current
                     // culture.
                     if (!string.IsNullOrEmpty(this.txtMinSalePrice.Text.Trim()))
                     {
-                        query.MinSalePrice = Convert.ToDecimal(this.txtMinSalePrice.Text.Trim());
+                        decimal minPrice;
+                        query.MinSalePrice = decimal.TryParse(this.txtMinSalePrice.Text.Trim(), out minPrice) ? (decimal?)minPrice : null;
                     }
                     else
                     {
@@ -210,7 +211,8 @@ namespace Lanvoza.Business.Controls
                 {
                     if (!string.IsNullOrEmpty(this.txtMaxSalePrice.Text.Trim()))
                     {
-                        query.MaxSalePrice = Convert.ToDecimal(this.txtMaxSalePrice.Text.Trim());
+                        decimal maxPrice;
+                        query.MaxSalePrice = decimal.TryParse(this.txtMaxSalePrice.Text.Trim(), out maxPrice) ? (decimal?)maxPrice : null;
                     }
                     else
                     {
