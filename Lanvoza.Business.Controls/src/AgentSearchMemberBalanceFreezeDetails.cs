@@ -47,7 +47,7 @@ namespace Lanvoza.Business.Controls {
                 UserMember UserMemberInfo = Users.GetUserMember(userId, false);                
                 if (UserMemberInfo != null) {
                     MemberRankInfo memberRank = Member.GetMemberRank(Globals.SafeInt(UserMemberInfo.UserRank.ToString(), 0));
-                    this.litUser.Text = Globals.HtmlDecode(UserMemberInfo.Username) + "(" + memberRank.Name.ToString() + ")";
+                    this.litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(UserMemberInfo.Username)) + "(" + memberRank.Name.ToString() + ")";
                 this.GetBalanceFreezeDetails(this.userId);
                 } else {
                     HttpContext.Current.Response.Redirect((Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentManageMembers")));
