@@ -27,11 +27,27 @@ namespace Lanvoza.Business.Controls
         private IButton btnClear;
         private Common_Consignee_ConsigneeList dtlstRegionsSelect;
         /// <summary>
-        /// Holds the address being edited, and 0 means the form adds a new one. It is static, so
-        /// one value is shared by every request and user in the application. Each use is therefore
+        /// Holds the address being edited, and 0 means the form adds a new one. It is kept in the
+        /// page's view state, so each user's page holds its own value. Each use is still
         /// checked against the current user's own addresses.
         /// </summary>
-        private static int shippingId;
+        private int shippingId;
+
+        protected override void LoadViewState(object savedState)
+        {
+            base.LoadViewState(savedState);
+            object savedId = this.ViewState["ShippingId"];
+            if (savedId != null)
+            {
+                shippingId = (int)savedId;
+            }
+        }
+
+        protected override object SaveViewState()
+        {
+            this.ViewState["ShippingId"] = shippingId;
+            return base.SaveViewState();
+        }
 
         protected override void OnInit(EventArgs e)
         {
@@ -91,7 +107,7 @@ namespace Lanvoza.Business.Controls
             info.CellPhone = this.txtCellPhone.Text;
             info.TelPhone = this.txtTelPhone.Text;
             ShippingAddressActionStatus success = ShippingAddressActionStatus.UnknownError;
-            // The shared id is copied and then checked. An id that is not among the current user's
+            // The id is copied and then checked. An id that is not among the current user's
             // addresses makes this save add a new address instead of updating.
             int currentShippingId = shippingId;
             if ((currentShippingId > 0) && !IsOwnShippingAddress(currentShippingId))

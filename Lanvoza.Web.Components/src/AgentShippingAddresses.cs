@@ -17,7 +17,23 @@ namespace Lanvoza.Web.Components
     public class AgentShippingAddresses : AgentTemplatedWebControl
     {
 
-        private static int shippingId;
+        private int shippingId;
+
+        protected override void LoadViewState(object savedState)
+        {
+            base.LoadViewState(savedState);
+            object savedId = this.ViewState["ShippingId"];
+            if (savedId != null)
+            {
+                shippingId = (int)savedId;
+            }
+        }
+
+        protected override object SaveViewState()
+        {
+            this.ViewState["ShippingId"] = shippingId;
+            return base.SaveViewState();
+        }
 
         protected override void OnInit(EventArgs e)
         {
