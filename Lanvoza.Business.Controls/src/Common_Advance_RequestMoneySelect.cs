@@ -24,12 +24,22 @@ namespace Lanvoza.Business.Controls
         public bool AllowNull
         {
             get { return allowNull; }
-            set { allowNull = value; }
+            set
+            {
+                if (allowNull && !value) Items.Remove(Items.FindByValue(string.Empty));
+                else if (!allowNull && value) Items.Insert(0, new ListItem(nullToDisplay, string.Empty));
+                allowNull = value;
+            }
         }
         public string NullToDisplay
         {
             get { return nullToDisplay; }
-            set { nullToDisplay = value; }
+            set
+            {
+                nullToDisplay = value;
+                ListItem blank = allowNull ? Items.FindByValue(string.Empty) : null;
+                if (blank != null) blank.Text = value;
+            }
         }
         public Common_Advance_RequestMoneySelect()
         {

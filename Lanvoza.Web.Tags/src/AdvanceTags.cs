@@ -465,9 +465,8 @@ namespace Lanvoza.Web.Tags
 		public Common_Advance_RequestMoneySelect()
 		{
 			this.ID = TagID;
-			// This runs in the constructor, before markup sets any property. At this point
-			// AllowNull is still true and NullToDisplay is still null, so the blank item is always
-			// added. Later changes to either property do not alter the list.
+			// This runs in the constructor, before markup sets any property, so the blank item is
+			// added here; setting AllowNull or NullToDisplay later removes or relabels it.
 			this.Items.Clear();
 
 			if (this.AllowNull)
@@ -490,7 +489,12 @@ namespace Lanvoza.Web.Tags
 		public bool AllowNull
 		{
 			get { return this.allowNull; }
-			set { this.allowNull = value; }
+			set
+			{
+				if (this.allowNull && !value) this.Items.Remove(this.Items.FindByValue(String.Empty));
+				else if (!this.allowNull && value) this.Items.Insert(0, new ListItem(this.nullToDisplay, String.Empty));
+				this.allowNull = value;
+			}
 		}
 
 		/// <summary>
@@ -521,7 +525,12 @@ namespace Lanvoza.Web.Tags
 		public string NullToDisplay
 		{
 			get { return this.nullToDisplay; }
-			set { this.nullToDisplay = value; }
+			set
+			{
+				this.nullToDisplay = value;
+				ListItem blank = this.allowNull ? this.Items.FindByValue(String.Empty) : null;
+				if (blank != null) blank.Text = value;
+			}
 		}
 	}
 
