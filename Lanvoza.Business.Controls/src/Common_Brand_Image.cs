@@ -43,7 +43,7 @@ namespace Lanvoza.Business.Controls
             if (!string.IsNullOrEmpty(ImageURL))
             {
                 StringBuilder builder = new StringBuilder();
-                builder.AppendFormat("<img ID='imgProducts' runat='server' Src='{0}' ResizeImage(this,{1},{2}) />", ImageURL, Width, Height);
+                builder.AppendFormat("<img ID='imgProducts' runat='server' Src='{0}' onload='ResizeImage(this,{1},{2})' />", ImageURL, Width, Height);
                 writer.Write(builder.ToString());
             }
         }

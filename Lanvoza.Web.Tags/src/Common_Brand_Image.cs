@@ -46,7 +46,7 @@ namespace Lanvoza.Web.Tags
 				StringBuilder stringBuilder = new StringBuilder();
 				// ImageURL is written into the attribute as it stands, without encoding; Width and
 				// Height default to 100 and 60.
-				stringBuilder.AppendFormat("<img ID='imgProducts' runat='server' Src='{0}' ResizeImage(this,{1},{2}) />", ImageURL, Width,Height);
+				stringBuilder.AppendFormat("<img ID='imgProducts' runat='server' Src='{0}' onload='ResizeImage(this,{1},{2})' />", ImageURL, Width,Height);
 				writer.Write(stringBuilder.ToString());
 			}
 		}
