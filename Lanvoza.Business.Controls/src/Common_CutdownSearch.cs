@@ -204,9 +204,10 @@ namespace Lanvoza.Business.Controls
                     //最低售价区间
                     if (!string.IsNullOrEmpty(txtStartPrice.Text.Trim()))
                     {
-                        // Parsing uses the current culture, and non-numeric text throws
-                        // FormatException.
-                        query.MinSalePrice = System.Convert.ToDecimal(txtStartPrice.Text.Trim());
+                        // Parsing uses the current culture, and non-numeric text is
+                        // ignored.
+                        decimal minSalePrice;
+                        query.MinSalePrice = decimal.TryParse(txtStartPrice.Text.Trim(), out minSalePrice) ? (decimal?)minSalePrice : null;
                     }
                     else
                     {
@@ -219,9 +220,10 @@ namespace Lanvoza.Business.Controls
                     //最高售价区间
                     if (!string.IsNullOrEmpty(txtEndPrice.Text.Trim()))
                     {
-                        // Parsing uses the current culture, and non-numeric text throws
-                        // FormatException.
-                        query.MaxSalePrice = System.Convert.ToDecimal(txtEndPrice.Text.Trim());
+                        // Parsing uses the current culture, and non-numeric text is
+                        // ignored.
+                        decimal maxSalePrice;
+                        query.MaxSalePrice = decimal.TryParse(txtEndPrice.Text.Trim(), out maxSalePrice) ? (decimal?)maxSalePrice : null;
                     }
                     else
                     {
