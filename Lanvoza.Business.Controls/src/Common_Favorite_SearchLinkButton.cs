@@ -23,7 +23,7 @@ namespace Lanvoza.Business.Controls
 
 		public Common_Favorite_SearchLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID

@@ -12,7 +12,7 @@ namespace Lanvoza.Web.Tags
         
         public Common_Favorite_Search()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 	}
 }
