@@ -22,7 +22,7 @@ namespace Lanvoza.Business.Controls
 
 		public Common_Favorite_SearchImageLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID

@@ -18,7 +18,7 @@ namespace Lanvoza.Web.Tags
 
         public Common_Favorite_SearchImageLinkButton()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
