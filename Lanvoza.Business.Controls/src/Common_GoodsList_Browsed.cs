@@ -108,7 +108,7 @@ namespace Lanvoza.Business.Controls
 			if (list.Count > 0)
 			{
 				// Walks the cookie ids from last to first, so the last stored id is listed first.
-				for (int i = list.Count - 1; i >= 0; i--)
+				for (int i = list.Count - 1; i >= 0 && proitemlist.Count < this.MaxNum; i--)
 				{
 					ProductBrowseItem pitem = BrowseWizard.GetProductDetails(Globals.SafeInt(list[i].ToString(), 0));
 
@@ -143,7 +143,7 @@ namespace Lanvoza.Business.Controls
 			{
 				tblrbtn.Visible = true;
 			}
-			else
+			else if (tblrbtn != null)
 				tblrbtn.Visible = false;
 		}
 
