@@ -216,14 +216,17 @@ namespace Lanvoza.Business.Controls
             ProductBrowseQuery query = new ProductBrowseQuery();
             if (!string.IsNullOrEmpty(Pricezone))
             {
-                // Pricezone must be bracketed, at least two characters long and contain a comma.
-                // "[100,500]" becomes min 100 and max 500, while "[100]" throws
-                // IndexOutOfRangeException at index 1.
+                // Pricezone must be bracketed and at least two characters long.
+                // "[100,500]" becomes min 100 and max 500, while "[100]" sets
+                // only min 100.
                 priceZoneList = Pricezone.Substring(1, Pricezone.Length - 2).Split(s.ToCharArray());
                 if (priceZoneList.Length > 0)
                 {
                     query.MinSalePrice = Globals.SafeDecimal(priceZoneList[0].ToString(), decimal.Zero);
-                    query.MaxSalePrice = Globals.SafeDecimal(priceZoneList[1].ToString(), decimal.MaxValue);
+                    if (priceZoneList.Length > 1)
+                    {
+                        query.MaxSalePrice = Globals.SafeDecimal(priceZoneList[1].ToString(), decimal.MaxValue);
+                    }
                 }
             }
             query.Page = page;
