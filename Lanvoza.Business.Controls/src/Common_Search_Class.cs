@@ -161,7 +161,7 @@ namespace Lanvoza.Business.Controls
 
             int count = 0;
 
-            string keywords = Page.Request.QueryString["keywords"];
+            string keywords = HttpUtility.HtmlEncode(Page.Request.QueryString["keywords"]);
 
             if (CategoryId > 0)
             {
