@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanvoza.Common;
@@ -130,7 +131,7 @@ namespace Lanvoza.Business.Controls
 				{
 					// Vertical mode puts one category per row and links to the search result with
 					// the current keywords. Horizontal links carry only the category id.
-					builder.AppendFormat("<tr><td><a href='{0}' >", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { str, (int)info2.CategoryId }));
+					builder.AppendFormat("<tr><td><a href='{0}' >", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { HttpUtility.UrlEncode(str), (int)info2.CategoryId }));
 					builder.Append(info2.Name);
 					builder.Append("</a></td></tr>");
 				}
