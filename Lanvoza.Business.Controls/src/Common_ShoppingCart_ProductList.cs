@@ -107,15 +107,14 @@ namespace Lanvoza.Business.Controls
 
         private void grdShoppingCart_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            // Raised with no null check, so a page must subscribe to RowDataBound before the grid
-            // binds.
-            RowDataBound(sender, e);
+            // Raised only when a page has subscribed to RowDataBound.
+            if (RowDataBound != null) RowDataBound(sender, e);
         }
 
         private void grdShoppingCart_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            // Likewise, RowCommand needs a subscriber before postback events are processed.
-            RowCommand(sender, e);
+            // Likewise, RowCommand is raised only when a page has subscribed to it.
+            if (RowCommand != null) RowCommand(sender, e);
         }
 
         public GridViewRowCollection Rows

@@ -133,9 +133,8 @@ namespace Lanvoza.Web.Tags
 
         void grdShoppingCart_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            // Invoked without a null check, so a page must subscribe to RowCommand before any row
-            // command arrives.
-            this.RowCommand(sender, e);
+            // Raised only when a page has subscribed to RowCommand.
+            if (this.RowCommand != null) this.RowCommand(sender, e);
         }
 
         /// <summary>
