@@ -162,7 +162,7 @@ namespace Lanvoza.Business.Controls
             OrderInfo orderInfo = Order.GetOrderInfo(orderId);
 
             //防止购物车丢失
-            if (!orderInfo.IsTemporary || orderInfo.UserId != HiContext.Current.User.UserId)
+            if (!IsCurrentUserCart(orderInfo))
                 return;
 
             //重新进行促销计算
