@@ -135,13 +135,20 @@ namespace Lanvoza.Business.Controls
         {
             if (!string.IsNullOrEmpty(Page.Request.QueryString["returnUrl"]))
             {
-                Page.Response.Redirect(Page.Request.QueryString["returnUrl"]);
+                Page.Response.Redirect(IsLocalUrl(Page.Request.QueryString["returnUrl"]) ? Page.Request.QueryString["returnUrl"] : Globals.GetSiteUrls().Home);
             }
             else if (string.IsNullOrEmpty(Page.Request.QueryString["returnUrl"]) || Page.Request.QueryString["returnUrl"] == Page.Request.UrlReferrer.ToString())
             {
 
                 Page.Response.Redirect(Globals.GetSiteUrls().Home);
             }
+        }
+
+        private static bool IsLocalUrl(string url)
+        {
+            if (!Uri.IsWellFormedUriString(url, UriKind.Relative))
+                return false;
+            return !(url.Length > 1 && (url[0] == '/' || url[0] == '\\') && (url[1] == '/' || url[1] == '\\'));
         }
         #endregion
     }
