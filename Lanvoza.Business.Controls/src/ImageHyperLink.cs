@@ -39,7 +39,6 @@ namespace Lanvoza.Business.Controls
                 }
                 else
                 {
-                    writer.Write(this.beginA);
                     writer.Write(link);
                     base.Render(writer);
                     writer.Write(imagetag);
@@ -55,7 +54,6 @@ namespace Lanvoza.Business.Controls
                 }
                 else
                 {
-                    writer.Write(this.beginA);
                     writer.Write(link);
                     writer.Write(imagetag);
                     base.Render(writer);
