@@ -83,13 +83,13 @@ namespace Lanvoza.Business.Controls
                 
                 InpourRequestInfo inpour= UserControlPanel.GetInpouRequest(orderId);
                 decimal? amount = inpour.InpourBlance;
-                AccountSummaryInfo summanyInfo = UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
+                AccountSummaryInfo summanyInfo = UserControlPanel.GetAccountSummary(inpour.UserId);
                 decimal balance = summanyInfo.AccountAmount+(decimal)amount;
                 string remark = Lanvoza.SystemServices.Cryptographer.CreateHash(balance.ToString(CultureInfo.InvariantCulture));
                 BalanceDetailsInfo detail = new BalanceDetailsInfo(inpour.InpourId, inpour.UserId, time, tradeType, amount, null, balance, null, null, null, remark);
                 if (UserControlPanel.AddBalanceDetail(detail))
                 {
-                    AccountSummaryInfo result = UserControlPanel.GetAccountSummary(HiContext.Current.User.UserId);
+                    AccountSummaryInfo result = UserControlPanel.GetAccountSummary(inpour.UserId);
                     litMessage.Text = string.Format((string)HttpContext.GetGlobalResourceObject("PaymentReturn", "IDS_Inpour_Success"), Formatter.FormatMoney(CurrencyManager.ScaleMoney(inpour.InpourBlance)), Formatter.FormatMoney(CurrencyManager.ScaleMoney(result.AccountAmount)), Formatter.FormatMoney(CurrencyManager.ScaleMoney(result.UseableBalance)));
                 }
             }
