@@ -76,12 +76,13 @@ namespace Lanvoza.Business.Controls
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.AdminEmailAddress) || !string.IsNullOrEmpty(this.txtUserEmail.Text))
+            if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.AdminEmailAddress))
             {
                 MailMessage mail = new MailMessage();
                 if (this.txtUserEmail.Text != string.Empty)
                 {
-                    mail.From = new MailAddress(this.txtUserEmail.Text);
+                    mail.From = new MailAddress(HiContext.Current.SiteSettings.AdminEmailAddress);
+                    mail.ReplyTo = new MailAddress(this.txtUserEmail.Text);
                 }
                 else
                 {
