@@ -98,7 +98,10 @@ namespace Lanvoza.Business.Controls
             // resolution, for example 14:05:30 gives 14*3600000 + 5*60000 + 30*1000 = 50730000.
             TimeSpan span = new TimeSpan(DateTime.Now.Ticks);
             int st = span.Hours * 3600 * 1000 + span.Minutes * 60 * 1000 + span.Seconds * 1000;
-            serverTimes.Value = st.ToString();
+            if (serverTimes != null)
+            {
+                serverTimes.Value = st.ToString();
+            }
 
             // Display data is bound only on the first request. Postbacks keep what the controls
             // hold in view state.
@@ -238,6 +241,10 @@ namespace Lanvoza.Business.Controls
         /// </summary>
         private void optionSelector_SelectedItemChanged(object sender, EventArgs e)
         {
+            if (litSalePrice == null)
+            {
+                return;
+            }
             IList<ProductLookupListInfo> selectedService = optionSelector.SelectedItems;
             decimal s = Price;
             foreach (var item in selectedService)
@@ -273,7 +280,7 @@ namespace Lanvoza.Business.Controls
         private void btnAddShoppingCart_Click(object sender, EventArgs e)
         {
             ShoppingCartItemInfo lineItem = ShoppingCartHelper.GetCartItem(Globals.SafeInt(Page.Request.QueryString["productId"], 0));
-            IList<ProductLookupListInfo> selectedAttributeOption = this.optionSelector.SelectedItems;
+            IList<ProductLookupListInfo> selectedAttributeOption = this.optionSelector != null ? this.optionSelector.SelectedItems : null;
             // Clears the options already on the line so it carries only the current selection.
             lineItem.Options.Clear();
             if (selectedAttributeOption != null && selectedAttributeOption.Count > 0)
