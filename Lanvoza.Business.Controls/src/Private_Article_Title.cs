@@ -29,7 +29,7 @@ namespace Lanvoza.Business.Controls
         protected override void OnDataBinding(EventArgs e)
         {
             string text;
-            text = (string)DataBinder.Eval(Page.GetDataItem(), "Title");
+            text = Convert.ToString(DataBinder.Eval(Page.GetDataItem(), "Title"));
             // A null Length shows the whole title. For example, Length 5 turns "Summer sale" into
             // "Summe...".
             if (Length != null)

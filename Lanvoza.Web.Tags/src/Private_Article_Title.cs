@@ -18,7 +18,7 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            var text = (string)DataBinder.Eval(Page.GetDataItem(), "Title");
+            var text = Convert.ToString(DataBinder.Eval(Page.GetDataItem(), "Title"));
             if (Length != null)
             {
                 if (text.Length > Length.Value)
