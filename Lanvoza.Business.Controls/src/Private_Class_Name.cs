@@ -17,7 +17,7 @@ namespace Lanvoza.Business.Controls
         protected override void OnDataBinding(EventArgs e)
         {
             object obj = DataBinder.Eval(Page.GetDataItem(), "Name");
-            Text = (string)obj;
+            Text = obj == DBNull.Value ? string.Empty : (string)obj;
             base.OnDataBinding(e);
         }
         /// <summary>

@@ -16,7 +16,7 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             var name = DataBinder.Eval(Page.GetDataItem(), "Name");
-            Text = (string)name;
+            Text = name == DBNull.Value ? string.Empty : (string)name;
             base.OnDataBinding(e);
         }
 
