@@ -23,7 +23,7 @@ namespace Lanvoza.Business.Controls
             object dataItem = DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
             if ((dataItem != null) && (dataItem != DBNull.Value))
             {
-                this.Text = (string)dataItem;
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)dataItem);
             }
             base.OnDataBinding(e);
         }

@@ -29,9 +29,7 @@ namespace Lanvoza.Web.Tags
             object obj = DataBinder.Eval(Page.GetDataItem(), "ProductName");
             if ((obj != null) && (obj != DBNull.Value))
             {
-                // Unlike the other review fields, the product name is assigned without HTML
-                // encoding.
-                Text = (string)obj;
+                Text = System.Web.HttpUtility.HtmlEncode((string)obj);
             }
             base.OnDataBinding(e);
         }
