@@ -21,7 +21,7 @@ namespace Lanvoza.Business.Controls
 
 		public Private_Favorite_Price1()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		/// <summary>

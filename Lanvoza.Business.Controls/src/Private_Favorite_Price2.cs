@@ -20,7 +20,7 @@ namespace Lanvoza.Business.Controls
 
 		public Private_Favorite_Price2()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		/// <summary>

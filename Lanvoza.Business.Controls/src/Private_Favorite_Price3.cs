@@ -22,7 +22,7 @@ namespace Lanvoza.Business.Controls
 
 		public Private_Favorite_Price3()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 	}
 }
