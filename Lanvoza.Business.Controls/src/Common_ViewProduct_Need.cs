@@ -45,7 +45,7 @@ namespace Lanvoza.Business.Controls
             {
                 this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_GroupPurchaseStatusLabel_Text1");
             }
-            else if(DateTime.Compare(HiContext.Current.User.GetTimezone(ClosingTime), DateTime.Now) <= 0)
+            else if(DateTime.Compare(ClosingTime, DateTime.Now) <= 0)
             {
                 this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_GroupPurchaseStatusLabel_Text3");
             }

@@ -34,7 +34,7 @@ namespace Lanvoza.Business.Controls
 
             timerId = this.NamingContainer.ClientID + "_timer";
             DateTime dtClose = HiContext.Current.User.GetTimezone(ClosingTime);
-            DateTime dtNow = DateTime.Now;
+            DateTime dtNow = HiContext.Current.User.GetTimezone(DateTime.Now);
             TimeSpan tsClose = new TimeSpan(dtClose.Ticks);
             TimeSpan tsNow = new TimeSpan(dtNow.Ticks);
             TimeSpan ts = tsClose.Subtract(tsNow);

@@ -47,11 +47,10 @@ namespace Lanvoza.Business.Controls
             // client ID. Two of these controls in one container would therefore share them.
             timerId = this.NamingContainer.ClientID + "_timer";
 
-            // ClosingTime is shifted to the user's time zone and then compared with server local
-            // time.
+            // ClosingTime and now are both shifted to the user's time zone before they are compared.
             DateTime date = HiContext.Current.User.GetTimezone(ClosingTime);
 
-            DateTime now = DateTime.Now;
+            DateTime now = HiContext.Current.User.GetTimezone(DateTime.Now);
             TimeSpan dSpan = new TimeSpan(date.Ticks);
             TimeSpan dNowSpan = new TimeSpan(now.Ticks);
             TimeSpan dTimeSpan = dSpan.Subtract(dNowSpan);

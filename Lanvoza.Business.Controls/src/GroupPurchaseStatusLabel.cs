@@ -39,7 +39,7 @@ namespace Lanvoza.Business.Controls
             {
                 Text = HttpContext.GetGlobalResourceObject("Resources", "Utilty_GroupPurchaseStatusLabel_Text1") as string;
             }
-            else if (DateTime.Compare(HiContext.Current.User.GetTimezone(ClosingTime), DateTime.Now) <= 0)
+            else if (DateTime.Compare(ClosingTime, DateTime.Now) <= 0)
             {
                 Text = HttpContext.GetGlobalResourceObject("Resources", "Utilty_GroupPurchaseStatusLabel_Text3") as string;
             }

@@ -58,7 +58,7 @@ namespace Lanvoza.Business.Controls
             timerId = this.NamingContainer.ClientID + "_timer";
             DateTime closeTime = HiContext.Current.User.GetTimezone(ClosingTime);
 
-            DateTime now = DateTime.Now;
+            DateTime now = HiContext.Current.User.GetTimezone(DateTime.Now);
 
             TimeSpan closeTicks = new TimeSpan(closeTime.Ticks);
             TimeSpan nowTicks = new TimeSpan(now.Ticks);

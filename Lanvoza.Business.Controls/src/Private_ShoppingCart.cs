@@ -46,7 +46,7 @@ namespace Lanvoza.Business.Controls
                     if (this.ClosingTime != null)
                     {
                         // A closing time equal to now already counts as over.
-                        if (DateTime.Compare(this.ClosingTime.Value, System.DateTime.Now) <= 0)
+                        if (DateTime.Compare(this.ClosingTime.Value, HiContext.Current.User.GetTimezone(System.DateTime.Now)) <= 0)
                         {
                             this.Text = HttpContext.GetGlobalResourceObject("Resources", "IDS_Product_UnDestined") as string;
                             this.ImageUrl = this.OverDateImageUrl;
@@ -69,7 +69,7 @@ namespace Lanvoza.Business.Controls
                     {
                         if (this.ClosingTime != null)
                         {
-                            if (DateTime.Compare(this.ClosingTime.Value, System.DateTime.Now) <= 0)
+                            if (DateTime.Compare(this.ClosingTime.Value, HiContext.Current.User.GetTimezone(System.DateTime.Now)) <= 0)
                             {
                                 this.Text = HttpContext.GetGlobalResourceObject("Resources", "IDS_Product_UnPanic") as string;
                                 this.ImageUrl = this.OverDateImageUrl;
