@@ -59,7 +59,7 @@ namespace Lanvoza.Business.Controls
 
         protected override void Render(HtmlTextWriter writer)
         {
-            DateTime closeTime = HiContext.Current.User.GetTimezone(ClosingTime);
+            DateTime closeTime = ClosingTime;
             DateTime now = DateTime.Now;
             TimeSpan closeTicks = new TimeSpan(closeTime.Ticks);
             TimeSpan nowTicks = new TimeSpan(now.Ticks);
@@ -73,13 +73,13 @@ namespace Lanvoza.Business.Controls
             {
                 this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text5");
 
-                // Hours is only the hour component. With 2 days 3 hours left it gives 3, which
-                // passes this check.
-                if (diffTicks.Hours <= 4)
+                // TotalHours counts the whole span, so remaining days are included in this
+                // check.
+                if (diffTicks.TotalHours <= 4)
                 {
                     this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text1");
                 }
-                if (diffStartTicks.Hours <= 4)
+                if (diffStartTicks.Ticks >= 0 && diffStartTicks.TotalHours <= 4)
                 {
                     this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text2");
                 }

@@ -104,7 +104,7 @@ namespace Lanvoza.Web.Tags
 					this.Text = (string)System.Web.HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text1");//即将售罄
 				}
 
-				if (tsDiff1.TotalHours <= 4)
+				if (tsDiff1.Ticks >= 0 && tsDiff1.TotalHours <= 4)
 				{
 					this.Text = (string)System.Web.HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text2");//热卖
 				}
