@@ -69,7 +69,7 @@ namespace Lanvoza.Business.Controls
         protected override void Render(HtmlTextWriter writer)
         {
             string keywords = Page.Request.QueryString["keywords"];
-            if (!string.IsNullOrEmpty(Text) && AttributeId != null && AttributeId != System.DBNull.Value)
+            if (!string.IsNullOrEmpty(Text) && CategoryId.HasValue && AttributeId != null && AttributeId != System.DBNull.Value)
             {
                 string str2 = string.Empty;
                 if (!string.IsNullOrEmpty(Attributestr))
@@ -97,7 +97,7 @@ namespace Lanvoza.Business.Controls
                 // formatted URL.
                 Text = string.Format("<a href='{0}'>{1}</a>", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultAttribute", new object[] { Globals.UrlEncode(keywords), CategoryId.Value, str2 + AttributeId.ToString() + ":" + Globals.UrlEncode(Text) + "|" }) + ProductPrice + ProductSearchType, Globals.HtmlDecode(Text));
             }
-            else if (!string.IsNullOrEmpty(Text) && (AttributeId == null || AttributeId == System.DBNull.Value))
+            else if (!string.IsNullOrEmpty(Text) && CategoryId.HasValue && (AttributeId == null || AttributeId == System.DBNull.Value))
             {
                 // Without an AttributeId, the link carries only keywords, category, the text and
                 // the price parts.

@@ -79,7 +79,7 @@ namespace Lanvoza.Web.Tags
         {
             string currentkeywords = this.Page.Server.UrlDecode(this.Page.Request.QueryString["keywords"]);
 
-            if (!string.IsNullOrEmpty(this.Text) && this.AttributeId != null && this.AttributeId != DBNull.Value)
+            if (!string.IsNullOrEmpty(this.Text) && this.CategoryId.HasValue && this.AttributeId != null && this.AttributeId != DBNull.Value)
             {
                 string str = string.Empty;
 
@@ -127,7 +127,7 @@ namespace Lanvoza.Web.Tags
             }
             else if (!string.IsNullOrEmpty(this.Text))
             {
-                if (this.AttributeId == null || this.AttributeId == DBNull.Value)
+                if (this.CategoryId.HasValue && (this.AttributeId == null || this.AttributeId == DBNull.Value))
                 {
                     string format = "<a href='{0}'>{1}</a>";
 
