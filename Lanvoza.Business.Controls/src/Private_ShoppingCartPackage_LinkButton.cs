@@ -62,8 +62,8 @@ namespace Lanvoza.Business.Controls
         }
         public string GetReturnUrlByStock()
         {
-            // Only the presence of a non-empty stock value is tested, not its amount.
-            if (this.ViewState["Stock"] != null && !string.IsNullOrEmpty((string)this.ViewState["Stock"]))
+            // A non-empty stock value that is zero or less picks the notification link.
+            if (this.ViewState["Stock"] != null && !string.IsNullOrEmpty(this.ViewState["Stock"].ToString()) && (int)this.Stock <= 0)
             {
                 return string.Format(CultureInfo.InvariantCulture, beginA,
                    Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify", ProductId), "ProductNotify", HttpContext.GetGlobalResourceObject("Resources", "IDS_Product_Note"));

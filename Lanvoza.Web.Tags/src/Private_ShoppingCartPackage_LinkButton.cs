@@ -48,10 +48,8 @@ namespace Lanvoza.Web.Tags
         }
         public string GetReturnUrlByStock()
         {           
-            // The notify link is chosen only when ViewState holds a non-empty string; this class
-            // never sets Stock itself, so a bound item gets the add-to-cart link unless Stock was
-            // set earlier.
-            if (this.ViewState["Stock"] != null && !string.IsNullOrEmpty((string)this.ViewState["Stock"]))
+            // A non-empty stock value that is zero or less picks the notification link.
+            if (this.ViewState["Stock"] != null && !string.IsNullOrEmpty(this.ViewState["Stock"].ToString()) && (int)this.Stock <= 0)
             {
                 return string.Format(CultureInfo.InvariantCulture, beginA, new object[] { Globals.GetSiteUrls().UrlData.FormatUrl("ProductNotify", ProductId), "ProductNotify", (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_Product_Note") });
             }
