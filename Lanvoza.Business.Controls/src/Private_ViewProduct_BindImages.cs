@@ -35,9 +35,9 @@ namespace Lanvoza.Business.Controls
         protected override void Render(HtmlTextWriter writer)
         {
             StringBuilder strImg = new StringBuilder();
-            strImg.AppendFormat("<a href='javascript:openDialog({0})'>", Globals.GetSiteUrls().UrlData.FormatUrl("ProductImages", Globals.SafeInt(this.Page.Request.QueryString["productId"], 0)));
+            strImg.AppendFormat("<a href='javascript:openDialog(\"{0}\")'>", Globals.GetSiteUrls().UrlData.FormatUrl("ProductImages", Globals.SafeInt(this.Page.Request.QueryString["productId"], 0)));
 
-            strImg.AppendFormat("<img ID='imgProducts' runat='server' Src='{0}' ResizeImage(this,{1},{2}) /></a>", this.ImageURL, this.Width, this.Height);
+            strImg.AppendFormat("<img ID='imgProducts' runat='server' Src='{0}' onload='ResizeImage(this,{1},{2})' /></a>", this.ImageURL, this.Width, this.Height);
 
             writer.Write(strImg.ToString());
         }
