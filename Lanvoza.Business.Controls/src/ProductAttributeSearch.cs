@@ -60,7 +60,7 @@ namespace Lanvoza.Business.Controls
                         else
                         {
                             //根据路径找一级菜单的ID     
-                            string path = catergoryinfo.Path.Substring(2,1);
+                            string path = catergoryinfo.Path.Split('|')[0];
                             int mainid = 0;
                             if (int.TryParse(path, out mainid))
                             {

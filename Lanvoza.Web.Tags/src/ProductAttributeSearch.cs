@@ -66,9 +66,8 @@ namespace Lanvoza.Web.Tags
                         }
                         else
                         {
-                            // Reads the single character at index 2 of Path and parses it as the
-                            // parent category id. A non-digit there yields null.
-                            string p = category.Path.Substring(2, 1);
+                            // Path starts with the top-level category id, e.g. "1|2".
+                            string p = category.Path.Split('|')[0];
                             if (int.TryParse(p,out int result))
                             {
                                 CategoryInfo parentCategory = ProductCatalog.GetCategory(result);
