@@ -244,6 +244,10 @@ namespace Lanvoza.Business.Controls
 		/// </summary>
 		private void optionSelector_SelectedItemChanged(object sender, EventArgs e)
 		{
+			if (this.litSalePrice == null)
+			{
+				return;
+			}
 			System.Collections.Generic.IList<ProductLookupListInfo> selectedItems = this.optionSelector.SelectedItems;
 			decimal salePrice = this.Price;
 			foreach (ProductLookupListInfo item in selectedItems)
@@ -288,7 +292,7 @@ namespace Lanvoza.Business.Controls
 		{
 			ShoppingCartItemInfo cartItem = ShoppingCartHelper.GetCartItem(Globals.SafeInt((this.Page.Request.QueryString["productId"]), 0));
 
-			System.Collections.Generic.IList<ProductLookupListInfo> selectedItems = this.optionSelector.SelectedItems;
+			System.Collections.Generic.IList<ProductLookupListInfo> selectedItems = this.optionSelector != null ? this.optionSelector.SelectedItems : null;
 			// Options are cleared before refilling, so the line item carries only the current
 			// selection. Quantity is always 1 per click.
 			cartItem.Options.Clear();
