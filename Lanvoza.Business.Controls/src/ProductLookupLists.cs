@@ -94,7 +94,7 @@ namespace Lanvoza.Business.Controls
             this.dlProductLookupLists.DataSource = this.DataSource;
             this.dlProductLookupLists.DataBind();
 
-            if (IsGroup)
+            if (IsGroup && btnLookupList != null)
             {
                 // In group mode the edit button is hidden, so a bundle list cannot be edited from
                 // here.
