@@ -278,11 +278,11 @@ namespace Lanvoza.Business.Controls
 
                 if (txtStartPrice != null)
                 {
-                    // An empty box clears the bound. Text that is not a number makes
-                    // Convert.ToDecimal throw a FormatException.
-                    if (!String.IsNullOrEmpty(txtStartPrice.Text.Trim()))
+                    // An empty box, or text that is not a number, clears the bound.
+                    decimal minPrice;
+                    if (!String.IsNullOrEmpty(txtStartPrice.Text.Trim()) && decimal.TryParse(txtStartPrice.Text.Trim(), out minPrice))
                     {
-                        ProductQuery.MinSalePrice = Convert.ToDecimal(txtStartPrice.Text.Trim());
+                        ProductQuery.MinSalePrice = minPrice;
                     }
                     else
                     {
@@ -292,9 +292,10 @@ namespace Lanvoza.Business.Controls
 
                 if (txtEndPrice != null)
                 {
-                    if (!String.IsNullOrEmpty(txtEndPrice.Text.Trim()))
+                    decimal maxPrice;
+                    if (!String.IsNullOrEmpty(txtEndPrice.Text.Trim()) && decimal.TryParse(txtEndPrice.Text.Trim(), out maxPrice))
                     {
-                        ProductQuery.MaxSalePrice = Convert.ToDecimal(txtEndPrice.Text.Trim());
+                        ProductQuery.MaxSalePrice = maxPrice;
                     }
                     else
                     {
