@@ -80,7 +80,7 @@ namespace Lanvoza.Business.Controls
                         btnBack.Visible = false;
                     }
                 }
-                else
+                else if (btnBack != null)
                 {
                     btnBack.Visible = false;
                 }
