@@ -63,7 +63,7 @@ namespace Lanvoza.Business.Controls
                     btnBack.Text = Page.Request.QueryString["BackMessage"];
                     ReferralLink = Page.Request.QueryString["RequestPage"];
                 }
-                else
+                else if (btnBack != null)
                 {
                     btnBack.Visible = false;
                 }
