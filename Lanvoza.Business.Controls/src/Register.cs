@@ -258,7 +258,7 @@ namespace Lanvoza.Business.Controls
             //设置修改交易密码
             if (this.checkTradeKey.Checked)
             {
-                user.TradePassword = this.txtPassword.Text;
+                user.TradePassword = user.Password;
             }
             else
             {
