@@ -53,7 +53,7 @@ namespace Lanvoza.Business.Controls
         }
         protected override void Render(HtmlTextWriter writer)
         {
-            DateTime _ClosingTime = HiContext.Current.User.GetTimezone(ClosingTime);
+            DateTime _ClosingTime = ClosingTime;
             DateTime _Now = DateTime.Now;
             TimeSpan Ts1 = new TimeSpan(_ClosingTime.Ticks);
             TimeSpan Ts2 = new TimeSpan(_Now.Ticks);
@@ -61,16 +61,16 @@ namespace Lanvoza.Business.Controls
             TimeSpan Ts4 = Ts1.Subtract(Ts2);//比较结束时间
             TimeSpan Ts5 = Ts2.Subtract(Ts3); //比较开始时间
             // Later checks overwrite earlier ones, so quantity 1 wins over the start check, which
-            // wins over the closing check. Hours is the 0–23 component, not TotalHours: 1 day 2
-            // hours left gives 2.
+            // wins over the closing check. TotalHours counts whole days too: 1 day 2
+            // hours left gives 26.
             if (Ts4.Ticks > 0)
             {
                 this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text5");
-                if (Ts4.Hours <= 4)
+                if (Ts4.TotalHours <= 4)
                 {
                     this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text1");
                 }
-                if (Ts5.Hours <= 4)
+                if (Ts5.Ticks >= 0 && Ts5.TotalHours <= 4)
                 {
                     this.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text2");
                 }

@@ -53,11 +53,11 @@ namespace Lanvoza.Web.Tags
                 Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text5");
                 // The checks run in order and later matches overwrite Text, so a quantity of 1
                 // takes precedence over both time-based texts.
-                if (ts.Hours <= 4)
+                if (ts.TotalHours <= 4)
                 {
                     Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text1");
                 }
-                if (ts1.Hours <= 4)
+                if (ts1.Ticks >= 0 && ts1.TotalHours <= 4)
                 {
                     Text = (string)HttpContext.GetGlobalResourceObject("Resources", "Utilty_RemailTimeStatusLabel_Text2");
                 }
