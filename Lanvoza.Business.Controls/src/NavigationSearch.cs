@@ -80,11 +80,11 @@ namespace Lanvoza.Business.Controls
                 }
                 if (minPrice != null)
                 {
-                    priceQuery = "&" + string.Format("minPrice={0}", minPrice.Value);
+                    priceQuery = "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "minPrice={0}", minPrice.Value);
                 }
                 if (maxPrice != null)
                 {
-                    priceQuery = priceQuery + "&" + string.Format("maxprice={0}", maxPrice.Value);
+                    priceQuery = priceQuery + "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "maxprice={0}", maxPrice.Value);
                 }
                 return priceQuery;
             }

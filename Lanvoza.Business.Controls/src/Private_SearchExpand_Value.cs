@@ -131,11 +131,11 @@ namespace Lanvoza.Business.Controls
                 }
                 if (nullable.HasValue)
                 {
-                    str = "&" + string.Format("minPrice={0}", nullable.Value);
+                    str = "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "minPrice={0}", nullable.Value);
                 }
                 if (nullable2.HasValue)
                 {
-                    str = str + "&" + string.Format("maxprice={0}", nullable2.Value);
+                    str = str + "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "maxprice={0}", nullable2.Value);
                 }
                 return str;
             }

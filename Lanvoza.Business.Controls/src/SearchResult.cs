@@ -93,11 +93,11 @@ namespace Lanvoza.Business.Controls
             }
             if (query.MinSalePrice != null)
             {
-                priceStr = "&" + string.Format("minPrice={0}", query.MinSalePrice.Value);
+                priceStr = "&" + string.Format(CultureInfo.InvariantCulture, "minPrice={0}", query.MinSalePrice.Value);
             }
             if (query.MaxSalePrice != null)
             {
-                priceStr = priceStr + "&" + string.Format("maxprice={0}", query.MaxSalePrice.Value);
+                priceStr = priceStr + "&" + string.Format(CultureInfo.InvariantCulture, "maxprice={0}", query.MaxSalePrice.Value);
             }
             Page.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultAttribute", new object[] { this.cutdownSearch.KeyWords, this.CategoryId, this.ValueStr }) + priceStr + productSearchType);
             

@@ -147,11 +147,11 @@ namespace Lanvoza.Business.Controls
             // "&minPrice=10&maxprice=50".
             if (query.MinSalePrice != null)
             {
-                strParamet += "&" + string.Format("minPrice={0}", query.MinSalePrice.Value);
+                strParamet += "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "minPrice={0}", query.MinSalePrice.Value);
             }
             if (query.MaxSalePrice != null)
             {
-                strParamet += "&" + string.Format("maxprice={0}", query.MaxSalePrice.Value);
+                strParamet += "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "maxprice={0}", query.MaxSalePrice.Value);
             }
 
 

@@ -175,11 +175,11 @@ namespace Lanvoza.Web.Tags
                 }
                 if (minPrice.HasValue)
                 {
-                    price = "&" + string.Format("minPrice={0}", minPrice.Value);
+                    price = "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "minPrice={0}", minPrice.Value);
                 }
                 if (maxPrice.HasValue)
                 {
-                    price = price + "&" + string.Format("maxprice={0}", maxPrice.Value);
+                    price = price + "&" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "maxprice={0}", maxPrice.Value);
                 }
 
                 return price;
