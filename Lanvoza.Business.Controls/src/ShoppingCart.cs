@@ -267,6 +267,17 @@ namespace Lanvoza.Business.Controls
                         }
                     }
                 }
+                else
+                {
+                    if (litDiscountName != null)
+                    {
+                        litDiscountName.Text = string.Empty;
+                    }
+                    if (litDiscountPrice != null)
+                    {
+                        litDiscountPrice.Text = string.Empty;
+                    }
+                }
 
             }
         }
