@@ -176,6 +176,11 @@ namespace Lanvoza.Business.Controls
 
         private void grdGifts_SelectGiftRowDeleting(object sender, System.Web.UI.WebControls.GridViewDeleteEventArgs e)
         {
+            OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
+            if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+            {
+                return;
+            }
             GridView grd = (GridView)sender;
             int giftid = (int)grd.DataKeys[e.RowIndex].Value;
             PlaceOrderProcessor.RemoveGift(orderId, giftid);
@@ -186,6 +191,11 @@ namespace Lanvoza.Business.Controls
         {
             if (e.CommandName == "Select")
             {
+                OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
+                if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+                {
+                    return;
+                }
                 int giftid = Convert.ToInt32(e.CommandArgument);
                 GiftInfo gift = ProductCatalog.GetGiftDetails(giftid);
                 OrderGiftInfo orderGift = new OrderGiftInfo();
@@ -206,6 +216,10 @@ namespace Lanvoza.Business.Controls
                 return;
             }
             OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
+            if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+            {
+                return;
+            }
             PlaceOrderProcessor.UseCoupon(order, txtCoupon.Text.Trim());
             LoadOrderData();
         }
@@ -213,7 +227,7 @@ namespace Lanvoza.Business.Controls
         private void btnCreateOrder_Click(object sender, EventArgs e)
         {
             OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-            if ((order != null) && (PlaceOrderProcessor.CheckOrderStock(order).Count == 0))
+            if ((order != null) && order.IsTemporary && (order.UserId == hiContext.User.UserId) && (PlaceOrderProcessor.CheckOrderStock(order).Count == 0))
             {
                 order.Remark = Globals.HtmlEncode(txtMessage.Text.Trim());
                 if (PlaceOrderProcessor.SubmitOrder(order))
