@@ -158,14 +158,14 @@ namespace Lanvoza.Business.Controls
 
         private void btnClear1_Click(object sender, EventArgs e)
         {
-            this.txtOdlPassword.Text =HiContext.Current.User.Password;
+            this.txtOdlPassword.Text = string.Empty;
             this.txtNewPassword.Text = string.Empty;
             this.txtNewPassword2.Text = string.Empty;
         }
 
         private void btnClear2_Click(object sender, EventArgs e)
         {
-            this.txtOldTransactionPassWord.Text =HiContext.Current.User.TradePassword;
+            this.txtOldTransactionPassWord.Text = string.Empty;
             this.txtNewTransactionPassWord.Text = string.Empty;
             this.txtNewTransactionPassWord2.Text = string.Empty;
         }
