@@ -23,7 +23,7 @@ namespace Lanvoza.Business.Controls
 
 		public btn_Common_FindPassword_FindButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID

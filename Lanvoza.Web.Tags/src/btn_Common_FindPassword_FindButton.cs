@@ -13,7 +13,7 @@ namespace Lanvoza.Web.Tags
 
         public btn_Common_FindPassword_FindButton()
         {
-            ID = TagID;
+            base.ID = TagID;
         }
 
 
