@@ -157,8 +157,10 @@ namespace Lanvoza.Backstage
             return MemberManagerDataProvider.Instance().UpdateAgentialRanks(agentRankList);
         }
 
+        [PrivilegeCheck(Resource.Agent, ResourceOperation.Create)]
         public static bool UpgradeMemberToAgent(UserAgent userAgent)
         {
+            Roles.CheckPrivilege();
             return MemberManagerDataProvider.Instance().UpgradeMemberToAgent(userAgent);
         }
 

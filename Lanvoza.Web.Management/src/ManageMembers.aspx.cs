@@ -232,6 +232,10 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void btnToAgent_Click(object sender, EventArgs e)
         {
+            if (!Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.AddAgent))
+            {
+                this.Page.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("admin_AccessDenied", Privilege.AddAgent.ToString()), true);
+            }
             if (!string.IsNullOrEmpty(this.txtUserId.Text) && this.dropAgent.SelectedValue.HasValue)
             {
                 User user = new User();
