@@ -875,8 +875,10 @@ namespace Lanvoza.Backstage
         /// <param name="fromCategoryId"></param>
         /// <param name="toCategory"></param>
         /// <returns></returns>
+        [PrivilegeCheck(Resource.ProductCategory, ResourceOperation.Edit)]
         public static int DisplaceCategory(Int32 fromCategoryId, Int32 toCategory)
         {
+            Roles.CheckPrivilege();
             return ProductManagerDataProvider.Instance().DisplaceCategory(fromCategoryId, toCategory);
         }
         #endregion
