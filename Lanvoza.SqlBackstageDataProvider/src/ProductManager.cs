@@ -1945,8 +1945,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             foreach (ProductListItemInfo productListItem in productListItems)
             {
                 dataHelper.Database.SetParameterValue(cmd, "ProductId", productListItem.ProductId);
-                if (!string.IsNullOrEmpty(productListItem.ItemDescription))
-                    dataHelper.Database.SetParameterValue(cmd, "ItemDescription", productListItem.ItemDescription);
+                dataHelper.Database.SetParameterValue(cmd, "ItemDescription", string.IsNullOrEmpty(productListItem.ItemDescription) ? (object)DBNull.Value : productListItem.ItemDescription);
                 rows += dataHelper.Database.ExecuteNonQuery(cmd);
             }
             return rows;
