@@ -530,17 +530,16 @@ namespace Lanvoza.SqlBackstageDataProvider
             StringBuilder builder = new StringBuilder();
 
             builder.Append("SET Transaction Isolation Level Read UNCOMMITTED ");
-            builder.Append("Select up.UserId FROM vw_Users_FullUserAgent ");
+            builder.Append("Select up.UserId FROM vw_Users_FullUserAgent up ");
             if (!string.IsNullOrEmpty(keywords))
             {
                 keywords = "%" + keywords + "%";
-                builder.AppendFormat(" Where vw.UserName LIKE '{0}'", EscapeSqlLiteral(keywords));
+                builder.AppendFormat(" Where up.UserName LIKE '{0}'", EscapeSqlLiteral(keywords));
             }
-            builder.Append("Select up.UserId FROM vw_Users_FullUserMember ");
+            builder.Append(" UNION Select up.UserId FROM vw_Users_FullUserMember up ");
             if (!string.IsNullOrEmpty(keywords))
             {
-                keywords = "%" + keywords + "%";
-                builder.AppendFormat(" Where vw.UserName LIKE '{0}'", EscapeSqlLiteral(keywords));
+                builder.AppendFormat(" Where up.UserName LIKE '{0}'", EscapeSqlLiteral(keywords));
             }
 
             return builder.ToString();
@@ -688,11 +687,11 @@ namespace Lanvoza.SqlBackstageDataProvider
                 builder.Append(" SELECT pec.ProductId,");
                 builder.Append(" (SELECT ProductName FROM Lanvoza_Products WHERE ProductId = pec.ProductId) as ProductName,");
                 builder.Append(" (SELECT SKU FROM Lanvoza_Products WHERE ProductId = pec.ProductId) as SKU,");
-                builder.Append(" (SELECT CLListId FROM Lanvoza_ProductOptions WHERE ProductId = pec.ProductId) AS CLListId,");
-                builder.Append(" (SELECT CLLItemId FROM Lanvoza_ProductOptions WHERE ProductId = pec.ProductId) AS CLLItemId,");
-                builder.Append(" (SELECT SalePrice FROM Lanvoza_ProductOptions WHERE ProductId = pec.ProductId) AS SalePrice,");
-                builder.Append(" (SELECT ParticipateInDiscount FROM Lanvoza_ProductOptions WHERE ProductId = pec.ProductId) as ParticipateInDiscount,");
-                builder.Append(" (SELECT Description FROM Lanvoza_ProductOptions WHERE ProductId = pec.ProductId) AS Description");
+                builder.Append(" pll.CLListId AS CLListId,");
+                builder.Append(" pll.CLLItemId AS CLLItemId,");
+                builder.Append(" pll.SalePrice AS SalePrice,");
+                builder.Append(" pll.ParticipateInDiscount as ParticipateInDiscount,");
+                builder.Append(" pll.Description AS Description");
                 builder.Append(" FROM Lanvoza_ProductExtendCategories pec")
                     .Append(" INNER JOIN Lanvoza_ProductOptions pll ON pec.ProductId = pll.ProductId")
                     .Append(" INNER JOIN Lanvoza_Options cll ON cll.CLListId = pll.CLListId")
