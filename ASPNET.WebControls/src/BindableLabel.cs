@@ -61,17 +61,22 @@ namespace ASPNET.WebControls
 
         protected override void OnDataBinding(EventArgs e)
         {
+            base.OnDataBinding(e);
             if (!string.IsNullOrEmpty(DataField))
             {
                 // Page.GetDataItem() throws when it is called outside a data-binding context, so
                 // this label must only bind inside a templated control.
                 object val = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), DataField);
-                // Null or DBNull values leave Text untouched; NullToDisplay is never applied here.
+                // Null or DBNull values show NullToDisplay.
                 if (val != null && val != DBNull.Value)
                 {
                     // Format must hold a placeholder such as {0:yyyy-MM-dd}; a date value then
                     // shows as 2020-01-31.
                     Text = string.IsNullOrEmpty(Format) ? val.ToString() : string.Format(Format, val);
+                }
+                else
+                {
+                    Text = NullToDisplay;
                 }
             }
         }
