@@ -65,6 +65,7 @@ namespace ASPNET.WebControls
         /// <param name="e">包含事件数据的 EventArgs</param>
         protected override void OnDataBinding(EventArgs e)
         {
+            base.OnDataBinding(e);
             if (!string.IsNullOrEmpty(DataField))
             {
                 // Eval needs a current data item, so this works only inside a bound template.
