@@ -28,6 +28,7 @@ namespace ASPNET.WebControls {
         }
 
         protected override void OnDataBinding(EventArgs e) {
+            base.OnDataBinding(e);
             // With no DataField the control binds nothing and keeps its current Text.
             if (!string.IsNullOrEmpty(DataField)) {
                 // Evaluated against the current data item, so the box must sit inside a data-bound
