@@ -139,6 +139,8 @@ namespace ASPNET.WebControls
 
         protected override void OnDataBinding(EventArgs e)
         {
+            base.OnDataBinding(e);
+
             if (!string.IsNullOrEmpty(DataField))
             {
                 // Needs a current data item from the naming container, so the control must sit
