@@ -65,7 +65,7 @@ namespace ASPNET.WebControls
             img.Attributes.Add("style", "vertical-align:baseline;cursor:pointer;");
             // The preview receives the path prefixed with the application path, while ImageUrl
             // receives the bare data item.
-            img.Attributes.Add("onclick", "ChangePreview('" + Utils.ApplicationPath + dataItem + "');");
+            img.Attributes.Add("onclick", "ChangePreview('" + HttpUtility.JavaScriptStringEncode(Utils.ApplicationPath + dataItem) + "');");
             imageBox.Controls.Add(img);
 
             //只是删除，不处理文件，因为前面无法确认是否要删除
