@@ -23,7 +23,12 @@ namespace ASPNET.WebControls
             {
                 return string.IsNullOrEmpty(yesText) ? "是" : yesText;
             }
-            set { yesText = value; }
+            set
+            {
+                yesText = value;
+                ListItem item = this.Items.FindByValue(bool.TrueString);
+                if (item != null) item.Text = this.YesText;
+            }
         }
 
         private string noText = null;
@@ -36,7 +41,12 @@ namespace ASPNET.WebControls
             {
                 return string.IsNullOrEmpty(noText) ? "否" : noText;
             }
-            set { noText = value; }
+            set
+            {
+                noText = value;
+                ListItem item = this.Items.FindByValue(bool.FalseString);
+                if (item != null) item.Text = this.NoText;
+            }
         }
 
         /// <summary>
@@ -45,8 +55,8 @@ namespace ASPNET.WebControls
         public YesNoRadioButtonList()
         {
             this.Items.Clear();
-            // The texts are read in the constructor, so YesText and NoText set later from markup
-            // do not change these item labels.
+            // The texts are read in the constructor; setting YesText or NoText later from markup
+            // updates these item labels.
             this.Items.Add(new ListItem(this.YesText, bool.TrueString));
             this.Items.Add(new ListItem(this.NoText, bool.FalseString));
             this.RepeatDirection = RepeatDirection.Horizontal;
