@@ -13,6 +13,7 @@ namespace Lanvoza.SqlBusinessDataProvider
     public class Agent : AgentDataProvider
     {
         private DataHelperProvider dataHelper;
+        private static readonly object balanceLock = new object();
         public DataHelperProvider DataHelper
         {
             get { return dataHelper; }
@@ -73,37 +74,40 @@ namespace Lanvoza.SqlBusinessDataProvider
         public override bool AgentPayForMember(OrderInfo order, int agentId)
         {
             decimal expenses = order.GetTotal();
-            AccountSummaryInfo accountInfo = MemberDataProvider.Instance().GetAccountSummary(agentId);
-            // This is the new stored balance. For example, AccountAmount 100.00 minus expenses
-            // 30.00 gives 70.00.
-            decimal balance = accountInfo.AccountAmount - expenses;
-
-            // Affordability is judged on UseableBalance, while the new balance comes from
-            // AccountAmount. An expense exactly equal to UseableBalance passes.
-            if (accountInfo.UseableBalance < expenses)
+            lock (balanceLock)
             {
-                return false;
+                AccountSummaryInfo accountInfo = MemberDataProvider.Instance().GetAccountSummary(agentId);
+                // This is the new stored balance. For example, AccountAmount 100.00 minus expenses
+                // 30.00 gives 70.00.
+                decimal balance = accountInfo.AccountAmount - expenses;
+
+                // Affordability is judged on UseableBalance, while the new balance comes from
+                // AccountAmount. An expense exactly equal to UseableBalance passes.
+                if (accountInfo.UseableBalance < expenses)
+                {
+                    return false;
+                }
+
+                // Invariant culture keeps the hashed text independent of the thread culture, e.g.
+                // "70.00" rather than "70,00", so one balance always hashes the same way.
+                string verifyCode = Cryptographer.CreateHash(balance.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+                DbCommand cmStart = this.dataHelper.Database.GetStoredProcCommand("spf_Order_UserPay");
+                this.dataHelper.Database.AddInParameter(cmStart, "OrderId", DbType.String, order.OrderId);
+                this.dataHelper.Database.AddInParameter(cmStart, "StatusCode", DbType.String, ActionToStatusMapper.GetActionStatus(OrderActions.BUYER_PAY_MONEY).ToString());
+                this.dataHelper.Database.AddInParameter(cmStart, "StatusMessage", DbType.String, string.Empty);
+                this.dataHelper.Database.AddInParameter(cmStart, "UserId", DbType.Int32, agentId);
+                this.dataHelper.Database.AddInParameter(cmStart, "Username", DbType.String, order.Username);
+                this.dataHelper.Database.AddInParameter(cmStart, "ActionCode", DbType.String, OrderActions.BUYER_PAY_MONEY.ToString());
+                this.dataHelper.Database.AddInParameter(cmStart, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
+                this.dataHelper.Database.AddInParameter(cmStart, "Expenses", DbType.Currency, expenses);
+                this.dataHelper.Database.AddInParameter(cmStart, "Balance", DbType.Currency, balance);
+                this.dataHelper.Database.AddInParameter(cmStart, "VerifyCode", DbType.String, verifyCode);
+                this.dataHelper.Database.AddOutParameter(cmStart, "Status", DbType.Int32, 4);
+                this.dataHelper.Database.ExecuteNonQuery(cmStart);
+                int status = (int)this.dataHelper.Database.GetParameterValue(cmStart, "Status");
+                return status == 0;
             }
-
-            // Invariant culture keeps the hashed text independent of the thread culture, e.g.
-            // "70.00" rather than "70,00", so one balance always hashes the same way.
-            string verifyCode = Cryptographer.CreateHash(balance.ToString(System.Globalization.CultureInfo.InvariantCulture));
-
-            DbCommand cmStart = this.dataHelper.Database.GetStoredProcCommand("spf_Order_UserPay");
-            this.dataHelper.Database.AddInParameter(cmStart, "OrderId", DbType.String, order.OrderId);
-            this.dataHelper.Database.AddInParameter(cmStart, "StatusCode", DbType.String, ActionToStatusMapper.GetActionStatus(OrderActions.BUYER_PAY_MONEY).ToString());
-            this.dataHelper.Database.AddInParameter(cmStart, "StatusMessage", DbType.String, string.Empty);
-            this.dataHelper.Database.AddInParameter(cmStart, "UserId", DbType.Int32, agentId);
-            this.dataHelper.Database.AddInParameter(cmStart, "Username", DbType.String, order.Username);
-            this.dataHelper.Database.AddInParameter(cmStart, "ActionCode", DbType.String, OrderActions.BUYER_PAY_MONEY.ToString());
-            this.dataHelper.Database.AddInParameter(cmStart, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
-            this.dataHelper.Database.AddInParameter(cmStart, "Expenses", DbType.Currency, expenses);
-            this.dataHelper.Database.AddInParameter(cmStart, "Balance", DbType.Currency, balance);
-            this.dataHelper.Database.AddInParameter(cmStart, "VerifyCode", DbType.String, verifyCode);
-            this.dataHelper.Database.AddOutParameter(cmStart, "Status", DbType.Int32, 4);
-            this.dataHelper.Database.ExecuteNonQuery(cmStart);
-            int status = (int)this.dataHelper.Database.GetParameterValue(cmStart, "Status");
-            return status == 0;
         }
 
         /// <summary>
@@ -112,35 +116,38 @@ namespace Lanvoza.SqlBusinessDataProvider
         /// </summary>
         public override bool AgentBalanceToMember(int agentId, int memberId, decimal amount, string remark)
         {
-            AccountSummaryInfo accountInfo = MemberDataProvider.Instance().GetAccountSummary(agentId);
-            if (accountInfo.UseableBalance < amount)
+            lock (balanceLock)
             {
-                return false;
+                AccountSummaryInfo accountInfo = MemberDataProvider.Instance().GetAccountSummary(agentId);
+                if (accountInfo.UseableBalance < amount)
+                {
+                    return false;
+                }
+                decimal balanceAgent = accountInfo.AccountAmount - amount;
+                string verifyCodeAgent = Cryptographer.CreateHash(balanceAgent.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+                AccountSummaryInfo memberInfo = MemberDataProvider.Instance().GetAccountSummary(memberId);
+                // For example, a member AccountAmount of 50.00 plus an amount of 20.00 gives 70.00,
+                // hashed with the same invariant formatting.
+                decimal balanceMember = memberInfo.AccountAmount + amount;
+                string verifyCodeMember = Cryptographer.CreateHash(balanceMember.ToString(System.Globalization.CultureInfo.InvariantCulture));
+
+                DbCommand cmStart = this.dataHelper.Database.GetStoredProcCommand("spf_AgentBalaneToMember");
+                dataHelper.Database.AddInParameter(cmStart, "AgentId", DbType.Int32, agentId);
+                dataHelper.Database.AddInParameter(cmStart, "AgentExpenses", DbType.Currency, amount);
+                dataHelper.Database.AddInParameter(cmStart, "AgentBalance", DbType.Currency, balanceAgent);
+                dataHelper.Database.AddInParameter(cmStart, "AgentVerifyCode", DbType.String, verifyCodeAgent);
+                dataHelper.Database.AddInParameter(cmStart, "MemberId", DbType.Int32, memberId);
+                dataHelper.Database.AddInParameter(cmStart, "MemberIncome", DbType.Currency, amount);
+                dataHelper.Database.AddInParameter(cmStart, "MemberBalance", DbType.Currency, balanceMember);
+                dataHelper.Database.AddInParameter(cmStart, "MemberVerifyCode", DbType.String, verifyCodeMember);
+                dataHelper.Database.AddInParameter(cmStart, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
+                dataHelper.Database.AddInParameter(cmStart, "Remark", DbType.String, remark);
+                dataHelper.Database.AddOutParameter(cmStart, "Status", DbType.Int32, 4);
+                dataHelper.Database.ExecuteNonQuery(cmStart);
+                int status = (int)this.dataHelper.Database.GetParameterValue(cmStart, "Status");
+                return status == 0;
             }
-            decimal balanceAgent = accountInfo.AccountAmount - amount;
-            string verifyCodeAgent = Cryptographer.CreateHash(balanceAgent.ToString(System.Globalization.CultureInfo.InvariantCulture));
-
-            AccountSummaryInfo memberInfo = MemberDataProvider.Instance().GetAccountSummary(memberId);
-            // For example, a member AccountAmount of 50.00 plus an amount of 20.00 gives 70.00,
-            // hashed with the same invariant formatting.
-            decimal balanceMember = memberInfo.AccountAmount + amount;
-            string verifyCodeMember = Cryptographer.CreateHash(balanceMember.ToString(System.Globalization.CultureInfo.InvariantCulture));
-
-            DbCommand cmStart = this.dataHelper.Database.GetStoredProcCommand("spf_AgentBalaneToMember");
-            dataHelper.Database.AddInParameter(cmStart, "AgentId", DbType.Int32, agentId);
-            dataHelper.Database.AddInParameter(cmStart, "AgentExpenses", DbType.Currency, amount);
-            dataHelper.Database.AddInParameter(cmStart, "AgentBalance", DbType.Currency, balanceAgent);
-            dataHelper.Database.AddInParameter(cmStart, "AgentVerifyCode", DbType.String, verifyCodeAgent);
-            dataHelper.Database.AddInParameter(cmStart, "MemberId", DbType.Int32, memberId);
-            dataHelper.Database.AddInParameter(cmStart, "MemberIncome", DbType.Currency, amount);
-            dataHelper.Database.AddInParameter(cmStart, "MemberBalance", DbType.Currency, balanceMember);
-            dataHelper.Database.AddInParameter(cmStart, "MemberVerifyCode", DbType.String, verifyCodeMember);
-            dataHelper.Database.AddInParameter(cmStart, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
-            dataHelper.Database.AddInParameter(cmStart, "Remark", DbType.String, remark);
-            dataHelper.Database.AddOutParameter(cmStart, "Status", DbType.Int32, 4);
-            dataHelper.Database.ExecuteNonQuery(cmStart);
-            int status = (int)this.dataHelper.Database.GetParameterValue(cmStart, "Status");
-            return status == 0;
         }
     }
 }
