@@ -108,7 +108,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             StringBuilder sql = new StringBuilder();
             sql.Append("SELECT p.ProductId, p.ProductName, p.SKU, p.AddedDate, p.SalePrice, p.Stock, p.Recommended, p.Latest, p.Hotsale, p.SpecialOffer, p.VistiCounts, p.ReviewCounts");
             sql.Append(" FROM Lanvoza_Products p");
-            sql.Append(" WHERE p.Upselling = 1");
+            sql.Append(" WHERE p.Deleted = 0 AND p.Upselling = 1");
 
             if (!string.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
             {
@@ -269,6 +269,7 @@ namespace Lanvoza.SqlBusinessDataProvider
                         sql.Append(" WHERE (pec.CategoryId = @CategoryId");
                         sql.Append(" OR ");
                         sql.Append(" pec.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE @Path + '%'))");
+                        sql.Append(" AND pec.ProductId IN (SELECT ProductId FROM Lanvoza_Products WHERE Deleted = 0 AND Upselling = 1)");
 
                         if (!string.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
                         {
@@ -527,17 +528,17 @@ namespace Lanvoza.SqlBusinessDataProvider
             {
                 if (query.CategoryId.Value > 0)
                 {
-                    sql.AppendFormat(" AND (p.CategoryId = {0}", query.CategoryId);
+                    sql.AppendFormat(" AND ((p.CategoryId = {0}", query.CategoryId);
                     sql.Append(" OR ");
                     sql.Append(" p.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE @Path + '%'))");
 
-                    sql.Append(" UNION ");
+                    sql.Append(" OR p.ProductId IN (");
 
                     sql.Append(" SELECT pec.ProductId ");
                     sql.Append(" FROM Lanvoza_ProductExtendCategories pec");
                     sql.AppendFormat(" WHERE (pec.CategoryId = {0}", query.CategoryId);
                     sql.Append(" OR ");
-                    sql.Append(" pec.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE @Path + '%'))");
+                    sql.Append(" pec.CategoryId IN (SELECT CategoryId FROM Lanvoza_Categories WHERE Path LIKE @Path + '%'))))");
                 }
             }
 
@@ -863,6 +864,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             {
                 sql.Append(" UNION ");
                 sql.Append("SELECT DISTINCT pec.ProductId, p.ProductName, p.SKU, pll.CLListId, pll.CLLItemId, pll.SalePrice, pll.ParticipateInDiscount, pll.Description FROM Lanvoza_ProductExtendCategories pec")
+                    .Append(" INNER JOIN Lanvoza_Products p ON p.ProductId = pec.ProductId")
                     .Append(" INNER JOIN Lanvoza_ProductOptions pll ON pec.ProductId = pll.ProductId")
                     .Append(" INNER JOIN Lanvoza_Options cll ON cll.CLListId = pll.CLListId")
                     .Append(" INNER JOIN Lanvoza_OptionItems clli ON clli.CLLItemId = pll.CLLItemId AND clli.CLListId = cll.CLListId");
