@@ -119,6 +119,11 @@ namespace Lanvoza.Backstage.Controls
             }
             else
             {
+                if (!this.calDueTime.SelectedDate.HasValue)
+                {
+                    // A cleared due date falls back to the form's default of one year from now.
+                    this.calDueTime.SelectedDate = new DateTime?(DateTime.Now.AddYears(1));
+                }
                 IList<DigitInventoryItemInfo> cards = this.Cards;
                 // Text made only of blank lines yields no cards.
                 if (cards.Count == 0)

@@ -135,6 +135,11 @@ namespace Lanvoza.Backstage.Controls
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("AddGiftRechargeableCard", "IDS_ErrorMessage_No_Contents"), false, true);
                 return;
             }
+            if (!this.calDueTime.SelectedDate.HasValue)
+            {
+                // A cleared due date falls back to the form's default of one year from now.
+                this.calDueTime.SelectedDate = DateTime.Now.AddYears(1);
+            }
             IList<GiftRechargeableCardInfo> cards = this.Cards;
             if (cards.Count == 0)
             {
@@ -233,7 +238,6 @@ namespace Lanvoza.Backstage.Controls
                             // a space gives null for the second value. "A  1" gives an empty
                             // second value, and any pieces after the second are dropped.
                             string[] strArray2 = strArray[i].Split(new char[] { ' ' });
-                            // SelectedDate.Value throws when no expiry date is selected.
                             item = new GiftRechargeableCardInfo(i + 1, giftId, strArray2[0].Trim(), strArray2.Length > 1 ? strArray2[1].Trim() : null, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
                         else if (this.dropRowContent.SelectedValue == RowContent.Password)
