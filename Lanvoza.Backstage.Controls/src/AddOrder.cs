@@ -255,6 +255,8 @@ namespace Lanvoza.Backstage.Controls
 				this.grdProducts.DataSource = shoppingCart.LineItems;
 				this.grdProducts.DataBind();
 				this.lblTotalMoney.Text = Formatter.FormatMoneyForAdmin(shoppingCart.GetTotal());
+				this.litDiscountName.Text = string.Empty;
+				this.litDiscountValue.Text = string.Empty;
 				if (!string.IsNullOrEmpty(shoppingCart.DiscountName))
 				{
 					this.litDiscountName.Text = shoppingCart.DiscountName;
