@@ -113,11 +113,17 @@ namespace Lanvoza.Backstage.Controls
             }
         }
 
+        private static bool IsLocalUrl(string url)
+        {
+            return Uri.IsWellFormedUriString(url, UriKind.Relative) && !url.StartsWith("//", StringComparison.Ordinal) && !url.StartsWith("/\\", StringComparison.Ordinal) && !url.StartsWith("\\", StringComparison.Ordinal);
+        }
+
         private void btnBak_Click(object sender, EventArgs e)
         {
             if (!string.IsNullOrEmpty(base.Page.Request.QueryString["returnUrl"]))
             {
-                base.Page.Response.Redirect(base.Page.Request.QueryString["returnUrl"]);
+                string returnUrl = base.Page.Request.QueryString["returnUrl"];
+                base.Page.Response.Redirect(IsLocalUrl(returnUrl) ? returnUrl : Globals.GetSiteUrls().UrlData.FormatUrl("admin_summary"));
             }
             else if (string.IsNullOrEmpty(base.Page.Request.QueryString["returnUrl"]) || (base.Page.Request.QueryString["returnUrl"] == base.Page.Request.UrlReferrer.ToString()))
             {
