@@ -120,7 +120,7 @@ namespace Lanvoza.Backstage.Controls
 			// The type is set before ShowRepeatColumns so the visible rows match this slot.
 			this.dropShopType.SelectedValue = advPosition.ShowType;
 			this.ShowRepeatColumns();
-			this.txtUpdateAdvPositionName.Text = advPosition.AdvPositionName;
+			this.txtUpdateAdvPositionName.Text = HiContext.Current.Context.Server.HtmlDecode(advPosition.AdvPositionName);
 			this.txtRepeatColumns.Text = advPosition.RepeatColumns.ToString();
 			this.txtWidth.Text = advPosition.Width.ToString();
 			this.txtHeight.Text = advPosition.Height.ToString();
@@ -137,7 +137,12 @@ namespace Lanvoza.Backstage.Controls
 		{
 			AdvPositionInfo advPosition = new AdvPositionInfo();
 			// Requires a row chosen for editing. SelectedIndex is -1 after a save or cancel, and
-			// DataKeys[-1] throws.
+			// DataKeys[-1] throws, so an error is shown instead.
+			if (grdAdvPosition.SelectedIndex < 0)
+			{
+				ShowMsg((string)HttpContext.GetGlobalResourceObject("AdvPositions", "IDS_Message_UpdateAdvPosition_Error"), false);
+				return;
+			}
 			advPosition.AdvPositionId = Convert.ToInt64(grdAdvPosition.DataKeys[grdAdvPosition.SelectedIndex].Value);
 			advPosition.AdvPositionName = HiContext.Current.Context.Server.HtmlEncode(this.txtUpdateAdvPositionName.Text.Trim());
 			advPosition.ShowType = this.dropShopType.SelectedValue;
