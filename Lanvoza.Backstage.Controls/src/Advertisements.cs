@@ -227,12 +227,7 @@ namespace Lanvoza.Backstage.Controls
 				try
 				{
 					advertisement.ImageUrl = HiUploader.UploadImage(this.uploadedImageUrl.PostedFile, advPosition.Width, advPosition.Height);
-					// The old file is removed only after the new upload succeeds. If the upload
-					// throws, the old image stays.
-					if (this.ViewState["uploadedImageUrl"] != null)
-					{
-						HiUploader.DeleteImage((string)this.ViewState["uploadedImageUrl"]);
-					}
+					// The old file is removed only after the record update succeeds.
 				}
 				catch
 				{
@@ -240,12 +235,20 @@ namespace Lanvoza.Backstage.Controls
 					return;
 				}
 			}
+			else
+			{
+				advertisement.ImageUrl = (string)this.ViewState["uploadedImageUrl"];
+			}
 			if (!this.Validate(advertisement))
 			{
 				return;
 			}
 			if (SalesManager.UpdateAdvertisement(advertisement) > 0)
 			{
+				if (this.uploadedImageUrl.HasFile && this.ViewState["uploadedImageUrl"] != null)
+				{
+					HiUploader.DeleteImage((string)this.ViewState["uploadedImageUrl"]);
+				}
 				// The selection is cleared before rebinding so no row stays highlighted as being
 				// edited.
 				this.grdAdvertisement.SelectedIndex = -1;

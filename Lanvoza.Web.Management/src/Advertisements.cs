@@ -222,15 +222,11 @@ namespace Lanvoza.Web.Management
             if (this.uploadedImageUrl.HasFile)
             {
                 AdvPositionInfo advPositionById = StoreManager.GetAdvPositionById(advertisement.AdvPositionId);
-                // The new file is uploaded before the old one is deleted, inside the same try. A
-                // failure in either step skips the record update.
+                // The old file is deleted only after the record update succeeds. A failed upload
+                // skips the record update.
                 try
                 {
                     advertisement.ImageUrl = HiUploader.UploadAdImage(this.uploadedImageUrl.PostedFile);
-                    if (this.ViewState["uploadedImageUrl"] != null)
-                    {
-                        HiUploader.DeleteImage((string)this.ViewState["uploadedImageUrl"]);
-                    }
                 }
                 catch
                 {
@@ -238,8 +234,16 @@ namespace Lanvoza.Web.Management
                     return;
                 }
             }
+            else
+            {
+                advertisement.ImageUrl = (string)this.ViewState["uploadedImageUrl"];
+            }
             if (StoreManager.UpdateAdvertisement(advertisement) > 0)
             {
+                if (this.uploadedImageUrl.HasFile && this.ViewState["uploadedImageUrl"] != null)
+                {
+                    HiUploader.DeleteImage((string)this.ViewState["uploadedImageUrl"]);
+                }
                 // On success the selection is cleared and the form goes back to "Add" mode.
                 this.grdAdvertisement.SelectedIndex = -1;
                 this.BindAdvertisement();
