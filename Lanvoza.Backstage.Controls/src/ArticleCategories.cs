@@ -113,23 +113,23 @@ namespace Lanvoza.Backstage.Controls
             {
                 // The selected row's data key identifies the category being edited. If the lookup
                 // returns null, the submit does nothing.
-                ArticleCategoryInfo categoryInfo = Article.GetArticleCategory((int)this.grdArticleCategories.DataKeys[this.grdArticleCategories.SelectedIndex].Value);
+                int categoryId = (int)this.grdArticleCategories.DataKeys[this.grdArticleCategories.SelectedIndex].Value;
+                ArticleCategoryInfo categoryInfo = Article.GetArticleCategory(categoryId);
                 if (categoryInfo == null)
                 {
                     return;
                 }
 
+                string oldFile = categoryInfo.IconUrl;
+                string newFile = null;
                 if (this.fileUpload.HasFile)
                 {
                     try
                     {
-                        // The new image is uploaded before the old one is deleted, so a failed
-                        // upload keeps the existing icon. A throw from DeleteImage also lands in
-                        // the catch below, and the update is then skipped.
-                        string oldFile = categoryInfo.IconUrl;
-                        categoryInfo.IconUrl = HiUploader.UploadImage(this.fileUpload.PostedFile);
-                        if (!string.IsNullOrEmpty(oldFile))
-                            HiUploader.DeleteImage(oldFile);
+                        // The new image is uploaded first, so a failed upload keeps the existing
+                        // icon. The old file is deleted only once the update has been stored.
+                        newFile = HiUploader.UploadImage(this.fileUpload.PostedFile);
+                        categoryInfo.IconUrl = newFile;
                     }
                     catch
                     {
@@ -141,6 +141,19 @@ namespace Lanvoza.Backstage.Controls
                 categoryInfo.DisplaySequence = Globals.SafeInt(this.txtDisplaySequence.Text, 0);
                 categoryInfo.Description = Globals.HtmlEncode(this.txtArticleCategoryiesDesc.Text.Trim());
                 this.UpdateCategory(categoryInfo);
+                if (!string.IsNullOrEmpty(newFile))
+                {
+                    ArticleCategoryInfo stored = Article.GetArticleCategory(categoryId);
+                    if ((stored != null) && (stored.IconUrl == newFile))
+                    {
+                        if (!string.IsNullOrEmpty(oldFile))
+                            HiUploader.DeleteImage(oldFile);
+                    }
+                    else
+                    {
+                        HiUploader.DeleteImage(newFile);
+                    }
+                }
                 // Whatever UpdateCategory reported, the form goes back to add mode.
                 this.CanelEdit();
             }

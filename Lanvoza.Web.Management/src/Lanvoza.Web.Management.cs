@@ -130,13 +130,13 @@ namespace Lanvoza.Web.Management
                 {
                     return;
                 }
+                string oldIcon = category.IconUrl;
                 if (this.fileUpload.HasFile)
                 {
                     try
                     {
-                        // The old icon is deleted before the new one is uploaded. An exception in
-                        // either step returns before any field is changed or saved.
-                        HiUploader.DeleteImage(category.IconUrl);
+                        // The old icon is deleted only once the update is stored. A failed upload
+                        // returns before any field is changed or saved.
                         category.IconUrl = HiUploader.UploadArticleImage(this.fileUpload.PostedFile);
                     }
                     catch
@@ -149,7 +149,7 @@ namespace Lanvoza.Web.Management
                 category.DisplaySequence = Globals.SafeInt(txtDisplaySequence.Text, 0);
                 category.Description = Globals.HtmlEncode(this.txtArticleCategoryiesDesc.Text.Trim());
 
-                this.UpdateCategory(category);
+                this.UpdateCategory(category, oldIcon);
                 // The form returns to create mode whether or not the update succeeded.
                 this.CanelEdit();
             }
@@ -218,16 +218,24 @@ namespace Lanvoza.Web.Management
             }
         }
 
-        private void UpdateCategory(ArticleCategoryInfo category)
+        private void UpdateCategory(ArticleCategoryInfo category, string oldIcon)
         {
             if (Articles.UpdateArticleCategory(category))
             {
+                if (category.IconUrl != oldIcon)
+                {
+                    HiUploader.DeleteImage(oldIcon);
+                }
                 this.BindArticleCategory();
                 this.imgPic.ImageUrl = null;
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ArticleCategories", "IDS_Message_EditArticleCategory_Ok"), true);
             }
             else
             {
+                if (category.IconUrl != oldIcon)
+                {
+                    HiUploader.DeleteImage(category.IconUrl);
+                }
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ArticleCategories", "IDS_ErrorMessage_UnKnowError"), false);
             }
         }
