@@ -65,7 +65,7 @@ namespace Lanvoza.Backstage.Controls
 				if (user.IsAgent)
 				{
 					AgentialRankInfo agentialRank = Lanvoza.Common.Member.GetAgentialRank(((UserAgent)user).AgentRank.Value);
-					this.litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(user.Username) + "(" + agentialRank.Name.ToString() + ")");
+					this.litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(user.Username) + ((agentialRank != null) ? ("(" + agentialRank.Name.ToString() + ")") : string.Empty));
 				}
 				if (user.IsMember)
 				{
