@@ -120,6 +120,7 @@ namespace Lanvoza.Backstage.Controls
                     msg += Formatter.FormatErrorMessage(result.Message);
                 }
                 this.ShowMsg(msg, false);
+                ReleaseLogo(brandInfo, false);
                 return;
             }
             // IsCreate reads the grid selection. A selected row means the form holds an existing
@@ -207,15 +208,13 @@ namespace Lanvoza.Backstage.Controls
                 {
                     brandCategory.Logo = (string)ViewState["BrandLogoIcon"];
                 }
-                // The new image is uploaded before the old one is deleted. If the upload throws,
+                // The old image is deleted only after the brand is saved. If the upload throws,
                 // the old file is left in place and null is returned.
                 if (fileUpload.HasFile)
                 {
                     try
                     {
-                        string oldIcon = brandCategory.Logo;
                         brandCategory.Logo = HiUploader.UploadImage(fileUpload.PostedFile);
-                        HiUploader.DeleteImage(oldIcon);
                     }
                     catch
                     {
@@ -225,11 +224,11 @@ namespace Lanvoza.Backstage.Controls
                 }
 
                 string offAddress = "";
-                if (!string.IsNullOrEmpty(txtOffAddress.Text) && (txtOffAddress.Text.IndexOf("http://") < 0))
+                if (!string.IsNullOrEmpty(txtOffAddress.Text) && (txtOffAddress.Text.IndexOf("http://") < 0) && (txtOffAddress.Text.IndexOf("https://") < 0))
                 {
                     offAddress = "http://" + txtOffAddress.Text;
                 }
-                else if (!string.IsNullOrEmpty(txtOffAddress.Text) && (txtOffAddress.Text.IndexOf("http://") >= 0))
+                else if (!string.IsNullOrEmpty(txtOffAddress.Text))
                 {
                     offAddress = txtOffAddress.Text;
                 }
@@ -268,6 +267,7 @@ namespace Lanvoza.Backstage.Controls
                 string error = HttpContext.GetGlobalResourceObject("BrandCategories", "IDS_ErrorMessage_UnKnowError") as string;
                 ShowMsg(error, false);
             }
+            ReleaseLogo(brandCategory, status == CategoryActionStatus.Success);
         }
 
         private void EditBrand(BrandCategoryInfo brandCategory)
@@ -292,12 +292,29 @@ namespace Lanvoza.Backstage.Controls
             }
             // Runs whatever the outcome, so after a save attempt the form always returns to create
             // mode.
+            ReleaseLogo(brandCategory, status == CategoryActionStatus.Success);
             ClearControlValue();
+        }
+
+        private void ReleaseLogo(BrandCategoryInfo brandInfo, bool saved)
+        {
+            string oldIcon = ViewState["BrandLogoIcon"] as string;
+            if (brandInfo == null || brandInfo.Logo == oldIcon)
+            {
+                return;
+            }
+            string target = saved ? oldIcon : brandInfo.Logo;
+            if (!string.IsNullOrEmpty(target))
+            {
+                HiUploader.DeleteImage(target);
+            }
         }
 
         private void ClearControlValue()
         {
             this.grdBrandCategries.SelectedIndex = -1;
+            lblBrandId.Text = string.Empty;
+            ViewState.Remove("BrandLogoIcon");
 
             txtBrandName.Text = string.Empty;
             txtBrandDescription.Text = string.Empty;

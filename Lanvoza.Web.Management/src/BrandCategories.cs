@@ -245,8 +245,7 @@ namespace Lanvoza.Web.Management
                 {
                     try
                     {
-                        // Deletes the previous logo file before uploading the replacement.
-                        HiUploader.DeleteImage(info.Logo);
+                        // The previous logo file is deleted only once the brand is saved (EditBrand).
                         info.Logo = HiUploader.UploadBrandImage(this.fileUpload.PostedFile);
                     }
                     catch
@@ -256,11 +255,11 @@ namespace Lanvoza.Web.Management
                     }
                 }
                 string text = "";
-                if (!string.IsNullOrEmpty(txtOffAddress.Text) && txtOffAddress.Text.IndexOf("http://") < 0)
+                if (!string.IsNullOrEmpty(txtOffAddress.Text) && txtOffAddress.Text.IndexOf("http://") < 0 && txtOffAddress.Text.IndexOf("https://") < 0)
                 {
                     text = "http://" + txtOffAddress.Text;
                 }
-                else if (!string.IsNullOrEmpty(txtOffAddress.Text) && txtOffAddress.Text.IndexOf("http://") >= 0)
+                else if (!string.IsNullOrEmpty(txtOffAddress.Text))
                 {
                     text = txtOffAddress.Text;
                 }
@@ -297,6 +296,10 @@ namespace Lanvoza.Web.Management
         {
             CategoryActionStatus status = CategoryActionStatus.UnknowError;
             status = ProductCatalog.UpdateBrandCategory(brandCategory);
+            if (this.fileUpload.HasFile)
+            {
+                HiUploader.DeleteImage((status == CategoryActionStatus.Success) ? this.imgPic.ImageUrl : brandCategory.Logo);
+            }
             if (status == CategoryActionStatus.Success)
             {
                 this.imgPic.ImageUrl = null;
