@@ -55,7 +55,8 @@ namespace Lanvoza.Backstage.Controls
 
             // The add-image link is hidden by default and shown only when the query string holds a
             // positive productId.
-            lnkAddImage.Visible = false;
+            if (lnkAddImage != null)
+                lnkAddImage.Visible = false;
 
             if (!Page.IsPostBack)
             {

@@ -45,7 +45,8 @@ namespace Lanvoza.Web.Management
             this.lnkAddImage = (HyperLink)this.FindControl("lnkAddImage");
             this.lnlGotoAddProduct = (HyperLink)this.FindControl("lnlGotoAddProduct");
             // The add-image link is hidden on every request, postbacks included.
-            this.lnkAddImage.Visible = false;
+            if (this.lnkAddImage != null)
+                this.lnkAddImage.Visible = false;
             if (!Page.IsPostBack)
             {
                 ProductInfo product = ProductCatalog.GetProductDetails(productId, false);
