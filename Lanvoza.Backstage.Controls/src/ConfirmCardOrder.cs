@@ -142,6 +142,13 @@ namespace Lanvoza.Backstage.Controls
             if (e.CommandName == "Select")
             {
                 int giftId = Convert.ToInt32(e.CommandArgument);
+                OrderInfo order = Order.GetOrderInfo(Page.Request.QueryString["orderId"]);
+                PresentInfo presentInfo = order == null ? null : PromoteProcessor.GetPresentGifts(order.GetAmount());
+                if (presentInfo == null || order.Gifts.Count >= presentInfo.PresentCount)
+                {
+                    BindData();
+                    return;
+                }
                 // The gift is not added if it is already on the order, so each gift appears at
                 // most once.
                 if (CheckGiftInOrder(giftId))
@@ -329,7 +336,7 @@ namespace Lanvoza.Backstage.Controls
 
 
             // The choice grid is bound only while the order holds fewer gifts than the promotion
-            // allows. Otherwise the labels and grid are not touched.
+            // allows. Otherwise the grid is emptied and the labels are not touched.
             if (order.Gifts.Count < presentInfo.PresentCount)
             {
                 litPresentName.Text = presentInfo.Name;
@@ -337,6 +344,11 @@ namespace Lanvoza.Backstage.Controls
                 grdPromoteSalesGift.DataSource = presentInfo.Gifts;
                 grdPromoteSalesGift.DataBind();
 
+            }
+            else
+            {
+                grdPromoteSalesGift.DataSource = null;
+                grdPromoteSalesGift.DataBind();
             }
         }
 
