@@ -78,7 +78,8 @@ namespace Lanvoza.Backstage.Controls
                 instance.CouponId = Globals.SafeInt(this.lblEditCouponId.Text, 0);
                 instance.Name = this.txtCouponName.Text;
                 instance.EnabledTimes = Globals.SafeInt(this.txtEnabledTimes.Text, 0);
-                double num = Convert.ToDouble(this.txtDateTo.Text);
+                double num;
+                double.TryParse(this.txtDateTo.Text, out num);
                 instance.ClosingTime = DateTime.UtcNow.AddDays(num);
                 instance.Description = this.fckDesc.Value;
 

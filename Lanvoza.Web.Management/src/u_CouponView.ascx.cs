@@ -94,7 +94,8 @@ namespace Lanvoza.Web.Management
                 info.CouponId = Globals.SafeInt(this.lblEditCouponId.Text, 0);
                 info.Name = Globals.HtmlEncode(this.txtCouponName.Text);
                 info.EnabledTimes = Globals.SafeInt(this.txtEnabledTimes.Text, 0);
-                double enabledDays = Convert.ToDouble(this.txtDateTo.Text);
+                double enabledDays;
+                double.TryParse(this.txtDateTo.Text, out enabledDays);
                 // The closing time is relative to the moment of the save. For example, entering 7
                 // on a coupon that closes in 30 days resets it to close 7 days from now.
                 info.ClosingTime = DateTime.Now.AddDays(enabledDays);
