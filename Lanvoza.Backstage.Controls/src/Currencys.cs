@@ -175,7 +175,7 @@ namespace Lanvoza.Backstage.Controls
             string symbol =this.txtCurrencySymbol.Text.Trim();
             Decimal exchangeRate=0;
             // A rate that does not parse stops the submit here, and nothing is saved.
-            if (!Decimal.TryParse(this.txtExchangeRate.Text.Trim(),out exchangeRate))
+            if (!Decimal.TryParse(this.txtExchangeRate.Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out exchangeRate))
             {
                 this.ShowMsg(HttpContext.GetGlobalResourceObject("Currencys", "IDS_ErrorMessage_ExchangeRateError") as string, false);
                 return;

@@ -168,7 +168,7 @@ namespace Lanvoza.Web.Management
             string name = Globals.HtmlEncode(this.txtCurrencyName.Text.Trim());
             string symbol = this.txtCurrencySymbol.Text.Trim();
             decimal result = 0.0M;
-            if (!decimal.TryParse(this.txtExchangeRate.Text.Trim(), out result))
+            if (!decimal.TryParse(this.txtExchangeRate.Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out result))
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Currencys", "IDS_ErrorMessage_ExchangeRateError"), false);
             }
