@@ -198,11 +198,14 @@ namespace Lanvoza.Backstage.Controls
 			user.EnableAvatar = this.radlISopenAvaters.SelectedValue;
 			try
 			{
-				UpDateManagerAvater(currentUserId);
-				// The t parameter makes the avatar URL differ after each upload so a cached image
-				// is not reused. It holds minutes and seconds only, for example 14:07:32 gives
-				// "0732".
-				user.AvatarUrl = "users/avatar.aspx?userid=" + user.UserId.ToString(CultureInfo.InvariantCulture) + "&t=" + System.DateTime.Now.ToString("mmss");
+				if (this.uploadedAvatar.PostedFile != null && this.uploadedAvatar.PostedFile.ContentLength > 0)
+				{
+					UpDateManagerAvater(currentUserId);
+					// The t parameter makes the avatar URL differ after each upload so a cached image
+					// is not reused. It holds minutes and seconds only, for example 14:07:32 gives
+					// "0732".
+					user.AvatarUrl = "users/avatar.aspx?userid=" + user.UserId.ToString(CultureInfo.InvariantCulture) + "&t=" + System.DateTime.Now.ToString("mmss");
+				}
 				Users.UpdateUser(user);
 				GetManagerAvater(user);
 				ShowMsg((string)HttpContext.GetGlobalResourceObject("EditAgent", "IDS_Message_Edit_Avater_Success"), true);
