@@ -12,7 +12,7 @@ namespace Lanvoza.Backstage.Controls
         private PromoteView editpromoteSales;
         private BuyToSendView editBuyToSend;
         private Lanvoza.Web.Controls.IButton btnEditBuyToSend;
-        private static int activityId;
+        private int activityId;
         protected override void OnInit(EventArgs e)
         {
             if (base.SkinName == null)
@@ -63,8 +63,9 @@ namespace Lanvoza.Backstage.Controls
                 base.ShowMsg(this.editpromoteSales.CurrentErrors, false);
                 return;
             }
-            // The stored id is kept and the type fixed to Give, so this updates the loaded
-            // promotion. Times are converted to UTC before saving.
+            // The id is read again from the request and the type fixed to Give, so this updates
+            // the loaded promotion. Times are converted to UTC before saving.
+            activityId = Lanvoza.SystemServices.Globals.SafeInt(base.Page.Request.QueryString["activityId"], 0);
             Lanvoza.Promotions.Components.PromoteSalesInfo info3 = new Lanvoza.Common.GiveInfo(activityId, info2.Name, Lanvoza.Promotions.Components.PromoteType.Give, info2.Description, info2.StartTime.ToUniversalTime(), info2.ClosingTime.ToUniversalTime(), item.BuyQuantity, item.GiveQuantity);
             PromoteActionStatus status = SalesManager.UpdatePromote(info3);
             // Edits never reset the views, so the saved values stay on screen.
