@@ -12,7 +12,7 @@ namespace Lanvoza.Backstage.Controls
         private PromoteView editpromoteSales;
         private DiscountView editDiscount;
         private Lanvoza.Web.Controls.IButton btnSaveDiscount;
-        private static int activityId;
+        private int activityId;
         protected override void OnInit(EventArgs e)
         {
             if (base.SkinName == null)
@@ -31,6 +31,7 @@ namespace Lanvoza.Backstage.Controls
             this.editDiscount = (DiscountView)this.FindControl("editDiscount");
             this.btnSaveDiscount = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnSaveDiscount"));
             this.btnSaveDiscount.Click += new EventHandler(this.btnSaveDiscount_Click);
+            activityId = Globals.SafeInt(base.Page.Request.QueryString["activityId"], 0);
             if (!base.Page.IsPostBack)
             {
                 Lanvoza.Promotions.Components.PromoteSalesInfo promote = null;
@@ -75,7 +76,7 @@ namespace Lanvoza.Backstage.Controls
                 }
                 else
                 {
-                    // The id stored at load time is kept and the type fixed to Discount. Both
+                    // The id from this request is kept and the type fixed to Discount. Both
                     // times are converted to UTC before saving.
                     Lanvoza.Promotions.Components.PromoteSalesInfo discount = new Lanvoza.Common.DiscountInfo(activityId, promote.Name, Lanvoza.Promotions.Components.PromoteType.Discount, promote.Description, promote.StartTime.ToUniversalTime(), promote.ClosingTime.ToUniversalTime(), item.Amount, item.DiscountValue, item.ValueType);
                     PromoteActionStatus status = SalesManager.UpdatePromote(discount);
