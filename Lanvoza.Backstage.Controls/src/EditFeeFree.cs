@@ -12,7 +12,7 @@ namespace Lanvoza.Backstage.Controls
         private PromoteView editpromoteSales;
         private FeeFreeView editFeeFree;
         private Lanvoza.Web.Controls.IButton btnEditFeeFree;
-        private static int activityId;
+        private int activityId;
         protected override void OnInit(EventArgs e)
         {
             if (base.SkinName == null)
@@ -31,6 +31,10 @@ namespace Lanvoza.Backstage.Controls
             this.editFeeFree = (FeeFreeView)this.FindControl("editFeeFree");
             this.btnEditFeeFree = Lanvoza.Web.Controls.ButtonManager.Create(this.FindControl("btnEditFeeFree"));
             this.btnEditFeeFree.Click += new EventHandler(this.btnEditFeeFree_Click);
+            if (base.Page.Request.QueryString["activityId"] != null)
+            {
+                activityId = Globals.SafeInt(base.Page.Request.QueryString["activityId"], 0);
+            }
             if (!base.Page.IsPostBack)
             {
                 Lanvoza.Promotions.Components.PromoteSalesInfo promote = null;
