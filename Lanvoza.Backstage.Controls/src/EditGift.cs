@@ -93,13 +93,15 @@ namespace Lanvoza.Backstage.Controls
                     giftView.ImageUpload.PostedFile.InputStream.Dispose();
 
                     // The old images are deleted only after the new URLs are assigned. The
-                    // empty-URL check comes after the deletes.
-                    HiUploader.DeleteImage(oldInFocusImageUrl);
-                    HiUploader.DeleteImage(oldThumbnailsUrl);
+                    // empty-URL check comes before the deletes and keeps the old URLs on failure.
                     if (string.IsNullOrEmpty(gift.InFocusImageUrl) || string.IsNullOrEmpty(gift.ThumbnailsUrl))
                     {
+                        gift.InFocusImageUrl = oldInFocusImageUrl;
+                        gift.ThumbnailsUrl = oldThumbnailsUrl;
                         throw new UploadImageException((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_ErrorMessage_UploadImage"));
                     }
+                    HiUploader.DeleteImage(oldInFocusImageUrl);
+                    HiUploader.DeleteImage(oldThumbnailsUrl);
                 }
                 catch
                 {
