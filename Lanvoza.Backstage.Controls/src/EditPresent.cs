@@ -29,7 +29,7 @@ namespace Lanvoza.Backstage.Controls
         private PresentView editPresent;
         private IButton btnEditPresent;
 
-        private static int activityId;
+        private int activityId;
 
         #region 重写 OnInit 方法
 
@@ -60,10 +60,10 @@ namespace Lanvoza.Backstage.Controls
 
             // The offer is loaded into both views only on the first request that carries an
             // activityId. On postback the views keep what the user entered.
+            // A missing or non-numeric value becomes 0.
+            activityId = Globals.SafeInt(Page.Request.QueryString["activityId"], 0);
             if (!Page.IsPostBack && Page.Request.QueryString["activityId"] != null)
             {
-                // A missing or non-numeric value becomes 0.
-                activityId = Globals.SafeInt(Page.Request.QueryString["activityId"], 0);
                 PresentInfo present = (PresentInfo)Sales.GetPromote(activityId);
                 editPresent.Item = present;
                 editpromoteSales.Item = present;
