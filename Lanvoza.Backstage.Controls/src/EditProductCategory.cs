@@ -82,8 +82,8 @@ namespace Lanvoza.Backstage.Controls
             data.Notes = category.Notes;
 
             // Empty notes are inherited from the parent category. This path reads
-            // ParentCategoryId.Value, so it expects a parent id to be set.
-            if (string.IsNullOrEmpty(data.Notes))
+            // ParentCategoryId.Value, so it runs only when a parent id is set.
+            if (string.IsNullOrEmpty(data.Notes) && data.ParentCategoryId.HasValue)
             {
                 CategoryInfo parentCat = ProductCatalog.GetCategory(data.ParentCategoryId.Value);
                 if (parentCat != null)

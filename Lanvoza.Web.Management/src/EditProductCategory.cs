@@ -61,7 +61,7 @@ namespace Lanvoza.Web.Management
                 item.TypeId = category.TypeId;
                 // Empty Notes1 to Notes5 fields inherit the parent category's text, e.g. an empty
                 // Notes2 takes the parent's Notes2.
-                CategoryInfo info3 = ProductCatalog.GetCategory(item.ParentCategoryId.Value);
+                CategoryInfo info3 = item.ParentCategoryId.HasValue ? ProductCatalog.GetCategory(item.ParentCategoryId.Value) : null;
                 if (info3 != null)
                 {
                     if (string.IsNullOrEmpty(item.Notes1))
