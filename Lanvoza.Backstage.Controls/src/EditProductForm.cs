@@ -337,14 +337,14 @@ namespace Lanvoza.Backstage.Controls
                         this.product.Attributes.Add(new AttributeValueInfo(this.product.ProductId, attributeId, this.productForm.AttributeValues[attributeId]));
                     }
                 }
-                // Keeps the old URLs, uploads a 300x300 thumbnail and the full image, and only
-                // then deletes the old files. If either upload throws, the catch returns before
-                // UpdateProduct and the stored record still points at the old images. A throw from
-                // a delete call also lands in the catch and stops the save.
+                // Keeps the old URLs and uploads a 300x300 thumbnail and the full image. The old
+                // files are deleted only after UpdateProduct succeeds. If either upload throws, the
+                // catch returns before UpdateProduct and the stored record still points at the old
+                // images.
+                string oldThumbnailsUrl = null;
+                string oldInFocusImageUrl = null;
                 if (this.productForm.ImageUpload.HasFile)
                 {
-                    string oldThumbnailsUrl;
-                    string oldInFocusImageUrl;
                     try
                     {
                         oldThumbnailsUrl = this.product.ThumbnailsUrl;
@@ -354,8 +354,6 @@ namespace Lanvoza.Backstage.Controls
                         // The posted stream is closed only after both uploads have read it.
                         this.productForm.ImageUpload.PostedFile.InputStream.Close();
                         this.productForm.ImageUpload.PostedFile.InputStream.Dispose();
-                        HiUploader.DeleteImage(oldThumbnailsUrl);
-                        HiUploader.DeleteImage(oldInFocusImageUrl);
                     }
                     catch
                     {
@@ -383,6 +381,11 @@ namespace Lanvoza.Backstage.Controls
 
                 result = ProductCatalog.UpdateProduct(this.product);
 
+                if (result == ProductActionStatus.Success && this.productForm.ImageUpload.HasFile)
+                {
+                    HiUploader.DeleteImage(oldThumbnailsUrl);
+                    HiUploader.DeleteImage(oldInFocusImageUrl);
+                }
                 this.DisplayStatus(result);
             }
         }
