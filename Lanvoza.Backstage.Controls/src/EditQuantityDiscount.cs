@@ -30,7 +30,7 @@ namespace Lanvoza.Backstage.Controls
         private QuantityDiscountView editQuantityDiscount;
         private IButton btnEditQuantityDiscount;
         #endregion
-        private static int activityId;
+        private int activityId;
 
         #region 重写 OnInit 方法
 
@@ -105,6 +105,7 @@ namespace Lanvoza.Backstage.Controls
                 ShowMsg(this.editQuantityDiscount.CurrentErrors, false);
                 return;
             }
+            activityId = Globals.SafeInt(Page.Request.QueryString["activityId"], 0);
             // Dates are stored in UTC. Quantity and discount value come from the quantity view,
             // and the rest comes from the shared view.
             PromoteSalesInfo promoteSales = new QuantityDiscountInfo(activityId, proSalesInfo.Name
