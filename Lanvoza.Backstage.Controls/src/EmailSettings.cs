@@ -113,12 +113,12 @@ namespace Lanvoza.Backstage.Controls
 			this.txtSmtpServer.Text = siteSettings.SmtpServer;
 			this.ynrblSmtpEnableSsl.SelectedValue = siteSettings.SmtpEnableSsl;
 			this.txtSmtpServerUserName.Text = siteSettings.SmtpServerUserName;
-			// Both boxes get the same decrypted value, so an untouched form passes the match
-			// check.
+			// Both boxes stay empty, so an untouched form passes the match check and keeps the
+			// stored password.
 			if (!string.IsNullOrEmpty(siteSettings.SmtpServerPassword))
 			{
-				this.txtSmtpServerPassword.Attributes.Add("value", Cryptographer.DecryptSymmetric(siteSettings.SmtpServerPassword));
-				this.txtSmtpServerPassword2.Attributes.Add("value", Cryptographer.DecryptSymmetric(siteSettings.SmtpServerPassword));
+				this.txtSmtpServerPassword.Attributes.Remove("value");
+				this.txtSmtpServerPassword2.Attributes.Remove("value");
 			}
 			this.txtSmtpPortNumber.Text = siteSettings.SmtpPortNumber.ToString(CultureInfo.InvariantCulture);
 			this.txtAdminEmailAddress.Text = siteSettings.AdminEmailAddress;
