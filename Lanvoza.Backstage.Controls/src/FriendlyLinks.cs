@@ -128,6 +128,18 @@ namespace Lanvoza.Backstage.Controls
 			FriendlyLinksActionStatus friendlyLinksActionStatus = SalesManager.UpdateFriendlyLink(friendlyLink);
 			if (friendlyLinksActionStatus == FriendlyLinksActionStatus.Success)
 			{
+				string oldImageUrl = (string)base.ViewState["ImageUrl"];
+				if (!string.IsNullOrEmpty(oldImageUrl) && oldImageUrl != friendlyLink.ImageUrl)
+				{
+					try
+					{
+						HiUploader.DeleteImage(oldImageUrl);
+					}
+					catch
+					{
+					}
+				}
+				this.CancelEdit();
 				this.BindFriendlyLinks();
 				return;
 			}
@@ -207,11 +219,11 @@ namespace Lanvoza.Backstage.Controls
 			string text = string.Empty;
 			int? num = null;
 			string linkUrl = "";
-			if (!string.IsNullOrEmpty(this.txtaddLinkUrl.Text) && this.txtaddLinkUrl.Text.IndexOf("http://") < 0)
+			if (!string.IsNullOrEmpty(this.txtaddLinkUrl.Text) && this.txtaddLinkUrl.Text.IndexOf("http://") < 0 && this.txtaddLinkUrl.Text.IndexOf("https://") < 0)
 			{
 				linkUrl = "http://" + this.txtaddLinkUrl.Text;
 			}
-			else if (!string.IsNullOrEmpty(this.txtaddLinkUrl.Text) && this.txtaddLinkUrl.Text.IndexOf("http://") >= 0)
+			else if (!string.IsNullOrEmpty(this.txtaddLinkUrl.Text))
 			{
 				linkUrl = this.txtaddLinkUrl.Text;
 			}
@@ -243,16 +255,13 @@ namespace Lanvoza.Backstage.Controls
 			else
 			{
 				// The new image is uploaded first, and the old one is deleted only after the
-				// upload succeeds.
+				// update succeeds.
+				text = (string)base.ViewState["ImageUrl"];
 				if (this.uploadImageUrl.HasFile)
 				{
 					try
 					{
 						text = HiUploader.UploadImage(this.uploadImageUrl.PostedFile);
-						if (base.ViewState["ImageUrl"] != null)
-						{
-							HiUploader.DeleteImage((string)base.ViewState["ImageUrl"]);
-						}
 					}
 					catch
 					{
@@ -263,7 +272,6 @@ namespace Lanvoza.Backstage.Controls
 				// The id comes from view state, set when the row was chosen for editing.
 				FriendlyLinksInfo friendlyLink2 = new FriendlyLinksInfo((int)base.ViewState["LinkId"], text, Globals.HtmlEncode(linkUrl), Globals.HtmlEncode(this.txtaddTitle.Text.Trim()), this.radioShowLinks.SelectedValue, Globals.SafeInt(this.txtaddDisplaySequence.Text, 0));
 				this.UpdateFriendlyLink(friendlyLink2);
-				this.CancelEdit();
 			}
 		}
 

@@ -119,6 +119,7 @@ namespace Lanvoza.Web.Management
             if (updateFriendlyLinkSuccess)
             {
                 imgPic.ImageUrl = string.Empty;
+                CancelEdit();
                 BindFriendlyLinks();
 
                 ShowMsg("修改友情链接信息成功", true);
@@ -198,11 +199,11 @@ namespace Lanvoza.Web.Management
         {
             string imageUrl = string.Empty;
             string linkUrl = "";
-            if (!string.IsNullOrEmpty(txtaddLinkUrl.Text) && txtaddLinkUrl.Text.IndexOf("http://") < 0)
+            if (!string.IsNullOrEmpty(txtaddLinkUrl.Text) && txtaddLinkUrl.Text.IndexOf("http://") < 0 && txtaddLinkUrl.Text.IndexOf("https://") < 0)
             {
                 linkUrl = "http://" + txtaddLinkUrl.Text;
             }
-            else if (!string.IsNullOrEmpty(txtaddLinkUrl.Text) && txtaddLinkUrl.Text.IndexOf("http://") >= 0)
+            else if (!string.IsNullOrEmpty(txtaddLinkUrl.Text))
             {
                 linkUrl = txtaddLinkUrl.Text;
             }
@@ -264,7 +265,6 @@ namespace Lanvoza.Web.Management
                     return;
                 }
                 UpdateFriendlyLink(friendlyLinksInfo);
-                CancelEdit();
             }
         }
 
