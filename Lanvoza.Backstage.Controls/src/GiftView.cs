@@ -111,15 +111,21 @@ namespace Lanvoza.Backstage.Controls
                 // show what the user typed.
                 gift.Name = Globals.HtmlEncode(txtGiftName.Text.Trim());
                 gift.SKU = Globals.HtmlEncode(txtSKU.Text.Trim());
-                gift.Unit = Globals.HtmlEncode(txtUnit.Text.Trim());
-                gift.Weight = Globals.SafeInt(txtWeight.Text.Trim(), 0);
+                if (txtUnit != null)
+                {
+                    gift.Unit = Globals.HtmlEncode(txtUnit.Text.Trim());
+                }
+                if (txtWeight != null)
+                {
+                    gift.Weight = Globals.SafeInt(txtWeight.Text.Trim(), 0);
+                }
                 gift.ExchangePoints = Globals.SafeInt(txtExchangePoints.Text.Trim(), 0);
                 gift.GiftType = GiftTypes.General;
                 gift.Enabled = true;
 
                 // An empty box leaves the property at its GeneralGiftInfo default. Whitespace-only
                 // text passes this check and reaches SafeInt as an empty string after Trim.
-                if (!string.IsNullOrEmpty(txtStock.Text))
+                if (txtStock != null && !string.IsNullOrEmpty(txtStock.Text))
                 {
                     gift.Stock = Globals.SafeInt(txtStock.Text.Trim(), 0);
                 }
@@ -162,9 +168,11 @@ namespace Lanvoza.Backstage.Controls
                 // ViewState URLs are carried forward.
                 if (imageUpload.HasFile)
                 {
-                    // When a file is posted and ViewState already holds an image URL, neither
-                    // image field is set.
-                    if (ViewState["InFocusImageUrl"] == null)
+                    // Any image URLs already in ViewState are carried forward unless the upload
+                    // below replaces them.
+                    gift.InFocusImageUrl = ViewState["InFocusImageUrl"] as string;
+                    gift.ThumbnailsUrl = ViewState["ThumbnailsUrl"] as string;
+                    if (imageUpload.PostedFile != null)
                     {
                         try
                         {
@@ -236,7 +244,7 @@ namespace Lanvoza.Backstage.Controls
             }
             if (!string.IsNullOrEmpty(gift.LongDescription))
             {
-                fcDescription.Value = Globals.HtmlDecode(gift.LongDescription);
+                fcDescription.Value = gift.LongDescription;
             }
             if (!string.IsNullOrEmpty(gift.Title))
             {

@@ -70,7 +70,7 @@ namespace Lanvoza.Web.Management
             }
             if (!string.IsNullOrEmpty(gift.LongDescription))
             {
-                this.fcDescription.Text = Globals.HtmlDecode(gift.LongDescription);
+                this.fcDescription.Text = gift.LongDescription;
             }
             if (!string.IsNullOrEmpty(gift.Title))
             {
