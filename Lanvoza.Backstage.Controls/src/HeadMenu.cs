@@ -330,7 +330,10 @@ namespace Lanvoza.Backstage.Controls
                             <div class=""Tab"">
             ");
 
-            litMainMenus.RenderControl(writer);
+            if (litMainMenus != null)
+            {
+                litMainMenus.RenderControl(writer);
+            }
 
 
             writer.Write(@"
@@ -356,7 +359,10 @@ namespace Lanvoza.Backstage.Controls
                         <div id=""SubMenu"" style=""padding-right:191px;"">
             ");
 
-            litSubMenus.RenderControl(writer);
+            if (litSubMenus != null)
+            {
+                litSubMenus.RenderControl(writer);
+            }
 
 
             writer.Write(@"
@@ -367,7 +373,10 @@ namespace Lanvoza.Backstage.Controls
             </div>
             ");
             writer.Write("<div id=\"DropMenu\">");
-            litLinks.RenderControl(writer);
+            if (litLinks != null)
+            {
+                litLinks.RenderControl(writer);
+            }
             writer.Write("</div>");
             
         }

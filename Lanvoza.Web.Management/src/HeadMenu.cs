@@ -69,7 +69,7 @@ namespace Lanvoza.Web.Management
             catch
             {
                 // After this point litMainMenus may hold a control that was never added, or may
-                // stay null. Render depends on it being set.
+                // stay null.
                 this.Controls.Clear();
             }
 
@@ -156,8 +156,11 @@ namespace Lanvoza.Web.Management
             ");
 
            
-            // If no menu was built, litMainMenus is null here.
-            this.litMainMenus.RenderControl(writer);
+            // If no menu was built, litMainMenus is null here and nothing is written.
+            if (this.litMainMenus != null)
+            {
+                this.litMainMenus.RenderControl(writer);
+            }
             writer.Write(@"
                             </div>
                             </div>
