@@ -116,13 +116,9 @@ namespace Lanvoza.Backstage.Controls
                     try
                     {
                         // The new icon is uploaded first, and the old one is deleted only after
-                        // that succeeds. If the upload fails, the category still points to an
-                        // existing file.
+                        // the category has been saved. If the upload or the save fails, the
+                        // category still points to an existing file.
                         str = HiUploader.UploadImage(this.fileUpload.PostedFile);
-                        if (this.ViewState["CategoryIcon"] != null)
-                        {
-                            HiUploader.DeleteImage((string)this.ViewState["CategoryIcon"]);
-                        }
                     }
                     catch
                     {
@@ -343,6 +339,8 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         private void UpdateCategory(HelpCategoryInfo category)
         {
+            string oldIcon = (string)this.ViewState["CategoryIcon"];
+            bool iconChanged = category.IconUrl != (oldIcon ?? string.Empty);
             ValidationResults results = Validation.Validate<HelpCategoryInfo>(category);
             string message = string.Empty;
             if (!results.IsValid)
@@ -351,6 +349,10 @@ namespace Lanvoza.Backstage.Controls
                 {
                     message = message + Formatter.FormatErrorMessage(result.Message);
                 }
+                if (iconChanged)
+                {
+                    HiUploader.DeleteImage(category.IconUrl);
+                }
                 this.ShowMsg(message, false);
             }
             else
@@ -358,11 +360,19 @@ namespace Lanvoza.Backstage.Controls
                 HelpActionStatus res = ArticleManager.UpdateHelpCategory(category);
                 if (res == HelpActionStatus.Success)
                 {
+                    if (iconChanged && (oldIcon != null))
+                    {
+                        HiUploader.DeleteImage(oldIcon);
+                    }
                     this.BindHelpCategory();
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("HelpCategories", "IDS_Message_EditHellpCategory_Success"), true);
                 }
                 else
                 {
+                    if (iconChanged)
+                    {
+                        HiUploader.DeleteImage(category.IconUrl);
+                    }
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("HelpCategories", "IDS_ErrorMessage_UnKnowError"), false);
                 }
             }

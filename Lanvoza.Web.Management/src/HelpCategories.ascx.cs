@@ -260,13 +260,9 @@ namespace Lanvoza.Web.Management
                 {
                     try
                     {
+                        // The old file is deleted only after the category is saved (UpdateCategory),
+                        // so a failed upload or save never loses the existing icon.
                         img = Lanvoza.SystemServices.HiUploader.UploadCategoryImage(fileUpload.PostedFile);
-                        // The old file is deleted only after the new upload succeeds, so a failed
-                        // upload never loses the existing icon.
-                        if (ViewState["CategoryIcon"] != null)
-                        {
-                            Lanvoza.SystemServices.HiUploader.DeleteImage((string)ViewState["CategoryIcon"]);
-                        }
                     }
                     catch
                     {
@@ -284,7 +280,7 @@ namespace Lanvoza.Web.Management
                 category.IconUrl = img;
                 category.Description = Lanvoza.SystemServices.Globals.HtmlEncode(this.txtHelpCategoryDesc.Text.Trim()); ;
                 category.IsShowFooter = radioShowFooter.SelectedValue;
-                this.UpdateCategory(category);
+                this.UpdateCategory(category, (string)ViewState["CategoryIcon"]);
                 // Returns the form to add mode after a save, whether or not the update succeeded.
                 this.CancelEdit();
             }
@@ -304,10 +300,15 @@ namespace Lanvoza.Web.Management
             }
         }
 
-        private void UpdateCategory(HelpCategoryInfo category)
+        private void UpdateCategory(HelpCategoryInfo category, string oldIcon)
         {
+            bool iconChanged = category.IconUrl != (oldIcon ?? string.Empty);
             if (Articles.UpdateHelpCategory(category))
             {
+                if (iconChanged)
+                {
+                    Lanvoza.SystemServices.HiUploader.DeleteImage(oldIcon);
+                }
                 // Clears the preview so the form no longer shows the edited category's icon.
                 this.imgPic.ImageUrl = null;
                 this.BindHelpCategory();
@@ -315,6 +316,10 @@ namespace Lanvoza.Web.Management
             }
             else
             {
+                if (iconChanged)
+                {
+                    Lanvoza.SystemServices.HiUploader.DeleteImage(category.IconUrl);
+                }
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("HelpCategories", "IDS_ErrorMessage_UnKnowError"), false);
             }
         }
