@@ -39,7 +39,7 @@ namespace Lanvoza.Backstage.Controls
                     {
                         int? agentRank = ((UserAgent)user).AgentRank;
                         Lanvoza.Common.AgentialRankInfo agentialRank = Lanvoza.Common.Member.GetAgentialRank(agentRank.Value);
-                        this.litUser.Text = Globals.HtmlDecode(user.Username) + "(" + agentialRank.Name.ToString() + ")";
+                        this.litUser.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username)) + "(" + agentialRank.Name.ToString() + ")";
                     }
                     // This runs after the agent branch, so a user that is both agent and member
                     // gets the member caption.
@@ -48,12 +48,12 @@ namespace Lanvoza.Backstage.Controls
                         Lanvoza.Common.MemberRankInfo memberRank = Lanvoza.Common.Member.GetMemberRank(((UserMember)user).UserRank.Value);
                         if (memberRank != null)
                         { 
-                            this.litUser.Text = Globals.HtmlDecode(user.Username) + "(" + memberRank.Name.ToString() + ")";
+                            this.litUser.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username)) + "(" + memberRank.Name.ToString() + ")";
                         }
                         else 
                         {
                             // A member whose rank does not resolve is shown by name alone.
-                            this.litUser.Text = Globals.HtmlDecode(user.Username);
+                            this.litUser.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username));
                         }
                     }
                     this.GetAccountSummary();

@@ -77,7 +77,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     UserAgent agent = SystemServices.Users.GetUserAgent(GetUserId, false);
                     AgentialRankInfo agentialRank = Member.GetAgentialRank(agent.AgentRank.Value);
-                    this.litAgent.Text = Lanvoza.SystemServices.Globals.HtmlDecode(SystemServices.Users.GetUser(this.GetUserId, false).Username) + "(" + agentialRank.Name + ")";
+                    this.litAgent.Text = Lanvoza.SystemServices.Globals.HtmlEncode(Lanvoza.SystemServices.Globals.HtmlDecode(SystemServices.Users.GetUser(this.GetUserId, false).Username)) + "(" + agentialRank.Name + ")";
                     BindAgentPriceTemplets();
                 }
             }

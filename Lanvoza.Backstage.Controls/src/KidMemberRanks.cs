@@ -85,7 +85,7 @@ namespace Lanvoza.Backstage.Controls
 					UserAgent userAgent = Users.GetUserAgent(this.AgentialId, false);
 					// AgentRank.Value throws if the reseller has no rank.
 					AgentialRankInfo agentialRank = Member.GetAgentialRank(userAgent.AgentRank.Value);
-					this.litAgent.Text = Globals.HtmlDecode(Users.GetUser(this.AgentialId, false).Username) + "(" + agentialRank.Name + ")";
+					this.litAgent.Text = Globals.HtmlEncode(Globals.HtmlDecode(Users.GetUser(this.AgentialId, false).Username)) + "(" + agentialRank.Name + ")";
 					this.BindMemberRanks();
 				}
 			}
@@ -232,6 +232,10 @@ namespace Lanvoza.Backstage.Controls
 			if ((discountRate > 10M) || (discountRate < agentialRank.DiscountRate))
 			{
 				this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("KidMemberRanks", "IDS_ErrorAgentialMessage_Rate"), new object[] { agentialRank.DiscountRate.ToString("N1", CultureInfo.InvariantCulture) }), false);
+			}
+			else if (this.grdKidMemberRankList.SelectedIndex < 0)
+			{
+				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("MemberRanks", "IDS_ErrorMessage_NoChoise"), false);
 			}
 			else
 			{

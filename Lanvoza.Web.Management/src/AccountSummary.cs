@@ -37,7 +37,7 @@ namespace Lanvoza.Web.Management
                     // Reads UserRank.Value without a null check, so an agent must have a rank set
                     // here.
                     UserRankInfo info = AgentManager.GetAgentialRank(user.UserRank.Value);
-                    this.litUser.Text = Globals.HtmlDecode(user.Username) + "(" + info.Name.ToString() + ")";
+                    this.litUser.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username)) + "(" + info.Name.ToString() + ")";
                 }
                 // A member with no matching rank is still shown, by name alone.
                 if (user.IsMember)
@@ -45,11 +45,11 @@ namespace Lanvoza.Web.Management
                     UserRankInfo info2 = MemberManager.GetMemberRank(user.UserRank.Value);
                     if (info2 != null)
                     {
-                        this.litUser.Text = Globals.HtmlDecode(user.Username) + "(" + info2.Name.ToString() + ")";
+                        this.litUser.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username)) + "(" + info2.Name.ToString() + ")";
                     }
                     else
                     {
-                        this.litUser.Text = Globals.HtmlDecode(user.Username);
+                        this.litUser.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username));
                     }
                 }
                 AccountSummaryInfo accountSummary = null;
