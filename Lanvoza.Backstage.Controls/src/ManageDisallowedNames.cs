@@ -94,13 +94,15 @@ namespace Lanvoza.Backstage.Controls
         void grdDisallowedNames_RowUpdating(object sender, GridViewUpdateEventArgs e)
         {
             string name = ((IList)this.grdDisallowedNames.DataSource)[e.RowIndex].ToString();
-            if (string.IsNullOrEmpty(name) || name.Length > 20)
+            var txtEditName = (TextBox)this.grdDisallowedNames.Rows[e.RowIndex].FindControl("txtEditName");
+            string newName = txtEditName == null ? name : Globals.HtmlEncode(txtEditName.Text.Trim());
+            if (string.IsNullOrEmpty(newName) || newName.Length > 20)
             {
                 ShowMsg((string)HttpContext.GetGlobalResourceObject("ManageDisallowedNames", "IDS_ErrorMessage_Name_Null"), false);
                 return;
             }
 
-            if (CheckName(name))
+            if (CheckName(newName))
             {
                 ShowMsg((string)HttpContext.GetGlobalResourceObject("ManageDisallowedNames", "IDS_ErrorMessage_Name"), false);
                 return;
