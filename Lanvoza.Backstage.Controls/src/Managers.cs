@@ -230,13 +230,13 @@ namespace Lanvoza.Backstage.Controls
 					if (user.IsAnonymous || !user.EnableDisplayInMemberList || user.IsAdministrator)
 					{
 						this.ShowMsg(HttpContext.GetGlobalResourceObject("Managers", "IDS_ErrorMessage_GlogalAdmin_NoGroup") as string, false);
-						this.btnAddPurview.Visible = false;
-						this.btnRemovePurview.Visible = false;
+						if (this.btnAddPurview != null) this.btnAddPurview.Visible = false;
+						if (this.btnRemovePurview != null) this.btnRemovePurview.Visible = false;
 						return;
 					}
 					this.mpeEditUserPurviewExtender.Show();
-					this.btnAddPurview.Visible = true;
-					this.btnRemovePurview.Visible = true;
+					if (this.btnAddPurview != null) this.btnAddPurview.Visible = true;
+					if (this.btnRemovePurview != null) this.btnRemovePurview.Visible = true;
 				}
 			}
 		}
