@@ -114,22 +114,13 @@ namespace Lanvoza.Backstage.Controls
 			MemberRankInfo memberRank = Member.GetMemberRank((int)grdMemberRankList.DataKeys[e.NewEditIndex].Value);
 			txtRankName.Text = Globals.HtmlDecode(memberRank.Name);
 			txtRankDesc.Text = Globals.HtmlDecode(memberRank.Description);
-			// Null values leave their text boxes as they are.
-			if (memberRank.Point.HasValue)
-			{
-				txtPoint.Text = memberRank.Point.Value.ToString(CultureInfo.InvariantCulture);
-			}
-			if (memberRank.OrderQuantity.HasValue)
-			{
-				txtOrderQuantity.Text = memberRank.OrderQuantity.Value.ToString(CultureInfo.InvariantCulture);
-            }
+			// Null values leave their text boxes empty.
+			txtPoint.Text = memberRank.Point.HasValue ? memberRank.Point.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
+			txtOrderQuantity.Text = memberRank.OrderQuantity.HasValue ? memberRank.OrderQuantity.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
             // Invariant "N2" always gives two decimals, e.g. 9.5 becomes "9.50". Values of 1000
             // and over also get a comma, e.g. "1,234.50".
             this.txtDiscountRate.Text = memberRank.DiscountRate.ToString("N2", CultureInfo.InvariantCulture);
-            if (memberRank.Expenditure.HasValue)
-            {
-                txtExpenditure.Text = memberRank.Expenditure.Value.ToString("N2", CultureInfo.InvariantCulture);
-            }
+            txtExpenditure.Text = memberRank.Expenditure.HasValue ? memberRank.Expenditure.Value.ToString("N2", CultureInfo.InvariantCulture) : string.Empty;
 			this.chkIsDefault.SelectedValue = memberRank.IsDefault;
 			// The default rank's flag stays locked on while it is being edited.
 			if (memberRank.IsDefault)
