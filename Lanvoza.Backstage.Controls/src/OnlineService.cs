@@ -247,10 +247,10 @@ namespace Lanvoza.Backstage.Controls
             // save.
             OnlineServiceInfo onlineServiceItemById = SalesManager.GetOnlineServiceItemById((long) this.grdOnlineServiceItem.DataKeys[e.NewEditIndex].Value);
             this.dropShopType.SelectedValue = onlineServiceItemById.ServiceType;
-            this.txtServiceAccount.Text = onlineServiceItemById.ServiceAccount;
+            this.txtServiceAccount.Text = HttpUtility.HtmlDecode(onlineServiceItemById.ServiceAccount);
             this.radioShowLinks.SelectedValue = onlineServiceItemById.IsShowItem;
             this.txtaddDisplaySequence.Text = onlineServiceItemById.DisplaySequence.ToString();
-            this.txtServiceName.Text = onlineServiceItemById.ServiceName;
+            this.txtServiceName.Text = HttpUtility.HtmlDecode(onlineServiceItemById.ServiceName);
             this.ViewState["ServiceId"] = onlineServiceItemById.ServiceId;
             // Selecting the row is what switches IsCreateNew to false. It must come before
             // DisplayControls below.
