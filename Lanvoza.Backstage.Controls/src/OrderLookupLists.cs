@@ -73,7 +73,7 @@ namespace Lanvoza.Backstage.Controls
             item.SelectMode = dropSelectMode.SelectedValue;
 
             TextBox txtDescription = (TextBox)this.grdOrderLookupList.Rows[e.RowIndex].FindControl("txtEditDescription");
-            item.Description = txtDescription.Text.Trim();
+            item.Description = Globals.HtmlEncode(txtDescription.Text.Trim());
 
             OrderLookupListActionStatus action = OrderLookupListActionStatus.UnknowError; //默认错误
             action = Lanvoza.Common.Order.UpdateOrderLookupList(item);
