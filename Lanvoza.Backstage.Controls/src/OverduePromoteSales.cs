@@ -185,11 +185,12 @@ namespace Lanvoza.Backstage.Controls
 		}
 
 		/// <summary>
-		/// A new search keeps the pager's current PageIndex, because BindPromoteSales reads it as
-		/// it stands.
+		/// A new search returns the pager to the first page before BindPromoteSales reads its
+		/// PageIndex.
 		/// </summary>
 		private void promoteSalesSearch_ReSearch(object sender, EventArgs e)
 		{
+			this.pager.PageIndex = 0;
 			this.BindPromoteSales();
 		}
 	}
