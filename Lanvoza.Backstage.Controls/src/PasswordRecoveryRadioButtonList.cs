@@ -35,6 +35,7 @@ namespace Lanvoza.Backstage.Controls
             get { return (PasswordRecovery)Enum.Parse(typeof(PasswordRecovery), base.SelectedValue); }
             set
             {
+                this.ClearSelection();
                 ListItem li = this.Items.FindByValue(value.ToString());
                 if (li != null) { li.Selected = true; return; }
                 // Falls back to EmailLink when the requested value has no item. When e-mail is
