@@ -101,10 +101,14 @@ namespace Lanvoza.Backstage.Controls
                     if (!string.IsNullOrEmpty(item.Partner))
                         txtPartner.Text = Globals.HtmlDecode(item.Partner);
 
-                    // Each saved currency code must appear in the list that the call above rebuilt
-                    // for item.Gateway, because FindByValue only searches the current items.
+                    // A saved currency code is only ticked if it appears in the list that the call above
+                    // rebuilt for item.Gateway, because FindByValue only searches the current items.
                     foreach (string code in item.SupportedCurrencys)
-                        chkCurrencysList.Items.FindByValue(code).Selected = true;
+                    {
+                        ListItem currencyItem = chkCurrencysList.Items.FindByValue(code);
+                        if (currencyItem != null)
+                            currencyItem.Selected = true;
+                    }
                 }
 
             }
