@@ -284,6 +284,7 @@ namespace Lanvoza.Backstage.Controls
                     // A matching drop-down item is selected by its display text.
                     if (ddlTemp != null && ddlTemp.Items.FindByText(value[attributeId]) != null)
                     {
+                        ddlTemp.ClearSelection();
                         ddlTemp.Items.FindByText(value[attributeId]).Selected = true;
                     }
                     else

@@ -245,6 +245,7 @@ namespace Lanvoza.Web.Management
                     DropDownList dropAttributeValues = (DropDownList)FindControl(string.Format(CultureInfo.InvariantCulture, ATTRIBUTE_DROPFORMAT, key));
                     if (dropAttributeValues != null && dropAttributeValues.Items.FindByText(value[key]) != null)
                     {
+                        dropAttributeValues.ClearSelection();
                         dropAttributeValues.Items.FindByText(value[key]).Selected = true;
                     }
                     else
