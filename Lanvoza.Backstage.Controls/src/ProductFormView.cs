@@ -242,12 +242,12 @@ namespace Lanvoza.Backstage.Controls
             this.DisplayRecommended = product.Recommended;
             this.DisplaySpecialOffer = product.SpecialOffer;
             this.MarketPrice = product.MarketPrice;
-            this.MetaDescription = product.Meta_Description;
-            this.MetaKeywords = product.Meta_Keywords;
+            this.MetaDescription = HttpUtility.HtmlDecode(product.Meta_Description);
+            this.MetaKeywords = HttpUtility.HtmlDecode(product.Meta_Keywords);
             this.OriginalPrice = product.OriginalPrice;
             this.ParticipateInDiscount = product.ParticipateInDiscount;
             this.Points = product.Points;
-            this.ProductName = product.ProductName;
+            this.ProductName = HttpUtility.HtmlDecode(product.ProductName);
             // Only group buys carry a required quantity, so the quantity box is left untouched for
             // every other sale type.
             if (product.AuctionType == AuctionType.Group)
@@ -256,14 +256,14 @@ namespace Lanvoza.Backstage.Controls
             }
             this.QuantityLimit = product.QuantityLimit;
             this.SalePrice = product.SalePrice;
-            this.ShortDescription = product.ShortDescription;
-            this.SKU = product.SKU;
+            this.ShortDescription = HttpUtility.HtmlDecode(product.ShortDescription);
+            this.SKU = HttpUtility.HtmlDecode(product.SKU);
             this.StartTime = product.StartTime;
             this.Stock = product.Stock;
             this.SupplierId = product.SupplierId;
-            this.Title = product.Title;
+            this.Title = HttpUtility.HtmlDecode(product.Title);
             this.Upselling = product.Upselling;
-            this.Unit = product.Unit;
+            this.Unit = HttpUtility.HtmlDecode(product.Unit);
             this.Weight = product.Weight;
         }
 
