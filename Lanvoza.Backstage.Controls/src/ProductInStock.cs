@@ -184,8 +184,9 @@ namespace Lanvoza.Backstage.Controls
                 return;
             }
             int num = ProductCatalog.DeleteProduct(item);
-            // Image deletion runs whatever DeleteProduct returned. A failure on one image is
+            // Image deletion runs only when DeleteProduct removed products. A failure on one image is
             // ignored so the remaining images are still tried.
+            if (num > 0)
             foreach (string image in images)
             {
                 try
