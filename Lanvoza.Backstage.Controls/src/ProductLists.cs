@@ -53,8 +53,8 @@ namespace Lanvoza.Backstage.Controls
 
         private void dlstProductList_ItemDataBound(object sender, DataListItemEventArgs e)
         {
-            // Only plain items and the edit item get their category preselected.
-            if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.EditItem)
+            // Plain items, alternating items and the edit item get their category preselected.
+            if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem || e.Item.ItemType == ListItemType.EditItem)
             {
                 ProductCategoriesDropDownList dropCategories = (ProductCategoriesDropDownList)e.Item.FindControl("dropCategories");
                 ProductCategoriesDropDownList dropEditCategories = (ProductCategoriesDropDownList)e.Item.FindControl("dropEditCategories");
