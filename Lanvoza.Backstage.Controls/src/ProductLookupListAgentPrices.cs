@@ -131,7 +131,11 @@ namespace Lanvoza.Backstage.Controls
                         {
                             count++;
                             TextBox lookupListItemPrice = (TextBox)lookupListItemRow.FindControl("txtLookupListItemPrice");
-                            price = Globals.SafeDecimal(lookupListItemPrice.Text, 0);
+                            if (!decimal.TryParse(lookupListItemPrice.Text, out price) && lookupListItemPrice.Text.Trim().Length > 0)
+                            {
+                                this.ShowMsg("价格格式不正确", false);
+                                return;
+                            }
                             int productId = Globals.SafeInt(grdProducts.DataKeys[productRow.RowIndex].Value.ToString(), 0);//选中的productId
                             int lookupListItemId = Globals.SafeInt(grdProductOptionsItem.DataKeys[lookupListItemRow.RowIndex].Value.ToString(), 0);//获取选中的lookupListItemID
                             info = new Lanvoza.SalesManagement.Components.ProductLookupListAgentPriceInfo(GetRankId, productId, idOptions, lookupListItemId, price);//将属性绑定到ProductLookupListAgentPrice上

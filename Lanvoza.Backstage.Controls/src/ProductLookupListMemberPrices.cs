@@ -155,7 +155,11 @@ namespace Lanvoza.Backstage.Controls
                             existItemCount++;
                             TextBox TxtLookupListItemPrice = (TextBox)optionItemRow.FindControl("txtLookupListItemPrice");
 
-                            price = Globals.SafeDecimal(TxtLookupListItemPrice.Text, 0);
+                            if (!decimal.TryParse(TxtLookupListItemPrice.Text, out price) && TxtLookupListItemPrice.Text.Trim().Length > 0)
+                            {
+                                ShowMsg("价格格式不正确", false);
+                                return;
+                            }
                             // Each product, option and item id comes from its grid's DataKeys at
                             // the row's index. A key that cannot be parsed becomes 0.
                             int productId = Globals.SafeInt(grdProducts.DataKeys[row.RowIndex].Value.ToString(), 0);

@@ -137,7 +137,11 @@ namespace Lanvoza.Backstage.Controls
                         {
                             checkCount++;
                             System.Web.UI.WebControls.TextBox txtTempletPrice = (System.Web.UI.WebControls.TextBox)insideGridViewRow.FindControl("txtTempletPrice");
-                            price = Globals.SafeDecimal(txtTempletPrice.Text, 0);
+                            if (!decimal.TryParse(txtTempletPrice.Text, out price) && txtTempletPrice.Text.Trim().Length > 0)
+                            {
+                                ShowMsg("价格格式不正确", false);
+                                return;
+                            }
                             int productId = Globals.SafeInt(this.grdProducts.DataKeys[gridViewRow.RowIndex].Value.ToString(), 0);
                             int lookupItemId = Globals.SafeInt(grdProductOptionsItem.DataKeys[insideGridViewRow.RowIndex].Value.ToString(), 0);
                             priceInfo = new ProductLookupListTempletPriceInfo(GetTempletId, productId, lookupListId, lookupItemId, price);
