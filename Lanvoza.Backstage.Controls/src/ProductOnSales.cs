@@ -220,6 +220,7 @@ namespace Lanvoza.Backstage.Controls
                     // is swallowed, so the remaining images are still attempted and the result
                     // message still shows.
                     int num = ProductCatalog.DeleteProduct(deleteIds);
+                    if (num > 0)
                     foreach (string imgname in deleteImgs)
                     {
                         try
