@@ -73,6 +73,10 @@ namespace Lanvoza.Backstage.Controls
 
         private void grdOptionItems_RowDataBound(object sender, GridViewRowEventArgs e)
         {
+            if (e.Row.RowType != DataControlRowType.DataRow)
+            {
+                return;
+            }
             //绑定价格
             TextBox txtSalePrice = e.Row.FindControl("txtSalePrice") as TextBox;
             // Shows the catalog price first. N2 gives two decimals in the current culture, so 12.5
