@@ -172,9 +172,10 @@ namespace Lanvoza.Backstage.Controls
 
 				if (txtMinSalePrice != null)
 				{
-					if (!string.IsNullOrEmpty(txtMinSalePrice.Text.Trim()))
+					decimal minSalePrice;
+					if (decimal.TryParse(txtMinSalePrice.Text.Trim(), out minSalePrice))
 					{
-						query.MinSalePrice = Convert.ToDecimal(txtMinSalePrice.Text.Trim());
+						query.MinSalePrice = minSalePrice;
 					}
 					else
 					{
@@ -184,9 +185,10 @@ namespace Lanvoza.Backstage.Controls
 
 				if (txtMaxSalePrice != null)
 				{
-					if (!string.IsNullOrEmpty(txtMaxSalePrice.Text.Trim()))
+					decimal maxSalePrice;
+					if (decimal.TryParse(txtMaxSalePrice.Text.Trim(), out maxSalePrice))
 					{
-						query.MaxSalePrice = Convert.ToDecimal(txtMaxSalePrice.Text.Trim());
+						query.MaxSalePrice = maxSalePrice;
 					}
 					else
 					{

@@ -151,12 +151,11 @@ namespace Lanvoza.Web.Management
                 }
                 if (txtMinSalePrice != null)
                 {
-                    // A blank price box means no bound (null), not zero.
-                    if (!string.IsNullOrEmpty(txtMinSalePrice.Text.Trim()))
+                    // A blank or non-numeric price box means no bound (null), not zero.
+                    decimal minSalePrice;
+                    if (decimal.TryParse(txtMinSalePrice.Text.Trim(), out minSalePrice))
                     {
-                        // Convert.ToDecimal throws FormatException on non-numeric text such as
-                        // "abc", and parses with the current culture.
-                        item.MinSalePrice = Convert.ToDecimal(txtMinSalePrice.Text.Trim());
+                        item.MinSalePrice = minSalePrice;
                     }
                     else
                     {
@@ -165,9 +164,10 @@ namespace Lanvoza.Web.Management
                 }
                 if (txtMaxSalePrice != null)
                 {
-                    if (!string.IsNullOrEmpty(txtMaxSalePrice.Text.Trim()))
+                    decimal maxSalePrice;
+                    if (decimal.TryParse(txtMaxSalePrice.Text.Trim(), out maxSalePrice))
                     {
-                        item.MaxSalePrice = Convert.ToDecimal(txtMaxSalePrice.Text.Trim());
+                        item.MaxSalePrice = maxSalePrice;
                     }
                     else
                     {
