@@ -168,10 +168,16 @@ namespace Lanvoza.Web.Management
         protected override void Render(HtmlTextWriter writer)
         {
             writer.Write("\r\n                            <table width=\"100%\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\">\r\n                                <tr>\r\n                                    <td>\r\n            ");
-            this.litModules.RenderControl(writer);
+            if (this.litModules != null)
+            {
+                this.litModules.RenderControl(writer);
+            }
             writer.Write("\r\n                                    </td>\r\n                                </tr>\r\n                                <tr>\r\n                                    <td>\r\n\t\t\t                            <table width=\"100%\" border=\"0\" cellpadding=\"0\" cellspacing=\"0\" >\r\n\t\t\t                                <tr>\r\n\t\t\t                                    <td>\r\n\t\t\t  \t                                    <div id=\"tree\">\r\n            ");
 
-            this.litLinks.RenderControl(writer);
+            if (this.litLinks != null)
+            {
+                this.litLinks.RenderControl(writer);
+            }
 
             writer.Write("\r\n\t\t\t\t                                    </div>\r\n\t\t\t\t                                </td>\r\n\t\t\t\t                            </tr>\r\n\t\t\t                            </table>\r\n\t\t                            </td>\r\n                                </tr>\r\n                            </table>\r\n            ");
         }
