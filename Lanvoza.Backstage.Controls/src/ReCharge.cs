@@ -54,7 +54,7 @@ namespace Lanvoza.Backstage.Controls
                 else
                 {
                     SystemServices.User user = Users.GetUser(this.GetUserId, false);
-                    this.litUserNames.Text = Globals.HtmlDecode(user.Username);
+                    this.litUserNames.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username));
                 }
             }
         }
@@ -78,10 +78,14 @@ namespace Lanvoza.Backstage.Controls
             if (status == BalanceDetailsActionStatus.Success)
             {
                 this.ShowMsg(string.Format((string) HttpContext.GetGlobalResourceObject("ReCharge", "IDS_Message_AddBalance_Success"), nullable.ToString()), true);
+                // Inputs are cleared only when AddBalance succeeded.
+                this.txtReCharge.Text = string.Empty;
+                this.txtRemark.Text = string.Empty;
             }
-            // Inputs are cleared whether or not AddBalance succeeded.
-            this.txtReCharge.Text = string.Empty;
-            this.txtRemark.Text = string.Empty;
+            else
+            {
+                this.ShowMsg(status.ToString(), false);
+            }
         }
 
         protected int GetUserId

@@ -45,7 +45,7 @@ namespace Lanvoza.Web.Management
 					User user = Users.GetUser(this.userId, false);
 					AccountSummaryInfo accountSummary = Accounts.GetAccountSummary(this.userId);
 					this.lblUseableBalance.Money = accountSummary.UseableBalance;
-					this.litUserNames.Text = Globals.HtmlDecode(user.Username);
+					this.litUserNames.Text = Globals.HtmlEncode(Globals.HtmlDecode(user.Username));
 				}
 			}
 		}
@@ -79,12 +79,16 @@ namespace Lanvoza.Web.Management
 			}))
 			{
 				this.ShowMsg(string.Format((string) HttpContext.GetGlobalResourceObject("ReCharge", "IDS_Message_AddBalance_Success"), income), true);
+				// The form is reset and the label set to the computed balance only when the entry
+				// was written.
+				this.txtReCharge.Text = string.Empty;
+				this.txtRemark.Text = string.Empty;
+				this.lblUseableBalance.Money = balance;
 			}
-			// The inputs are cleared and the label set to the computed balance without rereading
-			// the account.
-			this.txtReCharge.Text = string.Empty;
-			this.txtRemark.Text = string.Empty;
-			this.lblUseableBalance.Money = balance;
+			else
+			{
+				this.ShowMsg("加款失败", false);
+			}
 		}
 	}
 }
