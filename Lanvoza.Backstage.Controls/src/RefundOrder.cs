@@ -108,18 +108,23 @@ namespace Lanvoza.Backstage.Controls
                 else
                 {
                     // A partial refund passes the order amount minus the refund balance. Example:
-                    // 100 - 30 = 70. Each refunded line item is removed before AcceptRefund is
-                    // called.
+                    // 100 - 30 = 70. Each refunded line item is removed after AcceptRefund
+                    // succeeds.
                     refundAmount = orderInfo.Amount - refundInfo.TotalBalance; ;
-                    for (int i = 0; i < refundInfo.RefundOrderItems.Count; i++)
-                    {
-                        OrderProcessor.RemoveLineItem(orderInfo.OrderId, Convert.ToInt64(refundInfo.RefundOrderItems[i]));
-                    }
                 }
                 // The reason comes from the label filled by BindRefundOrder. Its text reaches the
                 // postback through view state.
                 if (OrderManager.AcceptRefund(litOrderId.Text, user.UserId, user.Username, lblRefundReasons.Text, refundAmount))
                 {
+                    if (!refundInfo.IsOrderRefund)
+                    {
+                        for (int i = 0; i < refundInfo.RefundOrderItems.Count; i++)
+                        {
+                            OrderProcessor.RemoveLineItem(orderInfo.OrderId, Convert.ToInt64(refundInfo.RefundOrderItems[i]));
+                        }
+                        // Removing a line recomputes the order's amount, so the refunded amount is set again.
+                        OrderManagerDataProvider.Instance().UpdateOrderAmount(orderInfo.OrderId, refundAmount);
+                    }
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("RefundOrder", "IDS_Massage_ConfirmRefund_Seccess"), true);
                 }
                 else

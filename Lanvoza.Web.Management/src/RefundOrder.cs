@@ -115,9 +115,9 @@ namespace Lanvoza.Web.Management
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("RefundOrder", "IDS_Massage_OrderStatus_Error"), false);
                 return;
             }
-            // The balance credit is written before AcceptRefund runs. If AcceptRefund then returns
-            // false, the credit stays recorded.
-            if (refundOrder.IsOrderRefund)
+            // The balance credit is written only when AcceptRefund has accepted the refund.
+            bool accepted = Orders.AcceptRefund(orderInfo, orderInfo.UserId, curUser.Username);
+            if (accepted && refundOrder.IsOrderRefund)
             {
                 DateTime tradeDate = DateTime.Now;
                 TradeTypes tradeType = TradeTypes.RefundPurchase;
@@ -142,7 +142,7 @@ namespace Lanvoza.Web.Management
                 };
                 Accounts.AddBalance(item);
             }
-            if (Orders.AcceptRefund(orderInfo, orderInfo.UserId, curUser.Username))
+            if (accepted)
             {
                 User buyer = Users.GetUser(orderInfo.UserId,false);
                 // Only buyers with UserId above 1101 are sent the refund message. Other ids never
