@@ -328,6 +328,7 @@ namespace Lanvoza.Backstage.Controls
                 // Edit mode is only entered through RowEditing, which stores RegionId. This cast
                 // relies on that.
                 RegionsInfo region = new RegionsInfo((int)ViewState["RegionId"], Globals.HtmlEncode(txtRegionName.Text.Trim()), Globals.SafeInt(txtDisplaySequence.Text.Trim(), 0), parentId);
+                region.AreaId = this.dropAreas.SelectedValue;
 
                 ValidationResults results = Validation.Validate(region);
 
