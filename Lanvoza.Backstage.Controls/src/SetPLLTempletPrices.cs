@@ -59,7 +59,8 @@ namespace Lanvoza.Backstage.Controls
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             this.productSearch.ReSearch += new ProductSearch.ReSearchEventHandler(productSearch_ReSearch);
             pager.IndexChanged += new EventHandler(pager_IndexChanged);
-            this.lblPriceTemplet.Text = Sales.GetPriceTemplet(GetTempletId).Name.ToString();
+            if (Sales.GetPriceTemplet(GetTempletId) != null)
+                this.lblPriceTemplet.Text = Sales.GetPriceTemplet(GetTempletId).Name.ToString();
             if (!Page.IsPostBack)
             {
                 // A missing or non-numeric templetId reads as 0 and redirects to the template

@@ -54,7 +54,8 @@ namespace Lanvoza.Backstage.Controls
             btnSetProductTempletPrice.Click += new EventHandler(btnSetProductTempletPrice_Click);
             pager.IndexChanged += new EventHandler(pager_IndexChanged);
             // Runs on every request, before the templetId check below.
-            this.lblPriceTemplet.Text = Sales.GetPriceTemplet(GetTempletId).Name.ToString();
+            if (Sales.GetPriceTemplet(GetTempletId) != null)
+                this.lblPriceTemplet.Text = Sales.GetPriceTemplet(GetTempletId).Name.ToString();
             if (!this.Page.IsPostBack)
             {
                 if (GetTempletId != 0)
