@@ -82,7 +82,7 @@ namespace Lanvoza.Backstage.Controls
                         {
                             return;
                         }
-                        OrderManager.DescShippingModeSequence((int)(grdShippingModes.DataKeys[rowIndex].Value));
+                        OrderManager.DescShippingModeSequence((int)(grdShippingModes.DataKeys[rowIndex - 1].Value));
                         BindData();
                         break;
                     default:
