@@ -175,11 +175,13 @@ namespace Lanvoza.Backstage.Controls
                     txt = (TextBox)this.grdRegion.Rows[row.RowIndex].FindControl("txtRegionvalue_Id");
 
                     // Ids are split on commas and trimmed, e.g. "3, 7" gives regions 3 and 7. An
-                    // empty piece, as in "" or "3,", makes Convert.ToInt32 throw FormatException.
+                    // empty piece, as in "" or "3,", is skipped.
                     arrRegionId = txt.Text.Split(',');
 
                     foreach (string str in arrRegionId)
                     {
+                        if (str.Trim().Length == 0)
+                            continue;
                         modeRegion = new ShippingRegionInfo();
                         modeRegion.RegionId = Convert.ToInt32(str.Trim());
                         modeGroup.ModeRegions.Add(modeRegion);

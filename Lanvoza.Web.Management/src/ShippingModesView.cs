@@ -179,8 +179,8 @@ namespace Lanvoza.Web.Management
 
                 // Group prices are read from the text boxes in each grid row, so edits made inside
                 // the grid are picked up. The ids come from the row's comma-separated id box. For
-                // example, "3, 7" gives region ids 3 and 7. Any id that is empty or not a number
-                // makes Convert.ToInt32 throw.
+                // example, "3, 7" gives region ids 3 and 7. An empty id, as in "" or "3,", is
+                // skipped; one that is not a number makes Convert.ToInt32 throw.
                 foreach (GridViewRow row in grdRegion.Rows)
                 {
                     ShippingModeGroupInfo model = new ShippingModeGroupInfo();
@@ -190,6 +190,8 @@ namespace Lanvoza.Web.Management
                     string[] idarr = regionid.Text.Split(',');
                     foreach (string ids in idarr)
                     {
+                        if (ids.Trim().Length == 0)
+                            continue;
                         ShippingRegionInfo shipmodel = new ShippingRegionInfo();
                         shipmodel.RegionId = Convert.ToInt32(ids.Trim());
                         model.ModeRegions.Add(shipmodel);
