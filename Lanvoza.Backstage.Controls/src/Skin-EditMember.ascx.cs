@@ -261,11 +261,14 @@ namespace Lanvoza.Backstage.Controls
 					// The upload runs before the user is saved, so a failed upload skips
 					// UpdateUser and leaves the stored avatar and the EnableAvatar choice
 					// unchanged.
+					if (uploadedAvatar.HasFile)
+					{
 					UpDateManagerAvater(user.UserId);
 					// The t parameter makes the stored URL change between uploads, so a cached
 					// copy of the old image is not reused; at 07:42 past the hour it appends
 					// "&t=0742".
 					user.AvatarUrl = "users/avatar.aspx?userid=" + user.UserId.ToString(CultureInfo.InvariantCulture) + "&t=" + DateTime.Now.ToString("mmss");
+					}
 					Users.UpdateUser(user);
 					GetManagerAvater(user);
 					ShowMsg((string)HttpContext.GetGlobalResourceObject("EditMember","IDS_Message_Eidt_Avater_Success"), true);
@@ -398,6 +401,7 @@ namespace Lanvoza.Backstage.Controls
 			}
 			fontSizeList.SelectedValue=user.Profile.FontSize;
 			timezoneList.SelectedValue = user.Profile.Timezone;
+			((ListControl)dateFormatDate).SelectedValue = user.Profile.DateFormat;
 			lblTotalAmountValue.Text = Formatter.FormatMoneyForAdmin(user.Expenditure);
 			dropAccountList.SelectedValue = user.AccountStatus;
 		}
@@ -406,7 +410,7 @@ namespace Lanvoza.Backstage.Controls
 		{
 			if (txtRealName != null)
 			{
-				txtRealName.Text = user.RealName;
+				txtRealName.Text = HttpUtility.HtmlDecode(user.RealName);
 			}
 			// DateTime.MinValue stands for no birthday, so the calendar is left unselected.
 			if (user.Profile.BirthDate != null && user.Profile.BirthDate > DateTime.MinValue)

@@ -353,7 +353,7 @@ namespace Lanvoza.Web.Management
 		{
 			if (this.txtRealName != null)
 			{
-				this.txtRealName.Text = user.RealName;
+				this.txtRealName.Text = Globals.HtmlDecode(user.RealName);
 			}
 			DateTime? birthDate = user.BirthDate;
 			DateTime? dateTime = ((birthDate != null) ? new DateTime?(birthDate.GetValueOrDefault()) : null);
