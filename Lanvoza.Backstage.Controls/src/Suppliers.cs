@@ -306,12 +306,12 @@ namespace Lanvoza.Backstage.Controls
             // The id is kept in view state because across the saving post-back the grid keeps only
             // the selected index, not the supplier id.
             this.ViewState["supplierId"] = supplier.SupplierId;
-            this.txtSupplierName.Text = supplier.Name;
-            this.txtContace.Text = supplier.Contact;
-            this.txtTellPhone.Text = supplier.TelPhone;
-            this.txtCellPhone.Text = supplier.CellPhone;
-            this.txtaddress.Text = supplier.Address;
-            this.txtRemark.Text = supplier.Remark;
+            this.txtSupplierName.Text = HttpUtility.HtmlDecode(supplier.Name);
+            this.txtContace.Text = HttpUtility.HtmlDecode(supplier.Contact);
+            this.txtTellPhone.Text = HttpUtility.HtmlDecode(supplier.TelPhone);
+            this.txtCellPhone.Text = HttpUtility.HtmlDecode(supplier.CellPhone);
+            this.txtaddress.Text = HttpUtility.HtmlDecode(supplier.Address);
+            this.txtRemark.Text = HttpUtility.HtmlDecode(supplier.Remark);
 
             // Selecting the row is what switches IsCreateNew to false. EditIndex is not set, so
             // the grid row stays read-only and the side form does the editing.

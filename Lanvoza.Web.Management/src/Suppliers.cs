@@ -156,13 +156,11 @@ namespace Lanvoza.Web.Management
 			if (supplier != null)
 			{
 				this.ViewState["supplierId"] = supplier.SupplierId;
-				this.txtSupplierName.Text = supplier.Name;
-				this.txtContace.Text = supplier.Contact;
-				this.txtTellPhone.Text = supplier.TelPhone;
-				this.txtCellPhone.Text = supplier.CellPhone;
-				this.txtaddress.Text = supplier.Address;
-				// Only Remark is HTML-decoded here; the other fields show as stored, so encoded
-				// characters in them are encoded again on the next save.
+				this.txtSupplierName.Text = Globals.HtmlDecode(supplier.Name);
+				this.txtContace.Text = Globals.HtmlDecode(supplier.Contact);
+				this.txtTellPhone.Text = Globals.HtmlDecode(supplier.TelPhone);
+				this.txtCellPhone.Text = Globals.HtmlDecode(supplier.CellPhone);
+				this.txtaddress.Text = Globals.HtmlDecode(supplier.Address);
 				this.txtRemark.Text = Globals.HtmlDecode(supplier.Remark);
 				// Selecting the row switches IsCreateNew to false, which puts the shared form into
 				// edit mode.
