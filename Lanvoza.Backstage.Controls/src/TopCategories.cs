@@ -195,6 +195,12 @@ namespace Lanvoza.Backstage.Controls
             //重新加载数据
             this.BindData();
 
+            if (deletedCount < count)
+            {
+                ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductCategories", "IDS_ErrorMessage_DeleteForbid"), false);
+                return;
+            }
+
             ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductCategories", "IDS_ErrorMessage_Success"), true);
         }
 
