@@ -239,6 +239,8 @@ namespace Lanvoza.Backstage.Controls
             this.managerSearch.ReSearch += new ManagerSearch.ReSearchEventHandler(this.managerSearch_ReSearch);
             this.grdUserList.RowDeleting += new GridViewDeleteEventHandler(this.grdUserList_RowDeleting);
             this.lkbDelectCheck.Click += new EventHandler(this.lkbDelectCheck_Click);
+            this.pager.IndexChanged += this.pager_IndexChanged;
+            this.pager1.IndexChanged += this.pager1_IndexChanged;
             this.grdUserList.ReBindData += new Lanvoza.Web.Controls.CustomGridView.ReBindDataEventHandler(this.grdUserList_ReBindData);
             // This runs on first load only. On postbacks the grids are rebound solely by the event
             // handlers. A roleId that doesn't match the GUID pattern, or that names no role, ends

@@ -39,6 +39,8 @@ namespace Lanvoza.Web.Management
             this.managerSearch.ReSearch += new ManagerSearch.ReSearchEventHandler(this.managerSearch_ReSearch);
             this.grdUserList.RowDeleting += new GridViewDeleteEventHandler(this.grdUserList_RowDeleting);
             this.lkbDelectCheck.Click += new System.EventHandler(this.lkbDelectCheck_Click);
+            this.pager.IndexChanged += new System.EventHandler(this.pager_IndexChanged);
+            this.pager1.IndexChanged += new System.EventHandler(this.pager1_IndexChanged);
             this.grdUserList.ReBindData += new CustomGridView.ReBindDataEventHandler(grdUserList_ReBindData);
             if (!this.Page.IsPostBack)
             {
@@ -64,9 +66,6 @@ namespace Lanvoza.Web.Management
             this.BindData();
         }
 
-        /// <summary>
-        /// These pager handlers are never subscribed in this class.
-        /// </summary>
         private void pager_IndexChanged(object sender, EventArgs e)
         {
             this.BindData();
