@@ -113,6 +113,8 @@ namespace Lanvoza.Backstage.Controls
 
             int totalRecords = 0;
             Pagination page = new Pagination();
+            page.PageIndex = pager.PageIndex;
+            page.PageSize = pager.PageSize;
             page.SortBy = grdUserStatistics.SortOrderBy;
             page.SortOrder = grdUserStatistics.SortOrder;
             // The total record count returns through the out parameter.

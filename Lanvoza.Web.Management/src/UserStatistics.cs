@@ -105,6 +105,7 @@ namespace Lanvoza.Web.Management
 			// The page size must be set on the pager before TotalRecords is assigned, so the page
 			// count is worked out from the site setting.
 			this.pager.PageSize = Lanvoza.SystemServices.HiContext.Current.SiteSettings.PageSize;
+			page.PageSize = this.pager.PageSize;
 			this.grdUserStatistics.DataSource = Sales.GetUserStatistics(page, out total);
 			this.grdUserStatistics.DataBind();
 			this.pager.TotalRecords = total;
