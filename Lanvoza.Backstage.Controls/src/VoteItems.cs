@@ -141,7 +141,7 @@ namespace Lanvoza.Backstage.Controls
             VoteItemInfo target = new VoteItemInfo();
             target.VoteId = Convert.ToInt64(base.Page.Request.QueryString["VoteId"], CultureInfo.InvariantCulture);
             target.VoteItemId = Convert.ToInt64(this.grdVoteItem.DataKeys[e.RowIndex].Value, CultureInfo.InvariantCulture);
-            target.VoteItemName = ((TextBox) this.grdVoteItem.Rows[e.RowIndex].FindControl("txtVoteItemName")).Text.Trim();
+            target.VoteItemName = HiContext.Current.Context.Server.HtmlEncode(((TextBox) this.grdVoteItem.Rows[e.RowIndex].FindControl("txtVoteItemName")).Text.Trim());
             // Invalid input leaves the row in edit mode with the validation messages shown.
             if (this.Validate(target))
             {
