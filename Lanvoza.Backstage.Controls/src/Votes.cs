@@ -252,7 +252,7 @@ namespace Lanvoza.Backstage.Controls
         {
             VoteInfo vote = new VoteInfo();
             vote.VoteId = Convert.ToInt64(this.dlstVote.DataKeys[e.Item.ItemIndex]);
-            vote.VoteName = ((TextBox)e.Item.FindControl("txtVoteName")).Text.Trim();
+            vote.VoteName = HiContext.Current.Context.Server.HtmlEncode(((TextBox)e.Item.FindControl("txtVoteName")).Text.Trim());
             vote.MaxCheck = Globals.SafeInt(((TextBox)e.Item.FindControl("txtMaxCheck")).Text.Trim(), 0);
             if (this.Validate(vote))
             {
