@@ -133,14 +133,14 @@ namespace Lanvoza.SystemServices.Data
             builder.Append(" SELECT LogId FROM Lanvoza_Logs WHERE 1 = 1");
             if (query.FromDate > DateTime.MinValue)
             {
-                // The date is formatted with the current culture, so the server must read that
-                // format.
-                builder.AppendFormat(" AND AddedTime >= '{0}'", query.FromDate);
+                // The date is formatted in a culture-independent form that the server reads the
+                // same way.
+                builder.AppendFormat(" AND AddedTime >= '{0}'", DataHelper.GetSafeDateTimeFormat(query.FromDate));
             }
             if (query.ToDate > DateTime.MinValue)
             {
                 // One day is added to the end date so that the whole of that day is included.
-                builder.AppendFormat(" AND AddedTime <= '{0}'", query.ToDate.AddDays(1.0));
+                builder.AppendFormat(" AND AddedTime <= '{0}'", DataHelper.GetSafeDateTimeFormat(query.ToDate.AddDays(1.0)));
             }
             if (!string.IsNullOrEmpty(query.OperationUserName))
             {
