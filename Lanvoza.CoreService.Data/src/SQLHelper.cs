@@ -31,11 +31,11 @@ namespace Lanvoza.CoreService.Data
 
         public static DateTime GetSafeSqlDateTime(DateTime date)
         {
-            if (date < DateTime.MinValue)
+            if (date < (DateTime)SqlDateTime.MinValue)
             {
                 return (DateTime)SqlDateTime.MinValue;
             }
-            else if (date > DateTime.MaxValue)
+            else if (date > (DateTime)SqlDateTime.MaxValue)
             {
                 return (DateTime)SqlDateTime.MaxValue;
             }
