@@ -368,16 +368,16 @@ namespace Lanvoza.CoreService.Data
 
             if (query.FromDate > System.DateTime.MinValue)
             {
-                // The dates are formatted with the current thread culture, so the literal that SQL
-                // Server has to parse depends on that culture.
-                sql.AppendFormat(" AND AddedTime >= '{0}'", query.FromDate);
+                // The dates are written in the sortable yyyy-MM-ddTHH:mm:ss pattern, which SQL
+                // Server parses the same way whatever the thread culture.
+                sql.AppendFormat(" AND AddedTime >= '{0}'", query.FromDate.ToString("s", CultureInfo.InvariantCulture));
             }
 
             if (query.ToDate > System.DateTime.MinValue)
             {
                 // One day is added so that a ToDate at 00:00 covers that whole day: the bound
                 // becomes 00:00 of the next day, inclusive.
-                sql.AppendFormat(" AND AddedTime <= '{0}'", query.ToDate.AddDays(1));
+                sql.AppendFormat(" AND AddedTime <= '{0}'", query.ToDate.AddDays(1).ToString("s", CultureInfo.InvariantCulture));
             }
 
             if (!string.IsNullOrEmpty(query.OperationUserName))
