@@ -256,7 +256,7 @@ namespace Lanvoza.Integration.DiscuzNTPlugin
                     _vintResult = _vCommand.ExecuteNonQuery();
                     _vCommand.Parameters.Clear();
                     _vCommand.CommandType = CommandType.Text;
-                    _vCommand.CommandText = "SELECT SCOPE_IDENTITY();";
+                    _vCommand.CommandText = "SELECT @@IDENTITY;";
                     int.TryParse(_vCommand.ExecuteScalar().ToString(), out  id);
                 }
                 catch (Exception exExecuteNonQuery)
