@@ -387,6 +387,26 @@ namespace Lanvoza.Commodities.Data
 
                     sbQuery.AppendFormat(" OR  pec.CategoryId IN (select categoryid from Lanvoza_Categories where [path] like (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = {0})+ '|%' ))", query.CategoryId.Value);
 
+                    if (query.BrandId.HasValue)
+                    {
+                        if (query.BrandId.Value == 0)
+                        {
+                            sbQuery.Append(" AND p.BrandId IS NOT NULL");
+                        }
+                        else
+                        {
+                            sbQuery.AppendFormat(" AND p.BrandId = {0}", query.BrandId.Value);
+                        }
+                    }
+
+                    if (query.AttributeValues.Count > 0)
+                    {
+                        foreach (AttributeValueInfo value in query.AttributeValues)
+                        {
+                            sbQuery.AppendFormat(" AND p.ProductId IN ( SELECT ProductId FROM Lanvoza_ProductAttributes WHERE AttributeId={0} And ValueStr='{1}') ", value.AttributeId, DataHelper.CleanSearchString(value.ValueStr));
+                        }
+                    }
+
                     if (!string.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
                     {
                         sbQuery.AppendFormat(" AND p.SKU = '{0}'", DataHelper.CleanSearchString(query.SKU).ToLower(CultureInfo.InvariantCulture));
@@ -458,7 +478,7 @@ namespace Lanvoza.Commodities.Data
                         if (!query.IsPrecise)
                         {//模糊搜索   
                             string[] keywords = query.Keywords.Split(' ');
-                            if (keywords.Length > 1)
+                            if (keywords.Length > 0)
                             {
                                 for (int i = keywords.Length > 5 ? 5 : keywords.Length, j = 0; j < i; j++)
                                 {
@@ -521,6 +541,26 @@ namespace Lanvoza.Commodities.Data
                 sbQuery.AppendFormat(" FROM Lanvoza_ProductExtendCategories pec join Lanvoza_Products p on pec.ProductId = p.ProductId WHERE p.Upselling = 1 AND (pec.CategoryId = {0}", categoryId);
 
                 sbQuery.AppendFormat(" OR  pec.CategoryId IN (select categoryid from Lanvoza_Categories where [path] like (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = {0})+ '|%' ))", categoryId);
+
+                if (page.AttributeValues.Count > 0)
+                {
+                    foreach (AttributeValueInfo value in page.AttributeValues)
+                    {
+                        sbQuery.AppendFormat(" AND p.ProductId IN ( SELECT ProductId FROM Lanvoza_ProductAttributes WHERE AttributeId={0} And ValueStr='{1}') ", value.AttributeId, DataHelper.CleanSearchString(value.ValueStr));
+                    }
+                }
+
+                if (page.BrandId.HasValue)
+                {
+                    if (page.BrandId.Value == 0)
+                    {
+                        sbQuery.Append(" AND p.BrandId IS NOT NULL");
+                    }
+                    else
+                    {
+                        sbQuery.AppendFormat(" AND p.BrandId = {0}", page.BrandId.Value);
+                    }
+                }
             }
 
 
