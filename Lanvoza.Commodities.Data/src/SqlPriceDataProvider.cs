@@ -280,6 +280,16 @@ namespace Lanvoza.Commodities.Data
 					}
 				}
 			}
+			else
+			{
+				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
+				{
+					if (dataReader.Read())
+					{
+						num = (int)dataReader["Count"];
+					}
+				}
+			}
 			return num <= 0;
 		}
 
@@ -328,6 +338,16 @@ namespace Lanvoza.Commodities.Data
 				if (dbTran != null)
 				{
 					using (IDataReader dataReader = this.database.ExecuteReader(storedProcCommand, dbTran))
+					{
+						if (dataReader.Read())
+						{
+							num = (int)dataReader["Count"];
+						}
+					}
+				}
+				else
+				{
+					using (IDataReader dataReader = this.database.ExecuteReader(storedProcCommand))
 					{
 						if (dataReader.Read())
 						{
