@@ -301,6 +301,15 @@ namespace Lanvoza.Commodities.Data
 			bool result;
 			if (num == 0)
 			{
+				sqlStringCommand.CommandText = stringBuilder.ToString();
+				if (dbTran == null)
+				{
+					this.database.ExecuteNonQuery(sqlStringCommand);
+				}
+				else
+				{
+					this.database.ExecuteNonQuery(sqlStringCommand, dbTran);
+				}
 				result = true;
 			}
 			else
@@ -1132,7 +1141,7 @@ namespace Lanvoza.Commodities.Data
             }
             if (query.ProductId.HasValue)
             {
-                builder.AppendFormat(" AND ProductId<>{0}",query.ProductId.Value);
+                builder.AppendFormat(" AND p.ProductId<>{0}",query.ProductId.Value);
                 subQueryFilter.AppendFormat(" AND ProductId<>{0}", query.ProductId.Value);
             }
             if (query.ProductState == ProductState.RECOMMED)
