@@ -59,9 +59,9 @@ namespace Lanvoza.Commodities.Data
 					ProductTypeInfo item = new ProductTypeInfo();
 					item.TypeId = (int)reader["TypeId"];
 					item.TypeName = (string)reader["TypeName"];
-					// The casts throw InvalidCastException if Remark or TypeName is NULL in the
-					// database.
-					item.Remark = (string)reader["Remark"];
+					// The TypeName cast throws InvalidCastException if it is NULL in the database;
+					// a NULL Remark is read as null.
+					item.Remark = reader["Remark"] as string;
 					types.Add(item);
 				}
 			}
@@ -89,7 +89,7 @@ namespace Lanvoza.Commodities.Data
 				{
 					type.TypeId = (int)reader["TypeId"];
 					type.TypeName = (string)reader["TypeName"];
-					type.Remark = (string)reader["Remark"];
+					type.Remark = reader["Remark"] as string;
 				}
 				IList<int> brands = new List<int>();
 				reader.NextResult();
