@@ -734,6 +734,10 @@ namespace Lanvoza.Backstage
 
             // Coupon details are loaded once and reused for every recipient's message.
             CouponInfo couponInfo = Sales.GetCouponDetails(couponId);
+            if (couponInfo == null)
+            {
+                return claimCodes;
+            }
 
             foreach (CouponItemInfo couponItem in couponItems)
             {

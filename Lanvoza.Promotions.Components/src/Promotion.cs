@@ -389,6 +389,8 @@ namespace Lanvoza.Promotions.Components
             IList<string> claimCodes = new List<string>();
 
             CouponInfo coupon = GetCouponDetails(couponId);
+            if (coupon == null)
+                return claimCodes;
             foreach (CouponItemInfo item in couponItems)
             {
                 string claimCode = PromotionDataProvider.Instance().SendClaimCodes(couponId, item);
@@ -400,12 +402,12 @@ namespace Lanvoza.Promotions.Components
                     {
                         SiteSettings siteSettings = HiContext.Current.SiteSettings;
                         User user = Users.GetUser(item.UserId.Value, false);
-                        Lanvoza.Messages.Messenger.UserSendCoupon(user.Email, coupon.Description, coupon.Name, claimCode, coupon.Amount.Value, coupon.DiscountValue, coupon.ClosingTime, coupon.EnabledTimes, siteSettings);
+                        Lanvoza.Messages.Messenger.UserSendCoupon(user.Email, coupon.Description, coupon.Name, claimCode, coupon.Amount.GetValueOrDefault(), coupon.DiscountValue, coupon.ClosingTime, coupon.EnabledTimes, siteSettings);
                     }
                     else
                     {
                         SiteSettings siteSettings = HiContext.Current.SiteSettings;
-                        Lanvoza.Messages.Messenger.UserSendCoupon(item.EmailAddress, coupon.Description, coupon.Name, claimCode, coupon.Amount.Value, coupon.DiscountValue, coupon.ClosingTime, coupon.EnabledTimes, siteSettings);
+                        Lanvoza.Messages.Messenger.UserSendCoupon(item.EmailAddress, coupon.Description, coupon.Name, claimCode, coupon.Amount.GetValueOrDefault(), coupon.DiscountValue, coupon.ClosingTime, coupon.EnabledTimes, siteSettings);
                     }
                 }
             }
@@ -709,6 +711,14 @@ namespace Lanvoza.Promotions.Components
                     {
                         return true;
                     }
+                    UserPointInfo refundInfo = new UserPointInfo();
+                    refundInfo.OrderId = string.Empty;
+                    refundInfo.UserId = user.UserId;
+                    refundInfo.TradeDate = System.DateTime.Now;
+                    refundInfo.TradeType = UserPointTradeType.pointChageCoupon;
+                    refundInfo.Increased = needPoint;
+                    refundInfo.Points = user.Points;
+                    Accounts.AddUserPoint(refundInfo, null);
                 }
                 return false;
             }
