@@ -1244,8 +1244,8 @@ namespace Lanvoza.Promotions.Data
 				"Where ci.ClaimCode =@ClaimCode AND @DateTime <c.ClosingTime AND c.EnabledTimes >  " +
 				"(SELECT COUNT(claimcode) FROM Lanvoza_ClaimedCoupons WHERE claimcode =@ClaimCode)  ");
 			this.database.AddInParameter(dbCommand, "ClaimCode", DbType.String, couponCode);
-			// The closing time is compared against the current UTC time.
-			database.AddInParameter(dbCommand, "DateTime", DbType.DateTime, DateTime.UtcNow);
+			// The closing time is compared against the current local server time.
+			database.AddInParameter(dbCommand, "DateTime", DbType.DateTime, DateTime.Now);
 
 			using (IDataReader reader = this.database.ExecuteReader(dbCommand))
 			{
