@@ -46,9 +46,8 @@ namespace Lanvoza.QQOpenId
             xmldoc.XmlResolver = null;
             xmldoc.LoadXml(configXml);
             string openID = string.Empty;
-            // The sorted dictionary throws KeyNotFoundException here when the callback carries no
-            // oauth_vericode at all.
-            if (parameters["oauth_vericode"] != null)
+            // A callback that carries no oauth_vericode at all is reported through OnFailed.
+            if (parameters.ContainsKey("oauth_vericode") && parameters["oauth_vericode"] != null)
             {
                 HttpCookie cookie = HttpContext.Current.Request.Cookies[ReqKey];
                 // A missing cookie is replaced by an empty one so the request token and secret
