@@ -930,7 +930,7 @@ namespace Lanvoza.SalesManagement.Data
         /// </summary>
         public override decimal GetAgentProfit(int productId, int memberRankId, int agentRnakId)
         {
-            DbCommand sqlStringCommand = database.GetSqlStringCommand("SELECT ((SELECT ISNULL(SalePrice, p.SalePrice) FROM Lanvoza_ProductPrices WHERE ProductId=p.ProductId AND RankId = @UserRankId) -  (SELECT ISNULL(SalePrice, p.SalePrice) FROM Lanvoza_ProductPrices WHERE ProductId=p.ProductId AND RankId = @AgetnRnakId)) AS Profit FROM Lanvoza_Products p where p.ProductId = @ProductId");
+            DbCommand sqlStringCommand = database.GetSqlStringCommand("SELECT (ISNULL((SELECT SalePrice FROM Lanvoza_ProductPrices WHERE ProductId=p.ProductId AND RankId = @UserRankId), p.SalePrice) -  ISNULL((SELECT SalePrice FROM Lanvoza_ProductPrices WHERE ProductId=p.ProductId AND RankId = @AgetnRnakId), p.SalePrice)) AS Profit FROM Lanvoza_Products p where p.ProductId = @ProductId");
             database.AddInParameter(sqlStringCommand, "UserRankId", DbType.Int32, memberRankId);
             database.AddInParameter(sqlStringCommand, "AgetnRnakId", DbType.Int32, agentRnakId);
             database.AddInParameter(sqlStringCommand, "ProductId", DbType.Int32, productId);
