@@ -1006,7 +1006,7 @@ namespace Lanvoza.SalesManagement.Data
                     {
                         ii.ThumbnailsUrl = (string) reader["ThumbnailsUrl"];
                     }
-                    if (!string.IsNullOrEmpty((string) reader["AttributeNames"]) && !string.IsNullOrEmpty((string) reader["AttributeValues"]))
+                    if (!string.IsNullOrEmpty(reader["AttributeNames"] as string) && !string.IsNullOrEmpty(reader["AttributeValues"] as string))
                     {
                         // Names and values are paired by position. Values must hold at least as
                         // many entries as names.

@@ -148,9 +148,8 @@ namespace Lanvoza.Shopping.Components
             {
                 lineItem.Weight = (int)reader["Weight"];
             }
-            // Both attribute columns are cast to string before the empty check, so a DBNull in
-            // either throws InvalidCastException rather than skipping attributes.
-            if (!string.IsNullOrEmpty((string)reader["AttributeNames"]) && !string.IsNullOrEmpty((string)reader["AttributeValues"]))
+            // A DBNull in either attribute column is treated as empty, so attributes are skipped.
+            if (!string.IsNullOrEmpty(reader["AttributeNames"] as string) && !string.IsNullOrEmpty(reader["AttributeValues"] as string))
             {
                 var attributeNames = ((string)reader["AttributeNames"]).Split(',');
                 var attributeValues = ((string)reader["AttributeValues"]).Split(',');
