@@ -99,11 +99,16 @@ namespace Lanvoza.Web.Ajax
             {
                 jsonString.Append("{");
                 jsonString.AppendFormat("\"ProductId\":\"{0}\",\"ProductName\":\"{1}\"",
-                    dr["ProductId"], dr["ProductName"]);
+                    JsonEscape(dr["ProductId"]), JsonEscape(dr["ProductName"]));
                 jsonString.Append("},");
             }
             jsonString.Remove(jsonString.Length - 1, 1);
             return jsonString.ToString();
+        }
+
+        private static string JsonEscape(object value)
+        {
+            return Convert.ToString(value).Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         private void GetBrandCategories(HttpContext context, bool getAll)
@@ -140,7 +145,7 @@ namespace Lanvoza.Web.Ajax
             {
                 jsonString.Append("{");
                 jsonString.AppendFormat("\"BrandId\":\"{0}\",\"BrandName\":\"{1}\"",
-                    dr["BrandID"], dr["BrandName"]);
+                    JsonEscape(dr["BrandID"]), JsonEscape(dr["BrandName"]));
                 jsonString.Append("},");
             }
             jsonString.Remove(jsonString.Length - 1, 1);
@@ -224,6 +229,7 @@ namespace Lanvoza.Web.Ajax
             {
                 if (!userRegion(userName, password, context))
                     return;
+                reviewInfo.UserId = HiContext.Current.User.UserId;
             }
             ProductComments.AddReview(reviewInfo);
             context.Response.Write("{\"Status\":\"1\"}");
@@ -307,6 +313,7 @@ namespace Lanvoza.Web.Ajax
             {
                 if (!userRegion(userName, password, context))
                     return;
+                consultationInfo.UserId = HiContext.Current.User.UserId;
             }
             ProductComments.AddConsultation(consultationInfo);
             context.Response.Write("{\"Status\":\"1\"}");
@@ -348,8 +355,8 @@ namespace Lanvoza.Web.Ajax
                 {
                     strJson.Append("{");
                     strJson.AppendFormat("\"AttributeId\":\"{0}\",", attributeInfo.AttributeId.ToString(CultureInfo.InvariantCulture));
-                    strJson.AppendFormat("\"AttributeName\":\"{0}\",", attributeInfo.AttributeName);
-                    strJson.AppendFormat("\"Options\":\"{0}\"", GetOptions(attributeInfo.AttributeValues));
+                    strJson.AppendFormat("\"AttributeName\":\"{0}\",", JsonEscape(attributeInfo.AttributeName));
+                    strJson.AppendFormat("\"Options\":\"{0}\"", JsonEscape(GetOptions(attributeInfo.AttributeValues)));
                     strJson.Append("},");
                 }
                 strJson.Remove(strJson.Length - 1, 1);

@@ -372,7 +372,7 @@ namespace Lanvoza.Web.Ajax
 				foreach (string item in unavailableItems)
 				{
 					stringBuilder.Append("{");
-					stringBuilder.AppendFormat("\"DisplayName\":\"{0}\"", item);
+					stringBuilder.AppendFormat("\"DisplayName\":\"{0}\"", HttpUtility.JavaScriptStringEncode(item));
 					stringBuilder.Append("},");
 				}
 				stringBuilder.Remove(stringBuilder.Length - 1, 1);
