@@ -28,6 +28,9 @@ namespace Lanvoza.Web.Ajax
                     string directory = context.Request.QueryString["path"];
                     string filename = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName);
 
+                    if (directory.Contains("..") || directory.Contains(":") || Array.IndexOf(new string[] { ".jpg", ".jpeg", ".gif", ".png", ".bmp" }, Path.GetExtension(file.FileName).ToLower()) < 0)
+                        throw new ArgumentException("path");
+
                     if (!(directory.StartsWith("/")))
                         directory = "/" + directory;
 
@@ -59,7 +62,7 @@ namespace Lanvoza.Web.Ajax
                 }
             }
             catch { }
-            context.Response.Write("<script type=\"text/javascript\">window.parent.UploadComplate('" + imgname + "');</script>");
+            context.Response.Write("<script type=\"text/javascript\">window.parent.UploadComplate('" + HttpUtility.JavaScriptStringEncode(imgname) + "');</script>");
         }
 
         public string CrateWarterTextImage(HttpContext context, string directory, string filename, SiteSettings siteSettings)
