@@ -51,6 +51,13 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void BrandsHttpsAddressIsStoredAsTyped()
+        {
+            this.Post("admin/product/BrandCategories.aspx", "txtBrandName", "安全品牌", "txtOffAddress", "https://brand.example.com", "btnCreate", "添加");
+            Assert.Equal("https://brand.example.com", this.Scalar("SELECT CompanyUrl FROM Lanvoza_BrandCategories WHERE BrandName = @P", "安全品牌"));
+        }
+
+        [Fact]
         public void AdministratorEditsAndDeletesABrandInItsGrid()
         {
             string html = this.Post("admin/product/BrandCategories.aspx", "txtBrandName", "旧品牌", "btnCreate", "添加");
@@ -187,6 +194,19 @@ namespace Lanvoza.Tests
             html = this.Post(path, "txtSKU", "DEMO-B", "btnSearch", "查询");
             this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "checkboxCol"), "on", AdminTests.Field(html, "txtTempletPrice"), "2400", AdminTests.Field(html, "btnSetProductTempletPrice"), "保存");
             Assert.Equal(2400m, this.Scalar("SELECT tp.SalePrice FROM Lanvoza_ProductTempletPrices tp INNER JOIN Lanvoza_Products p ON p.ProductId = tp.ProductId WHERE p.SKU = @P", "DEMO-B"));
+        }
+
+        [Fact]
+        public void GiftsDescriptionIsKeptWhenItsEditPageIsSaved()
+        {
+            this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "说明礼品", "txtSKU", "GIFT-D", "txtExchangePoints", "10", "fcDescription", "<p>5 &lt; 6</p>", "btnCreate", "添加");
+            object gift = this.Scalar("SELECT GiftId FROM Lanvoza_Gifts WHERE SKU = @P", "GIFT-D");
+            string path = "admin/promotion/EditGift.aspx?giftId=" + gift;
+            string html = this.shop.Send(this.cookies, path, null);
+            // The editor's text goes back as the browser shows it.
+            string description = HttpUtility.HtmlDecode(Regex.Match(html, "\\$fcDescription\"[^>]*>\r?\n?(.*?)</textarea>", RegexOptions.Singleline).Groups[1].Value);
+            this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtGiftName"), "说明礼品", AdminTests.Field(html, "fcDescription"), description, AdminTests.Field(html, "btnUpdate"), "保存");
+            Assert.Equal("<p>5 &lt; 6</p>", this.Scalar("SELECT LongDescription FROM Lanvoza_Gifts WHERE GiftId = @P", gift));
         }
 
         [Fact]

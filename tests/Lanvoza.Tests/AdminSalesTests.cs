@@ -171,6 +171,15 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void CouponWithoutItsDaysIsRefusedWithAMessage()
+        {
+            string html = this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", "无天数H7", "txtAmount", "100", "txtDiscountValue", "10",
+                "txtDateTo", "", "txtEnabledTimes", "1", "txtNeedPoint", "0", "btnAddCoupons", "添加");
+            Assert.Contains("已启用天", html);
+            Assert.Null(this.Scalar("SELECT CouponId FROM Lanvoza_Coupons WHERE Name = @P", "无天数H7"));
+        }
+
+        [Fact]
         public void CouponIsAddedListedAsNewAndEdited()
         {
             string html = this.Post("admin/promotion/AddCoupon.aspx", null, "txtCouponName", "满100减10H7", "txtAmount", "100", "txtDiscountValue", "10",
