@@ -97,6 +97,19 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>测试供货商</td><td>张三</td>", html);
         }
 
+        // Editing a supplier shows its name as it was typed, so saving it again keeps it as it was.
+        [Fact]
+        public void AdministratorSavesASupplierWithAnAmpersandAgainUnchanged()
+        {
+            string html = this.Post("admin/product/Suppliers.aspx", "txtSupplierName", "张&李供货", "btnSubmitSuppliers", "保存");
+            Match edit = Regex.Match(html, "<td>张&amp;李供货</td>.*?__doPostBack\\(&#39;([^&]*grdSuppliers)&#39;,&#39;(Edit\\$\\d+)&#39;", RegexOptions.Singleline);
+            html = this.shop.Send(this.cookies, "admin/product/Suppliers.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + edit.Groups[1].Value + "\"")
+                .Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"" + edit.Groups[2].Value + "\""));
+            string name = HttpUtility.HtmlDecode(Regex.Match(html, "value=\"([^\"]*)\" name=\"[^\"]*\\$txtSupplierName\"").Groups[1].Value);
+            this.shop.Send(this.cookies, "admin/product/Suppliers.aspx", html, AdminTests.Field(html, "txtSupplierName"), name, AdminTests.Field(html, "btnSubmitSuppliers"), "保存");
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_Suppliers WHERE Name = @P", "张&amp;李供货")));
+        }
+
         [Fact]
         public void AdministratorAddsAnAttributeWithItsValues()
         {

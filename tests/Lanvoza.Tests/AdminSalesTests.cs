@@ -58,6 +58,17 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>顺丰H7</td><td>申通快递</td><td>12.00</td>", this.Send("admin/sales/ShippingModes.aspx", null));
         }
 
+        // A price group added before its regions are picked leaves the form readable: saving it answers with the form's
+        // own message (here that no payment mode is ticked; a payment mode added here would change the ids others post).
+        [Fact]
+        public void ShippingModeWithAPriceGroupWithoutRegionsIsRead()
+        {
+            string html = this.Post("admin/sales/CreateShippingMode.aspx", null, "txtRegionPrice", "20", "txtAddRegionPrice", "8", "btnAdd", "添加");
+            html = this.Post("admin/sales/CreateShippingMode.aspx", html, "txtModeName", "韵达G4", "dropExpressComputer", "shentong", "txtWeight", "1000",
+                "txtPrice", "12", "txtAddWeight", "500", "txtAddPrice", "6", "txtDisplaySequence", "1", "btnCreate", "添加");
+            Assert.Contains("没有付款", html);
+        }
+
         // The shipping mode keeps the payment modes ticked on its form: its edit form opens with them ticked and saves as it
         // stands, and checkout (the payment list for the shipping mode chosen) offers only them.
         [Fact]
