@@ -353,6 +353,18 @@ namespace Lanvoza.Tests
             Assert.Contains("站点未注册", this.shop.Send(this.cookies, "Error.aspx?ErrorId=13", null));
         }
 
+        [Fact]
+        public void VisitorDoesNotFindADeletedProduct()
+        {
+            string name = "Gone" + this.mark;
+            int productId = this.Product(0, name, 99M);
+            using (SqlConnection connection = this.Open())
+            {
+                this.Scalar(connection, "UPDATE Lanvoza_Products SET Deleted = 1 WHERE ProductId = @P0", productId);
+            }
+            Assert.Contains("共找到0个与“" + name + "”相关的商品", this.shop.Send(this.cookies, "SearchResult.aspx?keywords=" + name, null));
+        }
+
         // A copy of demo product 1 on sale as the given auction type (1 group purchase, 2 package, 3 panic buying) for a week.
         private int Product(int auctionType, string name, decimal price)
         {
