@@ -680,6 +680,8 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txtNavigateUrl"), "http://example.com", AdminTests.Field(html, "btnAddAdvertisement"), "添加");
             Assert.Contains("添加广告成功", html);
             Assert.Contains("<td>夏季促销</td>", html);
+            // The list binds the picture column through the ad's ImageUrl.
+            Assert.Matches("src=\"/Storage/master/ad/[^\"]+\\.png\"", html);
         }
 
         [Fact]
