@@ -91,6 +91,13 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ProductFormListsAProductTypeStoredWithoutARemark()
+        {
+            this.Scalar("INSERT INTO Lanvoza_ProductTypes (TypeName, Remark) VALUES (@P, NULL)", "无备注类型");
+            Assert.Contains(">无备注类型</option>", this.shop.Send(this.cookies, "admin/product/Attributes.aspx", null));
+        }
+
+        [Fact]
         public void AdministratorAddsASupplier()
         {
             string html = this.Post("admin/product/Suppliers.aspx", "txtSupplierName", "测试供货商", "txtContace", "张三", "btnSubmitSuppliers", "保存");

@@ -92,6 +92,17 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void ProductHandler_FilesAVisitorsReviewUnderTheMemberWhoseNameAndPasswordCameWithIt()
+        {
+            string name = this.Register();
+            string text = "很好用" + name;
+            Assert.Equal("{\"Status\":\"1\"}", this.shop.Send(this.cookies, "ProductHandler.ashx", "", "action", "ProductReview", "productId", "2",
+                "code", AdminTests.VerifyCode(this.shop, this.cookies), "username", name, "password", "pass123", "Email", name + "@example.com", "name", name, "Content", text));
+            Assert.Equal(text, this.Scalar("SELECT r.ReviewText FROM Lanvoza_ProductReviews r INNER JOIN Lanvoza_UserProfile p ON p.UserId = r.UserId"
+                + " INNER JOIN aspnet_Users u ON u.UserId = p.MembershipUserId WHERE u.UserName = @Name", name));
+        }
+
+        [Fact]
         public void SubmmitOrderHandler_FormatsAnAmountWithItsPoints()
         {
             Assert.Matches("^\\{\"Money\":\"[^\"]*1,?234\\.50[^\"]*\",\"Money_v\":\"1234.5\",\"Point\":\"\\d+\"\\}$",
