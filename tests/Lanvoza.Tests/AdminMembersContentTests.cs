@@ -473,6 +473,15 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void OperationLogFindsTodaysEntryBetweenTodaysDates()
+        {
+            this.Submit("admin/comment/AddAffiche.aspx", "txtAfficheTitle", "日期日志", "fcContent", "<p>日志</p>", "btnAddAffiche", "添加");
+
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            Assert.Contains("<td>创建公告：日期日志</td>", this.Submit("admin/tools/ManageLogs.aspx", "calenderFromDate", today, "calenderToDate", today, "btnQueryLogs", "查询"));
+        }
+
+        [Fact]
         public void SystemLogsJobsAndExceptionsAreShown()
         {
             Assert.Contains("id=\"ctl03___grdSystemLogs\"", this.shop.Send(this.cookies, "admin/tools/SystemLogs.aspx", null));
