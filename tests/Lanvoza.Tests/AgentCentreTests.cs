@@ -341,7 +341,7 @@ namespace Lanvoza.Tests
         [Fact]
         public void AgentSeesMemberCardOrder()
         {
-            this.SignInAsAgent();
+            int agentId = this.SignInAsAgent();
             int memberId = this.AddMember();
             string orderId = "C" + this.name;
             this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode, PaymentType) VALUES (@P0, @P1, @P2, @P3, 30, 5, 0, 'WAIT_BUYER_PAY', '预付款账户')", orderId, DateTime.Now, memberId, this.name + "m");
@@ -352,6 +352,11 @@ namespace Lanvoza.Tests
             Assert.Contains("订单编号：" + orderId, html);
             Assert.Contains("<p>游戏点卡 × 1</p>", html);
             Assert.Contains("订单总额：￥30.00", html);
+            // A card order of a user who is not the agent's member is reported missing, as an unknown order is.
+            this.Sql("UPDATE Lanvoza_Orders SET UserId = (SELECT MIN(UserId) FROM Lanvoza_UserProfile WHERE UserId <> @P1 AND UserId <> @P2 AND (ParentUserId IS NULL OR ParentUserId <> @P1)) WHERE OrderId = @P0",
+                orderId, agentId, memberId);
+            WebException refused = Assert.Throws<WebException>(() => this.shop.Send(this.cookies, "user/AgentCardOrderDetails.aspx?orderId=" + orderId, null));
+            Assert.Contains("订单“" + orderId + "”不存在", new StreamReader(refused.Response.GetResponseStream()).ReadToEnd());
         }
 
         [Fact]

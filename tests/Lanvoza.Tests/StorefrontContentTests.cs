@@ -315,6 +315,8 @@ namespace Lanvoza.Tests
             using (SqlConnection connection = this.Open())
             {
                 Assert.Equal(1, Convert.ToInt32(this.Scalar(connection, "SELECT COUNT(*) FROM Lanvoza_EmailQueue WHERE EmailTo = @P0 AND EmailBody LIKE '%“演示手机 B”%'", friend)));
+                // It goes out from the shop's address, not the one the visitor typed.
+                Assert.Equal("shop@example.com", Convert.ToString(this.Scalar(connection, "SELECT EmailFrom FROM Lanvoza_EmailQueue WHERE EmailTo = @P0", friend)));
             }
             // The blog snippet (the product page's 引用到博客) names the product and links its page and this page.
             html = this.shop.Send(this.cookies, AdminTests.Link(this.shop.Send(this.cookies, "ProductDetails.aspx?productId=2", null), "引用到博客"), null);
