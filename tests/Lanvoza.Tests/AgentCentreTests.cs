@@ -189,13 +189,23 @@ namespace Lanvoza.Tests
         [Fact]
         public void AgentAddsShippingAddress()
         {
-            this.SignInAsAgent();
+            int agentId = this.SignInAsAgent();
             string html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null);
             html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", html, AdminTests.Field(html, "txt_Common_Consignee_Name"), "赵六",
                 AdminTests.Field(html, "txt_Common_Consignee_Street"), "解放路9号", AdminTests.Field(html, "txt_Common_Consignee_Postalcode"), "310000",
                 AdminTests.Field(html, "txt_Common_Consignee_Handset"), "13900000000", AdminTests.Field(html, "btn_Common_Consignee_SaveButton"), "保存");
             Assert.Contains("添加收货地址成功", html);
-            Assert.Matches("赵六[^<]*<span[^>]*>[^<]*</span> 解放路9号", this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null));
+            Assert.Matches("赵六[^<]*<span[^>]*>[^<]*</span> 解放路9号", html = this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", null));
+            // The agent edits the address while the same page, open in another window, is cleared: the save still updates it.
+            html = this.PostBack("user/AgentShippingAddresses.aspx", html, "dtlstRegionsSelect\\$ctl00\\$ctl00");
+            CookieContainer other = new CookieContainer();
+            this.SignIn(other, this.name, "pass123");
+            string page = this.shop.Send(other, "user/AgentShippingAddresses.aspx", null);
+            this.shop.Send(other, "user/AgentShippingAddresses.aspx", page, AdminTests.Field(page, "btn_Common_Consignee_ClearButton"), "清空");
+            this.shop.Send(this.cookies, "user/AgentShippingAddresses.aspx", html, AdminTests.Field(html, "txt_Common_Consignee_Street"), "解放路10号",
+                AdminTests.Field(html, "btn_Common_Consignee_SaveButton"), "保存");
+            Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_UserShippingAddresses WHERE UserId = @P0", agentId)));
+            Assert.Equal("解放路10号", this.Sql("SELECT Address FROM Lanvoza_UserShippingAddresses WHERE UserId = @P0", agentId));
         }
 
         [Fact]
