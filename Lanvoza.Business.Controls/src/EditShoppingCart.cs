@@ -147,7 +147,7 @@ namespace Lanvoza.Business.Controls
             HiContext.Current.Context.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("shoppingCart"), true);
         }
 
-        private bool IsCurrentUserCart(OrderInfo orderInfo)
+        internal static bool IsCurrentUserCart(OrderInfo orderInfo)
         {
             return orderInfo != null && orderInfo.IsTemporary && orderInfo.UserId == HiContext.Current.User.UserId;
         }

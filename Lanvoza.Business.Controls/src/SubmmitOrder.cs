@@ -145,7 +145,7 @@ namespace Lanvoza.Business.Controls
         {
             //得到订购单
             OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-            if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+            if (!EditShoppingCart.IsCurrentUserCart(order))
             {
                 HiContext.Current.Context.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("shoppingCart"));
                 return;
@@ -176,8 +176,7 @@ namespace Lanvoza.Business.Controls
 
         private void grdGifts_SelectGiftRowDeleting(object sender, System.Web.UI.WebControls.GridViewDeleteEventArgs e)
         {
-            OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-            if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+            if (!EditShoppingCart.IsCurrentUserCart(Lanvoza.Common.Order.GetOrderInfo(orderId)))
             {
                 return;
             }
@@ -191,8 +190,7 @@ namespace Lanvoza.Business.Controls
         {
             if (e.CommandName == "Select")
             {
-                OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-                if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+                if (!EditShoppingCart.IsCurrentUserCart(Lanvoza.Common.Order.GetOrderInfo(orderId)))
                 {
                     return;
                 }
@@ -216,7 +214,7 @@ namespace Lanvoza.Business.Controls
                 return;
             }
             OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-            if (order == null || !order.IsTemporary || order.UserId != hiContext.User.UserId)
+            if (!EditShoppingCart.IsCurrentUserCart(order))
             {
                 return;
             }
@@ -227,7 +225,7 @@ namespace Lanvoza.Business.Controls
         private void btnCreateOrder_Click(object sender, EventArgs e)
         {
             OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
-            if ((order != null) && order.IsTemporary && (order.UserId == hiContext.User.UserId) && (PlaceOrderProcessor.CheckOrderStock(order).Count == 0))
+            if (EditShoppingCart.IsCurrentUserCart(order) && (PlaceOrderProcessor.CheckOrderStock(order).Count == 0))
             {
                 order.Remark = Globals.HtmlEncode(txtMessage.Text.Trim());
                 if (PlaceOrderProcessor.SubmitOrder(order))
