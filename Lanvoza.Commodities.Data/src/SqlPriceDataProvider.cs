@@ -270,24 +270,11 @@ namespace Lanvoza.Commodities.Data
 			// true means no product went negative. The caller can then roll back dbTran on false,
 			// since the update runs inside that transaction.
 			int num = 0;
-			if (dbTran != null)
+			using (IDataReader dataReader = (dbTran != null) ? this.database.ExecuteReader(sqlStringCommand, dbTran) : this.database.ExecuteReader(sqlStringCommand))
 			{
-				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand, dbTran))
+				if (dataReader.Read())
 				{
-					if (dataReader.Read())
-					{
-						num = (int)dataReader["Count"];
-					}
-				}
-			}
-			else
-			{
-				using (IDataReader dataReader = this.database.ExecuteReader(sqlStringCommand))
-				{
-					if (dataReader.Read())
-					{
-						num = (int)dataReader["Count"];
-					}
+					num = (int)dataReader["Count"];
 				}
 			}
 			return num <= 0;
@@ -335,24 +322,11 @@ namespace Lanvoza.Commodities.Data
 			bool result;
 			try
 			{
-				if (dbTran != null)
+				using (IDataReader dataReader = (dbTran != null) ? this.database.ExecuteReader(storedProcCommand, dbTran) : this.database.ExecuteReader(storedProcCommand))
 				{
-					using (IDataReader dataReader = this.database.ExecuteReader(storedProcCommand, dbTran))
+					if (dataReader.Read())
 					{
-						if (dataReader.Read())
-						{
-							num = (int)dataReader["Count"];
-						}
-					}
-				}
-				else
-				{
-					using (IDataReader dataReader = this.database.ExecuteReader(storedProcCommand))
-					{
-						if (dataReader.Read())
-						{
-							num = (int)dataReader["Count"];
-						}
+						num = (int)dataReader["Count"];
 					}
 				}
 				result = (num <= 0);
