@@ -303,7 +303,11 @@ namespace Lanvoza.Web.Controls
                 dropCategories.AutoPostBack = true;
                 Controls.Add(dropCategories);
             }
-            CreateMainRegions();
+            DropDownList topDrop = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, 1));
+            if (topDrop == null || topDrop.Items.Count == 0)
+            {
+                CreateMainRegions();
+            }
         }
 
         private void dropCategories_SelectedIndexChanged(object sender, EventArgs e)
