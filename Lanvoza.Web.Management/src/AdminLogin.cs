@@ -23,7 +23,7 @@ namespace Lanvoza.Web.Management
         protected override void OnInit(EventArgs e)
         {
             string key = "admin-login";
-            string script = string.Format(CultureInfo.InvariantCulture, "<script>if(top.frames.length > 0) top.location.href=\"{0}\";</script>", Page.Request.RawUrl);
+            string script = string.Format(CultureInfo.InvariantCulture, "<script>if(top.frames.length > 0) top.location.href=\"{0}\";</script>", HttpUtility.JavaScriptStringEncode(Page.Request.RawUrl));
 
             // Define the name and type of the client scripts on the page.
             ClientScriptManager cs = Page.ClientScript;
@@ -85,6 +85,26 @@ namespace Lanvoza.Web.Management
             this.txtAdminName.Focus();
             PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("AdminLogin", "IDM_Login_Title"), HiContext.Current.Context);
             this.InitializeChildControls();
+        }
+
+        private bool IsLocalUrl(string url)
+        {
+            if (url.StartsWith("//") || url.StartsWith("\\\\") || url.StartsWith("/\\") || url.StartsWith("\\/"))
+            {
+                return false;
+            }
+            Uri target;
+            if (!Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out target))
+            {
+                return false;
+            }
+            // Mono reads a path of this site ("/admin/x.aspx") as an absolute file: URI.
+            if (!target.IsAbsoluteUri || (target.IsFile && url.StartsWith("/")))
+            {
+                return true;
+            }
+            return (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps) &&
+                string.Equals(target.Host, Page.Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
 
         private void InitializeChildControls()
@@ -151,7 +171,8 @@ namespace Lanvoza.Web.Management
                     if (!string.IsNullOrEmpty(url))
                     {
                         //不允许跳转到旧的那些页面
-                        if (url.ToLower().IndexOf(Globals.GetSiteUrls().Logout.ToLower()) >= 0 ||
+                        if (!this.IsLocalUrl(url) ||
+                            url.ToLower().IndexOf(Globals.GetSiteUrls().Logout.ToLower()) >= 0 ||
                             url.ToLower().IndexOf(Globals.GetSiteUrls().UrlData.FormatUrl("register").ToLower()) >= 0 ||
                             url.ToLower().IndexOf(Globals.GetSiteUrls().UrlData.FormatUrl("login_form").ToLower()) >= 0 ||
                             url.ToLower().IndexOf(Globals.GetSiteUrls().UrlData.FormatUrl("vote").ToLower()) >= 0)
