@@ -267,13 +267,13 @@ namespace Lanvoza.Web.Management
             string text = "";
             if (!string.IsNullOrEmpty(this.txtNavigateUrl.Text) && this.txtNavigateUrl.Text.ToLower() != "http://")
             {
-                if (!string.IsNullOrEmpty(this.txtNavigateUrl.Text) && this.txtNavigateUrl.Text.ToLower().IndexOf("http://") < 0)
+                if (!string.IsNullOrEmpty(this.txtNavigateUrl.Text) && this.txtNavigateUrl.Text.ToLower().IndexOf("http://") < 0 && this.txtNavigateUrl.Text.ToLower().IndexOf("https://") < 0)
                 {
                     text = "http://" + this.txtNavigateUrl.Text;
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(this.txtNavigateUrl.Text) && this.txtNavigateUrl.Text.ToLower().IndexOf("http://") >= 0)
+                    if (!string.IsNullOrEmpty(this.txtNavigateUrl.Text) && (this.txtNavigateUrl.Text.ToLower().IndexOf("http://") >= 0 || this.txtNavigateUrl.Text.ToLower().IndexOf("https://") >= 0))
                     {
                         text = this.txtNavigateUrl.Text;
                     }
