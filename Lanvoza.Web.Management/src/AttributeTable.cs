@@ -144,10 +144,10 @@ namespace Lanvoza.Web.Management
 			if (stateLoaded)
 				return;
 			attributeValues.Clear();
-			attributes.Clear();
 			int i = 0;
 			if (!string.IsNullOrEmpty(Context.Request.Form[this.ID + "_Attributes"]))
 			{
+				attributes = new List<AttributeInfo>();
 				string[] AttributesTemp = Context.Request.Form[this.ID + "_Attributes"].Split('^');//数组中每个连起来的字符串为属性ID,属性名称,属性可用值使用方式
 				string[] valueTemp;
 				if (!string.IsNullOrEmpty(Context.Request.Form[this.ID + "_Values"]))
