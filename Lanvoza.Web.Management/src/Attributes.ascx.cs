@@ -224,7 +224,7 @@ namespace Lanvoza.Web.Management
             // Fills the form from the stored attribute. The grid's EditIndex stays set until save
             // or cancel, and Item reads it to know which attribute to update.
             AttributeInfo attribute = Lanvoza.Commodities.Components.ProductTypes.GetAttribute((int)this.grdAttribute.DataKeys[e.NewEditIndex].Value);
-            this.txtName.Text = attribute.AttributeName;
+            this.txtName.Text = HttpUtility.HtmlDecode(attribute.AttributeName);
             this.dropProductType.SelectedValue = attribute.TypeId;
             this.radAttributeUseageMode.SelectedValue = attribute.UsageMode;
             // Comma-separated stored values are shown one per line, the format Item parses back.
