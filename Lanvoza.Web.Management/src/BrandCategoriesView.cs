@@ -61,9 +61,10 @@ namespace Lanvoza.Web.Management
                 {
                     try
                     {
-                        // Deletes the previous logo before storing the uploaded one.
-                        HiUploader.DeleteImage(info.Logo);
+                        // Stores the uploaded logo, then deletes the previous one.
+                        string oldLogo = info.Logo;
                         info.Logo = HiUploader.UploadBrandImage(this.fileUpload.PostedFile);
+                        HiUploader.DeleteImage(oldLogo);
                     }
                     catch
                     {
