@@ -23,7 +23,7 @@ namespace Lanvoza.Web.Management
 
 		public new int SelectedValue
 		{
-			get { return int.Parse(base.SelectedValue, CultureInfo.InvariantCulture); }
+			get { return string.IsNullOrEmpty(base.SelectedValue) ? (int)CalculateModeTypes.Fixedrate : int.Parse(base.SelectedValue, CultureInfo.InvariantCulture); }
 			set { base.SelectedIndex = base.Items.IndexOf(base.Items.FindByValue(value.ToString(CultureInfo.InvariantCulture))); }
 		}
 	}
