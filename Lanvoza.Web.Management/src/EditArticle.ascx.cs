@@ -68,6 +68,7 @@ namespace Lanvoza.Web.Management
             // Clears the icon on the stored record and on the preview. Because ImageUrl is now
             // null, the checks below hide both the preview and the delete button.
             article.IconUrl = imgPic.ImageUrl = null;
+            ViewState["articleImageUrl"] = null;
             if (Articles.UpdateArticle(article))
             {
                 btnPicDelete.Visible = !String.IsNullOrEmpty(imgPic.ImageUrl);
@@ -105,6 +106,7 @@ namespace Lanvoza.Web.Management
                     {
                         HiUploader.DeleteImage((string)ViewState["articleImageUrl"]);
                     }
+                    ViewState["articleImageUrl"] = article.IconUrl;
                 }
                 catch
                 {
