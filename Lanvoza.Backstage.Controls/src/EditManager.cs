@@ -295,7 +295,7 @@ namespace Lanvoza.Backstage.Controls
             }
             if (this.txtRealName != null)
             {
-                this.txtRealName.Text = this.user.RealName;
+                this.txtRealName.Text = Globals.HtmlDecode(this.user.RealName);
             }
             this.gender.SelectedValue = (Gender)this.user.Profile.Gender;
         }

@@ -262,7 +262,7 @@ namespace Lanvoza.Web.Management
         {
             calBirthday.SelectedDate = user.BirthDate;
             txtprivateEmail.Text = user.Email;
-            txtRealName.Text = user.RealName;
+            txtRealName.Text = HttpUtility.HtmlDecode(user.RealName);
             gender.SelectedValue = (Gender)user.Gender;
         }
         #endregion 
