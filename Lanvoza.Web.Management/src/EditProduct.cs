@@ -249,7 +249,8 @@ namespace Lanvoza.Web.Management
         private void btnBack_Click(object sender, EventArgs e)
         {
             // With no referrer on the first request, ReferralLink is null.
-            Page.Response.Redirect(ReferralLink);
+            if (!string.IsNullOrEmpty(ReferralLink))
+                Page.Response.Redirect(ReferralLink);
         }
 
         private void uploader_ImageUploaded(string imageUrl)
