@@ -49,7 +49,13 @@ namespace Lanvoza.Web.Management
             if (this.fudVerifyFile.HasFile)
             {
                 string text = base.Page.Server.MapPath("/");
-                string fileName = this.fudVerifyFile.FileName;
+                string fileName = System.IO.Path.GetFileName(this.fudVerifyFile.FileName);
+                string extension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
+                if (extension != ".txt" && extension != ".htm" && extension != ".html")
+                {
+                    this.ShowMsg("验证文件格式不正确。", false);
+                    return;
+                }
                 string filename = string.Empty;
                 if (text.EndsWith("\\"))
                 {
