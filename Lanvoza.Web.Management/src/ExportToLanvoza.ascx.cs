@@ -126,7 +126,8 @@ namespace Lanvoza.Web.Management
                 bool isExportStock = this.chkExportStock.Checked;
                 bool isExportImages = this.chkExportImages.Checked;
                 // This query is built the same way as in BindProducts, so the export matches what
-                // the grid shows, including removed IDs and paging.
+                // the grid shows, including removed IDs. GetExportProducts does not page, so every
+                // page of results is exported.
                 ProductQuery query = new ProductQuery();
                 query.Keywords = this.ProductName;
                 query.SKU = this.SKU;
