@@ -75,6 +75,7 @@ namespace Lanvoza.Web.Management
                 this.dropSuppliers.DataBind();
                 this.BindExporter();
                 this.BindSearch();
+                this.pageIndex = this.pager.PageIndex = this.PageIndex;
                 this.BindProducts();
             }
         }

@@ -69,6 +69,7 @@ namespace Lanvoza.Web.Management
                 this.dropSuppliers.DataBind();
                 this.BindExporter();
                 this.BindSearch();
+                this.pageIndex = this.pager.PageIndex = this.PageIndex;
                 this.BindProducts();
             }
         }
@@ -114,8 +115,8 @@ namespace Lanvoza.Web.Management
                 bool exportCostPrice = false;
                 bool isExportStock = this.chkExportStock.Checked;
                 bool isExportImages = this.chkExportImages.Checked;
-                // The criteria mirror BindProducts, so the export follows the visible list,
-                // removed IDs and paging.
+                // The criteria mirror BindProducts, so the export follows the visible list and
+                // removed IDs. GetExportProducts does not page, so every page of results is exported.
                 ProductQuery query = new ProductQuery();
                 query.Keywords = this.ProductName;
                 query.SKU = this.SKU;

@@ -68,6 +68,7 @@ namespace Lanvoza.Web.Management
                 dropSuppliers.DataBind();
                 BindExporter();
                 BindSearch();
+                pageIndex = pager.PageIndex = PageIndex;
                 BindProducts();
             }
         }
@@ -119,8 +120,8 @@ namespace Lanvoza.Web.Management
             query.BrandId = this.BrandId;
             query.SupplierId = this.SupplierId;
             query.Page.PageSize = this.PageSize;
-            // This is the field, which only the pager event sets, not the PageIndex property read
-            // from the query string.
+            // This is the field, which the first load takes from the PageIndex property and the
+            // pager event sets; it is 1 on other postbacks.
             query.Page.PageIndex = this.pageIndex;
             query.RemoveProducts = (string)ViewState["RemoveProductIds"];
             // When both status filters are present, only OnSale reaches the query; UnSale is used
@@ -234,8 +235,8 @@ namespace Lanvoza.Web.Management
         }
         
         /// <summary>
-        /// Starts at 1 on each request and changes only when the pager moves, so the property below
-        /// and this field can differ.
+        /// Starts at 1 on each request; the first load takes the property below and the pager
+        /// event the pager's index.
         /// </summary>
         private int pageIndex = 1;
         public int PageIndex
