@@ -96,7 +96,15 @@ namespace Lanvoza.Commodities.Data
             HiContext context = HiContext.Current;
 
             StringBuilder sbQuery = new StringBuilder();
-            sbQuery.AppendFormat("SELECT p.ProductId FROM Lanvoza_Products p WHERE p.Upselling = {0}", query.Upselling ? 1 : 0);
+            //导出页同时选择上架和下架商品（OnSale 与 UnSale 都有值）时不按 Upselling 筛选
+            if (query.OnSale != null && query.UnSale != null)
+            {
+                sbQuery.Append("SELECT p.ProductId FROM Lanvoza_Products p WHERE 1 = 1");
+            }
+            else
+            {
+                sbQuery.AppendFormat("SELECT p.ProductId FROM Lanvoza_Products p WHERE p.Upselling = {0}", query.Upselling ? 1 : 0);
+            }
 
             if (!string.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
             {

@@ -179,7 +179,7 @@ namespace Lanvoza.Web.Management
             else
             {
                 // Single quotes are stripped and the text is URL-encoded before it goes into the
-                // URL. The getters decode it again.
+                // URL. The query string hands it to the getters decoded.
                 string url = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ExportLanvoza", new object[] { base.Page.Server.UrlEncode(this.txtSearchText.Text.Replace("'", "")), this.dropCategories.SelectedValue, base.Page.Server.UrlEncode(this.txtSKU.Text.Replace("'", "")), this.dropBrandCategories.SelectedValue, this.dropPageSize.SelectedValue, this.dropSuppliers.SelectedValue });
                 if (this.chkOnSales.Checked)
                 {
@@ -260,6 +260,12 @@ namespace Lanvoza.Web.Management
             {
                 query.Upselling = false;
             }
+            if (this.OnSale != null && this.UnSale != null)
+            {
+                // With both set, the list is not filtered on Upselling, so both statuses are listed.
+                query.OnSale = this.OnSale;
+                query.UnSale = this.UnSale;
+            }
             DbQueryResult pu = ProductCatalog.GetProducts(query);
             this.grdExportProducts.DataSource = pu.Data;
             this.grdExportProducts.DataBind();
@@ -297,7 +303,7 @@ namespace Lanvoza.Web.Management
                 {
                     return string.Empty;
                 }
-                return base.Page.Server.UrlDecode(base.Page.Request.QueryString["productName"]);
+                return base.Page.Request.QueryString["productName"];
             }
         }
 
@@ -309,7 +315,7 @@ namespace Lanvoza.Web.Management
                 {
                     return string.Empty;
                 }
-                return base.Page.Server.UrlDecode(base.Page.Request.QueryString["sku"]);
+                return base.Page.Request.QueryString["sku"];
             }
         }
 

@@ -127,12 +127,13 @@ namespace Lanvoza.Web.Management
                 query.Page.PageIndex = this.pageIndex;
                 query.RemoveProducts = (string)ViewState["RemoveProductIds"];
                 // This export passes the raw OnSale or UnSale value rather than Upselling, unlike
-                // the grid query. OnSale takes priority when both are present.
-                if (this.OnSale != null)
+                // the grid query. When both are present, neither is set, so products of both
+                // statuses are exported.
+                if (this.OnSale != null && this.UnSale == null)
                 {
                     query.OnSale = this.OnSale;
                 }
-                else if (this.UnSale != null)
+                else if (this.UnSale != null && this.OnSale == null)
                 {
                     query.UnSale = this.UnSale;
                 }
@@ -162,8 +163,8 @@ namespace Lanvoza.Web.Management
             }
             else
             {
-                // Quotes are removed and the text is URL-encoded. ProductName and SKU decode it
-                // again.
+                // Quotes are removed and the text is URL-encoded. ProductName and SKU read it back
+                // from the query string, already decoded.
                 string url = Globals.GetSiteUrls().UrlData.FormatUrl("admin_ExportPP", new object[] { base.Page.Server.UrlEncode(this.txtSearchText.Text.Replace("'", "")), this.dropCategories.SelectedValue, base.Page.Server.UrlEncode(this.txtSKU.Text.Replace("'", "")), this.dropBrandCategories.SelectedValue, this.dropPageSize.SelectedValue, this.dropSuppliers.SelectedValue });
                 if (this.chkOnSales.Checked)
                 {
@@ -230,7 +231,6 @@ namespace Lanvoza.Web.Management
             query.Page.PageSize = this.PageSize;
             query.Page.PageIndex = this.pageIndex;
             query.RemoveProducts = (string)ViewState["RemoveProductIds"];
-            // OnSale wins when both flags are present.
             if (this.OnSale != null)
             {
                 query.Upselling = true;
@@ -238,6 +238,12 @@ namespace Lanvoza.Web.Management
             else if (this.UnSale != null)
             {
                 query.Upselling = false;
+            }
+            if (this.OnSale != null && this.UnSale != null)
+            {
+                // With both set, the list is not filtered on Upselling, so both statuses are listed.
+                query.OnSale = this.OnSale;
+                query.UnSale = this.UnSale;
             }
             DbQueryResult pu = ProductCatalog.GetProducts(query);
             this.grdExportProducts.DataSource = pu.Data;
@@ -271,7 +277,7 @@ namespace Lanvoza.Web.Management
                 {
                     return string.Empty;
                 }
-                return base.Page.Server.UrlDecode(base.Page.Request.QueryString["productName"]);
+                return base.Page.Request.QueryString["productName"];
             }
         }
 
@@ -283,7 +289,7 @@ namespace Lanvoza.Web.Management
                 {
                     return string.Empty;
                 }
-                return base.Page.Server.UrlDecode(base.Page.Request.QueryString["sku"]);
+                return base.Page.Request.QueryString["sku"];
             }
         }
 

@@ -124,13 +124,13 @@ namespace Lanvoza.Web.Management
             // pager event sets; it is 1 on other postbacks.
             query.Page.PageIndex = this.pageIndex;
             query.RemoveProducts = (string)ViewState["RemoveProductIds"];
-            // When both status filters are present, only OnSale reaches the query; UnSale is used
-            // only when OnSale is absent.
-            if (this.OnSale != null)
+            // When both status filters are present, neither is set on the query, so products of
+            // both statuses are exported.
+            if (this.OnSale != null && this.UnSale == null)
             {
                 query.OnSale = OnSale;
             }
-            else if (this.UnSale != null)
+            else if (this.UnSale != null && this.OnSale == null)
             {
                 query.UnSale = UnSale;
             }
@@ -217,13 +217,19 @@ namespace Lanvoza.Web.Management
             query.Page.PageIndex = this.pageIndex;
             query.RemoveProducts = (string)ViewState["RemoveProductIds"];
             // With no status parameter, Upselling is left unset on the query.
-            if (this.OnSale != null)
+            if (this.OnSale != null && this.UnSale == null)
             {
                 query.Upselling = true;
             }
-            else if (this.UnSale != null)
+            else if (this.UnSale != null && this.OnSale == null)
             {
                 query.Upselling = false;
+            }
+            else if (this.OnSale != null && this.UnSale != null)
+            {
+                // With both set, the list is not filtered on Upselling, so both statuses are listed.
+                query.OnSale = OnSale;
+                query.UnSale = UnSale;
             }
             DbQueryResult result = Lanvoza.Commodities.Components.ProductCatalog.GetProducts(query);
             this.grdExportProducts.DataSource = result.Data;
@@ -264,7 +270,7 @@ namespace Lanvoza.Web.Management
                 }
                 else
                 {
-                    return Page.Server.UrlDecode(Page.Request.QueryString["productName"]);
+                    return Page.Request.QueryString["productName"];
                 }
             }
         }
@@ -278,7 +284,7 @@ namespace Lanvoza.Web.Management
                 }
                 else
                 {
-                    return Page.Server.UrlDecode(Page.Request.QueryString["sku"]);
+                    return Page.Request.QueryString["sku"];
                 }
             }
         }

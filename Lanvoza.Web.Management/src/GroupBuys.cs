@@ -168,7 +168,7 @@ namespace Lanvoza.Web.Management
                 {
                     return string.Empty;
                 }
-                return Page.Server.UrlDecode(Page.Request.QueryString["productName"]);
+                return Page.Request.QueryString["productName"];
             }
         }
 

@@ -862,7 +862,7 @@ namespace Lanvoza.Web.Management
             {
                 if (string.IsNullOrEmpty(Page.Request.QueryString["UserName"]))
                     return string.Empty;
-                return Page.Server.UrlDecode(Page.Request.QueryString["UserName"]);
+                return Page.Request.QueryString["UserName"];
             }
         }
         public string ShipTo
@@ -871,7 +871,7 @@ namespace Lanvoza.Web.Management
             {
                 if (string.IsNullOrEmpty(Page.Request.QueryString["ShipTo"]))
                     return string.Empty;
-                return Page.Server.UrlDecode(Page.Request.QueryString["ShipTo"]);
+                return Page.Request.QueryString["ShipTo"];
             }
         }
         public string OrderId
@@ -880,7 +880,7 @@ namespace Lanvoza.Web.Management
             {
                 if (string.IsNullOrEmpty(Page.Request.QueryString["OrderId"]))
                     return string.Empty;
-                return Page.Server.UrlDecode(Page.Request.QueryString["OrderId"]);
+                return Page.Request.QueryString["OrderId"];
             }
         }
         public OrderStatusForSearch OrderStatus
