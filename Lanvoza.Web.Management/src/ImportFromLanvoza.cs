@@ -138,9 +138,10 @@ namespace Lanvoza.Web.Management
                 return;
             }
 
-            // Only empty uploads and uploads not reported as "application/x-zip-compressed" are
-            // refused; the content type comes from the browser.
-            if (fileUploader.PostedFile.ContentLength == 0 || fileUploader.PostedFile.ContentType != "application/x-zip-compressed")
+            // Empty uploads, uploads without a ".zip" extension and uploads not reported as
+            // "application/x-zip-compressed" are refused; the content type comes from the browser.
+            if (fileUploader.PostedFile.ContentLength == 0 || fileUploader.PostedFile.ContentType != "application/x-zip-compressed"
+                || !string.Equals(Path.GetExtension(fileUploader.PostedFile.FileName), ".zip", StringComparison.OrdinalIgnoreCase))
             {
                 ShowMsg("请上传正确的数据包文件", false);
                 return;
