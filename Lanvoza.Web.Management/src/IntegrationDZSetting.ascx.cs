@@ -66,6 +66,10 @@ namespace Lanvoza.Web.Management
             discuzForum.InitialCatalog = this.txtInitialCatalog.Text;
             discuzForum.UserID = this.txtUserID.Text;
             discuzForum.Password = this.txtPassword.Text;
+            if (string.IsNullOrEmpty(discuzForum.Password))
+            {
+                discuzForum.Password = StoreManager.GetDiscuzForum(this.integrationForumId).Password;
+            }
             discuzForum.Tableprefix = this.txtTableprefix.Text;
             discuzForum.Passwordmode = "0";
             // Index 0 of rblIsOff means "off"; GetIntegrationDZSetting uses the same mapping when
@@ -121,12 +125,8 @@ namespace Lanvoza.Web.Management
             this.txtTableprefix.Text = discuzForum.Tableprefix;
             this.txtPasswordkey.Text = discuzForum.Passwordkey;
             this.txtCookieDomain.Text = discuzForum.CookieDomain;
-            // A password TextBox does not render its Text, so the stored password is put into the
-            // value attribute to keep it across saves; it is then present in the page markup.
-            if (!string.IsNullOrEmpty(discuzForum.Password))
-            {
-                this.txtPassword.Attributes.Add("value", discuzForum.Password);
-            }
+            // The stored password is not sent to the page; leaving the field empty on save keeps
+            // the stored password.
             if (discuzForum.IsOff)
             {
                 this.rblIsOff.SelectedIndex = 0;
