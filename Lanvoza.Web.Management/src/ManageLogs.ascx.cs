@@ -123,7 +123,7 @@ namespace Lanvoza.Web.Management
         {
             // Page index and sort come from the pager and grid as they stand on this request.
             OperationLogQuery query = new OperationLogQuery {
-                Page = { PageIndex = this.pager.PageIndex, SortBy = this.grdManageLogs.SortOrderBy, SortOrder = this.grdManageLogs.SortOrder }
+                Page = { PageIndex = this.pager.PageIndex, PageSize = HiContext.Current.SiteSettings.PageSize, SortBy = this.grdManageLogs.SortOrderBy, SortOrder = this.grdManageLogs.SortOrder }
             };
             // An unset date leaves that bound of the range open.
             DateTime? selectedDate = this.calenderFromDate.SelectedDate;
