@@ -279,9 +279,11 @@ namespace Lanvoza.Web.Management
             // The page size comes from the query string, default 10, and is pushed back into the
             // drop-down and the pager so all three agree after a redirect.
             dropPageSize.SelectedValue = pager.PageSize = query.Page.PageSize;
-            // The page index is taken from the URL on every bind, so a pager IndexChanged rebind
-            // still reads the pageIndex of the current request.
-            query.Page.PageIndex = pager.PageIndex = PageIndex;
+            // The page index is taken from the URL on the first load; on postbacks the pager keeps
+            // its own index, so a pager IndexChanged rebind shows the newly chosen page.
+            if (!Page.IsPostBack)
+                pager.PageIndex = PageIndex;
+            query.Page.PageIndex = pager.PageIndex;
 
             DbQueryResult result = Orders.GetOrders(query);
             grdOrders.DataSource = result.Data;
