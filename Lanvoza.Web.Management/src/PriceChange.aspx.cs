@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using ASPNET.WebControls;
@@ -90,13 +91,20 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void btnPriceSet_Click(object sender, EventArgs e)
         {
-            // Blank or unparseable amounts become 0 here; the blank check below decides which
-            // rules are recorded.
+            // Blank amounts become 0 here and non-blank unparseable ones are refused; the blank
+            // check below decides which rules are recorded.
             decimal deMarketPrice = Globals.SafeDecimal(txtMarketPrice.Text, 0);
             decimal deSalePrice = Globals.SafeDecimal(txtSalePrice.Text, 0);
             decimal deCostPrice = Globals.SafeDecimal(txtCostPrice.Text, 0);
-            // Any negative amount is refused, and so is the case where all three are 0, blank or
-            // unparseable.
+            decimal parsedPrice;
+            if ((!string.IsNullOrEmpty(txtMarketPrice.Text) && !decimal.TryParse(txtMarketPrice.Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedPrice))
+                || (!string.IsNullOrEmpty(txtSalePrice.Text) && !decimal.TryParse(txtSalePrice.Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedPrice))
+                || (!string.IsNullOrEmpty(txtCostPrice.Text) && !decimal.TryParse(txtCostPrice.Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedPrice)))
+            {
+                base.ShowMsg((string)HttpContext.GetGlobalResourceObject("PriceChange", "IDS_Message_Set_Add_Error1"), false);
+                return;
+            }
+            // Any negative amount is refused, and so is the case where all three are 0 or blank.
             if (deMarketPrice < 0 || deSalePrice < 0 || deCostPrice < 0 || (deMarketPrice == 0 && deSalePrice == 0 && deCostPrice == 0))
             {
                 base.ShowMsg((string)HttpContext.GetGlobalResourceObject("PriceChange", "IDS_Message_Set_Add_Error1"), false);
