@@ -207,7 +207,7 @@ namespace Lanvoza.Web.Management
         /// Maps one record matched by the Taobao pattern. Groups are named f1..f39 by field
         /// position. f1 is the name, f8 the price, f10 the stock, f25 the description, and f36 (or
         /// f26 as a fallback) the image. When the pattern did not match, every group is empty and
-        /// decimal.Parse of f8 throws. Nothing in this branch of the caller catches that.
+        /// decimal.Parse of f8 throws. The caller counts that record as failed.
         /// </summary>
         private ProductInfo FillProductOfTaobaoInfo(ProductInfo productToAdd, Match m)
         {
@@ -483,7 +483,24 @@ namespace Lanvoza.Web.Management
                             {
                                 Match m = regex.Match(records[index]);
                                 ProductInfo info2 = this.FillProductInfo();
-                                info2 = this.FillProductOfTaobaoInfo(info2, m);
+                                try
+                                {
+                                    info2 = this.FillProductOfTaobaoInfo(info2, m);
+                                }
+                                catch
+                                {
+                                    failedCount++;
+                                    if (string.IsNullOrEmpty(failedRows))
+                                    {
+                                        failedRows = index.ToString(CultureInfo.InvariantCulture);
+                                    }
+                                    else
+                                    {
+                                        failedRows = failedRows + "、" + index.ToString(CultureInfo.InvariantCulture);
+                                    }
+                                    index++;
+                                    continue;
+                                }
                                 info2.DisplaySequence = displaySequence;
                                 if (!string.IsNullOrEmpty(info2.InFocusImageUrl))
                                 {
