@@ -228,8 +228,13 @@ namespace Lanvoza.Web.Management
                 {
                     info.RewriteName = Globals.HtmlEncode(this.txtRewriteName.Text);
                 }
-                // The sequence is always 1; the text box value is never read back.
+                // The sequence is read from the text box when present and valid; otherwise it is 1.
                 info.DisplaySequence = 1;
+                int displaySequence;
+                if (this.txtCategoryDisplaySequence != null && int.TryParse(this.txtCategoryDisplaySequence.Text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out displaySequence))
+                {
+                    info.DisplaySequence = displaySequence;
+                }
                 info.Meta_Keywords = Globals.HtmlEncode(this.txtPageKeyWords.Text.Trim());
                 info.Meta_Description = Globals.HtmlEncode(this.txtPageDesc.Text.Trim());
                 info.Title = Globals.HtmlEncode(this.txtTitle.Text.Trim());
