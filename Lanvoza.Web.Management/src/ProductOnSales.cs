@@ -284,7 +284,7 @@ namespace Lanvoza.Web.Management
                 if (string.IsNullOrEmpty(this.Page.Request.QueryString["productName"]))
                     return string.Empty;
 
-                return this.Page.Server.UrlDecode(this.Page.Request.QueryString["productName"]);
+                return this.Page.Request.QueryString["productName"];
             }
         }
 
@@ -295,7 +295,7 @@ namespace Lanvoza.Web.Management
                 if (string.IsNullOrEmpty(this.Page.Request.QueryString["sku"]))
                     return string.Empty;
 
-                return this.Page.Server.UrlDecode(this.Page.Request.QueryString["sku"]);
+                return this.Page.Request.QueryString["sku"];
             }
         }
 
