@@ -53,8 +53,8 @@ namespace Lanvoza.Web.Management
             foreach (DataRow dataRow in productSalesNoPage.Rows)
             {
                 text += dataRow["IDOfSaleTotals"].ToString();
-                text = text + "," + dataRow["ProductName"];
-                text = text + "," + dataRow["SKU"];
+                text = text + "," + CsvField(dataRow["ProductName"]);
+                text = text + "," + CsvField(dataRow["SKU"]);
                 text = text + "," + dataRow["ProductSaleCounts"];
                 text = text + "," + dataRow["ProductSaleTotals"];
                 text = text + "," + (Globals.SafeDecimal(dataRow["ProductSaleTotals"].ToString(), 1M) / Globals.SafeDecimal(dataRow["ProductSaleCounts"].ToString(), 1M)).ToString("F", CultureInfo.InvariantCulture) + "\r\n";
@@ -68,6 +68,11 @@ namespace Lanvoza.Web.Management
             base.Page.EnableViewState = false;
             base.Page.Response.Write(text);
             base.Page.Response.End();
+        }
+        private static string CsvField(object value)
+        {
+            string s = (value == null || value == DBNull.Value) ? string.Empty : value.ToString();
+            return "\"" + s.Replace("\"", "\"\"") + "\"";
         }
         private void saleStatistics_ReSearch(object sender, EventArgs e)
         {
