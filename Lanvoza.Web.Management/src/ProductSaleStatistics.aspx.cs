@@ -50,7 +50,7 @@ namespace Lanvoza.Web.Management
             text = text + "," + (string)HttpContext.GetGlobalResourceObject("ProductSaleStatistics", "IDS_Field_Percentage") + "\r\n";
             foreach (DataRow dataRow in productVisitAndBuyStatisticsNoPage.Rows)
             {
-                text += dataRow["ProductName"].ToString();
+                text += "\"" + dataRow["ProductName"].ToString().Replace("\"", "\"\"") + "\"";
                 text = text + "," + dataRow["VistiCounts"];
                 text = text + "," + dataRow["BuyCount"];
                 text = text + "," + dataRow["BuyPercentage"] + "%\r\n";
