@@ -166,7 +166,12 @@ namespace Lanvoza.Web.Management
 
         public bool Load(HttpPostedFile file)
         {
-            _tempFile = HttpContext.Current.Server.MapPath(Globals.ApplicationPath + "/Storage/ProductTypeImport.tmp");
+            if (file != null)
+            {
+                HttpContext.Current.Session["ProductTypeImportFile"] = Guid.NewGuid().ToString("N");
+            }
+
+            _tempFile = HttpContext.Current.Server.MapPath(Globals.ApplicationPath + "/Storage/ProductTypeImport_" + HttpContext.Current.Session["ProductTypeImportFile"] + ".tmp");
 
             if (file != null)
             {
