@@ -63,7 +63,7 @@ namespace Lanvoza.Web.Management
             {
                 if (!string.IsNullOrEmpty(Page.Request.QueryString["Title"]))
                 {
-                    return Page.Server.UrlDecode(Page.Request.QueryString["Title"]);
+                    return Page.Request.QueryString["Title"];
                 }
                 return string.Empty;
             }
@@ -75,7 +75,7 @@ namespace Lanvoza.Web.Management
             {
                 if (!string.IsNullOrEmpty(Page.Request.QueryString["Content"]))
                 {
-                    return Page.Server.UrlDecode(Page.Request.QueryString["Content"]);
+                    return Page.Request.QueryString["Content"];
                 }
                 return string.Empty;
             }
