@@ -20,8 +20,7 @@ namespace Lanvoza.Web.Management
                     if (fileExt.ToLower() == ".jpg" || fileExt.ToLower() == ".gif" || fileExt.ToLower() == ".jpeg" || fileExt.ToLower() == ".png")
                     {
                         //创建当前目录下唯一文件名
-                        Random ior = new Random();
-                        string name = System.DateTime.Now.ToString("yyyyMMdd") + ior.Next(10000, 99999).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                        string name = System.DateTime.Now.ToString("yyyyMMdd") + BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0).ToString(System.Globalization.CultureInfo.InvariantCulture);
                         name += fileExt;
                         string filepath = Currentdir + "/" + name;
                         try
