@@ -151,7 +151,7 @@ namespace Lanvoza.Web.Tags
             WebControl row;
             // One row per string, in list order. Duplicate names produce duplicate rows but
             // distinct ids, because the index still advances.
-            foreach (string s in DataSource)
+            foreach (string s in DataSource ?? new List<string>())
             {
                 row = CreateRow();
                 row.Controls.Add(CreateAttributeNameCell(s, index));
