@@ -65,7 +65,7 @@ namespace Lanvoza.Web.Tags
 		/// </summary>
 		public Common_Advance_InpourConfirmImageLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -93,7 +93,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourConfirmLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -125,7 +125,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourImageLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -154,7 +154,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -192,7 +192,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourPayMentMode()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		/// <summary>
@@ -253,7 +253,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourPayMentModeIamge()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 	}
 
@@ -275,7 +275,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourPayMentModeName()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 	}
 
@@ -297,7 +297,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_InpourUserName()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 	}
 
@@ -345,7 +345,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyImageLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -373,7 +373,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyLinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -406,7 +406,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyList()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -464,7 +464,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneySelect()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 			// This runs in the constructor, before markup sets any property, so the blank item is
 			// added here; setting AllowNull or NullToDisplay later removes or relabels it.
 			this.Items.Clear();
@@ -546,7 +546,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyTimeEnd()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -569,7 +569,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_RequestMoneyTimeStart()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -591,7 +591,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Advance_UsableBalance()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 

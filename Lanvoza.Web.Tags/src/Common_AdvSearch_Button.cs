@@ -43,7 +43,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_AdvSearch_ImageButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -65,7 +65,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_AdvSearch_LinkButton()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }

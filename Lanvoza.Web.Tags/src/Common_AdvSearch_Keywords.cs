@@ -12,7 +12,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_AdvSearch_Keywords()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 			// Rendered as a maxlength attribute. Posted text is not checked against it on the
 			// server.
 			this.MaxLength = 100;

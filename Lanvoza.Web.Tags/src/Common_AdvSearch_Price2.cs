@@ -15,7 +15,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_AdvSearch_Price2()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }

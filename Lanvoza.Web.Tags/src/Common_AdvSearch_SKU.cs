@@ -12,7 +12,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_AdvSearch_SKU()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 			// This is only a client-side limit. Posted values longer than 100 are not rejected
 			// here.
 			this.MaxLength = 100;

@@ -17,7 +17,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Affiche_Content()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -35,7 +35,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Affiche_Time()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -87,7 +87,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Affiche_Title()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }

@@ -22,7 +22,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_ArticleCenter_Article()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -97,7 +97,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_ArticleCenter_ArticleClass()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID
@@ -195,7 +195,7 @@ namespace Lanvoza.Web.Tags
 
 		public Private_ArticleCenter_AddDate()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -245,7 +245,7 @@ namespace Lanvoza.Web.Tags
 
 		public Private_ArticleCenter_CategoryName()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -298,7 +298,7 @@ namespace Lanvoza.Web.Tags
 
 		public Private_ArticleCenter_Title()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }

@@ -17,7 +17,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Article_Content()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -35,7 +35,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Article_Description()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -53,7 +53,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Article_Time()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }
@@ -103,7 +103,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Article_Title()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
 		public override string ID { get { return base.ID; } set { } }

@@ -6,7 +6,7 @@ namespace Lanvoza.Web.Tags
       
         public Common_Favourable_Description()
         {
-            this.ID = TagID;
+            base.ID = TagID;
          }
 
    public override string ID

@@ -11,7 +11,7 @@ namespace Lanvoza.Web.Tags
        
         public Common_Favourable_Link()
         {
-            this.ID = TagID;
+            base.ID = TagID;
          }
       public override string ID
         {

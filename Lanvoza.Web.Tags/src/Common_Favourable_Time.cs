@@ -10,7 +10,7 @@ namespace Lanvoza.Web.Tags
       
         public Common_Favourable_Time()
         {
-            this.ID = TagID;
+            base.ID = TagID;
          }
      public override string ID
         {

@@ -12,7 +12,7 @@ namespace Lanvoza.Web.Tags
 
         public Common_FindPassword_FindImageLinkButton()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
 
         public override string ID

@@ -11,7 +11,7 @@ namespace Lanvoza.Web.Tags
         public const string TagID = "txt_Common_FindPassword_PasswordInfo";
         public Common_FindPassword_PasswordInfo()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
         public override string ID

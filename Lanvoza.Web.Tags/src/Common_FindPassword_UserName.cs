@@ -9,7 +9,7 @@ namespace Lanvoza.Web.Tags
         public const string TagID = "txt_Common_FindPassword_UserName";
         public Common_FindPassword_UserName()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 
         public override string ID

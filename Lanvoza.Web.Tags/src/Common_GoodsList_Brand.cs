@@ -18,7 +18,7 @@ namespace Lanvoza.Web.Tags
         #region 构造
         public Common_GoodsList_Brand()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
         
         public override string ID

@@ -25,7 +25,7 @@ namespace Lanvoza.Web.Tags
 
         public Common_GoodsList_Browsed()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
 
         

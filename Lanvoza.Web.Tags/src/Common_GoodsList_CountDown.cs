@@ -17,7 +17,7 @@ namespace Lanvoza.Web.Tags
         #region 构造
         public Common_GoodsList_CountDown()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
 
         public override string ID

@@ -8,7 +8,7 @@ namespace Lanvoza.Web.Tags
 
         public Private_Favorite_ProIntro()
         {
-            ID = TagID;
+            base.ID = TagID;
         }
 
 

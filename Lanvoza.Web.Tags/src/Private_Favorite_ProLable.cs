@@ -8,7 +8,7 @@ namespace Lanvoza.Web.Tags
 
         public Private_Favorite_ProLable()
         {
-            ID = TagID;
+            base.ID = TagID;
         }
 
         private int length = 0;

@@ -21,7 +21,7 @@ namespace Lanvoza.Web.Tags
 
         public Private_Favorite_SavePrice()
         {
-            this.ID = TagID;
+            base.ID = TagID;
         }
         protected override void OnDataBinding(EventArgs e)
         {
