@@ -109,7 +109,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Brand_Description()
 		{
-			this.ID = TagID;
+			base.ID = TagID;
 		}
 	}
 }
