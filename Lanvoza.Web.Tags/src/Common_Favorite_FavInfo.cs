@@ -6,7 +6,7 @@ namespace Lanvoza.Web.Tags
 
 		public Common_Favorite_FavInfo()
 		{
-            this.ID = TagID;
+            base.ID = TagID;
         }
 
         public override string ID
