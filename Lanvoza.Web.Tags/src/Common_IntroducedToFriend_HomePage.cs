@@ -44,9 +44,9 @@ namespace Lanvoza.Web.Tags
                     ImageUrl = Globals.GetSkinPath() + "/" + ImageUrl;
                 }
             }
-            // The home URL is filled in only when Text is empty. When Text is set, NavigateUrl
+            // The home URL is filled in only when NavigateUrl is empty. When NavigateUrl is set, it
             // stays as given.
-            if (string.IsNullOrEmpty(Text))
+            if (string.IsNullOrEmpty(NavigateUrl))
             {
                 this.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("home");
             }
