@@ -22,11 +22,12 @@ namespace Lanvoza.Web.Tags
                 Common_Image image1 = new Common_Image();
                 image1.ImageUrl = HiContext.Current.SiteSettings.LogoUrl;
                 StringBuilder builder1 = new StringBuilder();
-                // The resize script is built only when both dimensions are non-zero, but it is
-                // never attached to the image, so the logo renders at its own size.
+                // The resize script is built only when both dimensions are non-zero, and it
+                // runs when the image loads.
                 if ((this.Width != 0) && (this.Height != 0))
                 {
                     builder1.AppendFormat("ResizeImage(this, {0}, {1});", this.Width, this.Height);
+                    image1.Attributes.Add("onload", builder1.ToString());
                 }
                 image1.RenderControl(writer);
             }
