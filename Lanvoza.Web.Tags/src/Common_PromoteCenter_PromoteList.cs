@@ -49,8 +49,12 @@ namespace Lanvoza.Web.Tags
 
         void grdPromoteSales_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            // Raised without a null check, so a handler must be attached before the grid binds.
-            CustomRowDataBound(sender, e);
+            // Raised only when a handler is attached.
+            RowDataBoundEventHandler handler = CustomRowDataBound;
+            if (handler != null)
+            {
+                handler(sender, e);
+            }
         }
 
 		[Browsable(false)]
