@@ -60,7 +60,11 @@ namespace Lanvoza.Web.Tags
 			// renders "Main ...".
 			if (Length > 0 && Length < Text.Length)
 			{
-				Text = Text.Substring(0, length) + TextDot;
+				Text = HttpUtility.HtmlEncode(Text.Substring(0, length)) + TextDot;
+			}
+			else
+			{
+				Text = HttpUtility.HtmlEncode(Text);
 			}
 
 			base.Render(writer);
