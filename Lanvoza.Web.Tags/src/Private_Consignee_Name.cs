@@ -61,7 +61,11 @@ namespace Lanvoza.Web.Tags
             // "Alex...". TextDot may be set empty to cut without a marker.
             if (Length > 0 && Length < Text.Length)
             {
-                Text = Text.Substring(0,length) + TextDot;
+                Text = HttpUtility.HtmlEncode(Text.Substring(0,length)) + TextDot;
+            }
+            else
+            {
+                Text = HttpUtility.HtmlEncode(Text);
             }
 
             base.Render(writer);
