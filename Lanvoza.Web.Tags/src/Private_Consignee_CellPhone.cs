@@ -59,7 +59,11 @@ namespace Lanvoza.Web.Tags
 			// A Length of 0 or less disables cutting; with Length 3, "13800" renders "138...".
 			if (Length > 0 && Length < Text.Length)
 			{
-				Text = Text.Substring(0, length) + TextDot;
+				Text = HttpUtility.HtmlEncode(Text.Substring(0, length)) + TextDot;
+			}
+			else
+			{
+				Text = HttpUtility.HtmlEncode(Text);
 			}
 
 			base.Render(writer);

@@ -57,10 +57,14 @@ namespace Lanvoza.Web.Tags
         {
             
             // A Length of 0 or less disables cutting; with Length 3, "100080" renders "100...".
-            // The shortened text is assigned back to Text before the base control renders it.
+            // The HTML-encoded, shortened text is assigned back to Text before the base control renders it.
             if (Length > 0 && Length < Text.Length)
             {
-                Text = Text.Substring(0,length) + TextDot;
+                Text = HttpUtility.HtmlEncode(Text.Substring(0,length)) + TextDot;
+            }
+            else
+            {
+                Text = HttpUtility.HtmlEncode(Text);
             }
 
             base.Render(writer);
