@@ -7,7 +7,7 @@ namespace Lanvoza.Web.Tags
 	/// <summary>
 	/// Button variant sharing the search button TagID; the parent casts that ID to ClientButton.
 	/// </summary>
-	public class Private_CutdownSearch_LinkButton : System.Web.UI.WebControls.Button
+	public class Private_CutdownSearch_LinkButton : ClientButton
 	{
 		public Private_CutdownSearch_LinkButton()
 		{

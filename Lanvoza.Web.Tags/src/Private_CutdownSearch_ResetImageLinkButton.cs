@@ -7,7 +7,7 @@ namespace Lanvoza.Web.Tags
 	/// <summary>
 	/// Shares the reset TagID; the parent casts that ID to ClientButton.
 	/// </summary>
-	public class Private_CutdownSearch_ResetImageLinkButton : System.Web.UI.WebControls.Button
+	public class Private_CutdownSearch_ResetImageLinkButton : ClientButton
 	{
 		public Private_CutdownSearch_ResetImageLinkButton()
 		{
