@@ -30,7 +30,7 @@ namespace Lanvoza.Business.Controls
             object obj2 = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
             if ((obj2 != null) && (obj2 != DBNull.Value))
             {
-                this.Text = (string)obj2;
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)obj2);
             }
             base.OnDataBinding(e);
         }

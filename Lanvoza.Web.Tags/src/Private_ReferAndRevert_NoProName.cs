@@ -36,8 +36,8 @@ namespace Lanvoza.Web.Tags
             // A missing value keeps the Text from markup.
             if (o != null && o != DBNull.Value)
             {
-                // The name goes out without HTML encoding, unlike the question text.
-                this.Text = (string)o;
+                // The name goes out HTML encoded, like the question text.
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)o);
             }
             base.OnDataBinding(e);
         }

@@ -32,11 +32,10 @@ namespace Lanvoza.Web.Tags
         {
             object o = DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
 
-            // A null or DBNull name leaves the markup Text; the value is written without HTML
-            // encoding.
+            // A null or DBNull name leaves the markup Text; the value is written HTML encoded.
             if (o != null && o != DBNull.Value)
             {
-                this.Text = (string)o;
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)o);
             }
             base.OnDataBinding(e);
         }
