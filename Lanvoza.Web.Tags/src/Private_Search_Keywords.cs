@@ -11,16 +11,13 @@ namespace Lanvoza.Web.Tags
         public Private_Search_Keywords()
         {
             base.ID = TagID;
+            ClientIDMode = ClientIDMode.Static;
             MaxLength = 100;
         }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {
-            if (!String.IsNullOrEmpty(CssClass))
-            {
-                writer.AddAttribute(HtmlTextWriterAttribute.Class, CssClass);
-            }
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, TagID);
+            base.AddAttributesToRender(writer);
         }
 
         public override string ID
