@@ -19,7 +19,7 @@ namespace Lanvoza.Business
 
             User user = Users.GetUser(orderInfo.UserId, false);
             // Only members and agents are credited. Other users are skipped.
-            if (user.IsMember || user.IsAgent)
+            if ((user != null) && (user.IsMember || user.IsAgent))
             {
                 int currentPoints = AccountDataProvider.Instance().GetUserPoint(user.UserId);
                 UserPointsInfo point = new UserPointsInfo();

@@ -99,9 +99,9 @@ namespace Lanvoza.SalesManagement.Components
         /// <param name="user"></param>
         private static void UpdateUserAccount(OrderInfo order, User user)
         {
-            // Only members and agents receive points and spending credit. This method reads user
-            // members without a null check.
-            if (user.IsMember || user.IsAgent)
+            // Only members and agents receive points and spending credit. A buyer whose account
+            // no longer exists gets nothing.
+            if ((user != null) && (user.IsMember || user.IsAgent))
             {
 
                 using (DbConnection conn = CoreDataProvider.Instance().Database.CreateConnection())

@@ -139,6 +139,7 @@ namespace Lanvoza.SalesManagement.Components
         {
             Roles.CheckPrivilege(Privilege.DeleteOrders);
             int num = OrderDataProvider.Instance().DeleteOrder(orderId);
+            // sp_Order_Delete returns status 0 when the order was deleted and 1 when it is unknown.
             if (num == 0)
             {
                 EventLogs.WriteOperationLog(Privilege.DeleteOrders, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteOrder"), new object[] { orderId }));
@@ -673,7 +674,7 @@ namespace Lanvoza.SalesManagement.Components
         private static void UpdateUserAccount(OrderInfo order)
         {
             User user = Lanvoza.SystemServices.Users.GetUser(order.UserId, false);
-            if (user.IsMember || user.IsAgent)
+            if ((user != null) && (user.IsMember || user.IsAgent))
             {
                 using (DbConnection connection = CoreDataProvider.Instance().Database.CreateConnection())
                 {
