@@ -121,6 +121,10 @@ namespace Lanvoza.Web.Management
         private void btnCreate_Click(object sender, EventArgs e)
         {
             BrandCategoryInfo brandCategory = this.Item;
+            if (brandCategory == null)
+            {
+                return;
+            }
             if (this.IsCreate)
             {
                 this.CreateBrand(brandCategory);
