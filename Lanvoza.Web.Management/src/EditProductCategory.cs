@@ -89,10 +89,11 @@ namespace Lanvoza.Web.Management
                 {
                     try
                     {
-                        // Deletes the old icon file before uploading the new one; on failure
+                        // Uploads the new icon file before deleting the old one; on failure
                         // nothing is saved.
+                        string newIconUrl = HiUploader.UploadCategoryImage(this.editProductCategory.ImageFile.PostedFile);
                         HiUploader.DeleteImage(item.IconUrl);
-                        item.IconUrl = HiUploader.UploadCategoryImage(this.editProductCategory.ImageFile.PostedFile);
+                        item.IconUrl = newIconUrl;
                     }
                     catch
                     {
