@@ -460,6 +460,21 @@ namespace Lanvoza.Tests
             Assert.Equal("WAIT_BUYER_PAY 0 3398.00", this.Scalar("SELECT CONCAT(StatusCode, ' ', IsTemporary, ' ', Amount) FROM Lanvoza_Orders WHERE OrderId = @P", orderId));
         }
 
+        // The order list's pager shows the page picked on it: with one order a page, page 2 holds the other order.
+        [Fact]
+        public void OrderListPagerShowsThePagePicked()
+        {
+            string first = this.Order("WAIT_BUYER_PAY"), second = this.Order("WAIT_BUYER_PAY");
+            this.Scalar("UPDATE Lanvoza_Orders SET ShipTo = 'PagedH2' WHERE OrderId IN (@P, @P1)", first, second);
+            string path = "admin/sales/ManageOrder.aspx?ShipTo=PagedH2&PageSize=1";
+            string html = this.Send(path, null);
+            string shown = html.Contains("<td>" + first + "</td>") ? first : second, other = shown == first ? second : first;
+            Assert.DoesNotContain("<td>" + other + "</td>", html);
+            html = this.Send(path, Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
+            Assert.Contains("<td>" + other + "</td>", html);
+            Assert.DoesNotContain("<td>" + shown + "</td>", html);
+        }
+
         [Fact]
         public void TemporaryOrderLineIsEdited()
         {
