@@ -597,6 +597,17 @@ namespace Lanvoza.Tests
             Assert.Equal(4, this.Scalar("SELECT Stock FROM Lanvoza_Products WHERE SKU = @P AND ProductName = '打包商品' AND CategoryId = 1", "PKG-1"));
         }
 
+        // With both status boxes ticked the Taobao export list holds the products on sale and those in the warehouse.
+        [Fact]
+        public void TaobaoExportListWithBothStatusesHoldsProductsOnAndOffSale()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId, Stock) VALUES ('在售导出', 'TBS-ON', 1, 10, 2, 1), ('仓库导出', @P, 0, 10, 2, 1)", "TBS-OFF");
+            string html = this.shop.Send(this.cookies, "admin/product/ExportToTB.aspx?sku=TBS-&OnSale=1&UnSale=0", null);
+            Assert.Contains("<td>TBS-ON</td>", html);
+            Assert.Contains("<td>TBS-OFF</td>", html);
+            Assert.Contains("<td>导出商品数：</td><td>2</td>", html);
+        }
+
         [Fact]
         public void ImagePickerShowsTheImagesOfAGalleryFolder()
         {
