@@ -283,6 +283,12 @@ namespace Lanvoza.Tests
                 "radlCalculateMode", "1", "txtRemark", "礼盒", "btnCreate", "添加");
             Assert.Contains("<td>精美礼盒</td>", html);
             Assert.Equal(10M, this.Scalar("SELECT AppendMoney FROM Lanvoza_OrderLookupItems WHERE LookupListId = @P", listId));
+
+            // An item added without picking how its surcharge counts gets the fixed amount.
+            html = this.Post("admin/sales/OrderLookupItems.aspx?ListId=" + listId, null, "txtName", "贺卡", "radlUserInput", "False", "txtAppendMoney", "2",
+                "txtRemark", "贺卡", "btnCreate", "添加");
+            Assert.Contains("<td>贺卡</td>", html);
+            Assert.Equal(1, Convert.ToInt32(this.Scalar("SELECT CalculateMode FROM Lanvoza_OrderLookupItems WHERE LookupListId = @P AND Name = '贺卡'", listId)));
         }
 
         [Fact]
