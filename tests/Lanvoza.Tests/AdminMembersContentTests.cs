@@ -233,6 +233,17 @@ namespace Lanvoza.Tests
             html = this.SendMultipart("admin/comment/EditArticle.aspx?articleId=" + articleId, html, AdminTests.Field(html, "fileUpload"), null,
                 AdminTests.Field(html, "txtArticleTitle"), "开业大吉", AdminTests.Field(html, "fcContent"), "<p>开业</p>", AdminTests.Field(html, "btnAddArticle"), "保存");
             Assert.Contains("编辑文章成功", html);
+
+            // An icon saved with the article stays when the article is saved again from the page that answered.
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+            html = this.SendMultipart("admin/comment/EditArticle.aspx?articleId=" + articleId, html, AdminTests.Field(html, "fileUpload"), png,
+                AdminTests.Field(html, "txtArticleTitle"), "开业大吉", AdminTests.Field(html, "fcContent"), "<p>开业</p>", AdminTests.Field(html, "btnAddArticle"), "保存");
+            string icon = this.Text("SELECT IconUrl FROM Lanvoza_Articles WHERE ArticleId = @p", articleId);
+            Assert.NotEqual(string.Empty, icon);
+            html = this.SendMultipart("admin/comment/EditArticle.aspx?articleId=" + articleId, html, AdminTests.Field(html, "fileUpload"), null,
+                AdminTests.Field(html, "txtArticleTitle"), "开业大吉", AdminTests.Field(html, "fcContent"), "<p>开业</p>", AdminTests.Field(html, "btnAddArticle"), "保存");
+            Assert.Contains("编辑文章成功", html);
+            Assert.Equal(icon, this.Text("SELECT IconUrl FROM Lanvoza_Articles WHERE ArticleId = @p", articleId));
         }
 
         [Fact]
