@@ -151,8 +151,13 @@ namespace Lanvoza.Tests
                 this.Sql("INSERT INTO Lanvoza_Orders (OrderId, UserId, Username, OrderDate, ShippingStatus, PaymentStatus, ActivityStatus, RefundStatus) VALUES (@P0, @P1, 'buyer', @P2, 1, 1, 0, 0)", order, user, DateTime.Now.AddDays(-40));
                 this.Sql("INSERT INTO Lanvoza_OrderActionHistorys (OrderId, ActionCode, ActionDate, UserId, Username) VALUES (@P0, 'SELLER_SEND_GOODS', @P1, @P2, 'admin')", order, order == old ? DateTime.Now.AddDays(-30) : DateTime.Now, user);
             }
+            // An order whose buyer's account no longer exists is finished too, without points or totals.
+            string orphan = old + "X";
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, UserId, Username, OrderDate, ShippingStatus, PaymentStatus, ActivityStatus, RefundStatus) VALUES (@P0, @P1, 'gone', @P2, 1, 1, 0, 0)", orphan, Convert.ToInt32(this.Sql("SELECT MAX(UserId) FROM Lanvoza_UserProfile")) + 1000, DateTime.Now.AddDays(-40));
+            this.Sql("INSERT INTO Lanvoza_OrderActionHistorys (OrderId, ActionCode, ActionDate, UserId, Username) VALUES (@P0, 'SELLER_SEND_GOODS', @P1, @P2, 'admin')", orphan, DateTime.Now.AddDays(-30), user);
             RunJob("AutoConfirmOrderJob");
             Assert.Equal(2, Convert.ToInt32(this.Sql("SELECT ActivityStatus FROM Lanvoza_Orders WHERE OrderId = @P0", old)));
+            Assert.Equal(2, Convert.ToInt32(this.Sql("SELECT ActivityStatus FROM Lanvoza_Orders WHERE OrderId = @P0", orphan)));
             Assert.Equal(1, Convert.ToInt32(this.Sql("SELECT COUNT(*) FROM Lanvoza_OrderActionHistorys WHERE OrderId = @P0 AND ActionCode = 'SELLER_FINISH_TRADE'", old)));
             Assert.Equal(0, Convert.ToInt32(this.Sql("SELECT ActivityStatus FROM Lanvoza_Orders WHERE OrderId = @P0", recent)));
         }
