@@ -578,7 +578,7 @@ namespace Lanvoza.Tests
         public void SendMessageReachesTheChosenMember()
         {
             int userId = this.NewMember("ms1");
-            string html = this.Submit("admin/comment/SendMessage.aspx", "txtTitle", "新品通知", "txtContent", "本周上新", "btnRefer", "下一步");
+            string html = this.Submit("admin/comment/SendMessage.aspx", "txtTitle", "新品通知", "txtContent", "买一+送一", "btnRefer", "下一步");
 
             // The next step finds the member; the message goes to the one ticked.
             string path = "admin/comment/" + HttpUtility.HtmlDecode(Regex.Match(html, "action=\"(SendMessageSelectUser.aspx[^\"]*)\"").Groups[1].Value);
@@ -588,6 +588,8 @@ namespace Lanvoza.Tests
 
             Assert.Contains("class=\"success\"", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_ReceivedMessages WHERE Title = '新品通知' AND AddresseeId = @p", userId));
+            // The content comes through the query string as typed: the plus sign stays.
+            Assert.Equal("买一+送一", this.Text("SELECT PublishContent FROM Lanvoza_ReceivedMessages WHERE Title = '新品通知' AND AddresseeId = @p", userId));
             Assert.Contains("<td>新品通知</td><td>ms1</td>", this.shop.Send(this.cookies, "admin/comment/SendedMessages.aspx", null));
         }
 
