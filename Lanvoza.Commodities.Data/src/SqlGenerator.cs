@@ -395,25 +395,7 @@ namespace Lanvoza.Commodities.Data
 
                     sbQuery.AppendFormat(" OR  pec.CategoryId IN (select categoryid from Lanvoza_Categories where [path] like (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = {0})+ '|%' ))", query.CategoryId.Value);
 
-                    if (query.BrandId.HasValue)
-                    {
-                        if (query.BrandId.Value == 0)
-                        {
-                            sbQuery.Append(" AND p.BrandId IS NOT NULL");
-                        }
-                        else
-                        {
-                            sbQuery.AppendFormat(" AND p.BrandId = {0}", query.BrandId.Value);
-                        }
-                    }
-
-                    if (query.AttributeValues.Count > 0)
-                    {
-                        foreach (AttributeValueInfo value in query.AttributeValues)
-                        {
-                            sbQuery.AppendFormat(" AND p.ProductId IN ( SELECT ProductId FROM Lanvoza_ProductAttributes WHERE AttributeId={0} And ValueStr='{1}') ", value.AttributeId, DataHelper.CleanSearchString(value.ValueStr));
-                        }
-                    }
+                    AppendExtendCategoryFilters(sbQuery, query);
 
                     if (!string.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
                     {
@@ -513,6 +495,30 @@ namespace Lanvoza.Commodities.Data
             return sbQuery.ToString();
         }
 
+        /// <summary>
+        /// The brand and attribute filters of the extended-category part of a browse query (the UNION with
+        /// Lanvoza_ProductExtendCategories, where the columns need the p. alias).
+        /// </summary>
+        private static void AppendExtendCategoryFilters(StringBuilder sbQuery, ProductBrowseQuery query)
+        {
+            if (query.BrandId.HasValue)
+            {
+                if (query.BrandId.Value == 0)
+                {
+                    sbQuery.Append(" AND p.BrandId IS NOT NULL");
+                }
+                else
+                {
+                    sbQuery.AppendFormat(" AND p.BrandId = {0}", query.BrandId.Value);
+                }
+            }
+
+            foreach (AttributeValueInfo value in query.AttributeValues)
+            {
+                sbQuery.AppendFormat(" AND p.ProductId IN ( SELECT ProductId FROM Lanvoza_ProductAttributes WHERE AttributeId={0} And ValueStr='{1}') ", value.AttributeId, DataHelper.CleanSearchString(value.ValueStr));
+            }
+        }
+
         public static string BuildCategoryProductBrowseQuerySearch(ProductBrowseQuery page, int categoryId)
         {
             StringBuilder sbQuery = new StringBuilder();
@@ -550,25 +556,7 @@ namespace Lanvoza.Commodities.Data
 
                 sbQuery.AppendFormat(" OR  pec.CategoryId IN (select categoryid from Lanvoza_Categories where [path] like (SELECT Path FROM Lanvoza_Categories WHERE CategoryId = {0})+ '|%' ))", categoryId);
 
-                if (page.AttributeValues.Count > 0)
-                {
-                    foreach (AttributeValueInfo value in page.AttributeValues)
-                    {
-                        sbQuery.AppendFormat(" AND p.ProductId IN ( SELECT ProductId FROM Lanvoza_ProductAttributes WHERE AttributeId={0} And ValueStr='{1}') ", value.AttributeId, DataHelper.CleanSearchString(value.ValueStr));
-                    }
-                }
-
-                if (page.BrandId.HasValue)
-                {
-                    if (page.BrandId.Value == 0)
-                    {
-                        sbQuery.Append(" AND p.BrandId IS NOT NULL");
-                    }
-                    else
-                    {
-                        sbQuery.AppendFormat(" AND p.BrandId = {0}", page.BrandId.Value);
-                    }
-                }
+                AppendExtendCategoryFilters(sbQuery, page);
             }
 
 
