@@ -108,25 +108,25 @@ namespace Lanvoza.Web.Management
             {
                 int buyQuantity = 0;
                 Lanvoza.Promotions.Components.GiveInfo info = null;
-                foreach (Lanvoza.Promotions.Components.GiveInfo info2 in giveDiscounts)
+                foreach (Lanvoza.Promotions.Components.GiveInfo rule in giveDiscounts)
                 {
-                    if (quantity >= info2.BuyQuantity)
+                    if (quantity >= rule.BuyQuantity)
                     {
                         // Among rules whose threshold the quantity reaches, the one with the
                         // highest BuyQuantity wins. Ties keep the first one found. A rule with
                         // BuyQuantity of zero or less never beats the starting value of zero,
                         // which also keeps the division below from seeing zero.
-                        if (info2.BuyQuantity <= buyQuantity)
+                        if (rule.BuyQuantity <= buyQuantity)
                         {
                             continue;
                         }
                         // A rule applies when it has an exclusion list that does not name the
                         // product, or when its inclusion list names the product. A rule whose
                         // exclusion list is empty applies only through its inclusion list.
-                        if (((info2.DisIncludeList.Count > 0) && !info2.DisIncludeList.Contains(productId)) || info2.IncludeList.Contains(productId))
+                        if (((rule.DisIncludeList.Count > 0) && !rule.DisIncludeList.Contains(productId)) || rule.IncludeList.Contains(productId))
                         {
-                            buyQuantity = info2.BuyQuantity;
-                            info = info2;
+                            buyQuantity = rule.BuyQuantity;
+                            info = rule;
                         }
                     }
                 }
@@ -155,20 +155,20 @@ namespace Lanvoza.Web.Management
             {
                 int discountQuantity = 0;
                 Lanvoza.Promotions.Components.QuantityDiscountInfo info = null;
-                foreach (Lanvoza.Promotions.Components.QuantityDiscountInfo info2 in quantityDiscounts)
+                foreach (Lanvoza.Promotions.Components.QuantityDiscountInfo rule in quantityDiscounts)
                 {
-                    if (quantity >= info2.Quantity)
+                    if (quantity >= rule.Quantity)
                     {
                         // As with the gift rules, the highest reached quantity threshold wins.
                         // Thresholds of zero or less are never chosen.
-                        if (info2.Quantity <= discountQuantity)
+                        if (rule.Quantity <= discountQuantity)
                         {
                             continue;
                         }
-                        if (((info2.DisIncludeList.Count > 0) && !info2.DisIncludeList.Contains(productId)) || info2.IncludeList.Contains(productId))
+                        if (((rule.DisIncludeList.Count > 0) && !rule.DisIncludeList.Contains(productId)) || rule.IncludeList.Contains(productId))
                         {
-                            discountQuantity = info2.Quantity;
-                            info = info2;
+                            discountQuantity = rule.Quantity;
+                            info = rule;
                         }
                     }
                 }
@@ -201,14 +201,14 @@ namespace Lanvoza.Web.Management
             }
             else
             {
-                foreach (LineItemInfo info2 in orderInfo.LineItems)
+                foreach (LineItemInfo lineItem in orderInfo.LineItems)
                 {
-                    if (info2.ItemId == itemId)
+                    if (lineItem.ItemId == itemId)
                     {
                         // The item is removed only from the in-memory copy, so the rules below can
                         // be tested before anything is stored. The loop breaks at once because the
                         // list has just been changed.
-                        orderInfo.LineItems.Remove(info2);
+                        orderInfo.LineItems.Remove(lineItem);
                         break;
                     }
                 }
@@ -244,7 +244,7 @@ namespace Lanvoza.Web.Management
             Literal literal = (Literal) this.grdProducts.Rows[e.RowIndex].FindControl("litQuantity");
             ProductNavigationDetails details = (ProductNavigationDetails) this.grdProducts.Rows[e.RowIndex].FindControl("productNavigationDetails1");
             TextBox box = (TextBox) this.grdProducts.Rows[e.RowIndex].FindControl("txtQuantity");
-            FormatedMoneyLabelForAdmin admin = (FormatedMoneyLabelForAdmin) this.grdProducts.Rows[e.RowIndex].FindControl("lblAmount");
+            FormatedMoneyLabelForAdmin amountLabel = (FormatedMoneyLabelForAdmin) this.grdProducts.Rows[e.RowIndex].FindControl("lblAmount");
             int productId = details.ProductId;
             int quantity = 0;
             if (!int.TryParse(box.Text, out quantity) || (quantity <= 0))
@@ -264,7 +264,7 @@ namespace Lanvoza.Web.Management
                     // The price read back from the grid row becomes the adjusted price when no
                     // quantity discount applies. It is also the base for any discount that does
                     // apply.
-                    decimal itemAdjustedPrice = (decimal) admin.Money;
+                    decimal itemAdjustedPrice = (decimal) amountLabel.Money;
                     string remark = string.Empty;
                     // Group-buy orders get no gift or quantity promotions. Their shipment quantity
                     // equals the ordered quantity and the price stays as shown.
@@ -275,22 +275,22 @@ namespace Lanvoza.Web.Management
                         {
                             remark = remark + "<br/>";
                         }
-                        remark = remark + this.GetQuantityDiscount(productId, quantity, (decimal) admin.Money, out itemAdjustedPrice);
+                        remark = remark + this.GetQuantityDiscount(productId, quantity, (decimal) amountLabel.Money, out itemAdjustedPrice);
                     }
-                    foreach (LineItemInfo info3 in orderInfo.LineItems)
+                    foreach (LineItemInfo lineItem in orderInfo.LineItems)
                     {
-                        if (info3.ItemId == itemId)
+                        if (lineItem.ItemId == itemId)
                         {
-                            int? stock = info3.Stock;
+                            int? stock = lineItem.Stock;
                             // A null Stock means stock is not tracked, so the check passes.
                             if ((stock.GetValueOrDefault() < quantity) && stock.HasValue)
                             {
                                 this.ShowMsg("该商品的库存不足添加失败", false);
                                 return;
                             }
-                            info3.Quantity = quantity;
-                            info3.ShipmentQuantity = shipmentQuantity;
-                            info3.ItemAdjustedPrice = itemAdjustedPrice;
+                            lineItem.Quantity = quantity;
+                            lineItem.ShipmentQuantity = shipmentQuantity;
+                            lineItem.ItemAdjustedPrice = itemAdjustedPrice;
                             break;
                         }
                     }
@@ -371,18 +371,18 @@ namespace Lanvoza.Web.Management
                     long itemId = (long) this.grdProducts.DataKeys[row.RowIndex].Value;
                     if (box.Checked)
                     {
-                        foreach (LineItemInfo info2 in orderInfo.LineItems)
+                        foreach (LineItemInfo lineItem in orderInfo.LineItems)
                         {
-                            if (info2.ItemId == itemId)
+                            if (lineItem.ItemId == itemId)
                             {
-                                itemsToDelete.Add(info2);
+                                itemsToDelete.Add(lineItem);
                             }
                         }
                     }
                 }
-                foreach (LineItemInfo info3 in itemsToDelete)
+                foreach (LineItemInfo lineItem in itemsToDelete)
                 {
-                    orderInfo.LineItems.Remove(info3);
+                    orderInfo.LineItems.Remove(lineItem);
                 }
                 // Same rules as a single-row delete. At least one item must remain and the total
                 // must stay positive. Nothing is deleted if either check fails.
@@ -396,9 +396,9 @@ namespace Lanvoza.Web.Management
                 }
                 else
                 {
-                    foreach (LineItemInfo info4 in itemsToDelete)
+                    foreach (LineItemInfo lineItem in itemsToDelete)
                     {
-                        if (Lanvoza.SalesManagement.Components.Orders.DeleteOrderProduct(info4.ItemId, orderId))
+                        if (Lanvoza.SalesManagement.Components.Orders.DeleteOrderProduct(lineItem.ItemId, orderId))
                         {
                             deletedCount++;
                         }
@@ -445,9 +445,9 @@ namespace Lanvoza.Web.Management
                 }
                 // An SKU can appear only once in an order. To order more, staff change the
                 // quantity of the existing line.
-                foreach (LineItemInfo info2 in orderInfo.LineItems)
+                foreach (LineItemInfo lineItem in orderInfo.LineItems)
                 {
-                    if (info2.SKU == this.txtSKU.Text.Trim())
+                    if (lineItem.SKU == this.txtSKU.Text.Trim())
                     {
                         this.ShowMsg("该SKU货号商品在订单中已经存在添加失败", false);
                         return;
