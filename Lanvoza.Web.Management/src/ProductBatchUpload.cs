@@ -482,10 +482,10 @@ namespace Lanvoza.Web.Management
                             while (index < records.Length)
                             {
                                 Match m = regex.Match(records[index]);
-                                ProductInfo info2 = this.FillProductInfo();
+                                ProductInfo product = this.FillProductInfo();
                                 try
                                 {
-                                    info2 = this.FillProductOfTaobaoInfo(info2, m);
+                                    product = this.FillProductOfTaobaoInfo(product, m);
                                 }
                                 catch
                                 {
@@ -501,10 +501,10 @@ namespace Lanvoza.Web.Management
                                     index++;
                                     continue;
                                 }
-                                info2.DisplaySequence = displaySequence;
-                                if (!string.IsNullOrEmpty(info2.InFocusImageUrl))
+                                product.DisplaySequence = displaySequence;
+                                if (!string.IsNullOrEmpty(product.InFocusImageUrl))
                                 {
-                                    string path = AppDomain.CurrentDomain.BaseDirectory + info2.InFocusImageUrl.Substring(info2.InFocusImageUrl.IndexOf("/") + 1).Replace("/", @"\");
+                                    string path = AppDomain.CurrentDomain.BaseDirectory + product.InFocusImageUrl.Substring(product.InFocusImageUrl.IndexOf("/") + 1).Replace("/", @"\");
                                     string destFileName = path.Replace(@"Original\", @"Album\");
                                     FileInfo originalFile = new FileInfo(path);
                                     FileInfo albumFile = new FileInfo(destFileName);
@@ -517,24 +517,24 @@ namespace Lanvoza.Web.Management
                                         albumFile.MoveTo(destFileName);
                                     }
                                 }
-                                if (string.IsNullOrEmpty(info2.SKU))
+                                if (string.IsNullOrEmpty(product.SKU))
                                 {
                                     random = new Random();
-                                    info2.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), index);
+                                    product.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), index);
                                 }
                                 items = new SKUItemCollection();
                                 item = new SKUItem
                                 {
-                                    SKU = info2.SKU,
-                                    Stock = info2.Stock
+                                    SKU = product.SKU,
+                                    Stock = product.Stock
                                 };
                                 items.Add(item);
                                 ArrayList manyImagesToAdd = new ArrayList();
-                                if (!string.IsNullOrEmpty(info2.InFocusImageUrl))
+                                if (!string.IsNullOrEmpty(product.InFocusImageUrl))
                                 {
-                                    manyImagesToAdd.Add(HiContext.Current.SiteSettings.ImageUrlPrefix + "Album/" + info2.InFocusImageUrl.Substring(info2.InFocusImageUrl.LastIndexOf("/") + 1));
+                                    manyImagesToAdd.Add(HiContext.Current.SiteSettings.ImageUrlPrefix + "Album/" + product.InFocusImageUrl.Substring(product.InFocusImageUrl.LastIndexOf("/") + 1));
                                 }
-                                if (!this.CheckProductInfo(info2))
+                                if (!this.CheckProductInfo(product))
                                 {
                                     failedCount++;
                                     if (string.IsNullOrEmpty(failedRows))
@@ -546,7 +546,7 @@ namespace Lanvoza.Web.Management
                                         failedRows = failedRows + "、" + index.ToString(CultureInfo.InvariantCulture);
                                     }
                                 }
-                                else if (ProductCatalog.AddProduct(info2, items, null, manyImagesToAdd, null, null) == ProductActionStatus.Success)
+                                else if (ProductCatalog.AddProduct(product, items, null, manyImagesToAdd, null, null) == ProductActionStatus.Success)
                                 {
                                     successCount++;
                                     displaySequence++;
@@ -754,33 +754,33 @@ namespace Lanvoza.Web.Management
         /// Removes at most one quote from each end, so a CSV-quoted cell like "abc" becomes abc.
         /// The string must not be null.
         /// </summary>
-        private string TrimQuotes(string str)
+        private string TrimQuotes(string value)
         {
-            if (str.StartsWith("\""))
+            if (value.StartsWith("\""))
             {
-                str = str.Substring(1);
+                value = value.Substring(1);
             }
-            if (str.EndsWith("\""))
+            if (value.EndsWith("\""))
             {
-                str = str.Substring(0, str.Length - 1);
+                value = value.Substring(0, value.Length - 1);
             }
-            return str;
+            return value;
         }
 
         /// <summary>
         /// Removes all leading and trailing quotes, so ""abc"" becomes abc.
         /// </summary>
-        private string Trim(string str)
+        private string Trim(string value)
         {
-            while (str.StartsWith("\""))
+            while (value.StartsWith("\""))
             {
-                str = str.Substring(1);
+                value = value.Substring(1);
             }
-            while (str.EndsWith("\""))
+            while (value.EndsWith("\""))
             {
-                str = str.Substring(0, str.Length - 1);
+                value = value.Substring(0, value.Length - 1);
             }
-            return str;
+            return value;
         }
     }
 }
