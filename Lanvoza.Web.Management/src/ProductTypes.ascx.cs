@@ -116,7 +116,7 @@ namespace Lanvoza.Web.Management
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
             System.Web.UI.WebControls.CheckBox cb;
-            int num = 0;
+            int deletedCount = 0;
             foreach (System.Web.UI.WebControls.GridViewRow row in this.grdProductTypes.Rows)
             {
                 cb = (System.Web.UI.WebControls.CheckBox)row.FindControl("checkboxCol");
@@ -124,18 +124,18 @@ namespace Lanvoza.Web.Management
                 {
                     int typeId = Convert.ToInt32(this.grdProductTypes.DataKeys[row.RowIndex].Value, System.Globalization.CultureInfo.InvariantCulture);
                     Lanvoza.Commodities.Components.ProductTypes.DeleteProductType(typeId);
-                    num++;
+                    deletedCount++;
                 }
             }
             // The grid is rebound only when something was deleted; otherwise a warning is shown.
-            if (num == 0)
+            if (deletedCount == 0)
             {
                 ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductTypes", "IDS_Message_NoCheck"), false, true);
             }
             else
             {
                 this.BindTypes();
-                ShowMsg(string.Format((string)HttpContext.GetGlobalResourceObject("ProductTypes", "IDS_Message_DeleteCheck"), num), true);
+                ShowMsg(string.Format((string)HttpContext.GetGlobalResourceObject("ProductTypes", "IDS_Message_DeleteCheck"), deletedCount), true);
             }
         }
 
@@ -154,12 +154,12 @@ namespace Lanvoza.Web.Management
                 // Binding the brand list again clears earlier ticks before this type's brands are
                 // ticked.
                 chkBrandCategories.DataBind();
-                foreach (System.Web.UI.WebControls.ListItem list in this.chkBrandCategories.Items)
+                foreach (System.Web.UI.WebControls.ListItem brandItem in this.chkBrandCategories.Items)
                 {
                     // The list values must parse as integer brand ids, or int.Parse throws.
-                    if (productType.Brands.Contains(int.Parse(list.Value)))
+                    if (productType.Brands.Contains(int.Parse(brandItem.Value)))
                     {
-                        list.Selected = true;
+                        brandItem.Selected = true;
                     }
                 }
                 // Switches the form into edit mode: Add is hidden while Edit and Cancel are shown,
@@ -182,15 +182,15 @@ namespace Lanvoza.Web.Management
             producttype.TypeName = txtTypeName.Text;
             producttype.Remark = txtRemark.Text;
 
-            IList<int> Bdlist = new List<int>();
-            foreach (System.Web.UI.WebControls.ListItem list in this.chkBrandCategories.Items)
+            IList<int> brandIds = new List<int>();
+            foreach (System.Web.UI.WebControls.ListItem brandItem in this.chkBrandCategories.Items)
             {
-                if (list.Selected)
+                if (brandItem.Selected)
                 {
-                    Bdlist.Add(int.Parse(list.Value));
+                    brandIds.Add(int.Parse(brandItem.Value));
                 }
             }
-            producttype.Brands = Bdlist;
+            producttype.Brands = brandIds;
 
             // Validation uses the "ValProductType" rule set; all messages are joined and shown
             // together, and nothing is saved when any rule fails.
@@ -248,15 +248,15 @@ namespace Lanvoza.Web.Management
             producttype.TypeName = txtTypeName.Text.Trim();
             producttype.Remark = txtRemark.Text;
 
-            IList<int> Bdlist = new List<int>();
-            foreach (System.Web.UI.WebControls.ListItem list in this.chkBrandCategories.Items)
+            IList<int> brandIds = new List<int>();
+            foreach (System.Web.UI.WebControls.ListItem brandItem in this.chkBrandCategories.Items)
             {
-                if (list.Selected)
+                if (brandItem.Selected)
                 {
-                    Bdlist.Add(int.Parse(list.Value));
+                    brandIds.Add(int.Parse(brandItem.Value));
                 }
             }
-            producttype.Brands=Bdlist;
+            producttype.Brands=brandIds;
             ValidationResults results = Validation.Validate<ProductTypeInfo>(producttype, new string[] { "ValProductType" });
             {
                 string errorMsgs = string.Empty;
