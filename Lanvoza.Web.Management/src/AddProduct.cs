@@ -226,22 +226,22 @@ namespace Lanvoza.Web.Management
                         return;
                     }
                     Validator<SKUItem> validator = ValidationFactory.CreateValidator<SKUItem>();
-                    foreach (SKUItem item2 in skus)
+                    foreach (SKUItem sku in skus)
                     {
-                        if (((item2.SKU.IndexOf(",") != -1) || (item2.SKU.IndexOf("，") != -1)) || (item2.SKU.IndexOf("'") != -1))
+                        if (((sku.SKU.IndexOf(",") != -1) || (sku.SKU.IndexOf("，") != -1)) || (sku.SKU.IndexOf("'") != -1))
                         {
                             this.ShowMsg("规格货号不能添加\"，\"、\",\"、\"'\"特殊符号", false);
                             return;
                         }
-                        ValidationResults results = validator.Validate(item2);
+                        ValidationResults results = validator.Validate(sku);
                         if (!results.IsValid)
                         {
-                            string str = "";
+                            string errorMessage = "";
                             foreach (ValidationResult result in results)
                             {
-                                str = str + Formatter.FormatErrorMessage(result.Message);
+                                errorMessage = errorMessage + Formatter.FormatErrorMessage(result.Message);
                             }
-                            this.ShowMsg(str, false);
+                            this.ShowMsg(errorMessage, false);
                             return;
                         }
                     }
