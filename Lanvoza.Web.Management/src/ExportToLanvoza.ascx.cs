@@ -94,16 +94,16 @@ namespace Lanvoza.Web.Management
                 // Removed IDs build up as a comma-separated string, for example "12" and then
                 // "12,40". ViewState keeps the list across postbacks, but the redirect from Search
                 // starts a fresh list.
-                string str = (string)ViewState["RemoveProductIds"];
-                if (string.IsNullOrEmpty(str))
+                string removedIds = (string)ViewState["RemoveProductIds"];
+                if (string.IsNullOrEmpty(removedIds))
                 {
-                    str = productId.ToString();
+                    removedIds = productId.ToString();
                 }
                 else
                 {
-                    str = str + "," + productId.ToString();
+                    removedIds = removedIds + "," + productId.ToString();
                 }
-                ViewState["RemoveProductIds"] = str;
+                ViewState["RemoveProductIds"] = removedIds;
                 // Rebinding right away hides the removed row and updates the count.
                 BindProducts();
             }

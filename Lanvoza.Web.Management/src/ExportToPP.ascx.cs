@@ -87,16 +87,16 @@ namespace Lanvoza.Web.Management
                 int productId = (int)this.grdExportProducts.DataKeys[rowIndex].Value;
                 // Removed IDs build up as a comma-separated string, for example "12,40". The list
                 // survives postbacks but not the Search redirect.
-                string str = (string)ViewState["RemoveProductIds"];
-                if (string.IsNullOrEmpty(str))
+                string removedIds = (string)ViewState["RemoveProductIds"];
+                if (string.IsNullOrEmpty(removedIds))
                 {
-                    str = productId.ToString();
+                    removedIds = productId.ToString();
                 }
                 else
                 {
-                    str = str + "," + productId.ToString();
+                    removedIds = removedIds + "," + productId.ToString();
                 }
-                ViewState["RemoveProductIds"] = str;
+                ViewState["RemoveProductIds"] = removedIds;
                 BindProducts();
             }
         }
