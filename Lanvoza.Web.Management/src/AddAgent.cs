@@ -44,10 +44,10 @@ namespace Lanvoza.Web.Management
         {
             if (base.Page.IsValid)
             {
-                string str;
-                if (!this.userControl.ValidatUser(out str))
+                string message;
+                if (!this.userControl.ValidatUser(out message))
                 {
-                    this.ShowMsg(str, false);
+                    this.ShowMsg(message, false);
                 }
                 else
                 {
