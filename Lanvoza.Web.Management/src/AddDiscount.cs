@@ -45,7 +45,7 @@ namespace Lanvoza.Web.Management
 				this.ShowMsg(this.addDiscount.CurrentErrors, false);
 				return;
 			}
-			PromoteSalesInfo item2 = this.addpromoteSales.Item;
+			PromoteSalesInfo promoteSales = this.addpromoteSales.Item;
 			if (!this.addpromoteSales.IsValid)
 			{
 				this.ShowMsg(this.addpromoteSales.CurrentErrors, false);
@@ -53,7 +53,7 @@ namespace Lanvoza.Web.Management
 			}
 			// Id 0 marks a new promotion, and the two views' values are merged into one
 			// DiscountInfo.
-			DiscountInfo discountInfo = new DiscountInfo(0, item2.Name, PromoteType.Discount, item2.Description, item2.StartTime, item2.ClosingTime, item.Amount, item.DiscountValue, item.ValueType);
+			DiscountInfo discountInfo = new DiscountInfo(0, promoteSales.Name, PromoteType.Discount, promoteSales.Description, promoteSales.StartTime, promoteSales.ClosingTime, item.Amount, item.DiscountValue, item.ValueType);
 			PromoteActionStatus promoteActionStatus = Promotions.Components.Promotion.CreatePromote(discountInfo);
 			if (promoteActionStatus == PromoteActionStatus.Success)
 			{
