@@ -99,12 +99,12 @@ namespace Lanvoza.Web.Management
                     Lanvoza.SystemServices.Roles.AddUserToRole(user.Username, "Manager");
                     this.userControl.ClearValue();
                     integrationForum = StoreManager.GetIntegrationForum();
-                    foreach (IntegrationForumInfo info3 in integrationForum)
+                    foreach (IntegrationForumInfo forum in integrationForum)
                     {
                         // Only forums with both IsOff and IsUsing set get the admin login.
-                        if (info3.IsOff && info3.IsUsing)
+                        if (forum.IsOff && forum.IsUsing)
                         {
-                            IntegrateProvider provider = IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[info3.ApplicationName], info3.IntegrationForumXML);
+                            IntegrateProvider provider = IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[forum.ApplicationName], forum.IntegrationForumXML);
                             provider.AdminLogin(user.Username, user.Password, "index.aspx");
                         }
                     }
