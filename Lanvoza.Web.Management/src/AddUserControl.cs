@@ -103,27 +103,27 @@ namespace Lanvoza.Web.Management
         /// </summary>
         public bool ValidatUser(out string message)
         {
-            bool flag = true;
+            bool valid = true;
             message = string.Empty;
             // Length is measured after trimming and before HTML encoding, so the stored name can
             // be longer than this limit.
             if ((this.txtUserName.Text.Trim().Length < HiContext.Current.SiteSettings.UsernameMinLength) || (this.txtUserName.Text.Trim().Length > HiContext.Current.SiteSettings.UsernameMaxLength))
             {
                 message = message + Formatter.FormatErrorMessage((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_Message_UserName_Description"));
-                flag = false;
+                valid = false;
             }
             // Password must be 6 to 20 characters after trimming.
             if ((this.txtPassword.Text.Trim().Length < 6) || (this.txtPassword.Text.Trim().Length > 20))
             {
                 message = message + Formatter.FormatErrorMessage((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_ErrorMessage_Password_ErrorMessage"));
-                flag = false;
+                valid = false;
             }
             if (this.txtPasswordagain.Text.Trim() != this.txtPassword.Text.Trim())
             {
                 message = message + Formatter.FormatErrorMessage((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_ErrorMessage_PasswordAgain_ErrorMessage"));
-                flag = false;
+                valid = false;
             }
-            return flag;
+            return valid;
         }
 
         public void ClearValue()
