@@ -146,10 +146,10 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private decimal SafeDecimal(string text, decimal result)
         {
-            decimal num;
-            if (decimal.TryParse(text, out num))
+            decimal parsed;
+            if (decimal.TryParse(text, out parsed))
             {
-                result = num;
+                result = parsed;
             }
             return result;
         }

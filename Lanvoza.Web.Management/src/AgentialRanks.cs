@@ -87,23 +87,23 @@ namespace Lanvoza.Web.Management
 
         private void grdAgentialRanks_RowUpdating(object sender, GridViewUpdateEventArgs e)
         {
-            int num = (int) this.grdAgentialRanks.DataKeys[e.RowIndex].Value;
+            int rankId = (int) this.grdAgentialRanks.DataKeys[e.RowIndex].Value;
             // Name and member-rank count are read by cell position, so the grid's column order
             // must stay name in cell 1, count in cell 2.
-            TextBox box = this.grdAgentialRanks.Rows[e.RowIndex].Cells[1].Controls[0] as TextBox;
-            TextBox box2 = this.grdAgentialRanks.Rows[e.RowIndex].Cells[2].Controls[0] as TextBox;
-            TextBox box3 = this.grdAgentialRanks.Rows[e.RowIndex].FindControl("txtDescription") as TextBox;
+            TextBox nameBox = this.grdAgentialRanks.Rows[e.RowIndex].Cells[1].Controls[0] as TextBox;
+            TextBox countBox = this.grdAgentialRanks.Rows[e.RowIndex].Cells[2].Controls[0] as TextBox;
+            TextBox descriptionBox = this.grdAgentialRanks.Rows[e.RowIndex].FindControl("txtDescription") as TextBox;
             UserRankInfo entity = new UserRankInfo();
             // Editing touches only name, description and count; price fields are not set on this
             // entity.
             entity.IsMemberCreated = false;
-            entity.RankId = num;
-            entity.Name = Globals.HtmlEncode(box.Text.Trim());
-            entity.Description = Globals.HtmlEncode(box3.Text.Trim());
+            entity.RankId = rankId;
+            entity.Name = Globals.HtmlEncode(nameBox.Text.Trim());
+            entity.Description = Globals.HtmlEncode(descriptionBox.Text.Trim());
             int result = 0;
             // A count that does not parse leaves NumberOfMemberRanks unset, for the "ValAgent"
             // rules to judge.
-            if (int.TryParse(box2.Text.Trim(), out result))
+            if (int.TryParse(countBox.Text.Trim(), out result))
             {
                 entity.NumberOfMemberRanks = new int?(result);
             }
@@ -111,9 +111,9 @@ namespace Lanvoza.Web.Management
             string message = string.Empty;
             if (!results.IsValid)
             {
-                foreach (Lanvoza.Components.Validation.ValidationResult result2 in results)
+                foreach (Lanvoza.Components.Validation.ValidationResult validationResult in results)
                 {
-                    message = message + Formatter.FormatErrorMessage(result2.Message);
+                    message = message + Formatter.FormatErrorMessage(validationResult.Message);
                 }
                 this.ShowMsg(message, false);
             }
@@ -137,8 +137,8 @@ namespace Lanvoza.Web.Management
                 if (box.Checked)
                 {
                     count++;
-                    int item = (int) this.grdAgentialRanks.DataKeys[row.RowIndex].Value;
-                    ranksId.Add(item);
+                    int rankId = (int) this.grdAgentialRanks.DataKeys[row.RowIndex].Value;
+                    ranksId.Add(rankId);
                 }
             }
             if (count != 0)
