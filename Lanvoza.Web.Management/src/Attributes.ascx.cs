@@ -250,7 +250,7 @@ namespace Lanvoza.Web.Management
 
         void lkbDelectCheck_Click(object sender, EventArgs e)
         {
-            int num = 0;
+            int deletedCount = 0;
             // Rebinding waits until after the loop, because rebinding inside it would replace the
             // rows being walked.
             foreach (GridViewRow row in grdAttribute.Rows)
@@ -261,11 +261,11 @@ namespace Lanvoza.Web.Management
                     // Only successful deletes are counted. The error message is shown only when
                     // none succeeded.
                     if (Lanvoza.Commodities.Components.ProductTypes.DeleteAttribute((int)grdAttribute.DataKeys[row.RowIndex].Value))
-                        num++;
+                        deletedCount++;
                 }
 
             }
-            if (num > 0)
+            if (deletedCount > 0)
             {
                 BindAttributes();
                 ShowMsg(HttpContext.GetGlobalResourceObject("Attributes", "IDS_Message_Delete_Success_Number") as string, true);

@@ -164,15 +164,15 @@ namespace Lanvoza.Web.Management
 
         private void grdBrandCategries_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
-            int num = (int)this.grdBrandCategries.DataKeys[e.RowIndex].Value;
+            int brandId = (int)this.grdBrandCategries.DataKeys[e.RowIndex].Value;
             // A brand that still has products is never deleted; the user gets a message instead.
-            if (ProductCatalog.BrandIsHaveProducts(num))
+            if (ProductCatalog.BrandIsHaveProducts(brandId))
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("BrandCategories", "IDS_ErrorMessage_BrandHaveProducts"), false);
             }
             else
             {
-                if (ProductCatalog.DeleteBrandCategory(num))
+                if (ProductCatalog.DeleteBrandCategory(brandId))
                 {
                     this.BindData();
                     this.ClearControlValue();
