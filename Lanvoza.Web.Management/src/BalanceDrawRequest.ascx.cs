@@ -67,14 +67,14 @@ namespace Lanvoza.Web.Management
                 }
                 // When a status filter arrives in the query string the date range is left empty,
                 // so requests of that status from any date are shown.
-                bool flag = false;
+                bool statusFromQuery = false;
                 if (!string.IsNullOrEmpty(base.Page.Request.QueryString["DrawRequestStatus"]))
                 {
                     // A non-numeric status becomes 0 before the cast to BalanceDrawRequestStatus.
                     this.dropBanlanceDrawRequestStatus.SelectedValue = (BalanceDrawRequestStatus) Globals.SafeInt(base.Page.Request.QueryString["DrawRequestStatus"], 0);
-                    flag = true;
+                    statusFromQuery = true;
                 }
-                if (!flag)
+                if (!statusFromQuery)
                 {
                     this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays((double) -(System.DateTime.Now.Day - 1)));
                     this.calendarEnd.SelectedDate = new System.DateTime?(System.DateTime.Now);
