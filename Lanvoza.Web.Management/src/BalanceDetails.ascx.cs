@@ -70,7 +70,7 @@ namespace Lanvoza.Web.Management
                 }
                 // Default range runs from the first day of the current month to now, e.g. on the
                 // 17th it subtracts 16 days. Both ends keep the current time of day.
-                this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays((double) -(System.DateTime.Now.Day - 1)));
+                this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays(-(System.DateTime.Now.Day - 1)));
                 this.calendarEnd.SelectedDate = new System.DateTime?(System.DateTime.Now);
                 this.GetBalanceDetails();
             }

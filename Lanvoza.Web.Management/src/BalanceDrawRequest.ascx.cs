@@ -76,7 +76,7 @@ namespace Lanvoza.Web.Management
                 }
                 if (!statusFromQuery)
                 {
-                    this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays((double) -(System.DateTime.Now.Day - 1)));
+                    this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays(-(System.DateTime.Now.Day - 1)));
                     this.calendarEnd.SelectedDate = new System.DateTime?(System.DateTime.Now);
                 }
                 this.GetBalanceDrawRequest();

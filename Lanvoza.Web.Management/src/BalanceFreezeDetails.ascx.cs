@@ -63,7 +63,7 @@ namespace Lanvoza.Web.Management
                     }
                 }
                 // Default range is the first day of the current month up to now.
-                this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays((double) -(System.DateTime.Now.Day - 1)));
+                this.calendarStart.SelectedDate = new System.DateTime?(System.DateTime.Now.AddDays(-(System.DateTime.Now.Day - 1)));
                 this.calendarEnd.SelectedDate = new System.DateTime?(System.DateTime.Now);
                 this.GetBalanceFreezeDetails();
             }
