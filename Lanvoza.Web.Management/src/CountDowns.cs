@@ -94,20 +94,20 @@ namespace Lanvoza.Web.Management
 
 		private void lkbDelectCheck_Click(object sender, EventArgs e)
 		{
-			int num = 0;
-			// Each checked row is deleted one by one; num counts only those that succeeded, so a
+			int deletedCount = 0;
+			// Each checked row is deleted one by one; deletedCount counts only those that succeeded, so a
 			// partial failure still reports success.
 			foreach (GridViewRow row in this.grdCountDowns.Rows)
 			{
 				CheckBox checkBox = (CheckBox)row.FindControl("checkboxCol");
 				if (checkBox.Checked && Lanvoza.Promotions.Components.Promotion.DeleteCountDown(Convert.ToInt32(this.grdCountDowns.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture)))
 				{
-					num++;
+					deletedCount++;
 				}
 			}
 			// Rebinds only when at least one delete succeeded; otherwise the grid keeps showing
 			// the rows as they were.
-			if (num > 0)
+			if (deletedCount > 0)
 			{
 				this.ShowMsg("删除成功", true);
 				this.BindData();

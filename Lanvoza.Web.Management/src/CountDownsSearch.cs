@@ -69,16 +69,16 @@ namespace Lanvoza.Web.Management
             get
             {
                 GroupBuyQuery query = new GroupBuyQuery();
-                string str = string.Empty;
+                string keywords = string.Empty;
                 string replacement = "$";
                 if ((this.txtSearchText != null) && (this.txtSearchText.Text.Trim().Length > 0))
                 {
                     // Each run of whitespace becomes one "$", so "a  b c" gives "a$b$c".
-                    str = Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", replacement);
+                    keywords = Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", replacement);
                     // Single quotes are removed from the keywords.
-                    str = str.Replace("'", "");
+                    keywords = keywords.Replace("'", "");
                 }
-                query.Keywords = str;
+                query.Keywords = keywords;
                 // If the drop-down is missing, the query keeps its default page size.
                 if (this.dropPageSize != null)
                 {

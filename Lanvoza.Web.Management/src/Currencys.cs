@@ -89,14 +89,14 @@ namespace Lanvoza.Web.Management
                 return;
             }
 
-            // num is the count of currencies removed; 0 is shown as an unknown error rather than a
+            // deletedCount is the count of currencies removed; 0 is shown as an unknown error rather than a
             // partial success.
-            int num = Sales.DeleteCurrency(targetItems);
-            if (num > 0)
+            int deletedCount = Sales.DeleteCurrency(targetItems);
+            if (deletedCount > 0)
             {
                 BindCurrencys();
                 // The resource string's placeholder receives the count, e.g. 3 deleted shows 3.
-                ShowMsg(string.Format((string)HttpContext.GetGlobalResourceObject("Currencys", "IDS_Message_Delete_SuccessNum"), num), true);
+                ShowMsg(string.Format((string)HttpContext.GetGlobalResourceObject("Currencys", "IDS_Message_Delete_SuccessNum"), deletedCount), true);
             }
             else
             {
