@@ -52,8 +52,8 @@ namespace Lanvoza.Web.Management
             {
                 // Returns how many products were moved; 0 means the source category had none to
                 // move.
-                int num = ProductCatalog.DisplaceCategory(int.Parse(this.dropCategoryFrom.SelectedValue, CultureInfo.InvariantCulture), int.Parse(this.dropCategoryTo.SelectedValue, CultureInfo.InvariantCulture));
-                if (num == 0)
+                int movedCount = ProductCatalog.DisplaceCategory(int.Parse(this.dropCategoryFrom.SelectedValue, CultureInfo.InvariantCulture), int.Parse(this.dropCategoryTo.SelectedValue, CultureInfo.InvariantCulture));
+                if (movedCount == 0)
                 {
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("DisplaceCategory", "IDS_ErrorMessage_NOValue"), false, true);
                 }
@@ -61,7 +61,7 @@ namespace Lanvoza.Web.Management
                 {
                     // Dashes are removed from the item texts because the list indents
                     // subcategories with them.
-                    this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("DisplaceCategory", "IDS_Message_Success_Num_From_To"), new object[] { this.dropCategoryFrom.SelectedItem.Text.Replace("-", ""), num, this.dropCategoryTo.SelectedItem.Text.Replace("-", "") }), true);
+                    this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("DisplaceCategory", "IDS_Message_Success_Num_From_To"), new object[] { this.dropCategoryFrom.SelectedItem.Text.Replace("-", ""), movedCount, this.dropCategoryTo.SelectedItem.Text.Replace("-", "") }), true);
                 }
             }
         }

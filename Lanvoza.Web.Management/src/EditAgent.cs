@@ -580,13 +580,13 @@ namespace Lanvoza.Web.Management
             IList<ManageThemeInfo> themes = new List<ManageThemeInfo>();
             // Agent themes live under <app root><FilesPath>\themes\_agents. If that folder is
             // missing, an empty list is returned.
-            string str = context.Request.PhysicalApplicationPath + HiConfiguration.GetConfig().FilesPath + "\\themes\\_agents";
+            string themesPath = context.Request.PhysicalApplicationPath + HiConfiguration.GetConfig().FilesPath + "\\themes\\_agents";
 
-            if (!Directory.Exists(str))
+            if (!Directory.Exists(themesPath))
             {
                 return themes;
             }
-            string[] directories = (Directory.Exists(str) ? Directory.GetDirectories(str) : null);
+            string[] directories = (Directory.Exists(themesPath) ? Directory.GetDirectories(themesPath) : null);
             foreach (string item in directories)
             {
                 DirectoryInfo dirInfo = new DirectoryInfo(item);
