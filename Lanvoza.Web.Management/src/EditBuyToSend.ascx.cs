@@ -107,7 +107,7 @@ namespace Lanvoza.Web.Management
                     iltmp.Add(psproduct);
                 }
             }
-            int num = Lanvoza.Promotions.Components.Promotion.DeletePromoteSalesProducts(iltmp);
+            Lanvoza.Promotions.Components.Promotion.DeletePromoteSalesProducts(iltmp);
             if (Count > 0)
             {
                 this.BindPromoteProducts();
@@ -128,8 +128,8 @@ namespace Lanvoza.Web.Management
             PromoteSalesProductInfo psproduct = new PromoteSalesProductInfo(this.activityId, productId, PromoteSalesProductType.OrdinaryProduct);
             IList<PromoteSalesProductInfo> iltmp = new List<PromoteSalesProductInfo>();
             iltmp.Add(psproduct);
-            int num = Lanvoza.Promotions.Components.Promotion.DeletePromoteSalesProducts(iltmp);
-            if (num > 0)
+            int deletedCount = Lanvoza.Promotions.Components.Promotion.DeletePromoteSalesProducts(iltmp);
+            if (deletedCount > 0)
             {
                 this.BindPromoteProducts();
             }
@@ -183,7 +183,7 @@ namespace Lanvoza.Web.Management
                     iltmp.Add(psproduct);
                 }
             }
-            int num = Lanvoza.Promotions.Components.Promotion.CreatePromoteSalesProducts(iltmp);
+            Lanvoza.Promotions.Components.Promotion.CreatePromoteSalesProducts(iltmp);
             if (Count > 0)
             {
                 this.BindPromoteProducts();
