@@ -224,7 +224,7 @@ namespace Lanvoza.Web.Management
 
 		private void btnEditTransactionPassWord_Click(object sender, EventArgs e)
 		{
-			bool flag = false;
+			bool changed = false;
 			User user = Users.GetUser(this.currentUserId, false);
 			// This flag is set before any validation runs. It is persisted only through
 			// UpdateUser, after ChangeTradePassword succeeds; every early return leaves the stored
@@ -250,8 +250,8 @@ namespace Lanvoza.Web.Management
 			}
 			// When the old-password panel is hidden, the textbox is normally empty and that empty
 			// text is what gets passed here.
-			flag = user.ChangeTradePassword(this.txtOldTranPassWord.Text, this.txtTransactionPassWord.Text);
-			if (flag)
+			changed = user.ChangeTradePassword(this.txtOldTranPassWord.Text, this.txtTransactionPassWord.Text);
+			if (changed)
 			{
 				Users.UpdateUser(user);
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("EditMember", "IDS_Message_Eidt_TryPassword_Success"), true);
@@ -263,9 +263,9 @@ namespace Lanvoza.Web.Management
 		private void btnEditPassWordOK_Click(object sender, EventArgs e)
 		{
 			User user = Users.GetUser(this.currentUserId, false);
-			bool flag = false;
-			flag = user.ChangePassword(this.txtOldPassWord.Text, this.txtNewPassWord.Text);
-			if (flag)
+			bool changed = false;
+			changed = user.ChangePassword(this.txtOldPassWord.Text, this.txtNewPassWord.Text);
+			if (changed)
 			{
 				IList<IntegrationForumInfo> integrationForum = StoreManager.GetIntegrationForum();
 				foreach (IntegrationForumInfo integrationForumInfo in integrationForum)
