@@ -281,22 +281,22 @@ namespace Lanvoza.Web.Management
             GiftQuery query = new GiftQuery();
             string[] separator = null;
             string strIgnoreCase = "$";
-            IList<string> list = new List<string>();
+            IList<string> keywords = new List<string>();
             if (!string.IsNullOrEmpty(txtGiftName.Text.Trim()))
             {
                 // Runs of whitespace become "$" and are split into keywords; "red  cup" gives
                 // "red" and "cup", and empty pieces are dropped, so blank input means no keyword
                 // filter.
                 separator = System.Text.RegularExpressions.Regex.Replace(txtGiftName.Text, @"\s+", strIgnoreCase).Split(strIgnoreCase.ToCharArray());
-                foreach (var str in separator)
+                foreach (var keyword in separator)
                 {
-                    if (!string.IsNullOrEmpty(str))
-                        list.Add(str);
+                    if (!string.IsNullOrEmpty(keyword))
+                        keywords.Add(keyword);
                 }
 
             }
 
-            query.Keywords = list;
+            query.Keywords = keywords;
 
             // Pager and query use 8 per page, separate from the 10 used for attached gifts.
             pager.PageSize = query.Page.PageSize = 8;

@@ -84,7 +84,7 @@ namespace Lanvoza.Web.Management
             // Deletes each checked row one at a time and counts only deletes that report success,
             // so the message shows how many actually went.
             CheckBox box;
-            int num = 0;
+            int deletedCount = 0;
             foreach (GridViewRow row in this.grdGift.Rows)
             {
 
@@ -92,14 +92,14 @@ namespace Lanvoza.Web.Management
                 // Short-circuit order means DeleteGift is called only for checked rows.
                 if (box.Checked && Promotion.DeleteGift(Convert.ToInt32(this.grdGift.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture)))
                 {
-                    num++;
+                    deletedCount++;
                 }
             }
             // Zero successes covers both "nothing checked" and "every delete failed"; both show
             // the no-selection message.
-            if (num > 0)
+            if (deletedCount > 0)
             {
-                base.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Gifts", "IDS_Message_Delete_Success_Number"), new object[] { num }), true);
+                base.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Gifts", "IDS_Message_Delete_Success_Number"), new object[] { deletedCount }), true);
                 this.BindData();
             }
             else
