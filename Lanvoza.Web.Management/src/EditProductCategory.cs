@@ -61,28 +61,28 @@ namespace Lanvoza.Web.Management
                 item.TypeId = category.TypeId;
                 // Empty Notes1 to Notes5 fields inherit the parent category's text, e.g. an empty
                 // Notes2 takes the parent's Notes2.
-                CategoryInfo info3 = item.ParentCategoryId.HasValue ? ProductCatalog.GetCategory(item.ParentCategoryId.Value) : null;
-                if (info3 != null)
+                CategoryInfo parentCategory = item.ParentCategoryId.HasValue ? ProductCatalog.GetCategory(item.ParentCategoryId.Value) : null;
+                if (parentCategory != null)
                 {
                     if (string.IsNullOrEmpty(item.Notes1))
                     {
-                        item.Notes1 = info3.Notes1;
+                        item.Notes1 = parentCategory.Notes1;
                     }
                     if (string.IsNullOrEmpty(item.Notes2))
                     {
-                        item.Notes2 = info3.Notes2;
+                        item.Notes2 = parentCategory.Notes2;
                     }
                     if (string.IsNullOrEmpty(item.Notes3))
                     {
-                        item.Notes3 = info3.Notes3;
+                        item.Notes3 = parentCategory.Notes3;
                     }
                     if (string.IsNullOrEmpty(item.Notes4))
                     {
-                        item.Notes4 = info3.Notes4;
+                        item.Notes4 = parentCategory.Notes4;
                     }
                     if (string.IsNullOrEmpty(item.Notes5))
                     {
-                        item.Notes5 = info3.Notes5;
+                        item.Notes5 = parentCategory.Notes5;
                     }
                 }
                 if (this.editProductCategory.ImageFile.HasFile)
