@@ -90,12 +90,12 @@ namespace Lanvoza.Web.Management
                 {
                     return 0;
                 }
-                decimal num;
-                if ((string.IsNullOrEmpty(this.txtNeedPrice.Text) || !decimal.TryParse(this.txtNeedPrice.Text.Trim(), out num)))
+                decimal needPrice;
+                if ((string.IsNullOrEmpty(this.txtNeedPrice.Text) || !decimal.TryParse(this.txtNeedPrice.Text.Trim(), out needPrice)))
                 {
                     return 0;
                 }
-                return num;
+                return needPrice;
             }
         }
         public string CurrentErrors
