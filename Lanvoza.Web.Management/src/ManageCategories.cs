@@ -34,10 +34,10 @@ namespace Lanvoza.Web.Management
 		{
 			if (e.Row.RowType == DataControlRowType.DataRow)
 			{
-				int num = (int)DataBinder.Eval(e.Row.DataItem, "Depth");
+				int depth = (int)DataBinder.Eval(e.Row.DataItem, "Depth");
 				string text = DataBinder.Eval(e.Row.DataItem, "Name").ToString();
-				e.Row.Cells[0].CssClass = "productcag" + num.ToString();
-				if (num != 1)
+				e.Row.Cells[0].CssClass = "productcag" + depth.ToString();
+				if (depth != 1)
 				{
 					HtmlGenericControl htmlGenericControl = e.Row.FindControl("spShowImage") as HtmlGenericControl;
 					htmlGenericControl.Visible = false;

@@ -126,23 +126,23 @@ namespace Lanvoza.Web.Management
                 string postid = string.IsNullOrEmpty(e.Parameters[1]) ? string.Empty : e.Parameters[1];
                 string title = string.IsNullOrEmpty(e.Parameters[2]) ? string.Empty : e.Parameters[2];
                 string content = string.IsNullOrEmpty(e.Parameters[3]) ? string.Empty : e.Parameters[3];
-                bool flag = true;
+                bool valid = true;
                 // Limits are measured in bytes of the system default encoding, not characters. A
                 // title must be 1 to 100 bytes and content 1 to 3000 bytes. With a two-byte
                 // encoding, 60 Chinese characters come to 120 bytes, which is too long.
                 if (Encoding.Default.GetByteCount(title) > 100 || string.IsNullOrEmpty(title))
                 {
-                    flag = false;
+                    valid = false;
                 }
                 if (Encoding.Default.GetByteCount(content) > 3000 || string.IsNullOrEmpty(content))
                 {
-                    flag = false;
+                    valid = false;
                 }
                 if (string.IsNullOrEmpty(postid))
                 {
-                    flag = false;
+                    valid = false;
                 }
-                if (flag)
+                if (valid)
                 {
                     // Text is HTML-encoded before it is stored. A non-numeric post id becomes 0.
                     LeaveCommentReplyInfo info = new LeaveCommentReplyInfo {
