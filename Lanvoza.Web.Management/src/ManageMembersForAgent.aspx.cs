@@ -113,8 +113,8 @@ namespace Lanvoza.Web.Management
             Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
             // Here the member is deleted before being loaded. The username for the forum cleanup
             // comes from GetUser called after the delete.
-            int num = Users.DeleteUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value);
-            if (num != 0)
+            int deleteResult = Users.DeleteUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value);
+            if (deleteResult != 0)
             {
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("ManageMembers", "IDS_ErrorMessage_UnKnowError"), false);
             }
@@ -145,14 +145,14 @@ namespace Lanvoza.Web.Management
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
             Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
-            int num = 0;
+            int deletedCount = 0;
             foreach (GridViewRow row in this.grdMemberList.Rows)
             {
                 if (((CheckBox) row.FindControl("checkboxCol")).Checked)
                 {
-                    int result = Convert.ToInt32(this.grdMemberList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
-                    User user = Users.GetUser(result, false);
-                    if (Users.DeleteUser(result) == 0)
+                    int memberId = Convert.ToInt32(this.grdMemberList.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
+                    User user = Users.GetUser(memberId, false);
+                    if (Users.DeleteUser(memberId) == 0)
                     {
                         IList<IntegrationForumInfo> list = StoreManager.GetIntegrationForum();
                         foreach (IntegrationForumInfo info in list)
@@ -166,12 +166,12 @@ namespace Lanvoza.Web.Management
                                 }
                             }
                         }
-                        num++;
+                        deletedCount++;
                     }
                 }
             }
             // A count of zero covers both nothing ticked and all deletions failing.
-            if (num == 0)
+            if (deletedCount == 0)
             {
                 this.ShowMsg("请先选择要删除的代理商下属会员", false, true);
             }
