@@ -46,25 +46,25 @@ namespace Lanvoza.Web.Management
             item.Page.SortOrder = "desc";
             int totalRecords = 0;
             DataTable tb = Sales.GetMemberStatisticsNoPage(item, out totalRecords);
-            string str = string.Empty;
-            str = str + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_Index"));
-            str = (((str + "," + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_Member"))) + "," + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_OrderNum"))) + "," + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_Price"))) + "\r\n";
+            string csv = string.Empty;
+            csv = csv + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_Index"));
+            csv = (((csv + "," + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_Member"))) + "," + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_OrderNum"))) + "," + ((string) HttpContext.GetGlobalResourceObject("MemberRanking", "IDS_Field_Price"))) + "\r\n";
             foreach (DataRow row in tb.Rows)
             {
                 // A rank number is written only for members with positive sales. Others get an
                 // empty first column.
                 if (Convert.ToDecimal(row["SaleTotals"]) > 0M)
                 {
-                    str = str + row["IndexId"].ToString();
+                    csv = csv + row["IndexId"].ToString();
                 }
                 else
                 {
-                    str = str + "";
+                    csv = csv + "";
                 }
                 // Fields are joined with plain commas and no quoting, so a comma in a user name
                 // shifts the columns.
-                str = (str + "," + row["UserName"].ToString()) + "," + row["OrderCount"].ToString();
-                str = str + "," + row["SaleTotals"].ToString() + "\r\n";
+                csv = (csv + "," + row["UserName"].ToString()) + "," + row["OrderCount"].ToString();
+                csv = csv + "," + row["SaleTotals"].ToString() + "\r\n";
             }
             base.Page.Response.Clear();
             base.Page.Response.Buffer = false;
@@ -75,7 +75,7 @@ namespace Lanvoza.Web.Management
             base.Page.Response.ContentEncoding = Encoding.GetEncoding("GB2312");
             base.Page.Response.ContentType = "application/octet-stream";
             base.Page.EnableViewState = false;
-            base.Page.Response.Write(str);
+            base.Page.Response.Write(csv);
             // Ends the response so that no page markup is added after the CSV body.
             base.Page.Response.End();
         }

@@ -71,20 +71,20 @@ namespace Lanvoza.Web.Management
         private void lkbtnDeleteCheck_Click(object sender, EventArgs e)
         {
             List<int> selectedValues = new List<int>();
-            int num = 0;
+            int checkedCount = 0;
             foreach (GridViewRow row in this.grdMemberRankList.Rows)
             {
                 var cbSelect = (System.Web.UI.WebControls.CheckBox)row.FindControl("checkboxCol");
                 if (cbSelect.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     // The grid's DataKeys must hold the int rank id, indexed by row position. The
                     // cast fails if the key field is anything else.
-                    int item = (int)this.grdMemberRankList.DataKeys[row.RowIndex].Value;
-                    selectedValues.Add(item);
+                    int rankId = (int)this.grdMemberRankList.DataKeys[row.RowIndex].Value;
+                    selectedValues.Add(rankId);
                 }
             }
-            if (num > 0)
+            if (checkedCount > 0)
             {
                 int deletnumber = MemberManager.DeleteMemberRanks(selectedValues);
                 // Only a zero count is treated as failure. Any non-zero count is reported as
@@ -132,16 +132,16 @@ namespace Lanvoza.Web.Management
 			// Cells 1 and 3 are read by position. Reordering the grid columns breaks this and the
 			// point lookup below.
 			rankInfo.Name = (this.grdMemberRankList.Rows[e.RowIndex].Cells[1].Controls[0] as TextBox).Text;
-			TextBox box = this.grdMemberRankList.Rows[e.RowIndex].Cells[3].Controls[0] as TextBox;
+			TextBox pointBox = this.grdMemberRankList.Rows[e.RowIndex].Cells[3].Controls[0] as TextBox;
 			int result = 0;
 			// Text that is not an integer leaves Point null, and the ValMember rule set then
 			// decides whether that is accepted.
-			if (int.TryParse(box.Text.Trim(), out result))
+			if (int.TryParse(pointBox.Text.Trim(), out result))
 			{
 				rankInfo.Point = new int?(result);
 			}
-			TextBox box2 = this.grdMemberRankList.Rows[e.RowIndex].FindControl("txtDescription") as TextBox;
-			rankInfo.Description = box2.Text;
+			TextBox descriptionBox = this.grdMemberRankList.Rows[e.RowIndex].FindControl("txtDescription") as TextBox;
+			rankInfo.Description = descriptionBox.Text;
 			ValidationResults results = Lanvoza.Components.Validation.Validation.Validate<UserRankInfo>(rankInfo, new string[] { "ValMember" });
 			string msg = string.Empty;
 			if (!results.IsValid)
