@@ -246,23 +246,23 @@ namespace Lanvoza.Web.Management
 		/// </summary>
 		private void lkbDelectCheck_Click(object sender, EventArgs e)
 		{
-			int num = 0;
+			int deletedCount = 0;
 			foreach (GridViewRow row in this.grdOrderLookupItems.Rows)
 			{
 				CheckBox box = (CheckBox) row.FindControl("checkboxCol");
 				if (box.Checked && Orders.DeleteOrderLookupItem(Convert.ToInt32(this.grdOrderLookupItems.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture)))
 				{
-					num++;
+					deletedCount++;
 				}
 			}
-			if (num == 0)
+			if (deletedCount == 0)
 			{
 				this.ShowMsg((string) HttpContext.GetGlobalResourceObject("OrderLookupItems", "IDS_ErrorMessage_Delete_No_Check"), false, true);
 				return;
 			}
 			this.BindData();
 			// The resource string receives the count as {0}.
-			this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("OrderLookupItems", "IDS_Message_Delete_Number"), new object[] { num }), true);
+			this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("OrderLookupItems", "IDS_Message_Delete_Number"), new object[] { deletedCount }), true);
 		}
 
 		private void BindData()

@@ -93,21 +93,21 @@ namespace Lanvoza.Web.Management
         /// </summary>
         private void btnAgreeRequest_Click(object sender, EventArgs e)
         {
-            int num;
-            if (!int.TryParse(this.lblSaveConsultationId.Text, out num))
+            int consultationId;
+            if (!int.TryParse(this.lblSaveConsultationId.Text, out consultationId))
             {
                 base.ShowMsg((string) HttpContext.GetGlobalResourceObject("ProductConsultationsManage", "IDS_Message_Reply_Error"), false);
             }
             else
             {
-                ProductConsultationInfo productConsultation = ProductComments.GetProductConsultation(num);
+                ProductConsultationInfo productConsultation = ProductComments.GetProductConsultation(consultationId);
                 if (productConsultation == null)
                 {
                     base.ShowMsg((string) HttpContext.GetGlobalResourceObject("ProductConsultationsManage", "IDS_Message_Reply_Error"), false);
                 }
                 else if (!string.IsNullOrEmpty(this.txtReplyTextForm.Text.Trim()))
                 {
-                    productConsultation.ConsultationId = num;
+                    productConsultation.ConsultationId = consultationId;
                     // Only the reply fields change; the reply is HTML-encoded before storage and
                     // is stamped with the current user and server time.
                     productConsultation.ReplyText = Globals.HtmlEncode(this.txtReplyTextForm.Text);
@@ -116,14 +116,14 @@ namespace Lanvoza.Web.Management
                     // Only the "Reply" rule set is checked; all its messages are joined into one
                     // message.
                     ValidationResults results = Validation.Validate<ProductConsultationInfo>(productConsultation, new string[] { "Reply" });
-                    string str = string.Empty;
+                    string errorMessage = string.Empty;
                     if (!results.IsValid)
                     {
                         foreach (ValidationResult result in results)
                         {
-                            str = str + Formatter.FormatErrorMessage(result.Message);
+                            errorMessage = errorMessage + Formatter.FormatErrorMessage(result.Message);
                         }
-                        base.ShowMsg(str, false);
+                        base.ShowMsg(errorMessage, false);
                     }
                     else if (ProductComments.UpdateProductConsultation(productConsultation) > 0)
                     {
