@@ -105,11 +105,8 @@ namespace Lanvoza.Web.Management
             }
             // The image display and the category's IconUrl are both cleared; the display is
             // cleared before the save, so it stays empty even if the update fails.
-            CategoryInfo info2 = category;
-            ResizeableImage image = this.imgPic;
-            string str = null;
-            image.ImageUrl = null;
-            info2.IconUrl = str;
+            this.imgPic.ImageUrl = null;
+            category.IconUrl = null;
             if (ProductCatalog.UpdateCategory(category) == CategoryActionStatus.Success)
             {
                 this.btnPicDelete.Visible = !string.IsNullOrEmpty(this.imgPic.ImageUrl);
