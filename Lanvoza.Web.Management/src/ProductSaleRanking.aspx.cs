@@ -41,8 +41,8 @@ namespace Lanvoza.Web.Management
             Lanvoza.SalesManagement.Components.SaleStatisticsQuery item = this.saleStatistics.Item;
             item.Page.SortBy = "ProductSaleTotals";
             item.Page.SortOrder = "desc";
-            int num = 0;
-            DataTable productSalesNoPage = Lanvoza.SalesManagement.Components.Sales.GetProductSalesNoPage(item, out num);
+            int totalRecords = 0;
+            DataTable productSalesNoPage = Lanvoza.SalesManagement.Components.Sales.GetProductSalesNoPage(item, out totalRecords);
             string text = string.Empty;
             text += (string)HttpContext.GetGlobalResourceObject("ProductSaleRanking", "IDS_Field_IDOfSaleTotals");
             text = text + "," + (string)HttpContext.GetGlobalResourceObject("ProductSaleRanking", "IDS_Field_ProductName");

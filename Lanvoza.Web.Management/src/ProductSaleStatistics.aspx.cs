@@ -39,10 +39,10 @@ namespace Lanvoza.Web.Management
         private void btnCreateReport_Click(object sender, EventArgs e)
         {
             Lanvoza.SalesManagement.Components.SaleStatisticsQuery item = this.saleStatistics.Item;
-            int num = 0;
+            int totalRecords = 0;
             item.Page.SortBy = "BuyPercentage";
             item.Page.SortOrder = "desc";
-            DataTable productVisitAndBuyStatisticsNoPage = Lanvoza.SalesManagement.Components.Sales.GetProductVisitAndBuyStatisticsNoPage(item, out num);
+            DataTable productVisitAndBuyStatisticsNoPage = Lanvoza.SalesManagement.Components.Sales.GetProductVisitAndBuyStatisticsNoPage(item, out totalRecords);
             string text = string.Empty;
             text += (string)HttpContext.GetGlobalResourceObject("ProductSaleStatistics", "IDS_grdProductName");
             text = text + "," + (string)HttpContext.GetGlobalResourceObject("ProductSaleStatistics", "IDS_Field_VistiCounts");

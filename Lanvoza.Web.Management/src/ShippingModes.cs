@@ -103,7 +103,7 @@ namespace Lanvoza.Web.Management
         private void lkbDelectCheck_Click(object sender, EventArgs e)
         {
             CheckBox cb;
-            int num = 0;
+            int deletedCount = 0;
             foreach (GridViewRow row in grdShippingModes.Rows)
             {
                 cb = (CheckBox)row.FindControl("checkboxCol");
@@ -111,11 +111,11 @@ namespace Lanvoza.Web.Management
                 {
                     if (Sales.DeleteShippingMode(Convert.ToInt32(grdShippingModes.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture)))
                     {
-                        num = num + 1;
+                        deletedCount = deletedCount + 1;
                     }
                 }
             }
-            if (num == 0)
+            if (deletedCount == 0)
             {
                 ShowMsg(System.Web.HttpContext.GetGlobalResourceObject("ShippingModes", "IDS_ErrorMessage_No_Check") as string, false, true);
             }
@@ -123,7 +123,7 @@ namespace Lanvoza.Web.Management
             {
                 // The count is formatted into the resource string. For example, 3 successful
                 // deletes gives the message's "{0}" the value 3.
-                ShowMsg(string.Format(CultureInfo.InvariantCulture, System.Web.HttpContext.GetGlobalResourceObject("ShippingModes", "IDS_Message_Delete_Success_Number") as string, num), true);
+                ShowMsg(string.Format(CultureInfo.InvariantCulture, System.Web.HttpContext.GetGlobalResourceObject("ShippingModes", "IDS_Message_Delete_Success_Number") as string, deletedCount), true);
                 this.BindData();
             }
         }

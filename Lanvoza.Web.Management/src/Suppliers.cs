@@ -70,7 +70,7 @@ namespace Lanvoza.Web.Management
 		/// </summary>
 		private void lkbtnDeleteCheck_Click(object sender, EventArgs e)
 		{
-			int num = 0;
+			int checkedCount = 0;
 			foreach (GridViewRow gridViewRow in this.grdSuppliers.Rows)
 			{
 				CheckBox checkBox = (CheckBox)gridViewRow.FindControl("checkboxCol");
@@ -79,14 +79,14 @@ namespace Lanvoza.Web.Management
 					// Any open edit is cleared first, so the form cannot keep pointing at a
 					// supplier that was just deleted.
 					this.CanelEdit();
-					num++;
+					checkedCount++;
 					int rowIndex = gridViewRow.RowIndex;
 					int supplierId = (int)this.grdSuppliers.DataKeys[rowIndex].Value;
-					bool flag = ProductCatalog.DeleteSupplier(supplierId);
+					ProductCatalog.DeleteSupplier(supplierId);
 				}
 			}
 			// Nothing was checked, so nothing was deleted and the grid is left unbound.
-			if (num == 0)
+			if (checkedCount == 0)
 			{
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Suppliers", "IDS_ErrorMessage_Delete_NoValue"), false, true);
 				return;
@@ -226,11 +226,11 @@ namespace Lanvoza.Web.Management
 		/// </summary>
 		private void BindSupplier()
 		{
-			int num = 0;
-			IList<SupplierInfo> suppliers = ProductCatalog.GetSuppliers(this.pager.PageIndex, 10, out num);
+			int totalRecords = 0;
+			IList<SupplierInfo> suppliers = ProductCatalog.GetSuppliers(this.pager.PageIndex, 10, out totalRecords);
 			this.grdSuppliers.DataSource = suppliers;
 			this.grdSuppliers.DataBind();
-			this.pager.TotalRecords = num;
+			this.pager.TotalRecords = totalRecords;
 			this.pager.PageSize = 10;
 		}
 		private void pager_IndexChanged(object sender, EventArgs e)
