@@ -194,10 +194,10 @@ namespace Lanvoza.Web.Management
             }
             else
             {
-                UserRankInfo info3 = AgentManager.GetAgentialRank(this.userRankId);
-                this.dropPriceType.SelectedValue = info3.PriceType;
-                this.dropPriceOperateions.SelectedValue = info3.PriceOperations;
-                this.txtValue.Text = info3.PriceValue.ToString("F2");
+                UserRankInfo agentialRank = AgentManager.GetAgentialRank(this.userRankId);
+                this.dropPriceType.SelectedValue = agentialRank.PriceType;
+                this.dropPriceOperateions.SelectedValue = agentialRank.PriceOperations;
+                this.txtValue.Text = agentialRank.PriceValue.ToString("F2");
             }
             // Clearing the search drops any earlier keyword so the list shows the whole new
             // category.

@@ -187,10 +187,10 @@ namespace Lanvoza.Web.Management
             }
             else
             {
-                UserRankInfo info3 = MemberManager.GetMemberRank(this.userRankId);
-                this.dropPriceType.SelectedValue = info3.PriceType;
-                this.dropPriceOperateions.SelectedValue = info3.PriceOperations;
-                this.txtValue.Text = info3.PriceValue.ToString("F2");
+                UserRankInfo memberRank = MemberManager.GetMemberRank(this.userRankId);
+                this.dropPriceType.SelectedValue = memberRank.PriceType;
+                this.dropPriceOperateions.SelectedValue = memberRank.PriceOperations;
+                this.txtValue.Text = memberRank.PriceValue.ToString("F2");
             }
             // Any earlier keyword is dropped so the new category is listed in full.
             this.productSearch.ClearItem();
