@@ -88,11 +88,11 @@ namespace Lanvoza.Web.Management
                         {
                             status = exception.CreateUserStatus;
                         }
-                        catch (Exception exception2)
+                        catch (Exception error)
                         {
                             // Any other failure is mapped to a status by the membership provider,
                             // so the switch below still reports it.
-                            status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(exception2);
+                            status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(error);
                         }
                     }
                     switch (status)
@@ -104,15 +104,15 @@ namespace Lanvoza.Web.Management
                                 UserRankInfo rankInfo = this.ExamplesUserRankInfo(userAgent);
                                 MemberManager.CreateAgentMemberRank(rankInfo);
                                 IList<IntegrationForumInfo> integrationForum = StoreManager.GetIntegrationForum();
-                                foreach (IntegrationForumInfo forumInfo2 in integrationForum)
+                                foreach (IntegrationForumInfo forum in integrationForum)
                                 {
                                     // A forum gets the new account only when both IsOff and
                                     // IsUsing are set.
-                                    if (forumInfo2.IsOff && forumInfo2.IsUsing)
+                                    if (forum.IsOff && forum.IsUsing)
                                     {
                                         // The forum receives the plain login password, not the
                                         // hashed trade password.
-                                        IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[forumInfo2.ApplicationName], forumInfo2.IntegrationForumXML).Register(userAgent.Username, 0, userAgent.Password, userAgent.Email, HttpContext.Current.Request.UserHostAddress, string.Empty, string.Empty);
+                                        IntegrateProvider.Instance(HiContext.Current.Config.IntegratedApplications[forum.ApplicationName], forum.IntegrationForumXML).Register(userAgent.Username, 0, userAgent.Password, userAgent.Email, HttpContext.Current.Request.UserHostAddress, string.Empty, string.Empty);
                                     }
                                 }
                                 // Only name and e-mail are cleared; password boxes are left to the

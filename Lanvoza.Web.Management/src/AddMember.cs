@@ -77,11 +77,11 @@ namespace Lanvoza.Web.Management
                         {
                             status = exception.CreateUserStatus;
                         }
-                        catch (Exception exception2)
+                        catch (Exception error)
                         {
                             // Any other failure is mapped to a status by the membership provider,
                             // so the switch below still reports it.
-                            status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(exception2);
+                            status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(error);
                         }
                     }
                     switch (status)
