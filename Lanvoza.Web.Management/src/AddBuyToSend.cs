@@ -159,9 +159,9 @@ namespace Lanvoza.Web.Management
 			}
 			// Id 0 stands for a new promotion; the name, dates and text come from the shared
 			// promotion view, and the quantities from the buy-to-send view.
-			GiveInfo giveInfo2 = new GiveInfo(0, promoteSalesInfo.Name, PromoteType.BuyToSend, promoteSalesInfo.Description, promoteSalesInfo.StartTime, promoteSalesInfo.ClosingTime, giveInfo.BuyQuantity, giveInfo.GiveQuantity);
-			giveInfo2.IncludeList = this.ProductIds;
-			PromoteActionStatus promoteActionStatus = Promotions.Components.Promotion.CreatePromote(giveInfo2);
+			GiveInfo promotion = new GiveInfo(0, promoteSalesInfo.Name, PromoteType.BuyToSend, promoteSalesInfo.Description, promoteSalesInfo.StartTime, promoteSalesInfo.ClosingTime, giveInfo.BuyQuantity, giveInfo.GiveQuantity);
+			promotion.IncludeList = this.ProductIds;
+			PromoteActionStatus promoteActionStatus = Promotions.Components.Promotion.CreatePromote(promotion);
 			if (promoteActionStatus == PromoteActionStatus.Success)
 			{
 				this.addBuyToSend.Reset();
