@@ -180,9 +180,9 @@ namespace Lanvoza.Web.Management
             string message = string.Empty;
             if (!results.IsValid)
             {
-                foreach (Lanvoza.Components.Validation.ValidationResult result2 in results)
+                foreach (Lanvoza.Components.Validation.ValidationResult validationResult in results)
                 {
-                    message = message + Formatter.FormatErrorMessage(result2.Message);
+                    message = message + Formatter.FormatErrorMessage(validationResult.Message);
                 }
                 this.ShowMsg(message, false);
             }

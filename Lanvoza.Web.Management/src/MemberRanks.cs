@@ -146,9 +146,9 @@ namespace Lanvoza.Web.Management
 			string msg = string.Empty;
 			if (!results.IsValid)
 			{
-				foreach (ValidationResult result2 in results)
+				foreach (ValidationResult validationResult in results)
 				{
-					msg = msg + Formatter.FormatErrorMessage(result2.Message);
+					msg = msg + Formatter.FormatErrorMessage(validationResult.Message);
 				}
 				this.ShowMsg(msg, false);
 			}
@@ -230,9 +230,9 @@ namespace Lanvoza.Web.Management
 			string msg = string.Empty;
             if (!results.IsValid)
 			{
-				foreach (ValidationResult result2 in results)
+				foreach (ValidationResult validationResult in results)
 				{
-					msg += Formatter.FormatErrorMessage(result2.Message);
+					msg += Formatter.FormatErrorMessage(validationResult.Message);
 				}
 				this.ShowMsg(msg, false);
                 return;
