@@ -43,13 +43,13 @@ namespace Lanvoza.Web.Management
 				}
 				// Bare names resolve against the current directory, so the shared prefix leaves
 				// the order set by the names.
-				FileInfo fileInfo = new FileInfo(x.ToString());
-				FileInfo fileInfo2 = new FileInfo(y.ToString());
+				FileInfo xFile = new FileInfo(x.ToString());
+				FileInfo yFile = new FileInfo(y.ToString());
 				if (!this.ascend)
 				{
-					return fileInfo2.FullName.CompareTo(fileInfo.FullName);
+					return yFile.FullName.CompareTo(xFile.FullName);
 				}
-				return fileInfo.FullName.CompareTo(fileInfo2.FullName);
+				return xFile.FullName.CompareTo(yFile.FullName);
 			}
 		}
 	}
