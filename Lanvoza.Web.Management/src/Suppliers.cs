@@ -112,17 +112,17 @@ namespace Lanvoza.Web.Management
 				this.AddSupplier(supplierInfo);
 				return;
 			}
-			SupplierInfo supplierInfo2 = new SupplierInfo();
+			SupplierInfo editedSupplier = new SupplierInfo();
 			// This cast throws if ViewState has no "supplierId", which happens only when edit mode
 			// was entered without RowEditing.
-			supplierInfo2.SupplierId = (int)this.ViewState["supplierId"];
-			supplierInfo2.Name = Globals.HtmlEncode(this.txtSupplierName.Text.Trim());
-			supplierInfo2.TelPhone = Globals.HtmlEncode(this.txtTellPhone.Text.Trim());
-			supplierInfo2.CellPhone = Globals.HtmlEncode(this.txtCellPhone.Text.Trim());
-			supplierInfo2.Address = Globals.HtmlEncode(this.txtaddress.Text.Trim());
-			supplierInfo2.Remark = Globals.HtmlEncode(this.txtRemark.Text.Trim());
-			supplierInfo2.Contact = Globals.HtmlEncode(this.txtContace.Text.Trim());
-			this.UpdateSupplier(supplierInfo2);
+			editedSupplier.SupplierId = (int)this.ViewState["supplierId"];
+			editedSupplier.Name = Globals.HtmlEncode(this.txtSupplierName.Text.Trim());
+			editedSupplier.TelPhone = Globals.HtmlEncode(this.txtTellPhone.Text.Trim());
+			editedSupplier.CellPhone = Globals.HtmlEncode(this.txtCellPhone.Text.Trim());
+			editedSupplier.Address = Globals.HtmlEncode(this.txtaddress.Text.Trim());
+			editedSupplier.Remark = Globals.HtmlEncode(this.txtRemark.Text.Trim());
+			editedSupplier.Contact = Globals.HtmlEncode(this.txtContace.Text.Trim());
+			this.UpdateSupplier(editedSupplier);
 		}
 		private void AddSupplier(SupplierInfo supplier)
 		{
