@@ -115,7 +115,7 @@ namespace Lanvoza.Web.Management
 				// Mode 2 is shown as a percentage with two decimals in the invariant culture, so
 				// 12.5 becomes "12.50%". Every other mode, including none, shows the money label
 				// instead.
-				if ((info.CalculateMode == 2) && info.CalculateMode.HasValue)
+				if ((info.CalculateMode == (int) CalculateModeTypes.Percentage) && info.CalculateMode.HasValue)
 				{
 					this.lblPercentageAppendMoney.Text = info.AppendMoney.Value.ToString("F", CultureInfo.InvariantCulture) + "%";
 					this.lblPercentageAppendMoney.Visible = true;
