@@ -89,10 +89,10 @@ namespace Lanvoza.Web.Management
 		}
 		private void grdPromoteSales_RowDeleting(object sender, GridViewDeleteEventArgs e)
 		{
-			int item = (int)this.grdPromoteSales.DataKeys[e.RowIndex].Value;
+			int productId = (int)this.grdPromoteSales.DataKeys[e.RowIndex].Value;
 			// The getter returns a new empty list when ViewState is empty, so removing from it
 			// without writing it back is lost in that case.
-			this.ProductIds.Remove(item);
+			this.ProductIds.Remove(productId);
 			this.BindPromoteProducts();
 		}
 		/// <summary>
@@ -131,10 +131,10 @@ namespace Lanvoza.Web.Management
 				{
 					// The id is read from CallBackDataKeys, because the picker grid was bound
 					// during a callback and not during a normal postback.
-					int item = (int)this.grdProducts.CallBackDataKeys[gridViewRow.RowIndex];
-					if (!productIds.Contains(item))
+					int productId = (int)this.grdProducts.CallBackDataKeys[gridViewRow.RowIndex];
+					if (!productIds.Contains(productId))
 					{
-						productIds.Add(item);
+						productIds.Add(productId);
 					}
 				}
 			}
