@@ -587,9 +587,9 @@ namespace Lanvoza.Web.Management
                 return themes;
             }
             string[] directories = (Directory.Exists(themesPath) ? Directory.GetDirectories(themesPath) : null);
-            foreach (string item in directories)
+            foreach (string directory in directories)
             {
-                DirectoryInfo dirInfo = new DirectoryInfo(item);
+                DirectoryInfo dirInfo = new DirectoryInfo(directory);
                 string name = dirInfo.Name.ToLower(CultureInfo.InvariantCulture);
 
                 // Folders whose names start with "_" are skipped. Names are lower-cased, and the

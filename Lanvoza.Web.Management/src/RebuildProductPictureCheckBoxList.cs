@@ -45,7 +45,7 @@ namespace Lanvoza.Web.Management
 				{
 					// Names already listed from Original are skipped, so each folder name appears
 					// once.
-					if (!folderNames.Exists((string a) => a == albumfile))
+					if (!folderNames.Exists((string folderName) => folderName == albumfile))
 					{
 						folderNames.Add(albumfile);
 					}
