@@ -347,7 +347,7 @@ namespace Lanvoza.Web.Management
                 string orderid = grdOrders.DataKeys[e.Row.RowIndex].Value.ToString();
                 // GroupBuyId is cast straight to int, so the data source must supply it as a
                 // non-null int for every row. Zero or less means the order is not a group buy.
-                int ISGroupBuy = (int)DataBinder.Eval(e.Row.DataItem, "GroupBuyId");
+                int groupBuyId = (int)DataBinder.Eval(e.Row.DataItem, "GroupBuyId");
                 HyperLink lkbtnSearch = (HyperLink)e.Row.FindControl("lkbtnSearch");
                 HyperLink lkbtnEdit = (HyperLink)e.Row.FindControl("lkbtnEdit");
                 HyperLink lkbtnBuyerRefund = (HyperLink)e.Row.FindControl("lkbtnBuyerRefund");
@@ -454,7 +454,7 @@ namespace Lanvoza.Web.Management
                             // For a paid group-buy order, the send-goods link appears only once
                             // the group buy has reached EndUntreated. Before that, goods cannot be
                             // sent even if the order is packed.
-                            if (ISGroupBuy > 0)
+                            if (groupBuyId > 0)
                             {
                                 GroupBuyStatus IsEndUntreated = (GroupBuyStatus)DataBinder.Eval(e.Row.DataItem, "GroupBuyStatus");
                                 if (IsEndUntreated == GroupBuyStatus.EndUntreated)
@@ -476,7 +476,7 @@ namespace Lanvoza.Web.Management
                         else if (lblOrderShippingStatus.StatusCode == ShippingStatus.Paked)
                         {
                             lnkbtnCommond.Visible = false;
-                            if (ISGroupBuy > 0)
+                            if (groupBuyId > 0)
                             {
                                 GroupBuyStatus IsEndUntreated = (GroupBuyStatus)DataBinder.Eval(e.Row.DataItem, "GroupBuyStatus");
                                 if (IsEndUntreated == GroupBuyStatus.EndUntreated)
