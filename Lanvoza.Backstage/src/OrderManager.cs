@@ -30,27 +30,27 @@ namespace Lanvoza.Backstage {
                 return ShippingModesActionStatus.UnknowError;
             }
             Roles.CheckPrivilege();
-            ShippingModesActionStatus unknowError = ShippingModesActionStatus.UnknowError;
-            unknowError = OrderManagerDataProvider.Instance().CreateShippingMode(shippingMode);
-            if (unknowError == ShippingModesActionStatus.Success) {
+            ShippingModesActionStatus status = ShippingModesActionStatus.UnknowError;
+            status = OrderManagerDataProvider.Instance().CreateShippingMode(shippingMode);
+            if (status == ShippingModesActionStatus.Success) {
                 // If the resource key is missing, the lookup yields null and string.Format throws
                 // ArgumentNullException. The same holds for every log line in this class.
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_CreateShippingModes"), new object[] { shippingMode.Name }));
             }
-            return unknowError;
+            return status;
         }
 
         [PrivilegeCheck(Resource.ShippingModes, ResourceOperation.Delete)]
         public static bool DeleteShippingMode(int modeId) {
             Roles.CheckPrivilege();
-            ShippingModesActionStatus unknowError = ShippingModesActionStatus.UnknowError;
-            unknowError = OrderManagerDataProvider.Instance().DeleteShippingMode(modeId);
-            if (unknowError == ShippingModesActionStatus.Success) {
+            ShippingModesActionStatus status = ShippingModesActionStatus.UnknowError;
+            status = OrderManagerDataProvider.Instance().DeleteShippingMode(modeId);
+            if (status == ShippingModesActionStatus.Success) {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteShippingModes"), new object[] { modeId }));
             }
             // Callers only learn success or failure, and the specific ShippingModesActionStatus is
             // dropped.
-            return (unknowError == ShippingModesActionStatus.Success);
+            return (status == ShippingModesActionStatus.Success);
         }
 
         [PrivilegeCheck(Resource.ShippingModes, ResourceOperation.Modify)]
@@ -59,12 +59,12 @@ namespace Lanvoza.Backstage {
                 return ShippingModesActionStatus.UnknowError;
             }
             Roles.CheckPrivilege();
-            ShippingModesActionStatus unknowError = ShippingModesActionStatus.UnknowError;
-            unknowError = OrderManagerDataProvider.Instance().UpdateShippingMode(shippingMode);
-            if (unknowError == ShippingModesActionStatus.Success) {
+            ShippingModesActionStatus status = ShippingModesActionStatus.UnknowError;
+            status = OrderManagerDataProvider.Instance().UpdateShippingMode(shippingMode);
+            if (status == ShippingModesActionStatus.Success) {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_UpdateShippingModes"), new object[] { shippingMode.Name }));
             }
-            return unknowError;
+            return status;
         }
 
         /// <summary>
@@ -85,26 +85,26 @@ namespace Lanvoza.Backstage {
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Confirm)]
         public static bool ConfirmOrder(string orderId, int userId, string userName) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool confirmed = false;
             // Enum.Parse throws ArgumentException when the stored status text matches no
             // OrderStatus name, so an order with an unexpected status ends in an exception rather
             // than false.
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_CONFIRM_ORDER)) {
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_CONFIRM_ORDER), string.Empty, OrderActions.SELLER_CONFIRM_ORDER, userId, userName);
-                if (flag) {
+                confirmed = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_CONFIRM_ORDER), string.Empty, OrderActions.SELLER_CONFIRM_ORDER, userId, userName);
+                if (confirmed) {
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersConfirmOrder"), new object[] { orderId }));
                 }
             }
-            return flag;
+            return confirmed;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.ConfirmPay)]
         public static bool ConfirmPay(string orderId, int userId, string userName) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool paid = false;
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_PAY_ORDER)) {
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_PAY_ORDER), string.Empty, OrderActions.SELLER_PAY_ORDER, userId, userName);
-                if (flag) {
+                paid = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_PAY_ORDER), string.Empty, OrderActions.SELLER_PAY_ORDER, userId, userName);
+                if (paid) {
                     // Mail is built and queued only when an administrator address is set. The
                     // order is read only after the status change succeeded.
                     if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.AdminEmailAddress)) {
@@ -115,34 +115,34 @@ namespace Lanvoza.Backstage {
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersConfirmPay"), new object[] { orderId }));
                 }
             }
-            return flag;
+            return paid;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Deliveries)]
         public static bool PackGoods(string orderId, int userId, string userName) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool packed = false;
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_PACKAGE)) {
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_PACKAGE), string.Empty, OrderActions.SELLER_PACKAGE, userId, userName);
-                if (flag) {
+                packed = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_PACKAGE), string.Empty, OrderActions.SELLER_PACKAGE, userId, userName);
+                if (packed) {
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersPackGoods"), new object[] { orderId }));
                 }
             }
-            return flag;
+            return packed;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Deliveries)]
         public static bool SendGoods(string orderId, int userId, string userName, string shipOrderNumber) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool sent = false;
             // The shipping number is stored first, and the status only moves on when that write
             // reports at least one changed row. Because && short-circuits, the number is not
             // written at all when the current status rules out SELLER_SEND_GOODS.
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_SEND_GOODS) && (OrderManagerDataProvider.Instance().SendGoods(orderId, shipOrderNumber) > 0)) {
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_SEND_GOODS), string.Empty, OrderActions.SELLER_SEND_GOODS, userId, userName);
+                sent = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_SEND_GOODS), string.Empty, OrderActions.SELLER_SEND_GOODS, userId, userName);
             }
             // Mail and log run only when both the number write and the status change succeeded.
-            if (flag) {
+            if (sent) {
                 if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.AdminEmailAddress)) {
                     OrderInfo orderInfo = OrderDataProvider.Instance().GetOrderInfo(orderId);
                     MailMessage message = BizEmails.OrderSendGoods("OrderSendGoods", orderInfo);
@@ -150,51 +150,51 @@ namespace Lanvoza.Backstage {
                 }
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersSendGoods"), new object[] { orderId }));
             }
-            return flag;
+            return sent;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Close)]
         public static bool CloseOrder(string orderId, int userId, string userName, string statusMessage) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool closed = false;
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_CLOSE)) {
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_CLOSE), statusMessage, OrderActions.SELLER_CLOSE, userId, userName);
-                if (flag) {
+                closed = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_CLOSE), statusMessage, OrderActions.SELLER_CLOSE, userId, userName);
+                if (closed) {
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersCloseOrder"), new object[] { orderId }));
                 }
             }
-            return flag;
+            return closed;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Aftersales)]
         public static bool AcceptRefund(string orderId, int userId, string userName, string statusMessage, decimal newOrderAmount) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool accepted = false;
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_ACCEPTREFUND)) {
                 // The status change comes before the amount update, so the amount is only set to
                 // newOrderAmount once the order has taken the accepted-refund status.
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_ACCEPTREFUND), statusMessage, OrderActions.SELLER_ACCEPTREFUND, userId, userName);
-                if (flag) {
-                    // The result of this update does not affect flag, so the method reports the
+                accepted = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_ACCEPTREFUND), statusMessage, OrderActions.SELLER_ACCEPTREFUND, userId, userName);
+                if (accepted) {
+                    // The result of this update does not affect accepted, so the method reports the
                     // status change alone.
                     OrderManagerDataProvider.Instance().UpdateOrderAmount(orderId, newOrderAmount);
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersAcceptRefund"), new object[] { orderId }));
                 }
             }
-            return flag;
+            return accepted;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Aftersales)]
         public static bool RejectRefund(string orderId, int userId, string userName, string statusMessage) {
             Roles.CheckPrivilege();
-            bool flag = false;
+            bool rejected = false;
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_REJECTREFUND)) {
-                flag = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_REJECTREFUND), statusMessage, OrderActions.SELLER_REJECTREFUND, userId, userName);
-                if (flag) {
+                rejected = OrderManagerDataProvider.Instance().OptionOrder(orderId, ActionToStatusMapper.GetActionStatus(OrderActions.SELLER_REJECTREFUND), statusMessage, OrderActions.SELLER_REJECTREFUND, userId, userName);
+                if (rejected) {
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersRejectRefund"), new object[] { orderId }));
                 }
             }
-            return flag;
+            return rejected;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.Modify)]
@@ -202,14 +202,14 @@ namespace Lanvoza.Backstage {
             Roles.CheckPrivilege();
             // Returns 0 when the status rules out item updates, otherwise the provider's count.
             // Only a positive count is logged.
-            int num = 0;
+            int updatedCount = 0;
             if (StatusToActionMapper.IsAllowSellerAction((OrderStatus)Enum.Parse(typeof(OrderStatus), Order.GetCurrentOrderStatu(orderId)), OrderActions.SELLER_UPDATEORDERITEMS)) {
-                num = OrderManagerDataProvider.Instance().UpdateOrderAmountByOrderId(orderId, adjustedFreight, adjustedPayCharge, adjustedDiscount);
-                if (num > 0) {
+                updatedCount = OrderManagerDataProvider.Instance().UpdateOrderAmountByOrderId(orderId, adjustedFreight, adjustedPayCharge, adjustedDiscount);
+                if (updatedCount > 0) {
                     EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersUpdateAmount"), new object[] { orderId }));
                 }
             }
-            return num;
+            return updatedCount;
         }
 
         [PrivilegeCheck(Resource.OrderManage, ResourceOperation.ConfirmPay)]
