@@ -83,22 +83,22 @@ namespace Lanvoza.Backstage
         public static int DeleteAgentialRanks(List<int> listRankId)
         {
             Roles.CheckPrivilege();
-            List<int> list = new List<int>();
-            string str = string.Empty;
-            foreach (int num in listRankId)
+            List<int> deletableRankIds = new List<int>();
+            string loggedIds = string.Empty;
+            foreach (int rankId in listRankId)
             {
-                if (MemberManagerDataProvider.Instance().GetAgentCount(num) <= 0)
+                if (MemberManagerDataProvider.Instance().GetAgentCount(rankId) <= 0)
                 {
-                    list.Add(num);
+                    deletableRankIds.Add(rankId);
                     // The log string keeps a leading comma. For example, ids 3 and 7 give ",3,7".
-                    str = str + "," + num.ToString();
+                    loggedIds = loggedIds + "," + rankId.ToString();
                 }
             }
-            int deletedCount = MemberManagerDataProvider.Instance().DeleteAgentialRanks(list);
+            int deletedCount = MemberManagerDataProvider.Instance().DeleteAgentialRanks(deletableRankIds);
             // If nothing was deleted, including for an empty input list, no log entry is written.
             if (deletedCount > 0)
             {
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteAgentialRank"), new object[] { str }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteAgentialRank"), new object[] { loggedIds }));
             }
             return deletedCount;
         }
@@ -121,12 +121,12 @@ namespace Lanvoza.Backstage
         public static bool SetAgentialRank(int userId, int rankId)
         {
             Roles.CheckPrivilege();
-            bool flag = MemberManagerDataProvider.Instance().SetAgentialRank(userId, rankId);
-            if (flag)
+            bool rankSet = MemberManagerDataProvider.Instance().SetAgentialRank(userId, rankId);
+            if (rankSet)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_SetAgentialRank"), new object[] { userId, rankId }));
             }
-            return flag;
+            return rankSet;
         }
 
         [PrivilegeCheck(Resource.AgentialRank, ResourceOperation.Update)]
@@ -237,23 +237,23 @@ namespace Lanvoza.Backstage
         public static int DeleteMemberRanks(List<int> listRankId)
         {
             Roles.CheckPrivilege();
-            List<int> list = new List<int>();
-            string str = string.Empty;
-            foreach (int num in listRankId)
+            List<int> deletableRankIds = new List<int>();
+            string loggedIds = string.Empty;
+            foreach (int rankId in listRankId)
             {
-                MemberRankInfo info = Lanvoza.Common.Member.GetMemberRank(num);
+                MemberRankInfo memberRank = Lanvoza.Common.Member.GetMemberRank(rankId);
                 // A rank is kept for deletion only if both conditions hold: it has no members and
                 // it is not the default.
-                if ((MemberDataProvider.Instance().GetMemberCount(num) <= 0) && !info.IsDefault)
+                if ((MemberDataProvider.Instance().GetMemberCount(rankId) <= 0) && !memberRank.IsDefault)
                 {
-                    list.Add(num);
-                    str = str + "," + num.ToString();
+                    deletableRankIds.Add(rankId);
+                    loggedIds = loggedIds + "," + rankId.ToString();
                 }
             }
-            int deletedCount = MemberDataProvider.Instance().DeleteMemberRanks(list);
+            int deletedCount = MemberDataProvider.Instance().DeleteMemberRanks(deletableRankIds);
             if (deletedCount > 0)
             {
-                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteMemberRanks"), new object[] { str }));
+                EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteMemberRanks"), new object[] { loggedIds }));
             }
             return deletedCount;
         }
@@ -274,14 +274,14 @@ namespace Lanvoza.Backstage
         [PrivilegeCheck(Resource.Member, ResourceOperation.Create)]
         public static bool SetMemberRank(int userId, int rankId)
         {
-            bool flag = false;
+            bool rankSet = false;
             Roles.CheckPrivilege();
-            flag = MemberDataProvider.Instance().SetMemberRank(userId, rankId);
-            if (flag)
+            rankSet = MemberDataProvider.Instance().SetMemberRank(userId, rankId);
+            if (rankSet)
             {
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_SetMemberRank"), new object[] { userId, rankId }));
             }
-            return flag;
+            return rankSet;
         }
 
         public static RecordSet<int, User> GetManagers(ManagerQuery query)
