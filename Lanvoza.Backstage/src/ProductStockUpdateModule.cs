@@ -23,18 +23,18 @@ namespace Lanvoza.Backstage
         private void hia_ProductStockUpdate(IBizObject bizObject, HiEventArgs e)
         {
             // The event object must be a ProductInfo; any other type throws at this cast.
-            ProductInfo info = (ProductInfo) bizObject;
-            foreach (string str in ProductManagerDataProvider.Instance().ProductStockUpdate(info.ProductId))
+            ProductInfo product = (ProductInfo) bizObject;
+            foreach (string emailAddress in ProductManagerDataProvider.Instance().ProductStockUpdate(product.ProductId))
             {
                 // When no admin email address is configured, no notification is queued.
                 if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.AdminEmailAddress))
                 {
-                    Emails.EnqueuEmail(BizEmails.ProductNotify("ProductNotify", str, info));
+                    Emails.EnqueuEmail(BizEmails.ProductNotify("ProductNotify", emailAddress, product));
                 }
             }
             // Runs after the loop whether or not any mail was queued, so registrations skipped
             // above are dropped.
-            ProductManagerDataProvider.Instance().DeleteProductNotify(info.ProductId);
+            ProductManagerDataProvider.Instance().DeleteProductNotify(product.ProductId);
         }
     }
 }
