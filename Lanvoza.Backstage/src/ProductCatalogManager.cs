@@ -1701,8 +1701,7 @@ namespace Lanvoza.Backstage
         {
             Roles.CheckPrivilege();
 
-            Int32 rowsAffected = ProductManagerDataProvider.Instance().DeleteProductConsultation(consultationId);
-            return rowsAffected;
+            return ProductManagerDataProvider.Instance().DeleteProductConsultation(consultationId);
         }
 
         /// <summary>
@@ -1774,8 +1773,7 @@ namespace Lanvoza.Backstage
         {
             Roles.CheckPrivilege();
 
-            Int32 rowsAffected = ProductManagerDataProvider.Instance().DeleteProductReview(reviewId);
-            return rowsAffected;
+            return ProductManagerDataProvider.Instance().DeleteProductReview(reviewId);
         }
 
         /// <summary>
