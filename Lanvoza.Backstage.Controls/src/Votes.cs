@@ -108,19 +108,19 @@ namespace Lanvoza.Backstage.Controls
                 char[] separator = new char[] { '*' };
                 foreach (string itemName in itemsText.Replace("\n", "*").Split(separator))
                 {
-                    VoteItemInfo info2 = new VoteItemInfo();
-                    info2.VoteItemName = itemName;
-                    voteItems.Add(info2);
+                    VoteItemInfo voteItem = new VoteItemInfo();
+                    voteItem.VoteItemName = itemName;
+                    voteItems.Add(voteItem);
                 }
             }
             vote.VoteItems = voteItems;
             // On failure Validate has already shown the messages, and nothing is saved.
             if (this.Validate(vote))
             {
-                int num = SalesManager.CreateVote(vote);
+                int createdRows = SalesManager.CreateVote(vote);
                 // The form is cleared only on success, so a failed add keeps the input for
                 // correction.
-                if (num > 0)
+                if (createdRows > 0)
                 {
                     this.BindVote();
                     this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Votes", "IDS_Message_AddVote_Success"), true);
@@ -138,20 +138,20 @@ namespace Lanvoza.Backstage.Controls
 
         private void BindVote()
         {
-            VoteQuery page = new VoteQuery();
-            page.VoteName = this.txtVoteName.Text.Trim();
+            VoteQuery query = new VoteQuery();
+            query.VoteName = this.txtVoteName.Text.Trim();
             // The page-size list may be absent from the skin. The query's own page size then
             // applies.
             if (this.dropPageSize != null)
             {
-                page.Page.PageSize = this.dropPageSize.SelectedValue;
+                query.Page.PageSize = this.dropPageSize.SelectedValue;
             }
             // The pager takes its page size from the query so its page count matches the rows
             // returned.
-            this.pager.PageSize = page.Page.PageSize;
-            page.Page.PageIndex = this.pager.PageIndex;
+            this.pager.PageSize = query.Page.PageSize;
+            query.Page.PageIndex = this.pager.PageIndex;
             int totalRecords = 0;
-            DataSet votes = SalesManager.GetVotes(page, out totalRecords);
+            DataSet votes = SalesManager.GetVotes(query, out totalRecords);
             this.dlstVote.DataSource = votes;
             this.dlstVote.DataBind();
             this.pager.TotalRecords = totalRecords;
@@ -226,9 +226,9 @@ namespace Lanvoza.Backstage.Controls
                         // For example, 3 of 7 votes gives 42.857… and then "42.86", which is
                         // parsed back to 42.86. The invariant culture writes '.' as the decimal
                         // point.
-                        decimal num2 = (((decimal)voteItems[i].ItemCount / (decimal)voteById.VoteCounts) * 100M);
+                        decimal percentage = (((decimal)voteItems[i].ItemCount / (decimal)voteById.VoteCounts) * 100M);
                         voteItems[i].Percentage = 
-                            Globals.SafeDecimal(num2.ToString("N2", CultureInfo.InvariantCulture), 0M);
+                            Globals.SafeDecimal(percentage.ToString("N2", CultureInfo.InvariantCulture), 0M);
                     }
                     else
                     {
@@ -264,8 +264,8 @@ namespace Lanvoza.Backstage.Controls
                 }
                 else
                 {
-                    int num = SalesManager.UpdateVote(vote);
-                    if (num <= 0)
+                    int updatedRows = SalesManager.UpdateVote(vote);
+                    if (updatedRows <= 0)
                     {
                         this.ShowMsg((string)HttpContext.GetGlobalResourceObject("Votes", "IDS_Message_UpdateVote_Error"), false);
                     }
@@ -326,19 +326,19 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         private bool Validate(VoteInfo vote)
         {
-            bool flag = true;
+            bool valid = true;
             ValidationResults results = Validation.Validate<VoteInfo>(vote);
             if (!results.IsValid)
             {
-                flag = false;
+                valid = false;
                 string message = null;
-                foreach (ValidationResult result2 in results)
+                foreach (ValidationResult result in results)
                 {
-                    message = message + Formatter.FormatErrorMessage(result2.Message);
+                    message = message + Formatter.FormatErrorMessage(result.Message);
                 }
                 this.ShowMsg(message, false);
             }
-            return flag;
+            return valid;
         }
     }
 }
