@@ -76,27 +76,27 @@ namespace Lanvoza.Backstage.Controls
         {
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                Label label = (Label) e.Row.FindControl("lblNumero");
-                Label label2 = (Label) e.Row.FindControl("lblPassWord");
+                Label numberLabel = (Label) e.Row.FindControl("lblNumero");
+                Label passwordLabel = (Label) e.Row.FindControl("lblPassWord");
                 // Shows only the last three characters. For example, "12345678" becomes
                 // "*****678". Values of three characters or fewer are shown unmasked.
-                if (label.Text.Length > 3)
+                if (numberLabel.Text.Length > 3)
                 {
-                    string str = string.Empty;
-                    for (int i = 0; i < (label.Text.Length - 3); i++)
+                    string numberMask = string.Empty;
+                    for (int i = 0; i < (numberLabel.Text.Length - 3); i++)
                     {
-                        str = str + "*";
+                        numberMask = numberMask + "*";
                     }
-                    label.Text = str + label.Text.Substring(label.Text.Length - 3);
+                    numberLabel.Text = numberMask + numberLabel.Text.Substring(numberLabel.Text.Length - 3);
                 }
-                if (label2.Text.Length > 3)
+                if (passwordLabel.Text.Length > 3)
                 {
-                    string str2 = string.Empty;
-                    for (int j = 0; j < (label2.Text.Length - 3); j++)
+                    string passwordMask = string.Empty;
+                    for (int j = 0; j < (passwordLabel.Text.Length - 3); j++)
                     {
-                        str2 = str2 + "*";
+                        passwordMask = passwordMask + "*";
                     }
-                    label2.Text = str2 + label2.Text.Substring(label2.Text.Length - 3);
+                    passwordLabel.Text = passwordMask + passwordLabel.Text.Substring(passwordLabel.Text.Length - 3);
                 }
             }
         }
@@ -105,23 +105,23 @@ namespace Lanvoza.Backstage.Controls
         {
             CheckBox checkBox;
             // Collects the first data key of every checked row and removes them all in one call.
-            IList<long> list = new List<long>();
-            int num = 0;
+            IList<long> cardIds = new List<long>();
+            int giftId = 0;
             foreach (GridViewRow row in this.grdGiftCard.Rows)
             {
                 checkBox = (CheckBox) row.FindControl("checkboxCol");
-                // num is overwritten on every row, checked or not, so the call below gets the
+                // giftId is overwritten on every row, checked or not, so the call below gets the
                 // value from the last row.
-                num = Convert.ToInt32(this.grdGiftCard.DataKeys[row.RowIndex].Values[1], CultureInfo.InvariantCulture);
+                giftId = Convert.ToInt32(this.grdGiftCard.DataKeys[row.RowIndex].Values[1], CultureInfo.InvariantCulture);
                 if (checkBox.Checked)
                 {
-                    list.Add(Convert.ToInt64(this.grdGiftCard.DataKeys[row.RowIndex].Values[0], CultureInfo.InvariantCulture));
+                    cardIds.Add(Convert.ToInt64(this.grdGiftCard.DataKeys[row.RowIndex].Values[0], CultureInfo.InvariantCulture));
                 }
             }
             // With nothing checked, nothing is removed and the grid is not rebound.
-            if (list.Count > 0)
+            if (cardIds.Count > 0)
             {
-                ProductCatalogManager.RemoveGiftRechargeableCard(num, list);
+                ProductCatalogManager.RemoveGiftRechargeableCard(giftId, cardIds);
                 this.BindData();
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("GiftRechargeableCard", "IDS_Message_Delete_Success"), true);
             }
