@@ -110,10 +110,10 @@ namespace Lanvoza.Backstage.Controls
             // Invariant culture keeps parsing independent of the server locale. A non-numeric
             // argument throws FormatException, and one beyond Int32 range throws
             // OverflowException.
-            int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int num = ProductCatalogManager.DeleteProductReviews(reviewId);
+            int productId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
+            int deletedRows = ProductCatalogManager.DeleteProductReviews(productId);
             // On failure the list is not rebound and keeps the rows restored from view state.
-            if (num > 0)
+            if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewReportsManage", "IDS_Message_Delete_Success"), true);
                 this.BindPtReview();
@@ -148,8 +148,8 @@ namespace Lanvoza.Backstage.Controls
         private void dlstPtReviews_DeleteCommand(object source, DataListCommandEventArgs e)
         {
             int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int num = ProductCatalogManager.DeleteProductReview((long)reviewId);
-            if (num > 0)
+            int deletedRows = ProductCatalogManager.DeleteProductReview((long)reviewId);
+            if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewReportsManage", "IDS_Message_Delete_Success"), true);
                 this.BindPtReview();
@@ -162,9 +162,9 @@ namespace Lanvoza.Backstage.Controls
 
         private void dlstReviewReplys_DeleteCommand(object source, DataListCommandEventArgs e)
         {
-            int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int num = ProductCatalogManager.DeleteProductReviewReply((long)reviewId);
-            if (num > 0)
+            int replyId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
+            int deletedRows = ProductCatalogManager.DeleteProductReviewReply((long)replyId);
+            if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewReportsManage", "IDS_Message_Delete_Success"), true);
                 this.BindPtReview();

@@ -195,9 +195,9 @@ namespace Lanvoza.Backstage.Controls
 
         private void dlstPts_DeleteCommand(object source, DataListCommandEventArgs e)
         {
-            int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int num = ProductCatalogManager.DeleteProductReviews(reviewId);
-            if (num > 0)
+            int productId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
+            int deletedRows = ProductCatalogManager.DeleteProductReviews(productId);
+            if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Delete_Success"), true);
                 this.BindPtReview();
@@ -232,8 +232,8 @@ namespace Lanvoza.Backstage.Controls
         private void dlstPtReviews_DeleteCommand(object source, DataListCommandEventArgs e)
         {
             int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int num = ProductCatalogManager.DeleteProductReview((long)reviewId);
-            if (num > 0)
+            int deletedRows = ProductCatalogManager.DeleteProductReview((long)reviewId);
+            if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Delete_Success"), true);
                 this.BindPtReview();
@@ -264,8 +264,8 @@ namespace Lanvoza.Backstage.Controls
             switch (e.CommandName)
             {
                 case "btntop":
-                    int num = ProductCatalogManager.TopProductReview((long)reviewId);
-                    if (num > 0)
+                    int toppedRows = ProductCatalogManager.TopProductReview((long)reviewId);
+                    if (toppedRows > 0)
                     {
                         this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Top_Success"), true);
                         this.BindPtReview();
@@ -284,9 +284,9 @@ namespace Lanvoza.Backstage.Controls
         {
             // Parsed as Int32 and then widened to long. An argument beyond Int32 range throws
             // OverflowException before the delete is attempted.
-            int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int num = ProductCatalogManager.DeleteProductReviewReply((long)reviewId);
-            if (num > 0)
+            int replyId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
+            int deletedRows = ProductCatalogManager.DeleteProductReviewReply((long)replyId);
+            if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Delete_Success"), true);
                 this.BindPtReview();
