@@ -70,8 +70,8 @@ namespace Lanvoza.Backstage.Controls
 		{
 			// The data key holds the coupon id as a boxed int, and this unboxing cast relies on
 			// that type.
-			int num = (int)this.grdCoupons.DataKeys[e.RowIndex].Value;
-			if (SalesManager.DeleteCoupon(num))
+			int couponId = (int)this.grdCoupons.DataKeys[e.RowIndex].Value;
+			if (SalesManager.DeleteCoupon(couponId))
 			{
 				// The grid rebinds only on success, so a failed delete leaves the current rows as
 				// they were.
@@ -90,19 +90,19 @@ namespace Lanvoza.Backstage.Controls
 		}
 
 		/// <summary>
-		/// Joins the checked coupon ids into a comma-separated list such as "3,7,12". num is used
+		/// Joins the checked coupon ids into a comma-separated list such as "3,7,12". checkedCount is used
 		/// only to leave out the comma before the first id.
 		/// </summary>
 		private void lbtnDeleteCheck_Click(object sender, EventArgs e)
 		{
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int checkedCount = 0;
 			foreach (GridViewRow row in this.grdCoupons.Rows)
 			{
 				CheckBox box = (CheckBox)row.FindControl("checkboxCol");
 				if (box.Checked)
 				{
-					if (num == 0)
+					if (checkedCount == 0)
 					{
 						builder.Append(this.grdCoupons.DataKeys[row.RowIndex].Value.ToString());
 					}
@@ -110,7 +110,7 @@ namespace Lanvoza.Backstage.Controls
 					{
 						builder.Append("," + this.grdCoupons.DataKeys[row.RowIndex].Value.ToString());
 					}
-					num++;
+					checkedCount++;
 				}
 			}
 			if (builder.Length == 0)
