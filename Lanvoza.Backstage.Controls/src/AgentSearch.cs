@@ -89,12 +89,12 @@ namespace Lanvoza.Backstage.Controls
 			{
 				this.dropAgentRank.DataBind();
 			}
-			int num = 0;
+			int rankId = 0;
 			// A "rankId" query value preselects that rank. A value that is not an integer is
 			// ignored.
-			if (this.Page.Request.QueryString["rankId"] != null && int.TryParse(this.Page.Request.QueryString["rankId"], out num))
+			if (this.Page.Request.QueryString["rankId"] != null && int.TryParse(this.Page.Request.QueryString["rankId"], out rankId))
 			{
-				this.dropAgentRank.SelectedValue = new int?(num);
+				this.dropAgentRank.SelectedValue = new int?(rankId);
 			}
 		}
 
@@ -167,10 +167,10 @@ namespace Lanvoza.Backstage.Controls
 		/// </summary>
 		private decimal SafeDecimal(string text, decimal result)
 		{
-			decimal num = 0m;
-			if (decimal.TryParse(text, out num))
+			decimal parsed = 0m;
+			if (decimal.TryParse(text, out parsed))
 			{
-				result = num;
+				result = parsed;
 			}
 			return result;
 		}
