@@ -169,31 +169,31 @@ namespace Lanvoza.Backstage.Controls
 					// Promotions are applied before the stock check and the save, so the temporary
 					// order carries its discounts.
 					PromoteProcessor.ProcessOrder(orderInfo);
-					IList<LineItemInfo> list = OrderProcessor.CheckOrderStock(orderInfo);
+					IList<LineItemInfo> outStockItems = OrderProcessor.CheckOrderStock(orderInfo);
 					// Any line over stock blocks the whole order. Each such line is reported with
 					// the most that can be bought.
-					if (list.Count > 0)
+					if (outStockItems.Count > 0)
 					{
 						StringBuilder stringBuilder = new StringBuilder();
-						for (int i = 0; i < list.Count; i++)
+						for (int i = 0; i < outStockItems.Count; i++)
 						{
-							stringBuilder.Append(Formatter.FormatErrorMessage(string.Format("[{0}]最多只能购买{1}件", list[i].ItemDescription, list[i].OutStockQuantity)));
+							stringBuilder.Append(Formatter.FormatErrorMessage(string.Format("[{0}]最多只能购买{1}件", outStockItems[i].ItemDescription, outStockItems[i].OutStockQuantity)));
 						}
 						this.ShowMsg(stringBuilder.ToString(), false);
 					}
 					else
 					{
-						string text = OrderProcessor.CreateTemporaryOrder(orderInfo);
+						string orderId = OrderProcessor.CreateTemporaryOrder(orderInfo);
 						// A null or empty id leaves the page as it is, without a message.
-						if (!string.IsNullOrEmpty(text))
+						if (!string.IsNullOrEmpty(orderId))
 						{
 							if (orderInfo.OrderType == OrderType.Card)
 							{
-								base.Page.Response.Redirect(string.Format("SetOrderCardPayment.aspx?orderId={0}", text));
+								base.Page.Response.Redirect(string.Format("SetOrderCardPayment.aspx?orderId={0}", orderId));
 							}
 							else
 							{
-								base.Page.Response.Redirect(string.Format("SetOrderCommonPayment.aspx?orderId={0}", text));
+								base.Page.Response.Redirect(string.Format("SetOrderCommonPayment.aspx?orderId={0}", orderId));
 							}
 						}
 					}
@@ -213,26 +213,26 @@ namespace Lanvoza.Backstage.Controls
 			{
 				ShoppingCartItemInfo cartItem = null;
 				cartItem = ShoppingCartHelper.GetCartItem(Globals.SafeInt(this.litProductId.Text, 0));
-				decimal num = 0m;
+				decimal price = 0m;
 				// The three checks are independent. If more than one is checked, the last one
 				// wins, and if none is, the price is 0. A typed price that does not parse also
 				// becomes 0.
 				if (this.radioSalf.Checked)
 				{
-					num = Globals.SafeDecimal(this.txtPrice.Text, 0m);
+					price = Globals.SafeDecimal(this.txtPrice.Text, 0m);
 				}
 				if (this.radioSalePrice.Checked)
 				{
 					// These read the cart item's own prices, so they must run before they are
 					// overwritten below.
-					num = cartItem.ItemPrice;
+					price = cartItem.ItemPrice;
 				}
 				if (this.radioMarketPrice.Checked)
 				{
-					num = cartItem.ItemMarketPrice;
+					price = cartItem.ItemMarketPrice;
 				}
-				cartItem.ItemPrice = num;
-				cartItem.ItemAdjustedPrice = num;
+				cartItem.ItemPrice = price;
+				cartItem.ItemAdjustedPrice = price;
 				// Quantity falls back to 1 when the text is not a whole number.
 				cartItem.Quantity = Globals.SafeInt(this.txtQuantity.Text, 1);
 				foreach (ShoppingCartItemOptionInfo optionItem in this.OptionItems)
@@ -365,7 +365,7 @@ namespace Lanvoza.Backstage.Controls
 		{
 			get
 			{
-				IList<ShoppingCartItemOptionInfo> list = new List<ShoppingCartItemOptionInfo>();
+				IList<ShoppingCartItemOptionInfo> cartOptions = new List<ShoppingCartItemOptionInfo>();
 				// Options for which no cart option is found are dropped without notice.
 				foreach (ProductLookupListInfo selectedItem in this.optionSelector.SelectedItems)
 				{
@@ -373,10 +373,10 @@ namespace Lanvoza.Backstage.Controls
 					shoppingCartItemOptionInfo = ShoppingCartHelper.GetCartOption(Globals.SafeInt(this.litProductId.Text, 0), selectedItem.CLListId, selectedItem.CLLItemId);
 					if (shoppingCartItemOptionInfo != null)
 					{
-						list.Add(shoppingCartItemOptionInfo);
+						cartOptions.Add(shoppingCartItemOptionInfo);
 					}
 				}
-				return list;
+				return cartOptions;
 			}
 		}
 
