@@ -148,7 +148,7 @@ namespace Lanvoza.Backstage.Controls
         private void dlstPtReviews_DeleteCommand(object source, DataListCommandEventArgs e)
         {
             int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int deletedRows = ProductCatalogManager.DeleteProductReview((long)reviewId);
+            int deletedRows = ProductCatalogManager.DeleteProductReview(reviewId);
             if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewReportsManage", "IDS_Message_Delete_Success"), true);
@@ -163,7 +163,7 @@ namespace Lanvoza.Backstage.Controls
         private void dlstReviewReplys_DeleteCommand(object source, DataListCommandEventArgs e)
         {
             int replyId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int deletedRows = ProductCatalogManager.DeleteProductReviewReply((long)replyId);
+            int deletedRows = ProductCatalogManager.DeleteProductReviewReply(replyId);
             if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewReportsManage", "IDS_Message_Delete_Success"), true);

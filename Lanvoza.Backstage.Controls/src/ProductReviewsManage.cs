@@ -232,7 +232,7 @@ namespace Lanvoza.Backstage.Controls
         private void dlstPtReviews_DeleteCommand(object source, DataListCommandEventArgs e)
         {
             int reviewId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int deletedRows = ProductCatalogManager.DeleteProductReview((long)reviewId);
+            int deletedRows = ProductCatalogManager.DeleteProductReview(reviewId);
             if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Delete_Success"), true);
@@ -264,7 +264,7 @@ namespace Lanvoza.Backstage.Controls
             switch (e.CommandName)
             {
                 case "btntop":
-                    int toppedRows = ProductCatalogManager.TopProductReview((long)reviewId);
+                    int toppedRows = ProductCatalogManager.TopProductReview(reviewId);
                     if (toppedRows > 0)
                     {
                         this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Top_Success"), true);
@@ -285,7 +285,7 @@ namespace Lanvoza.Backstage.Controls
             // Parsed as Int32 and then widened to long. An argument beyond Int32 range throws
             // OverflowException before the delete is attempted.
             int replyId = Convert.ToInt32(e.CommandArgument, CultureInfo.InvariantCulture);
-            int deletedRows = ProductCatalogManager.DeleteProductReviewReply((long)replyId);
+            int deletedRows = ProductCatalogManager.DeleteProductReviewReply(replyId);
             if (deletedRows > 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ProductReviewsManage", "IDS_Message_Delete_Success"), true);
