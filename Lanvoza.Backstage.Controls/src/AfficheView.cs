@@ -69,8 +69,7 @@ namespace Lanvoza.Backstage.Controls
 				}
                 // A blank id label gives id 0. The timestamp is UTC now and the author is the
                 // current user.
-                AfficheInfo affiche = new AfficheInfo(Globals.SafeInt(lblAfficheId.Text, 0), Globals.HtmlEncode(txtAfficheTitle.Text.Trim()), content, DateTime.UtcNow, HiContext.Current.User.UserId);
-                return affiche;
+                return new AfficheInfo(Globals.SafeInt(lblAfficheId.Text, 0), Globals.HtmlEncode(txtAfficheTitle.Text.Trim()), content, DateTime.UtcNow, HiContext.Current.User.UserId);
             }
             set { affiche = value; }
         }

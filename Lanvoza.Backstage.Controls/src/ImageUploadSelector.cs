@@ -124,8 +124,7 @@ namespace Lanvoza.Backstage.Controls
         {
             get
             {
-                string imageUrl = this.txtImageUrl.Text.Trim();
-                return imageUrl;
+                return this.txtImageUrl.Text.Trim();
             }
             set
             {
