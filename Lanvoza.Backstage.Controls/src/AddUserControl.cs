@@ -130,7 +130,7 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         public bool ValidatUser(out string message)
         {
-            bool flag = true;
+            bool valid = true;
             message = string.Empty;
 
             // Lengths are measured on the raw trimmed text, before encoding. For example, "a&b"
@@ -138,22 +138,22 @@ namespace Lanvoza.Backstage.Controls
             if ((this.txtUserName.Text.Trim().Length < HiContext.Current.SiteSettings.UsernameMinLength) || (this.txtUserName.Text.Trim().Length > HiContext.Current.SiteSettings.UsernameMaxLength))
             {
                 message = message + Formatter.FormatErrorMessage((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_Message_UserName_Description"));
-                flag = false;
+                valid = false;
             }
             // After trimming, passwords of 6 to 20 characters inclusive are accepted.
             if ((this.txtPassword.Text.Trim().Length < 6) || (this.txtPassword.Text.Trim().Length > 20))
             {
                 message = message + Formatter.FormatErrorMessage((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_ErrorMessage_Password_ErrorMessage"));
-                flag = false;
+                valid = false;
             }
             // Both boxes are trimmed, so a trailing space in only one of them still matches.
             if (this.txtPasswordagain.Text.Trim() != this.txtPassword.Text.Trim())
             {
                 message = message + Formatter.FormatErrorMessage((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_ErrorMessage_PasswordAgain_ErrorMessage"));
-                flag = false;
+                valid = false;
             }
 
-            return flag;
+            return valid;
         }
     }
 }

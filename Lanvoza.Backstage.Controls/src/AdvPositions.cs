@@ -185,11 +185,11 @@ namespace Lanvoza.Backstage.Controls
 
 		private bool Validate(AdvPositionInfo advPosition)
 		{
-			bool flag = true;
+			bool valid = true;
 			ValidationResults results = Microsoft.Practices.EnterpriseLibrary.Validation.Validation.Validate<AdvPositionInfo>(advPosition);
 			if (!results.IsValid)
 			{
-				flag = false;
+				valid = false;
 				string msg = null;
 				foreach (ValidationResult result in results)
 				{
@@ -197,7 +197,7 @@ namespace Lanvoza.Backstage.Controls
 				}
 				this.ShowMsg(msg, false);
 			}
-			return flag;
+			return valid;
 		}
 		private void btnCanel_Click(object sender, EventArgs e)
 		{
