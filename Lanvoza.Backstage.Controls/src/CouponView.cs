@@ -73,24 +73,24 @@ namespace Lanvoza.Backstage.Controls
             {
                 // Messages are rebuilt on every read of Item.
                 this.errors = string.Empty;
-                Lanvoza.Common.CouponInfo instance = new Lanvoza.Common.CouponInfo();
+                Lanvoza.Common.CouponInfo coupon = new Lanvoza.Common.CouponInfo();
                 // An empty id label gives 0 through the SafeInt fallback.
-                instance.CouponId = Globals.SafeInt(this.lblEditCouponId.Text, 0);
-                instance.Name = this.txtCouponName.Text;
-                instance.EnabledTimes = Globals.SafeInt(this.txtEnabledTimes.Text, 0);
-                double num;
-                double.TryParse(this.txtDateTo.Text, out num);
-                instance.ClosingTime = DateTime.UtcNow.AddDays(num);
-                instance.Description = this.fckDesc.Value;
+                coupon.CouponId = Globals.SafeInt(this.lblEditCouponId.Text, 0);
+                coupon.Name = this.txtCouponName.Text;
+                coupon.EnabledTimes = Globals.SafeInt(this.txtEnabledTimes.Text, 0);
+                double days;
+                double.TryParse(this.txtDateTo.Text, out days);
+                coupon.ClosingTime = DateTime.UtcNow.AddDays(days);
+                coupon.Description = this.fckDesc.Value;
 
                 // SafeDecimal falls back to zero, so Amount always has a value here and an empty
                 // box gives 0.
-                instance.Amount = new decimal?(Globals.SafeDecimal(this.txtAmount.Text, decimal.Zero));
-                instance.DiscountValue = Globals.SafeDecimal(this.txtDiscountValue.Text, decimal.Zero);
+                coupon.Amount = new decimal?(Globals.SafeDecimal(this.txtAmount.Text, decimal.Zero));
+                coupon.DiscountValue = Globals.SafeDecimal(this.txtDiscountValue.Text, decimal.Zero);
 
                 // Fewer than one day is rejected, but ClosingTime has already been set from the
                 // value.
-                if (num < 1)
+                if (days < 1)
                 {
                     this.isValid = false;
                     this.errors += (string)HttpContext.GetGlobalResourceObject("CouponView", "IDS_Message_EnabledDay");
@@ -99,9 +99,9 @@ namespace Lanvoza.Backstage.Controls
                 // Since Amount is always set here, this reduces to Amount != 0. An amount of 0
                 // skips the check. Otherwise the discount must be below the amount: with amount
                 // 100, a discount of 99.99 passes and 100 fails.
-                if (instance.Amount != 0 || !instance.Amount.HasValue)
+                if (coupon.Amount != 0 || !coupon.Amount.HasValue)
                 {
-                    if (instance.DiscountValue >= instance.Amount.GetValueOrDefault() && instance.Amount.HasValue)
+                    if (coupon.DiscountValue >= coupon.Amount.GetValueOrDefault() && coupon.Amount.HasValue)
                     {
                         this.isValid = false;
                         this.errors += (string)HttpContext.GetGlobalResourceObject("CouponView", "IDS_Message_AmountThenDiscountValue");
@@ -109,7 +109,7 @@ namespace Lanvoza.Backstage.Controls
                 }
                 // Rule-based checks on CouponInfo run after the form's own checks. All messages
                 // are appended into one string.
-                ValidationResults results = Validation.Validate<Lanvoza.Common.CouponInfo>(instance);
+                ValidationResults results = Validation.Validate<Lanvoza.Common.CouponInfo>(coupon);
                 if (!results.IsValid)
                 {
                     this.isValid = false;
@@ -118,7 +118,7 @@ namespace Lanvoza.Backstage.Controls
                         this.errors += Formatter.FormatErrorMessage(result.Message);
                     }
                 }
-                return instance;
+                return coupon;
             }
             set
             {
