@@ -195,15 +195,15 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         private void CheckGift()
         {
-            int num = Globals.SafeInt(Page.Request.QueryString["giftId"], 0);
-            GiftInfo giftDetails = ProductCatalog.GetGiftDetails(num);
+            int giftId = Globals.SafeInt(Page.Request.QueryString["giftId"], 0);
+            GiftInfo giftDetails = ProductCatalog.GetGiftDetails(giftId);
             if (giftDetails == null)
             {
-                throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductNotFound"), new object[] { num }));
+                throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductNotFound"), new object[] { giftId }));
             }
             if (giftDetails.GiftType != GiftTypes.RechargeableCard)
             {
-                throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductType"), new object[] { num }));
+                throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductType"), new object[] { giftId }));
             }
             this.lblGiftName.Text = giftDetails.Name;
         }
@@ -219,39 +219,39 @@ namespace Lanvoza.Backstage.Controls
         {
             get
             {
-                IList<GiftRechargeableCardInfo> list = new List<GiftRechargeableCardInfo>();
-                GiftRechargeableCardInfo item;
+                IList<GiftRechargeableCardInfo> cards = new List<GiftRechargeableCardInfo>();
+                GiftRechargeableCardInfo card;
 
                 // Line breaks become "*" before splitting, so a "*" inside a line also starts a
                 // new card.
-                string[] strArray = this.txtcontents.Text.Replace("\r\n", "*").Split(new char[] { '*' });
+                string[] lines = this.txtcontents.Text.Replace("\r\n", "*").Split(new char[] { '*' });
                 int giftId = Globals.SafeInt(Page.Request.QueryString["giftId"], 0);
                 // The first constructor argument is the line number counted from 1, blank lines
                 // included. For example, "A 1\r\n\r\nB 2" gives numbers 1 and 3.
-                for (int i = 0; i < strArray.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    if (strArray[i].Trim().Length > 0)
+                    if (lines[i].Trim().Length > 0)
                     {
                         if (this.dropRowContent.SelectedValue == RowContent.Both)
                         {
                             // Splits on single spaces. "A 1" gives "A" and "1", and a line without
                             // a space gives null for the second value. "A  1" gives an empty
                             // second value, and any pieces after the second are dropped.
-                            string[] strArray2 = strArray[i].Split(new char[] { ' ' });
-                            item = new GiftRechargeableCardInfo(i + 1, giftId, strArray2[0].Trim(), strArray2.Length > 1 ? strArray2[1].Trim() : null, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
+                            string[] parts = lines[i].Split(new char[] { ' ' });
+                            card = new GiftRechargeableCardInfo(i + 1, giftId, parts[0].Trim(), parts.Length > 1 ? parts[1].Trim() : null, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
                         else if (this.dropRowContent.SelectedValue == RowContent.Password)
                         {
-                            item = new GiftRechargeableCardInfo(i + 1, giftId, strArray[i].Trim(), string.Empty, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
+                            card = new GiftRechargeableCardInfo(i + 1, giftId, lines[i].Trim(), string.Empty, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
                         else
                         {
-                            item = new GiftRechargeableCardInfo(i + 1, giftId, string.Empty, strArray[i].Trim(), DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
+                            card = new GiftRechargeableCardInfo(i + 1, giftId, string.Empty, lines[i].Trim(), DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
-                        list.Add(item);
+                        cards.Add(card);
                     }
                 }
-                return list;
+                return cards;
             }
         }
         #endregion 输出的所有字段所需要的方法
