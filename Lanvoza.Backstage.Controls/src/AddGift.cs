@@ -47,16 +47,16 @@ namespace Lanvoza.Backstage.Controls
             this.giftView.EnsureControls();
             // The query value is cast to GiftTypes unchecked. On the first view the gift view
             // shows the fields for that type.
-            int num = Globals.SafeInt(this.Page.Request.QueryString["giftTypes"], 0);
-            GiftTypes giftTypes = (GiftTypes) num;
+            int giftTypeValue = Globals.SafeInt(this.Page.Request.QueryString["giftTypes"], 0);
+            GiftTypes giftTypes = (GiftTypes) giftTypeValue;
             this.giftView.DisplayControl(giftTypes);
         }
 
         private void btnCreate_Click(object sender, EventArgs e)
         {
             // The type is read again on postback, so the URL must keep giftTypes.
-            int num = Globals.SafeInt(this.Page.Request.QueryString["giftTypes"], 0);
-            GiftTypes giftTypes = (GiftTypes) num;
+            int giftTypeValue = Globals.SafeInt(this.Page.Request.QueryString["giftTypes"], 0);
+            GiftTypes giftTypes = (GiftTypes) giftTypeValue;
             // The concrete subclass is created first, so FillGift and validation see that type's
             // fields.
             GiftInfo info = this.GetByGiftType(giftTypes);
