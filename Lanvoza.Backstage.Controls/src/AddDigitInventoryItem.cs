@@ -180,15 +180,15 @@ namespace Lanvoza.Backstage.Controls
         {
             if (this.Page.Request.QueryString["productId"] != null)
             {
-                int num = Globals.SafeInt(this.Page.Request.QueryString["productId"], 0);
-                ProductInfo productDetails = ProductCatalog.GetProductDetails(num, true);
+                int productId = Globals.SafeInt(this.Page.Request.QueryString["productId"], 0);
+                ProductInfo productDetails = ProductCatalog.GetProductDetails(productId, true);
                 if (productDetails == null)
                 {
-                    throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductNotFound"), new object[] { num }));
+                    throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductNotFound"), new object[] { productId }));
                 }
                 if (productDetails.ProductType != Lanvoza.Common.ProductType.DigitalCard)
                 {
-                    throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductType"), new object[] { num }));
+                    throw new ResourceNotFoundException(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("AddDigitInventoryItem", "IDS_ErrorMessage_ProductType"), new object[] { productId }));
                 }
                 this.lblProductName.Text = productDetails.ProductName;
             }
