@@ -224,11 +224,11 @@ namespace Lanvoza.Backstage.Controls
                 // dropped. For example, "red   shoe" gives ["red", "shoe"]. A literal "$" also
                 // splits, so "a$b" gives ["a", "b"].
                 keywords = Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", separator).Split(separator.ToCharArray());
-                foreach (string str in keywords)
+                foreach (string keyword in keywords)
                 {
-                    if (!string.IsNullOrEmpty(str))
+                    if (!string.IsNullOrEmpty(keyword))
                     {
-                        productKeywords.Add(str);
+                        productKeywords.Add(keyword);
                     }
                 }
             }
