@@ -223,25 +223,25 @@ namespace Lanvoza.Backstage.Controls
 		private void lkbDeleteCheck_Click(object sender, EventArgs e)
 		{
 			PriceTempletActionStatus priceTempletActionStatus = PriceTempletActionStatus.UnknowError;
-			int num = 0;
-			IList<int> list = new List<int>();
+			int checkedCount = 0;
+			IList<int> priceTempletIds = new List<int>();
 			foreach (GridViewRow gridViewRow in this.grdAdminPriceTemplet.Rows)
 			{
 				CheckBox checkBox = (CheckBox)gridViewRow.FindControl("checkboxCol");
 				if (checkBox.Checked)
 				{
-					num++;
-					list.Add((int)this.grdAdminPriceTemplet.DataKeys[gridViewRow.RowIndex].Value);
+					checkedCount++;
+					priceTempletIds.Add((int)this.grdAdminPriceTemplet.DataKeys[gridViewRow.RowIndex].Value);
 				}
 			}
 			// With nothing checked, no delete is called.
-			if (num == 0)
+			if (checkedCount == 0)
 			{
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("AdminPriceTemplets", "IDS_ErrorMessage_No_Check"), false, true);
 			}
 			else
 			{
-				priceTempletActionStatus = SalesManager.DeletePriceTemplets(list);
+				priceTempletActionStatus = SalesManager.DeletePriceTemplets(priceTempletIds);
 				if (priceTempletActionStatus == PriceTempletActionStatus.Success)
 				{
 					this.BindAdminPriceTemplets();

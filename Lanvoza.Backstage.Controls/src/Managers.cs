@@ -113,8 +113,8 @@ namespace Lanvoza.Backstage.Controls
 			}
 			// DeleteUser returns 0 on success. Any other value is reported as an error, and the
 			// grid is not rebound.
-			int num = Users.DeleteUser(user.UserId);
-			if (num != 0)
+			int deleteResult = Users.DeleteUser(user.UserId);
+			if (deleteResult != 0)
 			{
 				this.ShowMsg(HttpContext.GetGlobalResourceObject("Managers", "IDS_ErrorMessage_Error") as string, false);
 				return;
