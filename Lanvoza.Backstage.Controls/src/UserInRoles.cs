@@ -95,7 +95,7 @@ namespace Lanvoza.Backstage.Controls
                 page.IsCount = true;
                 page.PageIndex = this.pager.PageIndex;
                 page.PageSize = this.pager.PageSize;
-                string str2 = this.grdUserList.SortDirection.ToString();
+                string sortDirection = this.grdUserList.SortDirection.ToString();
                 page.SortBy = this.grdUserList.SortOrderBy;
                 page.SortOrder = this.grdUserList.SortOrder;
                 RecordSet<int, User> set = Lanvoza.SystemServices.Roles.UsersInRole(page, roleId, false, UserAccountStatus.All);
