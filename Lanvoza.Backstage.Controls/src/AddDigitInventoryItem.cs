@@ -202,20 +202,20 @@ namespace Lanvoza.Backstage.Controls
         {
             get
             {
-                IList<DigitInventoryItemInfo> list = new List<DigitInventoryItemInfo>();
-                DigitInventoryItemInfo item = null;
+                IList<DigitInventoryItemInfo> items = new List<DigitInventoryItemInfo>();
+                DigitInventoryItemInfo inventoryItem = null;
                 if (!string.IsNullOrEmpty(this.txtcontents.Text))
                 {
                     char[] separator = new char[] { '*' };
                     // CRLF is normalized, then every newline becomes '*' before the split, so a
                     // '*' inside a line also splits it. E.g. "A 1\r\nB 2" gives "A 1" and "B 2".
-                    string[] strArray = this.txtcontents.Text.Replace("\r\n", "\n").Replace("\n", "*").Split(separator);
+                    string[] lines = this.txtcontents.Text.Replace("\r\n", "\n").Replace("\n", "*").Split(separator);
                     int productId = Globals.SafeInt(this.Page.Request.QueryString["productId"], 0);
                     // Item numbers are i + 1 over the raw pieces, so blank lines leave gaps: "A",
                     // "", "B" are numbered 1 and 3.
-                    for (int i = 0; i < strArray.Length; i++)
+                    for (int i = 0; i < lines.Length; i++)
                     {
-                        if (strArray[i].Trim().Length <= 0)
+                        if (lines[i].Trim().Length <= 0)
                         {
                             continue;
                         }
@@ -223,21 +223,21 @@ namespace Lanvoza.Backstage.Controls
                         {
                             // Only the first two space-separated pieces are used; a line with no
                             // space gets a null password.
-                            string[] strArray2 = strArray[i].Trim().Split(" ".ToCharArray());
-                            item = new DigitInventoryItemInfo(i + 1, productId, strArray2[0].Trim(), (strArray2.Length > 1) ? strArray2[1].Trim() : null, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
+                            string[] parts = lines[i].Trim().Split(" ".ToCharArray());
+                            inventoryItem = new DigitInventoryItemInfo(i + 1, productId, parts[0].Trim(), (parts.Length > 1) ? parts[1].Trim() : null, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
                         else if (this.dropRowContent.SelectedValue == RowContent.UserName)
                         {
-                            item = new DigitInventoryItemInfo(i + 1, productId, strArray[i].Trim(), string.Empty, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
+                            inventoryItem = new DigitInventoryItemInfo(i + 1, productId, lines[i].Trim(), string.Empty, DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
                         else
                         {
-                            item = new DigitInventoryItemInfo(i + 1, productId, string.Empty, strArray[i].Trim(), DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
+                            inventoryItem = new DigitInventoryItemInfo(i + 1, productId, string.Empty, lines[i].Trim(), DateTime.UtcNow, this.calDueTime.SelectedDate.Value);
                         }
-                        list.Add(item);
+                        items.Add(inventoryItem);
                     }
                 }
-                return list;
+                return items;
             }
         }
     }
