@@ -184,15 +184,15 @@ namespace Lanvoza.Backstage.Controls
         /// </summary>
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            AttributeListItemInfo list = new AttributeListItemInfo();
+            AttributeListItemInfo attributeValue = new AttributeListItemInfo();
             // The name is trimmed and HTML-encoded before saving, the same as when a value is
             // edited.
-            list.DisplayName = Globals.HtmlEncode(txtName.Text.Trim());
+            attributeValue.DisplayName = Globals.HtmlEncode(txtName.Text.Trim());
             // Throws ResourceNotFoundException when the query string carries no positive
             // attributeId.
-            list.AttributeId = GetAttributeId;
+            attributeValue.AttributeId = GetAttributeId;
 
-            ExtendAttributeActionStatus status = ProductCatalogManager.AddAttributeLookupListItem(list);
+            ExtendAttributeActionStatus status = ProductCatalogManager.AddAttributeLookupListItem(attributeValue);
 
             switch (status)
             {
