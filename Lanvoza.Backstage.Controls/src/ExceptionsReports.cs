@@ -63,7 +63,7 @@ namespace Lanvoza.Backstage.Controls
 
 		private void lkbtnDeleteCheck_Click(object sender, EventArgs e)
 		{
-			IList<int> list = new List<int>();
+			IList<int> exceptionIds = new List<int>();
 			// Ids come from the lblExceptionId label of each ticked row and must be integer text.
 			// With nothing ticked, an empty list is still passed on and the success message is
 			// shown.
@@ -74,11 +74,11 @@ namespace Lanvoza.Backstage.Controls
 				if (checkBox.Checked)
 				{
 					Label label = (Label)repeaterItem.FindControl("lblExceptionId");
-					list.Add(int.Parse(label.Text, NumberFormatInfo.InvariantInfo));
+					exceptionIds.Add(int.Parse(label.Text, NumberFormatInfo.InvariantInfo));
 				}
 			}
 			SiteSettings siteSettings = HiContext.Current.SiteSettings;
-			HiException.DeleteExceptions(list);
+			HiException.DeleteExceptions(exceptionIds);
 			this.BindExceptionReport();
 			this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ExceptionsReports", "IDS_Message_DeleteException_Success"), true);
 		}
@@ -89,11 +89,11 @@ namespace Lanvoza.Backstage.Controls
 			{
 				// The row is found through the command's own item, so only that error is deleted.
 				int itemIndex = e.Item.ItemIndex;
-				IList<int> list = new List<int>();
+				IList<int> exceptionIds = new List<int>();
 				Label label = (Label)this.rptExceptionList.Items[itemIndex].FindControl("lblExceptionId");
-                list.Add(int.Parse(label.Text, NumberFormatInfo.InvariantInfo));
+                exceptionIds.Add(int.Parse(label.Text, NumberFormatInfo.InvariantInfo));
 				SiteSettings siteSettings = HiContext.Current.SiteSettings;
-				HiException.DeleteExceptions(list);
+				HiException.DeleteExceptions(exceptionIds);
 				this.BindExceptionReport();
 				this.ShowMsg((string)HttpContext.GetGlobalResourceObject("ExceptionsReports", "IDS_Message_DeleteException_Success"), true);
 			}
