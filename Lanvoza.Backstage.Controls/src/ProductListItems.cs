@@ -135,7 +135,7 @@ namespace Lanvoza.Backstage.Controls
 
         private void btnAddProduct_Click(object sender, EventArgs e)
         {
-            IList<ProductListItemInfo> list = new List<ProductListItemInfo>();
+            IList<ProductListItemInfo> listItems = new List<ProductListItemInfo>();
             // This counter numbers checked rows in grid order and doubles as the selected count.
             // For example, checking rows 2 and 5 gives items with sequence 0 and 1.
             int itemDisplaySequence = 0;
@@ -150,7 +150,7 @@ namespace Lanvoza.Backstage.Controls
                 {
                     int productId = Convert.ToInt32(grdProducts.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
                     ProductListItemInfo item = new ProductListItemInfo(productListId, productId, "", itemDisplaySequence);
-                    list.Add(item);
+                    listItems.Add(item);
                     itemDisplaySequence++;
                 }
             }
@@ -158,7 +158,7 @@ namespace Lanvoza.Backstage.Controls
             // With nothing checked, nothing happens and no message is shown.
             if (itemDisplaySequence > 0)
             {
-                itemDisplaySequence = ProductCatalogManager.AddItemsToProductList(GetRequestpListId, list);
+                itemDisplaySequence = ProductCatalogManager.AddItemsToProductList(GetRequestpListId, listItems);
 
                 BindData();
             }
