@@ -236,7 +236,7 @@ namespace Lanvoza.Backstage.Controls
             query.CategoryId = this.dropCategories.SelectedValue;
             // The picker always searches with auction type 0 and a fixed page size of 9, and the
             // pager takes its size from the query so page counts agree.
-            query.AuctionType = 0;
+            query.AuctionType = AuctionType.Common;
             query.Page.PageSize = 9;
             query.Page.PageIndex = pager.PageIndex;
             query.Page.IsCount = true;
