@@ -261,25 +261,25 @@ namespace Lanvoza.Backstage.Controls
         private void BindSearChProduct()
         {
             ProductQuery query = new ProductQuery();
-            String[] searchUsernames = null;
+            String[] searchWords = null;
             const string Separator = "$";
-            IList<string> list = new List<string>();
+            IList<string> keywords = new List<string>();
             if (this.txtSearchText != null && this.txtSearchText.Text.Trim().Length > 0)
             {
                 // Each whitespace run becomes one separator, so "red  wool hat" gives red, wool,
                 // hat. A "$" typed in the text also splits, and the empty check drops the empty
                 // pieces this leaves. A blank box gives an empty keyword list.
-                searchUsernames = Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", Separator).Split(Separator.ToCharArray());
-                foreach (string usernameString in searchUsernames)
+                searchWords = Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", Separator).Split(Separator.ToCharArray());
+                foreach (string word in searchWords)
                 {
-                    if (!string.IsNullOrEmpty(usernameString))
+                    if (!string.IsNullOrEmpty(word))
                     {
-                        list.Add(usernameString);
+                        keywords.Add(word);
                     }
                 }
             }
 
-            query.Keywords = list;
+            query.Keywords = keywords;
 
             query.CategoryId = this.dropCategories.SelectedValue;
             query.AuctionType = AuctionType.All;
