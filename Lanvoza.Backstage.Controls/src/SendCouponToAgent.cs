@@ -78,38 +78,38 @@ namespace Lanvoza.Backstage.Controls
         private void lbtnSendCouponToUser_Click(object sender, EventArgs e)
         {
             CheckBox chkControl;
-            int selectedID = 0;//标记是否有选择
+            int selectedCount = 0;//标记是否有选择
             int? userId;//选择的用户Id
             userId = null;
             // A couponId that is not an integer becomes 0.
             int couponId = Globals.SafeInt(this.Page.Request.QueryString["couponId"].ToString(), 0);
             CouponItemInfo couponItem = new CouponItemInfo();
-            IList<CouponItemInfo> list = new List<CouponItemInfo>();
+            IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
             // Only rows of the currently bound page are looked at. Checks made on other pages are
             // not carried over.
-            foreach (GridViewRow rows in grdAgentList.Rows)//从每行取得该行是否选择.
+            foreach (GridViewRow row in grdAgentList.Rows)//从每行取得该行是否选择.
             {
                 // The key is parsed for every row, checked or not, and a key that is not an
                 // integer throws.
-                userId = int.Parse(grdAgentList.DataKeys[rows.DataItemIndex].Value.ToString(), CultureInfo.InvariantCulture);
-                chkControl = (CheckBox)rows.FindControl("checkboxCol");
+                userId = int.Parse(grdAgentList.DataKeys[row.DataItemIndex].Value.ToString(), CultureInfo.InvariantCulture);
+                chkControl = (CheckBox)row.FindControl("checkboxCol");
                 if (chkControl.Checked == true)
                 {
                     Guid claimcode = Guid.NewGuid();
-                    selectedID += 1;
+                    selectedCount += 1;
                     // Agents are identified by user ID, so the e-mail field is left empty.
                     couponItem = new CouponItemInfo(couponId, claimcode.ToString(), userId, string.Empty, System.DateTime.Now.ToUniversalTime());
-                    list.Add(couponItem);
+                    couponItems.Add(couponItem);
                 }
             }
             // With no row checked nothing is sent and a warning is shown.
-            if (selectedID == 0)
+            if (selectedCount == 0)
             {
                 this.ShowMsg((string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_UnCheck"), false,true);
                 return;
             }
             IList<string> claimCoupon;
-            claimCoupon = SalesManager.SendClaimCodes(couponId, list);
+            claimCoupon = SalesManager.SendClaimCodes(couponId, couponItems);
             this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), claimCoupon.Count),true);            
             
         }
@@ -123,17 +123,17 @@ namespace Lanvoza.Backstage.Controls
             AgentQuery querymodel = this.agentSearch.Item;
             IList<int> idList = SalesManager.GetAgentId(querymodel);
             int couponId = Globals.SafeInt(this.Page.Request.QueryString["couponId"].ToString(), 0);
-            IList<CouponItemInfo> list = new List<CouponItemInfo>();
+            IList<CouponItemInfo> couponItems = new List<CouponItemInfo>();
             foreach (int userId in idList)
             {                
                 Guid claimcode = Guid.NewGuid();
                 // UtcNow gives the same UTC timestamp as the Now.ToUniversalTime used for checked
                 // rows.
                 CouponItemInfo couponItem = new CouponItemInfo(couponId, claimcode.ToString(), userId, string.Empty, System.DateTime.UtcNow);
-                list.Add(couponItem);
+                couponItems.Add(couponItem);
             }
             IList<string> claimCoupon;
-            claimCoupon = SalesManager.SendClaimCodes(couponId, list);
+            claimCoupon = SalesManager.SendClaimCodes(couponId, couponItems);
             this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SendCouponToUsers", "IDS_Message_AddSendCouponToUsers"), claimCoupon.Count), true);            
            
         }
