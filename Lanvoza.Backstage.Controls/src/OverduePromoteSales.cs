@@ -80,35 +80,35 @@ namespace Lanvoza.Backstage.Controls
 			{
 				// The data key is parsed as an invariant-culture integer, so a non-numeric key
 				// throws FormatException.
-				int result = int.Parse(this.grdPromoteSales.DataKeys[e.Row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture);
-				Label control = (Label) e.Row.FindControl("lblPromoteType");
-				Label label2 = (Label) e.Row.FindControl("lblPromoteTypeName");
+				int activityId = int.Parse(this.grdPromoteSales.DataKeys[e.Row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture);
+				Label typeLabel = (Label) e.Row.FindControl("lblPromoteType");
+				Label typeNameLabel = (Label) e.Row.FindControl("lblPromoteTypeName");
 				HyperLink link = (HyperLink) e.Row.FindControl("lnkEdit");
 				// Throws FormatException if the type label is empty or not a number.
-				if (int.Parse(control.Text, CultureInfo.InvariantCulture) == 2)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 2)
 				{
-					label2.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Discount");
-					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editdiscount", new object[] { result });
+					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Discount");
+					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editdiscount", new object[] { activityId });
 				}
-				if (int.Parse(control.Text, CultureInfo.InvariantCulture) == 3)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 3)
 				{
-					label2.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Fee");
-					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editfeefree", new object[] { result });
+					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Fee");
+					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editfeefree", new object[] { activityId });
 				}
-				if (int.Parse(control.Text, CultureInfo.InvariantCulture) == 4)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 4)
 				{
-					label2.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Give");
-					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editbuytosend", new object[] { result });
+					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Give");
+					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editbuytosend", new object[] { activityId });
 				}
-				if (int.Parse(control.Text, CultureInfo.InvariantCulture) == 1)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 1)
 				{
-					label2.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Present");
-					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editpresent", new object[] { result });
+					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Present");
+					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editpresent", new object[] { activityId });
 				}
-				if (int.Parse(control.Text, CultureInfo.InvariantCulture) == 5)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 5)
 				{
-					label2.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_QuantityDiscount");
-					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editquantitydiscount", new object[] { result });
+					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_QuantityDiscount");
+					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editquantitydiscount", new object[] { activityId });
 				}
 			}
 		}
