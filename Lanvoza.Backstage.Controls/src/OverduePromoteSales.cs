@@ -85,27 +85,27 @@ namespace Lanvoza.Backstage.Controls
 				Label typeNameLabel = (Label) e.Row.FindControl("lblPromoteTypeName");
 				HyperLink link = (HyperLink) e.Row.FindControl("lnkEdit");
 				// Throws FormatException if the type label is empty or not a number.
-				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 2)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == (int)PromoteType.Discount)
 				{
 					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Discount");
 					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editdiscount", new object[] { activityId });
 				}
-				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 3)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == (int)PromoteType.Fee)
 				{
 					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Fee");
 					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editfeefree", new object[] { activityId });
 				}
-				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 4)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == (int)PromoteType.Give)
 				{
 					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Give");
 					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editbuytosend", new object[] { activityId });
 				}
-				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 1)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == (int)PromoteType.Present)
 				{
 					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_Present");
 					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editpresent", new object[] { activityId });
 				}
-				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == 5)
+				if (int.Parse(typeLabel.Text, CultureInfo.InvariantCulture) == (int)PromoteType.QuantityDiscount)
 				{
 					typeNameLabel.Text = (string)HttpContext.GetGlobalResourceObject("Resources", "IDS_PromoteTypeCheckBox_QuantityDiscount");
 					link.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("admin_editquantitydiscount", new object[] { activityId });
