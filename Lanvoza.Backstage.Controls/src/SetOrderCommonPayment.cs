@@ -181,7 +181,7 @@ namespace Lanvoza.Backstage.Controls
                     {
                         // In mode 1, AppendMoney is a fixed amount. Otherwise it is a percentage
                         // of GetAmount(). For example, amount 200 and AppendMoney 5 give 10.
-                        if (item.CalculateMode.Value == 1)
+                        if (item.CalculateMode.Value == (int)CalculateModeTypes.Fixedrate)
                         {
                             option.AdjustedPrice = item.AppendMoney.Value;
                         }
