@@ -15,7 +15,7 @@ namespace Lanvoza.Backstage.Controls
 				if (this.ViewState["AuctionType"] == null)
 				{
 					// 99 stands for "never set".
-					return (AuctionType)99;
+					return AuctionType.NotSet;
 				}
 				return (AuctionType)this.ViewState["AuctionType"];
 			}
@@ -28,7 +28,7 @@ namespace Lanvoza.Backstage.Controls
 		{
 			// Nothing is rendered when the type is unset or General. The file name and alt key
 			// come from the enum name, for example ".../Admin/images/auction/GroupPurchase.gif".
-			if (AuctionType != (AuctionType)99 && AuctionType != AuctionType.General)
+			if (AuctionType != AuctionType.NotSet && AuctionType != AuctionType.General)
 			{
                 this.Src = Globals.ApplicationPath + "/Admin/images/auction/" + EnumResourceNames.Of(AuctionType) + ".gif";
                 this.Alt = ((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_AuctionType_" + EnumResourceNames.Of(AuctionType)));
