@@ -123,12 +123,12 @@ namespace Lanvoza.Backstage.Controls
 			{
 				// All validation messages are joined into one message. On failure the input boxes
 				// keep their text.
-				string text = string.Empty;
+				string message = string.Empty;
 				foreach (ValidationResult validationResult in validationResults)
 				{
-					text += Formatter.FormatErrorMessage(validationResult.Message);
+					message += Formatter.FormatErrorMessage(validationResult.Message);
 				}
-				this.ShowMsg(text, false);
+				this.ShowMsg(message, false);
 			}
 			else
 			{
@@ -164,21 +164,21 @@ namespace Lanvoza.Backstage.Controls
 			// The id goes through Convert here, while the delete handlers cast the data key
 			// directly. Those casts need the key to hold a boxed int.
 			int templeId = Convert.ToInt32(this.grdAdminPriceTemplet.DataKeys[e.RowIndex].Value, CultureInfo.InvariantCulture);
-			TextBox textBox = (TextBox)this.grdAdminPriceTemplet.Rows[e.RowIndex].FindControl("txtEditTempletName");
-			TextBox textBox2 = (TextBox)this.grdAdminPriceTemplet.Rows[e.RowIndex].FindControl("txtEditTempletRemark");
-			string templetName = Globals.HtmlEncode(textBox.Text.Trim().ToString());
-			string remark = Globals.HtmlEncode(textBox2.Text.Trim().ToString());
+			TextBox nameBox = (TextBox)this.grdAdminPriceTemplet.Rows[e.RowIndex].FindControl("txtEditTempletName");
+			TextBox remarkBox = (TextBox)this.grdAdminPriceTemplet.Rows[e.RowIndex].FindControl("txtEditTempletRemark");
+			string templetName = Globals.HtmlEncode(nameBox.Text.Trim().ToString());
+			string remark = Globals.HtmlEncode(remarkBox.Text.Trim().ToString());
 			// An update carries only name and remark. ApplyTempletId is not set.
 			priceTempletInfo = new PriceTempletInfo(templeId, templetName, remark);
 			ValidationResults validationResults = Microsoft.Practices.EnterpriseLibrary.Validation.Validation.Validate<PriceTempletInfo>(priceTempletInfo);
 			if (!validationResults.IsValid)
 			{
-				string text = string.Empty;
+				string message = string.Empty;
 				foreach (ValidationResult validationResult in validationResults)
 				{
-					text += Formatter.FormatErrorMessage(validationResult.Message);
+					message += Formatter.FormatErrorMessage(validationResult.Message);
 				}
-				this.ShowMsg(text, false);
+				this.ShowMsg(message, false);
 			}
 			else
 			{
