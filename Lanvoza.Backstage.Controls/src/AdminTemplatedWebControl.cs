@@ -47,13 +47,13 @@ namespace Lanvoza.Backstage.Controls
             }
             if (!user.IsAdministrator)
             {
-                AdministerCheckAttribute customAttribute = Attribute.GetCustomAttribute(base.GetType(), typeof(AdministerCheckAttribute)) as AdministerCheckAttribute;
-                if ((customAttribute != null) && customAttribute.AdministratorOnly)
+                AdministerCheckAttribute administerCheck = Attribute.GetCustomAttribute(base.GetType(), typeof(AdministerCheckAttribute)) as AdministerCheckAttribute;
+                if ((administerCheck != null) && administerCheck.AdministratorOnly)
                 {
                     throw new AccessDeniedException();
                 }
-                PrivilegeCheckAttribute attribute2 = Attribute.GetCustomAttribute(base.GetType(), typeof(PrivilegeCheckAttribute)) as PrivilegeCheckAttribute;
-                if ((attribute2 != null) && !user.HasPrivilege(attribute2.ResourceId, attribute2.OperationId))
+                PrivilegeCheckAttribute privilegeCheck = Attribute.GetCustomAttribute(base.GetType(), typeof(PrivilegeCheckAttribute)) as PrivilegeCheckAttribute;
+                if ((privilegeCheck != null) && !user.HasPrivilege(privilegeCheck.ResourceId, privilegeCheck.OperationId))
                 {
                     throw new AccessDeniedException();
                 }
