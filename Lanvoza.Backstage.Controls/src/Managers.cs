@@ -283,11 +283,11 @@ namespace Lanvoza.Backstage.Controls
 				}
 			}
 			ArrayList userRoles = Lanvoza.SystemServices.Roles.GetUserRoles(text);
-			foreach (Role role2 in userRoles)
+			foreach (Role userRole in userRoles)
 			{
-				if (role2.Name != "Everyone" && role2.Name != "Registered Users" && role2.Name != "Manager" && role2.Name != "SystemAdministrator")
+				if (userRole.Name != "Everyone" && userRole.Name != "Registered Users" && userRole.Name != "Manager" && userRole.Name != "SystemAdministrator")
 				{
-					this.lstaddedRoles.Items.Add(new System.Web.UI.WebControls.ListItem(role2.Name, role2.RoleID.ToString()));
+					this.lstaddedRoles.Items.Add(new System.Web.UI.WebControls.ListItem(userRole.Name, userRole.RoleID.ToString()));
 				}
 			}
 		}
