@@ -247,20 +247,20 @@ namespace Lanvoza.Web.Controls
             // Order matters: .html text first, then the inline template, then the user control at
             // SkinPath; if none loads, SkinNotFoundException is thrown and AttachChildControls
             // never runs.
-            bool flag = this.LoadTextBasedControl();
-            if (!flag)
+            bool loaded = this.LoadTextBasedControl();
+            if (!loaded)
             {
-                flag = this.LoadSkinTemplate();
+                loaded = this.LoadSkinTemplate();
             }
-            if (!flag)
+            if (!loaded)
             {
-                flag = this.LoadThemedControl();
+                loaded = this.LoadThemedControl();
             }
-            if (!flag)
+            if (!loaded)
             {
                 throw new SkinNotFoundException(this.SkinPath);
             }
-            if (flag)
+            if (loaded)
             {
                 this.AttachChildControls();
             }

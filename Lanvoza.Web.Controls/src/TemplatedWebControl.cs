@@ -199,18 +199,18 @@ namespace Lanvoza.Web.Controls
             {
                 return null;
             }
-            string str = html.Replace("<%", "").Replace("%>", "");
-            str = str.Replace("/images/", themePath + "/images/");
-            str = str.Replace("/script/", themePath + "/script/");
-            str = str.Replace("/style/", themePath + "/style/");
-            str = str.Replace("/utility/", applicationPath + "/utility/");
+            string markup = html.Replace("<%", "").Replace("%>", "");
+            markup = markup.Replace("/images/", themePath + "/images/");
+            markup = markup.Replace("/script/", themePath + "/script/");
+            markup = markup.Replace("/style/", themePath + "/style/");
+            markup = markup.Replace("/utility/", applicationPath + "/utility/");
             string header = "<%@ Control Language=\"C#\" %>" + Environment.NewLine;
             header = header + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Components\" Assembly=\"Lanvoza.Web.Components\" %>" + Environment.NewLine;
             header = header + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Validator\" Assembly=\"Lanvoza.Web.Controls\" %>" + Environment.NewLine;
             header = header + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Controls\" Assembly=\"Lanvoza.Web.Controls\" %>" + Environment.NewLine;
             header = header + "<%@ Register TagPrefix=\"Lanvoza\" Namespace=\"Lanvoza.Web.Tags\" Assembly=\"Lanvoza.Web.Tags\" %>" + Environment.NewLine;
             header = header + "<%@ Register TagPrefix=\"UI\" Namespace=\"ASPNET.WebControls\" Assembly=\"ASPNET.WebControls\" %>" + Environment.NewLine;
-            return header + str;
+            return header + markup;
         }
 
         protected virtual bool LoadTextBasedControl()
@@ -277,16 +277,16 @@ namespace Lanvoza.Web.Controls
         protected override void CreateChildControls()
         {
             this.Controls.Clear();
-            bool flag = this.LoadSkinTemplate();
-            if (!flag)
+            bool loaded = this.LoadSkinTemplate();
+            if (!loaded)
             {
-                flag = this.LoadTextBasedControl();
+                loaded = this.LoadTextBasedControl();
             }
-            if (!flag)
+            if (!loaded)
             {
-                flag = this.LoadThemedControl();
+                loaded = this.LoadThemedControl();
             }
-            if (!flag)
+            if (!loaded)
             {
                 throw new SkinNotFoundException(this.SkinPath);
             }
