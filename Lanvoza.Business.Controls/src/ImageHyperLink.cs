@@ -232,23 +232,23 @@ namespace Lanvoza.Business.Controls
             {
                 if (!string.IsNullOrEmpty(value))
                 {
-                    string str = value;
-                    if (str.StartsWith("~"))
+                    string imageUrl = value;
+                    if (imageUrl.StartsWith("~"))
                     {
-                        str = base.ResolveUrl(str);
+                        imageUrl = base.ResolveUrl(imageUrl);
                     }
                     else
                     {
-                        if (str.StartsWith("/"))
+                        if (imageUrl.StartsWith("/"))
                         {
-                            str = Globals.GetSkinPath() + str;
+                            imageUrl = Globals.GetSkinPath() + imageUrl;
                         }
                         else
                         {
-                            str = Globals.GetSkinPath() + "/" + str;
+                            imageUrl = Globals.GetSkinPath() + "/" + imageUrl;
                         }
                     }
-                    this.ViewState["BuyImageUrl"] = str;
+                    this.ViewState["BuyImageUrl"] = imageUrl;
                 }
                 else
                 {
@@ -274,23 +274,23 @@ namespace Lanvoza.Business.Controls
             {
                 if (!string.IsNullOrEmpty(value))
                 {
-                    string str = value;
-                    if (str.StartsWith("~"))
+                    string imageUrl = value;
+                    if (imageUrl.StartsWith("~"))
                     {
-                        str = base.ResolveUrl(str);
+                        imageUrl = base.ResolveUrl(imageUrl);
                     }
                     else
                     {
-                        if (str.StartsWith("/"))
+                        if (imageUrl.StartsWith("/"))
                         {
-                            str = Globals.GetSkinPath() + str;
+                            imageUrl = Globals.GetSkinPath() + imageUrl;
                         }
                         else
                         {
-                            str = Globals.GetSkinPath() + "/" + str;
+                            imageUrl = Globals.GetSkinPath() + "/" + imageUrl;
                         }
                     }
-                    this.ViewState["NoteImageUrl"] = str;
+                    this.ViewState["NoteImageUrl"] = imageUrl;
                 }
                 else
                 {
