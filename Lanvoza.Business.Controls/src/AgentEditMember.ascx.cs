@@ -358,7 +358,7 @@ namespace Lanvoza.Business.Controls
         /// <param name="e">包含触发此事件对象的事件参数</param>
         private void btnEditTransactionPassWord_Click(object sender, EventArgs e)
         {
-            bool flag = false;
+            bool changed = false;
             User user = Users.GetUser(currentUserId, false);
             if (user.Member != null)
                 if (user.Member.IsLockedOut) return;
@@ -380,8 +380,8 @@ namespace Lanvoza.Business.Controls
                     this.ShowMessage(Statuses3, HttpContext.GetGlobalResourceObject("AgentEditMember", "IDS_ErrorMessage_OldTranPassword") as string, false);
                     return;
                 }
-                flag = user.ChangeTradePassword(this.txtOldTranPassWord.Text, this.txtTransactionPassWord.Text);
-                if (flag)
+                changed = user.ChangeTradePassword(this.txtOldTranPassWord.Text, this.txtTransactionPassWord.Text);
+                if (changed)
                 {
                     Users.UpdateUser(user);
                     this.ShowMessage(Statuses3, HttpContext.GetGlobalResourceObject("AgentEditMember", "IDS_Message_Eidt_TryPassword_Success") as string, true);
@@ -406,11 +406,11 @@ namespace Lanvoza.Business.Controls
         private void btnEditPassWordOK_Click(object sender, EventArgs e)
         {
             User user = Users.GetUser(currentUserId, false);
-            bool flag = false;
+            bool changed = false;
             if (user.Member != null)
                 if (user.Member.IsLockedOut) return; 
-            flag = user.ChangePassword(this.txtOldPassWord.Text, this.txtNewPassWord.Text);
-            if (flag)
+            changed = user.ChangePassword(this.txtOldPassWord.Text, this.txtNewPassWord.Text);
+            if (changed)
             {
                 this.ShowMessage(Statuses3, HttpContext.GetGlobalResourceObject("AgentEditMember", "IDS_Message_Eidt_Password_Success") as string, true);
             }

@@ -59,8 +59,8 @@ namespace Lanvoza.Business.Controls
                 return;
             }
             user.Password = this.txtOdlPassword.Text;
-            bool flag = user.ChangePassword(this.txtOdlPassword.Text, this.txtNewPassword2.Text);
-            if (flag)
+            bool changed = user.ChangePassword(this.txtOdlPassword.Text, this.txtNewPassword2.Text);
+            if (changed)
             {
                 this.ShowMessage((string) HttpContext.GetGlobalResourceObject("UpdatePassword", "IDS_Edit_Member_Password_Success"), true);
             }
