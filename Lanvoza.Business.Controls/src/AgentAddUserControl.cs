@@ -116,27 +116,27 @@ namespace Lanvoza.Business.Controls
         {
             // Every check runs and appends its message, so the caller gets all errors at once
             // rather than only the first.
-            bool flag = true;
+            bool valid = true;
             message = string.Empty;
             // Length is measured after trimming. Both site-setting bounds are inclusive.
             if ((this._txtUserName.Text.Trim().Length < HiContext.Current.SiteSettings.UsernameMinLength) || (this._txtUserName.Text.Trim().Length > HiContext.Current.SiteSettings.UsernameMaxLength))
             {
                 message = message + Formatter.FormatErrorMessage(((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_Message_UserName_Description")));
-                flag = false;
+                valid = false;
             }
             // Password length must be 6 to 20 characters inclusive, counted after trimming.
             if ((this._txtPassword.Text.Trim().Length < 6) || (this._txtPassword.Text.Trim().Length > 20))
             {
                 message = message + Formatter.FormatErrorMessage(((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_ErrorMessage_Password_ErrorMessage")));
-                flag = false;
+                valid = false;
             }
             // Both values are trimmed, so "abc " and "abc" count as matching.
             if (this._txtPasswordagain.Text.Trim() != this._txtPassword.Text.Trim())
             {
                 message = message + Formatter.FormatErrorMessage(((string)HttpContext.GetGlobalResourceObject("AddUserControl", "IDS_ErrorMessage_PasswordAgain_ErrorMessage")));
-                flag = false;
+                valid = false;
             }
-            return flag;
+            return valid;
         }
 
 
