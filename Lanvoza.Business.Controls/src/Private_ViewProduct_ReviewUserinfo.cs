@@ -24,19 +24,19 @@ namespace Lanvoza.Business.Controls
         /// </summary>
         protected override void Render(HtmlTextWriter writer)
         {
-            StringBuilder str = new StringBuilder();
-            str.AppendFormat("<span style='{0}'>{1}</span>", Style1, Globals.HtmlEncode(UserName));
+            StringBuilder html = new StringBuilder();
+            html.AppendFormat("<span style='{0}'>{1}</span>", Style1, Globals.HtmlEncode(UserName));
             // In text mode the rank is HTML-encoded and wrapped in brackets. Otherwise it is
             // written as markup, unencoded and without brackets.
             if (IsText)
             {
-                str.AppendFormat("[<span style='{0}'>{1}</span>]", Style2, Globals.HtmlEncode(UserRank));
+                html.AppendFormat("[<span style='{0}'>{1}</span>]", Style2, Globals.HtmlEncode(UserRank));
             }
             else
             {
-                str.AppendFormat("<span style='{0}'>{1}</span>",Style2, UserRank);
+                html.AppendFormat("<span style='{0}'>{1}</span>",Style2, UserRank);
             }
-            writer.Write(str.ToString());
+            writer.Write(html.ToString());
         }
 
         public String Style1
