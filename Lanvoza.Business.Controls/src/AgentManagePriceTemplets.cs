@@ -225,18 +225,18 @@ namespace Lanvoza.Business.Controls
             PriceTempletActionStatus status = PriceTempletActionStatus.UnknowError;
 
             CheckBox cb;
-            int num = 0;
+            int checkedCount = 0;
             IList<int> selectedIdList = new List<int>();
             foreach (GridViewRow row in this.grdAgentManagePriceTemplets.Rows)
             {
                 cb = (CheckBox)row.FindControl("checkboxCol");
                 if (cb.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     selectedIdList.Add((int)this.grdAgentManagePriceTemplets.DataKeys[row.RowIndex].Value);
                 }
             }
-            if (num == 0)
+            if (checkedCount == 0)
             {
                 base.ShowMessage((string)HttpContext.GetGlobalResourceObject("AgentManagePriceTemplets", "IDS_ErrorMessage_No_Check"), false);
                 return;

@@ -89,20 +89,20 @@ namespace Lanvoza.Business.Controls
 
             CheckBox cb;
             List<int> selectedIdList = new List<int>();
-            int num = 0;
+            int checkedCount = 0;
             foreach (GridViewRow row in this.grdMemberRankList.Rows)
             {
                 cb = (CheckBox)row.FindControl("checkboxCol");
                 if (cb.Checked)
                 {
-                    num++;
+                    checkedCount++;
                     this.CanelEdit();
                     int localMemberRankId = (int)this.grdMemberRankList.DataKeys[row.RowIndex].Value;
                     selectedIdList.Add(localMemberRankId);
                 }
             }
 
-            if (num > 0)
+            if (checkedCount > 0)
             {
                 AgentControlPanel.DeleteMemberRanks(selectedIdList);
                 this.ShowMessage(string.Format((string)HttpContext.GetGlobalResourceObject("AgentMemberRanks", "IDS_Message_Delete_Success")), true);

@@ -74,7 +74,7 @@ namespace Lanvoza.Business.Controls
         void btnOk_Click(object sender, EventArgs e)
         {
             IList<ProductMemberPriceInfo> MemberPrice = new List<ProductMemberPriceInfo>();
-            int num = 0;
+            int productCount = 0;
             foreach (GridViewRow row in grdProduct.Rows)
             {
                 CheckBox cbx = (CheckBox)row.FindControl("checkboxCol");
@@ -84,17 +84,17 @@ namespace Lanvoza.Business.Controls
                     TextBox priceTextBox = (TextBox)row.FindControl("txtPrice");
                     ProductMemberPriceInfo priceInfo = new ProductMemberPriceInfo(GetRankId, productId, Globals.SafeDecimal(priceTextBox.Text.Trim(), 0));
                     MemberPrice.Add(priceInfo);
-                    num++;
+                    productCount++;
                 }
             }
-            if (num == 0)
+            if (productCount == 0)
             {
                 ShowMessage((string)HttpContext.GetGlobalResourceObject("SetProductMemberPrice", "IDS_ErrorMessage_PleaseCheck"), false);
                 return;
             }
-            num = AgentControlPanel.SaveProductMemberPriceSettings(GetRankId, MemberPrice);
+            productCount = AgentControlPanel.SaveProductMemberPriceSettings(GetRankId, MemberPrice);
             BindData();
-            this.ShowMessage(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SetProductMemberPrice", "IDS_Message_Add_Success_Number"), new object[] { num }), true);
+            this.ShowMessage(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SetProductMemberPrice", "IDS_Message_Add_Success_Number"), new object[] { productCount }), true);
         }
 
         void productSearch_ReSearch(object sender, EventArgs e)
