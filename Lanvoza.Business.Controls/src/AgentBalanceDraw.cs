@@ -56,20 +56,20 @@ namespace Lanvoza.Business.Controls
         {
             Lanvoza.SystemServices.User user = HiContext.Current.User;
             BalanceDrawRequestInfo balanceDrawRequests = new BalanceDrawRequestInfo();
-            decimal num = Globals.SafeDecimal(this.txtDrawBanlance.Text.Trim(), 0M);
+            decimal drawAmount = Globals.SafeDecimal(this.txtDrawBanlance.Text.Trim(), 0M);
             if (string.IsNullOrEmpty(this.txtMerchantCodeHead.Text.Trim()))
             {
                 base.ShowMessage((string)HttpContext.GetGlobalResourceObject("RequestBalanceDraw", "IDS_ErrorMessage_MerchantCodeHead_Fail"), false);
             }
-            else if (num < HiContext.Current.SiteSettings.MinDrawMoney)
+            else if (drawAmount < HiContext.Current.SiteSettings.MinDrawMoney)
             {
                 base.ShowMessage(string.Format((string)HttpContext.GetGlobalResourceObject("RequestBalanceDraw", "IDS_ErrorMessage_Balance_Fail"), HiContext.Current.SiteSettings.MinDrawMoney), false);
             }
-            else if (num > this.lblBanlance.Balance)
+            else if (drawAmount > this.lblBanlance.Balance)
             {
                 base.ShowMessage((string)HttpContext.GetGlobalResourceObject("RequestBalanceDraw", "IDS_ErrorMessage_BalanceRequest_Fail"), false);
             }
-            else if (num <= 0M)
+            else if (drawAmount <= 0M)
             {
                 base.ShowMessage(string.Format((string)HttpContext.GetGlobalResourceObject("RequestBalanceDraw", "IDS_ErrorMessage_Balance_No"), HiContext.Current.SiteSettings.MinDrawMoney), false);
             }
