@@ -16,8 +16,8 @@ namespace Lanvoza.Business.Controls
         /// <param name="e">An <see cref="T:System.EventArgs" /> object that contains the event data.</param>
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj = DataBinder.Eval(Page.GetDataItem(), "Name");
-            Text = obj == DBNull.Value ? string.Empty : (string)obj;
+            object name = DataBinder.Eval(Page.GetDataItem(), "Name");
+            Text = name == DBNull.Value ? string.Empty : (string)name;
             base.OnDataBinding(e);
         }
         /// <summary>

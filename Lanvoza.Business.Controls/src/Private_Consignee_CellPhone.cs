@@ -33,11 +33,11 @@ namespace Lanvoza.Business.Controls
 
 		protected override void OnDataBinding(System.EventArgs e)
 		{
-			object obj = DataBinder.Eval(this.Page.GetDataItem(), "CellPhone");
+			object cellPhone = DataBinder.Eval(this.Page.GetDataItem(), "CellPhone");
 			// Null and DBNull leave Text unchanged. Any other non-string value throws on the cast.
-			if (((obj != null) && (obj != System.DBNull.Value)))
+			if (((cellPhone != null) && (cellPhone != System.DBNull.Value)))
 			{
-				base.Text = (string)obj;
+				base.Text = (string)cellPhone;
 			}
 
 			base.OnDataBinding(e);

@@ -33,11 +33,11 @@ namespace Lanvoza.Business.Controls
 
 		protected override void OnDataBinding(System.EventArgs e)
 		{
-			object obj = DataBinder.Eval(this.Page.GetDataItem(), "ShipTo");
+			object shipTo = DataBinder.Eval(this.Page.GetDataItem(), "ShipTo");
 			// Null and DBNull leave Text unchanged. Any other non-string value throws on the cast.
-			if (((obj != null) && (obj != System.DBNull.Value)))
+			if (((shipTo != null) && (shipTo != System.DBNull.Value)))
 			{
-				base.Text = (string)obj;
+				base.Text = (string)shipTo;
 			}
 
 			base.OnDataBinding(e);

@@ -32,11 +32,11 @@ namespace Lanvoza.Business.Controls
 
 		protected override void OnDataBinding(System.EventArgs e)
 		{
-			object obj = DataBinder.Eval(this.Page.GetDataItem(), "ZipCode");
+			object zipCode = DataBinder.Eval(this.Page.GetDataItem(), "ZipCode");
 			// Null and DBNull leave Text unchanged. Any other non-string value throws on the cast.
-			if (((obj != null) && (obj != System.DBNull.Value)))
+			if (((zipCode != null) && (zipCode != System.DBNull.Value)))
 			{
-				base.Text = (string)obj;
+				base.Text = (string)zipCode;
 			}
 
 			base.OnDataBinding(e);

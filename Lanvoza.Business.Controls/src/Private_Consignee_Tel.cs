@@ -32,11 +32,11 @@ namespace Lanvoza.Business.Controls
 
 		protected override void OnDataBinding(System.EventArgs e)
 		{
-			object obj = DataBinder.Eval(this.Page.GetDataItem(), "TelPhone");
+			object telPhone = DataBinder.Eval(this.Page.GetDataItem(), "TelPhone");
 			// Null and DBNull leave Text unchanged. Any other non-string value throws on the cast.
-			if (((obj != null) && (obj != System.DBNull.Value)))
+			if (((telPhone != null) && (telPhone != System.DBNull.Value)))
 			{
-				base.Text = (string)obj;
+				base.Text = (string)telPhone;
 			}
 
 			base.OnDataBinding(e);
