@@ -43,8 +43,8 @@ namespace Lanvoza.Business.Controls
                 {
                     throw new Lanvoza.SystemServices.ResourceNotFoundException((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_Order_NotFound"));
                 }
-                string str = Page.Request.QueryString["OrderId"].ToString();
-                OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(str);
+                string orderId = Page.Request.QueryString["OrderId"].ToString();
+                OrderInfo order = Lanvoza.Common.Order.GetOrderInfo(orderId);
                 if (order == null)
                 {
                     throw new Lanvoza.SystemServices.ResourceNotFoundException(string.Format((string)HttpContext.GetGlobalResourceObject("Bank", "IDS_Order_NUll"), new object[0]));
@@ -60,7 +60,7 @@ namespace Lanvoza.Business.Controls
                 }
                 if (lblOrderId != null)
                 {
-                    lblOrderId.Text = str;
+                    lblOrderId.Text = orderId;
                 }
                 if (lblPaymentName != null)
                 {

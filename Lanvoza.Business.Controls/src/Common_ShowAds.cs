@@ -186,9 +186,9 @@ namespace Lanvoza.Business.Controls
         /// </summary>
         private string reImageUrl(string imageUrl)
         {
-            string str = imageUrl.ToLower(CultureInfo.InvariantCulture);
+            string lowerImageUrl = imageUrl.ToLower(CultureInfo.InvariantCulture);
             // 如果图片url指定的不是站点图片服务器上的图片，则返回绝对路径
-            if (!str.StartsWith("users/image.aspx?imageid=") && !imageUrl.StartsWith("http"))
+            if (!lowerImageUrl.StartsWith("users/image.aspx?imageid=") && !imageUrl.StartsWith("http"))
             {
                 return Globals.ApplicationPath + imageUrl;
             }

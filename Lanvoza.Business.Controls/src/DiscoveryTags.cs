@@ -53,9 +53,9 @@ namespace Lanvoza.Business.Controls
             ArrayList list = base.Context.Items["Lanvoza.AutoDiscovery"] as ArrayList;
             if ((list != null) && (list.Count > 0))
             {
-                foreach (string str in list)
+                foreach (string discoveryTag in list)
                 {
-                    writer.WriteLine(str);
+                    writer.WriteLine(discoveryTag);
                 }
             }
         }

@@ -110,15 +110,15 @@ namespace Lanvoza.Business.Controls
                 StringBuilder sb = new StringBuilder();
                 sb.AppendFormat("<a href ='{0}'>" + (string)HttpContext.GetGlobalResourceObject("Resources", "Utility_NavigationSearch_AllCategory") + "</a>", Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", new object[] { Globals.UrlEncode(this.keywords), "" }) + this.ProductPrice + this.ProductSearchType);
                 CategoryInfo category = ProductCatalog.GetCategory(this.CategoryId.Value);
-                string str = string.Empty;
+                string categoryPath = string.Empty;
                 string[] strArray = null;
                 if (category != null)
                 {
                     sb.Append(" > ");
                     // Entries 1 through Depth are read and entry 0 is skipped. Each entry read
                     // must parse as an int, or int.Parse throws.
-                    str = category.Path + category.CategoryId + ",";
-                    strArray = str.Split(new char[] { ',' });
+                    categoryPath = category.Path + category.CategoryId + ",";
+                    strArray = categoryPath.Split(new char[] { ',' });
                     for (int i = 1; i <= category.Depth; i++)
                     {
                         CategoryInfo pathCategory = ProductCatalog.GetCategory(int.Parse(strArray[i].ToString()));

@@ -298,11 +298,11 @@ namespace Lanvoza.Business.Controls
                 // "shoe". A typed "$" also splits, and empty pieces such as those from "a$$b" are
                 // dropped.
                 arrKeywords = Regex.Replace(Page.Request.QueryString["keywords"].ToString().Trim(), "\\s+", keywordSeparator).Split(keywordSeparator.ToCharArray());
-                foreach (string str4 in arrKeywords)
+                foreach (string keyword in arrKeywords)
                 {
-                    if (!string.IsNullOrEmpty(str4))
+                    if (!string.IsNullOrEmpty(keyword))
                     {
-                        keywords.Add(str4);
+                        keywords.Add(keyword);
                     }
                 }
             }
