@@ -100,12 +100,12 @@ namespace Lanvoza.Web.Controls
         {
             get
             {
-                string str = this.DateFormat.Replace("yyyy", "%Y").Replace("MM", "%M").Replace("dd", "%D");
+                string format = this.DateFormat.Replace("yyyy", "%Y").Replace("MM", "%M").Replace("dd", "%D");
                 if (this.EnableTime)
                 {
-                    str = str + " %h:%m";
+                    format = format + " %h:%m";
                 }
-                return str;
+                return format;
             }
         }
 
