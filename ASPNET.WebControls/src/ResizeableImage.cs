@@ -103,14 +103,14 @@ namespace ASPNET.WebControls
                                     // Scale by the smaller of the two box ratios so both sides
                                     // fit. Example: a 800x600 image in a 200x200 box gives ratios
                                     // 0.25 and 0.333, so 0.25 is used and the result is 200x150.
-                                    float num = ((float)height) / img.Height;
-                                    if ((((float)width) / ((float)img.Width)) < num)
-                                        num = ((float)width) / img.Width;
+                                    float scale = ((float)height) / img.Height;
+                                    if ((((float)width) / ((float)img.Width)) < scale)
+                                        scale = ((float)width) / img.Width;
 
                                     // The int casts truncate, so a side can come out one pixel
                                     // under the exact ratio.
-                                    width = (int)(img.Width * num);
-                                    height = (int)(img.Height * num);
+                                    width = (int)(img.Width * scale);
+                                    height = (int)(img.Height * scale);
                                 }
                                 else
                                 {

@@ -86,8 +86,8 @@ namespace ASPNET.WebControls
         {
             try
             {
-                System.IO.Stream str = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(sFileName);
-                System.IO.StreamReader reader = new System.IO.StreamReader(str);
+                System.IO.Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(sFileName);
+                System.IO.StreamReader reader = new System.IO.StreamReader(stream);
                 return reader.ReadToEnd();
             }
             catch (Exception ex)
