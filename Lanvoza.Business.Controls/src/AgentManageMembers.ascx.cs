@@ -84,31 +84,31 @@ namespace Lanvoza.Business.Controls
         /// <param name="e">包含触发此事件对象的事件参数</param>
         private void lkbtnSave_Click(object sender, EventArgs e)
         {
-            IDictionary dic = new Dictionary<int, int>();
-            IDictionary dic1 = new Dictionary<int, int>();
+            IDictionary userGrades = new Dictionary<int, int>();
+            IDictionary userPriceTemplets = new Dictionary<int, int>();
             CheckBox cbCreate;
-            DropdownColumn drop = ((DropdownColumn)grdMemberList.Columns[5]);
+            DropdownColumn gradeColumn = ((DropdownColumn)grdMemberList.Columns[5]);
 
-            DropdownColumn drop1 = ((DropdownColumn)grdMemberList.Columns[6]);
+            DropdownColumn priceTempletColumn = ((DropdownColumn)grdMemberList.Columns[6]);
 
             int CheckNumber = 0; //选择的数量
             int resultNumber = 0; //修改成功的数量
 
-            string[] values = drop.SelectedValues;
-            string[] values1 = drop1.SelectedValues;
+            string[] gradeIds = gradeColumn.SelectedValues;
+            string[] priceTempletIds = priceTempletColumn.SelectedValues;
 
-            for (int i = 0; i < values.Length; i++)
+            for (int i = 0; i < gradeIds.Length; i++)
             {
                 cbCreate = (CheckBox)this.grdMemberList.Rows[i].FindControl("checkboxCol");
                 if (cbCreate.Checked)
                 {
                     CheckNumber += 1;
                     int UserId = (int)this.grdMemberList.DataKeys[i].Value;
-                    int GradeId = int.Parse(values[i]);
-                    dic.Add(UserId, GradeId);
+                    int GradeId = int.Parse(gradeIds[i]);
+                    userGrades.Add(UserId, GradeId);
                     //折扣信息
-                    int DiscountId = Globals.SafeInt(values1[i], 0);
-                    dic1.Add(UserId, DiscountId);
+                    int DiscountId = Globals.SafeInt(priceTempletIds[i], 0);
+                    userPriceTemplets.Add(UserId, DiscountId);
                 }
             }
             if (CheckNumber == 0)
@@ -116,10 +116,10 @@ namespace Lanvoza.Business.Controls
                 this.ShowMessage(HttpContext.GetGlobalResourceObject("AgentManageMembers", "IDS_ErrorMessage_Save_No_Check") as string, false);
                 return;
             }
-            resultNumber = Member.UpdateMemberRanks(dic);
+            resultNumber = Member.UpdateMemberRanks(userGrades);
 
             //更新会员折扣设置
-            Member.UpdateMemberPriceTemplets(dic1);
+            Member.UpdateMemberPriceTemplets(userPriceTemplets);
             if (resultNumber == CheckNumber)
             {
                 this.BindData();
