@@ -91,12 +91,12 @@ namespace Lanvoza.Business.Controls
 			// Without a productId in the query string, nothing is bound.
 			if (Page.Request.QueryString["productId"] != null)
 			{
-				System.Data.DataSet ds1 = BrowseWizard.GetRelatedProductList(Globals.SafeInt(Page.Request.QueryString["productId"], 0), Globals.SafeInt(this.MaxNum, 0));
+				System.Data.DataSet relatedProducts = BrowseWizard.GetRelatedProductList(Globals.SafeInt(Page.Request.QueryString["productId"], 0), Globals.SafeInt(this.MaxNum, 0));
 				// The second table decides whether there are results; the first table is what gets
 				// shown. Each DataSet needs at least two tables, or the indexer throws.
-				if (ds1.Tables[1] != null && ds1.Tables[1].Rows.Count > 0)
+				if (relatedProducts.Tables[1] != null && relatedProducts.Tables[1].Rows.Count > 0)
 				{
-					dtlistRelatedTypes.DataSource = ds1.Tables[0];
+					dtlistRelatedTypes.DataSource = relatedProducts.Tables[0];
 					dtlistRelatedTypes.DataBind();
 				}
 
@@ -104,10 +104,10 @@ namespace Lanvoza.Business.Controls
 				{
 					// Falls back to the automatic related list when the explicit one has no rows.
 					// If that list is empty too, nothing is bound.
-					System.Data.DataSet ds2 = BrowseWizard.GetRelatedAutoProductList(Globals.SafeInt(Page.Request.QueryString["productId"], 0), Globals.SafeInt(this.MaxNum, 0));
-					if (ds2.Tables[1] != null && ds2.Tables[1].Rows.Count > 0)
+					System.Data.DataSet autoRelatedProducts = BrowseWizard.GetRelatedAutoProductList(Globals.SafeInt(Page.Request.QueryString["productId"], 0), Globals.SafeInt(this.MaxNum, 0));
+					if (autoRelatedProducts.Tables[1] != null && autoRelatedProducts.Tables[1].Rows.Count > 0)
 					{
-						dtlistRelatedTypes.DataSource = ds2.Tables[0];
+						dtlistRelatedTypes.DataSource = autoRelatedProducts.Tables[0];
 						dtlistRelatedTypes.DataBind();
 					}
 				}
