@@ -70,9 +70,9 @@ namespace Lanvoza.Business.Controls
                 }
                 else if (e.CommandName == "Update")
                 {
-                    TextBox textBox = (TextBox) e.Item.FindControl("txtTags");
-                    TextBox textBox2 = (TextBox) e.Item.FindControl("txtRemark");
-                    if (UserControlPanel.UpdateFavorite(favoriteId, textBox.Text, textBox2.Text) > 0)
+                    TextBox tagsTextBox = (TextBox) e.Item.FindControl("txtTags");
+                    TextBox remarkTextBox = (TextBox) e.Item.FindControl("txtRemark");
+                    if (UserControlPanel.UpdateFavorite(favoriteId, tagsTextBox.Text, remarkTextBox.Text) > 0)
                     {
                         this.dtlstFavorite.EditItemIndex = -1;
                         this.BindList();

@@ -84,9 +84,9 @@ namespace Lanvoza.Business.Controls
                 if (!results.IsValid)
                 {
                     StringBuilder builder = new StringBuilder();
-                    foreach (ValidationResult result2 in results)
+                    foreach (ValidationResult validationResult in results)
                     {
-                        builder.Append(result2.Message);
+                        builder.Append(validationResult.Message);
                     }
                     this.ShowMessage(builder.ToString(), false);
                 }

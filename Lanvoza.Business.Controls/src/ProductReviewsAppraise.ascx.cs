@@ -63,14 +63,14 @@ namespace Lanvoza.Business.Controls
 			productReviewsAndReplysValueQuery.Page.PageIndex = this.pagerValue.PageIndex;
 			productReviewsAndReplysValueQuery.ReviewType = ReviewType.EvaluationIndentReview;
 			productReviewsAndReplysValueQuery.ProductId = productId;
-			int totalRecords1 = 0;
+			int totalRecords = 0;
 
-			DataSet dataSet = ProductCatalog.GetProductReviewsAndReplys(productReviewsAndReplysValueQuery, out totalRecords1);
+			DataSet dataSet = ProductCatalog.GetProductReviewsAndReplys(productReviewsAndReplysValueQuery, out totalRecords);
 			this.dlstPtValueReviews.DataSource = dataSet.Tables[0].DefaultView;
 			this.dlstPtValueReviews.DataBind();
 			// Total records are set on both the pager and the counter before the page count is
 			// taken from the pager.
-			this.pagerValue.TotalRecords = this.currentPageValue.TotalRecords = totalRecords1;
+			this.pagerValue.TotalRecords = this.currentPageValue.TotalRecords = totalRecords;
 			this.currentPageValue.TotalPages = this.pagerValue.CalculateTotalPages();
 			this.currentPageValue.PageIndex = this.pagerValue.PageIndex;
 		}

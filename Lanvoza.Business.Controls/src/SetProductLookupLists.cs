@@ -206,9 +206,9 @@ namespace Lanvoza.Business.Controls
                         // Ticks wrapped in a TimeSpan make Hours, Minutes and Seconds the local
                         // time of day. Example: 13:05:07 gives 47,107,000 milliseconds, and
                         // sub-second parts are dropped.
-                        System.TimeSpan d1 = new System.TimeSpan(System.DateTime.Now.Ticks);
-                        int h = d1.Hours * 3600 * 1000 + d1.Minutes * 60 * 1000 + d1.Seconds * 1000;
-                        serverTimes.Value = h.ToString();
+                        System.TimeSpan timeOfDay = new System.TimeSpan(System.DateTime.Now.Ticks);
+                        int millisecondsToday = timeOfDay.Hours * 3600 * 1000 + timeOfDay.Minutes * 60 * 1000 + timeOfDay.Seconds * 1000;
+                        serverTimes.Value = millisecondsToday.ToString();
                         break;
                     }
                 case AuctionType.MarkDown:
