@@ -38,14 +38,14 @@ namespace Lanvoza.Business.Controls
                 }
                 else
                 {
-                    int result = 0;
-                    if (!int.TryParse(this.ViewState["ReviewId"].ToString(), out result))
+                    int reviewId = 0;
+                    if (!int.TryParse(this.ViewState["ReviewId"].ToString(), out reviewId))
                     {
                         this.ShowMessage(HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_ErrorMessage_NoReviewId") as string, false);
                     }
                     else
                     {
-                        ProductReviewInfo productReviewInfo = ProductCatalog.GetProductReviewInfo((long) result);
+                        ProductReviewInfo productReviewInfo = ProductCatalog.GetProductReviewInfo((long) reviewId);
                         if ((productReviewInfo == null) || (string.IsNullOrEmpty(productReviewInfo.ReviewTitle) || string.IsNullOrEmpty(productReviewInfo.ReviewText)))
                         {
                             this.ShowMessage(HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_ErrorMessage_NoReviewId") as string, false);
@@ -69,17 +69,17 @@ namespace Lanvoza.Business.Controls
 
         public void btnRefer_Click(object sender, EventArgs e)
         {
-            int result = 0;
+            int reviewId = 0;
             if (string.IsNullOrEmpty(this.txtReplyText.Text))
             {
                 this.ShowMessage(HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_ErrorMessage_NoReviewText") as string, false);
             }
-            else if (int.TryParse(this.ViewState["ReviewId"].ToString(), out result))
+            else if (int.TryParse(this.ViewState["ReviewId"].ToString(), out reviewId))
             {
                 ProductReviewReplyInfo productReviewReply = new ProductReviewReplyInfo();
                 productReviewReply.ReplyContent = Globals.HtmlEncode(this.txtReplyText.Text);
                 productReviewReply.ReplyType = ReplyType.Marchant;
-                productReviewReply.ReviewId = result;
+                productReviewReply.ReviewId = reviewId;
                 ValidationResults results = Validation.Validate<ProductReviewReplyInfo>(productReviewReply);
                 if (!results.IsValid)
                 {
@@ -92,7 +92,7 @@ namespace Lanvoza.Business.Controls
                 }
                 else
                 {
-                    ProductReviewInfo info = ProductCatalog.GetProductReviewInfo((long) result);
+                    ProductReviewInfo info = ProductCatalog.GetProductReviewInfo((long) reviewId);
                     if (ProductCatalog.ReplyReview(productReviewReply))
                     {
                         this.Page.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("ReferOk", new object[] { string.Format(HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_Message_Success") as string, info.ReviewTitle), HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_Message_Success_bak") as string, Globals.GetSiteUrls().UrlData.FormatUrl("ProductReviews", new object[] { info.ProductId }) }), false);
