@@ -76,8 +76,8 @@ namespace Lanvoza.Business.Controls
                 LinkButton btnPay = (LinkButton)e.Item.FindControl("btnPay");
                 OrderStatusLabel lblOrderStatus = (OrderStatusLabel)e.Item.FindControl("lblOrderStatus");
                 Label lblOrderType = (Label)e.Item.FindControl("lblOrderType");
-                int OrderType = Globals.SafeInt(lblOrderType.Text, 0);
-                if (OrderType == 5)
+                int orderType = Globals.SafeInt(lblOrderType.Text, 0);
+                if (orderType == (int)OrderType.Card)
                 {
                     hlinkOrderDetails.NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentOrderDetails", new object[] { orderid });
                 }
