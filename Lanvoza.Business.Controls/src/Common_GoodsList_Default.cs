@@ -139,7 +139,7 @@ namespace Lanvoza.Business.Controls
 		private IList<ProductBrowseItem> GetDataSource(int? classId)
 		{
 			// Type 0 needs a ListId; without one, no data source is set.
-			if (Type == 0 && ListId == null) return null;
+			if (Type == (int)ProductState.ProductList && ListId == null) return null;
 			Pagination pager = new Pagination();
 			pager.SortBy = this.OrderBy;
 			if (this.Desc == 0)
@@ -149,7 +149,7 @@ namespace Lanvoza.Business.Controls
 
 			// Type 0 reads a fixed product list and uses neither the pager nor classId. Any other
 			// Type is cast to ProductState.
-			if (Type == 0)
+			if (Type == (int)ProductState.ProductList)
 			{
 				return BrowseWizard.GetProductListItems(ListId.Value,MaxNum);
 			}
