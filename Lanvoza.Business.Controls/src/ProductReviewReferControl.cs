@@ -190,15 +190,15 @@ namespace Lanvoza.Business.Controls
             int reviewType = 0;
             if (radioBtnReviewTypeValue.Checked)
             {
-                reviewType = 1;
+                reviewType = (int)ReviewType.Appraise;
             }
             else if (radioBtnReviewTypeDiscuss.Checked)
             {
-                reviewType = 2;
+                reviewType = (int)ReviewType.Discuss;
             }
             else if (radioBtnReviewTypeCommend.Checked)
             {
-                reviewType = 3;
+                reviewType = (int)ReviewType.Recommend;
             }
             return reviewType;
         }
