@@ -292,16 +292,16 @@ namespace Lanvoza.Web.Controls
                 return;
             }
 
-            for (int category = 1; category <= DisplayLevel; category++)
+            for (int level = 1; level <= DisplayLevel; level++)
             {
-                DropDownList dropCategories = CreateDropDownList(String.Format(CultureInfo.InvariantCulture, SELECTORID, category));
+                DropDownList dropRegions = CreateDropDownList(String.Format(CultureInfo.InvariantCulture, SELECTORID, level));
                 // The level is kept as an attribute so the shared change handler knows which list
                 // fired.
-                dropCategories.Attributes.Add("Level", category.ToString(CultureInfo.InvariantCulture));
-                dropCategories.SelectedIndexChanged += new EventHandler(dropCategories_SelectedIndexChanged);
+                dropRegions.Attributes.Add("Level", level.ToString(CultureInfo.InvariantCulture));
+                dropRegions.SelectedIndexChanged += new EventHandler(dropCategories_SelectedIndexChanged);
                 // Every change posts back, so the lists below can be refilled on the server.
-                dropCategories.AutoPostBack = true;
-                Controls.Add(dropCategories);
+                dropRegions.AutoPostBack = true;
+                Controls.Add(dropRegions);
             }
             DropDownList topDrop = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, 1));
             if (topDrop == null || topDrop.Items.Count == 0)
@@ -344,17 +344,17 @@ namespace Lanvoza.Web.Controls
 
         private void ReBindSubCategories(int? parentRegionId, int parentRegionLevel)
         {
-            DropDownList childCategory;
+            DropDownList childDrop;
             // Every list below the changed one is emptied. Only the list directly beneath it is
             // refilled, and only when a real region was picked, so clearing the choice leaves the
             // lower lists empty.
             for (int level = DisplayLevel.Value; level > parentRegionLevel; level--)
             {
-                childCategory = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, level));
-                childCategory.Items.Clear();
+                childDrop = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, level));
+                childDrop.Items.Clear();
             }
 
-            childCategory = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, parentRegionLevel + 1));
+            childDrop = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, parentRegionLevel + 1));
 
             if (parentRegionId.HasValue)
             {
@@ -362,11 +362,11 @@ namespace Lanvoza.Web.Controls
 
                 foreach (RegionInfo region in regions)
                 {
-                    childCategory.Items.Add(new ListItem(region.RegionName, region.RegionId.ToString(CultureInfo.InvariantCulture)));
+                    childDrop.Items.Add(new ListItem(region.RegionName, region.RegionId.ToString(CultureInfo.InvariantCulture)));
                 }
                 regions.Clear();
 
-                childCategory.Items.Insert(0, new ListItem(NullToDisplay,""));
+                childDrop.Items.Insert(0, new ListItem(NullToDisplay,""));
             }
             
         }
@@ -403,9 +403,9 @@ namespace Lanvoza.Web.Controls
             parentDrop.Items.Insert(0, new ListItem(NullToDisplay, ""));
 
             DropDownList childDrop;
-            for (int category = 2; category <= DisplayLevel; category++)
+            for (int level = 2; level <= DisplayLevel; level++)
             {
-                childDrop = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, category));
+                childDrop = (DropDownList)FindControl(String.Format(CultureInfo.InvariantCulture, SELECTORID, level));
                 childDrop.Items.Clear();
             }
         }
