@@ -90,7 +90,7 @@ namespace Lanvoza.Business.Controls
         {
             get
             {
-                Dictionary<int, int> list = new Dictionary<int, int>();
+                Dictionary<int, int> productQuantities = new Dictionary<int, int>();
                 if (rptListItems != null)
                 {
                     foreach (RepeaterItem item in rptListItems.Items)
@@ -108,13 +108,13 @@ namespace Lanvoza.Business.Controls
                             int quantity = Globals.SafeInt(litQuantity.Text, 0);
 
                             // Two checked rows with the same product ID make Add throw.
-                            list.Add(productId, quantity);
+                            productQuantities.Add(productId, quantity);
                         }
 
 
                     }
                 }
-                return list;
+                return productQuantities;
             }
         }
     }

@@ -88,12 +88,12 @@ namespace Lanvoza.Business.Controls
                 // Only the head pager's index is read into the query.
                 query.Page.PageIndex = this.pagerHead.PageIndex;
             }
-            RecordSet<int, ProductBrowseItem> set = new RecordSet<int, ProductBrowseItem>();
+            RecordSet<int, ProductBrowseItem> products = new RecordSet<int, ProductBrowseItem>();
             // The result is used without a null check, so the call must always return a set.
-            set = BrowseWizard.GetPanicBuyingProductLists(query);
+            products = BrowseWizard.GetPanicBuyingProductLists(query);
             if (this.rptListItems != null)
             {
-                this.rptListItems.DataSource = set.Items;
+                this.rptListItems.DataSource = products.Items;
                 this.rptListItems.DataBind();
             }
            
@@ -101,11 +101,11 @@ namespace Lanvoza.Business.Controls
             {
                 // Each pager gets the total before its CalculateTotalPages is called, so the page
                 // count reflects this query.
-                this.pagerHead.TotalRecords = set.TotalRecords;
+                this.pagerHead.TotalRecords = products.TotalRecords;
             }
             if (this.currentPageHead != null)
             {
-                this.currentPageHead.TotalRecords = set.TotalRecords;
+                this.currentPageHead.TotalRecords = products.TotalRecords;
                 // pagerHead and pagerFoot are read without checks, so a skin with either
                 // CurrentPage control or litTotalPages needs the matching pager.
                 this.currentPageHead.TotalPages = this.pagerHead.CalculateTotalPages();
@@ -114,11 +114,11 @@ namespace Lanvoza.Business.Controls
 
             if (this.pagerFoot != null)
             {
-                this.pagerFoot.TotalRecords = set.TotalRecords;
+                this.pagerFoot.TotalRecords = products.TotalRecords;
             }
             if (this.currentPageFoot != null)
             {
-                this.currentPageFoot.TotalRecords = set.TotalRecords;
+                this.currentPageFoot.TotalRecords = products.TotalRecords;
                 this.currentPageFoot.TotalPages = this.pagerFoot.CalculateTotalPages();
                 this.currentPageFoot.PageIndex = this.pagerFoot.PageIndex;
             }
@@ -126,7 +126,7 @@ namespace Lanvoza.Business.Controls
            //总数
             if (this.litCount != null)
             {
-                this.litCount.Text = set.TotalRecords.ToString();
+                this.litCount.Text = products.TotalRecords.ToString();
             }
 
             //总页数
@@ -140,7 +140,7 @@ namespace Lanvoza.Business.Controls
                 // Format arguments are {0} total records, {1} page size, {2} total pages and {3}
                 // current page index. The last two come from currentPageFoot, which this line
                 // needs.
-                this.litSearchResultPage.Text = string.Format((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Label_SearchResultPage"), set.TotalRecords, query.Page.PageSize, this.currentPageFoot.TotalPages, this.currentPageFoot.PageIndex);
+                this.litSearchResultPage.Text = string.Format((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Label_SearchResultPage"), products.TotalRecords, query.Page.PageSize, this.currentPageFoot.TotalPages, this.currentPageFoot.PageIndex);
             }
         }
     }

@@ -53,8 +53,8 @@ namespace Lanvoza.Web.Controls
                 return;
             }
             this.images = new List<string>();
-            System.Data.DataSet set = Lanvoza.Common.ProductCatalog.GetProductImages(this.ProductId);
-            foreach (System.Data.DataRow row in set.Tables[1].Rows)
+            System.Data.DataSet productImages = Lanvoza.Common.ProductCatalog.GetProductImages(this.ProductId);
+            foreach (System.Data.DataRow row in productImages.Tables[1].Rows)
             {
                 if (!row.IsNull("ImageTypeId") && !row.IsNull("ImageUrl") && (System.Convert.ToInt32(row["ImageTypeId"], CultureInfo.InvariantCulture) == this.ImageTypeId))
                 {
