@@ -57,8 +57,8 @@ namespace Lanvoza.Business.Controls
                     case DataControlRowType.DataRow:
                     {
                         GroupRadioButton button = e.Row.FindControl("radButton") as GroupRadioButton;
-                        string strA = (string) DataBinder.Eval(e.Row.DataItem, "Gateway");
-                        if (string.Compare(strA, this.OrderValue.PaymentGateway, true, CultureInfo.InvariantCulture) == 0)
+                        string gateway = (string) DataBinder.Eval(e.Row.DataItem, "Gateway");
+                        if (string.Compare(gateway, this.OrderValue.PaymentGateway, true, CultureInfo.InvariantCulture) == 0)
                         {
                             button.Checked = true;
                         }
