@@ -84,8 +84,7 @@ namespace Lanvoza.Business.Controls
                 if (base.Page.Request.QueryString["orderId"] != null)
                 {
                     string orderId = base.Page.Request.QueryString["orderId"].ToString();
-                    OrderInfo orderInfo = Lanvoza.Common.Order.GetOrderInfo(orderId);
-                    return orderInfo;
+                    return Lanvoza.Common.Order.GetOrderInfo(orderId);
                 }
                 return null;
             }

@@ -124,8 +124,7 @@ namespace Lanvoza.Business.Controls
             // A TimeSpan built from DateTime ticks has Hours, Minutes and Seconds equal to the
             // time of day, because the whole days fall into Days.
             TimeSpan timenow = new TimeSpan(DateTime.Now.Ticks);
-            int timenowTotal = timenow.Hours * 3600 * 1000 + timenow.Minutes * 60 * 1000 + timenow.Seconds * 1000;
-            return timenowTotal;
+            return timenow.Hours * 3600 * 1000 + timenow.Minutes * 60 * 1000 + timenow.Seconds * 1000;
         }
 
         public ProductBrowseItem ProductDetails

@@ -134,8 +134,7 @@ namespace Lanvoza.Business.Controls
                 if (this.Page.Request.QueryString["orderId"] != null)
                 {
                     string orderId = this.Page.Request.QueryString["orderId"].ToString();
-                    OrderInfo item = Order.GetOrderInfo(orderId);
-                    return item;
+                    return Order.GetOrderInfo(orderId);
                 }
                 return null;
             }
