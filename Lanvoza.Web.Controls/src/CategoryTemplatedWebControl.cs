@@ -101,7 +101,7 @@ namespace Lanvoza.Web.Controls
             }
         }
 
-        [PersistenceMode(PersistenceMode.InnerProperty), Browsable(false), DefaultValue((string) null)]
+        [PersistenceMode(PersistenceMode.InnerProperty), Browsable(false), DefaultValue(null)]
         public ITemplate SkinTemplate
         {
             get
