@@ -106,8 +106,8 @@ namespace Lanvoza.Business.Controls
                 return;
             }
             user.Password = txtOdlPassword.Text;
-            bool result = user.ChangePassword(txtOdlPassword.Text,txtNewPassword2.Text);
-            if (result)
+            bool changed = user.ChangePassword(txtOdlPassword.Text,txtNewPassword2.Text);
+            if (changed)
             {
                 ShowMessage((string)HttpContext.GetGlobalResourceObject("UpdatePassword", "IDS_Edit_Member_Password_Success"), true);
             }
