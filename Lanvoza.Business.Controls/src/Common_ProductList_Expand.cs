@@ -197,18 +197,18 @@ namespace Lanvoza.Business.Controls
                 page.SortOrder = "Asc";
             }
             string[] keywords = null;
-            string s = ",";
+            string separator = ",";
             IList<string> keywordsitem = new List<string>();
             if (!string.IsNullOrEmpty(ProductName))
             {
                 // "tv,,lcd" yields "tv" and "lcd". Empty pieces are dropped but not trimmed, so "
                 // lcd" keeps its space.
-                keywords = ProductName.Split(s.ToCharArray());
-                foreach (string item in keywords)
+                keywords = ProductName.Split(separator.ToCharArray());
+                foreach (string keyword in keywords)
                 {
-                    if (!string.IsNullOrEmpty(item))
+                    if (!string.IsNullOrEmpty(keyword))
                     {
-                        keywordsitem.Add(item);
+                        keywordsitem.Add(keyword);
                     }
                 }
             }
@@ -219,7 +219,7 @@ namespace Lanvoza.Business.Controls
                 // Pricezone must be bracketed and at least two characters long.
                 // "[100,500]" becomes min 100 and max 500, while "[100]" sets
                 // only min 100.
-                priceZoneList = Pricezone.Substring(1, Pricezone.Length - 2).Split(s.ToCharArray());
+                priceZoneList = Pricezone.Substring(1, Pricezone.Length - 2).Split(separator.ToCharArray());
                 if (priceZoneList.Length > 0)
                 {
                     query.MinSalePrice = Globals.SafeDecimal(priceZoneList[0].ToString(), decimal.Zero);

@@ -102,15 +102,15 @@ namespace Lanvoza.Business.Controls
 
         private void btnFront_Click(object sender, EventArgs e)
         {
-            var temp = Globals.GetSiteUrls().UrlData;
-            var url = temp.FormatUrl("HelpDetails", (string)ViewState["Front"]);
+            var urlData = Globals.GetSiteUrls().UrlData;
+            var url = urlData.FormatUrl("HelpDetails", (string)ViewState["Front"]);
             this.Page.Response.Redirect(url);
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            var temp = Globals.GetSiteUrls().UrlData;
-            var url = temp.FormatUrl("HelpDetails", (string)ViewState["Next"]);
+            var urlData = Globals.GetSiteUrls().UrlData;
+            var url = urlData.FormatUrl("HelpDetails", (string)ViewState["Next"]);
             this.Page.Response.Redirect(url);
         }
 

@@ -89,8 +89,8 @@ namespace Lanvoza.Business.Controls
                 BalanceDetailsInfo detail = new BalanceDetailsInfo(inpour.InpourId, inpour.UserId, time, tradeType, amount, null, balance, null, null, null, remark);
                 if (UserControlPanel.AddBalanceDetail(detail))
                 {
-                    AccountSummaryInfo result = UserControlPanel.GetAccountSummary(inpour.UserId);
-                    litMessage.Text = string.Format((string)HttpContext.GetGlobalResourceObject("PaymentReturn", "IDS_Inpour_Success"), Formatter.FormatMoney(CurrencyManager.ScaleMoney(inpour.InpourBlance)), Formatter.FormatMoney(CurrencyManager.ScaleMoney(result.AccountAmount)), Formatter.FormatMoney(CurrencyManager.ScaleMoney(result.UseableBalance)));
+                    AccountSummaryInfo accountSummary = UserControlPanel.GetAccountSummary(inpour.UserId);
+                    litMessage.Text = string.Format((string)HttpContext.GetGlobalResourceObject("PaymentReturn", "IDS_Inpour_Success"), Formatter.FormatMoney(CurrencyManager.ScaleMoney(inpour.InpourBlance)), Formatter.FormatMoney(CurrencyManager.ScaleMoney(accountSummary.AccountAmount)), Formatter.FormatMoney(CurrencyManager.ScaleMoney(accountSummary.UseableBalance)));
                 }
             }
             catch

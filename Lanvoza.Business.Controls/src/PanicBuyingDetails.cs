@@ -246,16 +246,16 @@ namespace Lanvoza.Business.Controls
                 return;
             }
             IList<ProductLookupListInfo> selectedService = optionSelector.SelectedItems;
-            decimal s = Price;
+            decimal salePrice = Price;
             foreach (var item in selectedService)
             {
                 // An option with no price adds nothing.
                 if (item.Price != null)
                 {
-                    s = s + item.Price.Value;
+                    salePrice = salePrice + item.Price.Value;
                 }
             }
-            litSalePrice.Money = s;
+            litSalePrice.Money = salePrice;
         }
 
 
