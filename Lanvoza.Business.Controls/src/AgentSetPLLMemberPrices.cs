@@ -122,27 +122,27 @@ namespace Lanvoza.Business.Controls
             IList<ProductLookupListMemberPriceInfo> agentPrice = new List<ProductLookupListMemberPriceInfo>();
             ProductLookupListMemberPriceInfo price = new ProductLookupListMemberPriceInfo();
 
-            int i = 0;
+            int checkedCount = 0;
             foreach (GridViewRow row in grdProducts.Rows)
             {
-                GridView brand = (GridView)row.FindControl("grdProductOptions");
+                GridView optionsGrid = (GridView)row.FindControl("grdProductOptions");
                 decimal lookUpListItemMemberPrice = 0;
-                foreach (GridViewRow productRow in brand.Rows)
+                foreach (GridViewRow optionRow in optionsGrid.Rows)
                 {
-                    int lookUpListId = Globals.SafeInt(brand.DataKeys[productRow.RowIndex].Value.ToString(), 0);
-                    GridView item = (GridView)productRow.FindControl("grdProductOptionsItem");
-                    foreach (GridViewRow brandRow in item.Rows)
+                    int lookUpListId = Globals.SafeInt(optionsGrid.DataKeys[optionRow.RowIndex].Value.ToString(), 0);
+                    GridView itemsGrid = (GridView)optionRow.FindControl("grdProductOptionsItem");
+                    foreach (GridViewRow itemRow in itemsGrid.Rows)
                     {
-                        CheckBox cbox = (CheckBox)brandRow.FindControl("checkboxCol");
+                        CheckBox cbox = (CheckBox)itemRow.FindControl("checkboxCol");
                         if (cbox.Checked)
                         {
-                            i++;
-                            TextBox txtPrice = (TextBox)brandRow.FindControl("txtLookupListItemPrice");
+                            checkedCount++;
+                            TextBox txtPrice = (TextBox)itemRow.FindControl("txtLookupListItemPrice");
                             // A blank or non-numeric price is saved as 0.
                             lookUpListItemMemberPrice = Globals.SafeDecimal(txtPrice.Text, 0);
 
                             int productId = Globals.SafeInt(grdProducts.DataKeys[row.RowIndex].Value.ToString(), 0);                            
-                            int valueId = Globals.SafeInt(item.DataKeys[brandRow.RowIndex].Value.ToString(), 0);
+                            int valueId = Globals.SafeInt(itemsGrid.DataKeys[itemRow.RowIndex].Value.ToString(), 0);
                             
                             price = new ProductLookupListMemberPriceInfo(this.GetRankId, productId, lookUpListId, valueId, lookUpListItemMemberPrice);
 
@@ -152,8 +152,8 @@ namespace Lanvoza.Business.Controls
                 }
             }
 
-            // i equals agentPrice.Count. With nothing ticked, nothing is sent to be saved.
-            if (i == 0)
+            // checkedCount equals agentPrice.Count. With nothing ticked, nothing is sent to be saved.
+            if (checkedCount == 0)
             {
                 this.ShowMessage(HttpContext.GetGlobalResourceObject("ProductLookupListMemberPrices", "IDS_ErrorMessage_SaveProductLookupListMemberPrices_NoCheck") as string, false);
                 return;

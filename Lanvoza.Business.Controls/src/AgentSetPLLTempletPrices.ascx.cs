@@ -104,41 +104,41 @@ namespace Lanvoza.Business.Controls
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            IList<ProductLookupListTempletPriceInfo> pri = new List<ProductLookupListTempletPriceInfo>();
+            IList<ProductLookupListTempletPriceInfo> templetPrices = new List<ProductLookupListTempletPriceInfo>();
             ProductLookupListTempletPriceInfo priceInfo = new ProductLookupListTempletPriceInfo();
-            int line = 0;
+            int checkedCount = 0;
             foreach (GridViewRow row in grdProducts.Rows)
             {
                 GridView grdProOption = (GridView)row.FindControl("grdProductOptions");
                 decimal templetPrice = 0;
                 foreach (GridViewRow optionRow in grdProOption.Rows)
                 {
-                    int addressId = Globals.SafeInt(grdProOption.DataKeys[optionRow.RowIndex].Value.ToString(), 0);
+                    int lookUpListId = Globals.SafeInt(grdProOption.DataKeys[optionRow.RowIndex].Value.ToString(), 0);
                     GridView itemsGrid = (GridView)optionRow.FindControl("grdProductOptionsItem");
                     foreach (GridViewRow itemRow in itemsGrid.Rows)
                     {
                         CheckBox cb = (CheckBox)itemRow.FindControl("checkboxCol");
                         if (cb.Checked)
                         {
-                            line = line + 1;
+                            checkedCount = checkedCount + 1;
                             TextBox textbox = (TextBox)itemRow.FindControl("txtTempletPrice");
                             templetPrice = Globals.SafeDecimal(textbox.Text, 0);
                             int productId = Globals.SafeInt(grdProducts.DataKeys[row.RowIndex].Value.ToString(), 0);
                             int skuItemId = Globals.SafeInt(itemsGrid.DataKeys[itemRow.RowIndex].Value.ToString(), 0);
-                            priceInfo = new ProductLookupListTempletPriceInfo(GetTempletId, productId, addressId, skuItemId, templetPrice);
-                            pri.Add(priceInfo);
+                            priceInfo = new ProductLookupListTempletPriceInfo(GetTempletId, productId, lookUpListId, skuItemId, templetPrice);
+                            templetPrices.Add(priceInfo);
                         }
                     }
                 }
 
             }
-            if (line == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMessage((string)HttpContext.GetGlobalResourceObject("SetPLLTempletPrices", "IDS_ErrorMessage_SavePLLTempletPrices_NoCheck"), false);
                 return;
             }
-            int i = AgentControlPanel.SaveLookupListTempletPriceSettings(GetTempletId, pri);
-            this.ShowMessage(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SetPLLTempletPrices", "IDS_Message_SavePLLTempletPrices"), new object[] { i }), true);
+            int savedCount = AgentControlPanel.SaveLookupListTempletPriceSettings(GetTempletId, templetPrices);
+            this.ShowMessage(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SetPLLTempletPrices", "IDS_Message_SavePLLTempletPrices"), new object[] { savedCount }), true);
             BindSearChProduct();
         }
 
