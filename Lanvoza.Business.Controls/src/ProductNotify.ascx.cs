@@ -82,15 +82,15 @@ namespace Lanvoza.Business.Controls
 					this.ShowMessage((string)HttpContext.GetGlobalResourceObject("ProductNotify", "IDS_Add_ProductNotify_HasStock"), false);
 					return;
 				}
-				int i = BrowseWizard.AddProductNotify(productId, this.txtEmail.Text);
+				int addResult = BrowseWizard.AddProductNotify(productId, this.txtEmail.Text);
 
 				// Result codes: above 0 means added, -1 means the e-mail is already recorded, and
 				// anything else is an error.
-				if (i > 0)
+				if (addResult > 0)
 				{
 					this.ShowMessage((string)HttpContext.GetGlobalResourceObject("ProductNotify", "IDS_Add_ProductNotify_Seccess"), true);
 				}
-				else if (i == -1)
+				else if (addResult == -1)
 				{
 					this.ShowMessage((string)HttpContext.GetGlobalResourceObject("ProductNotify", "IDS_Add_ProductNotify_HasRecord"), false);
 				}

@@ -158,7 +158,7 @@ namespace Lanvoza.Business.Controls
                     // into three pieces, and the last piece is never read, giving "Red,Large". A
                     // pair counts only when "|" follows it, pieces without a numeric prefix before
                     // ":" are skipped, and with no "|" at all the text stays empty.
-                    string val = string.Empty;
+                    string attributeValues = string.Empty;
                     string[] strSplit = null;
                     strSplit = ValueStr.Split('|');
                     if (strSplit.Length > 1)
@@ -166,22 +166,22 @@ namespace Lanvoza.Business.Controls
                         int j = 0;
                         for (int i = 0; i < strSplit.Length - 1; i++)
                         {
-                            int temp = 0;
-                            if (strSplit[i].IndexOf(":") != -1 && int.TryParse(strSplit[i].Substring(0, strSplit[i].IndexOf(":")), out temp))
+                            int attributeId = 0;
+                            if (strSplit[i].IndexOf(":") != -1 && int.TryParse(strSplit[i].Substring(0, strSplit[i].IndexOf(":")), out attributeId))
                             {
                                 if (j == 0)
                                 {
-                                    val += strSplit[i].Substring(strSplit[i].IndexOf(":") + 1).Trim();
+                                    attributeValues += strSplit[i].Substring(strSplit[i].IndexOf(":") + 1).Trim();
                                     j = 1;
                                 }
                                 else
                                 {
-                                    val = val + "," + strSplit[i].Substring(strSplit[i].IndexOf(":") + 1).Trim();
+                                    attributeValues = attributeValues + "," + strSplit[i].Substring(strSplit[i].IndexOf(":") + 1).Trim();
                                 }
                             }
                         }
                     }
-                    this.lblSearchResult.Text = string.Format((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Label_SearchResult"), dataSourt.TotalRecords, val);
+                    this.lblSearchResult.Text = string.Format((string)HttpContext.GetGlobalResourceObject("SearchResult", "IDS_Label_SearchResult"), dataSourt.TotalRecords, attributeValues);
                 }
                 else
                 {
