@@ -66,13 +66,13 @@ namespace ASPNET.WebControls
             {
                 // Page.GetDataItem() throws when it is called outside a data-binding context, so
                 // this label must only bind inside a templated control.
-                object val = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), DataField);
+                object fieldValue = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), DataField);
                 // Null or DBNull values show NullToDisplay.
-                if (val != null && val != DBNull.Value)
+                if (fieldValue != null && fieldValue != DBNull.Value)
                 {
                     // Format must hold a placeholder such as {0:yyyy-MM-dd}; a date value then
                     // shows as 2020-01-31.
-                    Text = string.IsNullOrEmpty(Format) ? val.ToString() : string.Format(Format, val);
+                    Text = string.IsNullOrEmpty(Format) ? fieldValue.ToString() : string.Format(Format, fieldValue);
                 }
                 else
                 {

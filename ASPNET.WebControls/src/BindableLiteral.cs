@@ -69,17 +69,17 @@ namespace ASPNET.WebControls
             if (!string.IsNullOrEmpty(DataField))
             {
                 // Eval needs a current data item, so this works only inside a bound template.
-                object o = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), DataField);
+                object fieldValue = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), DataField);
                 // For null or DBNull, Text is left unchanged; NullToDisplay is not applied in this
                 // method.
-                if (o != null && o != DBNull.Value)
+                if (fieldValue != null && fieldValue != DBNull.Value)
                 {
                     // Without Format the value's own ToString is used; Format is a composite
                     // string such as "{0:N2}", applied to the value as argument zero.
                     if (string.IsNullOrEmpty(Format))
-                        this.Text = HttpUtility.HtmlEncode(o.ToString());
+                        this.Text = HttpUtility.HtmlEncode(fieldValue.ToString());
                     else
-                        this.Text = HttpUtility.HtmlEncode(string.Format(Format, o));
+                        this.Text = HttpUtility.HtmlEncode(string.Format(Format, fieldValue));
                 }
             }
         }

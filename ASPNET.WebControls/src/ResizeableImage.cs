@@ -146,20 +146,20 @@ namespace ASPNET.WebControls
                 // Needs a current data item from the naming container, so the control must sit
                 // inside a bound template. The cast below throws if the field holds a non-string
                 // value.
-                object o = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), DataField);
-                if (o != null && o != DBNull.Value)
+                object imageUrl = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), DataField);
+                if (imageUrl != null && imageUrl != DBNull.Value)
                 {
-                    this.ImageUrl = (string)o;
+                    this.ImageUrl = (string)imageUrl;
                 }
             }
 
             if (!string.IsNullOrEmpty(CustomToolTip))
             {
                 // A null or DBNull tooltip leaves any ToolTip already set in place.
-                object o = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), CustomToolTip);
-                if (o != null && o != DBNull.Value)
+                object toolTip = System.Web.UI.DataBinder.Eval(this.Page.GetDataItem(), CustomToolTip);
+                if (toolTip != null && toolTip != DBNull.Value)
                 {
-                    this.ToolTip = (string)o;
+                    this.ToolTip = (string)toolTip;
                 }
             }
         }
