@@ -115,15 +115,15 @@ namespace Lanvoza.Business.Controls
 
 			if (!Page.IsPostBack)
 			{
-				int c = 0;
+				int categoryId = 0;
 				// A categoryId that yields 0 or less leaves classId null.
 				if (Page.Request.QueryString["categoryId"] != null)
 				{
-					c = Globals.SafeInt(Page.Request.QueryString["categoryId"].ToString(), 0);
+					categoryId = Globals.SafeInt(Page.Request.QueryString["categoryId"].ToString(), 0);
 				}
-				if (c > 0)
+				if (categoryId > 0)
 				{
-					classId = c;
+					classId = categoryId;
 				}
 
 				BindList(this.classId);

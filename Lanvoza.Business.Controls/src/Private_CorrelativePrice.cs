@@ -12,27 +12,27 @@ namespace Lanvoza.Business.Controls
         protected override void OnDataBinding(EventArgs e)
         {
 
-            object temp = null;
+            object price = null;
 
             // The first usable price wins: TemplatePrice, then RankPrice, then DiscountPrice.
             if (DataBinder.Eval(this.Page.GetDataItem(), "TemplatePrice") != DBNull.Value)
             {
-                temp = DataBinder.Eval(this.Page.GetDataItem(), "TemplatePrice");
+                price = DataBinder.Eval(this.Page.GetDataItem(), "TemplatePrice");
             }
             else if (DataBinder.Eval(this.Page.GetDataItem(), "RankPrice") != DBNull.Value)
             {
-                temp = DataBinder.Eval(this.Page.GetDataItem(), "RankPrice");
+                price = DataBinder.Eval(this.Page.GetDataItem(), "RankPrice");
             }
             else if (DataBinder.Eval(this.Page.GetDataItem(), "DiscountPrice") != null)
             {
-                temp = DataBinder.Eval(this.Page.GetDataItem(), "DiscountPrice");
+                price = DataBinder.Eval(this.Page.GetDataItem(), "DiscountPrice");
             }
             
-            if (temp != null && temp != DBNull.Value)
+            if (price != null && price != DBNull.Value)
             {
                 // The field must hold a decimal, since unboxing another numeric type throws. The
                 // amount is scaled to the shopper's currency before formatting.
-                Text = Formatter.FormatMoney(CurrencyManager.ScaleMoney((decimal)temp));
+                Text = Formatter.FormatMoney(CurrencyManager.ScaleMoney((decimal)price));
             }
 
             base.OnDataBinding(e);

@@ -41,11 +41,11 @@ namespace Lanvoza.Business.Controls
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object temp = DataBinder.Eval(this.Page.GetDataItem(), "ClosingTime");
+            object boundClosingTime = DataBinder.Eval(this.Page.GetDataItem(), "ClosingTime");
 
-            if (temp != null)
+            if (boundClosingTime != null)
             {
-                ClosingTime = (DateTime)temp;
+                ClosingTime = (DateTime)boundClosingTime;
             }
 
             base.OnDataBinding(e);
