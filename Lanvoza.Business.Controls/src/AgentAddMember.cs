@@ -98,13 +98,13 @@ namespace Lanvoza.Business.Controls
                 {
                     status = Users.CreateUserMember(member, false, true);
                 }
-                catch (CreateUserException exception)
+                catch (CreateUserException createUserException)
                 {
-                    status = exception.CreateUserStatus;
+                    status = createUserException.CreateUserStatus;
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(exception2);
+                    status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(exception);
                 }
             }
             switch (status)

@@ -199,7 +199,7 @@ namespace Lanvoza.Business.Controls
                     return;
                 }
             }
-            CreateUserStatus successful = CreateUserStatus.UnknownFailure;
+            CreateUserStatus status = CreateUserStatus.UnknownFailure;
             UserMember user = new UserMember();
             user.UserRank = new int?(Lanvoza.Common.Member.GetDefaultMemberRank());
             user.Username = HiContext.Current.Context.Server.HtmlEncode(this.txtUserName.Text.Trim());
@@ -272,7 +272,7 @@ namespace Lanvoza.Business.Controls
             // calling CreateUserMember.
             if (string.Compare(user.Username.ToLower(CultureInfo.InvariantCulture), "anonymous", false, CultureInfo.InvariantCulture) == 0)
             {
-                successful = CreateUserStatus.DuplicateUsername;
+                status = CreateUserStatus.DuplicateUsername;
             }
             else
             {
@@ -280,18 +280,18 @@ namespace Lanvoza.Business.Controls
                 // outcome.
                 try
                 {
-                    successful = Users.CreateUserMember(user, true, true);
+                    status = Users.CreateUserMember(user, true, true);
                 }
-                catch (CreateUserException exception2)
+                catch (CreateUserException createUserException)
                 {
-                    successful = exception2.CreateUserStatus;
+                    status = createUserException.CreateUserStatus;
                 }
                 catch (Exception exception)
                 {
-                    successful = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(exception);
+                    status = MemberRoleProfileProvider.Instance().Members.GetCreateUserStatus(exception);
                 }
             }
-            switch (successful)
+            switch (status)
             {
                 case CreateUserStatus.DisallowedUsername:
                     this.ShowMessage((string)HttpContext.GetGlobalResourceObject("Register", "IDS_Message_DisallowedUsername"), false);
