@@ -80,8 +80,8 @@ namespace Lanvoza.Business.Controls
         {
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                GridView brandGridView = (GridView)e.Row.FindControl("grdProductOptions");
-                brandGridView.RowDataBound += new GridViewRowEventHandler(this.grdProductOptions_RowDataBound);
+                GridView optionsGridView = (GridView)e.Row.FindControl("grdProductOptions");
+                optionsGridView.RowDataBound += new GridViewRowEventHandler(this.grdProductOptions_RowDataBound);
             }
         }
 

@@ -79,32 +79,32 @@ namespace Lanvoza.Business.Controls
 
         private void btnSetProductTempletPrice_Click(object sender, EventArgs e)
         {
-            IList<ProductTempletPriceInfo> pri = new List<ProductTempletPriceInfo>();
-            int line = 0;
-            int i = 0;
+            IList<ProductTempletPriceInfo> templetPrices = new List<ProductTempletPriceInfo>();
+            int checkedCount = 0;
+            int savedCount = 0;
             foreach (GridViewRow row in grdSetProductTempletPrice.Rows)
             {
                 CheckBox cbx = (CheckBox)row.FindControl("checkboxCol");
                 if (cbx.Checked)
                 {
-                    line += 1;
+                    checkedCount += 1;
                     int productId = Convert.ToInt32(grdSetProductTempletPrice.DataKeys[row.RowIndex].Value.ToString(), CultureInfo.InvariantCulture);
                     TextBox textbox = (TextBox)row.FindControl("txtTempletPrice");
                     decimal templetPrice = Globals.SafeDecimal(textbox.Text.Trim(), 0);
                     if (templetPrice >= 0)
                     {
                         ProductTempletPriceInfo priceInfo = new ProductTempletPriceInfo(GetTempletId, productId, templetPrice);
-                        pri.Add(priceInfo);
+                        templetPrices.Add(priceInfo);
                     }
                 }
             }
-            if (line == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMessage((string)HttpContext.GetGlobalResourceObject("SetProductTempletPrice", "IDS_ErrorMessage_SavePrice_NoCheck"), false);
                 return;
             }
-            i = AgentControlPanel.SaveProductTempletPriceSettings(GetTempletId, pri);
-            this.ShowMessage(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SetProductTempletPrice", "IDS_Message_SavePrice_Success"), new object[] { i }), true);
+            savedCount = AgentControlPanel.SaveProductTempletPriceSettings(GetTempletId, templetPrices);
+            this.ShowMessage(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("SetProductTempletPrice", "IDS_Message_SavePrice_Success"), new object[] { savedCount }), true);
             GetProductTempletPrice();
 
         }
