@@ -48,8 +48,8 @@ namespace Lanvoza.Business.Controls
         {
             if (base.Page.Request.QueryString["orderId"] != null)
             {
-                string strB = base.Page.Request.QueryString["orderId"].ToString();
-                OrderInfo orderInfo = Lanvoza.Common.Order.GetOrderInfo(strB);
+                string orderId = base.Page.Request.QueryString["orderId"].ToString();
+                OrderInfo orderInfo = Lanvoza.Common.Order.GetOrderInfo(orderId);
                 if (StatusToActionMapper.IsAllowBuyerAction((OrderStatus) Enum.Parse(typeof(OrderStatus), orderInfo.StatusCode), OrderActions.MODIFY_SHIP))
                 {
                     ShippingModeInfo shippingMode = null;
@@ -75,7 +75,7 @@ namespace Lanvoza.Business.Controls
                     shipInfo.CellPhone = this.txtMPhone.Text;
                     shipInfo.ShipTo = this.txtShipTo.Text;
                     shipInfo.EmailAddress = this.txtEmail.Text;
-                    if (UserControlPanel.MondifyAddress(strB, this.dropRegions.SelectedRegions, adjustedFreight, shipInfo))
+                    if (UserControlPanel.MondifyAddress(orderId, this.dropRegions.SelectedRegions, adjustedFreight, shipInfo))
                     {
                         this.ShowMessage((string) HttpContext.GetGlobalResourceObject("MondifyAddress", "IDS_Massage_MondifySuccess"), true);
                     }

@@ -50,15 +50,15 @@ namespace Lanvoza.Business.Controls
             parameters.Add(Page.Request.Form);
             parameters.Add(Page.Request.QueryString);
             orderId = GatewayHelper.GetOrderId(parameters);
-            OrderInfo tn = Order.GetOrderInfo(orderId);
+            OrderInfo order = Order.GetOrderInfo(orderId);
             // Without a matching order, or without its payment mode, nothing is verified and only
             // a message is shown.
-            if (tn == null)
+            if (order == null)
             {
                 litMessage.Text = (string)HttpContext.GetGlobalResourceObject("PaymentReturn", "IDS_GetOrder_Null");
                 return;
             }
-            PaymentModeInfo mode = Order.GetPaymentMode(tn.PaymentGateway);
+            PaymentModeInfo mode = Order.GetPaymentMode(order.PaymentGateway);
 
             if (mode == null)
             {
