@@ -234,15 +234,15 @@ namespace Lanvoza.Business.Controls
 
 				// Each selected type gets a trailing '|'. For example, items 1 and 3 give
 				// "SpecialOffer|Latest|", and no selection gives an empty string.
-				string strType = string.Empty;
+				string searchTypes = string.Empty;
 				if (ckbListproductSearchType != null)
 				{
-					if (ckbListproductSearchType.Items[0].Selected) { strType += "Hotsale" +"|" ; }
-					if (ckbListproductSearchType.Items[1].Selected) { strType += "SpecialOffer" +"|" ; }
-					if (ckbListproductSearchType.Items[2].Selected) { strType += "Recommended" +"|" ;	}
-					if (ckbListproductSearchType.Items[3].Selected) { strType += "Latest" +"|" ;	}
+					if (ckbListproductSearchType.Items[0].Selected) { searchTypes += "Hotsale" +"|" ; }
+					if (ckbListproductSearchType.Items[1].Selected) { searchTypes += "SpecialOffer" +"|" ; }
+					if (ckbListproductSearchType.Items[2].Selected) { searchTypes += "Recommended" +"|" ;	}
+					if (ckbListproductSearchType.Items[3].Selected) { searchTypes += "Latest" +"|" ;	}
 				}
-				query.ProductSearchType = strType;
+				query.ProductSearchType = searchTypes;
 
 				return query;
 			}

@@ -110,23 +110,23 @@ namespace Lanvoza.Business.Controls
 				// Walks the cookie ids from last to first, so the last stored id is listed first.
 				for (int i = list.Count - 1; i >= 0 && proitemlist.Count < this.MaxNum; i--)
 				{
-					ProductBrowseItem pitem = BrowseWizard.GetProductDetails(Globals.SafeInt(list[i].ToString(), 0));
+					ProductBrowseItem browsedProduct = BrowseWizard.GetProductDetails(Globals.SafeInt(list[i].ToString(), 0));
 
 					// On a product page the product being viewed is left out; elsewhere only items
 					// with a positive id are kept.
 					if (Page.Request.QueryString["productId"] != null)
 					{
-						if (pitem != null && pitem.ProductId != Globals.SafeInt(Page.Request.QueryString["productId"], 0))
+						if (browsedProduct != null && browsedProduct.ProductId != Globals.SafeInt(Page.Request.QueryString["productId"], 0))
 						{
-							proitemlist.Add(pitem);
+							proitemlist.Add(browsedProduct);
 						}
 					}
 					
 					else if (Page.Request.QueryString["productId"] == null)
 					{
-						if (pitem != null && pitem.ProductId > 0)
+						if (browsedProduct != null && browsedProduct.ProductId > 0)
 						{
-							proitemlist.Add(pitem);
+							proitemlist.Add(browsedProduct);
 						}
 					}
 				}

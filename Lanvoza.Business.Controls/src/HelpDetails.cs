@@ -64,14 +64,14 @@ namespace Lanvoza.Business.Controls
                     litHelpDescription.Text = help.Description;
                     litHelpContent.Text = help.Content;
                     litHelpAddedDate.AddedDate = help.AddedDate;
-                    HelpInfo Info = Article.GetFrontHelp(helpId,help.CategoryId);
-                    if (btnFront != null && Info != null && Info.HelpId>0)
+                    HelpInfo frontHelp = Article.GetFrontHelp(helpId,help.CategoryId);
+                    if (btnFront != null && frontHelp != null && frontHelp.HelpId>0)
                     {
                         btnFront.Visible = true;
-                        btnFront.Text = Info.Title;
+                        btnFront.Text = frontHelp.Title;
                         if(lblFront!=null)
                              lblFront.Visible = true;
-                        ViewState["Front"] = Info.HelpId.ToString();
+                        ViewState["Front"] = frontHelp.HelpId.ToString();
                     }
                     else
                     {
@@ -80,14 +80,14 @@ namespace Lanvoza.Business.Controls
                         if (lblFront != null)
                             lblFront.Visible = false;
                     }
-                    HelpInfo nInfo = Article.GetNextHelp(helpId,help.CategoryId);
-                    if (btnNext != null && nInfo != null && nInfo.HelpId>0)
+                    HelpInfo nextHelp = Article.GetNextHelp(helpId,help.CategoryId);
+                    if (btnNext != null && nextHelp != null && nextHelp.HelpId>0)
                     {
                         btnNext.Visible = true;
-                        btnNext.Text = nInfo.Title;
+                        btnNext.Text = nextHelp.Title;
                         if (lblNext != null)
                             lblNext.Visible = true;
-                        ViewState["Next"] = nInfo.HelpId.ToString();
+                        ViewState["Next"] = nextHelp.HelpId.ToString();
                     }
                     else
                     {

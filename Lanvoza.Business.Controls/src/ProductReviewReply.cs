@@ -90,11 +90,11 @@ namespace Lanvoza.Business.Controls
             reply.ReplyContent = Globals.HtmlEncode(txtReplyText.Text);
             reply.ReplyType = ReplyType.Member;
             reply.ReviewId = reviewId;
-            ValidationResults rsults = Microsoft.Practices.EnterpriseLibrary.Validation.Validation.Validate<ProductReviewReplyInfo>(reply);
-            if (!rsults.IsValid)
+            ValidationResults results = Microsoft.Practices.EnterpriseLibrary.Validation.Validation.Validate<ProductReviewReplyInfo>(reply);
+            if (!results.IsValid)
             {
                 StringBuilder builder = new StringBuilder();
-                foreach (ValidationResult result in rsults)
+                foreach (ValidationResult result in results)
                 {
                     builder.Append(result.Message);
                 }

@@ -95,7 +95,7 @@ namespace Lanvoza.Business.Controls
             shipping.EmailAddress = this.txtEmail.Text;
             shipping.CellPhone = this.txtCellPhone.Text;
             shipping.TelPhone = this.txtTelPhone.Text;
-            ShippingAddressActionStatus rav = ShippingAddressActionStatus.UnknowError;
+            ShippingAddressActionStatus status = ShippingAddressActionStatus.UnknowError;
             // The limit check counts the items currently bound in the list. With a limit of 5 and
             // 5 items listed, the message is shown and nothing is created.
             if (this.ShippingId == 0)
@@ -107,9 +107,9 @@ namespace Lanvoza.Business.Controls
                     // Returning here skips BindList, so the list stays as it was.
                     return;
                 }
-                rav = UserControlPanel.CreateShippingAddress(shipping);
+                status = UserControlPanel.CreateShippingAddress(shipping);
                 // A status not listed here shows no message.
-                switch (rav)
+                switch (status)
                 {
                     case ShippingAddressActionStatus.DuplicateName:
                         this.ShowMessage((string) HttpContext.GetGlobalResourceObject("UserShippingAddresses", "IDS_Add_Shipping_ReName"), false);
@@ -127,11 +127,11 @@ namespace Lanvoza.Business.Controls
             else if (this.ShippingId > 0)
             {
                 shipping.ShippingId = this.ShippingId;
-                rav = UserControlPanel.UpdateShippingAddress(shipping);
+                status = UserControlPanel.UpdateShippingAddress(shipping);
                 // Reset before the result is checked, so after a failed update the next save
                 // creates a new address instead of retrying the edit.
                 this.ShippingId = 0;
-                switch (rav)
+                switch (status)
                 {
                     case ShippingAddressActionStatus.DuplicateName:
                         this.ShowMessage((string) HttpContext.GetGlobalResourceObject("UserShippingAddresses", "IDS_Edit_Shipping_ReName"), false);
