@@ -147,26 +147,26 @@ namespace Lanvoza.Business.Controls
                 // Keywords are split on runs of whitespace. For example, "red  shirt\tXL" becomes
                 // "red$shirt$XL", which gives "red", "shirt" and "XL".
                 string[] searchArray = null;
-                string sp = "$";
-                IList<string> list = new List<string>();
+                string separator = "$";
+                IList<string> keywords = new List<string>();
                 if (this.txtSearchText != null && this.txtSearchText.Text.Trim().Length > 0)
                 {
                     // A "$" typed by the user also acts as a separator.
                     searchArray =
-                        Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", sp).Split(sp.ToCharArray());
+                        Regex.Replace(this.txtSearchText.Text.Trim(), @"\s+", separator).Split(separator.ToCharArray());
 
-                    foreach (string s in searchArray)
+                    foreach (string keyword in searchArray)
                     {
                         // Empty pieces, such as those from "a$$b" or a leading "$", are dropped.
-                        if (!string.IsNullOrEmpty(s))
+                        if (!string.IsNullOrEmpty(keyword))
                         {
-                            list.Add(s);
+                            keywords.Add(keyword);
                         }
                     }
                 }
 
                 // Keywords is always assigned; it is an empty list when no text was entered.
-                query.Keywords = list;
+                query.Keywords = keywords;
 
                 if (this.radlProductType != null)
                 {

@@ -99,11 +99,11 @@ namespace Lanvoza.Business.Controls
                     }                                      
             }
             ";
-            DateTime ct = HiContext.Current.User.GetTimezone(ClosingTime);
+            DateTime closeTime = HiContext.Current.User.GetTimezone(ClosingTime);
             // Date parts are in the user's time zone. The script subtracts 1 from endmonth because
             // JavaScript months start at 0. The first refresh comes after one second, so the
             // server text shows until then.
-            string endScript = "window.setInterval(function(){ " + timerId + "_Refresh(" + ct.Year + ", " + ct.Month + "," + ct.Day + "," + ct.Hour + "," + ct.Minute + "," + ct.Second + "); }, 1000);</script>";
+            string endScript = "window.setInterval(function(){ " + timerId + "_Refresh(" + closeTime.Year + ", " + closeTime.Month + "," + closeTime.Day + "," + closeTime.Hour + "," + closeTime.Minute + "," + closeTime.Second + "); }, 1000);</script>";
            writer.WriteLine(funScript);
            writer.WriteLine(endScript);
 

@@ -40,11 +40,11 @@ namespace Lanvoza.Business.Controls
 
         public void BindList()
         {
-            IList<GroupPurchaseRecordsInfo> lst = UserControlPanel.GetGroupPurchaseRecords(Globals.SafeInt(Page.Request.QueryString["productId"], 0));
+            IList<GroupPurchaseRecordsInfo> records = UserControlPanel.GetGroupPurchaseRecords(Globals.SafeInt(Page.Request.QueryString["productId"], 0));
             // An empty record list hides the DataList instead of showing an empty list.
-            if (lst.Count > 0)
+            if (records.Count > 0)
             {
-                dlGroupPurchaseRecords.DataSource = lst;
+                dlGroupPurchaseRecords.DataSource = records;
                 dlGroupPurchaseRecords.DataBind();
             }
             else

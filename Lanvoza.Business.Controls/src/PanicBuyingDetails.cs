@@ -97,10 +97,10 @@ namespace Lanvoza.Business.Controls
             // Minutes and Seconds. This sends milliseconds since midnight at one-second
             // resolution, for example 14:05:30 gives 14*3600000 + 5*60000 + 30*1000 = 50730000.
             TimeSpan span = new TimeSpan(DateTime.Now.Ticks);
-            int st = span.Hours * 3600 * 1000 + span.Minutes * 60 * 1000 + span.Seconds * 1000;
+            int millisecondsToday = span.Hours * 3600 * 1000 + span.Minutes * 60 * 1000 + span.Seconds * 1000;
             if (serverTimes != null)
             {
-                serverTimes.Value = st.ToString();
+                serverTimes.Value = millisecondsToday.ToString();
             }
 
             // Display data is bound only on the first request. Postbacks keep what the controls
