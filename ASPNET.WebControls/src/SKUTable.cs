@@ -387,22 +387,22 @@ namespace ASPNET.WebControls
                 SKUItem item = new SKUItem();
                 item.SKU = Context.Request.Form[skuName];
 
-                int tmpInt;
+                int stock;
                 // An empty stock box takes DefaultStock. Text that does not parse leaves Stock at
                 // the item's own default.
                 if (!string.IsNullOrEmpty(Context.Request.Form[stockName]))
                 {
-                    if (int.TryParse(Context.Request.Form[stockName], out tmpInt))
-                        item.Stock = tmpInt;
+                    if (int.TryParse(Context.Request.Form[stockName], out stock))
+                        item.Stock = stock;
                 }
                 else
                     item.Stock = DefaultStock;
 
-                decimal tmpDecimal;
+                decimal price;
                 if (!string.IsNullOrEmpty(Context.Request.Form[priceName]))
                 {
-                    if (decimal.TryParse(Context.Request.Form[priceName], out tmpDecimal))
-                        item.Price = tmpDecimal;
+                    if (decimal.TryParse(Context.Request.Form[priceName], out price))
+                        item.Price = price;
                 }
 
                 // Options are matched to groups by position: option j is named after Fields[j].
@@ -735,16 +735,16 @@ namespace ASPNET.WebControls
         /// </summary>
         private void AddField(string fieldName, string[] options)
         {
-            ArrayList op = new ArrayList();
+            ArrayList nonEmptyOptions = new ArrayList();
             foreach (string fieldoption in options)
             {
                 if (!string.IsNullOrEmpty(fieldoption))
-                    op.Add(fieldoption);
+                    nonEmptyOptions.Add(fieldoption);
             }
-            if (op.Count > 0)
+            if (nonEmptyOptions.Count > 0)
             {
                 Fields.Add(fieldName);
-                Options.Add(op);
+                Options.Add(nonEmptyOptions);
                 // Adding a group changes every row's key, so existing edits are discarded (flush
                 // is true).
                 ProcessSKUs(true);
