@@ -122,10 +122,10 @@ namespace Lanvoza.SqlCommonDataProvider
 			// MAX over an empty table returns NULL, which arrives as DBNull and gives 0. Depth
 			// must be an int column for the cast.
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("SELECT MAX(Depth) AS Depth FROM Lanvoza_Categories");
-			object obj = dataHelper.Database.ExecuteScalar(command);
-			if (obj != DBNull.Value)
+			object maxDepth = dataHelper.Database.ExecuteScalar(command);
+			if (maxDepth != DBNull.Value)
 			{
-				return (int) obj;
+				return (int) maxDepth;
 			}
 			return 0;
 		}
@@ -449,19 +449,19 @@ namespace Lanvoza.SqlCommonDataProvider
 			}
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			// The placeholder text is replaced once the batch has been built.
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("temp command text");
 			foreach (AttributeValueInfo attributeValueInfo in product.Attributes)
 			{
 				builder.Append("INSERT INTO Lanvoza_ProductAttributes(ProductId, AttributeId, ValueStr)").Append(
-					" VALUES(@ProductId").Append(",@AttributeId").Append(num).Append(",@ValueStr").Append(num).Append(");");
+					" VALUES(@ProductId").Append(",@AttributeId").Append(rowIndex).Append(",@ValueStr").Append(rowIndex).Append(");");
 
-				dataHelper.Database.AddInParameter(command, "AttributeId" + num, DbType.Int32,
+				dataHelper.Database.AddInParameter(command, "AttributeId" + rowIndex, DbType.Int32,
 				                                   attributeValueInfo.AttributeId);
-				dataHelper.Database.AddInParameter(command, "ValueStr" + num, DbType.String,
+				dataHelper.Database.AddInParameter(command, "ValueStr" + rowIndex, DbType.String,
 				                                   attributeValueInfo.ValueStr);
-				num++;
+				rowIndex++;
 			}
 			command.CommandText = builder.ToString();
 			// @ProductId is added once, after the loop, because every INSERT uses it.
@@ -478,25 +478,25 @@ namespace Lanvoza.SqlCommonDataProvider
 			}
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("temp command text");
 			foreach (ProductImageInfo productImageInfo in product.Images)
 			{
 				builder.Append("INSERT INTO Lanvoza_ProductImages(ProductId,ImageTypeId,ImageUrl,Description) VALUES(").Append(
-					"@ProductId").Append(",@ImageTypeId").Append(num).Append(",@ImageUrl").Append(num).Append(",@Description").Append(
-						num).
+					"@ProductId").Append(",@ImageTypeId").Append(rowIndex).Append(",@ImageUrl").Append(rowIndex).Append(",@Description").Append(
+						rowIndex).
 					Append(");");
 				// ImageTypeId is added without a value and set only when the image has one.
-				dataHelper.Database.AddInParameter(command, "ImageTypeId" + num, DbType.Int32);
+				dataHelper.Database.AddInParameter(command, "ImageTypeId" + rowIndex, DbType.Int32);
 				if (productImageInfo.ImageTypeId != null)
 				{
-					dataHelper.Database.SetParameterValue(command, "ImageTypeId" + num, productImageInfo.ImageTypeId.Value);
+					dataHelper.Database.SetParameterValue(command, "ImageTypeId" + rowIndex, productImageInfo.ImageTypeId.Value);
 				}
-				dataHelper.Database.AddInParameter(command, "ImageUrl" + num, DbType.String);
-				dataHelper.Database.SetParameterValue(command, "ImageUrl" + num, productImageInfo.ImageUrl);
-				dataHelper.Database.AddInParameter(command, "Description" + num, DbType.String);
-				dataHelper.Database.SetParameterValue(command, "Description" + num, productImageInfo.Description);
-				num++;
+				dataHelper.Database.AddInParameter(command, "ImageUrl" + rowIndex, DbType.String);
+				dataHelper.Database.SetParameterValue(command, "ImageUrl" + rowIndex, productImageInfo.ImageUrl);
+				dataHelper.Database.AddInParameter(command, "Description" + rowIndex, DbType.String);
+				dataHelper.Database.SetParameterValue(command, "Description" + rowIndex, productImageInfo.Description);
+				rowIndex++;
 			}
 
 			command.CommandText = builder.ToString();
@@ -513,30 +513,30 @@ namespace Lanvoza.SqlCommonDataProvider
 			}
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("temp command text");
 			foreach (ProductLookupListInfo productLookupListsInfo in product.Options
 				)
 			{
 				builder.Append(
 					"INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice, ParticipateInDiscount, Description,IsDefault)")
-					.Append(" VALUES(@ProductId").Append(",@CLListId").Append(num).Append(",@CLLItemId").Append(
-							num)
-					.Append(",@SalePrice").Append(num).Append(",@ParticipateInDiscount").Append(num).Append(",@Description")
-					.Append(num).Append(",@IsDefault").Append(num).Append(");");
+					.Append(" VALUES(@ProductId").Append(",@CLListId").Append(rowIndex).Append(",@CLLItemId").Append(
+							rowIndex)
+					.Append(",@SalePrice").Append(rowIndex).Append(",@ParticipateInDiscount").Append(rowIndex).Append(",@Description")
+					.Append(rowIndex).Append(",@IsDefault").Append(rowIndex).Append(");");
 
-				dataHelper.Database.AddInParameter(command, "CLListId" + num, DbType.Int32, productLookupListsInfo.CLListId);
-				dataHelper.Database.AddInParameter(command, "CLLItemId" + num, DbType.Int32,
+				dataHelper.Database.AddInParameter(command, "CLListId" + rowIndex, DbType.Int32, productLookupListsInfo.CLListId);
+				dataHelper.Database.AddInParameter(command, "CLLItemId" + rowIndex, DbType.Int32,
 				                                   productLookupListsInfo.CLLItemId);
-				dataHelper.Database.AddInParameter(command, "SalePrice" + num, DbType.Currency,
+				dataHelper.Database.AddInParameter(command, "SalePrice" + rowIndex, DbType.Currency,
 				                                   productLookupListsInfo.SalePrice);
-				dataHelper.Database.AddInParameter(command, "ParticipateInDiscount" + num, DbType.Boolean,
+				dataHelper.Database.AddInParameter(command, "ParticipateInDiscount" + rowIndex, DbType.Boolean,
 				                                   productLookupListsInfo.ParticipateInDiscount);
-				dataHelper.Database.AddInParameter(command, "Description" + num, DbType.String,
+				dataHelper.Database.AddInParameter(command, "Description" + rowIndex, DbType.String,
 				                                   productLookupListsInfo.Description);
-				dataHelper.Database.AddInParameter(command, "IsDefault" + num, DbType.Boolean,
+				dataHelper.Database.AddInParameter(command, "IsDefault" + rowIndex, DbType.Boolean,
 				                                   productLookupListsInfo.IsDefault);
-				num++;
+				rowIndex++;
 			}
 
 			command.CommandText = builder.ToString();
@@ -553,19 +553,19 @@ namespace Lanvoza.SqlCommonDataProvider
 			}
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("temp command text");
 			foreach (RelatedProductInfo relatedProductInfo in product.RelatedProducts)
 			{
 				builder.Append(
 					"INSERT INTO Lanvoza_RelatedProducts(ProductId, RelatedProductId, RelatedTypeId) VALUES(").Append(
-						"@ProductId").Append(",@RelatedProductId").Append(num).Append(",@RelatedTypeId").Append(num).Append(");");
+						"@ProductId").Append(",@RelatedProductId").Append(rowIndex).Append(",@RelatedTypeId").Append(rowIndex).Append(");");
 
-				dataHelper.Database.AddInParameter(command, "RelatedProductId" + num, DbType.Int32);
-				dataHelper.Database.SetParameterValue(command, "RelatedProductId" + num, relatedProductInfo.RelatedProductId);
-				dataHelper.Database.AddInParameter(command, "RelatedTypeId" + num, DbType.Int32);
-				dataHelper.Database.SetParameterValue(command, "RelatedTypeId" + num, relatedProductInfo.RelatedTypeId);
-				num++;
+				dataHelper.Database.AddInParameter(command, "RelatedProductId" + rowIndex, DbType.Int32);
+				dataHelper.Database.SetParameterValue(command, "RelatedProductId" + rowIndex, relatedProductInfo.RelatedProductId);
+				dataHelper.Database.AddInParameter(command, "RelatedTypeId" + rowIndex, DbType.Int32);
+				dataHelper.Database.SetParameterValue(command, "RelatedTypeId" + rowIndex, relatedProductInfo.RelatedTypeId);
+				rowIndex++;
 			}
 
 			command.CommandText = builder.ToString();
@@ -582,17 +582,17 @@ namespace Lanvoza.SqlCommonDataProvider
 			}
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("temp command text");
 			foreach (ExpandCategory expandCategory in product.ExtendCategories)
 			{
 				builder.Append(
 					"INSERT INTO Lanvoza_ProductExtendCategories(ProductId, CategoryId) VALUES(").Append("@ProductId").Append(
-						",@CategoryId").Append(num).Append(");");
+						",@CategoryId").Append(rowIndex).Append(");");
 
-				dataHelper.Database.AddInParameter(command, "CategoryId" + num, DbType.Int32);
-				dataHelper.Database.SetParameterValue(command, "CategoryId" + num, expandCategory.CategoryId);
-				num++;
+				dataHelper.Database.AddInParameter(command, "CategoryId" + rowIndex, DbType.Int32);
+				dataHelper.Database.SetParameterValue(command, "CategoryId" + rowIndex, expandCategory.CategoryId);
+				rowIndex++;
 			}
 
 			command.CommandText = builder.ToString();
@@ -609,17 +609,17 @@ namespace Lanvoza.SqlCommonDataProvider
 			}
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("temp command text");
 			foreach (PackageSalesItemInfo packageSalesItemInfo in product.PackageItems)
 			{
 				builder.Append("INSERT INTO Lanvoza_PackageItems(ProductId, PackageProductId, Quantity) VALUES(").Append(
-					"@ProductId").Append(",@PackageProductId").Append(num).Append(", @Quantity").Append(num).Append(");");
+					"@ProductId").Append(",@PackageProductId").Append(rowIndex).Append(", @Quantity").Append(rowIndex).Append(");");
 
-				dataHelper.Database.AddInParameter(command, "PackageProductId" + num, DbType.Int32,
+				dataHelper.Database.AddInParameter(command, "PackageProductId" + rowIndex, DbType.Int32,
 				                                   packageSalesItemInfo.PackageProductId);
-				dataHelper.Database.AddInParameter(command, "Quantity" + num, DbType.Int32, packageSalesItemInfo.Quantity);
-				num++;
+				dataHelper.Database.AddInParameter(command, "Quantity" + rowIndex, DbType.Int32, packageSalesItemInfo.Quantity);
+				rowIndex++;
 			}
 
 			command.CommandText = builder.ToString();
@@ -649,9 +649,9 @@ namespace Lanvoza.SqlCommonDataProvider
 
 		public override void ResetProductAddion(int productId)
 		{
-			DbCommand command1 = dataHelper.Database.GetStoredProcCommand("spb_ProductAttributeAndOptions_Clear");
-			dataHelper.Database.AddInParameter(command1, "ProductId", DbType.Int32, productId);
-			dataHelper.Database.ExecuteNonQuery(command1);
+			DbCommand command = dataHelper.Database.GetStoredProcCommand("spb_ProductAttributeAndOptions_Clear");
+			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
+			dataHelper.Database.ExecuteNonQuery(command);
 		
 		}
 
@@ -758,36 +758,36 @@ namespace Lanvoza.SqlCommonDataProvider
 			// attribute rows; see the else branch.
 			if (product.Attributes.Count > 0)
 			{
-				DbCommand command2 =
+				DbCommand replaceAttributesCommand =
 					dataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductAttributes WHERE ProductId = @ProductId;");
 				StringBuilder builder = new StringBuilder();
-				int num = 0;
+				int rowIndex = 0;
 				foreach (AttributeValueInfo attributeValueInfo in product.Attributes)
 				{
 					// Unlike CreateProductAttributeInsertCommand, suffixes here start at 1. Two
 					// attributes give @AttributeId1/@ValueStr1 and @AttributeId2/@ValueStr2.
-					num++;
+					rowIndex++;
 					builder.Append("INSERT INTO Lanvoza_ProductAttributes (ProductId,AttributeId,ValueStr) ").Append(
-						"VALUES (@ProductId, @AttributeId").Append(num).Append(", @ValueStr").Append(num).Append(");");
+						"VALUES (@ProductId, @AttributeId").Append(rowIndex).Append(", @ValueStr").Append(rowIndex).Append(");");
 
-					dataHelper.Database.AddInParameter(command2, "AttributeId" + num, DbType.Int32,
+					dataHelper.Database.AddInParameter(replaceAttributesCommand, "AttributeId" + rowIndex, DbType.Int32,
 					                                   attributeValueInfo.AttributeId);
-					dataHelper.Database.AddInParameter(command2, "ValueStr" + num, DbType.String, attributeValueInfo.ValueStr);
+					dataHelper.Database.AddInParameter(replaceAttributesCommand, "ValueStr" + rowIndex, DbType.String, attributeValueInfo.ValueStr);
 				}
 				// The caller's Attributes list is emptied once the rows are queued.
 				product.Attributes.Clear();
-				command2.CommandText += builder.ToString();
-				dataHelper.Database.AddInParameter(command2, "ProductId", DbType.Int32, product.ProductId);
+				replaceAttributesCommand.CommandText += builder.ToString();
+				dataHelper.Database.AddInParameter(replaceAttributesCommand, "ProductId", DbType.Int32, product.ProductId);
 				// Attribute rows are replaced in their own command, before the product row update
 				// runs and outside any transaction. A non-success Status returned below does not
 				// restore them.
-				dataHelper.Database.ExecuteNonQuery(command2);
+				dataHelper.Database.ExecuteNonQuery(replaceAttributesCommand);
 			}
 			else
 			{
-				DbCommand command3 = dataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductAttributes WHERE ProductId = @ProductId;");
-				dataHelper.Database.AddInParameter(command3, "ProductId", DbType.Int32, product.ProductId);
-				dataHelper.Database.ExecuteNonQuery(command3);
+				DbCommand deleteAttributesCommand = dataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductAttributes WHERE ProductId = @ProductId;");
+				dataHelper.Database.AddInParameter(deleteAttributesCommand, "ProductId", DbType.Int32, product.ProductId);
+				dataHelper.Database.ExecuteNonQuery(deleteAttributesCommand);
 			}
 			dataHelper.Database.ExecuteNonQuery(command);
 			// Status is read only after ExecuteNonQuery has run and filled the output parameter.
@@ -813,7 +813,7 @@ namespace Lanvoza.SqlCommonDataProvider
 			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32);
 			dataHelper.Database.AddOutParameter(command, "Status", DbType.Int32, 4);
 
-			int num = 0;
+			int deletedCount = 0;
 			foreach (int productId in productIdList)
 			{
 				dataHelper.Database.SetParameterValue(command, "ProductId", productId);
@@ -822,11 +822,11 @@ namespace Lanvoza.SqlCommonDataProvider
 				// which that happened.
 				if ((int)dataHelper.Database.GetParameterValue(command, "Status") == 0)
 				{
-					num++;
+					deletedCount++;
 				}
 			}
 
-			return num;
+			return deletedCount;
 		}
 
 		/// <summary>
@@ -1244,30 +1244,30 @@ namespace Lanvoza.SqlCommonDataProvider
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductOptions WHERE ProductId = @ProductId;");
 
 			StringBuilder builder = new StringBuilder();
-			int num = 0;
-			// Each dictionary key is used as the CLLItemId of its option. num is incremented
+			int rowIndex = 0;
+			// Each dictionary key is used as the CLLItemId of its option. rowIndex is incremented
 			// before use, so parameter suffixes start at 1: two options give @CLListId1 and
 			// @CLListId2.
 			foreach (int itemId in options.Keys)
             {
-				num++;
+				rowIndex++;
                 builder.Append(
                     "INSERT INTO Lanvoza_ProductOptions (ProductId, CLListId, CLLItemId, SalePrice, ParticipateInDiscount, Description, IsDefault) ").Append(
-                        "VALUES(@ProductId, @CLListId").Append(num).Append(", @CLLItemId").Append(num).Append(", @SalePrice").Append(num).Append(", @ParticipateInDiscount").Append(num).Append(", @Description").Append(num).Append(", @IsDefault").Append(num).Append(")");
+                        "VALUES(@ProductId, @CLListId").Append(rowIndex).Append(", @CLLItemId").Append(rowIndex).Append(", @SalePrice").Append(rowIndex).Append(", @ParticipateInDiscount").Append(rowIndex).Append(", @Description").Append(rowIndex).Append(", @IsDefault").Append(rowIndex).Append(")");
 
-				dataHelper.Database.AddInParameter(command, "CLListId" + num, DbType.Int32, options[itemId].CLListId);
-				dataHelper.Database.AddInParameter(command, "CLLItemId" + num, DbType.Int32, itemId);
+				dataHelper.Database.AddInParameter(command, "CLListId" + rowIndex, DbType.Int32, options[itemId].CLListId);
+				dataHelper.Database.AddInParameter(command, "CLLItemId" + rowIndex, DbType.Int32, itemId);
 				// SalePrice is added without a value and set only when the option has one.
-				dataHelper.Database.AddInParameter(command, "SalePrice" + num, DbType.Currency);
+				dataHelper.Database.AddInParameter(command, "SalePrice" + rowIndex, DbType.Currency);
 				if (options[itemId].SalePrice != null)
 				{
-					dataHelper.Database.SetParameterValue(command, "SalePrice" + num, options[itemId].SalePrice.Value);
+					dataHelper.Database.SetParameterValue(command, "SalePrice" + rowIndex, options[itemId].SalePrice.Value);
 				}
-				dataHelper.Database.AddInParameter(command, "ParticipateInDiscount" + num, DbType.Boolean,
+				dataHelper.Database.AddInParameter(command, "ParticipateInDiscount" + rowIndex, DbType.Boolean,
 				                                   options[itemId].ParticipateInDiscount);
-				dataHelper.Database.AddInParameter(command, "Description" + num, DbType.String,
+				dataHelper.Database.AddInParameter(command, "Description" + rowIndex, DbType.String,
 				                                   options[itemId].Description);
-				dataHelper.Database.AddInParameter(command, "IsDefault" + num, DbType.Boolean, options[itemId].IsDefault);
+				dataHelper.Database.AddInParameter(command, "IsDefault" + rowIndex, DbType.Boolean, options[itemId].IsDefault);
 			}
 			// The caller's dictionary is emptied once the statements are built.
 			options.Clear();
@@ -1344,10 +1344,10 @@ namespace Lanvoza.SqlCommonDataProvider
 						salePrice = (decimal)reader["SalePrice"];
 					}
 					string description = (DBNull.Value == reader["Description"]) ? null : (string)reader["Description"];
-					int num = (int)reader["CLLItemId"];
+					int itemId = (int)reader["CLLItemId"];
 					// Options are keyed by CLLItemId. If two rows for the same product share a
 					// CLLItemId under different lists, Add throws ArgumentException.
-					options.Add(num, new ProductLookupListInfo((int)reader["ProductId"], (int)reader["CLListId"], num,
+					options.Add(itemId, new ProductLookupListInfo((int)reader["ProductId"], (int)reader["CLListId"], itemId,
 					                                           salePrice, (bool)reader["ParticipateInDiscount"], description, (bool)reader["IsDefault"]));
 				}
 			}
@@ -1385,10 +1385,10 @@ namespace Lanvoza.SqlCommonDataProvider
 			// SUM returns NULL when the product has no group-purchase records. That case gives 0.
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("SELECT SUM(Quantity) FROM Lanvoza_GroupPurchaseRecords WHERE ProductId = @ProductId");
 			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
-			object obj = dataHelper.Database.ExecuteScalar(command);
-			if (obj != DBNull.Value)
+			object quantity = dataHelper.Database.ExecuteScalar(command);
+			if (quantity != DBNull.Value)
 			{
-				return (int)obj;
+				return (int)quantity;
 			}
 			return 0;
 		}
@@ -1680,14 +1680,14 @@ namespace Lanvoza.SqlCommonDataProvider
 			// counted twice. The list must not be null.
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("UPDATE Lanvoza_Products SET Upselling = 1 WHERE ProductId = @ProductId");
 			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32);
-			int num = 0;
+			int updatedCount = 0;
 			foreach (int productId in productIdList)
 			{
 				dataHelper.Database.SetParameterValue(command, "ProductId", productId);
-				num += dataHelper.Database.ExecuteNonQuery(command);
+				updatedCount += dataHelper.Database.ExecuteNonQuery(command);
 			}
 
-			return num;
+			return updatedCount;
 		}
 
 		/// <summary>
@@ -1700,14 +1700,14 @@ namespace Lanvoza.SqlCommonDataProvider
 			// Returns the total of rows updated. Unknown ids add 0. The list must not be null.
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("UPDATE Lanvoza_Products SET Upselling = 0 WHERE ProductId = @ProductId");
 			dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32);
-			int num = 0;
+			int updatedCount = 0;
 			foreach (int productId in productIdList)
 			{
 				dataHelper.Database.SetParameterValue(command, "ProductId", productId);
-				num += dataHelper.Database.ExecuteNonQuery(command);
+				updatedCount += dataHelper.Database.ExecuteNonQuery(command);
 			}
 
-			return num;
+			return updatedCount;
 		}
 
 		/// <summary>
@@ -2108,15 +2108,15 @@ namespace Lanvoza.SqlCommonDataProvider
 		{
 			DbCommand command = dataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductReviews WHERE ReviewId = @ReviewId");
 			dataHelper.Database.AddInParameter(command, "ReviewId", DbType.Int32);
-			int num = 0;
+			int deletedCount = 0;
 			// Returns the total of rows deleted across all ids. The list must not be null.
 			foreach (int reviewId in reviews)
 			{
 				dataHelper.Database.SetParameterValue(command, "ReviewId", reviewId);
-				num += dataHelper.Database.ExecuteNonQuery(command);
+				deletedCount += dataHelper.Database.ExecuteNonQuery(command);
 			}
 
-			return num;
+			return deletedCount;
 		}
 
 		/// <summary>
@@ -2139,10 +2139,10 @@ namespace Lanvoza.SqlCommonDataProvider
 
 			// SELECT @@IDENTITY returns a numeric value, which ExecuteScalar boxes as decimal.
 			// Convert.ToInt32 handles that where a direct (int) cast would throw. Null gives 0.
-			object obj = dataHelper.Database.ExecuteScalar(command);
-			if (obj != null)
+			object consultationId = dataHelper.Database.ExecuteScalar(command);
+			if (consultationId != null)
 			{
-				return Convert.ToInt32(obj);
+				return Convert.ToInt32(consultationId);
 			}
 			return 0;
 		}
