@@ -483,7 +483,7 @@ namespace Lanvoza.SqlCommonDataProvider
         /// <returns>添加成功的条数</returns>
         public override int AddOptionItemToOrder(string orderId, IList<OrderOptionInfo> orderOptions, DbTransaction dbTran)
         {
-            int num = 0;
+            int addedCount = 0;
             DbCommand dbCommand = dataHelper.Database.GetStoredProcCommand("sp_OrderOptionItem_Add");
             foreach (OrderOptionInfo item in orderOptions)
             {
@@ -511,17 +511,17 @@ namespace Lanvoza.SqlCommonDataProvider
                 // Runs inside dbTran when one is given; otherwise the insert runs on its own.
                 if (dbTran != null)
                 {
-                    num += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
+                    addedCount += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
                 }
                 else
                 {
-                    num += dataHelper.Database.ExecuteNonQuery(dbCommand);
+                    addedCount += dataHelper.Database.ExecuteNonQuery(dbCommand);
                 }
                 // One command object is reused for every option. Its parameters are cleared after
                 // each run because the next pass adds the same names again.
                 dbCommand.Parameters.Clear();
             }
-            return num;
+            return addedCount;
         }
 
         /// <summary>
@@ -587,7 +587,7 @@ namespace Lanvoza.SqlCommonDataProvider
         /// <returns>添加成功的条数</returns>
         public override int AddGiftToOrder(string orderId, IList<OrderGiftInfo> orderGifts, DbTransaction dbTran)
         {
-            int num = 0;
+            int addedCount = 0;
             // Like AddOptionItemToOrder, this reuses one command and clears its parameters after
             // each gift. Weight is not sent here, while AddGift writes it.
             DbCommand dbCommand = dataHelper.Database.GetStoredProcCommand("sp_OrderGiftItem_Add");
@@ -600,15 +600,15 @@ namespace Lanvoza.SqlCommonDataProvider
                 dataHelper.Database.AddInParameter(dbCommand, "AdjustedPrice", DbType.Currency, gift.AdjustedPrice);
                 if (dbTran != null)
                 {
-                    num += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
+                    addedCount += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
                 }
                 else
                 {
-                    num += dataHelper.Database.ExecuteNonQuery(dbCommand);
+                    addedCount += dataHelper.Database.ExecuteNonQuery(dbCommand);
                 }
                 dbCommand.Parameters.Clear();
             }
-            return num;
+            return addedCount;
         }
 
         /// <summary>
@@ -711,7 +711,7 @@ namespace Lanvoza.SqlCommonDataProvider
             // batch. Example: the first item has two option values and the second has one. That
             // gives ProductId0, ProductId1, CLLItemIdLookup0, CLLItemIdLookup1 and
             // CLLItemIdLookup2. @OrderId is added once and is shared by every INSERT.
-            int num = 0;
+            int affectedRows = 0;
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand(" ");
             dataHelper.Database.AddInParameter(dbCommand, "OrderId", DbType.String, orderId);
             int i = 0, n = 0;
@@ -771,8 +771,8 @@ namespace Lanvoza.SqlCommonDataProvider
             // The returned count is what the whole batch reports, so it covers item rows and
             // option-value rows together. Example: two items with three option values in all give
             // 5, not the number of items.
-            num += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
-            return num;
+            affectedRows += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
+            return affectedRows;
         }
 
         /// <summary>
@@ -1447,7 +1447,7 @@ namespace Lanvoza.SqlCommonDataProvider
         /// <returns>添加成功的条数</returns>
         public override int SaveOptions(OrderInfo order, DbTransaction dbTran)
         {
-            int num = 0;
+            int affectedRows = 0;
             // The parameters are declared once, and only their values change per option. This
             // differs from AddOptionItemToOrder: here AdjustedPrice and the customer texts are
             // always sent, even when empty.
@@ -1469,18 +1469,18 @@ namespace Lanvoza.SqlCommonDataProvider
                 dataHelper.Database.SetParameterValue(dbCommand, "AdjustedPrice", orderOption.AdjustedPrice);
                 dataHelper.Database.SetParameterValue(dbCommand, "CustomerTitle", orderOption.CustomerTitle);
                 dataHelper.Database.SetParameterValue(dbCommand, "CustomerDescription", orderOption.CustomerDescription);
-                num += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
+                affectedRows += dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran);
             }
 
             // After the options, the order's OptionPrice is written in the same transaction. The
             // returned count includes this update. Example: if each of three option inserts
             // reports one row, the result is 4.
-            DbCommand dbCommand1 = dataHelper.Database.GetSqlStringCommand("UPDATE Lanvoza_Orders SET OptionPrice = @OptionPrice WHERE OrderId = @OrderId");
-            dataHelper.Database.AddInParameter(dbCommand1, "OptionPrice", DbType.Currency, order.OptionPrice);
-            dataHelper.Database.AddInParameter(dbCommand1, "OrderId", DbType.String, order.OrderId);
-            num += dataHelper.Database.ExecuteNonQuery(dbCommand1, dbTran);
+            DbCommand optionPriceCommand = dataHelper.Database.GetSqlStringCommand("UPDATE Lanvoza_Orders SET OptionPrice = @OptionPrice WHERE OrderId = @OrderId");
+            dataHelper.Database.AddInParameter(optionPriceCommand, "OptionPrice", DbType.Currency, order.OptionPrice);
+            dataHelper.Database.AddInParameter(optionPriceCommand, "OrderId", DbType.String, order.OrderId);
+            affectedRows += dataHelper.Database.ExecuteNonQuery(optionPriceCommand, dbTran);
 
-            return num;
+            return affectedRows;
         }
 
         /// <summary>
