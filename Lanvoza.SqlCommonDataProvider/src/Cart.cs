@@ -106,12 +106,12 @@ namespace Lanvoza.SqlCommonDataProvider
         public override ShoppingCartItemOptionInfo GetCartOptionByAgent(int productId, int userId, int cLListId, int cLLItemId)
         {
             ShoppingCartItemOptionInfo info = null;
-            var query1 = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByAgent");
-            dataHelper.Database.AddInParameter(query1, "ProductId", DbType.Int32, productId);
-            dataHelper.Database.AddInParameter(query1, "UserId", DbType.Int32, userId);
-            dataHelper.Database.AddInParameter(query1, "CLListId", DbType.Int32, cLListId);
-            dataHelper.Database.AddInParameter(query1, "CLLItemId", DbType.Int32, cLLItemId);
-            using (IDataReader reader = dataHelper.Database.ExecuteReader(query1))
+            var command = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByAgent");
+            dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
+            dataHelper.Database.AddInParameter(command, "UserId", DbType.Int32, userId);
+            dataHelper.Database.AddInParameter(command, "CLListId", DbType.Int32, cLListId);
+            dataHelper.Database.AddInParameter(command, "CLLItemId", DbType.Int32, cLLItemId);
+            using (IDataReader reader = dataHelper.Database.ExecuteReader(command))
             {
                 if (reader.Read())
                 {
@@ -132,12 +132,12 @@ namespace Lanvoza.SqlCommonDataProvider
         public override ShoppingCartItemOptionInfo GetCartOptionByMember(int productId, int userId, int cLListId, int cLLItemId)
         {
             ShoppingCartItemOptionInfo info = null;
-            var query1 = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByMember");
-            dataHelper.Database.AddInParameter(query1, "ProductId", DbType.Int32, productId);
-            dataHelper.Database.AddInParameter(query1, "UserId", DbType.Int32, userId);
-            dataHelper.Database.AddInParameter(query1, "CLListId", DbType.Int32, cLListId);
-            dataHelper.Database.AddInParameter(query1, "CLLItemId", DbType.Int32, cLLItemId);
-            using (IDataReader reader = dataHelper.Database.ExecuteReader(query1))
+            var command = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByMember");
+            dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
+            dataHelper.Database.AddInParameter(command, "UserId", DbType.Int32, userId);
+            dataHelper.Database.AddInParameter(command, "CLListId", DbType.Int32, cLListId);
+            dataHelper.Database.AddInParameter(command, "CLLItemId", DbType.Int32, cLLItemId);
+            using (IDataReader reader = dataHelper.Database.ExecuteReader(command))
             {
                 if (reader.Read())
                 {
@@ -157,11 +157,11 @@ namespace Lanvoza.SqlCommonDataProvider
         public override ShoppingCartItemOptionInfo GetCartOptionAnonymous(int productId, int cLListId, int cLLItemId)
         {
             ShoppingCartItemOptionInfo info = null;
-            var query1 = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByAnonymous");
-            dataHelper.Database.AddInParameter(query1, "ProductId", DbType.Int32, productId);
-            dataHelper.Database.AddInParameter(query1, "CLListId", DbType.Int32, cLListId);
-            dataHelper.Database.AddInParameter(query1, "CLLItemId", DbType.Int32, cLLItemId);
-            using (IDataReader reader = dataHelper.Database.ExecuteReader(query1))
+            var command = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByAnonymous");
+            dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
+            dataHelper.Database.AddInParameter(command, "CLListId", DbType.Int32, cLListId);
+            dataHelper.Database.AddInParameter(command, "CLLItemId", DbType.Int32, cLLItemId);
+            using (IDataReader reader = dataHelper.Database.ExecuteReader(command))
             {
                 if (reader.Read())
                 {
@@ -210,11 +210,11 @@ namespace Lanvoza.SqlCommonDataProvider
         public override ShoppingCartItemOptionInfo GetCartOptionGrouPurchase(int productId, int cLListId, int cLLItemId)
         {
             ShoppingCartItemOptionInfo info = null;
-            var query1 = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByGroupPurchase");
-            dataHelper.Database.AddInParameter(query1, "ProductId", DbType.Int32, productId);
-            dataHelper.Database.AddInParameter(query1, "CLListId", DbType.Int32, cLListId);
-            dataHelper.Database.AddInParameter(query1, "CLLItemId", DbType.Int32, cLLItemId);
-            using (IDataReader reader = dataHelper.Database.ExecuteReader(query1))
+            var command = dataHelper.Database.GetStoredProcCommand("sp_CartOption_GetByGroupPurchase");
+            dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
+            dataHelper.Database.AddInParameter(command, "CLListId", DbType.Int32, cLListId);
+            dataHelper.Database.AddInParameter(command, "CLLItemId", DbType.Int32, cLLItemId);
+            using (IDataReader reader = dataHelper.Database.ExecuteReader(command))
             {
                 if (reader.Read())
                 {
