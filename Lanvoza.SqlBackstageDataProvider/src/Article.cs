@@ -107,7 +107,7 @@ namespace Lanvoza.SqlBackstageDataProvider
 
         public override int DeleteArticles(IList<int> articles)
         {
-            int num = 0;
+            int processedCount = 0;
             // One command is built once and only its ArticleId value changes per iteration.
             DbCommand sqlStringCommand = this.dataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Articles WHERE ArticleId = @ArticleId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "ArticleId", DbType.Int32);
@@ -119,9 +119,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             {
                 this.dataHelper.Database.SetParameterValue(sqlStringCommand, "ArticleId", articleId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
-                num++;
+                processedCount++;
             }
-            return num;
+            return processedCount;
         }
 
         public override RecordSet<int, ArticleInfo> GetArticles(ArticleQuery query)
@@ -200,8 +200,8 @@ namespace Lanvoza.SqlBackstageDataProvider
                     // form. Parsing with the invariant culture keeps it independent of the
                     // server's regional settings. A duplicate ArticleId in the results makes Add
                     // throw.
-                    int num = int.Parse(reader["ArticleId"].ToString(), CultureInfo.InvariantCulture);
-                    set.RecordDictionary.Add(num, info);
+                    int articleId = int.Parse(reader["ArticleId"].ToString(), CultureInfo.InvariantCulture);
+                    set.RecordDictionary.Add(articleId, info);
                 }
                 if (page.IsCount && reader.NextResult())
                 {
@@ -278,14 +278,14 @@ namespace Lanvoza.SqlBackstageDataProvider
             // batch. A null list returns 0, but the other Delete methods throw on null.
             DbCommand sqlStringCommand = this.DataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Helps WHERE CategoryId=@CategoryId;DELETE FROM Lanvoza_HelpCategories WHERE CategoryId=@CategoryId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "CategoryId", DbType.Int32);
-            int num = 0;
+            int processedCount = 0;
             foreach (int categoryId in categoryIds)
             {
                 this.dataHelper.Database.SetParameterValue(sqlStringCommand, "CategoryId", categoryId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
-                num++;
+                processedCount++;
             }
-            return num;
+            return processedCount;
         }
 
         public override HelpActionStatus CreateUpdateDeleteHelp(HelpInfo help, DataProviderAction action)
@@ -321,7 +321,7 @@ namespace Lanvoza.SqlBackstageDataProvider
 
         public override int DeleteHelps(IList<int> helps)
         {
-            int num = 0;
+            int processedCount = 0;
             // Same pattern as DeleteArticles: the count is ids processed, and a null list throws.
             DbCommand sqlStringCommand = this.DataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Helps WHERE HelpId=@HelpId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "HelpId", DbType.Int32);
@@ -329,9 +329,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             {
                 this.dataHelper.Database.SetParameterValue(sqlStringCommand, "HelpId", helpId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
-                num++;
+                processedCount++;
             }
-            return num;
+            return processedCount;
         }
 
         public override void UpdateHelpCategoryDisplaySequence(int categoryId, SortAction action)
@@ -346,7 +346,7 @@ namespace Lanvoza.SqlBackstageDataProvider
 
         public override int DeleteAffiches(List<int> afficheIds)
         {
-            int num = 0;
+            int processedCount = 0;
             // Same pattern as DeleteArticles: the count is ids processed, and a null list throws.
             DbCommand sqlStringCommand = this.DataHelper.Database.GetSqlStringCommand("DELETE FROM Lanvoza_Affiche WHERE AfficheId=@AfficheId");
             this.dataHelper.Database.AddInParameter(sqlStringCommand, "AfficheId", DbType.Int32);
@@ -354,9 +354,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             {
                 this.dataHelper.Database.SetParameterValue(sqlStringCommand, "AfficheId", afficheId);
                 this.dataHelper.Database.ExecuteNonQuery(sqlStringCommand);
-                num++;
+                processedCount++;
             }
-            return num;
+            return processedCount;
         }
 
         public override AfficheActionStatus CreateUpdateDeleteAffiche(AfficheInfo affiche, DataProviderAction action)
