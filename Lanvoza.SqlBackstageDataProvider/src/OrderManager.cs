@@ -134,10 +134,10 @@ namespace Lanvoza.SqlBackstageDataProvider
 
                             sqlCommand.CommandText = strSql.Append("SELECT @ERR;").ToString();
 							// The cast relies on SELECT @ERR returning an INT.
-							int num = (int)dataHelper.Database.ExecuteScalar(sqlCommand, dbTransaction);
+							int errorCount = (int)dataHelper.Database.ExecuteScalar(sqlCommand, dbTransaction);
 							// The batch is committed only when every insert reported zero errors.
 							// Otherwise the mode row from the procedure is rolled back too.
-							if (num == 0)
+							if (errorCount == 0)
 							{
 								dbTransaction.Commit();
 							}
@@ -304,8 +304,8 @@ namespace Lanvoza.SqlBackstageDataProvider
 							}							
 							
 							sqlCommand.CommandText = strSql.Append("SELECT @ERR;").ToString();
-							int num = (int)dataHelper.Database.ExecuteScalar(sqlCommand, dbTransaction);
-							if (num == 0)
+							int errorCount = (int)dataHelper.Database.ExecuteScalar(sqlCommand, dbTransaction);
+							if (errorCount == 0)
 							{
 								dbTransaction.Commit();
 							}
