@@ -321,7 +321,7 @@ namespace Lanvoza.SqlBackstageDataProvider
 
         public override int DeleteRegions(IList<int> regionsId)
         {
-            int num = 0;
+            int processedCount = 0;
             // One command and one parameter are reused for every id. The count returned is the
             // number of ids processed, not the rows deleted. There is no transaction, so an
             // exception partway through leaves the earlier deletions in place, and a null list
@@ -332,9 +332,9 @@ namespace Lanvoza.SqlBackstageDataProvider
             {
                 this.dataHelper.Database.SetParameterValue(dbCommand, "RegionId", id);
                 this.dataHelper.Database.ExecuteNonQuery(dbCommand);
-                num++;
+                processedCount++;
             }
-            return num;
+            return processedCount;
         }
 
         public override ProductLookupListPriceSet GetLookupListAgentPriceSettings(int rankId, ProductQuery query)
@@ -379,7 +379,7 @@ namespace Lanvoza.SqlBackstageDataProvider
 
         public override int SaveLookupListAgentPriceSettings(int rankId, IList<ProductLookupListAgentPriceInfo> agentPrices)
         {
-            int num = 0;
+            int savedCount = 0;
             DbCommand dbCommand = this.dataHelper.Database.GetStoredProcCommand("spb_ProductLookupListAgentPrice_Set");
             this.dataHelper.Database.AddInParameter(dbCommand, "RankId", DbType.Int32, rankId);
             this.dataHelper.Database.AddInParameter(dbCommand, "ProductId", DbType.Int32);
@@ -396,10 +396,10 @@ namespace Lanvoza.SqlBackstageDataProvider
                 this.dataHelper.Database.SetParameterValue(dbCommand, "CLListId", agentPrice.CLListId);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "CLLItemId", agentPrice.CLLItemId);
                 this.dataHelper.Database.ExecuteNonQuery(dbCommand);
-                num++;
+                savedCount++;
             }
 
-            return num;
+            return savedCount;
         }
 
         public override RecordTable GetProductAgentPriceSettings(int rankId, ProductQuery query)
@@ -438,7 +438,7 @@ namespace Lanvoza.SqlBackstageDataProvider
 
         public override int SaveProductAgentPriceSettings(int rankId, IList<ProductAgentPriceInfo> agentPrices)
         {
-            int num = 0;
+            int savedCount = 0;
             DbCommand dbCommand = this.dataHelper.Database.GetStoredProcCommand("spb_ProductAgentPrice_Set");
             this.dataHelper.Database.AddInParameter(dbCommand, "RankId", DbType.Int32, rankId);
             this.dataHelper.Database.AddInParameter(dbCommand, "ProductId", DbType.Int32);
@@ -451,10 +451,10 @@ namespace Lanvoza.SqlBackstageDataProvider
                 this.dataHelper.Database.SetParameterValue(dbCommand, "SalePrice", agentPrice.SalePrice);
                 this.dataHelper.Database.SetParameterValue(dbCommand, "ProductId", agentPrice.ProductId);
                 this.dataHelper.Database.ExecuteNonQuery(dbCommand);
-                num++;
+                savedCount++;
             }
 
-            return num;
+            return savedCount;
         }
 
         public override DataSet GetVotes(Lanvoza.Common.VoteQuery voteQuery, out int totalVote)
@@ -812,12 +812,12 @@ namespace Lanvoza.SqlBackstageDataProvider
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
             object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            decimal num = 0M;
+            decimal daySaleTotal = 0M;
             if (scalar != null)
             {
-                num = Globals.SafeDecimal(scalar.ToString(), 0M);
+                daySaleTotal = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
-            return num;
+            return daySaleTotal;
         }
 
         // 获取月销售额
@@ -836,22 +836,22 @@ namespace Lanvoza.SqlBackstageDataProvider
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
             object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            decimal num = 0M;
+            decimal monthSaleTotal = 0M;
             if (scalar != null)
             {
-                num = Globals.SafeDecimal(scalar.ToString(), 0M);
+                monthSaleTotal = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
-            return num;
+            return monthSaleTotal;
         }
         // 获取日订单
         public override DataTable GetDaySaleTotal(int year, int month, SaleStatisticsType saleStatisticsType)
         {
-            string str = this.BuiderSqlStringByType(saleStatisticsType);
-            if (str == null)
+            string sqlString = this.BuiderSqlStringByType(saleStatisticsType);
+            if (sqlString == null)
             {
                 return null;
             }
-            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand(str);
+            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand(sqlString);
             // Both parameters are declared once without values and reset on each pass, so one
             // command serves every day of the month.
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime);
@@ -889,18 +889,18 @@ namespace Lanvoza.SqlBackstageDataProvider
         private int GetDayCount(int year, int month)
         {
             // A month outside 1 to 12 falls back to 30.
-            int toDay = 30;
+            int dayCount = 30;
             if (month == 2)
             {
                 // Gregorian leap rule: divisible by 4 but not by 100, or divisible by 400. So 2024
                 // and 2000 give 29, and 1900 gives 28.
                 if ((((year % 4) == 0) && ((year % 100) != 0)) || ((year % 400) == 0))
                 {
-                    toDay = 29;
+                    dayCount = 29;
                 }
                 else
                 {
-                    toDay = 28;
+                    dayCount = 28;
                 }
             }
             else
@@ -915,18 +915,18 @@ namespace Lanvoza.SqlBackstageDataProvider
                     case 8:
                     case 10:
                     case 12:
-                        toDay = 31;
+                        dayCount = 31;
                         break;
                     //小月
                     case 4:
                     case 6:
                     case 9:
                     case 11:
-                        toDay = 30;
+                        dayCount = 30;
                         break;
                 }
             }
-            return toDay;
+            return dayCount;
         }
 
         //获取年销售额
@@ -944,30 +944,30 @@ namespace Lanvoza.SqlBackstageDataProvider
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime, start);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime, end);
             object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
-            decimal num = 0M;
+            decimal yearSaleTotal = 0M;
             if (scalar != null)
             {
-                num = Globals.SafeDecimal(scalar.ToString(), 0M);
+                yearSaleTotal = Globals.SafeDecimal(scalar.ToString(), 0M);
             }
-            return num;
+            return yearSaleTotal;
         }
 
         //获取月订单
         public override DataTable GetMonthSaleTotal(int year, SaleStatisticsType saleStatisticsType)
         {
-            string str = this.BuiderSqlStringByType(saleStatisticsType);
-            if (str == null)
+            string sqlString = this.BuiderSqlStringByType(saleStatisticsType);
+            if (sqlString == null)
             {
                 return null;
             }
-            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand(str);
+            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand(sqlString);
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime);
             DataTable table = this.CreateTable();
             // For the current local year only months up to the current month are produced; any
             // other year gets all twelve.
-            int num = (year == System.DateTime.Now.Year) ? System.DateTime.Now.Month : 12;
-            for (int i = 1; i <= num; i++)
+            int monthCount = (year == System.DateTime.Now.Year) ? System.DateTime.Now.Month : 12;
+            for (int i = 1; i <= monthCount; i++)
             {
                 DateTime start = new DateTime(year, i, 1);
                 DateTime end = start.AddMonths(1);
@@ -1060,13 +1060,13 @@ namespace Lanvoza.SqlBackstageDataProvider
         {
             DataTable table = new DataTable();
             DataColumn column = new DataColumn("Date", typeof(int));
-            DataColumn column2 = new DataColumn("SaleTotal", typeof(decimal));
-            DataColumn column3 = new DataColumn("Percentage", typeof(decimal));
-            DataColumn column4 = new DataColumn("Lenth", typeof(decimal));
+            DataColumn saleTotalColumn = new DataColumn("SaleTotal", typeof(decimal));
+            DataColumn percentageColumn = new DataColumn("Percentage", typeof(decimal));
+            DataColumn lengthColumn = new DataColumn("Lenth", typeof(decimal));
             table.Columns.Add(column);
-            table.Columns.Add(column2);
-            table.Columns.Add(column3);
-            table.Columns.Add(column4);
+            table.Columns.Add(saleTotalColumn);
+            table.Columns.Add(percentageColumn);
+            table.Columns.Add(lengthColumn);
             return table;
         }
         public override DataTable GetMonthUserAdd(int year)
@@ -1078,8 +1078,8 @@ namespace Lanvoza.SqlBackstageDataProvider
             DateTime start = new DateTime(year, 1, 1);
             // The year total and the month rows share one command. Parameters are declared empty
             // here and set on each pass.
-            int num = (year == System.DateTime.Now.Year) ? System.DateTime.Now.Month : 12;
-            for (int i = 1; i <= num; i++)
+            int monthCount = (year == System.DateTime.Now.Year) ? System.DateTime.Now.Month : 12;
+            for (int i = 1; i <= monthCount; i++)
             {
                 // start stays at 1 January, so each row's window grows. Row 1 covers 1 January to
                 // 1 February, and row 3 covers 1 January to 1 April.
