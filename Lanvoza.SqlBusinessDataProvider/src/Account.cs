@@ -478,15 +478,15 @@ namespace Lanvoza.SqlBusinessDataProvider
             // sums to NULL, and SUM skips it.
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand("SELECT SUM(Amount + ISNULL(AdjustedDiscount,0) + ISNULL(AdjustedFreight,0) + ISNULL(AdjustedPayCharge,0) + ISNULL(OptionPrice,0))" + "FROM vw_Orders_Price WHERE UserId = @UserId AND OrderId IN (SELECT OrderId FROM Lanvoza_OrderStatusChanges WHERE StatusCode = 'TRADE_FINISHED')");
             dataHelper.Database.AddInParameter(dbCommand, "UserId", DbType.Int32, userId);
-            object obj = dataHelper.Database.ExecuteScalar(dbCommand);
+            object totalAmount = dataHelper.Database.ExecuteScalar(dbCommand);
             // SUM over no rows yields NULL, which arrives as DBNull, so a member with no finished
             // orders gets 0.
-            if (obj == DBNull.Value)
+            if (totalAmount == DBNull.Value)
             {
                 return 0;
             }
 
-            return (decimal)obj;
+            return (decimal)totalAmount;
         }
 
         public override bool UserOptionOrder(string orderId, Lanvoza.Common.OrderStatus statusCode, string statusMessage, Lanvoza.SalesManagement.Components.OrderActions actionCode, int userId, string userName, DbTransaction dbTran)
@@ -616,7 +616,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             // VerifyCode is a hash of the new balance's text. The invariant culture keeps that
             // text, for example "70.00", the same whatever the server's culture is, since a
             // decimal keeps its scale when formatted.
-            string mySecretString = Cryptographer.CreateHash(balance.ToString(CultureInfo.InvariantCulture));
+            string verifyCode = Cryptographer.CreateHash(balance.ToString(CultureInfo.InvariantCulture));
 
             DbCommand dbCommand = dataHelper.Database.GetStoredProcCommand("spf_Order_UserPay");
             dataHelper.Database.AddInParameter(dbCommand, "OrderId", DbType.String, order.OrderId);
@@ -630,7 +630,7 @@ namespace Lanvoza.SqlBusinessDataProvider
             dataHelper.Database.AddInParameter(dbCommand, "ChangeDate", DbType.DateTime, DateTime.UtcNow);
             dataHelper.Database.AddInParameter(dbCommand, "Expenses", DbType.Currency, total);
             dataHelper.Database.AddInParameter(dbCommand, "Balance", DbType.Currency, balance);
-            dataHelper.Database.AddInParameter(dbCommand, "VerifyCode", DbType.String, mySecretString);
+            dataHelper.Database.AddInParameter(dbCommand, "VerifyCode", DbType.String, verifyCode);
             dataHelper.Database.AddOutParameter(dbCommand, "Status", DbType.Int32, 4);
 
             dataHelper.Database.ExecuteNonQuery(dbCommand);
