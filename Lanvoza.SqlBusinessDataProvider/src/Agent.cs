@@ -36,11 +36,11 @@ namespace Lanvoza.SqlBusinessDataProvider
         /// </summary>
         public override bool SetParentUserId(int userId, int parentUserId)
         {
-            System.Data.Common.DbCommand cmStart = this.DataHelper.Database.GetSqlStringCommand("Update Lanvoza_Members SET ParentUserId  = @ParentUserId WHERE UserId = @UserId ");
-            this.dataHelper.Database.AddInParameter(cmStart, "UserId", DbType.Int32, userId);
-            this.dataHelper.Database.AddInParameter(cmStart, "ParentUserId", DbType.Int32, parentUserId);
+            System.Data.Common.DbCommand command = this.DataHelper.Database.GetSqlStringCommand("Update Lanvoza_Members SET ParentUserId  = @ParentUserId WHERE UserId = @UserId ");
+            this.dataHelper.Database.AddInParameter(command, "UserId", DbType.Int32, userId);
+            this.dataHelper.Database.AddInParameter(command, "ParentUserId", DbType.Int32, parentUserId);
 
-            return (1 == this.dataHelper.Database.ExecuteNonQuery(cmStart));
+            return (1 == this.dataHelper.Database.ExecuteNonQuery(command));
         }
 
         /// <summary>
@@ -49,20 +49,20 @@ namespace Lanvoza.SqlBusinessDataProvider
         /// </summary>
         public override System.Data.DataTable GetAgentMemberOrders(int userId, OrdersQuery query, out int totalUserOrders)
         {
-            System.Data.Common.DbCommand cmStart = dataHelper.Database.GetStoredProcCommand("spf_UserOrders_Get");
-            dataHelper.Database.AddInParameter(cmStart, "PageIndex", DbType.Int32, query.Page.PageIndex);
-            dataHelper.Database.AddInParameter(cmStart, "PageSize", DbType.Int32, query.Page.PageSize);
-            dataHelper.Database.AddInParameter(cmStart, "IsCount", DbType.Boolean, query.Page.IsCount);
-            dataHelper.Database.AddInParameter(cmStart, "sqlPopulate", DbType.String, SqlGenerator.BuildAgentMemberOrdersQuery(userId, query, dataHelper));
-            dataHelper.Database.AddOutParameter(cmStart, "TotalUserOrders", DbType.Int32, 4);
+            System.Data.Common.DbCommand command = dataHelper.Database.GetStoredProcCommand("spf_UserOrders_Get");
+            dataHelper.Database.AddInParameter(command, "PageIndex", DbType.Int32, query.Page.PageIndex);
+            dataHelper.Database.AddInParameter(command, "PageSize", DbType.Int32, query.Page.PageSize);
+            dataHelper.Database.AddInParameter(command, "IsCount", DbType.Boolean, query.Page.IsCount);
+            dataHelper.Database.AddInParameter(command, "sqlPopulate", DbType.String, SqlGenerator.BuildAgentMemberOrdersQuery(userId, query, dataHelper));
+            dataHelper.Database.AddOutParameter(command, "TotalUserOrders", DbType.Int32, 4);
             DataTable userOrders = null;
-            using (IDataReader reader = dataHelper.Database.ExecuteReader(cmStart))
+            using (IDataReader reader = dataHelper.Database.ExecuteReader(command))
             {
                 userOrders = dataHelper.ConverDataReaderToDataTable(reader);
             }
             // The output parameter is read only after the reader is disposed, because SqlClient
             // fills output parameters only once the result set is closed.
-            totalUserOrders = (int)dataHelper.Database.GetParameterValue(cmStart, "TotalUserOrders");
+            totalUserOrders = (int)dataHelper.Database.GetParameterValue(command, "TotalUserOrders");
             return userOrders;
         }
 
@@ -92,20 +92,20 @@ namespace Lanvoza.SqlBusinessDataProvider
                 // "70.00" rather than "70,00", so one balance always hashes the same way.
                 string verifyCode = Cryptographer.CreateHash(balance.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-                DbCommand cmStart = this.dataHelper.Database.GetStoredProcCommand("spf_Order_UserPay");
-                this.dataHelper.Database.AddInParameter(cmStart, "OrderId", DbType.String, order.OrderId);
-                this.dataHelper.Database.AddInParameter(cmStart, "StatusCode", DbType.String, ActionToStatusMapper.GetActionStatus(OrderActions.BUYER_PAY_MONEY).ToString());
-                this.dataHelper.Database.AddInParameter(cmStart, "StatusMessage", DbType.String, string.Empty);
-                this.dataHelper.Database.AddInParameter(cmStart, "UserId", DbType.Int32, agentId);
-                this.dataHelper.Database.AddInParameter(cmStart, "Username", DbType.String, order.Username);
-                this.dataHelper.Database.AddInParameter(cmStart, "ActionCode", DbType.String, OrderActions.BUYER_PAY_MONEY.ToString());
-                this.dataHelper.Database.AddInParameter(cmStart, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
-                this.dataHelper.Database.AddInParameter(cmStart, "Expenses", DbType.Currency, expenses);
-                this.dataHelper.Database.AddInParameter(cmStart, "Balance", DbType.Currency, balance);
-                this.dataHelper.Database.AddInParameter(cmStart, "VerifyCode", DbType.String, verifyCode);
-                this.dataHelper.Database.AddOutParameter(cmStart, "Status", DbType.Int32, 4);
-                this.dataHelper.Database.ExecuteNonQuery(cmStart);
-                int status = (int)this.dataHelper.Database.GetParameterValue(cmStart, "Status");
+                DbCommand command = this.dataHelper.Database.GetStoredProcCommand("spf_Order_UserPay");
+                this.dataHelper.Database.AddInParameter(command, "OrderId", DbType.String, order.OrderId);
+                this.dataHelper.Database.AddInParameter(command, "StatusCode", DbType.String, ActionToStatusMapper.GetActionStatus(OrderActions.BUYER_PAY_MONEY).ToString());
+                this.dataHelper.Database.AddInParameter(command, "StatusMessage", DbType.String, string.Empty);
+                this.dataHelper.Database.AddInParameter(command, "UserId", DbType.Int32, agentId);
+                this.dataHelper.Database.AddInParameter(command, "Username", DbType.String, order.Username);
+                this.dataHelper.Database.AddInParameter(command, "ActionCode", DbType.String, OrderActions.BUYER_PAY_MONEY.ToString());
+                this.dataHelper.Database.AddInParameter(command, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
+                this.dataHelper.Database.AddInParameter(command, "Expenses", DbType.Currency, expenses);
+                this.dataHelper.Database.AddInParameter(command, "Balance", DbType.Currency, balance);
+                this.dataHelper.Database.AddInParameter(command, "VerifyCode", DbType.String, verifyCode);
+                this.dataHelper.Database.AddOutParameter(command, "Status", DbType.Int32, 4);
+                this.dataHelper.Database.ExecuteNonQuery(command);
+                int status = (int)this.dataHelper.Database.GetParameterValue(command, "Status");
                 return status == 0;
             }
         }
@@ -132,20 +132,20 @@ namespace Lanvoza.SqlBusinessDataProvider
                 decimal balanceMember = memberInfo.AccountAmount + amount;
                 string verifyCodeMember = Cryptographer.CreateHash(balanceMember.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-                DbCommand cmStart = this.dataHelper.Database.GetStoredProcCommand("spf_AgentBalaneToMember");
-                dataHelper.Database.AddInParameter(cmStart, "AgentId", DbType.Int32, agentId);
-                dataHelper.Database.AddInParameter(cmStart, "AgentExpenses", DbType.Currency, amount);
-                dataHelper.Database.AddInParameter(cmStart, "AgentBalance", DbType.Currency, balanceAgent);
-                dataHelper.Database.AddInParameter(cmStart, "AgentVerifyCode", DbType.String, verifyCodeAgent);
-                dataHelper.Database.AddInParameter(cmStart, "MemberId", DbType.Int32, memberId);
-                dataHelper.Database.AddInParameter(cmStart, "MemberIncome", DbType.Currency, amount);
-                dataHelper.Database.AddInParameter(cmStart, "MemberBalance", DbType.Currency, balanceMember);
-                dataHelper.Database.AddInParameter(cmStart, "MemberVerifyCode", DbType.String, verifyCodeMember);
-                dataHelper.Database.AddInParameter(cmStart, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
-                dataHelper.Database.AddInParameter(cmStart, "Remark", DbType.String, remark);
-                dataHelper.Database.AddOutParameter(cmStart, "Status", DbType.Int32, 4);
-                dataHelper.Database.ExecuteNonQuery(cmStart);
-                int status = (int)this.dataHelper.Database.GetParameterValue(cmStart, "Status");
+                DbCommand command = this.dataHelper.Database.GetStoredProcCommand("spf_AgentBalaneToMember");
+                dataHelper.Database.AddInParameter(command, "AgentId", DbType.Int32, agentId);
+                dataHelper.Database.AddInParameter(command, "AgentExpenses", DbType.Currency, amount);
+                dataHelper.Database.AddInParameter(command, "AgentBalance", DbType.Currency, balanceAgent);
+                dataHelper.Database.AddInParameter(command, "AgentVerifyCode", DbType.String, verifyCodeAgent);
+                dataHelper.Database.AddInParameter(command, "MemberId", DbType.Int32, memberId);
+                dataHelper.Database.AddInParameter(command, "MemberIncome", DbType.Currency, amount);
+                dataHelper.Database.AddInParameter(command, "MemberBalance", DbType.Currency, balanceMember);
+                dataHelper.Database.AddInParameter(command, "MemberVerifyCode", DbType.String, verifyCodeMember);
+                dataHelper.Database.AddInParameter(command, "ChangeDate", DbType.DateTime, System.DateTime.UtcNow);
+                dataHelper.Database.AddInParameter(command, "Remark", DbType.String, remark);
+                dataHelper.Database.AddOutParameter(command, "Status", DbType.Int32, 4);
+                dataHelper.Database.ExecuteNonQuery(command);
+                int status = (int)this.dataHelper.Database.GetParameterValue(command, "Status");
                 return status == 0;
             }
         }
