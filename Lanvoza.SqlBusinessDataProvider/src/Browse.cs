@@ -456,9 +456,9 @@ namespace Lanvoza.SqlBusinessDataProvider
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand("SELECT * FROM Lanvoza_HelpCategories WHERE IsShowFooter = 1 ORDER BY DisplaySequence " +
                                                                     "SELECT * FROM Lanvoza_Helps WHERE CategoryId IN (SELECT CategoryId FROM Lanvoza_HelpCategories WHERE IsShowFooter = 1)");
             DataSet ds = dataHelper.Database.ExecuteDataSet(dbCommand);
-            DataColumn col1 = ds.Tables[0].Columns["CateGoryId"];
-            DataColumn col2 = ds.Tables[1].Columns["CateGoryId"];
-            DataRelation relation = new DataRelation("CateGory", col1, col2);
+            DataColumn parentColumn = ds.Tables[0].Columns["CateGoryId"];
+            DataColumn childColumn = ds.Tables[1].Columns["CateGoryId"];
+            DataRelation relation = new DataRelation("CateGory", parentColumn, childColumn);
             ds.Relations.Add(relation);
             return ds;
         }
@@ -488,9 +488,9 @@ namespace Lanvoza.SqlBusinessDataProvider
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand("SELECT * FROM Lanvoza_Votes WHERE IsBackup = 0 " +
                                                                           "SELECT * FROM Lanvoza_VoteItems WHERE  voteId IN (SELECT voteId FROM Lanvoza_Votes WHERE IsBackup = 0)");
             DataSet ds = dataHelper.Database.ExecuteDataSet(dbCommand);
-            DataColumn col1 = ds.Tables[0].Columns["VoteId"];
-            DataColumn col2 = ds.Tables[1].Columns["VoteId"];
-            DataRelation relation = new DataRelation("Vote", col1, col2);
+            DataColumn parentColumn = ds.Tables[0].Columns["VoteId"];
+            DataColumn childColumn = ds.Tables[1].Columns["VoteId"];
+            DataRelation relation = new DataRelation("Vote", parentColumn, childColumn);
             ds.Relations.Add(relation);
             return ds;
         }
@@ -949,27 +949,27 @@ namespace Lanvoza.SqlBusinessDataProvider
             "select count(ProductId) as RecCount from Lanvoza_ProductNotify where Email=@Email and ProductId=@ProductId");
             dataHelper.Database.AddInParameter(command, "Email", DbType.String, email);
             dataHelper.Database.AddInParameter(command, "ProductId", DbType.Int32, productId);
-            int elementAge = 0;
+            int existingCount = 0;
             using (IDataReader reader = dataHelper.Database.ExecuteReader(command))
             {
                 if (reader.Read())
                 {
-                    elementAge = (int)reader["RecCount"];
+                    existingCount = (int)reader["RecCount"];
                 }
                 reader.Close();
             }
             int status = 0;
-            if (elementAge == 0)
+            if (existingCount == 0)
             {
 
-                DbCommand command1 = dataHelper.Database.GetSqlStringCommand(
+                DbCommand insertCommand = dataHelper.Database.GetSqlStringCommand(
                 "INSERT INTO Lanvoza_ProductNotify VALUES (@Email, @ProductId)");
 
-                dataHelper.Database.AddInParameter(command1, "Email", DbType.String, email);
-                dataHelper.Database.AddInParameter(command1, "ProductId", DbType.Int32, productId);
-                status = dataHelper.Database.ExecuteNonQuery(command1);
+                dataHelper.Database.AddInParameter(insertCommand, "Email", DbType.String, email);
+                dataHelper.Database.AddInParameter(insertCommand, "ProductId", DbType.Int32, productId);
+                status = dataHelper.Database.ExecuteNonQuery(insertCommand);
             }
-            if (elementAge != 0)
+            if (existingCount != 0)
             {
                 return -1;
             }
