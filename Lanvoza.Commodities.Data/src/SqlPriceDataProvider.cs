@@ -269,15 +269,15 @@ namespace Lanvoza.Commodities.Data
 			}
 			// true means no product went negative. The caller can then roll back dbTran on false,
 			// since the update runs inside that transaction.
-			int num = 0;
+			int negativePriceCount = 0;
 			using (IDataReader dataReader = (dbTran != null) ? this.database.ExecuteReader(sqlStringCommand, dbTran) : this.database.ExecuteReader(sqlStringCommand))
 			{
 				if (dataReader.Read())
 				{
-					num = (int)dataReader["Count"];
+					negativePriceCount = (int)dataReader["Count"];
 				}
 			}
-			return num <= 0;
+			return negativePriceCount <= 0;
 		}
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace Lanvoza.Commodities.Data
 			DbCommand storedProcCommand = this.database.GetStoredProcCommand("sp_cc_ProductPrices_ReSet");
 			this.database.AddInParameter(storedProcCommand, "CategoryId", DbType.String, categoryId.ToString());
 			this.database.AddInParameter(storedProcCommand, "BitNumber", DbType.Int32, HiContext.Current.SiteSettings.BitMunber);
-			int num = 0;
+			int negativePriceCount = 0;
 			bool result;
 			try
 			{
@@ -326,10 +326,10 @@ namespace Lanvoza.Commodities.Data
 				{
 					if (dataReader.Read())
 					{
-						num = (int)dataReader["Count"];
+						negativePriceCount = (int)dataReader["Count"];
 					}
 				}
-				result = (num <= 0);
+				result = (negativePriceCount <= 0);
 			}
 			catch
 			{
