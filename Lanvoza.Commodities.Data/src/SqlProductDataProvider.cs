@@ -68,14 +68,14 @@ namespace Lanvoza.Commodities.Data
 			{
 				dt = DataHelper.ConverDataReaderToDataTable(dataReader);
 			}
-			DbCommand sqlStringCommand2 = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE ProductId = @ProductId");
+			DbCommand replacePricesCommand = this.database.GetSqlStringCommand("DELETE FROM Lanvoza_ProductPrices WHERE ProductId = @ProductId");
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = 0;
+			int rowIndex = 0;
 			if (dt != null)
 			{
 				foreach (DataRow dataRow in dt.Rows)
 				{
-					num++;
+					rowIndex++;
 					int rankId = (int)dataRow["RankId"];
 					string priceType = (string)dataRow["PriceType"];
 					string operation = (string)dataRow["PriceOperations"];
@@ -93,24 +93,24 @@ namespace Lanvoza.Commodities.Data
 					{
 						price = new decimal?(this.ApplyPriceOperation(product.SalePrice, priceValue, operation));
 					}
-					stringBuilder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(num).Append(", @ProductId, @SalePrice").Append(num).Append(")");
+					stringBuilder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(rowIndex).Append(", @ProductId, @SalePrice").Append(rowIndex).Append(")");
 					if (price.HasValue)
 					{
 						price = new decimal?(Math.Round(price.Value, HiContext.Current.SiteSettings.BitMunber));
 					}
-					this.database.AddInParameter(sqlStringCommand2, "RankId" + num, DbType.Int32, rankId);
-					this.database.AddInParameter(sqlStringCommand2, "SalePrice" + num, DbType.Currency, price);
+					this.database.AddInParameter(replacePricesCommand, "RankId" + rowIndex, DbType.Int32, rankId);
+					this.database.AddInParameter(replacePricesCommand, "SalePrice" + rowIndex, DbType.Currency, price);
 				}
 			}
-            this.database.AddInParameter(sqlStringCommand2, "ProductId", DbType.Int32, product.ProductId);
-			sqlStringCommand2.CommandText += stringBuilder.ToString();
+            this.database.AddInParameter(replacePricesCommand, "ProductId", DbType.Int32, product.ProductId);
+			replacePricesCommand.CommandText += stringBuilder.ToString();
 			if (dbTran == null)
 			{
-				result = (this.database.ExecuteNonQuery(sqlStringCommand2) > 0);
+				result = (this.database.ExecuteNonQuery(replacePricesCommand) > 0);
 			}
 			else
 			{
-				result = (this.database.ExecuteNonQuery(sqlStringCommand2, dbTran) > 0);
+				result = (this.database.ExecuteNonQuery(replacePricesCommand, dbTran) > 0);
 			}
 			return result;
 		}
@@ -132,10 +132,10 @@ namespace Lanvoza.Commodities.Data
 		    }
 		    DbCommand command = this.database.GetSqlStringCommand(" ");
 		    StringBuilder builder = new StringBuilder();
-		    int num = 0;
+		    int rowIndex = 0;
 		    foreach (DataRow row in table.Rows)
 		    {
-		        num++;
+		        rowIndex++;
 		        int rankId = (int) row["RankId"];
 		        string priceType = (string) row["PriceType"];
 		        string operation = (string) row["PriceOperations"];
@@ -158,9 +158,9 @@ namespace Lanvoza.Commodities.Data
 		            price = new decimal?(this.ApplyPriceOperation(product.SalePrice, priceValue, operation));
 		        }
 		        builder.Append(" INSERT INTO Lanvoza_ProductPrices (RankId, ProductId, SalePrice) VALUES (@RankId").Append(
-		            num).Append(", @ProductId, @SalePrice").Append(num).Append(")");
-		        this.database.AddInParameter(command, ("RankId" + num), DbType.Int32, rankId);
-		        this.database.AddInParameter(command, ("SalePrice" + num), DbType.Currency, price);
+		            rowIndex).Append(", @ProductId, @SalePrice").Append(rowIndex).Append(")");
+		        this.database.AddInParameter(command, ("RankId" + rowIndex), DbType.Int32, rankId);
+		        this.database.AddInParameter(command, ("SalePrice" + rowIndex), DbType.Currency, price);
 		    }
 		    this.database.AddInParameter(command, "ProductId", DbType.Int32, product.ProductId);
 		    command.CommandText = builder.ToString();
@@ -230,12 +230,12 @@ namespace Lanvoza.Commodities.Data
 			bool result;
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
 			string inList = "(";
-			int num = 0;
+			int skuIndex = 0;
 			foreach (SKUItem current in skus)
 			{
-				inList = inList + "@SKU" + num + ",";
-				this.database.AddInParameter(sqlStringCommand, "SKU" + num, DbType.String, current.SKU);
-				num++;
+				inList = inList + "@SKU" + skuIndex + ",";
+				this.database.AddInParameter(sqlStringCommand, "SKU" + skuIndex, DbType.String, current.SKU);
+				skuIndex++;
 			}
 			if (inList.Length < 2)
 			{
@@ -245,16 +245,16 @@ namespace Lanvoza.Commodities.Data
 			{
 				inList = inList.Substring(0, inList.Length - 1) + ")";
 				sqlStringCommand.CommandText = "SELECT COUNT(*) FROM Lanvoza_SKUs WHERE SKU IN " + inList;
-				object obj;
+				object existingCount;
 				if (dbTran == null)
 				{
-					obj = this.database.ExecuteScalar(sqlStringCommand);
+					existingCount = this.database.ExecuteScalar(sqlStringCommand);
 				}
 				else
 				{
-					obj = this.database.ExecuteScalar(sqlStringCommand, dbTran);
+					existingCount = this.database.ExecuteScalar(sqlStringCommand, dbTran);
 				}
-				result = (obj == null || (int)obj > 0);
+				result = (existingCount == null || (int)existingCount > 0);
 			}
 			return result;
 		}
@@ -288,18 +288,18 @@ namespace Lanvoza.Commodities.Data
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.AppendFormat("DELETE FROM Lanvoza_ProductAttributes WHERE ProductId = {0}", productId);
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			int num = 0;
+			int attributeCount = 0;
 			foreach (AttributeValueInfo current in attributes)
 			{
 				if (!string.IsNullOrEmpty(current.ValueStr))
 				{
-					num++;
-					stringBuilder.AppendFormat(" INSERT INTO Lanvoza_ProductAttributes (ProductId, AttributeId, ValueStr) VALUES ({0}, {1}, @ValueStr{2})", productId, current.AttributeId, num);
-					this.database.AddInParameter(sqlStringCommand, "ValueStr" + num, DbType.String, current.ValueStr);
+					attributeCount++;
+					stringBuilder.AppendFormat(" INSERT INTO Lanvoza_ProductAttributes (ProductId, AttributeId, ValueStr) VALUES ({0}, {1}, @ValueStr{2})", productId, current.AttributeId, attributeCount);
+					this.database.AddInParameter(sqlStringCommand, "ValueStr" + attributeCount, DbType.String, current.ValueStr);
 				}
 			}
 			bool result;
-			if (num == 0)
+			if (attributeCount == 0)
 			{
 				sqlStringCommand.CommandText = stringBuilder.ToString();
 				if (dbTran == null)
@@ -331,12 +331,12 @@ namespace Lanvoza.Commodities.Data
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			int num = 0;
-			foreach (string text in images)
+			int rowIndex = 0;
+			foreach (string imageUrl in images)
 			{
-				num++;
-				stringBuilder.AppendFormat(" INSERT INTO Lanvoza_ProductImages (ProductId, ImageUrl) VALUES ({0}, @ImageUrl{1})", productId, num);
-				this.database.AddInParameter(sqlStringCommand, "ImageUrl" + num, DbType.String, text);
+				rowIndex++;
+				stringBuilder.AppendFormat(" INSERT INTO Lanvoza_ProductImages (ProductId, ImageUrl) VALUES ({0}, @ImageUrl{1})", productId, rowIndex);
+				this.database.AddInParameter(sqlStringCommand, "ImageUrl" + rowIndex, DbType.String, imageUrl);
 			}
 			sqlStringCommand.CommandText = stringBuilder.ToString();
 			bool result;
@@ -355,17 +355,17 @@ namespace Lanvoza.Commodities.Data
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
-			int num = 0;
+			int rowIndex = 0;
 			foreach (ProductAccessoriesInfo current in accessories)
 			{
-				num++;
+				rowIndex++;
 				stringBuilder.AppendFormat(" DELETE FROM Lanvoza_ProductAccessories WHERE ProductId = {0} AND ProductAccessoriesSKU = @ProductAccessoriesSKU{2} INSERT INTO Lanvoza_ProductAccessories (ProductId, ProductAccessoriesId, ProductAccessoriesSKU) VALUES ({0}, {1}, @ProductAccessoriesSKU{2})", new object[]
 				{
 					productId,
 					current.ProductAccessoriesId,
-					num
+					rowIndex
 				});
-				this.database.AddInParameter(sqlStringCommand, "ProductAccessoriesSKU" + num, DbType.String, current.ProductAccessoriesSKU);
+				this.database.AddInParameter(sqlStringCommand, "ProductAccessoriesSKU" + rowIndex, DbType.String, current.ProductAccessoriesSKU);
 			}
 			sqlStringCommand.CommandText = stringBuilder.ToString();
 			bool result;
@@ -402,11 +402,11 @@ namespace Lanvoza.Commodities.Data
 		public override int GetMaxSequence()
 		{
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand("SELECT MAX(DisplaySequence) FROM Lanvoza_Products");
-			object obj = this.database.ExecuteScalar(sqlStringCommand);
+			object maxSequence = this.database.ExecuteScalar(sqlStringCommand);
 			int result;
-			if (obj != DBNull.Value)
+			if (maxSequence != DBNull.Value)
 			{
-				result = (int)obj;
+				result = (int)maxSequence;
 			}
 			else
 			{
@@ -643,9 +643,9 @@ namespace Lanvoza.Commodities.Data
 		{
 			DataTable dataTable = null;
             string productIdsStr = string.Empty;
-			foreach (int num in productIds)
+			foreach (int productId in productIds)
             {
-                productIdsStr = productIdsStr + num + ",";
+                productIdsStr = productIdsStr + productId + ",";
             }
 			if (productIdsStr.Length <= 1)
 			{
@@ -667,12 +667,12 @@ namespace Lanvoza.Commodities.Data
 			DataTable dataTable = null;
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
 			string inList = "(";
-			int num = 0;
+			int skuIndex = 0;
 			foreach (string sku in skus)
 			{
-				inList = inList + "@SKU" + num + ",";
-				this.database.AddInParameter(sqlStringCommand, "SKU" + num, DbType.String, sku);
-				num++;
+				inList = inList + "@SKU" + skuIndex + ",";
+				this.database.AddInParameter(sqlStringCommand, "SKU" + skuIndex, DbType.String, sku);
+				skuIndex++;
 			}
 			DataTable result;
 			if (inList.Length <= 1)
@@ -1281,33 +1281,33 @@ namespace Lanvoza.Commodities.Data
 		{
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand("SELECT COUNT(*) FROM Lanvoza_Products p join Lanvoza_SKUs s on p.ProductId = s.ProductId WHERE p.Upselling = 1 AND (s.Stock IS NULL OR s.Stock > 0) AND s.SKU = @SKU");
 			this.database.AddInParameter(sqlStringCommand, "SKU", DbType.String, Sku);
-			object obj = this.database.ExecuteScalar(sqlStringCommand);
-			return obj != null && (int)obj > 0;
+			object productCount = this.database.ExecuteScalar(sqlStringCommand);
+			return productCount != null && (int)productCount > 0;
 		}
 
 		public override DataSet GetDataByTableName(string tableName)
 		{
-			string text = "";
-			string[] array;
+			string sql = "";
+			string[] tableNames;
 			if (tableName.IndexOf(";") >= 0)
 			{
-				array = tableName.Split(new char[]
+				tableNames = tableName.Split(new char[]
 				{
 					';'
 				});
 			}
 			else
 			{
-				array = new string[]
+				tableNames = new string[]
 				{
 					tableName
 				};
 			}
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < tableNames.Length; i++)
 			{
-				text += $"SELECT * FROM {QuoteTableName(array[i])};";
+				sql += $"SELECT * FROM {QuoteTableName(tableNames[i])};";
 			}
-			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(text);
+			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(sql);
 			return this.database.ExecuteDataSet(sqlStringCommand);
 		}
 
@@ -1374,13 +1374,13 @@ namespace Lanvoza.Commodities.Data
 			this.database.AddInParameter(dbCommand, "Price", DbType.Currency);
 			this.database.AddInParameter(dbCommand, "AttributeNames", DbType.String);
 			this.database.AddInParameter(dbCommand, "AttributeValues", DbType.String);
-			DbCommand dbCommand2 = this.database.GetSqlStringCommand(@"INSERT INTO Lanvoza_ProductAttributes(ProductId, AttributeId, ValueStr) VALUES(@ProductId, @AttributeId, @ValueStr)");
-			this.database.AddInParameter(dbCommand2, "ProductId", DbType.Int32);
-			this.database.AddInParameter(dbCommand2, "AttributeId", DbType.Int32);
-			this.database.AddInParameter(dbCommand2, "ValueStr", DbType.String);
-			DbCommand dbCommand3 = this.database.GetSqlStringCommand(@"INSERT INTO Lanvoza_ProductImages(ProductId, ImageUrl)VALUES (@ProductId,@ImageUrl)");
-			this.database.AddInParameter(dbCommand3, "ProductId", DbType.Int32);
-			this.database.AddInParameter(dbCommand3, "ImageUrl", DbType.String, 255);
+			DbCommand attributeCommand = this.database.GetSqlStringCommand(@"INSERT INTO Lanvoza_ProductAttributes(ProductId, AttributeId, ValueStr) VALUES(@ProductId, @AttributeId, @ValueStr)");
+			this.database.AddInParameter(attributeCommand, "ProductId", DbType.Int32);
+			this.database.AddInParameter(attributeCommand, "AttributeId", DbType.Int32);
+			this.database.AddInParameter(attributeCommand, "ValueStr", DbType.String);
+			DbCommand imageCommand = this.database.GetSqlStringCommand(@"INSERT INTO Lanvoza_ProductImages(ProductId, ImageUrl)VALUES (@ProductId,@ImageUrl)");
+			this.database.AddInParameter(imageCommand, "ProductId", DbType.Int32);
+			this.database.AddInParameter(imageCommand, "ImageUrl", DbType.String, 255);
 
 		    bool retval;
 		    using (DbConnection connectionWrapper = this.database.CreateConnection())
@@ -1422,28 +1422,28 @@ namespace Lanvoza.Commodities.Data
                     }
                     if (productAttributes != null && productAttributes.Rows.Count > 0)
                     {
-                        this.database.SetParameterValue(dbCommand2, "ProductId", productId);
+                        this.database.SetParameterValue(attributeCommand, "ProductId", productId);
                         foreach (DataRow attributeRow in productAttributes.Rows)
                         {
-                            this.database.SetParameterValue(dbCommand2, "AttributeId", attributeRow["AttributeId"]);
-                            this.database.SetParameterValue(dbCommand2, "ValueStr", attributeRow["ValueStr"]);
-                            this.database.ExecuteNonQuery(dbCommand2, dbTran);
+                            this.database.SetParameterValue(attributeCommand, "AttributeId", attributeRow["AttributeId"]);
+                            this.database.SetParameterValue(attributeCommand, "ValueStr", attributeRow["ValueStr"]);
+                            this.database.ExecuteNonQuery(attributeCommand, dbTran);
                         }
                     }
                     if (productImages != null && productImages.Rows.Count > 0)
                     {
-                        this.database.SetParameterValue(dbCommand3, "ProductId", productId);
+                        this.database.SetParameterValue(imageCommand, "ProductId", productId);
                         foreach (DataRow dataRow in productImages.Rows)
                         {
-                            this.database.SetParameterValue(dbCommand3, "ImageUrl", dataRow["ImageUrl"]);
-                            this.database.ExecuteNonQuery(dbCommand3, dbTran);
+                            this.database.SetParameterValue(imageCommand, "ImageUrl", dataRow["ImageUrl"]);
+                            this.database.ExecuteNonQuery(imageCommand, dbTran);
                         }
                     }
                     else if (!string.IsNullOrEmpty(product.InFocusImageUrl))
                     {
-                        this.database.SetParameterValue(dbCommand3, "ProductId", productId);
-                        this.database.SetParameterValue(dbCommand3, "ImageUrl", product.InFocusImageUrl.Replace("Original", "Album"));
-                        this.database.ExecuteNonQuery(dbCommand3, dbTran);
+                        this.database.SetParameterValue(imageCommand, "ProductId", productId);
+                        this.database.SetParameterValue(imageCommand, "ImageUrl", product.InFocusImageUrl.Replace("Original", "Album"));
+                        this.database.ExecuteNonQuery(imageCommand, dbTran);
                     }
                     dbTran.Commit();
                     retval = true;
