@@ -144,13 +144,13 @@ namespace Lanvoza.Commodities.Data
 			// One command is reused for every brand; only the BrandId value changes between
 			// executions. Each insert runs on its own, so a failure midway leaves the earlier
 			// brands in place.
-			DbCommand dbCommand2 = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_ProductTypeBrands(ProductTypeId,BrandId) VALUES(@ProductTypeId,@BrandId)");
-			this.database.AddInParameter(dbCommand2, "ProductTypeId", DbType.Int32, typeId);
-			this.database.AddInParameter(dbCommand2, "BrandId", DbType.Int32);
+			DbCommand dbCommand = this.database.GetSqlStringCommand("INSERT INTO Lanvoza_ProductTypeBrands(ProductTypeId,BrandId) VALUES(@ProductTypeId,@BrandId)");
+			this.database.AddInParameter(dbCommand, "ProductTypeId", DbType.Int32, typeId);
+			this.database.AddInParameter(dbCommand, "BrandId", DbType.Int32);
 			foreach (int brandId in brands)
 			{
-				this.database.SetParameterValue(dbCommand2, "BrandId", brandId);
-				this.database.ExecuteNonQuery(dbCommand2);
+				this.database.SetParameterValue(dbCommand, "BrandId", brandId);
+				this.database.ExecuteNonQuery(dbCommand);
 			}
 		}
 
