@@ -36,10 +36,10 @@ namespace Lanvoza.Customers.Data
         /// </summary>
         private int ExecuteInt(DbCommand sqlCommand)
         {
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            if (obj == null || obj == DBNull.Value)
+            object value = this.database.ExecuteScalar(sqlCommand);
+            if (value == null || value == DBNull.Value)
                 return 0;
-            return Convert.ToInt32(obj);
+            return Convert.ToInt32(value);
         }
 
         public override int GetUserPoint(int userId)
@@ -101,12 +101,12 @@ namespace Lanvoza.Customers.Data
             this.database.AddInParameter(sqlCommand, "CreatorUserId", DbType.Int32, createrUserId);
             this.database.AddInParameter(sqlCommand, "HistoryPoints", DbType.Int32, historyPoints);
             this.database.AddInParameter(sqlCommand, "CurrentRankId", DbType.Int32, currentRankId);
-            object obj = (dbTran != null) ? this.database.ExecuteScalar(sqlCommand, dbTran) : this.database.ExecuteScalar(sqlCommand);
-            if (obj == null || obj == DBNull.Value)
+            object newRankId = (dbTran != null) ? this.database.ExecuteScalar(sqlCommand, dbTran) : this.database.ExecuteScalar(sqlCommand);
+            if (newRankId == null || newRankId == DBNull.Value)
                 return;
 
             DbCommand updateCommand = this.database.GetSqlStringCommand("UPDATE Lanvoza_UserProfile SET UserRank = @UserRank WHERE UserId = @UserId");
-            this.database.AddInParameter(updateCommand, "UserRank", DbType.Int32, Convert.ToInt32(obj));
+            this.database.AddInParameter(updateCommand, "UserRank", DbType.Int32, Convert.ToInt32(newRankId));
             this.database.AddInParameter(updateCommand, "UserId", DbType.Int32, userId);
             this.ExecuteNonQuery(updateCommand, dbTran);
         }
@@ -226,12 +226,12 @@ namespace Lanvoza.Customers.Data
                 this.database.AddInParameter(sqlCommand, "PriceOperations", DbType.String, userRank.PriceOperations);
                 this.database.AddInParameter(sqlCommand, "PriceValue", DbType.Currency, userRank.PriceValue);
                 this.database.AddInParameter(sqlCommand, "NumberOfMemberRanks", DbType.Int32, userRank.NumberOfMemberRanks ?? 0);
-                object obj = this.database.ExecuteScalar(sqlCommand, dbTran);
-                if (obj == null || obj == DBNull.Value)
+                object rankId = this.database.ExecuteScalar(sqlCommand, dbTran);
+                if (rankId == null || rankId == DBNull.Value)
                 {
                     return false;
                 }
-                userRank.RankId = Convert.ToInt32(obj);
+                userRank.RankId = Convert.ToInt32(rankId);
 
                 // 按等级的价格设置重算该等级的商品价格（categoryId 为空时为全部商品）
                 if (!string.IsNullOrEmpty(userRank.PriceType) && !string.IsNullOrEmpty(userRank.PriceOperations))
@@ -478,12 +478,12 @@ namespace Lanvoza.Customers.Data
                 // 交易后的余额以账户中的余额为准
                 DbCommand balanceCommand = this.database.GetSqlStringCommand("SELECT Balance FROM Lanvoza_UserProfile WHERE UserId = @UserId");
                 this.database.AddInParameter(balanceCommand, "UserId", DbType.Int32, balanceDetail.UserId);
-                object obj = this.database.ExecuteScalar(balanceCommand, dbTran);
-                if (obj == null || obj == DBNull.Value)
+                object balance = this.database.ExecuteScalar(balanceCommand, dbTran);
+                if (balance == null || balance == DBNull.Value)
                 {
                     return false;
                 }
-                balanceDetail.Balance = Convert.ToDecimal(obj) + balanceDetail.Income.Value;
+                balanceDetail.Balance = Convert.ToDecimal(balance) + balanceDetail.Income.Value;
                 return this.InsertBalanceDetail(balanceDetail, dbTran);
             });
         }
