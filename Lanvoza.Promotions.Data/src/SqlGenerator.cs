@@ -147,9 +147,9 @@ namespace Lanvoza.Promotions.Data
 			}
 			if (!string.IsNullOrEmpty(query.SKU) && query.SKU.Length > 0)
 			{
-				string str = DataHelper.CleanSearchString(query.SKU).ToLower(System.Globalization.CultureInfo.InvariantCulture);
-				str = ((str.Length > current.SiteSettings.SearchKeywordLength) ? str.Substring(0, current.SiteSettings.SearchKeywordLength) : str);
-				stringBuilder.AppendFormat(" AND LOWER(SKU) LIKE '%{0}%'", str);
+				string sku = DataHelper.CleanSearchString(query.SKU).ToLower(System.Globalization.CultureInfo.InvariantCulture);
+				sku = ((sku.Length > current.SiteSettings.SearchKeywordLength) ? sku.Substring(0, current.SiteSettings.SearchKeywordLength) : sku);
+				stringBuilder.AppendFormat(" AND LOWER(SKU) LIKE '%{0}%'", sku);
 			}
 			if (query.Keywords != null && query.Keywords.Count > 0)
 			{

@@ -163,7 +163,7 @@ namespace Lanvoza.Promotions.Data
 			{
 				return 0;
 			}
-			int num = 0;
+			int processedCount = 0;
 			// couponId is a comma-separated list of integer ids. A non-numeric entry makes
 			// int.Parse throw, and any deletes already done are kept.
 			string[]  ids = couponId.Split(new char[] { ',' });
@@ -173,9 +173,9 @@ namespace Lanvoza.Promotions.Data
 				this.database.AddInParameter(dbCommand, "CouponId", DbType.Int32, int.Parse(ids[i], CultureInfo.InvariantCulture));
 				this.database.ExecuteNonQuery(dbCommand);
 				// This counts ids processed, not rows actually deleted.
-				num++;
+				processedCount++;
 			}
-			return num;
+			return processedCount;
 		}
 
 		/// <summary>
