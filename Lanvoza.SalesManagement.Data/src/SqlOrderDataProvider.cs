@@ -904,21 +904,21 @@ namespace Lanvoza.SalesManagement.Data
         }
         public override void UpdateOrderLeaveWordVisitStatus(string orderId, LeaveWordUserType userType)
         {
-            string str = string.Empty;
+            string sqlString = string.Empty;
             // Any user type other than BackUser and Member marks the agent flag.
             if (userType == LeaveWordUserType.BackUser)
             {
-                str = "update Lanvoza_OrderLeaveWords set IsadminVisited=1 where orderId=@orderId";
+                sqlString = "update Lanvoza_OrderLeaveWords set IsadminVisited=1 where orderId=@orderId";
             }
             else if (userType == LeaveWordUserType.Member)
             {
-                str = "update Lanvoza_OrderLeaveWords set IsMemberVisited=1 where orderId=@orderId";
+                sqlString = "update Lanvoza_OrderLeaveWords set IsMemberVisited=1 where orderId=@orderId";
             }
             else
             {
-                str = "update Lanvoza_OrderLeaveWords set IsAgentVisited=1 where orderId=@orderId";
+                sqlString = "update Lanvoza_OrderLeaveWords set IsAgentVisited=1 where orderId=@orderId";
             }
-            DbCommand dbCommand = database.GetSqlStringCommand(str);
+            DbCommand dbCommand = database.GetSqlStringCommand(sqlString);
             database.AddInParameter(dbCommand, "OrderId", DbType.String, orderId);
             database.ExecuteNonQuery(dbCommand);
         }

@@ -63,10 +63,10 @@ namespace Lanvoza.SalesManagement.Data
         {
             DbCommand sqlCommand = this.database.GetSqlStringCommand("SELECT TOP 1 Type FROM Lanvoza_PromoteSales_Products WHERE ActivityId = @ActivityId");
             this.database.AddInParameter(sqlCommand, "ActivityId", DbType.Int32, activityId);
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            if (obj == null || obj == DBNull.Value)
+            object productType = this.database.ExecuteScalar(sqlCommand);
+            if (productType == null || productType == DBNull.Value)
                 return PromoteSalesProductType.In;
-            return (PromoteSalesProductType)Convert.ToInt32(obj);
+            return (PromoteSalesProductType)Convert.ToInt32(productType);
         }
 
         public override bool PromoteSalesProductExists(PromoteSalesProductInfo promoteSales)

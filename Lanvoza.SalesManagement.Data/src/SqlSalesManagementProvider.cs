@@ -35,14 +35,14 @@ namespace Lanvoza.SalesManagement.Data
 
         private int ExecuteInt(DbCommand sqlCommand)
         {
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            return (obj == null || obj == DBNull.Value) ? 0 : Convert.ToInt32(obj);
+            object value = this.database.ExecuteScalar(sqlCommand);
+            return (value == null || value == DBNull.Value) ? 0 : Convert.ToInt32(value);
         }
 
         private decimal ExecuteDecimal(DbCommand sqlCommand)
         {
-            object obj = this.database.ExecuteScalar(sqlCommand);
-            return (obj == null || obj == DBNull.Value) ? 0M : Convert.ToDecimal(obj);
+            object value = this.database.ExecuteScalar(sqlCommand);
+            return (value == null || value == DBNull.Value) ? 0M : Convert.ToDecimal(value);
         }
 
         /// <summary>
