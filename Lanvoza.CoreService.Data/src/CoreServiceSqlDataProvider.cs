@@ -289,14 +289,14 @@ namespace Lanvoza.CoreService.Data
 
                 // These flags go out as bool values under DbType.Int16, so the stored value is 1
                 // for true and 0 for false.
-                database.AddInParameter(cmd, "IsAvatarApproved", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.IsAvatarApproved);
-                database.AddInParameter(cmd, "EnableAvatar", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.EnableAvatar);
-                database.AddInParameter(cmd, "EnableDisplayInMemberList", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.EnableDisplayInMemberList);
-                database.AddInParameter(cmd, "EnablePrivateMessages", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.EnablePrivateMessages);
-                database.AddInParameter(cmd, "EnableOnlineStatus", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.EnableOnlineStatus);
-                database.AddInParameter(cmd, "EnableEmail", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.EnableEmail);
-                database.AddInParameter(cmd, "EnableHtmlEmail", DbType.Int16, (bool)extendedAttributesManager.CurrentUser.EnableHtmlEmail);
-                database.AddInParameter(cmd, "EnableTradePassword", DbType.Boolean, (bool)extendedAttributesManager.CurrentUser.EnableTradePassword);
+                database.AddInParameter(cmd, "IsAvatarApproved", DbType.Int16, extendedAttributesManager.CurrentUser.IsAvatarApproved);
+                database.AddInParameter(cmd, "EnableAvatar", DbType.Int16, extendedAttributesManager.CurrentUser.EnableAvatar);
+                database.AddInParameter(cmd, "EnableDisplayInMemberList", DbType.Int16, extendedAttributesManager.CurrentUser.EnableDisplayInMemberList);
+                database.AddInParameter(cmd, "EnablePrivateMessages", DbType.Int16, extendedAttributesManager.CurrentUser.EnablePrivateMessages);
+                database.AddInParameter(cmd, "EnableOnlineStatus", DbType.Int16, extendedAttributesManager.CurrentUser.EnableOnlineStatus);
+                database.AddInParameter(cmd, "EnableEmail", DbType.Int16, extendedAttributesManager.CurrentUser.EnableEmail);
+                database.AddInParameter(cmd, "EnableHtmlEmail", DbType.Int16, extendedAttributesManager.CurrentUser.EnableHtmlEmail);
+                database.AddInParameter(cmd, "EnableTradePassword", DbType.Boolean, extendedAttributesManager.CurrentUser.EnableTradePassword);
 
                 database.AddInParameter(cmd, "RealName", DbType.String, extendedAttributesManager.CurrentUser.RealName);
                 database.AddInParameter(cmd, "RegionId", DbType.Int32, extendedAttributesManager.CurrentUser.RegionId);
