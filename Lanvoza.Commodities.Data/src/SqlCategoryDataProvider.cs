@@ -268,8 +268,7 @@ namespace Lanvoza.Commodities.Data
 			DbCommand dbCommand = database.GetStoredProcCommand("sp_cc_DisplaceCategory");
 			database.AddInParameter(dbCommand, "fromCategoryId", DbType.Int32, fromCategoryId);
 			database.AddInParameter(dbCommand, "toCategory", DbType.Int32, toCategory);
-			int reval = database.ExecuteNonQuery(dbCommand);
-			return reval;
+			return database.ExecuteNonQuery(dbCommand);
 		}
 
 		/// <summary>

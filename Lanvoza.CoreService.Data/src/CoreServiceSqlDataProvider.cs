@@ -738,8 +738,7 @@ namespace Lanvoza.CoreService.Data
                 database.AddInParameter(cmd, "UsernameFilter", DbType.String, query.SearchText);
             }
             // The procedure must return an int scalar for this cast to succeed.
-            int Count = (int)database.ExecuteScalar(cmd);
-            return Count;
+            return (int)database.ExecuteScalar(cmd);
         }
 
         /// <summary>

@@ -1038,8 +1038,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             dataHelper.Database.AddInParameter(dbCommand, "fromCategoryId", DbType.Int32, fromCategoryId);
             dataHelper.Database.AddInParameter(dbCommand, "toCategory", DbType.Int32, toCategory);
             // Returns the row count reported by the procedure.
-            int row = dataHelper.Database.ExecuteNonQuery(dbCommand);
-            return row;
+            return dataHelper.Database.ExecuteNonQuery(dbCommand);
         }
         #endregion
 

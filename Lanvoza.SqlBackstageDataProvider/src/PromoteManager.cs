@@ -145,8 +145,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             dataHelper.Database.AddInParameter(command, "Action", DbType.Int32, (int)action);
             dataHelper.Database.AddOutParameter(command, "Status", DbType.Int32, 4);
             dataHelper.Database.ExecuteNonQuery(command);
-            PromoteSalesGiftActionStatus status = (PromoteSalesGiftActionStatus)(int)dataHelper.Database.GetParameterValue(command, "Status");
-            return status;
+            return (PromoteSalesGiftActionStatus)(int)dataHelper.Database.GetParameterValue(command, "Status");
         }
 
         /// <summary>
@@ -194,8 +193,7 @@ namespace Lanvoza.SqlBackstageDataProvider
             dataHelper.Database.AddInParameter(command, "Action", DbType.Int32, (int)action);
             dataHelper.Database.AddOutParameter(command, "Status", DbType.Int32, 4);
             dataHelper.Database.ExecuteNonQuery(command);
-            PromoteSalesProductActionStatus status = (PromoteSalesProductActionStatus)(int)dataHelper.Database.GetParameterValue(command, "Status");
-            return status;
+            return (PromoteSalesProductActionStatus)(int)dataHelper.Database.GetParameterValue(command, "Status");
         }
 
         /// <summary>

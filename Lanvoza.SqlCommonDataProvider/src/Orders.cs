@@ -219,8 +219,7 @@ namespace Lanvoza.SqlCommonDataProvider
             // Table 0 holds the areas and table 1 the regions that belong to an existing area.
             DbCommand dbCommand = dataHelper.Database.GetSqlStringCommand(
                   "SELECT * FROM  Lanvoza_ShippingAreas ;SELECT r.* FROm Lanvoza_Regions r INNER JOIn Lanvoza_ShippingAreas a on a.AreaId = r.areaId");
-            DataSet dataSet = dataHelper.Database.ExecuteDataSet(dbCommand);
-            return dataSet;
+            return dataHelper.Database.ExecuteDataSet(dbCommand);
         }
 
         /// <summary>
