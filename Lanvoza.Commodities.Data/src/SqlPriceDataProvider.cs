@@ -83,12 +83,12 @@ namespace Lanvoza.Commodities.Data
 			this.database.AddInParameter(storedProcCommand, "RankId", DbType.Int32, rankId);
 			this.database.AddInParameter(storedProcCommand, "ProductId", DbType.Int32);
 			this.database.AddInParameter(storedProcCommand, "SalePrice", DbType.Currency);
-			foreach (ProductPriceInfo current in priceSettings)
+			foreach (ProductPriceInfo priceSetting in priceSettings)
 			{
 				// Prices are rounded to the site's configured digits with Math.Round, which rounds
 				// halves to even. For example, 12.345 at 2 digits becomes 12.34.
-				this.database.SetParameterValue(storedProcCommand, "SalePrice", Math.Round(current.SalePrice, HiContext.Current.SiteSettings.BitMunber));
-				this.database.SetParameterValue(storedProcCommand, "ProductId", current.ProductId);
+				this.database.SetParameterValue(storedProcCommand, "SalePrice", Math.Round(priceSetting.SalePrice, HiContext.Current.SiteSettings.BitMunber));
+				this.database.SetParameterValue(storedProcCommand, "ProductId", priceSetting.ProductId);
 				this.database.ExecuteNonQuery(storedProcCommand);
 				result++;
 			}

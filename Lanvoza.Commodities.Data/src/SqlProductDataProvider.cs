@@ -207,13 +207,13 @@ namespace Lanvoza.Commodities.Data
 			try
 			{
 				this.database.SetParameterValue(sqlStringCommand, "ProductId", productId);
-				foreach (SKUItem current in skus)
+				foreach (SKUItem sku in skus)
 				{
-					this.database.SetParameterValue(sqlStringCommand, "SKU", current.SKU);
-					this.database.SetParameterValue(sqlStringCommand, "Stock", current.Stock);
-					this.database.SetParameterValue(sqlStringCommand, "Price", current.Price);
-					this.database.SetParameterValue(sqlStringCommand, "AttributeNames", current.ToNameString());
-					this.database.SetParameterValue(sqlStringCommand, "AttributeValues", current.ToValueString());
+					this.database.SetParameterValue(sqlStringCommand, "SKU", sku.SKU);
+					this.database.SetParameterValue(sqlStringCommand, "Stock", sku.Stock);
+					this.database.SetParameterValue(sqlStringCommand, "Price", sku.Price);
+					this.database.SetParameterValue(sqlStringCommand, "AttributeNames", sku.ToNameString());
+					this.database.SetParameterValue(sqlStringCommand, "AttributeValues", sku.ToValueString());
 					this.database.ExecuteNonQuery(sqlStringCommand, dbTran);
 				}
 				result = true;
@@ -231,10 +231,10 @@ namespace Lanvoza.Commodities.Data
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
 			string inList = "(";
 			int skuIndex = 0;
-			foreach (SKUItem current in skus)
+			foreach (SKUItem sku in skus)
 			{
 				inList = inList + "@SKU" + skuIndex + ",";
-				this.database.AddInParameter(sqlStringCommand, "SKU" + skuIndex, DbType.String, current.SKU);
+				this.database.AddInParameter(sqlStringCommand, "SKU" + skuIndex, DbType.String, sku.SKU);
 				skuIndex++;
 			}
 			if (inList.Length < 2)
@@ -289,13 +289,13 @@ namespace Lanvoza.Commodities.Data
 			stringBuilder.AppendFormat("DELETE FROM Lanvoza_ProductAttributes WHERE ProductId = {0}", productId);
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
 			int attributeCount = 0;
-			foreach (AttributeValueInfo current in attributes)
+			foreach (AttributeValueInfo attributeValue in attributes)
 			{
-				if (!string.IsNullOrEmpty(current.ValueStr))
+				if (!string.IsNullOrEmpty(attributeValue.ValueStr))
 				{
 					attributeCount++;
-					stringBuilder.AppendFormat(" INSERT INTO Lanvoza_ProductAttributes (ProductId, AttributeId, ValueStr) VALUES ({0}, {1}, @ValueStr{2})", productId, current.AttributeId, attributeCount);
-					this.database.AddInParameter(sqlStringCommand, "ValueStr" + attributeCount, DbType.String, current.ValueStr);
+					stringBuilder.AppendFormat(" INSERT INTO Lanvoza_ProductAttributes (ProductId, AttributeId, ValueStr) VALUES ({0}, {1}, @ValueStr{2})", productId, attributeValue.AttributeId, attributeCount);
+					this.database.AddInParameter(sqlStringCommand, "ValueStr" + attributeCount, DbType.String, attributeValue.ValueStr);
 				}
 			}
 			bool result;
@@ -356,16 +356,16 @@ namespace Lanvoza.Commodities.Data
 			StringBuilder stringBuilder = new StringBuilder();
 			DbCommand sqlStringCommand = this.database.GetSqlStringCommand(" ");
 			int rowIndex = 0;
-			foreach (ProductAccessoriesInfo current in accessories)
+			foreach (ProductAccessoriesInfo accessory in accessories)
 			{
 				rowIndex++;
 				stringBuilder.AppendFormat(" DELETE FROM Lanvoza_ProductAccessories WHERE ProductId = {0} AND ProductAccessoriesSKU = @ProductAccessoriesSKU{2} INSERT INTO Lanvoza_ProductAccessories (ProductId, ProductAccessoriesId, ProductAccessoriesSKU) VALUES ({0}, {1}, @ProductAccessoriesSKU{2})", new object[]
 				{
 					productId,
-					current.ProductAccessoriesId,
+					accessory.ProductAccessoriesId,
 					rowIndex
 				});
-				this.database.AddInParameter(sqlStringCommand, "ProductAccessoriesSKU" + rowIndex, DbType.String, current.ProductAccessoriesSKU);
+				this.database.AddInParameter(sqlStringCommand, "ProductAccessoriesSKU" + rowIndex, DbType.String, accessory.ProductAccessoriesSKU);
 			}
 			sqlStringCommand.CommandText = stringBuilder.ToString();
 			bool result;
@@ -383,9 +383,9 @@ namespace Lanvoza.Commodities.Data
 		public override bool AddRelatedProduct(int productId, IList<int> relatedProducts, DbTransaction dbTran)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			foreach (int current in relatedProducts)
+			foreach (int relatedProductId in relatedProducts)
 			{
-				stringBuilder.AppendFormat(" DELETE FROM Lanvoza_RelatedProducts WHERE ProductId = {0} AND RelatedProductId = {1} INSERT INTO Lanvoza_RelatedProducts (ProductId, RelatedProductId) VALUES ({0}, {1})", productId, current);
+				stringBuilder.AppendFormat(" DELETE FROM Lanvoza_RelatedProducts WHERE ProductId = {0} AND RelatedProductId = {1} INSERT INTO Lanvoza_RelatedProducts (ProductId, RelatedProductId) VALUES ({0}, {1})", productId, relatedProductId);
 			}
 			bool result;
 			if (dbTran == null)
