@@ -900,10 +900,10 @@ namespace Lanvoza.SystemServices.Data
 
             // Keys are user ids and values are ranks; both must be boxed Int32 or the cast throws.
             // The result counts the updates issued.
-            foreach (DictionaryEntry current in userRankList)
+            foreach (DictionaryEntry userRankEntry in userRankList)
             {
-                database.SetParameterValue(dbCommand, "UserId", (Int32)current.Key);
-                database.SetParameterValue(dbCommand, "UserRank", (Int32)current.Value);
+                database.SetParameterValue(dbCommand, "UserId", (Int32)userRankEntry.Key);
+                database.SetParameterValue(dbCommand, "UserRank", (Int32)userRankEntry.Value);
                 database.ExecuteNonQuery(dbCommand);
                 result++;
             }
