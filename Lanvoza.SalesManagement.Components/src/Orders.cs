@@ -43,32 +43,32 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         public static bool UpdateOrderLookupList(OrderLookupListInfo orderLookupList)
         {
-            bool flag = OrderDataProvider.Instance().UpdateOrderLookupList(orderLookupList);
-            if (flag)
+            bool updated = OrderDataProvider.Instance().UpdateOrderLookupList(orderLookupList);
+            if (updated)
             {
                 EventLogs.WriteOperationLog(Privilege.EditOrderSources, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_UpdateOrderLookupList"), new object[] { orderLookupList.Name }));
             }
-            return flag;
+            return updated;
         }
 
         public static bool DeleteOrderLookupList(int lookupListId)
         {
-            bool flag = OrderDataProvider.Instance().DeleteOrderLookupList(lookupListId);
-            if (flag)
+            bool deleted = OrderDataProvider.Instance().DeleteOrderLookupList(lookupListId);
+            if (deleted)
             {
                 EventLogs.WriteOperationLog(Privilege.EditOrderSources, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteOrderLookupList"), new object[] { lookupListId }));
             }
-            return flag;
+            return deleted;
         }
 
         public static bool CreateOrderLookupList(OrderLookupListInfo orderLookupList)
         {
-            bool flag = OrderDataProvider.Instance().AddOrderLookupList(orderLookupList);
-            if (flag)
+            bool created = OrderDataProvider.Instance().AddOrderLookupList(orderLookupList);
+            if (created)
             {
                 EventLogs.WriteOperationLog(Privilege.EditOrderSources, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_CreateOrderLookupList"), new object[] { orderLookupList.Name }));
             }
-            return flag;
+            return created;
         }
 
         public static IList<OrderLookupListInfo> GetOrderLookupLists()
@@ -83,32 +83,32 @@ namespace Lanvoza.SalesManagement.Components
 
         public static bool UpdateOrderLookupItem(OrderLookupItemInfo orderLookupItem)
         {
-            bool flag = OrderDataProvider.Instance().UpdateOrderLookupItem(orderLookupItem);
-            if (flag)
+            bool updated = OrderDataProvider.Instance().UpdateOrderLookupItem(orderLookupItem);
+            if (updated)
             {
                 EventLogs.WriteOperationLog(Privilege.EditOrderSources, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_UpdateOrderLookupItem"), new object[] { orderLookupItem.Name }));
             }
-            return flag;
+            return updated;
         }
 
         public static bool DeleteOrderLookupItem(int lookupItemId)
         {
-            bool flag = OrderDataProvider.Instance().DeleteOrderLookupItem(lookupItemId);
-            if (flag)
+            bool deleted = OrderDataProvider.Instance().DeleteOrderLookupItem(lookupItemId);
+            if (deleted)
             {
                 EventLogs.WriteOperationLog(Privilege.EditOrderSources, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteOrderLookupItem"), new object[] { lookupItemId }));
             }
-            return flag;
+            return deleted;
         }
 
         public static bool CreateOrderLookupItem(OrderLookupItemInfo orderLookupItem)
         {
-            bool flag = OrderDataProvider.Instance().AddOrderLookupItem(orderLookupItem);
-            if (flag)
+            bool created = OrderDataProvider.Instance().AddOrderLookupItem(orderLookupItem);
+            if (created)
             {
                 EventLogs.WriteOperationLog(Privilege.EditOrderSources, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_CreateOrderLookupItem"), new object[] { orderLookupItem.Name }));
             }
-            return flag;
+            return created;
         }
 
         public static OrderInfo GetOrderInfo(string orderId)
@@ -138,13 +138,13 @@ namespace Lanvoza.SalesManagement.Components
         public static int DeleteOrder(string orderId)
         {
             Roles.CheckPrivilege(Privilege.DeleteOrders);
-            int num = OrderDataProvider.Instance().DeleteOrder(orderId);
+            int deleteStatus = OrderDataProvider.Instance().DeleteOrder(orderId);
             // sp_Order_Delete returns status 0 when the order was deleted and 1 when it is unknown.
-            if (num == 0)
+            if (deleteStatus == 0)
             {
                 EventLogs.WriteOperationLog(Privilege.DeleteOrders, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteOrder"), new object[] { orderId }));
             }
-            return num;
+            return deleteStatus;
         }
 
         public static DataTable GetOrderActionHistorys(string orderId)
@@ -241,7 +241,7 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         public static bool CanelRefundOrders(OrderInfo order)
         {
-            bool flag = false;
+            bool withdrawn = false;
             if (order.CheckAction(OrderActions.BUYER_CANCEL_REFUND))
             {
                 // The status is changed on the in-memory order before saving, so the caller's
@@ -267,21 +267,21 @@ namespace Lanvoza.SalesManagement.Components
                         }
 
                         dbTran.Commit();
-                        flag = true;
+                        withdrawn = true;
                     }
                     catch
                     {
                         dbTran.Rollback();
                         connection.Close();
-                        flag = false;
+                        withdrawn = false;
                     }
                 }
             }
             else
             {
-                flag = false;
+                withdrawn = false;
             }
-            return flag;
+            return withdrawn;
         }
 
         public static DbQueryResult GetUserOrder(int userId, OrderQuery query)
@@ -296,7 +296,7 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         public static bool RequestRefundOrders(RefundOrderInfo refundOrder)
         {
-            bool flag = false;
+            bool requested = false;
             OrderInfo orderInfo = GetOrderInfo(refundOrder.OrderId);
             if (orderInfo.CheckAction(OrderActions.BUYER_REFUND))
             {
@@ -319,21 +319,21 @@ namespace Lanvoza.SalesManagement.Components
                             return false;
                         }
                         dbTran.Commit();
-                        flag = true;
+                        requested = true;
                     }
                     catch
                     {
                         dbTran.Rollback();
                         connection.Close();
-                        flag = false;
+                        requested = false;
                     }
                 }
             }
             else
             {
-                flag = false;
+                requested = false;
             }
-            return flag;
+            return requested;
         }
 
         /// <summary>
@@ -343,19 +343,19 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         public static bool PayForOrder(OrderInfo order)
         {
-            bool flag = false;
+            bool paid = false;
             PaymentModeInfo paymentMode = Sales.GetPaymentMode(order.PaymentTypeId);
             if (order.CheckAction(OrderActions.BUYER_PAY))
             {
                 if (paymentMode.Gateway == "advanceaccount")
                 {
-                    flag = OrderDataProvider.Instance().BalancePayForOrder(order);
+                    paid = OrderDataProvider.Instance().BalancePayForOrder(order);
                 }
                 else
                 {
-                    flag = OrderDataProvider.Instance().GatewayPayForOrder(order);
+                    paid = OrderDataProvider.Instance().GatewayPayForOrder(order);
                 }
-                if (flag)
+                if (paid)
                 {
                     // Stock and order points are updated only after payment succeeds, and the
                     // buyer is then notified if they can still be loaded.
@@ -368,7 +368,7 @@ namespace Lanvoza.SalesManagement.Components
                     }
                 }
             }
-            return flag;
+            return paid;
         }
 
         /// <summary>
@@ -385,14 +385,14 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         public static bool CancelOrder(OrderInfo order, int userId, string userName, string remark)
         {
-            bool flag = false;
+            bool cancelled = false;
             if (order.CheckAction(OrderActions.BUYER_CANCEL))
             {
                 // The status is set on the in-memory order before saving, so the caller's object
                 // shows it as closed even if the save fails.
                 order.ActivityStatus = ActivityStatus.Closed;
-                flag = OrderDataProvider.Instance().UserOptionOrder(order, OrderActions.BUYER_CANCEL, userId, userName, remark, null);
-                if (flag)
+                cancelled = OrderDataProvider.Instance().UserOptionOrder(order, OrderActions.BUYER_CANCEL, userId, userName, remark, null);
+                if (cancelled)
                 {
                     User user = Lanvoza.SystemServices.Users.GetUser(userId, false);
                     if ((user != null) && (user.UserId > 0x44d))
@@ -401,7 +401,7 @@ namespace Lanvoza.SalesManagement.Components
                     }
                 }
             }
-            return flag;
+            return cancelled;
         }
 
         /// <summary>
@@ -429,23 +429,23 @@ namespace Lanvoza.SalesManagement.Components
         /// </summary>
         public static bool UserConfirmGoods(OrderInfo order, int userId, string userName)
         {
-            bool flag = false;
+            bool confirmed = false;
             if (order.CheckAction(OrderActions.BUYER_CONFIRM_GOODS))
             {
                 order.ActivityStatus = ActivityStatus.Successed;
                 order.PaymentStatus = PaymentStatus.Prepaid;
-                flag = OrderDataProvider.Instance().UserOptionOrder(order, OrderActions.BUYER_CONFIRM_GOODS, userId, userName, string.Empty, null);
+                confirmed = OrderDataProvider.Instance().UserOptionOrder(order, OrderActions.BUYER_CONFIRM_GOODS, userId, userName, string.Empty, null);
             }
             // Commissions and points are granted only after the state change has been saved. They
             // run in this order: agent, referral, then the buyer's own account. Each step uses its
             // own transaction, so an exception in a later step does not undo an earlier one.
-            if (flag)
+            if (confirmed)
             {
                 CalcAgentDeduct(order);
                 CalcReferralDeduct(order);
                 UpdateUserAccount(order);
             }
-            return flag;
+            return confirmed;
         }
 
         /// <summary>
@@ -455,15 +455,15 @@ namespace Lanvoza.SalesManagement.Components
         public static bool ConfirmPay(OrderInfo order, int userId, string userName)
         {
             Roles.CheckPrivilege(Privilege.ConfirmOrderPayment);
-            bool flag = false;
+            bool paymentConfirmed = false;
             if (order.CheckAction(OrderActions.SELLER_CONFIRM_PAY))
             {
                 // The points are captured before the status change, and that captured value is
                 // written after the payment is confirmed.
                 int totalPoints = order.TotalPoints;
                 order.PaymentStatus = PaymentStatus.Prepaid;
-                flag = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_CONFIRM_PAY, userId, userName);
-                if (flag)
+                paymentConfirmed = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_CONFIRM_PAY, userId, userName);
+                if (paymentConfirmed)
                 {
                     OrderDataProvider.Instance().UpdatePayOrderStock(order.OrderId);
                     OrderDataProvider.Instance().UpdateOrderPoint(order.OrderId, totalPoints);
@@ -475,7 +475,7 @@ namespace Lanvoza.SalesManagement.Components
                     EventLogs.WriteOperationLog(Privilege.ConfirmOrderPayment, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersConfirmPay"), new object[] { order.OrderId }));
                 }
             }
-            return flag;
+            return paymentConfirmed;
         }
 
         /// <summary>
@@ -485,17 +485,17 @@ namespace Lanvoza.SalesManagement.Components
         public static bool PackGoods(OrderInfo order, int userId, string userName)
         {
             Roles.CheckPrivilege(Privilege.EditOrderPackage);
-            bool flag = false;
+            bool packed = false;
             if (order.CheckAction(OrderActions.SELLER_PACK_GOODS))
             {
                 order.ShippingStatus = ShippingStatus.Packing;
-                flag = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_PACK_GOODS, userId, userName);
-                if (flag)
+                packed = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_PACK_GOODS, userId, userName);
+                if (packed)
                 {
                     EventLogs.WriteOperationLog(Privilege.EditOrderPackage, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersPackGoods"), new object[] { order.OrderId }));
                 }
             }
-            return flag;
+            return packed;
         }
 
         /// <summary>
@@ -505,7 +505,7 @@ namespace Lanvoza.SalesManagement.Components
         public static bool SendGoods(OrderInfo order, int userId, string userName)
         {
             Roles.CheckPrivilege(Privilege.ConfirmOrderShipping);
-            bool flag = false;
+            bool shipped = false;
             if (order.CheckAction(OrderActions.SELLER_SEND_GOODS))
             {
                 order.ShippingStatus = ShippingStatus.Delivered;
@@ -513,9 +513,9 @@ namespace Lanvoza.SalesManagement.Components
                 // one row. The action history is written after that.
                 if (OrderDataProvider.Instance().SendGoods(order) > 0)
                 {
-                    flag = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_SEND_GOODS, userId, userName);
+                    shipped = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_SEND_GOODS, userId, userName);
                 }
-                if (flag)
+                if (shipped)
                 {
                     User user = Lanvoza.SystemServices.Users.GetUser(order.UserId, false);
                     if ((user != null) && user.IsMember)
@@ -531,7 +531,7 @@ namespace Lanvoza.SalesManagement.Components
                     EventLogs.WriteOperationLog(Privilege.ConfirmOrderShipping, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersSendGoods"), new object[] { order.OrderId }));
                 }
             }
-            return flag;
+            return shipped;
         }
 
         /// <summary>
@@ -566,25 +566,25 @@ namespace Lanvoza.SalesManagement.Components
         public static bool AcceptRefund(OrderInfo order, int userId, string userName)
         {
             Roles.CheckPrivilege(Privilege.EditOrderRefund);
-            bool flag = false;
+            bool accepted = false;
             if (order.CheckAction(OrderActions.SELLER_ACCEPT_REFUND))
             {
                 order.ActivityStatus = ActivityStatus.Successed;
                 order.RefundStatus = RefundStatus.Refund;
-                flag = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_ACCEPT_REFUND, userId, userName);
-                if (flag)
+                accepted = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_ACCEPT_REFUND, userId, userName);
+                if (accepted)
                 {
                     OrderDataProvider.Instance().UpdateRefundOrderStock(order.OrderId);
                     EventLogs.WriteOperationLog(Privilege.EditOrderRefund, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersAcceptRefund"), new object[] { order.OrderId }));
                 }
             }
-            return flag;
+            return accepted;
         }
 
         public static bool RejectRefund(OrderInfo order, int userId, string userName)
         {
             Roles.CheckPrivilege(Privilege.EditOrderRefund);
-            bool flag = false;
+            bool refundRejected = false;
             if (order.CheckAction(OrderActions.SELLER_REJECT_REFUND))
             {
                 // Rejecting after delivery closes the order as successful with the refund marked
@@ -600,8 +600,8 @@ namespace Lanvoza.SalesManagement.Components
                     order.RefundStatus = RefundStatus.None;
                     order.ActivityStatus = ActivityStatus.InProgress;
                 }
-                flag = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_REJECT_REFUND, userId, userName);
-                if (flag)
+                refundRejected = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_REJECT_REFUND, userId, userName);
+                if (refundRejected)
                 {
                     // Only a rejection that ends the order as successful triggers commissions and
                     // points. An order sent back to in progress earns them later, when it
@@ -618,7 +618,7 @@ namespace Lanvoza.SalesManagement.Components
                     EventLogs.WriteOperationLog(Privilege.EditOrderRefund, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersRejectRefund"), new object[] { order.OrderId }));
                 }
             }
-            return flag;
+            return refundRejected;
         }
 
         /// <summary>
@@ -628,16 +628,16 @@ namespace Lanvoza.SalesManagement.Components
         public static int UpdateOrderAmountByOrderId(OrderInfo order)
         {
             Roles.CheckPrivilege(Privilege.EditOrderPrice);
-            int num = 0;
+            int updatedRows = 0;
             if (order.CheckAction(OrderActions.SELLER_MODIFY_TRADE))
             {
-                num = OrderDataProvider.Instance().UpdateOrderAmountByOrderId(order);
-                if (num > 0)
+                updatedRows = OrderDataProvider.Instance().UpdateOrderAmountByOrderId(order);
+                if (updatedRows > 0)
                 {
                     EventLogs.WriteOperationLog(Privilege.EditOrderPrice, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_OrdersUpdateAmount"), new object[] { order.OrderId }));
                 }
             }
-            return num;
+            return updatedRows;
         }
 
         /// <summary>
@@ -647,23 +647,23 @@ namespace Lanvoza.SalesManagement.Components
         public static bool ConfirmOrder(OrderInfo order, int userId, string userName)
         {
             Roles.CheckPrivilege(Privilege.FinishOrder);
-            bool flag = false;
+            bool finished = false;
             if (order.CheckAction(OrderActions.SELLER_FINISH_TRADE))
             {
                 order.ActivityStatus = ActivityStatus.Successed;
                 order.PaymentStatus = PaymentStatus.Prepaid;
-                flag = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_FINISH_TRADE, userId, userName);
+                finished = OrderDataProvider.Instance().OptionOrder(order, OrderActions.SELLER_FINISH_TRADE, userId, userName);
             }
             // Same completion sequence as a buyer confirming goods: agent commission, referral
             // commission, then the buyer's points and totals. Each runs only when the finish
             // action was saved.
-            if (flag)
+            if (finished)
             {
                 CalcAgentDeduct(order);
                 CalcReferralDeduct(order);
                 UpdateUserAccount(order);
             }
-            return flag;
+            return finished;
         }
 
         /// <summary>
@@ -930,12 +930,12 @@ namespace Lanvoza.SalesManagement.Components
         public static int ReplyOrderLeaveWord(OrderLeaveWord word)
         {
             Roles.CheckPrivilege(Privilege.OrdersLeaveWord);
-            int num = OrderDataProvider.Instance().ReplyOrderLeaveWord(word);
-            if (num > 0)
+            int updatedRows = OrderDataProvider.Instance().ReplyOrderLeaveWord(word);
+            if (updatedRows > 0)
             {
                 EventLogs.WriteOperationLog(Privilege.ConfirmOrderPayment, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_WordOrder"), new object[] { word.OrderId }));
             }
-            return num;
+            return updatedRows;
         }
 
         /// <summary>
@@ -970,34 +970,34 @@ namespace Lanvoza.SalesManagement.Components
         public static bool OrderRemarkAdd(OrderRemarkInfo remark)
         {
             Roles.CheckPrivilege(Privilege.EditOrderRemark);
-            bool flag = OrderDataProvider.Instance().OrderRemarkAdd(remark);
-            if (flag)
+            bool added = OrderDataProvider.Instance().OrderRemarkAdd(remark);
+            if (added)
             {
                 EventLogs.WriteOperationLog(Privilege.ConfirmOrderPayment, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_AddRemarkOrder"), new object[] { remark.OrderId }));
             }
-            return flag;
+            return added;
         }
 
         public static bool UpdateOrderRemark(OrderRemarkInfo remark)
         {
             Roles.CheckPrivilege(Privilege.EditOrderRemark);
-            bool flag = OrderDataProvider.Instance().UpdateOrderRemark(remark);
-            if (flag)
+            bool updated = OrderDataProvider.Instance().UpdateOrderRemark(remark);
+            if (updated)
             {
                 EventLogs.WriteOperationLog(Privilege.ConfirmOrderPayment, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_UpdateRemarkOrder"), new object[] { remark.OrderId }));
             }
-            return flag;
+            return updated;
         }
 
         public static bool OrderRemarkDelete(long remarkId)
         {
             Roles.CheckPrivilege(Privilege.EditOrderRemark);
-            bool flag = OrderDataProvider.Instance().OrderRemarkDelete(remarkId);
-            if (flag)
+            bool deleted = OrderDataProvider.Instance().OrderRemarkDelete(remarkId);
+            if (deleted)
             {
                 EventLogs.WriteOperationLog(Privilege.ConfirmOrderPayment, string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Logs_DeleteRemarkOrder"), new object[] { remarkId }));
             }
-            return flag;
+            return deleted;
         }
 
         public static bool DeleteOrderProduct(long orderItemId, string orderId)
