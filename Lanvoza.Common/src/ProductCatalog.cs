@@ -103,13 +103,13 @@ namespace Lanvoza.Common
             }
             // The provider reports only success or failure, and the code maps that to Success or
             // UnknowError below.
-            bool flag = ProductCatalogDataProvider.Instance().UpdateProductOptions(product.ProductId, options);
-            if (flag)
+            bool updated = ProductCatalogDataProvider.Instance().UpdateProductOptions(product.ProductId, options);
+            if (updated)
             {
                 object[] args = new object[] { product.ProductId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_UpdateProduct"), args));
             }
-            return (flag ? ProductActionStatus.Success : ProductActionStatus.UnknowError);
+            return (updated ? ProductActionStatus.Success : ProductActionStatus.UnknowError);
         }
 
         public static ProductActionStatus UpdateProduct(ProductInfo product)
@@ -118,21 +118,21 @@ namespace Lanvoza.Common
             {
                 return ProductActionStatus.UnknowError;
             }
-            ProductActionStatus unknowError = ProductActionStatus.UnknowError;
+            ProductActionStatus status = ProductActionStatus.UnknowError;
             // Changes are refused with GroupBuying while the product is a group purchase with
             // quantity above zero.
             if ((product.AuctionType == AuctionType.GroupPurchase) && (GetGroupPurchaseQuantity(product.ProductId) > 0))
             {
                 return ProductActionStatus.GroupBuying;
             }
-            unknowError = ProductCatalogDataProvider.Instance().UpdateProduct(product);
+            status = ProductCatalogDataProvider.Instance().UpdateProduct(product);
             // Only a Success result is logged; GroupBuying and error results leave no log entry.
-            if (unknowError == ProductActionStatus.Success)
+            if (status == ProductActionStatus.Success)
             {
                 object[] args = new object[] { product.ProductId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_UpdateProduct"), args));
             }
-            return unknowError;
+            return status;
         }
 
         /// <summary>
@@ -146,13 +146,13 @@ namespace Lanvoza.Common
             {
                 return 0;
             }
-            int num = ProductCatalogDataProvider.Instance().DeleteProduct(productIdList);
-            if (num > 0)
+            int deletedCount = ProductCatalogDataProvider.Instance().DeleteProduct(productIdList);
+            if (deletedCount > 0)
             {
-                object[] args = new object[] { num };
+                object[] args = new object[] { deletedCount };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_DeleteProduct"), args));
             }
-            return num;
+            return deletedCount;
         }
 
         /// <summary>
@@ -222,24 +222,24 @@ namespace Lanvoza.Common
             {
                 return false;
             }
-            bool b = ProductCatalogDataProvider.Instance().AddAttributeToProduct(productId, attribute);
-            if (b)
+            bool added = ProductCatalogDataProvider.Instance().AddAttributeToProduct(productId, attribute);
+            if (added)
             {
                 object[] args = new object[] { productId, attribute.AttributeId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_AddProductAttribute"), args));
             }
-            return b;
+            return added;
         }
 
         public static bool RemoveAttributeFromProduct(int productId, int attributeId)
         {
-            bool flag = ProductCatalogDataProvider.Instance().RemoveAttributeFromProduct(productId, attributeId);
-            if (flag)
+            bool removed = ProductCatalogDataProvider.Instance().RemoveAttributeFromProduct(productId, attributeId);
+            if (removed)
             {
                 object[] args = new object[] { productId, attributeId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_RemoveProductAttribute"), args));
             }
-            return flag;
+            return removed;
         }
 
         /// <summary>
@@ -252,24 +252,24 @@ namespace Lanvoza.Common
             {
                 return false;
             }
-            bool b = ProductCatalogDataProvider.Instance().AddLookupItemToProduct(productId, lookupItem);
-            if (b)
+            bool added = ProductCatalogDataProvider.Instance().AddLookupItemToProduct(productId, lookupItem);
+            if (added)
             {
                 object[] args = new object[] { productId, lookupItem.CLListId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_AddProductLookupItem"), args));
             }
-            return b;
+            return added;
         }
 
         public static bool RemoveLookupItemFromProduct(int productId, int cLListId)
         {
-            bool b = ProductCatalogDataProvider.Instance().RemoveLookupItemFromProduct(productId, cLListId);
-            if (b)
+            bool removed = ProductCatalogDataProvider.Instance().RemoveLookupItemFromProduct(productId, cLListId);
+            if (removed)
             {
                 object[] args = new object[] { productId, cLListId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_RemoveProductLookupItem"), args));
             }
-            return b;
+            return removed;
         }
 
         /// <summary>
@@ -281,24 +281,24 @@ namespace Lanvoza.Common
             {
                 return false;
             }
-            bool b = ProductCatalogDataProvider.Instance().AddOptionToLookupItem(productId, cLListId, option);
-            if (b)
+            bool added = ProductCatalogDataProvider.Instance().AddOptionToLookupItem(productId, cLListId, option);
+            if (added)
             {
                 object[] args = new object[] { productId, cLListId, option.CLLItemId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_AddProductLookupItemOption"), args));
             }
-            return b;
+            return added;
         }
 
         public static bool RemoveOptionFromLookupItem(int productId, int cLListId, int cLLItemId)
         {
-            bool flag = ProductCatalogDataProvider.Instance().RemoveOptionFromLookupItem(productId, cLListId, cLLItemId);
-            if (flag)
+            bool removed = ProductCatalogDataProvider.Instance().RemoveOptionFromLookupItem(productId, cLListId, cLLItemId);
+            if (removed)
             {
                 object[] args = new object[] { productId, cLListId, cLLItemId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_RemoveProductLookupItemOption"), args));
             }
-            return flag;
+            return removed;
         }
 
         public static bool AddRelatedProduct(int productId, int relatedTypeId, int relatedProductId)
