@@ -252,12 +252,12 @@ namespace Lanvoza.Common
 				{
 					return 0;
 				}
-				string s = this.Path.Replace('|', ',') + ",";
-				if (string.IsNullOrEmpty(s))
+				string commaPath = this.Path.Replace('|', ',') + ",";
+				if (string.IsNullOrEmpty(commaPath))
 				{
 					return 0;
 				}
-				return int.Parse(s.Substring(0, s.IndexOf(",")));
+				return int.Parse(commaPath.Substring(0, commaPath.IndexOf(",")));
 			}
 		}
 	}

@@ -40,13 +40,13 @@ namespace Lanvoza.Common
                 return;
             }
 
-            object obj;
+            object shiftedItem;
             for (int i = count; i > 0; i--)
             {
-                obj = queue[i - 1];
+                shiftedItem = queue[i - 1];
                 if (i < this.queueSize)
                 {
-                    queue[i] = obj;
+                    queue[i] = shiftedItem;
                 }
             }
 
