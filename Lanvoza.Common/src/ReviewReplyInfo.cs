@@ -46,8 +46,7 @@ namespace Lanvoza.Common
         {
             get
             {
-                // Widening cast, so no value is lost.
-                return (long) this.replyId;
+                return this.replyId;
             }
         }
 

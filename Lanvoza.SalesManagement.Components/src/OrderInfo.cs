@@ -568,7 +568,7 @@ namespace Lanvoza.SalesManagement.Components
             foreach (LineItemInfo item in this.LineItems)
             {
                 // Cost counts ShipmentQuantity, the same as Weight.
-                costprice += item.ItemCostPrice * (decimal)item.ShipmentQuantity;
+                costprice += item.ItemCostPrice * item.ShipmentQuantity;
             }
             foreach (OrderGiftInfo gift in this.Gifts)
             {

@@ -28,7 +28,7 @@ namespace Lanvoza.SystemServices
         {
             RecordSet<long, OperationLogEntry> logs = new RecordSet<long, OperationLogEntry>();
             logs.TotalRecords = result.TotalRecords;
-            System.Data.DataTable table = (object)result.Data as System.Data.DataTable;
+            System.Data.DataTable table = result.Data as System.Data.DataTable;
             if (table != null)
             {
                 using (System.Data.DataTableReader reader = table.CreateDataReader())
