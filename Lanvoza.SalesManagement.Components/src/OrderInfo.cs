@@ -504,7 +504,7 @@ namespace Lanvoza.SalesManagement.Components
             {
                 // Type 0 takes a fixed amount off, e.g. 200 - 30 = 170. The result can go below
                 // zero.
-                if (this.DiscountValueType == 0)
+                if (this.DiscountValueType == DiscountValueType.Amount)
                 {
                     goodsamount -= this.DiscountValue;
                 }
