@@ -62,8 +62,8 @@ namespace Lanvoza.Common
 				//将整个订单字符串转化为字符串数组，每一个元素代表一个订单项目
 				string[] arryOrders = orders.Split(new char[] { '@' }, StringSplitOptions.RemoveEmptyEntries);
 				char[] arrySpliter = new char[] { '$' };
-				char[] arrySpliter1 = new char[] { '|' };
-				char[] arrySpliter2 = new char[] { ',' };
+				char[] optionSpliter = new char[] { '|' };
+				char[] pairSpliter = new char[] { ',' };
 				int i = 0;
 				foreach (string order in arryOrders)//对订单项目数组进行循环
 				{
@@ -75,20 +75,20 @@ namespace Lanvoza.Common
 						if (!string.IsNullOrEmpty(arryOrder[0]))
 						{
 							//将产品基本信息进行分解，其中包含 产品编号，选择的该产品的数量
-							string[] productInfo = arryOrder[0].Split(arrySpliter2, StringSplitOptions.RemoveEmptyEntries);
+							string[] productInfo = arryOrder[0].Split(pairSpliter, StringSplitOptions.RemoveEmptyEntries);
 							orderInfo.ProductId = int.Parse(productInfo[0]);
 							orderInfo.Quantity = int.Parse(productInfo[1]);
 						}
 						if (arryOrder.Length > 1 && !string.IsNullOrEmpty(arryOrder[1]))
 						{
 							//将产品属性信息进行分解
-							string[] arryOrderOption = arryOrder[1].Split(arrySpliter1, StringSplitOptions.RemoveEmptyEntries);
+							string[] arryOrderOption = arryOrder[1].Split(optionSpliter, StringSplitOptions.RemoveEmptyEntries);
 							foreach (string option in arryOrderOption)
 							{
 								if (!string.IsNullOrEmpty(option))
 								{
 									//将一个属性/属性值对按照","分割为属性编号和属性值编号
-									string[] item = option.Split(arrySpliter2, StringSplitOptions.RemoveEmptyEntries);
+									string[] item = option.Split(pairSpliter, StringSplitOptions.RemoveEmptyEntries);
 									orderInfo.ItemOptions.Add(int.Parse(item[0]), int.Parse(item[1]));
 								}
 							}
