@@ -89,9 +89,9 @@ namespace Lanvoza.Integration.DiscuzNTPlugin
             {
                 var objUserId = userId > 0 ? userId : this.sqlServerProvider.vExecuteScalar(string.Format("SELECT TOP 1 uid from [{0}users] ORDER BY uid DESC", Tableprefix));
                 //用户字段表
-                var parameters2 = new object[,] { { "@uid", "@qq", "@msn" }, { objUserId, qq, msn } };
+                var userFieldParameters = new object[,] { { "@uid", "@qq", "@msn" }, { objUserId, qq, msn } };
 
-                if (this.sqlServerProvider.vExecuteNonQuery(parameters2, string.Format("INSERT INTO [{0}userfields] (uid, qq, msn) VALUES (@uid, @qq, @msn)", Tableprefix), false) <= 0)
+                if (this.sqlServerProvider.vExecuteNonQuery(userFieldParameters, string.Format("INSERT INTO [{0}userfields] (uid, qq, msn) VALUES (@uid, @qq, @msn)", Tableprefix), false) <= 0)
                 {
                     sqlServerProvider.vExecuteNonQuery(
                         string.Format("DELETE FROM [{0}users] WHERE uid='{1}'", Tableprefix, userId));
@@ -100,9 +100,9 @@ namespace Lanvoza.Integration.DiscuzNTPlugin
                 else
                 {
                     //统计
-                    var parameters3 = new object[,] { { "@username", "@userid" }, { username, objUserId } };
+                    var statisticsParameters = new object[,] { { "@username", "@userid" }, { username, objUserId } };
 
-                    sqlServerProvider.vExecuteNonQuery(parameters3, string.Format("UPDATE [{0}statistics] SET totalusers=totalusers+1, lastusername=@username, lastuserid=@userid", Tableprefix), false);
+                    sqlServerProvider.vExecuteNonQuery(statisticsParameters, string.Format("UPDATE [{0}statistics] SET totalusers=totalusers+1, lastusername=@username, lastuserid=@userid", Tableprefix), false);
                 }
             }
         }
