@@ -172,8 +172,7 @@ namespace Lanvoza.Business
         /// <returns>result</returns>
         public static int SaveLookupListMemberPriceSettings(int rankId, IList<ProductLookupListMemberPriceInfo> memberPrices)
         {
-            int ret = SalesDataProvider.Instance().SaveLookupListMemberPriceSettings(rankId, memberPrices);
-            return ret;
+            return SalesDataProvider.Instance().SaveLookupListMemberPriceSettings(rankId, memberPrices);
         }
         
        

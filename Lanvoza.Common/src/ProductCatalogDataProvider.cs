@@ -642,8 +642,7 @@ namespace Lanvoza.Common
             // DBNull becomes string.Empty, so callers cannot tell a missing value from an empty
             // one.
             string value = reader["ValueStr"] == System.DBNull.Value ? string.Empty : (string)reader["ValueStr"];
-            AttributeValueInfo avalue = new AttributeValueInfo((int)reader["ProductId"], (int)reader["AttributeId"], value);
-            return avalue;
+            return new AttributeValueInfo((int)reader["ProductId"], (int)reader["AttributeId"], value);
 
         }
 
@@ -679,8 +678,7 @@ namespace Lanvoza.Common
             string description = reader["Description"] == System.DBNull.Value ? string.Empty : (string)reader["Description"];
             // ProductImageId, ProductId and ImageUrl are read without a DBNull check and must be
             // present. A DBNull Description has already been turned into string.Empty.
-            ProductImageInfo image = new ProductImageInfo((int)reader["ProductImageId"], (int)reader["ProductId"], imageTypeId, description, (string)reader["ImageUrl"]);
-            return image;
+            return new ProductImageInfo((int)reader["ProductImageId"], (int)reader["ProductId"], imageTypeId, description, (string)reader["ImageUrl"]);
 
         }
 

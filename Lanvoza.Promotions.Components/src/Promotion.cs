@@ -765,8 +765,7 @@ namespace Lanvoza.Promotions.Components
         /// <returns></returns>
         public static int DeleteGroupBuy(IList<int> groupBuyIdList)
         {
-            int count = PromotionDataProvider.Instance().DeleteGroupBuy(groupBuyIdList);
-            return count;
+            return PromotionDataProvider.Instance().DeleteGroupBuy(groupBuyIdList);
         }
 
         /// <summary>
@@ -858,8 +857,7 @@ namespace Lanvoza.Promotions.Components
         /// <returns></returns>
         public static bool UpdateGroupBuy(GroupBuyInfo groupBuy)
         {
-            bool success = PromotionDataProvider.Instance().UpdateGroupBuy(groupBuy);
-            return success;
+            return PromotionDataProvider.Instance().UpdateGroupBuy(groupBuy);
         }
 
         #endregion
@@ -872,8 +870,7 @@ namespace Lanvoza.Promotions.Components
         /// <returns></returns>
         public static bool AddCountDown(CountDownInfo countDownInfo)
         {
-            bool isSuccess = PromotionDataProvider.Instance().AddCountDown(countDownInfo);
-            return isSuccess;
+            return PromotionDataProvider.Instance().AddCountDown(countDownInfo);
         }
 
         /// <summary>
@@ -883,8 +880,7 @@ namespace Lanvoza.Promotions.Components
         /// <returns></returns>
         public static bool DeleteCountDown(int countDownId)
         {
-            bool isSuccess = PromotionDataProvider.Instance().DeleteCountDown(countDownId);
-            return isSuccess;
+            return PromotionDataProvider.Instance().DeleteCountDown(countDownId);
         }
 
         /// <summary>
@@ -914,8 +910,7 @@ namespace Lanvoza.Promotions.Components
         /// <returns></returns>
         public static bool UpdateCountDown(CountDownInfo countDownInfo)
         {
-            bool isSuccess = PromotionDataProvider.Instance().UpdateCountDown(countDownInfo);
-            return isSuccess;
+            return PromotionDataProvider.Instance().UpdateCountDown(countDownInfo);
         }
 
         /// <summary>

@@ -13,8 +13,7 @@ namespace Lanvoza.SalesManagement.Components
         {
             // The second argument is always null here, and the provider's result is returned
             // unchanged.
-            bool success = OrderProcessorDataProvider.Instance().UpdateOrderInfo(order, null);
-            return success;
+            return OrderProcessorDataProvider.Instance().UpdateOrderInfo(order, null);
         }
     }
 }
