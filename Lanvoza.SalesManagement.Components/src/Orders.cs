@@ -697,9 +697,9 @@ namespace Lanvoza.SalesManagement.Components
                         // to the int range. For example, 2,147,483,600 + 100 is stored as
                         // 2,147,483,647. A negative total, such as a balance of 50 with an order
                         // worth -80 points, is stored as 0.
-                        if (userPointInfo.Points > 0x7fffffffL)
+                        if (userPointInfo.Points > int.MaxValue)
                         {
-                            userPointInfo.Points = 0x7fffffff;
+                            userPointInfo.Points = int.MaxValue;
                         }
                         else if (userPointInfo.Points < 0)
                         {
