@@ -1505,7 +1505,7 @@ namespace Lanvoza.Common
 				productLookupListAgentPriceInfo.ProductId = (int)reader["ProductId"];
 				productLookupListAgentPriceInfo.CLListId = (int)reader["CLListId"];
 				productLookupListAgentPriceInfo.CLLItemId = (int)reader["CLLItemId"];
-				productLookupListAgentPriceInfo.SalePrice = (decimal)((int)reader["SalePrice"]);
+				productLookupListAgentPriceInfo.SalePrice = (int)reader["SalePrice"];
 				result = productLookupListAgentPriceInfo;
 			}
 			return result;
@@ -1876,7 +1876,7 @@ namespace Lanvoza.Common
 				productLookupListTempletPriceInfo.ProductId = (int)reader["ProductId"];
 				productLookupListTempletPriceInfo.CLListId = (int)reader["CLListId"];
 				productLookupListTempletPriceInfo.CLLItemId = (int)reader["CLLItemId"];
-				productLookupListTempletPriceInfo.SalePrice = (decimal)((int)reader["SalePrice"]);
+				productLookupListTempletPriceInfo.SalePrice = (int)reader["SalePrice"];
 				result = productLookupListTempletPriceInfo;
 			}
 			return result;
@@ -1893,7 +1893,7 @@ namespace Lanvoza.Common
 				ProductTempletPriceInfo productTempletPriceInfo = new ProductTempletPriceInfo();
 				productTempletPriceInfo.TempletId = (int)reader["TempletId"];
 				productTempletPriceInfo.ProductId = (int)reader["ProductId"];
-				productTempletPriceInfo.SalePrice = (decimal)((int)reader["SalePrice"]);
+				productTempletPriceInfo.SalePrice = (int)reader["SalePrice"];
 				result = productTempletPriceInfo;
 			}
 			return result;

@@ -540,7 +540,7 @@ namespace Lanvoza.Common
             if (reader["Description"] != System.DBNull.Value) categoryInfo.Description = (string)reader["Description"];
             if (reader["Notes"] != System.DBNull.Value) categoryInfo.Notes = (string)reader["Notes"];
             // ParentCategoryId stays null when the column is DBNull.
-            if (reader["ParentCategoryId"] != System.DBNull.Value) categoryInfo.ParentCategoryId = (int?)((int)reader["ParentCategoryId"]);
+            if (reader["ParentCategoryId"] != System.DBNull.Value) categoryInfo.ParentCategoryId = (int)reader["ParentCategoryId"];
             categoryInfo.Depth = (int)reader["Depth"];
             categoryInfo.Path = (string)reader["Path"];
             categoryInfo.DisplayRecommend = (bool)reader["DisplayRecommend"];
@@ -590,21 +590,21 @@ namespace Lanvoza.Common
             product.AuctionType = (AuctionType)((int)reader["AuctionType"]);
             // Optional columns are assigned only when not DBNull. A null column therefore keeps
             // whatever the XML supplied instead of clearing it.
-            if (reader["GroupQuantity"] != System.DBNull.Value) product.GroupQuantity = (int?)((int)reader["GroupQuantity"]);
+            if (reader["GroupQuantity"] != System.DBNull.Value) product.GroupQuantity = (int)reader["GroupQuantity"];
             product.CategoryId = (int)reader["CategoryId"];
             // CategoryId, ProductId, ProductName, the four flags, Upselling, ParticipateInDiscount
             // and SalePrice are read without a DBNull check and must always be present.
             product.ProductId = (int)reader["ProductId"];
-            if (System.DBNull.Value != reader["BrandId"]) product.BrandId = (int?)((int)reader["BrandId"]);
+            if (System.DBNull.Value != reader["BrandId"]) product.BrandId = (int)reader["BrandId"];
             if (System.DBNull.Value != reader["SKU"]) product.SKU = (string)reader["SKU"];
-            if (System.DBNull.Value != reader["SupplierId"]) product.SupplierId = (int?)((int)reader["SupplierId"]);
+            if (System.DBNull.Value != reader["SupplierId"]) product.SupplierId = (int)reader["SupplierId"];
             product.ProductName = (string)reader["ProductName"];
             if (System.DBNull.Value != reader["ShortDescription"]) product.ShortDescription = (string)reader["ShortDescription"];
             if (System.DBNull.Value != reader["Unit"]) product.Unit = (string)reader["Unit"];
             // Unboxing requires the exact stored type: Weight and Points must come back as int,
             // and the prices below as decimal, or an InvalidCastException is thrown.
-            if (System.DBNull.Value != reader["Weight"]) product.Weight = (int?)((int)reader["Weight"]);
-            if (System.DBNull.Value != reader["Points"]) product.Points = (int?)((int)reader["Points"]);
+            if (System.DBNull.Value != reader["Weight"]) product.Weight = (int)reader["Weight"];
+            if (System.DBNull.Value != reader["Points"]) product.Points = (int)reader["Points"];
             if (System.DBNull.Value != reader["Description"]) product.Description = (string)reader["Description"];
             if (System.DBNull.Value != reader["Title"]) product.Title = (string)reader["Title"];
             if (System.DBNull.Value != reader["Meta_Description"]) product.Meta_Description = (string)reader["Meta_Description"];
@@ -615,18 +615,18 @@ namespace Lanvoza.Common
             product.Latest = (bool)reader["Latest"];
             product.Hotsale = (bool)reader["Hotsale"];
             product.SpecialOffer = (bool)reader["SpecialOffer"];
-            if (System.DBNull.Value != reader["CostPrice"]) product.CostPrice = (decimal?)((decimal)reader["CostPrice"]);
-            if (System.DBNull.Value != reader["MarketPrice"]) product.MarketPrice = (decimal?)((decimal)reader["MarketPrice"]);
+            if (System.DBNull.Value != reader["CostPrice"]) product.CostPrice = (decimal)reader["CostPrice"];
+            if (System.DBNull.Value != reader["MarketPrice"]) product.MarketPrice = (decimal)reader["MarketPrice"];
             product.Upselling = (bool)reader["Upselling"];
             product.ParticipateInDiscount = (bool)reader["ParticipateInDiscount"];
             // SalePrice is required, unlike CostPrice, MarketPrice and OriginalPrice, which stay
             // null when DBNull.
             product.SalePrice = (decimal)reader["SalePrice"];
-            if (reader["Stock"] != System.DBNull.Value) product.Stock = (int?)((int)reader["Stock"]);
+            if (reader["Stock"] != System.DBNull.Value) product.Stock = (int)reader["Stock"];
             if (reader["StartTime"] != System.DBNull.Value) product.StartTime = (System.DateTime?)((System.DateTime)reader["StartTime"]);
             if (reader["ClosingTime"] != System.DBNull.Value) product.ClosingTime = (System.DateTime?)((System.DateTime)reader["ClosingTime"]);
-            if (reader["QuantityLimit"] != System.DBNull.Value) product.QuantityLimit = (int?)((int)reader["QuantityLimit"]);
-            if (reader["OriginalPrice"] != System.DBNull.Value) product.OriginalPrice = (decimal?)((decimal)reader["OriginalPrice"]);
+            if (reader["QuantityLimit"] != System.DBNull.Value) product.QuantityLimit = (int)reader["QuantityLimit"];
+            if (reader["OriginalPrice"] != System.DBNull.Value) product.OriginalPrice = (decimal)reader["OriginalPrice"];
             return product;
 
         }

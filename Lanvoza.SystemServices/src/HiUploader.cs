@@ -338,7 +338,7 @@ namespace Lanvoza.SystemServices
         {
             if (settings.WarterPrintType == WarterPrintType.Text && !string.IsNullOrEmpty(settings.WarterText))
             {
-                using (Font font = new Font(settings.WarterTextFontFamily ?? "Arial", (float)Math.Max(1, settings.WarterTextSize), GraphicsUnit.Pixel))
+                using (Font font = new Font(settings.WarterTextFontFamily ?? "Arial", Math.Max(1, settings.WarterTextSize), GraphicsUnit.Pixel))
                 using (Brush brush = new SolidBrush(ColorTranslator.FromHtml(string.IsNullOrEmpty(settings.WaterTextColor) ? "#000000" : settings.WaterTextColor)))
                 {
                     SizeF size = graphics.MeasureString(settings.WarterText, font);

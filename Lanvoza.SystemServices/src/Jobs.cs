@@ -110,7 +110,7 @@ namespace Lanvoza.SystemServices
                     }
                     int minutes = ReadInt(node, "minutes", defaultMinutes);
                     Job runner = new Job(this, job, node, minutes);
-                    TimeSpan period = TimeSpan.FromMinutes((double)minutes);
+                    TimeSpan period = TimeSpan.FromMinutes(minutes);
                     this.timers.Add(new Timer(runner.Run, null, period, period));
                     this.jobs[runner.Name] = runner;
                 }
