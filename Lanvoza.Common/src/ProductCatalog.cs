@@ -49,16 +49,16 @@ namespace Lanvoza.Common
             {
                 return ProductActionStatus.UnknowError;
             }
-            ProductActionStatus unknowError = ProductActionStatus.UnknowError;
-            unknowError = ProductCatalogDataProvider.Instance().AddProduct(product);
-            if (unknowError == ProductActionStatus.Success)
+            ProductActionStatus status = ProductActionStatus.UnknowError;
+            status = ProductCatalogDataProvider.Instance().AddProduct(product);
+            if (status == ProductActionStatus.Success)
             {
                 object[] args = new object[] { product.ProductName };
                 // Log text comes from the global resource "Logs". Invariant culture keeps numbers
                 // in the message independent of the request culture.
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_CreateProduct"), args));
             }
-            return unknowError;
+            return status;
         }
 
         public static ProductActionStatus UpdateProductTemplet(ProductInfo product)
@@ -67,7 +67,7 @@ namespace Lanvoza.Common
             {
                 return ProductActionStatus.UnknowError;
             }
-            ProductActionStatus unknowError = ProductActionStatus.UnknowError;
+            ProductActionStatus status = ProductActionStatus.UnknowError;
             // A group-purchase product that already has group-purchase quantity cannot have its
             // templet changed. It returns GroupBuying before the provider is called and nothing is
             // logged.
@@ -75,13 +75,13 @@ namespace Lanvoza.Common
             {
                 return ProductActionStatus.GroupBuying;
             }
-            unknowError = ProductCatalogDataProvider.Instance().UpdateProductTemplet(product);
-            if (unknowError == ProductActionStatus.Success)
+            status = ProductCatalogDataProvider.Instance().UpdateProductTemplet(product);
+            if (status == ProductActionStatus.Success)
             {
                 object[] args = new object[] { product.ProductId };
                 EventLogs.WriteOperationLog(string.Format(CultureInfo.InvariantCulture, (string) HttpContext.GetGlobalResourceObject("Logs", "IDS_Log_UpdateProduct"), args));
             }
-            return unknowError;
+            return status;
         }
 
         public static void ResetProductAddion(int productId)
