@@ -782,15 +782,15 @@ namespace Lanvoza.SalesManagement.Components
                             }
                             else
                             {
-                                DeductRequestInfo info = new DeductRequestInfo();
-                                info.DeductType = DeductRequestType.Referral;
+                                DeductRequestInfo deductRequest = new DeductRequestInfo();
+                                deductRequest.DeductType = DeductRequestType.Referral;
                                 parentUserId = user.ParentUserId;
-                                info.UserId = parentUserId.Value;
-                                info.KidUserId = user.UserId;
-                                info.OrderId = order.OrderId;
-                                info.DeductDate = DateTime.Now;
-                                info.DeductValues = agentOrderCommission;
-                                if (!CustomerDataProvider.Instance().InsertDeduct(info, dbTran))
+                                deductRequest.UserId = parentUserId.Value;
+                                deductRequest.KidUserId = user.UserId;
+                                deductRequest.OrderId = order.OrderId;
+                                deductRequest.DeductDate = DateTime.Now;
+                                deductRequest.DeductValues = agentOrderCommission;
+                                if (!CustomerDataProvider.Instance().InsertDeduct(deductRequest, dbTran))
                                 {
                                     dbTran.Rollback();
                                 }
@@ -822,11 +822,11 @@ namespace Lanvoza.SalesManagement.Components
             User parentUser = Lanvoza.SystemServices.Users.GetUser((int) user.ParentUserId, false);
             if ((parentUser != null) && (user.UserRank.HasValue && parentUser.UserRank.HasValue))
             {
-                foreach (LineItemInfo info in order.LineItems)
+                foreach (LineItemInfo lineItem in order.LineItems)
                 {
-                    if (info.Deduct.HasValue)
+                    if (lineItem.Deduct.HasValue)
                     {
-                        commission += info.Deduct.Value * info.Quantity;
+                        commission += lineItem.Deduct.Value * lineItem.Quantity;
                     }
                 }
             }
@@ -883,15 +883,15 @@ namespace Lanvoza.SalesManagement.Components
                                 }
                                 else
                                 {
-                                    DeductRequestInfo info = new DeductRequestInfo();
-                                    info.DeductType = DeductRequestType.RCommission;
+                                    DeductRequestInfo deductRequest = new DeductRequestInfo();
+                                    deductRequest.DeductType = DeductRequestType.RCommission;
                                     referralUserId = user.ReferralUserId;
-                                    info.UserId = referralUserId.Value;
-                                    info.KidUserId = user.UserId;
-                                    info.OrderId = order.OrderId;
-                                    info.DeductDate = DateTime.Now;
-                                    info.DeductValues = commission;
-                                    if (!CustomerDataProvider.Instance().InsertDeduct(info, dbTran))
+                                    deductRequest.UserId = referralUserId.Value;
+                                    deductRequest.KidUserId = user.UserId;
+                                    deductRequest.OrderId = order.OrderId;
+                                    deductRequest.DeductDate = DateTime.Now;
+                                    deductRequest.DeductValues = commission;
+                                    if (!CustomerDataProvider.Instance().InsertDeduct(deductRequest, dbTran))
                                     {
                                         dbTran.Rollback();
                                     }
