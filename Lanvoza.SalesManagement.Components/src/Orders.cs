@@ -751,7 +751,6 @@ namespace Lanvoza.SalesManagement.Components
             User user = Lanvoza.SystemServices.Users.GetUser(order.UserId, false);
             if (user != null)
             {
-                int? parentUserId;
                 User parentUser;
                 if (((user.ParentUserId != null) && ((int) user.ParentUserId != 0)) && ((parentUser = Lanvoza.SystemServices.Users.GetUser((int) user.ParentUserId, false)) != null) && parentUser.IsAgent)
                 {
@@ -769,8 +768,7 @@ namespace Lanvoza.SalesManagement.Components
                             // the insert.
                             decimal newBalance = accountSummary.AccountAmount + agentOrderCommission;
                             BalanceDetailInfo balanceItem = new BalanceDetailInfo();
-                            parentUserId = user.ParentUserId;
-                            balanceItem.UserId = parentUserId.Value;
+                            balanceItem.UserId = user.ParentUserId.Value;
                             balanceItem.TradeDate = DateTime.Now;
                             balanceItem.TradeType = TradeTypes.AgentCommissions;
                             balanceItem.Income = new decimal?(agentOrderCommission);
@@ -784,8 +782,7 @@ namespace Lanvoza.SalesManagement.Components
                             {
                                 DeductRequestInfo deductRequest = new DeductRequestInfo();
                                 deductRequest.DeductType = DeductRequestType.Referral;
-                                parentUserId = user.ParentUserId;
-                                deductRequest.UserId = parentUserId.Value;
+                                deductRequest.UserId = user.ParentUserId.Value;
                                 deductRequest.KidUserId = user.UserId;
                                 deductRequest.OrderId = order.OrderId;
                                 deductRequest.DeductDate = DateTime.Now;
@@ -865,17 +862,14 @@ namespace Lanvoza.SalesManagement.Components
                                 // 110.00 with 8.00 freight, 2.00 pay charge and a rate of 0.05
                                 // gives (110 - 8 - 2) * 0.05 = 5.00.
                                 decimal commission = (order.GetTotal() - order.AdjustedFreight - order.AdjustedPayCharge) * HiContext.Current.SiteSettings.ReferralDeduct;
-                                referralUserId = user.ReferralUserId;
                                 AccountSummaryInfo accountSummary = CustomerDataProvider.Instance().GetAccountSummary(referralUserId.Value);
                                 decimal newBalance = accountSummary.AccountAmount + commission;
                                 BalanceDetailInfo balanceItem = new BalanceDetailInfo();
-                                referralUserId = user.ReferralUserId;
                                 balanceItem.UserId = referralUserId.Value;
                                 balanceItem.TradeDate = DateTime.Now;
                                 balanceItem.TradeType = TradeTypes.AgentCommissions;
                                 balanceItem.Income = new decimal?(commission);
                                 balanceItem.Balance = newBalance;
-                                referralUserId = user.ReferralUserId;
                                 balanceItem.Payee = referralUserId.Value;
                                 if (!CustomerDataProvider.Instance().InsertBalanceDetail(balanceItem, dbTran))
                                 {
@@ -885,7 +879,6 @@ namespace Lanvoza.SalesManagement.Components
                                 {
                                     DeductRequestInfo deductRequest = new DeductRequestInfo();
                                     deductRequest.DeductType = DeductRequestType.RCommission;
-                                    referralUserId = user.ReferralUserId;
                                     deductRequest.UserId = referralUserId.Value;
                                     deductRequest.KidUserId = user.UserId;
                                     deductRequest.OrderId = order.OrderId;
