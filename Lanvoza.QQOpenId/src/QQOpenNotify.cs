@@ -68,8 +68,8 @@ namespace Lanvoza.QQOpenId
                     // Second client uses that access token to call the profile API for the same
                     // account.
                     Qzone qzone = new Qzone(partner, key, accessToken.OAuthTokenKey, accessToken.OAuthTokenSecret, string.Empty, true, accessToken.OpenID);
-                    string user = qzone.GetCurrentUser();
-                    var basicProfile = (BasicProfile)Jayrock.Json.Conversion.JsonConvert.Import(typeof(BasicProfile), user);
+                    string profileJson = qzone.GetCurrentUser();
+                    var basicProfile = (BasicProfile)Jayrock.Json.Conversion.JsonConvert.Import(typeof(BasicProfile), profileJson);
                     if (null != basicProfile)
                     {
                         string nickName = basicProfile.Nickname;
