@@ -27,11 +27,11 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             // Must sit inside a data-bound template; the current item must expose ReviewText.
-            object obj = DataBinder.Eval(Page.GetDataItem(), "ReviewText");
+            object reviewText = DataBinder.Eval(Page.GetDataItem(), "ReviewText");
             // A null or DBNull value leaves Text as it was.
-            if ((obj != null) && (obj != DBNull.Value))
+            if ((reviewText != null) && (reviewText != DBNull.Value))
             {
-                Text = HttpUtility.HtmlEncode((string)obj);
+                Text = HttpUtility.HtmlEncode((string)reviewText);
             }
             base.OnDataBinding(e);
         }

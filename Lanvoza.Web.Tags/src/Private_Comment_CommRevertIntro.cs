@@ -27,11 +27,11 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             // Must sit inside a data-bound template; the current item must expose ReplyContent.
-            object obj = DataBinder.Eval(Page.GetDataItem(), "ReplyContent");
+            object replyContent = DataBinder.Eval(Page.GetDataItem(), "ReplyContent");
             // A null or DBNull value leaves Text as it was; anything else is HTML-encoded.
-            if ((obj != null) && (obj != DBNull.Value))
+            if ((replyContent != null) && (replyContent != DBNull.Value))
             {
-                Text = HttpUtility.HtmlEncode((string)obj);
+                Text = HttpUtility.HtmlEncode((string)replyContent);
             }
             base.OnDataBinding(e);
         }

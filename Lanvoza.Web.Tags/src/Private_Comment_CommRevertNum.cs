@@ -28,12 +28,12 @@ namespace Lanvoza.Web.Tags
         {
             // The ReplyCount field must hold a boxed int; another numeric type makes the cast
             // throw.
-            object obj = DataBinder.Eval(Page.GetDataItem(), "ReplyCount");
-            if ((obj != null) && (obj != DBNull.Value))
+            object replyCount = DataBinder.Eval(Page.GetDataItem(), "ReplyCount");
+            if ((replyCount != null) && (replyCount != DBNull.Value))
             {
                 // Invariant culture keeps the digits free of locale grouping, for example 1234
                 // rather than 1,234.
-                Text = ((int)obj).ToString(CultureInfo.InvariantCulture);
+                Text = ((int)replyCount).ToString(CultureInfo.InvariantCulture);
             }
             base.OnDataBinding(e);
         }

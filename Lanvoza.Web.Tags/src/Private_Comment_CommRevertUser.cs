@@ -27,11 +27,11 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             // Must sit inside a data-bound template; the current item must expose ReplyUserName.
-            object obj = DataBinder.Eval(Page.GetDataItem(), "ReplyUserName");
+            object replyUserName = DataBinder.Eval(Page.GetDataItem(), "ReplyUserName");
             // A null or DBNull value leaves Text as it was; anything else is HTML-encoded.
-            if ((obj != null) && (obj != DBNull.Value))
+            if ((replyUserName != null) && (replyUserName != DBNull.Value))
             {
-                Text = HttpUtility.HtmlEncode((string)obj);
+                Text = HttpUtility.HtmlEncode((string)replyUserName);
             }
             base.OnDataBinding(e);
         }

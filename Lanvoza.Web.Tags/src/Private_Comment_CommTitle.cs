@@ -27,11 +27,11 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             // Must sit inside a data-bound template; the current item must expose ReviewTitle.
-            object obj = DataBinder.Eval(Page.GetDataItem(), "ReviewTitle");
+            object reviewTitle = DataBinder.Eval(Page.GetDataItem(), "ReviewTitle");
             // A null or DBNull value leaves Text as it was; anything else is HTML-encoded.
-            if ((obj != null) && (obj != DBNull.Value))
+            if ((reviewTitle != null) && (reviewTitle != DBNull.Value))
             {
-                Text = HttpUtility.HtmlEncode((string)obj);
+                Text = HttpUtility.HtmlEncode((string)reviewTitle);
             }
             base.OnDataBinding(e);
         }

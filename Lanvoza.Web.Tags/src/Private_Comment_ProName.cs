@@ -26,10 +26,10 @@ namespace Lanvoza.Web.Tags
         protected override void OnDataBinding(EventArgs e)
         {
             // Must sit inside a data-bound template; the current item must expose ProductName.
-            object obj = DataBinder.Eval(Page.GetDataItem(), "ProductName");
-            if ((obj != null) && (obj != DBNull.Value))
+            object productName = DataBinder.Eval(Page.GetDataItem(), "ProductName");
+            if ((productName != null) && (productName != DBNull.Value))
             {
-                Text = System.Web.HttpUtility.HtmlEncode((string)obj);
+                Text = System.Web.HttpUtility.HtmlEncode((string)productName);
             }
             base.OnDataBinding(e);
         }

@@ -13,10 +13,10 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object obj = DataBinder.Eval(this.Page.GetDataItem(), "Name");
-            if ((obj != null) && (obj != DBNull.Value))
+            object name = DataBinder.Eval(this.Page.GetDataItem(), "Name");
+            if ((name != null) && (name != DBNull.Value))
             {
-                this.Text = obj.ToString();
+                this.Text = name.ToString();
             }
             base.OnDataBinding(e);
         }
