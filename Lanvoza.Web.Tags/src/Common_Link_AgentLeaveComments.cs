@@ -7,21 +7,21 @@ namespace Lanvoza.Web.Tags
     {
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
-            string str = string.Empty;
+            string markup = string.Empty;
             // Text is used as the link label, then replaced by the full markup before rendering.
             // The element id is fixed.
-            str = string.Format("<a id=\"Link_user_AgentLeaveComments\" href=\"{0}\" >{1}</a>", Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentLeaveComments"), Text);
+            markup = string.Format("<a id=\"Link_user_AgentLeaveComments\" href=\"{0}\" >{1}</a>", Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentLeaveComments"), Text);
 
             SiteSettings settings = HiContext.Current.SiteSettings;
             // The enclosing element is hidden in the browser only when comments are disabled and
             // IsShowParentNode is false.
             if (!settings.EnableLeaveComment && !IsShowParentNode)
             {
-                str += "<script type=\"text/javascript\">";
-                str += "document.getElementById(\"Link_user_AgentLeaveComments\").parentNode.style.display=\"none\";";
-                str += "</script>";
+                markup += "<script type=\"text/javascript\">";
+                markup += "document.getElementById(\"Link_user_AgentLeaveComments\").parentNode.style.display=\"none\";";
+                markup += "</script>";
             }
-            Text = str;
+            Text = markup;
             base.Render(writer);
         }
 

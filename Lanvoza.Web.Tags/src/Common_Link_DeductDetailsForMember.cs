@@ -7,17 +7,17 @@ namespace Lanvoza.Web.Tags
     {
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
-            string str = string.Empty;
-            str = string.Format("<a id=\"Link_user_AgentLeaveComments\" href=\"{0}\" >{1}</a>", Globals.GetSiteUrls().UrlData.FormatUrl("user_DeductDetails"), Text);
+            string markup = string.Empty;
+            markup = string.Format("<a id=\"Link_user_AgentLeaveComments\" href=\"{0}\" >{1}</a>", Globals.GetSiteUrls().UrlData.FormatUrl("user_DeductDetails"), Text);
             // The enclosing element is hidden in the browser only for users with a parent user,
             // and only when IsShowParentNode is false.
             if (HiContext.Current.User.ParentUserId.HasValue && !IsShowParentNode)
             {
-                str += "<script type=\"text/javascript\">";
-                str += "document.getElementById(\"Link_user_AgentLeaveComments\").parentNode.style.display=\"none\";";
-                str += "</script>";
+                markup += "<script type=\"text/javascript\">";
+                markup += "document.getElementById(\"Link_user_AgentLeaveComments\").parentNode.style.display=\"none\";";
+                markup += "</script>";
             }
-            Text = str;
+            Text = markup;
             base.Render(writer);
         }
 
