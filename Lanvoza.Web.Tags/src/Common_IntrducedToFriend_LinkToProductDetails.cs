@@ -32,9 +32,9 @@ namespace Lanvoza.Web.Tags
             get
             {
                 // Kept in ViewState so it survives postback; it reads 0 when unset.
-                object obj = ViewState["ProductId"];
-                if (obj == null) return 0;
-                return (int)obj;
+                object storedId = ViewState["ProductId"];
+                if (storedId == null) return 0;
+                return (int)storedId;
             }
             set
             {
@@ -49,9 +49,9 @@ namespace Lanvoza.Web.Tags
         {
             get
             {
-                object obj = ViewState["ProductName"];
-                if (obj == null) return string.Empty;
-                return (string)obj;
+                object storedName = ViewState["ProductName"];
+                if (storedName == null) return string.Empty;
+                return (string)storedName;
             }
             set
             {
