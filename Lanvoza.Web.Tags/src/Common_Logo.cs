@@ -19,17 +19,17 @@ namespace Lanvoza.Web.Tags
         {
             if (!string.IsNullOrEmpty(HiContext.Current.SiteSettings.LogoUrl))
             {
-                Common_Image image1 = new Common_Image();
-                image1.ImageUrl = HiContext.Current.SiteSettings.LogoUrl;
-                StringBuilder builder1 = new StringBuilder();
+                Common_Image logoImage = new Common_Image();
+                logoImage.ImageUrl = HiContext.Current.SiteSettings.LogoUrl;
+                StringBuilder resizeScript = new StringBuilder();
                 // The resize script is built only when both dimensions are non-zero, and it
                 // runs when the image loads.
                 if ((this.Width != 0) && (this.Height != 0))
                 {
-                    builder1.AppendFormat("ResizeImage(this, {0}, {1});", this.Width, this.Height);
-                    image1.Attributes.Add("onload", builder1.ToString());
+                    resizeScript.AppendFormat("ResizeImage(this, {0}, {1});", this.Width, this.Height);
+                    logoImage.Attributes.Add("onload", resizeScript.ToString());
                 }
-                image1.RenderControl(writer);
+                logoImage.RenderControl(writer);
             }
         }
 
