@@ -33,13 +33,13 @@ namespace Lanvoza.Web.Tags
             // The id is derived from the naming container so several timers on one page do not
             // clash.
             this.timerId = this.NamingContainer.ClientID + "_timer";
-            TimeSpan ts = new TimeSpan(this.ClosingTime.Ticks);
-            TimeSpan span2 = new TimeSpan(DateTime.Now.Ticks);
+            TimeSpan closing = new TimeSpan(this.ClosingTime.Ticks);
+            TimeSpan now = new TimeSpan(DateTime.Now.Ticks);
             // Closing time minus server now; the div is written only when time remains.
-            TimeSpan span3 = ts.Subtract(span2);
-            if (span3.Ticks > 0L)
+            TimeSpan remaining = closing.Subtract(now);
+            if (remaining.Ticks > 0L)
             {
-                writer.Write(string.Format("<div id=\"{0}\" class=\"{1}\">{2}", this.timerId, this.CssClass, this.GetDisplayFormat(span3)));
+                writer.Write(string.Format("<div id=\"{0}\" class=\"{1}\">{2}", this.timerId, this.CssClass, this.GetDisplayFormat(remaining)));
                 writer.Write("</div>");
             }
             // The script is always written; once the div is absent the refresh call fails when it
@@ -52,13 +52,13 @@ namespace Lanvoza.Web.Tags
             // The client shifts its clock by an offset read from an element hideTimeSpan, which
             // the page must supply. The month is decremented because JavaScript months start at
             // zero.
-            string text = "<script language=\"javascript\" type=\"text/javascript\">\r\n            function " + this.timerId + "_Refresh(endyear,endmonth,endday,endhour,endminute,endsecond)\r\n            {     \r\n                var format = \"" + this.DateFormat + "\";                        \r\n                var endDate = new Date(endyear, endmonth-1, endday,endhour,endminute,endsecond);\r\n                var input =  document.getElementById(\"hideTimeSpan\")\r\n                var timespan2 =  input.getAttribute(\"Value\");                  \r\n                var now = new Date();               \r\n                var nowServerTime = now.getTime()-timespan2;                 \r\n                var leftTime=endDate.getTime()-nowServerTime;                 \r\n                if(leftTime > 0)\r\n                   {\r\n                        var leftsecond = parseInt(leftTime/1000);\r\n                        var day =Math.floor(leftsecond/(60*60*24)); \r\n                        var hour=Math.floor((leftsecond-day*24*60*60)/3600);\r\n                        var minute=Math.floor((leftsecond-day*24*60*60-hour*3600)/60);\r\n                        var second=Math.floor(leftsecond-day*24*60*60-hour*3600-minute*60);                \r\n                        format = format.replace(\"{D}\", day);  \r\n                        format = format.replace(\"{H}\", hour);\r\n                        format = format.replace(\"{M}\", minute);\r\n                        format = format.replace(\"{S}\", second);\r\n                        document.getElementById(\"" + this.timerId + "\").innerHTML =  format;  \r\n                    }                                      \r\n            }\r\n            ";
+            string refreshScript = "<script language=\"javascript\" type=\"text/javascript\">\r\n            function " + this.timerId + "_Refresh(endyear,endmonth,endday,endhour,endminute,endsecond)\r\n            {     \r\n                var format = \"" + this.DateFormat + "\";                        \r\n                var endDate = new Date(endyear, endmonth-1, endday,endhour,endminute,endsecond);\r\n                var input =  document.getElementById(\"hideTimeSpan\")\r\n                var timespan2 =  input.getAttribute(\"Value\");                  \r\n                var now = new Date();               \r\n                var nowServerTime = now.getTime()-timespan2;                 \r\n                var leftTime=endDate.getTime()-nowServerTime;                 \r\n                if(leftTime > 0)\r\n                   {\r\n                        var leftsecond = parseInt(leftTime/1000);\r\n                        var day =Math.floor(leftsecond/(60*60*24)); \r\n                        var hour=Math.floor((leftsecond-day*24*60*60)/3600);\r\n                        var minute=Math.floor((leftsecond-day*24*60*60-hour*3600)/60);\r\n                        var second=Math.floor(leftsecond-day*24*60*60-hour*3600-minute*60);                \r\n                        format = format.replace(\"{D}\", day);  \r\n                        format = format.replace(\"{H}\", hour);\r\n                        format = format.replace(\"{M}\", minute);\r\n                        format = format.replace(\"{S}\", second);\r\n                        document.getElementById(\"" + this.timerId + "\").innerHTML =  format;  \r\n                    }                                      \r\n            }\r\n            ";
             DateTime closingTime = this.ClosingTime;
             // Closing time is passed as local components, e.g. 2:03:04 becomes hour 2, minute 3,
             // second 4.
-            string text2 = "window.setInterval(function(){ " + this.timerId + "_Refresh(" + closingTime.Year + ", " + closingTime.Month + "," + closingTime.Day + "," + closingTime.Hour + "," + closingTime.Minute + "," + closingTime.Second + "); }, 1000);</script>";
-            writer.WriteLine(text);
-            writer.WriteLine(text2);
+            string timerScript = "window.setInterval(function(){ " + this.timerId + "_Refresh(" + closingTime.Year + ", " + closingTime.Month + "," + closingTime.Day + "," + closingTime.Hour + "," + closingTime.Minute + "," + closingTime.Second + "); }, 1000);</script>";
+            writer.WriteLine(refreshScript);
+            writer.WriteLine(timerScript);
         }
 
         public DateTime ClosingTime
