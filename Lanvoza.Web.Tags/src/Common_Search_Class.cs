@@ -97,18 +97,18 @@ namespace Lanvoza.Web.Tags
         {
             get
             {
-                string str = string.Empty;
+                string priceQuery = string.Empty;
                 decimal minPrice = 0M;
                 if ((this.Page.Request.QueryString["minprice"] != null) && decimal.TryParse(this.Page.Request.QueryString["minprice"], out minPrice))
                 {
-                    str = "&" + string.Format("minPrice={0}", minPrice);
+                    priceQuery = "&" + string.Format("minPrice={0}", minPrice);
                 }
                 decimal maxPrice = 0M;
                 if ((this.Page.Request.QueryString["maxprice"] != null) && decimal.TryParse(this.Page.Request.QueryString["maxprice"], out maxPrice))
                 {
-                    str = str + "&" + string.Format("maxprice={0}", maxPrice);
+                    priceQuery = priceQuery + "&" + string.Format("maxprice={0}", maxPrice);
                 }
-                return str;
+                return priceQuery;
             }
         }
 
