@@ -81,7 +81,7 @@ namespace Lanvoza.Web.Tags
 
             if (!string.IsNullOrEmpty(this.Text) && this.CategoryId.HasValue && this.AttributeId != null && this.AttributeId != DBNull.Value)
             {
-                string str = string.Empty;
+                string keptPairs = string.Empty;
 
                 if (!string.IsNullOrEmpty(this.Attributestr))
                 {
@@ -89,19 +89,19 @@ namespace Lanvoza.Web.Tags
                     // last split element, which is the empty tail after the final '|'. A string
                     // with no '|' contributes nothing. Example: "3:Red|x|" keeps "3:Red|" and
                     // drops "x", which has no colon.
-                    string[] strArr = this.Attributestr.Split('|');
+                    string[] pairs = this.Attributestr.Split('|');
 
-                    if (strArr.Length > 1)
+                    if (pairs.Length > 1)
                     {
-                        for (int i = 0; i < strArr.Length - 1; i++)
+                        for (int i = 0; i < pairs.Length - 1; i++)
                         {
                             int attributeId = 0;
 
-                            if (strArr[i].IndexOf(":") != -1 && int.TryParse(strArr[i].Substring(0, strArr[i].IndexOf(":")), out attributeId))
+                            if (pairs[i].IndexOf(":") != -1 && int.TryParse(pairs[i].Substring(0, pairs[i].IndexOf(":")), out attributeId))
                             {
                                 // Only the value part is trimmed and URL-encoded. The numeric id
                                 // is copied as written.
-                                str = str + strArr[i].Substring(0, strArr[i].IndexOf(":")) + ":" + this.Page.Server.UrlEncode(strArr[i].Substring(strArr[i].IndexOf(":") + 1).Trim()) + "|";
+                                keptPairs = keptPairs + pairs[i].Substring(0, pairs[i].IndexOf(":")) + ":" + this.Page.Server.UrlEncode(pairs[i].Substring(pairs[i].IndexOf(":") + 1).Trim()) + "|";
                             }
                         }
                     }
@@ -116,7 +116,7 @@ namespace Lanvoza.Web.Tags
                 parms[1] = this.CategoryId.Value;
                 // The new pair goes after the kept ones. Example: "3:Red|" plus id 7 and text
                 // "Cotton" gives "3:Red|7:Cotton|".
-                parms[2] = str + this.AttributeId.ToString() + ":" + this.Page.Server.UrlEncode(this.Text) + "|";
+                parms[2] = keptPairs + this.AttributeId.ToString() + ":" + this.Page.Server.UrlEncode(this.Text) + "|";
 
                 // The price and search-type query parts are appended before the whole href is
                 // attribute-encoded. Text is HTML-decoded and then re-encoded, so stored entities
