@@ -75,9 +75,9 @@ namespace Lanvoza.Web.Tags
             {
                 // Trims from the end of the returned list itself: MaxNum 5 with 8 subcategories
                 // drops the last 3, and with 3 subcategories nothing is dropped.
-                int num = MaxNum.Value < categories.Count ? MaxNum.Value : categories.Count;
+                int shownCount = MaxNum.Value < categories.Count ? MaxNum.Value : categories.Count;
 
-                while (categories.Count > num)
+                while (categories.Count > shownCount)
                 {
                     categories.RemoveAt(categories.Count - 1);
                 }
