@@ -28,11 +28,11 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object temp = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ShortDescription");
+            object shortDescription = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ShortDescription");
             // Null or DBNull keeps the existing Text. Any other value must be a string.
-            if (temp != null && temp != DBNull.Value)
+            if (shortDescription != null && shortDescription != DBNull.Value)
             {
-                Text = (string)temp;
+                Text = (string)shortDescription;
             }
             base.OnDataBinding(e);
         }

@@ -27,11 +27,11 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object temp = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Tags");
+            object tags = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Tags");
             // Null or DBNull leaves the current Text in place. Otherwise Tags must hold a string.
-            if (temp != null && temp != DBNull.Value)
+            if (tags != null && tags != DBNull.Value)
             {
-                Text = (string)temp;
+                Text = (string)tags;
             }
             base.OnDataBinding(e);
         }

@@ -28,12 +28,12 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object temp = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ProductName");
+            object productName = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ProductName");
             // A null or DBNull ProductName keeps the existing Text. Any other value must be a
             // string.
-            if (temp != null && temp != DBNull.Value)
+            if (productName != null && productName != DBNull.Value)
             {
-                Text = (string)temp;
+                Text = (string)productName;
             }
             base.OnDataBinding(e);
         }

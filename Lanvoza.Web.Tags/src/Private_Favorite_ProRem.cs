@@ -28,12 +28,12 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object temp = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Remark");
+            object remark = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Remark");
             // Null or DBNull Remark leaves Text as it was. A non-string value makes the cast
             // throw.
-            if (temp != null && temp != DBNull.Value)
+            if (remark != null && remark != DBNull.Value)
             {
-                Text = (string)temp;
+                Text = (string)remark;
             }
             base.OnDataBinding(e);
         }
