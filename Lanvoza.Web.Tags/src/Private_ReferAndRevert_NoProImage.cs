@@ -30,13 +30,13 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object o = DataBinder.Eval(this.Page.GetDataItem(), "ThumbnailsUrl");
+            object thumbnailsUrl = DataBinder.Eval(this.Page.GetDataItem(), "ThumbnailsUrl");
 
             // Null or DBNull leaves any ImageUrl already set in markup, such as a placeholder.
-            if (o != null && o != DBNull.Value)
+            if (thumbnailsUrl != null && thumbnailsUrl != DBNull.Value)
             {
                 // The cast throws if ThumbnailsUrl is not a string.
-                this.ImageUrl = (string)o;
+                this.ImageUrl = (string)thumbnailsUrl;
             }
             base.OnDataBinding(e);
         }

@@ -31,13 +31,13 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object o = DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
+            object productName = DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
 
             // A missing value keeps the Text from markup.
-            if (o != null && o != DBNull.Value)
+            if (productName != null && productName != DBNull.Value)
             {
                 // The name goes out HTML encoded, like the question text.
-                this.Text = System.Web.HttpUtility.HtmlEncode((string)o);
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)productName);
             }
             base.OnDataBinding(e);
         }

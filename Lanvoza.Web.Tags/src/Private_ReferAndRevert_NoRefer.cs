@@ -30,12 +30,12 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object o = DataBinder.Eval(this.Page.GetDataItem(), "ConsultationText");
+            object consultationText = DataBinder.Eval(this.Page.GetDataItem(), "ConsultationText");
 
             // Null or DBNull keeps whatever Text was set in markup.
-            if (o != null && o != DBNull.Value)
+            if (consultationText != null && consultationText != DBNull.Value)
             {
-                this.Text = HttpUtility.HtmlEncode((string)o);
+                this.Text = HttpUtility.HtmlEncode((string)consultationText);
             }
             base.OnDataBinding(e);
         }

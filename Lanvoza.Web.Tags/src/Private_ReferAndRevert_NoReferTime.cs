@@ -34,7 +34,7 @@ namespace Lanvoza.Web.Tags
         {
             // Site formats are read before the null check, so HiContext must be available even for
             // empty dates.
-            object o = DataBinder.Eval(this.Page.GetDataItem(), "ConsultationDate");
+            object consultationDate = DataBinder.Eval(this.Page.GetDataItem(), "ConsultationDate");
             string format=HiContext.Current.SiteSettings.DateFormat;
             if (this.ShowTime)
             {
@@ -42,11 +42,11 @@ namespace Lanvoza.Web.Tags
                 // give "yyyy-MM-dd HH:mm".
                 format += " "+HiContext.Current.SiteSettings.TimeFormat;
             }
-            if (o != null && o != DBNull.Value)
+            if (consultationDate != null && consultationDate != DBNull.Value)
             {
                 // The cast throws if ConsultationDate is not a DateTime; null or DBNull leaves
                 // Text unchanged.
-                this.Text = ((DateTime)o).ToString(format);
+                this.Text = ((DateTime)consultationDate).ToString(format);
             }
             base.OnDataBinding(e);
         }

@@ -29,12 +29,12 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object o = DataBinder.Eval(this.Page.GetDataItem(), "ThumbnailsUrl");
+            object thumbnailsUrl = DataBinder.Eval(this.Page.GetDataItem(), "ThumbnailsUrl");
 
             // An absent thumbnail keeps the ImageUrl from markup.
-            if (o != null && o != DBNull.Value)
+            if (thumbnailsUrl != null && thumbnailsUrl != DBNull.Value)
             {
-                this.ImageUrl =(string) o;
+                this.ImageUrl =(string) thumbnailsUrl;
             }
             base.OnDataBinding(e);
         }

@@ -30,12 +30,12 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object o = DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
+            object productName = DataBinder.Eval(this.Page.GetDataItem(), "ProductName");
 
             // A null or DBNull name leaves the markup Text; the value is written HTML encoded.
-            if (o != null && o != DBNull.Value)
+            if (productName != null && productName != DBNull.Value)
             {
-                this.Text = System.Web.HttpUtility.HtmlEncode((string)o);
+                this.Text = System.Web.HttpUtility.HtmlEncode((string)productName);
             }
             base.OnDataBinding(e);
         }
