@@ -34,10 +34,10 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object data = DataBinder.Eval(this.Page.GetDataItem(), "Name");
+            object categoryName = DataBinder.Eval(this.Page.GetDataItem(), "Name");
             // Name must be a string for this cast; null or DBNull leaves Text unchanged.
-            if (data != null && data != DBNull.Value)
-                base.Text = (string)data;
+            if (categoryName != null && categoryName != DBNull.Value)
+                base.Text = (string)categoryName;
             base.OnDataBinding(e);
         }
 

@@ -20,10 +20,10 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object data = DataBinder.Eval(this.Page.GetDataItem(), "Title");
+            object title = DataBinder.Eval(this.Page.GetDataItem(), "Title");
             // Title must be a string for this cast; null or DBNull keeps the current Text.
-            if (data != null && data != DBNull.Value)
-                Text = (string)data;
+            if (title != null && title != DBNull.Value)
+                Text = (string)title;
             base.OnDataBinding(e);
         }
 
