@@ -22,16 +22,16 @@ namespace Lanvoza.Web.Tags
 
         protected override void Render(HtmlTextWriter writer)
         {
-            string addedDate = HiContext.Current.SiteSettings.DateFormat;
+            string dateFormat = HiContext.Current.SiteSettings.DateFormat;
             if (this.ShowTime)
             {
                 // A space joins the two formats, e.g. "yyyy-MM-dd" and "HH:mm" give "yyyy-MM-dd
                 // HH:mm".
-                addedDate = addedDate + " " + HiContext.Current.SiteSettings.TimeFormat;
+                dateFormat = dateFormat + " " + HiContext.Current.SiteSettings.TimeFormat;
             }
             // Text holds the bound value as a string and is parsed back into a date here, with
             // default(DateTime) passed as the second argument.
-            Text = Globals.SafeDateTime(this.Text, default(DateTime)).ToString(addedDate);
+            Text = Globals.SafeDateTime(this.Text, default(DateTime)).ToString(dateFormat);
             base.Render(writer);
         }
 
@@ -40,10 +40,10 @@ namespace Lanvoza.Web.Tags
         /// </summary>
         protected override void OnDataBinding(EventArgs e)
         {
-            object data = DataBinder.Eval(this.Page.GetDataItem(),"AddedDate");
+            object addedDate = DataBinder.Eval(this.Page.GetDataItem(),"AddedDate");
             // A null or DBNull AddedDate leaves Text as it was.
-            if (data != null && data != DBNull.Value)
-                Text = data.ToString();
+            if (addedDate != null && addedDate != DBNull.Value)
+                Text = addedDate.ToString();
             base.OnDataBinding(e);
         }
 
