@@ -27,9 +27,9 @@ namespace Lanvoza.Web.Tags
             // Page.GetDataItem only works inside a data-bound template. The unboxing cast requires
             // ProductId to be exactly an int.
             productId = (int)DataBinder.Eval(Page.GetDataItem(), "ProductId");
-            object s = DataBinder.Eval(Page.GetDataItem(), "Stock");
+            object boundStock = DataBinder.Eval(Page.GetDataItem(), "Stock");
             // A null or DBNull stock leaves stock at 0, which hides the button.
-            if (s != null && s != DBNull.Value) stock = (int)s;
+            if (boundStock != null && boundStock != DBNull.Value) stock = (int)boundStock;
         }
         
         /// <summary> 添加文本框属性到输出流 </summary> 

@@ -15,13 +15,13 @@ namespace Lanvoza.Web.Tags
 		#region 呈现
 		protected override void OnDataBinding(EventArgs e)
 		{
-			object mon = DataBinder.Eval(Page.GetDataItem(), "SaveMoney");
+			object saveMoney = DataBinder.Eval(Page.GetDataItem(), "SaveMoney");
 
 			// SaveMoney is the amount saved, scaled and then formatted like a price; a null or
 			// database-null value leaves Text unchanged.
-			if (mon != null && mon != DBNull.Value)
+			if (saveMoney != null && saveMoney != DBNull.Value)
 			{
-				Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)mon));
+				Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)saveMoney));
 			}
 
 			base.OnDataBinding(e);
