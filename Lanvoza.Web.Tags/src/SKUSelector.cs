@@ -274,13 +274,13 @@ namespace Lanvoza.Web.Tags
             // SKU is looked up by those same keys.
             string[] titles = Skus[0].SkuValues.AllKeys;
 
-            ArrayList tempAL = new ArrayList();
+            ArrayList shownValues = new ArrayList();
 
             int i = 0;
-            foreach (string s in titles)
+            foreach (string skuKey in titles)
             {
                 ContentRow = CreateRow();
-                ContentRow.Controls.Add(CreateTitleCell(s));
+                ContentRow.Controls.Add(CreateTitleCell(skuKey));
 
                 SelectCtrl = new WebControl(HtmlTextWriterTag.Select);
                 // Ids are numbered from 0 in key order, so productSkuSelector_i is the drop-down
@@ -293,13 +293,13 @@ namespace Lanvoza.Web.Tags
                 // Cleared for each key, so duplicates are removed within one key only. For
                 // example, SKUs (red,S), (red,M) and (blue,S) give the options red, blue for the
                 // first key and S, M for the second, in the order first seen.
-                tempAL.Clear();
+                shownValues.Clear();
                 foreach (SKUItem sku in Skus)
                 {
-                    if (!tempAL.Contains(sku.SkuValues[s]))
+                    if (!shownValues.Contains(sku.SkuValues[skuKey]))
                     {
-                        tempAL.Add(sku.SkuValues[s]);
-                        SelectCtrl.Controls.Add(CreateOption(sku.SkuValues[s], sku.SkuValues[s]));
+                        shownValues.Add(sku.SkuValues[skuKey]);
+                        SelectCtrl.Controls.Add(CreateOption(sku.SkuValues[skuKey], sku.SkuValues[skuKey]));
                     }
                 }
 
