@@ -12,27 +12,27 @@ namespace Lanvoza.Web.Tags
 
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
-            string append = string.Empty;
+            string subjectQuery = string.Empty;
             // Types 1 to 4 choose a subject filter; any other value adds none.
             if (Type == 1)
             {
-                append = "&" + string.Format("SubjectType={0}", "Recommended|");
+                subjectQuery = "&" + string.Format("SubjectType={0}", "Recommended|");
             }
             else if (Type == 2)
             {
-                append = "&" + string.Format("SubjectType={0}", "SpecialOffer|");
+                subjectQuery = "&" + string.Format("SubjectType={0}", "SpecialOffer|");
             }
             else if (Type == 3)
             {
-                append = "&" + string.Format("SubjectType={0}", "Hotsale|");
+                subjectQuery = "&" + string.Format("SubjectType={0}", "Hotsale|");
             }
             else if (Type == 4)
             {
-                append = "&" + string.Format("SubjectType={0}", "Latest|");
+                subjectQuery = "&" + string.Format("SubjectType={0}", "Latest|");
             }
             // A category with no subject filter links to the category page. If that category is
             // not found, NavigateUrl keeps its markup value.
-            if (categoryId != null && string.IsNullOrEmpty(append))
+            if (categoryId != null && string.IsNullOrEmpty(subjectQuery))
             {
                 CategoryInfo category = ProductCatalog.GetCategory(Globals.SafeInt(categoryId.ToString(), 0));
                 if (category != null)
@@ -44,7 +44,7 @@ namespace Lanvoza.Web.Tags
             {
                 // Type 2, for example, appends "&SubjectType=SpecialOffer|" to the search URL for
                 // CategoryId.
-                NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", string.Empty, CategoryId) + append;
+                NavigateUrl = Globals.GetSiteUrls().UrlData.FormatUrl("SearchResultParamet", string.Empty, CategoryId) + subjectQuery;
             }
             base.Render(writer);
         }
