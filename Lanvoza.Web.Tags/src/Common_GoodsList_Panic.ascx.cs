@@ -68,8 +68,8 @@ namespace Lanvoza.Web.Tags
 			// gives 14*3600000 + 5*60000 + 9000 = 50709000. The largest value, 86399000, fits in
 			// an int.
 			var now = new TimeSpan(System.DateTime.Now.Ticks);
-			var ts2 = now.Hours * 3600 * 1000 + now.Minutes * 60 * 1000 + now.Seconds * 1000;
-			serverTimes.Value = ts2.ToString();
+			var millisecondsSinceMidnight = now.Hours * 3600 * 1000 + now.Minutes * 60 * 1000 + now.Seconds * 1000;
+			serverTimes.Value = millisecondsSinceMidnight.ToString();
 			rptListItems.RepeatDirection = RepeatDirection;
 			rptListItems.RepeatColumns = RepeatColumns;
 		}

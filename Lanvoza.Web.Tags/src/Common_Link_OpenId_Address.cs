@@ -8,9 +8,9 @@ namespace Lanvoza.Web.Tags
     {
         protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
-            int n = 0;
+            int buyAmount = 0;
             // A request with a numeric buyAmount and a non-empty "from" hides the link entirely.
-            if (int.TryParse(Page.Request.QueryString["buyAmount"], out n))
+            if (int.TryParse(Page.Request.QueryString["buyAmount"], out buyAmount))
             {
                 if (!string.IsNullOrEmpty(Page.Request.QueryString["from"]))
                 {

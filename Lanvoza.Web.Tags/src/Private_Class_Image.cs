@@ -26,8 +26,8 @@ namespace Lanvoza.Web.Tags
 
         private string reImageUrl(string imageUrl)
         {
-            var tem = imageUrl.ToLower(CultureInfo.InvariantCulture);
-            if (!tem.StartsWith("users/image.aspx?imageid=") && !imageUrl.StartsWith("http"))
+            var lowerUrl = imageUrl.ToLower(CultureInfo.InvariantCulture);
+            if (!lowerUrl.StartsWith("users/image.aspx?imageid=") && !imageUrl.StartsWith("http"))
             {
                 return Globals.ApplicationPath + imageUrl;
             }

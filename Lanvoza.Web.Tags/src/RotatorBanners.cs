@@ -89,10 +89,10 @@ namespace Lanvoza.Web.Tags
             for (int i = 0; i < this.advertisements.Count; i++)
             {
                 slider.Controls.Add(this.CreateSliderItem(this.advertisements[i]));
-                WebControl temp = new WebControl(HtmlTextWriterTag.Li);
+                WebControl numberItem = new WebControl(HtmlTextWriterTag.Li);
                 // The numbers shown start at 1, while the script indexes slides from 0.
-                temp.Controls.Add(new LiteralControl((i + 1).ToString()));
-                number.Controls.Add(temp);
+                numberItem.Controls.Add(new LiteralControl((i + 1).ToString()));
+                number.Controls.Add(numberItem);
             }
             container.Controls.Add(slider);
             container.Controls.Add(number);
