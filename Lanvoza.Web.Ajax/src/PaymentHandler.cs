@@ -92,14 +92,14 @@ namespace Lanvoza.Web.Ajax
 
 
                 IList<PaymentModeInfo> payments = Sales.GetPaymentModes(id);
-                IList<PaymentModeInfo> temp = new List<PaymentModeInfo>();
+                IList<PaymentModeInfo> offeredPayments = new List<PaymentModeInfo>();
                 if (HiContext.Current.User.IsAnonymous || HiContext.Current.User.IsManager)
                 {
                     foreach (var p in payments)
                     {
                         if (string.Compare(p.Gateway, "advanceaccount", true) != 0 && string.Compare(p.Gateway, "alipayshortcut", true) != 0)
                         {
-                            temp.Add(p);
+                            offeredPayments.Add(p);
                         }
                     }
                 }
@@ -113,7 +113,7 @@ namespace Lanvoza.Web.Ajax
                         {
                             if (string.Compare(p.Gateway, "alipayshortcut", true) == 0 || string.Compare(p.Gateway, "alipaydirect", true) == 0 || string.Compare(p.Gateway, "alipayassure", true) == 0 || string.Compare(p.Gateway, "alipaystandard", true) == 0)
                             {
-                                temp.Add(p);
+                                offeredPayments.Add(p);
                             }
                         }
                     }
@@ -123,7 +123,7 @@ namespace Lanvoza.Web.Ajax
                         {
                             if (string.Compare(p.Gateway, "alipayshortcut", true) != 0)
                             {
-                                temp.Add(p);
+                                offeredPayments.Add(p);
                             }
                         }
                     }
@@ -132,14 +132,14 @@ namespace Lanvoza.Web.Ajax
 
 
 
-                if (temp.Count > 0)
+                if (offeredPayments.Count > 0)
                 {
-                    int ctr = 0;
+                    int writtenCount = 0;
                     jsonStr.Append(", \"Payment\":");
                     jsonStr.Append("[");
-                    foreach (PaymentModeInfo item in temp)
+                    foreach (PaymentModeInfo item in offeredPayments)
                     {
-                        ctr++;
+                        writtenCount++;
                         decimal charge = item.CalcPayCharge(total);
                         if (string.IsNullOrEmpty(item.Description))
                         {
@@ -150,7 +150,7 @@ namespace Lanvoza.Web.Ajax
                         jsonStr.AppendFormat("\"ModeId\":\"{0}\", \"Gateway\":\"{1}\", \"Name\":\"{2}\", \"Charge\":\"{3}\", \"Charge_v\":\"{4}\", \"Description\":\"{5}\"", item.ModeId, item.Gateway, item.Name, Sales.FormatMoney(charge), charge, Globals.HtmlEncode(item.Description.Replace("\r\n", "").Replace("\r", "").Replace("\n", "")));
                         jsonStr.Append("}");
 
-                        if (ctr < temp.Count)
+                        if (writtenCount < offeredPayments.Count)
                         {
                             jsonStr.Append(",");
                         }
