@@ -25,7 +25,7 @@ namespace Lanvoza.Web.Ajax
                     sbJson.AppendFormat("\"Name\":\"{0}\",", orderLookupItem.Name);
                     if (orderLookupItem.AppendMoney.HasValue)
                     {
-                        if (Globals.SafeDecimal(orderLookupItem.CalculateMode.ToString(), 1) == 2)// 2 增值按比例 1增值按金额
+                        if (Globals.SafeDecimal(orderLookupItem.CalculateMode.ToString(), 1) == (int)CalculateModeTypes.Percentage)// 2 增值按比例 1增值按金额
                         {
                             sbJson.AppendFormat("\"AppendMoney\":\"{0}\",", Sales.FormatMoney(purchasePrice * orderLookupItem.AppendMoney.Value / 100));
                             sbJson.AppendFormat("\"AppendMoney_v\":\"{0}\",", purchasePrice * orderLookupItem.AppendMoney.Value / 100);
