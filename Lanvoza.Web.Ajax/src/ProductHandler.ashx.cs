@@ -90,12 +90,12 @@ namespace Lanvoza.Web.Ajax
         /// <summary>
         /// 列表数据
         /// </summary>
-        /// <param name="tb"></param>
+        /// <param name="products"></param>
         /// <returns></returns>
-        private string GenerateProductString(DataTable tb)
+        private string GenerateProductString(DataTable products)
         {
             StringBuilder jsonString = new StringBuilder();
-            foreach (DataRow dr in tb.Rows)
+            foreach (DataRow dr in products.Rows)
             {
                 jsonString.Append("{");
                 jsonString.AppendFormat("\"ProductId\":\"{0}\",\"ProductName\":\"{1}\"",
@@ -138,10 +138,10 @@ namespace Lanvoza.Web.Ajax
             context.Response.End();
         }
 
-        private string GenerateBrandString(DataTable tb)
+        private string GenerateBrandString(DataTable brands)
         {
             StringBuilder jsonString = new StringBuilder();
-            foreach (DataRow dr in tb.Rows)
+            foreach (DataRow dr in brands.Rows)
             {
                 jsonString.Append("{");
                 jsonString.AppendFormat("\"BrandId\":\"{0}\",\"BrandName\":\"{1}\"",
@@ -368,16 +368,16 @@ namespace Lanvoza.Web.Ajax
 
         private string GetOptions(IList<AttributeValueInfo> values)
         {
-            string returnermsg = "";
+            string options = "";
             foreach (AttributeValueInfo item in values)
             {
-                returnermsg = returnermsg + item.ValueStr + ",";
+                options = options + item.ValueStr + ",";
             }
-            if (returnermsg.Length > 0)
+            if (options.Length > 0)
             {
-                returnermsg = returnermsg.Substring(0, returnermsg.Length - 1);
+                options = options.Substring(0, options.Length - 1);
             }
-            return returnermsg;
+            return options;
         }
         /// <summary>
         /// 用户验证
