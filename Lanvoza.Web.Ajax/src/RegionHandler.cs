@@ -79,31 +79,31 @@ namespace Lanvoza.Web.Ajax
         private void GetRegions(HttpContext context)
         {
             context.Response.ContentType = "application/json";
-            IList<RegionInfo> result = Sales.GetRegions( Globals.SafeInt(context.Request["parentId"], 0));
-            if (result.Count == 0)
+            IList<RegionInfo> regions = Sales.GetRegions( Globals.SafeInt(context.Request["parentId"], 0));
+            if (regions.Count == 0)
             {
                 context.Response.Write("{\"Status\":\"0\"}");
                 return;
             }
 
-            StringBuilder returnValue = new StringBuilder();
-            returnValue.Append("{");
-            returnValue.Append("\"Status\":\"OK\",");
-            returnValue.Append("\"Regions\":[");
-            foreach (RegionInfo region in result)
+            StringBuilder json = new StringBuilder();
+            json.Append("{");
+            json.Append("\"Status\":\"OK\",");
+            json.Append("\"Regions\":[");
+            foreach (RegionInfo region in regions)
             {
-                returnValue.Append("{");
-                returnValue.AppendFormat("\"RegionId\":\"{0}\",", region.RegionId.ToString(CultureInfo.InvariantCulture));
-                returnValue.AppendFormat("\"RegionName\":\"{0}\"", region.RegionName);
-                returnValue.Append("},");
+                json.Append("{");
+                json.AppendFormat("\"RegionId\":\"{0}\",", region.RegionId.ToString(CultureInfo.InvariantCulture));
+                json.AppendFormat("\"RegionName\":\"{0}\"", region.RegionName);
+                json.Append("},");
             }
-            returnValue.Remove(returnValue.Length - 1, 1);
+            json.Remove(json.Length - 1, 1);
 
-            returnValue.Append("]}");
+            json.Append("]}");
 
-            result.Clear();
+            regions.Clear();
 
-            context.Response.Write(returnValue.ToString());
+            context.Response.Write(json.ToString());
         }
     }
 }
