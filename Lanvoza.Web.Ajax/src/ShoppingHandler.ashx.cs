@@ -143,19 +143,19 @@ namespace Lanvoza.Web.Ajax
 				}
 				string[] akeys = attributeNames.Split(',');
 				string[] avalues = attributeValues.Split(',');
-				SKUItem sKUItem = new SKUItem(akeys, avalues)
+				SKUItem skuItem = new SKUItem(akeys, avalues)
 				{
 					SKU = (string)row["SKU"]
 				};
 				if (row["Stock"] != DBNull.Value)
 				{
-					sKUItem.Stock = (int)row["Stock"];
+					skuItem.Stock = (int)row["Stock"];
 				}
 				if (row["SKUPrice"] != DBNull.Value)
 				{
-					sKUItem.Price = (decimal)row["SKUPrice"];
+					skuItem.Price = (decimal)row["SKUPrice"];
 				}
-				skus.Add(sKUItem);
+				skus.Add(skuItem);
 			}
 			if (skus.Count > 1)
 			{
