@@ -97,9 +97,9 @@ namespace Lanvoza.Web.Ajax
 			if (decimal.TryParse(context.Request["value"], out value))
 			{
 				decimal points = 0m;
-				if (HiContext.Current.SiteSettings.ProdectPointSet != 0m && Lanvoza.SalesManagement.Components.Sales.ScaleMoney(value) / HiContext.Current.SiteSettings.ProdectPointSet > 2147483647m)
+				if (HiContext.Current.SiteSettings.ProdectPointSet != 0m && Lanvoza.SalesManagement.Components.Sales.ScaleMoney(value) / HiContext.Current.SiteSettings.ProdectPointSet > int.MaxValue)
 				{
-					points = 2147483647m;
+					points = int.MaxValue;
 				}
 				else if (HiContext.Current.SiteSettings.ProdectPointSet != 0m)
 				{
