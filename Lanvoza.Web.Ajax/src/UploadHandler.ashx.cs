@@ -73,7 +73,7 @@ namespace Lanvoza.Web.Ajax
             Image image = Image.FromFile(context.Request.MapPath(Globals.ApplicationPath + directory + filename));
             Graphics graphic = Graphics.FromImage(image);
             Font fontText = new Font(siteSettings.WarterTextFontFamily, siteSettings.WarterTextSize, GraphicsUnit.Pixel);
-            Brush brushBrush = new SolidBrush(ColorTranslator.FromHtml(siteSettings.WaterTextColor));
+            Brush textBrush = new SolidBrush(ColorTranslator.FromHtml(siteSettings.WaterTextColor));
 
             int imgWidth = image.Width;
             int imgHeight = image.Height;
@@ -123,7 +123,7 @@ namespace Lanvoza.Web.Ajax
                     break;
             }
 
-            graphic.DrawString(siteSettings.WarterText, fontText, brushBrush, textLeft, textTop);
+            graphic.DrawString(siteSettings.WarterText, fontText, textBrush, textLeft, textTop);
             graphic.Dispose();
 
             string newFilename = Guid.NewGuid().ToString("N") + Path.GetExtension(filename);
@@ -198,14 +198,14 @@ namespace Lanvoza.Web.Ajax
                     break;
             }
 
-            float a = siteSettings.WarterPictureTransparency / 100f; //透明度
+            float opacity = siteSettings.WarterPictureTransparency / 100f; //透明度
             System.Drawing.Imaging.ImageAttributes imgAttributes = new System.Drawing.Imaging.ImageAttributes();
             float[][] matrix = new float[][]
             {
                 new float[]{1,0,0,0,0},
                 new float[]{0,1,0,0,0},
                 new float[]{0,0,1,0,0},
-                new float[]{0,0,0,a,0},
+                new float[]{0,0,0,opacity,0},
                 new float[]{0,0,0,0,1}
             };
             System.Drawing.Imaging.ColorMatrix colorMatrix = new System.Drawing.Imaging.ColorMatrix(matrix);
