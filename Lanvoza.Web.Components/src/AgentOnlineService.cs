@@ -96,8 +96,8 @@ namespace Lanvoza.Web.Components
         #region grdOnlineServiceItem _RowCommand操作
         private void grdOnlineServiceItem_RowCommand(object sender, GridViewCommandEventArgs e)
         {
-            int i = ((GridViewRow)((Control)e.CommandSource).NamingContainer).RowIndex;
-            long serviceId = (long)grdOnlineServiceItem.DataKeys[i].Value;
+            int rowIndex = ((GridViewRow)((Control)e.CommandSource).NamingContainer).RowIndex;
+            long serviceId = (long)grdOnlineServiceItem.DataKeys[rowIndex].Value;
             if (e.CommandName == "SetYesOrNo")
             {
                 OnlineServiceInfo onlineInfo = AgentSettingManage.GetOnlineServiceItemById(serviceId);
@@ -114,7 +114,7 @@ namespace Lanvoza.Web.Components
             }
             else if (e.CommandName == "Fall")
             {
-                if (i != grdOnlineServiceItem.Rows.Count - 1)
+                if (rowIndex != grdOnlineServiceItem.Rows.Count - 1)
                 {
                     AgentSettingManage.DESCOnlineServiceItemDisplaySequence(serviceId);
                     BindOnlineServiceItem();
@@ -122,7 +122,7 @@ namespace Lanvoza.Web.Components
             }
             else if (e.CommandName == "Rise")
             {
-                if (i != 0)
+                if (rowIndex != 0)
                 {
                     AgentSettingManage.ASCOnlineServiceItemDisplaySequence(serviceId);
                     BindOnlineServiceItem();
@@ -220,36 +220,36 @@ namespace Lanvoza.Web.Components
         #region btnDeleteCheck批量删除客服
         private void lkbtnDeleteCheck_Click(object sender, EventArgs e)
         {
-            long idChoise;
+            long serviceId;
 
             System.Web.UI.WebControls.CheckBox checkboxCol;
-            int countChoice = 0;
-            int countTrue = 0;
+            int checkedCount = 0;
+            int deletedCount = 0;
 
             foreach (GridViewRow row in grdOnlineServiceItem.Rows)
             {
                 checkboxCol = (System.Web.UI.WebControls.CheckBox)row.FindControl("checkboxCol");
                 if (checkboxCol.Checked == true)
                 {
-                    countChoice++;
-                    idChoise = Convert.ToInt64(grdOnlineServiceItem.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
+                    checkedCount++;
+                    serviceId = Convert.ToInt64(grdOnlineServiceItem.DataKeys[row.RowIndex].Value, CultureInfo.InvariantCulture);
 
                     OnlineServiceInfo onlineInfo = new OnlineServiceInfo();
-                    onlineInfo.ServiceId = idChoise;
+                    onlineInfo.ServiceId = serviceId;
                     if (AgentSettingManage.DeleteOnlineServiceItem(onlineInfo))
                     {
-                        countTrue++;
+                        deletedCount++;
                     }
 
                 }
             }
-            if (countChoice == 0)
+            if (checkedCount == 0)
             {
                 this.ShowMessage((string)HttpContext.GetGlobalResourceObject("OnlineServiceItem", "IDS_ErrorMessage_DeleteOnlineServiceItem_NoChoise"), false);
                 return;
             }
 
-            if (countTrue == 0)
+            if (deletedCount == 0)
             {
                 this.ShowMessage((string)HttpContext.GetGlobalResourceObject("OnlineServiceItem", "IDS_Message_DeleteOnlineServiceItem_NoSuccess"), false);
                 return;
