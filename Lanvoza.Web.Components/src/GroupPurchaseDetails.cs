@@ -85,9 +85,9 @@ namespace Lanvoza.Web.Components
             this.leftTime = (Common_ViewProduct_OddTime)this.FindControl("lit_Common_ViewProduct_OddTime");
             this.litStatus = (Common_ViewProduct_Need)this.FindControl("lit_Common_ViewProduct_Need");
             this.serverTimes = (HiddenField)this.FindControl("serverTimes");
-            TimeSpan ts = new TimeSpan(System.DateTime.Now.Ticks);//得到当天反的时间，
-            int secondTimeSpan = ts.Hours * 3600 * 1000 + ts.Minutes * 60 * 1000 + ts.Seconds * 1000;
-            serverTimes.Value = secondTimeSpan.ToString();
+            TimeSpan now = new TimeSpan(System.DateTime.Now.Ticks);//得到当天反的时间，
+            int millisecondsSinceMidnight = now.Hours * 3600 * 1000 + now.Minutes * 60 * 1000 + now.Seconds * 1000;
+            serverTimes.Value = millisecondsSinceMidnight.ToString();
 
 
             if (!Page.IsPostBack && Page.Request.QueryString["productId"] != null)
