@@ -86,11 +86,11 @@ namespace Lanvoza.Web.Site
             Dictionary<string, string> data = new Dictionary<string, string>();
             StringReader reader = new StringReader(productInfo);
             string line = reader.ReadLine();
-            int p;
+            int separatorIndex;
             while (line != null)
             {
-                p = line.IndexOf("=");
-                data.Add(line.Substring(0, p), line.Substring(p + 1));
+                separatorIndex = line.IndexOf("=");
+                data.Add(line.Substring(0, separatorIndex), line.Substring(separatorIndex + 1));
                 line = reader.ReadLine();
             }
 
@@ -247,10 +247,10 @@ namespace Lanvoza.Web.Site
                 filename = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
             }
 
-            SiteSettings s = HiContext.Current.SiteSettings;
-            string albumImgUrl = s.ImageUrlPrefix + "Album/" + filename;
-            string originalImgUrl = s.ImageUrlPrefix + "Original/" + filename;
-            string thumbnailImageUrl = s.ImageUrlPrefix + "Thumbnails/x_" + filename;
+            SiteSettings settings = HiContext.Current.SiteSettings;
+            string albumImgUrl = settings.ImageUrlPrefix + "Album/" + filename;
+            string originalImgUrl = settings.ImageUrlPrefix + "Original/" + filename;
+            string thumbnailImageUrl = settings.ImageUrlPrefix + "Thumbnails/x_" + filename;
 
             using (MemoryStream ms = new MemoryStream(fs))
             {
@@ -260,13 +260,13 @@ namespace Lanvoza.Web.Site
 
                     img.Save(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + originalImgUrl));
 
-                    if (img.Height <= s.ProductThumbnailPictureHeight && img.Width <= s.ProductThumbnailPictureWidth)
+                    if (img.Height <= settings.ProductThumbnailPictureHeight && img.Width <= settings.ProductThumbnailPictureWidth)
                     {
                         img.Save(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + thumbnailImageUrl));
                     }
                     else
                     {
-                        using (Bitmap thumb = new Bitmap(ResourcesHelper.ResizeImage(ms, s.ProductThumbnailPictureHeight, s.ProductThumbnailPictureWidth, ImageFormat.Jpeg)))
+                        using (Bitmap thumb = new Bitmap(ResourcesHelper.ResizeImage(ms, settings.ProductThumbnailPictureHeight, settings.ProductThumbnailPictureWidth, ImageFormat.Jpeg)))
                         {
                             thumb.Save(HiContext.Current.Context.Request.MapPath(Globals.ApplicationPath + thumbnailImageUrl));
                         }
