@@ -21,14 +21,14 @@ namespace Lanvoza.Web.Site
                 // With NoCache, each request draws a new picture instead of reusing a cached one.
                 Response.Cache.SetCacheability(HttpCacheability.NoCache);
                 string vCode = Lanvoza.SystemServices.HiContext.Current.CreateVerifyCode(4);
-                int iNoise = 45;
+                int maxAngle = 45;
                 // Each character gets 20 px of width, so a 4-character code gives an 80×22 image.
                 Bitmap image = new Bitmap(vCode.Length * 20, 22);
-                Graphics g = Graphics.FromImage(image);
+                Graphics graphics = Graphics.FromImage(image);
 
-                g.Clear(Color.AliceBlue);
+                graphics.Clear(Color.AliceBlue);
                 // Width-1 and height-1 keep the border inside the bitmap.
-                g.DrawRectangle(new Pen(Color.Black, 0), 0, 0, image.Width - 1, image.Height - 1);
+                graphics.DrawRectangle(new Pen(Color.Black, 0), 0, 0, image.Width - 1, image.Height - 1);
 
                 Random rand = new Random();
                 Pen linePen = new Pen(Color.LightGray, 0);
@@ -37,7 +37,7 @@ namespace Lanvoza.Web.Site
                 {
                     int x = rand.Next(0, image.Width);
                     int y = rand.Next(0, image.Height);
-                    g.DrawRectangle(linePen, x, y, 1, 1);
+                    graphics.DrawRectangle(linePen, x, y, 1, 1);
                 }
 
                 char[] vCodeChar = vCode.ToCharArray();
@@ -52,24 +52,24 @@ namespace Lanvoza.Web.Site
                 for (i = 0; i < vCodeChar.Length; i++)
                 {
                     // Next(7) returns 0 to 6, so only the first seven colours are ever picked.
-                    int cindex = rand.Next(7);
+                    int colorIndex = rand.Next(7);
                     int findex = rand.Next(4);
 
-                    Font f = new System.Drawing.Font("Comic Sans MS", 14, System.Drawing.FontStyle.Bold);
-                    Brush b = new System.Drawing.SolidBrush(colors[cindex]);
+                    Font font = new System.Drawing.Font("Comic Sans MS", 14, System.Drawing.FontStyle.Bold);
+                    Brush brush = new System.Drawing.SolidBrush(colors[colorIndex]);
 
                     Point dot = new Point((int)fBaseX, (int)fBaseY);
 
                     // The upper bound is exclusive, so the angle is from -45 to 44 degrees.
-                    float angle = rand.Next(-iNoise, iNoise);
+                    float angle = rand.Next(-maxAngle, maxAngle);
 
                     // Transforms accumulate. Rotation is undone before stepping so the step runs
                     // along unrotated axes. Origins fall at x = 14, 30, 46, 62, each 16 px apart.
-                    g.TranslateTransform(dot.X, dot.Y);
-                    g.RotateTransform(angle);
-                    g.DrawString(vCodeChar[i].ToString(), f, b, 1, 1, format);
-                    g.RotateTransform(-angle);
-                    g.TranslateTransform(2, -dot.Y);
+                    graphics.TranslateTransform(dot.X, dot.Y);
+                    graphics.RotateTransform(angle);
+                    graphics.DrawString(vCodeChar[i].ToString(), font, brush, 1, 1, format);
+                    graphics.RotateTransform(-angle);
+                    graphics.TranslateTransform(2, -dot.Y);
                 }
 
                 MemoryStream ms = new MemoryStream();
@@ -78,7 +78,7 @@ namespace Lanvoza.Web.Site
                 Response.ClearContent();
                 Response.ContentType = "image/gif";
                 Response.BinaryWrite(ms.ToArray());
-                g.Dispose();
+                graphics.Dispose();
                 image.Dispose();
             }
             catch{}
