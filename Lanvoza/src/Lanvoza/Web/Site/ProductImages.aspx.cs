@@ -19,13 +19,13 @@ namespace Lanvoza.Web.Site
 		{
             // SafeInt falls back to 0 for a missing or non-numeric ProductId, and any value of 0
             // or below takes the error branch.
-            int resultValue = Globals.SafeInt(base.Request.QueryString["ProductId"], 0);
+            int productId = Globals.SafeInt(base.Request.QueryString["ProductId"], 0);
             // The gallery is bound only on the first request, not on postbacks.
             if (!base.IsPostBack)
             {
-                if (resultValue > 0)
+                if (productId > 0)
                 {
-                    this.displayImg.ProductId = resultValue;
+                    this.displayImg.ProductId = productId;
                     this.displayImg.BindImages();
                 }
                 else

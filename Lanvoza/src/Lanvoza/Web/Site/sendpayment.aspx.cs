@@ -91,7 +91,7 @@ namespace Lanvoza.Web.Site
 
 		private TradeInfo GetTrade(OrderInfo order)
 		{
-			TradeInfo info = new TradeInfo
+			TradeInfo trade = new TradeInfo
 			{
 				Body = order.OrderId,
 				BuyerEmailAddress = order.EmailAddress,
@@ -105,9 +105,9 @@ namespace Lanvoza.Web.Site
             HttpCookie cookie = Lanvoza.SystemServices.HiContext.Current.Context.Request.Cookies["Token_" + Lanvoza.SystemServices.HiContext.Current.User.UserId.ToString()];
             if (cookie != null && !string.IsNullOrEmpty(cookie.Value))
             {
-                info.Token = cookie.Value;
+                trade.Token = cookie.Value;
             }
-			return info;
+			return trade;
 		}
 
 	}
