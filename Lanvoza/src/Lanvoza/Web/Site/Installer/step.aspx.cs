@@ -201,15 +201,15 @@ namespace Lanvoza.Web.Site.Installer
             try
             {
                 StringBuilder sqlBuilder = new StringBuilder();
-                string cLine;
-                cLine = reader.ReadLine().Trim();
-                while (!reader.EndOfStream && !(string.Compare(cLine, "GO", true, System.Globalization.CultureInfo.InvariantCulture) == 0))
+                string line;
+                line = reader.ReadLine().Trim();
+                while (!reader.EndOfStream && !(string.Compare(line, "GO", true, System.Globalization.CultureInfo.InvariantCulture) == 0))
                 {
-                    sqlBuilder.Append(cLine + System.Environment.NewLine);
-                    cLine = reader.ReadLine();
+                    sqlBuilder.Append(line + System.Environment.NewLine);
+                    line = reader.ReadLine();
                 }
-                if (!(string.Compare(cLine, "GO", true, System.Globalization.CultureInfo.InvariantCulture) == 0))
-                    sqlBuilder.Append(cLine + System.Environment.NewLine);
+                if (!(string.Compare(line, "GO", true, System.Globalization.CultureInfo.InvariantCulture) == 0))
+                    sqlBuilder.Append(line + System.Environment.NewLine);
                 return sqlBuilder.ToString();
             }
             catch
@@ -490,7 +490,7 @@ namespace Lanvoza.Web.Site.Installer
             connectionStrings.ChildNodes[0].Attributes["name"].Value = "LanvozaSqlServer";
             connectionStrings.ChildNodes[0].Attributes["connectionString"].Value = ConnectionString;
             connectionStrings.ChildNodes[0].Attributes["providerName"].Value = "System.Data.SqlClient";
-            System.Xml.XmlNode buildings = configuration.ConnectionStrings.SectionInformation.ProtectionProvider.Encrypt(connectionStrings);
+            System.Xml.XmlNode encryptedConnectionStrings = configuration.ConnectionStrings.SectionInformation.ProtectionProvider.Encrypt(connectionStrings);
             /////////////////////////////////////
             this.Response.Clear();
             this.Response.ClearHeaders();
@@ -498,7 +498,7 @@ namespace Lanvoza.Web.Site.Installer
             this.Response.ContentEncoding = System.Text.Encoding.UTF8;
             this.Response.ContentType = "application/octet-stream";
             this.Response.AppendHeader("Content-Disposition", "attachment;filename=Web.config");
-            this.Response.BinaryWrite(this.InitStream(buildings));
+            this.Response.BinaryWrite(this.InitStream(encryptedConnectionStrings));
             Response.Flush();
             Response.End();
         }
@@ -553,12 +553,12 @@ namespace Lanvoza.Web.Site.Installer
         {
             byte[] bytes = new byte[len];
             new RNGCryptoServiceProvider().GetBytes(bytes);
-            StringBuilder strb = new StringBuilder();
+            StringBuilder hex = new StringBuilder();
             for (int i = 0; i < bytes.Length; i++)
             {
-                strb.Append(string.Format("{0:X2}",bytes[i]));
+                hex.Append(string.Format("{0:X2}",bytes[i]));
             }
-            return strb.ToString();
+            return hex.ToString();
         }
 
         /// <summary>
