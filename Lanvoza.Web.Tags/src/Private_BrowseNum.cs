@@ -10,10 +10,10 @@ namespace Lanvoza.Web.Tags
 		protected override void OnDataBinding(System.EventArgs e)
 		{
 			// Reads the field "VistiCounts" as spelled. Null or DBNull leaves Text unchanged.
-			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "VistiCounts");
-			if (line != null && line != System.DBNull.Value)
+			object visitCounts = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "VistiCounts");
+			if (visitCounts != null && visitCounts != System.DBNull.Value)
 			{
-				Text = line.ToString();
+				Text = visitCounts.ToString();
 			}
 
 			base.OnDataBinding(e);

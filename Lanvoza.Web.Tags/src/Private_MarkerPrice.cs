@@ -12,10 +12,10 @@ namespace Lanvoza.Web.Tags
 		{
 			// The value is unboxed as decimal, so any other boxed numeric type throws. Null or
 			// DBNull leaves Text unchanged.
-			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "MarketPrice");
-			if (line != null && line != System.DBNull.Value)
+			object marketPrice = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "MarketPrice");
+			if (marketPrice != null && marketPrice != System.DBNull.Value)
 			{
-				Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)line));
+				Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)marketPrice));
 			}
 
 			base.OnDataBinding(e);

@@ -12,13 +12,13 @@ namespace Lanvoza.Web.Tags
 	{
 		protected override void OnDataBinding(System.EventArgs e)
 		{
-			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ClosingTime");
+			object closingTime = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ClosingTime");
 			// DateTime.MinValue counts as unset and shows nothing. A DBNull value would fail the
 			// cast.
-			if (line != null && Convert.ToDateTime((DateTime)line, CultureInfo.InvariantCulture) != DateTime.MinValue)
+			if (closingTime != null && Convert.ToDateTime((DateTime)closingTime, CultureInfo.InvariantCulture) != DateTime.MinValue)
 			{
 				// Formatted as the site DateFormat and TimeFormat joined by a space.
-				Text = ((DateTime)line).ToString(HiContext.Current.SiteSettings.DateFormat + " " + HiContext.Current.SiteSettings.TimeFormat);
+				Text = ((DateTime)closingTime).ToString(HiContext.Current.SiteSettings.DateFormat + " " + HiContext.Current.SiteSettings.TimeFormat);
 			}
 
 			base.OnDataBinding(e);

@@ -10,10 +10,10 @@ namespace Lanvoza.Web.Tags
 		protected override void OnDataBinding(System.EventArgs e)
 		{
 			// Null or DBNull leaves Text unchanged.
-			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Points");
-			if (line != null && line != System.DBNull.Value)
+			object points = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "Points");
+			if (points != null && points != System.DBNull.Value)
 			{
-				Text = line.ToString();
+				Text = points.ToString();
 			}
 
 			base.OnDataBinding(e);

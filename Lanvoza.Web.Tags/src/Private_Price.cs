@@ -40,12 +40,12 @@ namespace Lanvoza.Web.Tags
 			}
 			else
 			{
-				object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "RankPrice");
+				object rankPrice = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "RankPrice");
 				// A null or DBNull RankPrice leaves Text as it was, but the signed-in class is
 				// still applied.
-				if (line != null && line != System.DBNull.Value)
+				if (rankPrice != null && rankPrice != System.DBNull.Value)
 				{
-					this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)line));
+					this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)rankPrice));
 				}
 				this.CssClass = ClaNameYetLand;
 			}

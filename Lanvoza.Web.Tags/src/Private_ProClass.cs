@@ -10,10 +10,10 @@ namespace Lanvoza.Web.Tags
 		protected override void OnDataBinding(System.EventArgs e)
 		{
 			// Null or DBNull leaves Text unchanged.
-			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "CategoryName");
-			if (line != null && line != System.DBNull.Value)
+			object categoryName = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "CategoryName");
+			if (categoryName != null && categoryName != System.DBNull.Value)
 			{
-				Text = line.ToString();
+				Text = categoryName.ToString();
 			}
 
 			base.OnDataBinding(e);

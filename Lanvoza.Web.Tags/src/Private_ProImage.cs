@@ -24,10 +24,10 @@ namespace Lanvoza.Web.Tags
 		protected override void OnDataBinding(System.EventArgs e)
 		{
 			// Null or DBNull keeps whatever ImageUrl the markup set.
-			object line = DataBinder.Eval(Page.GetDataItem(), "ThumbnailsUrl");
-			if (line != null && line != System.DBNull.Value)
+			object thumbnailsUrl = DataBinder.Eval(Page.GetDataItem(), "ThumbnailsUrl");
+			if (thumbnailsUrl != null && thumbnailsUrl != System.DBNull.Value)
 			{
-				ImageUrl = line.ToString();
+				ImageUrl = thumbnailsUrl.ToString();
 			}
 
 			base.OnDataBinding(e);

@@ -19,10 +19,10 @@ namespace Lanvoza.Web.Tags
 
 		protected override void OnDataBinding(System.EventArgs e)
 		{
-			object line = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ShortDescription");
-			if (line != null && line != System.DBNull.Value)
+			object shortDescription = System.Web.UI.DataBinder.Eval(Page.GetDataItem(), "ShortDescription");
+			if (shortDescription != null && shortDescription != System.DBNull.Value)
 			{
-				Text = line.ToString();
+				Text = shortDescription.ToString();
 				// Null Length means no truncation. Length must not be negative, or Substring
 				// throws.
 				if (Length != null)
