@@ -29,16 +29,16 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(System.EventArgs e)
         {
-            object dataItem = DataBinder.Eval(this.Page.GetDataItem(), "ConsultationDate");
+            object consultationDate = DataBinder.Eval(this.Page.GetDataItem(), "ConsultationDate");
             string format = HiContext.Current.SiteSettings.DateFormat;
 
             if (ShowTime) 
             {
                 format = format + " " + HiContext.Current.SiteSettings.TimeFormat;
             }
-            if (dataItem != null && dataItem != DBNull.Value)
+            if (consultationDate != null && consultationDate != DBNull.Value)
             {
-                Text = ((System.DateTime)dataItem).ToString(format);
+                Text = ((System.DateTime)consultationDate).ToString(format);
             }
             base.OnDataBinding(e);
         }

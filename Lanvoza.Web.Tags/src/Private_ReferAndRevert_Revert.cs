@@ -26,11 +26,11 @@ namespace Lanvoza.Web.Tags
         }
         protected override void OnDataBinding(System.EventArgs e)
         {
-            object dataItem = DataBinder.Eval(this.Page.GetDataItem(), "ReplyText");
+            object replyText = DataBinder.Eval(this.Page.GetDataItem(), "ReplyText");
 
-            if (dataItem != null && dataItem != DBNull.Value)
+            if (replyText != null && replyText != DBNull.Value)
             {
-                Text = (string)dataItem;
+                Text = (string)replyText;
             }
             base.OnDataBinding(e);
         }

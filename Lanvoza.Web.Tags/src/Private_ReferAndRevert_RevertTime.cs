@@ -29,15 +29,15 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(System.EventArgs e) 
         {
-            object dataItem = DataBinder.Eval(this.Page.GetDataItem(), "ReplyDate");
+            object replyDate = DataBinder.Eval(this.Page.GetDataItem(), "ReplyDate");
             string format = HiContext.Current.SiteSettings.DateFormat;
             if (ShowTime) 
             {
                 format = format + " " + HiContext.Current.SiteSettings.TimeFormat;
             }
-            if (dataItem != null && dataItem != DBNull.Value)
+            if (replyDate != null && replyDate != DBNull.Value)
             {
-                Text = ((System.DateTime)dataItem).ToString(format);
+                Text = ((System.DateTime)replyDate).ToString(format);
             }
             base.OnDataBinding(e);
         }
