@@ -27,13 +27,13 @@ namespace Lanvoza.Web.Tags
         {
             // When present, both fields must be boxed decimals, because the unboxing casts below
             // reject other numeric types.
-            object markPrice = DataBinder.Eval(Page.GetDataItem(), "MarketPrice");
-            object savePrice = DataBinder.Eval(Page.GetDataItem(), "RankPrice");
+            object marketPrice = DataBinder.Eval(Page.GetDataItem(), "MarketPrice");
+            object rankPrice = DataBinder.Eval(Page.GetDataItem(), "RankPrice");
 
             // If either field is DBNull, a dash is shown. Example: MarketPrice 120.00 and
             // RankPrice 99.50 give 20.50 before scaling and formatting.
-            if (markPrice != DBNull.Value && savePrice != DBNull.Value)
-                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)markPrice - (decimal)savePrice));
+            if (marketPrice != DBNull.Value && rankPrice != DBNull.Value)
+                this.Text = Sales.FormatMoney(Sales.ScaleMoney((decimal)marketPrice - (decimal)rankPrice));
 
             else
                 this.Text = "-";
