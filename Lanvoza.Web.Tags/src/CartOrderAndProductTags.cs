@@ -236,10 +236,10 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object value = DataBinder.Eval(this.Page.GetDataItem(), "SubTotal");
+            object boundSubTotal = DataBinder.Eval(this.Page.GetDataItem(), "SubTotal");
             // ToString and Parse both use the current culture, so the round trip holds. SubTotal
             // must be non-null.
-            decimal subTotal = decimal.Parse(value.ToString());
+            decimal subTotal = decimal.Parse(boundSubTotal.ToString());
             decimal pointSet = Lanvoza.SystemServices.HiContext.Current.SiteSettings.ProdectPointSet;
             // N0 rounds to no decimals and adds group separators. For example, 25.50 × 2 = 51.00
             // gives "51", and 10.4 × 1.5 = 15.6 gives "16".

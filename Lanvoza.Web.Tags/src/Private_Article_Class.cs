@@ -9,10 +9,10 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            var text = DataBinder.Eval(Page.GetDataItem(), "CategoryName");
-            if (text != null && text != DBNull.Value)
+            var categoryName = DataBinder.Eval(Page.GetDataItem(), "CategoryName");
+            if (categoryName != null && categoryName != DBNull.Value)
             {
-                Text = Globals.HtmlDecode((string)text);
+                Text = Globals.HtmlDecode((string)categoryName);
             }
             base.OnDataBinding(e);
         }

@@ -9,10 +9,10 @@ namespace Lanvoza.Web.Tags
     {
         protected override void OnDataBinding(EventArgs e)
         {
-            var time = DataBinder.Eval(Page.GetDataItem(), "AddedDate");
-            if (time != null && time != DBNull.Value)
+            var addedDate = DataBinder.Eval(Page.GetDataItem(), "AddedDate");
+            if (addedDate != null && addedDate != DBNull.Value)
             {
-                Text = ((DateTime)time).ToString(HiContext.Current.SiteSettings.DateFormat+" "+HiContext.Current.SiteSettings.TimeFormat);
+                Text = ((DateTime)addedDate).ToString(HiContext.Current.SiteSettings.DateFormat+" "+HiContext.Current.SiteSettings.TimeFormat);
             }
             base.OnDataBinding(e);
         }

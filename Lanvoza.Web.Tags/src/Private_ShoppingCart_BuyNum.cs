@@ -17,12 +17,12 @@ namespace Lanvoza.Web.Tags
 
         protected override void OnDataBinding(EventArgs e)
         {
-            object value = DataBinder.Eval(this.Page.GetDataItem(), "Quantity");
+            object quantity = DataBinder.Eval(this.Page.GetDataItem(), "Quantity");
             // A null or DBNull quantity leaves Text unchanged instead of failing.
-            if (value != null && value != DBNull.Value)
+            if (quantity != null && quantity != DBNull.Value)
             {
                 // A non-null quantity must be an int, or the cast throws.
-                this.Text = ((int)value).ToString();
+                this.Text = ((int)quantity).ToString();
             }
             base.OnDataBinding(e);
         }
