@@ -217,8 +217,8 @@ namespace Lanvoza.Web.Tags
 					{
 						// The shortcut mode is listed only when the current user's "Token_" +
 						// UserId cookie exists and is non-empty.
-						HttpCookie hc = HiContext.Current.Context.Request.Cookies["Token_" + HiContext.Current.User.UserId.ToString()];
-						if (hc != null && !string.IsNullOrEmpty(hc.Value))
+						HttpCookie tokenCookie = HiContext.Current.Context.Request.Cookies["Token_" + HiContext.Current.User.UserId.ToString()];
+						if (tokenCookie != null && !string.IsNullOrEmpty(tokenCookie.Value))
 						{
 							this.Items.Add(new ListItem(modeInfo.Name, modeInfo.ModeId.ToString(CultureInfo.InvariantCulture)));
 						}

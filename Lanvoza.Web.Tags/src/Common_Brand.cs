@@ -67,12 +67,12 @@ namespace Lanvoza.Web.Tags
 		private void BindData()
 		{
 
-			DataTable dt = ProductCatalog.GetBrandCategories(true, true);
+			DataTable brands = ProductCatalog.GetBrandCategories(true, true);
 
 			// With no MaxNum, every brand is listed.
 			if (this.MaxNum == null)
 			{
-				this.dlstBrandList.DataSource = dt;
+				this.dlstBrandList.DataSource = brands;
 				this.dlstBrandList.DataBind();
 				return;
 			}
@@ -82,12 +82,12 @@ namespace Lanvoza.Web.Tags
 			{
 				// Keeps the first count rows. For example, 20 brands with MaxNum 6 removes the
 				// last 14, and 4 brands with MaxNum 6 removes none.
-				int count = this.MaxNum.Value < dt.Rows.Count ? this.MaxNum.Value : dt.Rows.Count;
-				while (dt.Rows.Count > count)
+				int count = this.MaxNum.Value < brands.Rows.Count ? this.MaxNum.Value : brands.Rows.Count;
+				while (brands.Rows.Count > count)
 				{
-					dt.Rows.RemoveAt(dt.Rows.Count - 1);//每次减去最后一个
+					brands.Rows.RemoveAt(brands.Rows.Count - 1);//每次减去最后一个
 				}
-				this.dlstBrandList.DataSource = dt;
+				this.dlstBrandList.DataSource = brands;
 				this.dlstBrandList.DataBind();
 				
 			}

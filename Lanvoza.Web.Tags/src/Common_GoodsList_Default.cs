@@ -141,30 +141,30 @@ namespace Lanvoza.Web.Tags
                 }
             }
 
-            SubjectListQuery q = new SubjectListQuery();
-            q.ListId = this.ListId;
-            q.MaxNum = this.MaxNum;
-            q.StartNumb = this.StartNum;
-            q.EndNumb = this.EndNum;
+            SubjectListQuery query = new SubjectListQuery();
+            query.ListId = this.ListId;
+            query.MaxNum = this.MaxNum;
+            query.StartNumb = this.StartNum;
+            query.EndNumb = this.EndNum;
             // Type is cast straight to ProductState, so its numbers must match that enum.
-            q.ProductState = (ProductState)this.type;
+            query.ProductState = (ProductState)this.type;
 
             // Only positive ids filter. Example: CategoryId 12 sets ClassId to "12".
             if (this.CategoryId > 0)
-                q.ClassId = this.CategoryId.ToString();
+                query.ClassId = this.CategoryId.ToString();
 
 
-            q.SortBy = this.OrderBy;
+            query.SortBy = this.OrderBy;
             // Desc 0, the default, sorts descending. Any other value sorts ascending.
             if (this.Desc == 0)
             {
-                q.SortOrder = "Desc";
+                query.SortOrder = "Desc";
             }
             else
             {
-                q.SortOrder = "Asc";
+                query.SortOrder = "Asc";
             }
-            rptListItems.DataSource = ProductCatalog.GetSubjectList(q);
+            rptListItems.DataSource = ProductCatalog.GetSubjectList(query);
             rptListItems.DataBind();
         }
 
