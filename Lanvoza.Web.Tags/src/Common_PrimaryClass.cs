@@ -124,8 +124,8 @@ namespace Lanvoza.Web.Tags
         {
             if (e.Item.ItemType == ListItemType.Separator)
             {
-                Literal literal1 = (Literal) e.Item.FindControl("litSeparator");
-                literal1.Text = this.SeparatorString;
+                Literal separator = (Literal) e.Item.FindControl("litSeparator");
+                separator.Text = this.SeparatorString;
             }
         }
 

@@ -110,15 +110,15 @@ namespace Lanvoza.Web.Tags
                 innerLink.Attributes.Add("href", ad.NavigateUrl);
             }
 
-            ResizeableImage im = new ResizeableImage();
+            ResizeableImage slideImage = new ResizeableImage();
             // Every slide has the container's height, because the script scrolls by whole
             // multiples of it.
-            im.Width = width;
-            im.Height = height;
-            im.ImageUrl = ad.ImageUrl;
-            im.Attributes.Add("alt", ad.AlternateText);
-            im.Attributes.Add("style", "display:block;");
-            innerLink.Controls.Add(im);
+            slideImage.Width = width;
+            slideImage.Height = height;
+            slideImage.ImageUrl = ad.ImageUrl;
+            slideImage.Attributes.Add("alt", ad.AlternateText);
+            slideImage.Attributes.Add("style", "display:block;");
+            innerLink.Controls.Add(slideImage);
             item.Controls.Add(innerLink);
             return item;
         }
