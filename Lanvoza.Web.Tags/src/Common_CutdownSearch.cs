@@ -229,28 +229,28 @@ namespace Lanvoza.Web.Tags
 
 				// Joins the checked types in list order, each followed by "|", matching the format
 				// parsed above, e.g. "Hotsale|Latest|".
-				string seachtext = string.Empty;
+				string subjectTypes = string.Empty;
 				if (ckbListproductSearchType != null)
 				{
 					if (ckbListproductSearchType.Items[0].Selected)
 					{
-						seachtext += "Hotsale|";
+						subjectTypes += "Hotsale|";
 					}
 					if (ckbListproductSearchType.Items[1].Selected)
 					{
-						seachtext += "SpecialOffer|";
+						subjectTypes += "SpecialOffer|";
 					}
 					if (ckbListproductSearchType.Items[2].Selected)
 					{
-						seachtext += "Recommended|";
+						subjectTypes += "Recommended|";
 					}
 					if (ckbListproductSearchType.Items[3].Selected)
 					{
-						seachtext += "Latest|";
+						subjectTypes += "Latest|";
 					}
 				}
 
-				Query.SubjectType = seachtext;
+				Query.SubjectType = subjectTypes;
 
 				if (txtSKU != null)
 				{

@@ -139,10 +139,10 @@ namespace Lanvoza.Web.Tags
 					// lookup.
 					productId = Lanvoza.SystemServices.Globals.SafeInt(HttpContext.Current.Request.QueryString["productId"], 0);
 					//获取当前商品详细
-					ProductBrowseInfo prodbrow = ProductCatalog.GetProductBrowseDetails(productId.Value);
-					if (prodbrow != null)
+					ProductBrowseInfo browseDetails = ProductCatalog.GetProductBrowseDetails(productId.Value);
+					if (browseDetails != null)
 					{
-						ProductInfo product = prodbrow.Product;
+						ProductInfo product = browseDetails.Product;
 
 						//显示本商品所属类别商品
 						if (!isShowbrand)//显示类别商品
