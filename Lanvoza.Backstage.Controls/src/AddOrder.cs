@@ -131,7 +131,7 @@ namespace Lanvoza.Backstage.Controls
 			this.pager.IndexChanged += new EventHandler(this.pager_IndexChanged);
 			this.btnAddToOrder.Click += new EventHandler(this.btnAddToOrder_Click);
 			this.btnCreateOrder.Click += new EventHandler(this.btnCreateOrder_Click);
-			((GridView)this.grdProducts).RowDeleting += new GridViewDeleteEventHandler(this.grdProducts_RowDeleting);
+			this.grdProducts.RowDeleting += new GridViewDeleteEventHandler(this.grdProducts_RowDeleting);
 			// Both lists are bound only on first load. On postbacks they are rebuilt from
 			// ViewState or by the event handlers.
 			if (!base.Page.IsPostBack)

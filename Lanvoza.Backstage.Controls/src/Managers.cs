@@ -249,7 +249,7 @@ namespace Lanvoza.Backstage.Controls
 
 		private void BindData()
 		{
-			Lanvoza.Common.ManagerQuery managerQuery = this.managerSearch.Item as Lanvoza.Common.ManagerQuery;
+			Lanvoza.Common.ManagerQuery managerQuery = this.managerSearch.Item;
 			// The pager's page size follows the search control's page-size choice on every bind.
 			this.pager.PageSize = managerQuery.PageSize;
 			managerQuery.PageIndex = this.pager.PageIndex;

@@ -115,7 +115,7 @@ namespace Lanvoza.Backstage.Controls
             // The counter now holds the number the manager reports as removed, not the number
             // checked, and the message shows that figure.
             numberBeforeDeletion = ProductCatalogManager.RemoveItemsFromProductList(GetRequestpListId, pListItemIds);
-            this.ShowMsg(string.Format((IFormatProvider)CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("ProductListItems", "IDS_Message_Delete_Success_Number"), new object[] {
+            this.ShowMsg(string.Format(CultureInfo.InvariantCulture, (string)HttpContext.GetGlobalResourceObject("ProductListItems", "IDS_Message_Delete_Success_Number"), new object[] {
                 numberBeforeDeletion }), true);
             BindData();
         }

@@ -205,7 +205,7 @@ namespace Lanvoza.Backstage.Controls
             // Editing is dropped first. After the rebind, a kept SelectedIndex would point at
             // whatever row now sits there.
             this.CanelEdit();
-            RegionsActionStatus status = SalesManager.DeleteRegion((int)grdRegions.DataKeys[((GridViewDeleteEventArgs)e).RowIndex].Value);
+            RegionsActionStatus status = SalesManager.DeleteRegion((int)grdRegions.DataKeys[e.RowIndex].Value);
 
             if (status == RegionsActionStatus.Success)
             {

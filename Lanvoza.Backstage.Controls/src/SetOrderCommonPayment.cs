@@ -176,7 +176,7 @@ namespace Lanvoza.Backstage.Controls
                 foreach (OrderLookupItemInfo item in selectedOptions)
                 {
                     OrderOptionInfo option = new OrderOptionInfo();
-                    option.AdjustedPrice = (decimal)0;
+                    option.AdjustedPrice = 0;
                     if (item.AppendMoney.HasValue)
                     {
                         // In mode 1, AppendMoney is a fixed amount. Otherwise it is a percentage

@@ -402,7 +402,7 @@ namespace Lanvoza.Web.Management
 		/// </summary>
 		private string GetCallBackID()
 		{
-			Control p = this as Control;
+			Control p = this;
 			while (p.Parent != null)
 			{
 				p = p.Parent;

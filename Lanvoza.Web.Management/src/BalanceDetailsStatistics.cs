@@ -233,7 +233,7 @@ namespace Lanvoza.Web.Management
             accountQuery.Page.PageIndex = this.pager.PageIndex;
             accountQuery.Page.SortBy = "TradeDate";
             accountQuery.Page.SortOrder = "Desc";
-            DbQueryResult balanceDetails = Accounts.GetBalanceDetails(accountQuery) as DbQueryResult;
+            DbQueryResult balanceDetails = Accounts.GetBalanceDetails(accountQuery);
             this.grdBalanceDetails.DataSource = balanceDetails.Data;
             this.grdBalanceDetails.DataBind();
 

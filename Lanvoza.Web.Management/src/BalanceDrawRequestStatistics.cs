@@ -182,7 +182,7 @@ namespace Lanvoza.Web.Management
             accountQuery.FromDate = this.calendarStart.SelectedDate;
             accountQuery.ToDate = this.calendarEnd.SelectedDate;
             accountQuery.Page.PageIndex = this.pager.PageIndex;
-            DbQueryResult balanceDrawRequest = Accounts.GetBalanceDrawRequests(accountQuery) as DbQueryResult;
+            DbQueryResult balanceDrawRequest = Accounts.GetBalanceDrawRequests(accountQuery);
             this.grdBalanceDrawRequest.DataSource = balanceDrawRequest.Data;
             this.grdBalanceDrawRequest.DataBind();
 

@@ -190,7 +190,7 @@ namespace Lanvoza.Web.Management
                 doc.LoadXml(txtMappedTypes.Text);
                 // The adapter takes and returns object arrays; the mapping data set is the first
                 // element, or null if it is not a DataSet.
-                mapper = ((object[])importer.CreateMapping(new object[] { doc, path }))[0] as DataSet;
+                mapper = importer.CreateMapping(new object[] { doc, path })[0] as DataSet;
                 Lanvoza.Commodities.Components.ProductTypes.EnsureMapping(mapper);
             }
 

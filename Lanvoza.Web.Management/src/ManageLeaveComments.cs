@@ -162,7 +162,7 @@ namespace Lanvoza.Web.Management
             {
                 string leaveId = string.IsNullOrEmpty(e.Parameters[1]) ? string.Empty : e.Parameters[1];
                 // An unparsable id becomes 0 and is passed to the delete as-is.
-                if (Notices.DeleteLeaveComment((long)Globals.SafeInt(leaveId, 0)))
+                if (Notices.DeleteLeaveComment(Globals.SafeInt(leaveId, 0)))
                 {
                     this.BindList();
                     this.dlstLeaveComments.RenderControl(e.Output);
@@ -171,7 +171,7 @@ namespace Lanvoza.Web.Management
             else if (e.Parameters[0] == "ReplyDelete")
             {
                 string strreplyId = string.IsNullOrEmpty(e.Parameters[1]) ? string.Empty : e.Parameters[1];
-                if (Notices.DeleteLeaveCommentReply((long)Globals.SafeInt(strreplyId, 0)))
+                if (Notices.DeleteLeaveCommentReply(Globals.SafeInt(strreplyId, 0)))
                 {
                     this.BindList();
                     this.dlstLeaveComments.RenderControl(e.Output);

@@ -95,7 +95,7 @@ namespace Lanvoza.Web.Management
             lkbtnDeleteCheck = ButtonManager.Create(FindControl("lkbtnDeleteCheck"));
 
             grdOrders.RowDataBound += grdOrders_RowDataBound;
-            ((ASPNET.WebControls.Pager)pager).IndexChanged += pager_IndexChanged;
+            pager.IndexChanged += pager_IndexChanged;
             lkbtnDeleteCheck.Click += lkbtnDeleteCheck_Click;
             grdOrders.ReBindData += grdOrders_ReBindData;
             btnSearchButton.Click += btnSearchButton_Click;
