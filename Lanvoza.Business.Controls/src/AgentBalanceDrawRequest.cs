@@ -72,7 +72,7 @@ namespace Lanvoza.Business.Controls
                 // The start date becomes the first day of the current UTC month at the current
                 // time of day. On the 17th, for example, it adds -17 + 1 = -16 days. The end date
                 // is the same time tomorrow.
-                this.calendarStart.SelectedDate = new DateTime?(DateTime.UtcNow.AddDays((double)-DateTime.UtcNow.Day + 1.0));
+                this.calendarStart.SelectedDate = new DateTime?(DateTime.UtcNow.AddDays(-DateTime.UtcNow.Day + 1.0));
                 this.calendarEnd.SelectedDate = new DateTime?(DateTime.UtcNow.AddDays(1.0));
             }
         }

@@ -219,7 +219,7 @@ namespace Lanvoza.Business.Controls
                 }
             }
             decimal price = (decimal)this.lblGroupPrice.Money;
-            this.lblPrice.Money =  (decimal)quantity * price;
+            this.lblPrice.Money =  quantity * price;
         }
 
         //绑定

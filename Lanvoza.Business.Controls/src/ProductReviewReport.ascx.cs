@@ -45,7 +45,7 @@ namespace Lanvoza.Business.Controls
                     }
                     else
                     {
-                        ProductReviewInfo productReviewInfo = ProductCatalog.GetProductReviewInfo((long) reviewId);
+                        ProductReviewInfo productReviewInfo = ProductCatalog.GetProductReviewInfo(reviewId);
                         if ((productReviewInfo == null) || (string.IsNullOrEmpty(productReviewInfo.ReviewTitle) || string.IsNullOrEmpty(productReviewInfo.ReviewText)))
                         {
                             this.ShowMessage(HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_ErrorMessage_NoReviewId") as string, false);
@@ -92,7 +92,7 @@ namespace Lanvoza.Business.Controls
                 }
                 else
                 {
-                    ProductReviewInfo info = ProductCatalog.GetProductReviewInfo((long) reviewId);
+                    ProductReviewInfo info = ProductCatalog.GetProductReviewInfo(reviewId);
                     if (ProductCatalog.ReplyReview(productReviewReply))
                     {
                         this.Page.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("ReferOk", new object[] { string.Format(HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_Message_Success") as string, info.ReviewTitle), HttpContext.GetGlobalResourceObject("ProductReviewReport", "IDS_Message_Success_bak") as string, Globals.GetSiteUrls().UrlData.FormatUrl("ProductReviews", new object[] { info.ProductId }) }), false);
