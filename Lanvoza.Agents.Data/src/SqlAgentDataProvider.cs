@@ -583,7 +583,7 @@ namespace Lanvoza.Agents.Data
 
         private static object DbValue(string value)
         {
-            return (value == null) ? (object)DBNull.Value : value;
+            return (value == null) ? DBNull.Value : value;
         }
 
         /// <summary>

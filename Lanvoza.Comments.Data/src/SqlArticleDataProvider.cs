@@ -419,7 +419,7 @@ namespace Lanvoza.Comments.Data
 
         internal static object DbValue(string value)
         {
-            return (value == null) ? (object)DBNull.Value : value;
+            return (value == null) ? DBNull.Value : value;
         }
 
         private static DateTime AddedDate(DateTime date)

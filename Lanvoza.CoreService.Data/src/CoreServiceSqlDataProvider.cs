@@ -433,7 +433,7 @@ namespace Lanvoza.CoreService.Data
                 DbCommand cmd = database.GetSqlStringCommand("UPDATE Lanvoza_Agents SET TempletId = @TempletId, AgentRank = @AgentRank, Expires = @Expires, IsUrlBindApproved = @IsUrlBindApproved , SiteUrl = @SiteUrl, LogoUrl = @LogoUrl, Footer = @Footer, SiteName = @SiteName, SiteDescription = @SiteDescription, Theme = @Theme WHERE UserId = @UserId");
                 // The cast reads the base User's UserId, which is the key shared with
                 // Lanvoza_Agents.
-                database.AddInParameter(cmd, "UserId", DbType.Int32, ((User)userAgent).UserId);
+                database.AddInParameter(cmd, "UserId", DbType.Int32, userAgent.UserId);
                 database.AddInParameter(cmd, "TempletId", DbType.Int32, (userAgent.TempletId.HasValue) ? userAgent.TempletId.Value : 0);
                 database.AddInParameter(cmd, "AgentRank", DbType.Int32, userAgent.AgentRank.Value);
                 database.AddInParameter(cmd, "Expires", DbType.DateTime, userAgent.Expires);
@@ -468,7 +468,7 @@ namespace Lanvoza.CoreService.Data
                 Database database = DatabaseFactory.CreateDatabase(this.providerName);
                 // ReferralUserId is written only on insert. This update leaves it as it is.
                 DbCommand cmd = database.GetSqlStringCommand("UPDATE Lanvoza_Members SET TempletId = @TempletId, UserRank = @UserRank, ParentUserId = @ParentUserId WHERE UserId = @UserId");
-                database.AddInParameter(cmd, "UserId", DbType.Int32, ((User)userMember).UserId);
+                database.AddInParameter(cmd, "UserId", DbType.Int32, userMember.UserId);
                 database.AddInParameter(cmd, "TempletId", DbType.Int32, (userMember.TempletId.HasValue) ? userMember.TempletId.Value : 0);
                 database.AddInParameter(cmd, "UserRank", DbType.Int32, userMember.UserRank.Value);
                 database.AddInParameter(cmd, "ParentUserId", DbType.Int32, (userMember.ParentUserId.HasValue) ? userMember.ParentUserId.Value : 0);

@@ -95,7 +95,7 @@ namespace Lanvoza.SalesManagement.Data
             // FromDate starts at midnight today and then goes back the given number of days. For
             // example, with days = 3 at 15:00 the window begins at 00:00 three days earlier and
             // ends now. That covers three whole days plus the part of today so far.
-            this.database.AddInParameter(sqlStringCommand, "FromDate", DbType.DateTime, DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd")).AddDays((double)(-days)));
+            this.database.AddInParameter(sqlStringCommand, "FromDate", DbType.DateTime, DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd")).AddDays(-days));
             this.database.AddInParameter(sqlStringCommand, "ToDate", DbType.DateTime, DateTime.Now);
             DataTable table = null;
             using (IDataReader reader = this.database.ExecuteReader(sqlStringCommand))

@@ -2100,11 +2100,11 @@ namespace Lanvoza.SqlBackstageDataProvider
                 }
                 // Prices are sent only when greater than zero. For zero or negative prices the
                 // parameter is omitted and the procedure's default applies.
-                if (gift.CostPrice > (decimal)0)
+                if (gift.CostPrice > 0)
                 {
                     dataHelper.Database.AddInParameter(command, "CostPrice", DbType.Currency, gift.CostPrice);
                 }
-                if (gift.MarketPrice > (decimal)0)
+                if (gift.MarketPrice > 0)
                 {
                     dataHelper.Database.AddInParameter(command, "MarketPrice", DbType.Currency, gift.MarketPrice);
                 }
@@ -2112,7 +2112,7 @@ namespace Lanvoza.SqlBackstageDataProvider
                 // The whole gift object is serialized into AttributeXml. GetBaseGiftFromDataReader
                 // deserializes it to restore the fields that belong to the gift type.
                 dataHelper.Database.AddInParameter(command, "AttributeXml", DbType.String, Serializer.ConvertToString(gift));
-                if (gift.SalePrice > (decimal)0)
+                if (gift.SalePrice > 0)
                 {
                     dataHelper.Database.AddInParameter(command, "SalePrice", DbType.Currency, gift.SalePrice);
                 }

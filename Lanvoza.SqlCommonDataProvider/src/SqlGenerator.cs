@@ -31,7 +31,7 @@ namespace Lanvoza.SqlCommonDataProvider
                 throw new ArgumentNullException("query");
             }
 
-            HiContext context = (HiContext)HiContext.Current;
+            HiContext context = HiContext.Current;
             StringBuilder spBuilder;
             int i;
             string keyword;
@@ -129,7 +129,7 @@ namespace Lanvoza.SqlCommonDataProvider
                 throw new ArgumentNullException("query");
             }
 
-            HiContext context = (HiContext)HiContext.Current;
+            HiContext context = HiContext.Current;
             StringBuilder spBuilder;
             int i;
             string keyword;
@@ -230,8 +230,8 @@ namespace Lanvoza.SqlCommonDataProvider
             }
 
             query.SearchText = dataHelper.CleanSearchString(query.SearchText);
-            ((Pagination)query).SortBy = dataHelper.CleanSearchString(((Pagination)query).SortBy);
-            ((Pagination)query).SortOrder = dataHelper.CleanSearchString(((Pagination)query).SortOrder);
+            query.SortBy = dataHelper.CleanSearchString(query.SortBy);
+            query.SortOrder = dataHelper.CleanSearchString(query.SortOrder);
             StringBuilder builder = new StringBuilder();
             builder.Append("SET Transaction Isolation Level Read UNCOMMITTED ");
             builder.Append(" SELECT P.hi_UserId From vw_Users_FullUserMember P ");
@@ -303,10 +303,10 @@ namespace Lanvoza.SqlCommonDataProvider
                 builder.AppendFormat(" and CreateDate {0} '{1}' ", SqlGenerator.DateComparerString(query.JoinedDateComparer), SQLHelper.GetSafeSqlDateTimeFormat(SQLHelper.GetSafeSqlDateTime(query.JoinedDate)));
             }
 
-            if (!string.IsNullOrEmpty(((Pagination)query).SortBy))
+            if (!string.IsNullOrEmpty(query.SortBy))
             {
-                builder.AppendFormat(" ORDER BY {0}", SqlGenerator.QuoteSortColumn(((Pagination)query).SortBy));
-                if (string.Compare(((Pagination)query).SortOrder, "desc", true, CultureInfo.InvariantCulture) == 0)
+                builder.AppendFormat(" ORDER BY {0}", SqlGenerator.QuoteSortColumn(query.SortBy));
+                if (string.Compare(query.SortOrder, "desc", true, CultureInfo.InvariantCulture) == 0)
                 {
                     builder.Append(" DESC");
                 }
@@ -334,8 +334,8 @@ namespace Lanvoza.SqlCommonDataProvider
             }
 
             query.SearchText = dataHelper.CleanSearchString(query.SearchText);
-            ((Pagination)query).SortBy = dataHelper.CleanSearchString(((Pagination)query).SortBy);
-            ((Pagination)query).SortOrder = dataHelper.CleanSearchString(((Pagination)query).SortOrder);
+            query.SortBy = dataHelper.CleanSearchString(query.SortBy);
+            query.SortOrder = dataHelper.CleanSearchString(query.SortOrder);
             StringBuilder builder = new StringBuilder();
             builder.Append("SET Transaction Isolation Level Read UNCOMMITTED ");
             builder.Append(" SELECT P.hi_UserId From vw_Users_FullUser P ");
@@ -402,10 +402,10 @@ namespace Lanvoza.SqlCommonDataProvider
                 builder.AppendFormat(" and CreateDate {0} '{1}' ", SqlGenerator.DateComparerString(query.JoinedDateComparer), SQLHelper.GetSafeSqlDateTimeFormat(SQLHelper.GetSafeSqlDateTime(query.JoinedDate)));
             }
 
-            if (!string.IsNullOrEmpty(((Pagination)query).SortBy))
+            if (!string.IsNullOrEmpty(query.SortBy))
             {
-                builder.AppendFormat(" ORDER BY {0}", SqlGenerator.QuoteSortColumn(((Pagination)query).SortBy));
-                if (string.Compare(((Pagination)query).SortOrder, "desc", true, CultureInfo.InvariantCulture) == 0)
+                builder.AppendFormat(" ORDER BY {0}", SqlGenerator.QuoteSortColumn(query.SortBy));
+                if (string.Compare(query.SortOrder, "desc", true, CultureInfo.InvariantCulture) == 0)
                 {
                     builder.Append(" DESC");
                 }
@@ -443,7 +443,7 @@ namespace Lanvoza.SqlCommonDataProvider
                 throw new ArgumentNullException("query");
             }
 
-            HiContext context = (HiContext)HiContext.Current;
+            HiContext context = HiContext.Current;
             StringBuilder spBuilder;
             int i;
             string keyword;

@@ -593,7 +593,7 @@ namespace Lanvoza.StoreManagement.Data
 
         private static object DbValue(string value)
         {
-            return value == null ? (object)DBNull.Value : value;
+            return value == null ? DBNull.Value : value;
         }
     }
 }
