@@ -214,6 +214,11 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             currentUserId = HiContext.Current.GetIntFromQueryString("userId", 0);
+            User member = Users.GetUser(currentUserId, false);
+            if (member != null && member.ParentUserId != HiContext.Current.User.UserId)
+            {
+                HttpContext.Current.Response.Redirect(Globals.GetSiteUrls().UrlData.FormatUrl("user_AgentManageMembers"));
+            }
             //初始化子控件
             this.Statuses1 = (SmallStatusMessage)this.FindControl("Statuses1");
             this.Statuses2 = (SmallStatusMessage)this.FindControl("Statuses2");

@@ -242,6 +242,20 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void AgentEditsNoUserWhoIsNotItsMember()
+        {
+            this.SignInAsAgent();
+            int memberId = this.AddMember();
+            string html = this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, null);
+            // The user becomes a member of the shop's own: the page still open on it saves nothing, and it opens no more.
+            this.Sql("UPDATE Lanvoza_Members SET ParentUserId = 0 WHERE UserId = @P0", memberId);
+            this.Sql("UPDATE Lanvoza_UserProfile SET ParentUserId = 0 WHERE UserId = @P0", memberId);
+            this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, html, AdminTests.Field(html, "txtRealName"), "孙七", AdminTests.Field(html, "btnEditProfile"), "保存");
+            Assert.NotEqual("孙七", this.Sql("SELECT RealName FROM Lanvoza_UserProfile WHERE UserId = @P0", memberId));
+            Assert.DoesNotContain(this.name + "m@example.com", this.shop.Send(this.cookies, "user/AgentEditMember.aspx?userId=" + memberId, null));
+        }
+
+        [Fact]
         public void AgentChangesSubSiteSettings()
         {
             int agentId = this.SignInAsAgent();
