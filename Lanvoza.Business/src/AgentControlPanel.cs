@@ -356,10 +356,10 @@ namespace Lanvoza.Business
 
                     BalanceDetailsInfo balanceDetailsL = new BalanceDetailsInfo(0L, HiContext.Current.User.UserId, DateTime.UtcNow, TradeTypes.Payment, null, balanceDetails.Income, balance, balanceDetails.Payee, balanceDetails.Payer, balanceDetails.Remark, verifyCode);
 
-                    if (MemberDataProvider.Instance().InsertBalanceDetail(balanceDetailsL) > 0)
+                    if (MemberDataProvider.Instance().InsertBalanceDetail(balanceDetailsL, dbTran) > 0)
                     {
 
-                        if (MemberDataProvider.Instance().InsertBalanceDetail(balanceDetails) > 0)
+                        if (MemberDataProvider.Instance().InsertBalanceDetail(balanceDetails, dbTran) > 0)
                         {
                             dbTran.Commit();
                             status = BalanceDetailsActionStatus.Success;

@@ -51,7 +51,7 @@ namespace Lanvoza.Common
 
         public abstract AccountSummaryInfo GetAccountSummary(int userId);
 
-        public abstract int InsertBalanceDetail(BalanceDetailsInfo balanceDetail);
+        public abstract int InsertBalanceDetail(BalanceDetailsInfo balanceDetail, DbTransaction dbTran = null);
 
         public abstract int InsertDeduct(DeductRequestInfo deductRequest);
 

@@ -438,8 +438,9 @@ namespace Lanvoza.SqlCommonDataProvider
         /// 插入余额详细信息
         /// </summary>
         /// <param name="balanceDetails">余额详细信息</param>
+        /// <param name="dbTran">事务，为空时不在事务中执行</param>
         /// <returns>影响行数</returns>
-        public override int InsertBalanceDetail(BalanceDetailsInfo balanceDetails)
+        public override int InsertBalanceDetail(BalanceDetailsInfo balanceDetails, DbTransaction dbTran = null)
         {
             DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand("INSERT INTO Lanvoza_BalanceDetails (UserId, TradeDate, TradeType, Income, Expenses, Balance, Payer, Payee, VerifyCode) VALUES(@UserId, @TradeDate, @TradeType, @Income, @Expenses, @Balance, @Payer, @Payee, @VerifyCode)");
             this.dataHelper.Database.AddInParameter(dbCommand, "UserId", DbType.Int32, balanceDetails.UserId);
@@ -455,7 +456,7 @@ namespace Lanvoza.SqlCommonDataProvider
             this.dataHelper.Database.AddInParameter(dbCommand, "VerifyCode", DbType.String, balanceDetails.VerifyCode);
             // ExecuteNonQuery returns the rows affected, which is 1 for a successful single-row
             // insert.
-            return this.dataHelper.Database.ExecuteNonQuery(dbCommand);
+            return (dbTran != null) ? this.dataHelper.Database.ExecuteNonQuery(dbCommand, dbTran) : this.dataHelper.Database.ExecuteNonQuery(dbCommand);
         }
 
         /// <summary>
