@@ -48,7 +48,7 @@ namespace Lanvoza.Business.Controls {
             }
             if (!this.Page.IsPostBack) {                
                 UserMember UserMemberInfo = Users.GetUserMember(userId, false);           
-                if (UserMemberInfo != null) {
+                if (UserMemberInfo != null && UserMemberInfo.ParentUserId == HiContext.Current.User.UserId) {
                     MemberRankInfo memberRank = Member.GetMemberRank(Globals.SafeInt(UserMemberInfo.UserRank.ToString(), 0));
                     this.litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(UserMemberInfo.Username)) + "(" + memberRank.Name.ToString() + ")";
                 this.GetBalanceDrawRequest(this.userId);
