@@ -37,6 +37,8 @@ namespace Lanvoza.Business.Controls
              
             PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("MyBalanceFreezeDetails", "IDS_PageTitle"), HiContext.Current.Context);
             
+			this.pager.IndexChanged += new EventHandler(pager_IndexChanged);
+
 			if (!this.Page.IsPostBack)
 			{
 				if (HiContext.Current.User.IsAnonymous || HiContext.Current.User.IsManager)
@@ -48,6 +50,12 @@ namespace Lanvoza.Business.Controls
 				}
                 GetBalanceFreezeDetails();
 			}
+		}
+
+
+		private void pager_IndexChanged(object sender, EventArgs e)
+		{
+			GetBalanceFreezeDetails();
 		}
 
 

@@ -56,6 +56,28 @@ namespace Lanvoza.Tests
             Assert.Contains("冻结金额：20.00 团购定金", this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", null));
         }
 
+        // The frozen funds list's pager shows the page picked on it: with ten rows a page, page 2 holds the eleventh.
+        [Fact]
+        public void FrozenFundsPagerShowsThePagePicked()
+        {
+            this.Register(this.cookies, this.name);
+            for (int i = 1; i <= 11; i++)
+            {
+                this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails (UserId, FreezeTime, FreezeType, Amount, Remark) SELECT " + UserIdOfName + ", @Now, 1, " + i + ", '团购定金'");
+            }
+            string html = this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", null);
+            int other = 1;
+            while (html.Contains("冻结金额：" + other + ".00 "))
+            {
+                other++;
+            }
+            string shown = "冻结金额：" + (other == 1 ? 2 : 1) + ".00 ";
+            Assert.Contains(shown, html);
+            html = this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", AdminSalesTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
+            Assert.Contains("冻结金额：" + other + ".00 ", html);
+            Assert.DoesNotContain(shown, html);
+        }
+
         [Fact]
         public void MemberWithdrawsBalanceWithTradePassword()
         {
