@@ -85,8 +85,8 @@ namespace Lanvoza.Business.Controls
         protected override void AttachChildControls()
         {
             this.dtlstRegionsSelect = (System.Web.UI.WebControls.DataList)this.FindControl("dtlstRegionsSelect");
-            // ItemCommand is raised directly, so attach a handler to it before command
-            // processing.
+            // ItemCommand is raised only when the page has attached a handler to it, like
+            // ItemDataBound.
             this.dtlstRegionsSelect.ItemDataBound += new DataListItemEventHandler(this.dtlstRegionsSelect_ItemDataBound);
             this.dtlstRegionsSelect.ItemCommand += new DataListCommandEventHandler(this.dtlstRegionsSelect_ItemCommand);
         }
@@ -101,7 +101,10 @@ namespace Lanvoza.Business.Controls
 
         private void dtlstRegionsSelect_ItemCommand(object source, DataListCommandEventArgs e)
         {
-            this.ItemCommand(source, e);
+            if (this.ItemCommand != null)
+            {
+                this.ItemCommand(source, e);
+            }
         }
 
         public delegate void DataBindEventHandler(object sender, DataListItemEventArgs e);
