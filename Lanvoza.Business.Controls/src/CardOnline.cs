@@ -38,12 +38,18 @@ namespace Lanvoza.Business.Controls
 			this.grdCardProduct = (Common_MyCard_CardList)this.FindControl("list_Common_MyCard_CardList");
 			this.grdCardRecords = (Common_MyCard_ExtCard)this.FindControl("list_Common_MyCard_ExtCard");
 			this.grdCardProduct.DeleteEvent += new Common_MyCard_CardList.DeleteEventHandler(grdCardProduct_DeleteEvent);
+			this.pager.IndexChanged += new EventHandler(pager_IndexChanged);
 
 			Lanvoza.Web.Controls.PageTitle.AddSiteNameTitle((string)HttpContext.GetGlobalResourceObject("CardOnline", "IDS_PageTitle"), Lanvoza.SystemServices.HiContext.Current.Context);
 			if (!Page.IsPostBack)
 			{
 				this.BindCardProduct();
 			}
+		}
+
+		private void pager_IndexChanged(object sender, EventArgs e)
+		{
+			this.BindCardProduct();
 		}
 
 		private void grdCardProduct_DeleteEvent(object sender, GridViewDeleteEventArgs e)

@@ -262,6 +262,32 @@ namespace Lanvoza.Tests
             Assert.Contains("卡号：CARD-0001 密码：PW1234", html);
         }
 
+        // The card order list's pager shows the page picked on it: with ten rows a page, page 2 holds the eleventh.
+        [Fact]
+        public void CardOrderPagerShowsThePagePicked()
+        {
+            this.Register(this.cookies, this.name);
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, AddedDate, VistiCounts, Points)"
+                + " SELECT @Name, 5, 0, CategoryId, 30, 30, 0, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) SELECT @Name, @Now, " + UserIdOfName + ", @Name, 330, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS'");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@Name, 'WAIT_BUYER_CONFIRM_GOODS', @Now)");
+            for (int i = 1; i <= 11; i++)
+            {
+                this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, ItemDescription, Quantity, ItemAdjustedPrice) SELECT @Name, MAX(ProductId), CONCAT('点卡', " + i + ", '号'), 1, 30 FROM Lanvoza_Products WHERE ProductName = @Name");
+            }
+            string html = this.shop.Send(this.cookies, "user/CardOnline.aspx", null);
+            int other = 1;
+            while (html.Contains("<td>点卡" + other + "号</td>"))
+            {
+                other++;
+            }
+            string shown = "<td>点卡" + (other == 1 ? 2 : 1) + "号</td>";
+            Assert.Contains(shown, html);
+            html = this.shop.Send(this.cookies, "user/CardOnline.aspx", AdminSalesTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
+            Assert.Contains("<td>点卡" + other + "号</td>", html);
+            Assert.DoesNotContain(shown, html);
+        }
+
         // A group purchase named after the member: 10 at 80 each, at most 5 a member, open for a week; returns its id.
         private string GroupPurchaseProduct()
         {
