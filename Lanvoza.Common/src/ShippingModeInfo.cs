@@ -166,7 +166,7 @@ namespace Lanvoza.Common
 			{
 				if (totalWeight > Weight)
 				{
-					freight = ((decimal)extraSteps) * AddPrice.Value + Price;
+					freight = ((decimal)extraSteps) * (AddPrice ?? 0) + Price;
 				}
 				else
 				{
@@ -206,7 +206,7 @@ namespace Lanvoza.Common
 				{
 					if (totalWeight > Weight)
 					{
-						freight = ((decimal)extraSteps) * AddPrice.Value + Price;
+						freight = ((decimal)extraSteps) * (AddPrice ?? 0) + Price;
 					}
 					else
 					{

@@ -172,14 +172,14 @@ namespace Lanvoza.SalesManagement.Components
                 }
             }
 
-            // Without groups the mode's own prices apply. When the weight exceeds Weight, AddPrice
-            // must have a value. Example: Price 10 and AddPrice 4 with 3 steps give 22.
+            // Without groups the mode's own prices apply; a missing AddPrice adds nothing for the
+            // weight above Weight. Example: Price 10 and AddPrice 4 with 3 steps give 22.
             if (this.ModeGroup == null || this.ModeGroup.Count == 0)
             {
                 // A total exactly equal to Weight pays Price alone.
                 if (wei > this.Weight)
                 {
-                    freight = secondWeightCount * (this.AddPrice.Value) + this.Price;
+                    freight = secondWeightCount * (this.AddPrice ?? 0) + this.Price;
                 }
                 else
                 {
@@ -223,7 +223,7 @@ namespace Lanvoza.SalesManagement.Components
                 {
                     if (wei > this.Weight)
                     {
-                        freight = secondWeightCount * (this.AddPrice.Value) + this.Price;
+                        freight = secondWeightCount * (this.AddPrice ?? 0) + this.Price;
                     }
                     else
                     {

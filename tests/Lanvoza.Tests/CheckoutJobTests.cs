@@ -147,6 +147,19 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
+        public void MemberChangesToAShippingModeWithoutAnExtraWeightPriceAndPaysItsFirstWeightPrice()
+        {
+            string orderId = this.Submit();
+            // A mode stored without an extra-weight price, and an order heavier than its first 1000 g.
+            this.Scalar("INSERT INTO Lanvoza_ShippingModes (Name, Price, Weight, AddWeight, DisplaySequence) VALUES ('无续重', 12, 1000, 500, 9)");
+            this.Scalar("UPDATE Lanvoza_OrderItems SET Weight = 2600 WHERE OrderId = '" + orderId + "'");
+            string html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, null);
+            html = this.Send("user/MondifyShippingMode.aspx?orderId=" + orderId, html, "shippingMode", Radio(html, "shippingMode", "无续重"), AdminTests.Field(html, "btnEditMode"), "修改");
+            Assert.Contains("更新", html);
+            Assert.Equal(12M, Convert.ToDecimal(this.Scalar("SELECT AdjustedFreight FROM Lanvoza_Orders WHERE OrderId = '" + orderId + "'"), System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
         public void MemberCancelsUnpaidOrder()
         {
             string orderId = this.Submit();
