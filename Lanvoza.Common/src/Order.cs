@@ -303,6 +303,7 @@ namespace Lanvoza.Common
                 System.Data.Common.DbTransaction trans = conn.BeginTransaction();
                 try
                 {
+                    orderId = OrderDataProvider.Instance().CreateOrder(orderInfo, trans) ? orderInfo.OrderId : string.Empty;
                     if (string.IsNullOrEmpty(orderId))
                     {
                         trans.Rollback();
@@ -351,6 +352,7 @@ namespace Lanvoza.Common
                 System.Data.Common.DbTransaction trans = conn.BeginTransaction();
                 try
                 {
+                    orderId = OrderDataProvider.Instance().CreateOrder(order, trans) ? order.OrderId : string.Empty;
                     if (string.IsNullOrEmpty(orderId))
                     {
                         trans.Rollback();
