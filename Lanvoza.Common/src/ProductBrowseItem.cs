@@ -298,8 +298,8 @@ namespace Lanvoza.Common
         }
 
         /// <summary>
-        /// OriginalPrice, when present, takes precedence over MarketPrice. Price 120 with
-        /// OriginalPrice 100 gives 20. With no OriginalPrice, MarketPrice 150 and Price 120 give
+        /// OriginalPrice, when present, takes precedence over MarketPrice. Price 100 with
+        /// OriginalPrice 120 gives 20. With no OriginalPrice, MarketPrice 150 and Price 120 give
         /// 30. With both null the result is 0.
         /// </summary>
         public decimal SaveMoney
@@ -307,7 +307,7 @@ namespace Lanvoza.Common
             get
             {
                 if (this.OriginalPrice != null)
-                    return this.Price - this.OriginalPrice.Value;
+                    return this.OriginalPrice.Value - this.Price;
 
                 if (this.MarketPrice != null)
                     return this.MarketPrice.Value - this.Price;

@@ -6,7 +6,8 @@ using Xunit;
 namespace Lanvoza.Tests
 {
     /// <summary>
-    /// Price, discount and order-state rules of the newer sales, promotion and shopping parts; none touch a database.
+    /// Price, discount and order-state rules of the newer sales, promotion and shopping parts, and the saving a product
+    /// list shows; none touch a database.
     /// </summary>
     public class BusinessRuleTests
     {
@@ -34,6 +35,16 @@ namespace Lanvoza.Tests
             Assert.Equal(172M, order.GetTotal());
             order.CouponCode = "C1";
             Assert.Equal(152M, order.GetTotal());
+        }
+
+        [Fact]
+        public void ProductSaving_IsTheOriginalPriceLessTheSalePrice()
+        {
+            Lanvoza.Common.ProductBrowseItem product = new Lanvoza.Common.ProductBrowseItem();
+            product.Price = 100M;
+            product.OriginalPrice = 120M;
+            product.MarketPrice = 150M;
+            Assert.Equal(20M, product.SaveMoney);
         }
 
         [Fact]
