@@ -1335,9 +1335,12 @@ namespace Lanvoza.CoreService.Data
         public override void DeleteExceptions(IList<int> deleteList)
         {
             // "WHERE 1 = 1" lets the OR group be appended without tracking which clause comes
-            // first. A null or empty list adds no condition, so the statement removes every row in
-            // Lanvoza_Exceptions. For example, ids 4 and 9 give "... WHERE 1 = 1  AND (ExceptionID
-            // = 4 OR ExceptionID = 9)".
+            // first. A null or empty list deletes nothing. For example, ids 4 and 9 give "... WHERE
+            // 1 = 1  AND (ExceptionID = 4 OR ExceptionID = 9)".
+            if (deleteList == null || deleteList.Count == 0)
+            {
+                return;
+            }
             StringBuilder query = new StringBuilder();
             query.Append("DELETE FROM Lanvoza_Exceptions WHERE 1 = 1 ");
 
