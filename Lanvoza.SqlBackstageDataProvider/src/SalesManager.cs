@@ -1081,10 +1081,10 @@ namespace Lanvoza.SqlBackstageDataProvider
             int monthCount = (year == System.DateTime.Now.Year) ? System.DateTime.Now.Month : 12;
             for (int i = 1; i <= monthCount; i++)
             {
-                // start stays at 1 January, so each row's window grows. Row 1 covers 1 January to
-                // 1 February, and row 3 covers 1 January to 1 April.
+                // Each row's window is its own month. Row 1 covers 1 January to 1 February, and
+                // row 3 covers 1 March to 1 April.
                 DateTime end = start.AddMonths(i);
-                this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start);
+                this.dataHelper.Database.SetParameterValue(dbCommand, "@StartDate", start.AddMonths(i - 1));
                 this.dataHelper.Database.SetParameterValue(dbCommand, "@EndDate", end);
                 object scalar = this.dataHelper.Database.ExecuteScalar(dbCommand);
                 decimal salesTotal = (scalar == null) ? 0M : Globals.SafeDecimal(scalar.ToString(), 0M);
