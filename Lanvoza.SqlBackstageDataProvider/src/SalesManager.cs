@@ -1071,7 +1071,7 @@ namespace Lanvoza.SqlBackstageDataProvider
         }
         public override DataTable GetMonthUserAdd(int year)
         {
-            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand("SELECT ((SELECT COUNT(hi_UserId) FROM vw_Users_FullUserAgent WHERE CreateDate BETWEEN @StartDate AND @EndDate) + (SELECT COUNT(hi_UserId) FROM vw_Users_FullUserAgent WHERE CreateDate BETWEEN @StartDate AND @EndDate)) AS UserAdd");
+            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand("SELECT ((SELECT COUNT(hi_UserId) FROM vw_Users_FullUserMember WHERE CreateDate BETWEEN @StartDate AND @EndDate) + (SELECT COUNT(hi_UserId) FROM vw_Users_FullUserAgent WHERE CreateDate BETWEEN @StartDate AND @EndDate)) AS UserAdd");
             this.dataHelper.Database.AddInParameter(dbCommand, "@StartDate", DbType.DateTime);
             this.dataHelper.Database.AddInParameter(dbCommand, "@EndDate", DbType.DateTime);
             DataTable table = this.CreateTable();
@@ -1096,7 +1096,7 @@ namespace Lanvoza.SqlBackstageDataProvider
         }
         public override decimal GetAddUserTotal(int year)
         {
-            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand("SELECT ((SELECT COUNT(hi_UserId) FROM vw_Users_FullUserAgent WHERE CreateDate BETWEEN @StartDate AND @EndDate) + (SELECT COUNT(hi_UserId) FROM vw_Users_FullUserAgent WHERE CreateDate BETWEEN @StartDate AND @EndDate)) AS UserAdd");
+            DbCommand dbCommand = this.dataHelper.Database.GetSqlStringCommand("SELECT ((SELECT COUNT(hi_UserId) FROM vw_Users_FullUserMember WHERE CreateDate BETWEEN @StartDate AND @EndDate) + (SELECT COUNT(hi_UserId) FROM vw_Users_FullUserAgent WHERE CreateDate BETWEEN @StartDate AND @EndDate)) AS UserAdd");
             // The window is the whole calendar year, the same bounds GetYearSaleTotal uses.
             DateTime start = new DateTime(year, 1, 1);
             DateTime end = start.AddYears(1);
