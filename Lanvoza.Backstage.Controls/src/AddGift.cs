@@ -106,11 +106,11 @@ namespace Lanvoza.Backstage.Controls
                         return;
 
                     case GiftActionStatus.DuplicateName:
-                        this.ShowMsg((string) HttpContext.GetGlobalResourceObject("AddGift", "IDS_ErrorMessage_DuplicateSKU"), false);
+                        this.ShowMsg((string) HttpContext.GetGlobalResourceObject("AddGift", "IDS_ErrorMessage_DuplicateName"), false);
                         return;
 
                     case GiftActionStatus.DuplicateSku:
-                        this.ShowMsg((string) HttpContext.GetGlobalResourceObject("AddGift", "IDS_ErrorMessage_DuplicateName"), false);
+                        this.ShowMsg((string) HttpContext.GetGlobalResourceObject("AddGift", "IDS_ErrorMessage_DuplicateSKU"), false);
                         return;
                 }
             }

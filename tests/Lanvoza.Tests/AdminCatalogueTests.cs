@@ -238,6 +238,17 @@ namespace Lanvoza.Tests
             Assert.Equal("大礼品", this.Scalar("SELECT Name FROM Lanvoza_Gifts WHERE SKU = @P", "GIFT-1"));
         }
 
+        // A second gift of a name or a code already taken is refused with the message of the field that repeats.
+        [Fact]
+        public void AddingAGiftOfATakenNameOrCodeNamesThatField()
+        {
+            this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "重名礼品", "txtSKU", "GIFT-DUP", "txtExchangePoints", "10", "btnCreate", "添加");
+            string html = this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "重名礼品", "txtSKU", "GIFT-DUP2", "txtExchangePoints", "10", "btnCreate", "添加");
+            Assert.Contains("名称已存在", html);
+            html = this.Post("admin/promotion/AddGift.aspx?giftTypes=4", "txtGiftName", "重码礼品", "txtSKU", "GIFT-DUP", "txtExchangePoints", "10", "btnCreate", "添加");
+            Assert.Contains("商品编码（SKU）已存在", html);
+        }
+
         [Fact]
         public void AdministratorPublishesAProduct()
         {
