@@ -267,15 +267,14 @@ namespace Lanvoza.Backstage.Controls
 
             FileUpload flEditor = (FileUpload)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("flImageUrl");
             Label lblImageUrl = (Label)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("lblImageUrl");
+            string newImageUrl = null;
             if (flEditor.PostedFile.ContentLength > 0 && flEditor.PostedFile.ContentType.ToLower(CultureInfo.InvariantCulture).StartsWith("image/"))
             {
                 try
                 {
-                    CLItem.ImageUrl = HiUploader.UploadImage(flEditor.PostedFile);
-                    // The old image is deleted only after the new upload succeeds. If the upload
-                    // throws, the handler returns before this line, so the row keeps its existing
-                    // image and stays in edit mode.
-                    HiUploader.DeleteImage(lblImageUrl.Text);
+                    // The old image is deleted only once the update is stored; if the upload
+                    // throws, the row keeps its existing image and stays in edit mode.
+                    CLItem.ImageUrl = newImageUrl = HiUploader.UploadImage(flEditor.PostedFile);
                 }
                 catch (UploadImageException)
                 {
@@ -314,6 +313,7 @@ namespace Lanvoza.Backstage.Controls
                     msg += Formatter.FormatErrorMessage(item.Message);
                 }
                 ShowMsg(msg, false);
+                HiUploader.DeleteImage(newImageUrl);
                 // Returning here skips resetting EditIndex, so the row stays in edit mode and the
                 // user can correct the input.
                 return;
@@ -328,6 +328,12 @@ namespace Lanvoza.Backstage.Controls
             if (updateStatus == CustomerLookupItemActionStatus.UnknowError)
             {
                 ShowMsg((string)HttpContext.GetGlobalResourceObject("EditCustomerLookupItem", "IDS_Message_EditCustomerLookupItem_UnKnowError"), false);
+            }
+            // Of a new upload and the old image, the one the item no longer names is deleted: the
+            // old image once the update is stored, else the new upload.
+            if (newImageUrl != null)
+            {
+                HiUploader.DeleteImage((updateStatus == CustomerLookupItemActionStatus.Success) ? lblImageUrl.Text : newImageUrl);
             }
 
             // Leaving edit mode must happen before the rebind so the row renders with its item

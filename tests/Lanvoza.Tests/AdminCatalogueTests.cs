@@ -292,6 +292,28 @@ namespace Lanvoza.Tests
             Assert.Contains("颜色选项", this.shop.Send(this.cookies, path, null));
         }
 
+        // An option value with a picture, edited with a new picture and a weight below 0: the page refuses the edit, and
+        // the value keeps its picture file, with no new file left beside it.
+        [Fact]
+        public void RefusedEditOfAnOptionValueKeepsItsPicture()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", "图片选项");
+            string path = "admin/member/CustomerLookupItem.aspx?cLListId=" + this.Scalar("SELECT CLListId FROM Lanvoza_Options WHERE Name = @P", "图片选项");
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+            string html = this.shop.Send(this.cookies, path, null);
+            this.Upload(path, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", png, AdminTests.Field(html, "txtItemValue"), "红", AdminTests.Field(html, "btnAddCustomerLookupItem"), "添加");
+            string image = (string)this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项");
+            string file = Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), image.TrimStart('/'));
+            string[] files = Directory.GetFiles(Path.GetDirectoryName(file));
+
+            html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
+            this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""), AdminTests.Field(html, "flImageUrl"), "b.png", "image/png", png,
+                AdminTests.Field(html, "txtEditItemValue"), "红", AdminTests.Field(html, "txtEditWeight"), "-1");
+            Assert.Equal(image, this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项"));
+            Assert.True(File.Exists(file));
+            Assert.Equal(files, Directory.GetFiles(Path.GetDirectoryName(file)));
+        }
+
         [Fact]
         public void AdministratorAddsARelatedProductType()
         {
