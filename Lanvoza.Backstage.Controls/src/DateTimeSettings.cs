@@ -60,8 +60,8 @@ namespace Lanvoza.Backstage.Controls
         private void btnChangeDateTimeSettings_Click(object sender, System.EventArgs e)
         {
             SiteSettings _siteSettings = HiContext.Current.SiteSettings;
-            // The dropdown yields a double, while the setting holds an int.
-            _siteSettings.TimezoneOffset = (int)this.dropTimezoneOffset.SelectedValue;
+            // The dropdown and the setting both hold a double, so a fractional offset is kept.
+            _siteSettings.TimezoneOffset = this.dropTimezoneOffset.SelectedValue;
             _siteSettings.TimeFormat = this.dropTimeFormat.SelectedValue;
             _siteSettings.DateFormat = this.dropDateFormat.SelectedValue;
             // The current site settings object is changed in place and then saved.
@@ -74,8 +74,7 @@ namespace Lanvoza.Backstage.Controls
         {
             SiteSettings _siteSettings = HiContext.Current.SiteSettings;
 
-            // The stored int is widened to match the dropdown's double value type.
-            this.dropTimezoneOffset.SelectedValue = (double)_siteSettings.TimezoneOffset;
+            this.dropTimezoneOffset.SelectedValue = _siteSettings.TimezoneOffset;
             this.dropTimeFormat.SelectedValue = _siteSettings.TimeFormat;
             this.dropDateFormat.SelectedValue = _siteSettings.DateFormat;
         }

@@ -638,7 +638,7 @@ namespace Lanvoza.Web.Management
 
             // The shared current site settings object is changed in place and then saved.
             SiteSettings currentSite = HiContext.Current.SiteSettings;
-            currentSite.TimezoneOffset = (int)this.dropTimezoneOffset.SelectedValue;
+            currentSite.TimezoneOffset = this.dropTimezoneOffset.SelectedValue;
             currentSite.TimeFormat = this.dropTimeFormat.SelectedValue;
             currentSite.DateFormat = this.dropDateFormat.SelectedValue;
             SiteSettingsManager.Save(currentSite);
