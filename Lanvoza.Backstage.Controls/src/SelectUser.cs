@@ -44,6 +44,7 @@ namespace Lanvoza.Backstage.Controls
             this.btnOk = ButtonManager.Create(this.FindControl("btnOk"));
             this.btnSearch.Click += new EventHandler(this.btnSearch_Click);
             this.btnOk.Click += new EventHandler(this.btnOk_Click);
+            this.pager.IndexChanged += new EventHandler(this.pager_IndexChanged);
             if (!Page.IsPostBack)
             {
                 this.BindData();
@@ -68,6 +69,11 @@ namespace Lanvoza.Backstage.Controls
                     break;
                 }
             }
+        }
+
+        private void pager_IndexChanged(object sender, EventArgs e)
+        {
+            this.BindData();
         }
 
         private void btnSearch_Click(object sender, EventArgs e)

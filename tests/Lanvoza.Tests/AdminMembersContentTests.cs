@@ -605,6 +605,21 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>新品通知</td><td>ms1</td>", this.shop.Send(this.cookies, "admin/comment/SendedMessages.aspx", null));
         }
 
+        // Eleven members found by the user picker fill its first page of ten; page 2, picked on its pager, shows the eleventh.
+        [Fact]
+        public void UserPickerShowsThePagePickedOnItsPager()
+        {
+            for (int i = 1; i <= 11; i++)
+            {
+                this.NewMember("pick" + i.ToString("00"));
+            }
+            string path = "admin/sales/SelectUser.aspx?target=txtUserId";
+            string html = this.Submit(path, "txtUserName", "pick", "btnSearch", "查询");
+            Assert.Equal(10, Regex.Matches(html, "<td>pick\\d\\d</td>").Count);
+            html = this.shop.Send(this.cookies, path, AdminCatalogueTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
+            Assert.Single(Regex.Matches(html, "<td>pick\\d\\d</td>"));
+        }
+
         [Fact]
         public void EmailTempletIsEditedAndListed()
         {
