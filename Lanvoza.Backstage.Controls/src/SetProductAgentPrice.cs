@@ -110,6 +110,8 @@ public class SetProductAgentPrice : AdminFramedTemplatedWebControl
 
     private void productSearch_ReSearch(object sender, EventArgs e)
     {
+        // A new search starts again from the first page.
+        pager.PageIndex = -1;
         BindData();
     }
 

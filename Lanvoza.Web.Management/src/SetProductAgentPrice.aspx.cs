@@ -162,6 +162,7 @@ namespace Lanvoza.Web.Management
                 // rule now prices.
                 this.productSearch.ClearItem();
                 this.productSearch.CategoryId = this.dropCategoriesSet.SelectedValue;
+                this.pager.PageIndex = 0;
                 this.BindData();
                 this.ShowMsg((string) HttpContext.GetGlobalResourceObject("SetProductAgentPrice", "IDS_Message_Add_Success"), true);
             }
@@ -203,6 +204,7 @@ namespace Lanvoza.Web.Management
             // category.
             this.productSearch.ClearItem();
             this.productSearch.CategoryId = this.dropCategoriesSet.SelectedValue;
+            this.pager.PageIndex = 0;
             this.BindData();
         }
 

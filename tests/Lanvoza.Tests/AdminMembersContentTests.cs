@@ -90,6 +90,25 @@ namespace Lanvoza.Tests
             Assert.Contains("一级代理", this.shop.Send(this.cookies, "admin/product/SetProductAgentPrice.aspx?rankId=" + rankId, null));
         }
 
+        // On page 2 of the agent price page's products, the administrator picks a category of one product: the list shows it.
+        [Fact]
+        public void AgentPricePageShowsTheCategoryPickedFromALaterPage()
+        {
+            this.Submit("admin/product/AddProductCategory.aspx", "txtCategoryName", "单品分类", "btnSaveCategory", "保存");
+            int categoryId = this.Scalar("SELECT CategoryId FROM Lanvoza_Categories WHERE Name = @p", "单品分类");
+            this.Query("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('单品', 'ONE-1', 1, 10, @p)", categoryId);
+            for (int i = 1; i <= 11; i++)
+            {
+                this.Query("INSERT INTO Lanvoza_Products (ProductName, SKU, Upselling, SalePrice, CategoryId) VALUES ('多品', @p, 1, 10, 999)", "MANY-" + i);
+            }
+            string path = "admin/product/SetProductAgentPrice.aspx?rankId=" + this.Scalar("SELECT MIN(RankId) FROM Lanvoza_AgentialRanks WHERE 0 = @p", 0);
+            string html = this.shop.Send(this.cookies, path, null);
+            html = this.shop.Send(this.cookies, path, AdminCatalogueTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
+            // A browser posts the pager's own fields too: the page it shows.
+            html = this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "pager_PageIndex"), "2", AdminTests.Field(html, "dropCategoriesSet"), categoryId.ToString());
+            Assert.Contains("<td>ONE-1</td>", html);
+        }
+
         [Fact]
         public void RankPagesRefuseARankInWords()
         {
