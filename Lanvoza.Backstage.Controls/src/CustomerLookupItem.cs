@@ -267,6 +267,8 @@ namespace Lanvoza.Backstage.Controls
 
             FileUpload flEditor = (FileUpload)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("flImageUrl");
             Label lblImageUrl = (Label)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("lblImageUrl");
+            // Without a new upload the item keeps the image it has.
+            CLItem.ImageUrl = lblImageUrl.Text;
             string newImageUrl = null;
             if (flEditor.PostedFile.ContentLength > 0 && flEditor.PostedFile.ContentType.ToLower(CultureInfo.InvariantCulture).StartsWith("image/"))
             {

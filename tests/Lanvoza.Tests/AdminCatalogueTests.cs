@@ -314,6 +314,23 @@ namespace Lanvoza.Tests
             Assert.Equal(files, Directory.GetFiles(Path.GetDirectoryName(file)));
         }
 
+        // An option value with a picture, edited to a new weight with no new picture chosen, keeps its picture.
+        [Fact]
+        public void EditOfAnOptionValueWithoutANewPictureKeepsItsPicture()
+        {
+            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", "带图选项");
+            string path = "admin/member/CustomerLookupItem.aspx?cLListId=" + this.Scalar("SELECT CLListId FROM Lanvoza_Options WHERE Name = @P", "带图选项");
+            string html = this.shop.Send(this.cookies, path, null);
+            this.Upload(path, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg=="),
+                AdminTests.Field(html, "txtItemValue"), "蓝", AdminTests.Field(html, "btnAddCustomerLookupItem"), "添加");
+            string image = (string)this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "带图选项");
+
+            html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
+            this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""), AdminTests.Field(html, "flImageUrl"), "", "application/octet-stream", new byte[0],
+                AdminTests.Field(html, "txtEditItemValue"), "蓝", AdminTests.Field(html, "txtEditWeight"), "5");
+            Assert.Equal("5 " + image, this.Scalar("SELECT CONCAT(i.Weight, ' ', i.ImageUrl) FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "带图选项"));
+        }
+
         [Fact]
         public void AdministratorAddsARelatedProductType()
         {
