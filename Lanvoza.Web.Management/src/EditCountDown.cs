@@ -8,7 +8,7 @@ using Lanvoza.Web.Controls;
 
 namespace Lanvoza.Web.Management
 {
-	[ParseChildren(true)]
+	[PrivilegeCheck(Privilege.EditPromotion), ParseChildren(true)]
 	public class EditCountDown : AdminTemplatedWebControl
 	{
 		private CountDownView countDownView;

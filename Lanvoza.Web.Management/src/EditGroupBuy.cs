@@ -10,6 +10,7 @@ namespace Lanvoza.Web.Management
     /// 编辑团购活动
     /// </summary>
 
+    [PrivilegeCheck(Privilege.EditPromotion)]
     public class EditGroupBuy : AdminFramedTemplatedWebControl
     {
         private GroupBuyView groupBuyView;

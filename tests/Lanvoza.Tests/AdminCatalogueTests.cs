@@ -249,6 +249,18 @@ namespace Lanvoza.Tests
             Assert.Contains("商品编码（SKU）已存在", html);
         }
 
+        // A manager whose department holds no promotion right is refused a group buy's edit page (its saving and settling).
+        [Fact]
+        public void GroupBuysEditPageIsRefusedToAManagerWithoutThePromotionRight()
+        {
+            CookieContainer staff = this.Staff("统计部", "tongji1");
+            this.Scalar("INSERT INTO Lanvoza_GroupBuy (Content, Count, DisplaySequence, EndDate, MaxCount, NeedPrice, Price, ProductId, Status)"
+                + " SELECT @P, 10, 0, '2020-01-01', 100, 10, 888, ProductId, 2 FROM Lanvoza_Products WHERE SKU = 'DEMO-B'", "过期团购");
+
+            string html = this.shop.Send(staff, "admin/promotion/EditGroupBuy.aspx?GroupBuyId=" + this.Scalar("SELECT MAX(GroupBuyId) FROM Lanvoza_GroupBuy WHERE Content = @P", "过期团购"), null);
+            Assert.Contains("没有访问后台管理的权限", html);
+        }
+
         [Fact]
         public void AdministratorPublishesAProduct()
         {
@@ -731,6 +743,19 @@ namespace Lanvoza.Tests
                 fields[i] = AdminTests.Field(html, fields[i]);
             }
             return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        // A manager of a new department of the given name (holding no rights), signed in on /admin/AdminLogin.aspx.
+        private CookieContainer Staff(string role, string name)
+        {
+            this.Post("admin/store/Roles.aspx", "txtRoleName", role, "txtRoleDesc", role, "btnSubmitRoles", "添加");
+            this.Post("admin/store/AddManager.aspx", "txtUserName", name, "txtPassword", "pass123", "txtPasswordagain", "pass123", "txtEmail", name + "@example.com",
+                "dropRole", this.Scalar("SELECT RoleId FROM aspnet_Roles WHERE RoleName = @P", role).ToString(), "btnCreate", "添加");
+            CookieContainer staff = new CookieContainer();
+            string html = this.shop.Send(staff, "admin/AdminLogin.aspx", null);
+            this.shop.Send(staff, "admin/AdminLogin.aspx", html, AdminTests.Field(html, "txtAdminName"), name, AdminTests.Field(html, "txtAdminPassWord"), "pass123",
+                AdminTests.Field(html, "txtCode"), AdminTests.VerifyCode(this.shop, staff), AdminTests.Field(html, "btnAdminLogin"), "登录");
+            return staff;
         }
 
         // A review of a new product in the warehouse (the storefront's product lists stay as the demo data left them), of
