@@ -20,7 +20,7 @@ namespace Lanvoza.Backstage.Controls
     /// them, and choose which products it applies to. Each handler reads activityId from the query
     /// string again instead of keeping it between requests.
     /// </summary>
-    [PrivilegeCheck(Resource.List_SubjectHotList)]
+    [PrivilegeCheck(Resource.PromoteSales)]
     [ParseChildren(true)]
     public class PromoteSaleProducts : AdminFramedTemplatedWebControl
     {

@@ -20,7 +20,7 @@ namespace Lanvoza.Backstage.Controls
     /// again.
     /// </summary>
     [System.Web.UI.ParseChildren(true)]
-    [PrivilegeCheck(Resource.List_SubjectHotList)]
+    [PrivilegeCheck(Resource.PromoteSales)]
     public class QuantityDiscountProduct : AdminFramedTemplatedWebControl
     {
         private Literal lblCurrentPromote;

@@ -249,6 +249,22 @@ namespace Lanvoza.Tests
             Assert.Contains("商品编码（SKU）已存在", html);
         }
 
+        // A manager whose department holds only the hot subject list (resource 43, view) is refused a promotion's products.
+        [Fact]
+        public void PromotionProductsAreRefusedToAManagerWithoutThePromotionRight()
+        {
+            CookieContainer staff = this.Staff("专题部", "zhuanti1");
+            this.Scalar("INSERT INTO Lanvoza_Privilege (ResourceId, OperationId) VALUES (@P, 1)", 43);
+            this.Scalar("INSERT INTO Lanvoza_PrivilegeInRoles (RoleId, Privilege, PrivilegeId) SELECT RoleId, 0, (SELECT MAX(PrivilegeId) FROM Lanvoza_Privilege)"
+                + " FROM aspnet_Roles WHERE RoleName = @P", "专题部");
+            this.Post("admin/promotion/AddDiscount.aspx", "txtPromoteSalesName", "专题九折", "calendarStart", "2029-01-01", "calendarEnd", "2030-12-31",
+                "fckDescription", "九折", "txtAmount", "177", "txtDiscountValue", "9", "radioValueType", "1", "btnAddDiscount", "添加");
+
+            string path = "admin/promotion/PromoteSalesProducts.aspx?activityId=" + this.Scalar("SELECT ActivityId FROM Lanvoza_PromoteSales WHERE Name = @P", "专题九折");
+            WebException refused = Assert.Throws<WebException>(() => this.shop.Send(staff, path, null));
+            Assert.Contains("AccessDeniedException", new StreamReader(refused.Response.GetResponseStream()).ReadToEnd());
+        }
+
         // A manager whose department holds no promotion right is refused a group buy's edit page (its saving and settling).
         [Fact]
         public void GroupBuysEditPageIsRefusedToAManagerWithoutThePromotionRight()
