@@ -57,9 +57,12 @@ namespace Lanvoza.Backstage.Controls
                             this.ShowMsg((string)HttpContext.GetGlobalResourceObject("PhotoSaveType", "IDS_Invalid_FtpServerPassword_NotComp"), false);
                             return;
                         }
-                        // Stored encrypted. GetSiteContent decrypts it with DecryptSymmetric to
-                        // fill the form.
-                        siteSettings.FtpPassword = Cryptographer.EncryptSymmetric(this.txtFtpServerPassword2.Text);
+                        // Stored encrypted. An empty password keeps the stored one, so the other
+                        // settings can be saved without retyping it.
+                        if (!string.IsNullOrEmpty(this.txtFtpServerPassword2.Text))
+                        {
+                            siteSettings.FtpPassword = Cryptographer.EncryptSymmetric(this.txtFtpServerPassword2.Text);
+                        }
                         siteSettings.FtpServer = this.txtFtpServer.Text.Trim();
                         siteSettings.FtpHomePath = this.txtFtpHomePath.Text.Trim();
                     }
@@ -131,12 +134,12 @@ namespace Lanvoza.Backstage.Controls
             this.dropUploadSaveType.SelectedValue = siteSettings.UploadSaveType;
             this.ShowControls();
             this.txtFtpServerUserName.Text = siteSettings.FtpUsername;
-            // The decrypted password is put into both boxes, so an unchanged submit passes the
-            // match check.
+            // Both boxes stay empty, so the stored password is not sent to the browser and an
+            // unchanged submit passes the match check and keeps it.
             if (!string.IsNullOrEmpty(siteSettings.FtpPassword))
             {
-                this.txtFtpServerPassword.Attributes.Add("value", Cryptographer.DecryptSymmetric(siteSettings.FtpPassword));
-                this.txtFtpServerPassword2.Attributes.Add("value", Cryptographer.DecryptSymmetric(siteSettings.FtpPassword));
+                this.txtFtpServerPassword.Attributes.Remove("value");
+                this.txtFtpServerPassword2.Attributes.Remove("value");
             }
             this.txtFtpServer.Text = siteSettings.FtpServer;
             this.txtFtpHomePath.Text = siteSettings.FtpHomePath;
