@@ -11,7 +11,7 @@ namespace Lanvoza.Web.Management
             var currentSttings = HiContext.Current.SiteSettings;
             if (!string.IsNullOrEmpty(currentSttings.CnzzPassword) && !string.IsNullOrEmpty(currentSttings.CnzzUsername))
             {
-                Page.Response.Redirect("http://wss.cnzz.com/user/companion/92hi_login.php?site_id=" + currentSttings.CnzzUsername + "&password=" + currentSttings.CnzzPassword);
+                Page.Response.Redirect("http://wss.cnzz.com/user/companion/92hi_login.php?site_id=" + currentSttings.CnzzUsername + "&password=" + Globals.UrlEncode(currentSttings.CnzzPassword));
             }
             else
             {
