@@ -43,7 +43,7 @@ namespace Lanvoza.Business.Controls
             {
                 UserMember member = Users.GetUserMember(this.userId, false);
 
-                if (member != null)
+                if (member != null && member.ParentUserId == HiContext.Current.User.UserId)
                 {
                     MemberRankInfo memberRank = Member.GetMemberRank(Globals.SafeInt(member.UserRank.ToString(),0));
                     this.litUser.Text = HttpUtility.HtmlEncode(Globals.HtmlDecode(member.Username)) + "(" + memberRank.Name.ToString() + ")";

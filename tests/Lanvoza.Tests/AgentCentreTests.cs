@@ -220,13 +220,13 @@ namespace Lanvoza.Tests
         }
 
         [Fact]
-        public void AgentSeesNoBalanceRecordsOfAUserWhoIsNotItsMember()
+        public void AgentOpensNoBalancePageOfAUserWhoIsNotItsMember()
         {
             this.SignInAsAgent();
             int memberId = this.AddMember();
             this.Sql("UPDATE Lanvoza_Members SET ParentUserId = 0 WHERE UserId = @P0", memberId);
             this.Sql("UPDATE Lanvoza_UserProfile SET ParentUserId = 0 WHERE UserId = @P0", memberId);
-            foreach (string page in new[] { "AgentSearchMemberBalanceDetails", "AgentSearchMemberBalanceDrawDetails", "AgentSearchMemberBalanceFreezeDetails" })
+            foreach (string page in new[] { "AgentBalanceToMember", "AgentSearchMemberBalanceDetails", "AgentSearchMemberBalanceDrawDetails", "AgentSearchMemberBalanceFreezeDetails" })
             {
                 Assert.DoesNotContain(this.name + "m(初级会员)", this.shop.Send(this.cookies, "user/" + page + ".aspx?userId=" + memberId, null));
             }
