@@ -373,7 +373,8 @@ namespace Lanvoza.Tests
             Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_ProductImageTypes WHERE Name = @P", "细节图")));
         }
 
-        // Pictures stored on an FTP server keep the picture server's address as their prefix; then local storage again.
+        // Pictures stored on an FTP server keep the picture server's address as their prefix; the stored FTP password is not
+        // written into the page, and saving the page with its boxes left empty keeps it; then local storage again.
         [Fact]
         public void FtpStorageKeepsThePictureServersAddress()
         {
@@ -385,35 +386,19 @@ namespace Lanvoza.Tests
                 AdminTests.Field(html, "txtFtpServerPassword"), "ftp123", AdminTests.Field(html, "txtFtpServerPassword2"), "ftp123",
                 AdminTests.Field(html, "txtImageUrlPrefix"), "http://img.example.com/", AdminTests.Field(html, "btnChangeSiteSet"), "保存");
             Assert.Contains("<ImageUrlPrefix>http://img.example.com/<", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
-            Assert.Contains("value=\"http://img.example.com/\"", this.shop.Send(this.cookies, path, null));
-
-            this.Post(path, "dropUploadSaveType", "0", "txtImageUrlPrefix", "Storage/master/", "btnChangeSiteSet", "保存");
-            Assert.Contains("<ImageUrlPrefix>/Storage/master/<", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
-        }
-
-        // The stored FTP password is not written into the page, and saving the page with its boxes left empty keeps it.
-        [Fact]
-        public void FtpPasswordStaysOutOfThePageAndIsKeptWhenItsBoxesAreLeftEmpty()
-        {
-            string path = "admin/store/PhotoSaveType.aspx";
-            string html = this.shop.Send(this.cookies, path, null);
-            string type = AdminTests.Field(html, "dropUploadSaveType");
-            html = this.shop.Send(this.cookies, path, html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + type + "\""), type, "2");
-            this.shop.Send(this.cookies, path, html, type, "2", AdminTests.Field(html, "txtFtpServer"), "ftp.example.com", AdminTests.Field(html, "txtFtpServerUserName"), "img",
-                AdminTests.Field(html, "txtFtpServerPassword"), "ftp456", AdminTests.Field(html, "txtFtpServerPassword2"), "ftp456",
-                AdminTests.Field(html, "txtImageUrlPrefix"), "http://img.example.com/", AdminTests.Field(html, "btnChangeSiteSet"), "保存");
+            html = this.shop.Send(this.cookies, path, null);
+            Assert.Contains("value=\"http://img.example.com/\"", html);
+            Assert.DoesNotContain("ftp123", html);
             Func<string> stored = () => Regex.Match((string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"), "<FtpPassword>([^<]*)<").Groups[1].Value;
             string password = stored();
             Assert.NotEqual(string.Empty, password);
-
-            html = this.shop.Send(this.cookies, path, null);
-            Assert.DoesNotContain("ftp456", html);
             this.shop.Send(this.cookies, path, html, type, "2", AdminTests.Field(html, "txtFtpServer"), "ftp.example.com", AdminTests.Field(html, "txtFtpServerUserName"), "img",
                 AdminTests.Field(html, "txtFtpServerPassword"), "", AdminTests.Field(html, "txtFtpServerPassword2"), "",
                 AdminTests.Field(html, "txtImageUrlPrefix"), "http://img.example.com/", AdminTests.Field(html, "btnChangeSiteSet"), "保存");
             Assert.Equal(password, stored());
 
             this.Post(path, "dropUploadSaveType", "0", "txtImageUrlPrefix", "Storage/master/", "btnChangeSiteSet", "保存");
+            Assert.Contains("<ImageUrlPrefix>/Storage/master/<", (string)this.Scalar("SELECT SettingsXml FROM Lanvoza_SiteSettings WHERE ApplicationName = @P", "Lanvoza"));
         }
 
         [Fact]

@@ -65,17 +65,7 @@ namespace Lanvoza.Tests
             {
                 this.Sql("INSERT INTO Lanvoza_BalanceFreezeDetails (UserId, FreezeTime, FreezeType, Amount, Remark) SELECT " + UserIdOfName + ", @Now, 1, " + i + ", '团购定金'");
             }
-            string html = this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", null);
-            int other = 1;
-            while (html.Contains("冻结金额：" + other + ".00 "))
-            {
-                other++;
-            }
-            string shown = "冻结金额：" + (other == 1 ? 2 : 1) + ".00 ";
-            Assert.Contains(shown, html);
-            html = this.shop.Send(this.cookies, "user/MyBalanceFreezeDetails.aspx", AdminSalesTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
-            Assert.Contains("冻结金额：" + other + ".00 ", html);
-            Assert.DoesNotContain(shown, html);
+            this.AssertPageTwoHoldsTheRowPageOneLacks("user/MyBalanceFreezeDetails.aspx", i => "冻结金额：" + i + ".00 ");
         }
 
         [Fact]
@@ -248,10 +238,7 @@ namespace Lanvoza.Tests
         {
             this.Register(this.cookies, this.name);
             // A card product bought in an order awaiting the buyer's receipt, its card issued (stored encrypted).
-            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, AddedDate, VistiCounts, Points)"
-                + " SELECT @Name, 5, 0, CategoryId, 30, 30, 0, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
-            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) SELECT @Name, @Now, " + UserIdOfName + ", @Name, 30, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS'");
-            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@Name, 'WAIT_BUYER_CONFIRM_GOODS', @Now)");
+            this.CardOrderAwaitingReceipt();
             this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, ItemDescription, Quantity, ItemAdjustedPrice) SELECT @Name, MAX(ProductId), '游戏点卡', 1, 30 FROM Lanvoza_Products WHERE ProductName = @Name");
             this.Sql("INSERT INTO Lanvoza_TakeCardRecords (ItemId, Numero, Password, DueTime) SELECT MAX(ItemId), '" + this.Encrypt("CARD-0001") + "', '" + this.Encrypt("PW1234") + "', @Week FROM Lanvoza_OrderItems WHERE OrderId = @Name");
             string html = this.shop.Send(this.cookies, "user/CardOnline.aspx", null);
@@ -267,25 +254,39 @@ namespace Lanvoza.Tests
         public void CardOrderPagerShowsThePagePicked()
         {
             this.Register(this.cookies, this.name);
-            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, AddedDate, VistiCounts, Points)"
-                + " SELECT @Name, 5, 0, CategoryId, 30, 30, 0, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
-            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) SELECT @Name, @Now, " + UserIdOfName + ", @Name, 330, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS'");
-            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@Name, 'WAIT_BUYER_CONFIRM_GOODS', @Now)");
+            this.CardOrderAwaitingReceipt();
             for (int i = 1; i <= 11; i++)
             {
                 this.Sql("INSERT INTO Lanvoza_OrderItems (OrderId, ProductId, ItemDescription, Quantity, ItemAdjustedPrice) SELECT @Name, MAX(ProductId), CONCAT('点卡', " + i + ", '号'), 1, 30 FROM Lanvoza_Products WHERE ProductName = @Name");
             }
-            string html = this.shop.Send(this.cookies, "user/CardOnline.aspx", null);
+            this.AssertPageTwoHoldsTheRowPageOneLacks("user/CardOnline.aspx", i => "<td>点卡" + i + "号</td>");
+        }
+
+        // Of eleven rows put in (row(1) to row(11)), the page shows ten; picking page 2 on its pager shows the one left out
+        // and not the first page's.
+        private void AssertPageTwoHoldsTheRowPageOneLacks(string path, Func<int, string> row)
+        {
+            string html = this.shop.Send(this.cookies, path, null);
             int other = 1;
-            while (html.Contains("<td>点卡" + other + "号</td>"))
+            while (html.Contains(row(other)))
             {
                 other++;
             }
-            string shown = "<td>点卡" + (other == 1 ? 2 : 1) + "号</td>";
+            string shown = row(other == 1 ? 2 : 1);
             Assert.Contains(shown, html);
-            html = this.shop.Send(this.cookies, "user/CardOnline.aspx", AdminSalesTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
-            Assert.Contains("<td>点卡" + other + "号</td>", html);
+            html = this.shop.Send(this.cookies, path, AdminSalesTests.Click(html, "pager").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"2\""));
+            Assert.Contains(row(other), html);
             Assert.DoesNotContain(shown, html);
+        }
+
+        // A card product (named after the member, 30) and an order of the same name awaiting the buyer's receipt, its items
+        // put in by the caller.
+        private void CardOrderAwaitingReceipt()
+        {
+            this.Sql("INSERT INTO Lanvoza_Products (ProductName, ProductType, AuctionType, CategoryId, SalePrice, MarketPrice, Stock, AddedDate, VistiCounts, Points)"
+                + " SELECT @Name, 5, 0, CategoryId, 30, 30, 0, @Now, 0, 0 FROM Lanvoza_Products WHERE ProductId = 1");
+            this.Sql("INSERT INTO Lanvoza_Orders (OrderId, OrderDate, UserId, UserName, Amount, OrderType, IsTemporary, StatusCode) SELECT @Name, @Now, " + UserIdOfName + ", @Name, 30, 0, 0, 'WAIT_BUYER_CONFIRM_GOODS'");
+            this.Sql("INSERT INTO Lanvoza_OrderStatusChanges (OrderId, StatusCode, StatusDate) VALUES (@Name, 'WAIT_BUYER_CONFIRM_GOODS', @Now)");
         }
 
         // A group purchase named after the member: 10 at 80 each, at most 5 a member, open for a week; returns its id.
