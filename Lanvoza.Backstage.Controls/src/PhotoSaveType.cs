@@ -134,13 +134,8 @@ namespace Lanvoza.Backstage.Controls
             this.dropUploadSaveType.SelectedValue = siteSettings.UploadSaveType;
             this.ShowControls();
             this.txtFtpServerUserName.Text = siteSettings.FtpUsername;
-            // Both boxes stay empty, so the stored password is not sent to the browser and an
-            // unchanged submit passes the match check and keeps it.
-            if (!string.IsNullOrEmpty(siteSettings.FtpPassword))
-            {
-                this.txtFtpServerPassword.Attributes.Remove("value");
-                this.txtFtpServerPassword2.Attributes.Remove("value");
-            }
+            // The password boxes stay empty, so the stored password is not sent to the browser and
+            // an unchanged submit passes the match check and keeps it.
             this.txtFtpServer.Text = siteSettings.FtpServer;
             this.txtFtpHomePath.Text = siteSettings.FtpHomePath;
             this.txtImageUrlPrefix.Text = siteSettings.ImageUrlPrefix;
