@@ -325,18 +325,14 @@ namespace Lanvoza.Tests
         [Fact]
         public void RefusedEditOfAnOptionValueKeepsItsPicture()
         {
-            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", "图片选项");
-            string path = "admin/member/CustomerLookupItem.aspx?cLListId=" + this.Scalar("SELECT CLListId FROM Lanvoza_Options WHERE Name = @P", "图片选项");
-            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
-            string html = this.shop.Send(this.cookies, path, null);
-            this.Upload(path, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", png, AdminTests.Field(html, "txtItemValue"), "红", AdminTests.Field(html, "btnAddCustomerLookupItem"), "添加");
-            string image = (string)this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项");
+            string image;
+            string path = this.OptionValueWithPicture("图片选项", out image);
             string file = Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), image.TrimStart('/'));
             string[] files = Directory.GetFiles(Path.GetDirectoryName(file));
 
-            html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
-            this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""), AdminTests.Field(html, "flImageUrl"), "b.png", "image/png", png,
-                AdminTests.Field(html, "txtEditItemValue"), "红", AdminTests.Field(html, "txtEditWeight"), "-1");
+            string html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
+            this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""), AdminTests.Field(html, "flImageUrl"), "b.png", "image/png", File.ReadAllBytes(file),
+                AdminTests.Field(html, "txtEditItemValue"), "值", AdminTests.Field(html, "txtEditWeight"), "-1");
             Assert.Equal(image, this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项"));
             Assert.True(File.Exists(file));
             Assert.Equal(files, Directory.GetFiles(Path.GetDirectoryName(file)));
@@ -346,16 +342,12 @@ namespace Lanvoza.Tests
         [Fact]
         public void EditOfAnOptionValueWithoutANewPictureKeepsItsPicture()
         {
-            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", "带图选项");
-            string path = "admin/member/CustomerLookupItem.aspx?cLListId=" + this.Scalar("SELECT CLListId FROM Lanvoza_Options WHERE Name = @P", "带图选项");
-            string html = this.shop.Send(this.cookies, path, null);
-            this.Upload(path, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg=="),
-                AdminTests.Field(html, "txtItemValue"), "蓝", AdminTests.Field(html, "btnAddCustomerLookupItem"), "添加");
-            string image = (string)this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "带图选项");
+            string image;
+            string path = this.OptionValueWithPicture("带图选项", out image);
 
-            html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
+            string html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
             this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""), AdminTests.Field(html, "flImageUrl"), "", "application/octet-stream", new byte[0],
-                AdminTests.Field(html, "txtEditItemValue"), "蓝", AdminTests.Field(html, "txtEditWeight"), "5");
+                AdminTests.Field(html, "txtEditItemValue"), "值", AdminTests.Field(html, "txtEditWeight"), "5");
             Assert.Equal("5 " + image, this.Scalar("SELECT CONCAT(i.Weight, ' ', i.ImageUrl) FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "带图选项"));
         }
 
@@ -769,6 +761,18 @@ namespace Lanvoza.Tests
                 fields[i] = AdminTests.Field(html, fields[i]);
             }
             return this.shop.Send(this.cookies, path, html, fields);
+        }
+
+        // An option of the given name whose one value (值) carries a picture; gives the option's page and the picture's url.
+        private string OptionValueWithPicture(string option, out string image)
+        {
+            this.Scalar("INSERT INTO Lanvoza_Options (CategoryId, Name) VALUES (1, @P)", option);
+            string path = "admin/member/CustomerLookupItem.aspx?cLListId=" + this.Scalar("SELECT CLListId FROM Lanvoza_Options WHERE Name = @P", option);
+            string html = this.shop.Send(this.cookies, path, null);
+            this.Upload(path, html, AdminTests.Field(html, "fileUpload"), "a.png", "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg=="),
+                AdminTests.Field(html, "txtItemValue"), "值", AdminTests.Field(html, "btnAddCustomerLookupItem"), "添加");
+            image = (string)this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", option);
+            return path;
         }
 
         // A manager of a new department of the given name (holding no rights), signed in on /admin/AdminLogin.aspx.

@@ -525,8 +525,7 @@ namespace Lanvoza.Tests
             this.Query("INSERT INTO Lanvoza_Exceptions (ExceptionHash, Category, ExceptionMessage, PathAndQuery, DateCreated, DateLastOccurred) VALUES (@p, 0, '未勾选', '/none.aspx', NOW(), NOW())", "none-ticked");
 
             string html = this.shop.Send(this.cookies, "admin/tools/ExceptionsReports.aspx", null);
-            string target = Regex.Match(html, "__doPostBack\\(&#39;([^&]*lkbtnDeleteCheck)&#39;").Groups[1].Value;
-            this.shop.Send(this.cookies, "admin/tools/ExceptionsReports.aspx", html.Replace("id=\"__EVENTTARGET\" value=\"\"", "id=\"__EVENTTARGET\" value=\"" + target + "\""));
+            this.shop.Send(this.cookies, "admin/tools/ExceptionsReports.aspx", AdminCatalogueTests.Click(html, "lkbtnDeleteCheck"));
 
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM Lanvoza_Exceptions WHERE ExceptionHash = @p", "none-ticked"));
         }
