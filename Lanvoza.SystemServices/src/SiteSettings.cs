@@ -64,7 +64,7 @@ namespace Lanvoza.SystemServices
         private AccountActivation _accountActivation;
         private PasswordRecovery _passwordRecovery;
         private MembershipPasswordFormat _passwordFormat = MembershipPasswordFormat.Hashed;
-        private string _passwordRegex;
+        private string _passwordRegex = ".{6,20}";
         private int _usernameMinLength = 3;
         private int _usernameMaxLength = 20;
         private bool _allowLogin = true;
@@ -415,6 +415,10 @@ namespace Lanvoza.SystemServices
             set { this._passwordFormat = value; }
         }
 
+        /// <summary>
+        /// The format a new password must match on the manager edit page: 6 to 20 characters, as
+        /// registration and the add-user pages ask.
+        /// </summary>
         public string PasswordRegex
         {
             get { return this._passwordRegex; }

@@ -537,12 +537,12 @@ namespace Lanvoza.SystemServices
 
         /// <summary>
         /// Changes the sign-in password through the membership provider; false when the old
-        /// password is wrong or the user has no account. Set by another user (SetByAnother), the
-        /// password is reset and changed at once to the new one.
+        /// password is wrong, the new one is empty or the user has no account. Set by another user
+        /// (SetByAnother), the password is reset and changed at once to the new one.
         /// </summary>
         public bool ChangePassword(string oldPassword, string newPassword)
         {
-            if (this._member == null)
+            if (this._member == null || string.IsNullOrEmpty(newPassword))
             {
                 return false;
             }

@@ -390,6 +390,11 @@ namespace Lanvoza.Tests
             html = this.SendMultipart(path, html, AdminTests.Field(html, "uploadedAvatar"), null, AdminTests.Field(html, "txtRealName"), "客服小李",
                 AdminTests.Field(html, "txtprivateEmail"), "kefu1@example.com", AdminTests.Field(html, "gender"), "1", AdminTests.Field(html, "btnEditProfile"), "保存个人资料");
             Assert.Contains("编辑管理员资料成功", html);
+
+            // The administrator sets its password without the old one; an empty one is refused.
+            html = this.shop.Send(this.cookies, path, null);
+            Assert.Contains("更新密码失败", this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtNewPassWord"), "", AdminTests.Field(html, "btnEditPassWordOK"), "修改密码"));
+            Assert.Contains("编辑管理员密码成功", this.shop.Send(this.cookies, path, html, AdminTests.Field(html, "txtNewPassWord"), "newpass456", AdminTests.Field(html, "btnEditPassWordOK"), "修改密码"));
         }
 
         [Fact]
