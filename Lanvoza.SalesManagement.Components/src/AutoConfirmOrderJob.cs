@@ -35,8 +35,11 @@ namespace Lanvoza.SalesManagement.Components
                 {
                     bool operatesuccess = false;
                     OrderInfo order = Orders.GetOrderInfo(orderId);
-                    // The user is looked up before the order is checked for null, so this line
-                    // reads order.UserId first.
+                    // An id that no longer resolves to an order is skipped, so the rest still run.
+                    if (order == null)
+                    {
+                        continue;
+                    }
                     User user =
                         Users.GetUser(order.UserId, false);
 
