@@ -189,7 +189,11 @@ namespace Lanvoza.Business.Controls
         {
             get
             {
-                return (AuctionType) this.ViewState["AuctionType"];
+                if (this.ViewState["AuctionType"] != null)
+                {
+                    return (AuctionType) this.ViewState["AuctionType"];
+                }
+                return AuctionType.Common;
             }
             set
             {

@@ -60,9 +60,10 @@ namespace Lanvoza.Business.Controls
         {
             get
             {
-                // Reading this before it is set throws, because unboxing a missing view-state
-                // entry fails.
-                return (AuctionType)this.ViewState["AuctionType"];
+                // Unset reads as Common, the ordinary product.
+                if (this.ViewState["AuctionType"] != null)
+                    return (AuctionType)this.ViewState["AuctionType"];
+                return AuctionType.Common;
             }
             set
             {
