@@ -111,8 +111,9 @@ namespace Lanvoza.Web.Management
         private void grdMemberList_RowDeleting(object sender, GridViewDeleteEventArgs e)
         {
             Lanvoza.SystemServices.Roles.CheckPrivilege(Privilege.DeleteMembers);
-            // Here the member is deleted before being loaded. The username for the forum cleanup
-            // comes from GetUser called after the delete.
+            // The member is loaded before the delete so its username is still available for the
+            // forum cleanup.
+            User user = Users.GetUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value, false);
             int deleteResult = Users.DeleteUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value);
             if (deleteResult != 0)
             {
@@ -120,7 +121,6 @@ namespace Lanvoza.Web.Management
             }
             else
             {
-                User user = Users.GetUser((int) this.grdMemberList.DataKeys[e.RowIndex].Value, false);
                 IList<IntegrationForumInfo> list = StoreManager.GetIntegrationForum();
                 foreach (IntegrationForumInfo info in list)
                 {

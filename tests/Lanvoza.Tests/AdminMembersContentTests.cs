@@ -682,6 +682,8 @@ namespace Lanvoza.Tests
         {
             string html = this.shop.Send(this.cookies, "admin/tools/IntegrationForum.aspx", null);
             Assert.Contains("<td>DISCUZ!NT</td>", html);
+            string name = "fm" + DateTime.Now.Ticks % 100000000;
+            int agentId = this.NewAgent("a" + name);
 
             // The forum's database as the stand-in holds it (stubs/DiscuzNTForum), integration on.
             int forumId = this.Scalar("SELECT MIN(IntegrationForumId) FROM Lanvoza_IntegrationForum", null);
@@ -690,16 +692,18 @@ namespace Lanvoza.Tests
                 "txtTableprefix", "dnt_", "txtPasswordkey", "forumkey", "rblIsOff", "1", "btnIntegrationDZSetting", "保存");
             Assert.Contains("成功设置DISCUZ!NT论坛整合信息", html);
 
-            string name = "fm" + DateTime.Now.Ticks % 100000000;
-            this.NewMember(name);
-            object uid;
-            using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=DiscuzNT"))
+            int memberId = this.NewMember(name);
+            Func<object> forumUid = () =>
             {
-                connection.Open();
-                SqlCommand command = new SqlCommand("SELECT uid FROM dnt_users WHERE username = @p", connection);
-                command.Parameters.AddWithValue("@p", name);
-                uid = command.ExecuteScalar();
-            }
+                using (SqlConnection connection = new SqlConnection("server=127.0.0.1," + this.shop.SqlPort + ";uid=lanvoza;pwd=lanvoza;database=DiscuzNT"))
+                {
+                    connection.Open();
+                    SqlCommand command = new SqlCommand("SELECT uid FROM dnt_users WHERE username = @p", connection);
+                    command.Parameters.AddWithValue("@p", name);
+                    return command.ExecuteScalar();
+                }
+            };
+            object uid = forumUid();
             Assert.NotNull(uid);
 
             // Signing in on the storefront signs into the forum too (its cookie "dnt"): the login page's form posts to
@@ -709,6 +713,15 @@ namespace Lanvoza.Tests
             Assert.Equal("{\"Status\":\"OK\"}", this.shop.Send(member, "ValidateLogin.ashx", "", "username", name, "password", "pass123"));
             Cookie dnt = member.GetCookies(new Uri("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("LANVOZA_PORT") ?? "8080") + "/"))["dnt"];
             Assert.Contains("userid=" + uid + "&", dnt.Value);
+
+            // As a member of an agent, deleted by its row on the agents' members page, it leaves the forum too.
+            this.Query("UPDATE Lanvoza_UserProfile SET ParentUserId = " + agentId + ", UserRank = (SELECT RankId FROM Lanvoza_UserRanks WHERE CreatorUserId = "
+                + agentId + ") WHERE UserId = @p", memberId);
+            html = this.Submit("admin/member/ManageMembersForAgent.aspx", "txtUserName", name, "btnSearchButton", "查询");
+            html = this.shop.Send(this.cookies, "admin/member/ManageMembersForAgent.aspx", AdminCatalogueTests.Click(html, "grdMemberList")
+                .Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Delete$0\""));
+            Assert.Contains("删除成功", html);
+            Assert.Null(forumUid());
         }
 
         [Fact]
