@@ -134,7 +134,7 @@ namespace Lanvoza.Web.Management
                     }
                     else
                     {
-                        builder.Append(row[fieldName]).Append(",");
+                        builder.Append("\"" + row[fieldName].ToString().Replace("\"", "\"\"") + "\"").Append(",");
                     }
                     // Ends the data row after the last selected field. fieldNames and fieldHeaders
                     // always have the same count, so fieldHeaders.Count - 1 indexes the last item of

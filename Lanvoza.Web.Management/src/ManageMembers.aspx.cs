@@ -142,7 +142,7 @@ namespace Lanvoza.Web.Management
                         }
                         else
                         {
-                            builder.Append(row[fieldName]).Append(",");
+                            builder.Append("\"" + row[fieldName].ToString().Replace("\"", "\"\"") + "\"").Append(",");
                         }
                         // The last value of each row is found by comparing with values[texts.Count
                         // - 1], which is the same index because the lists are parallel. The

@@ -414,10 +414,14 @@ namespace Lanvoza.Tests
         {
             int userId = this.NewMember("em1");
             string html = this.Submit("admin/member/EditMember.aspx?userId=" + userId, "txtRealName", "张三", "txtprivateEmail", "em1@example.com",
-                "gender", "1", "btnEditProfile", "保存个人资料");
+                "txtAddress", "1 Jianguo Road, Beijing", "gender", "1", "btnEditProfile", "保存个人资料");
 
             Assert.Contains("编辑资料成功", html);
             Assert.Equal(1, this.Scalar("SELECT COUNT(*) FROM vw_Users_FullUser WHERE UserName = 'em1' AND RealName = @p", "张三"));
+            // The member list's export writes the address with its comma as one field.
+            html = this.Submit("admin/member/ManageMembers.aspx", "txtSearchText", "em1", "exportFieldsCheckBoxList\\$0", "UserName", "exportFieldsCheckBoxList\\$7", "Address",
+                "btnExport", "导出");
+            Assert.Contains("\r\n\"em1\",\"1 Jianguo Road, Beijing\"\r\n", html);
         }
 
         [Fact]
@@ -426,6 +430,11 @@ namespace Lanvoza.Tests
             this.Submit("admin/member/AddAgent.aspx", "txtUserName", "agent2", "txtPassword", "pass123", "txtPasswordagain", "pass123",
                 "txtEmail", "agent2@example.com", "dropAgent", "2", "btnCreate", "添加");
             Assert.Contains("<td>agent2</td>", this.shop.Send(this.cookies, "admin/member/ManageAgents.aspx", null));
+            // The agent list's export writes an address with a comma as one field.
+            this.Query("UPDATE Lanvoza_UserProfile SET Address = '1 Jianguo Road, Beijing' WHERE MembershipUserId = (SELECT UserId FROM aspnet_Users WHERE UserName = @p)", "agent2");
+            string exported = this.Submit("admin/member/ManageAgents.aspx", "txtSearchText", "agent2", "exportFieldsCheckBoxList\\$0", "UserName", "exportFieldsCheckBoxList\\$7", "Address",
+                "btnExport", "导出");
+            Assert.Contains("\r\n\"agent2\",\"1 Jianguo Road, Beijing\"\r\n", exported);
 
             // A member of the agent: under it, of the member rank the agent owns.
             int memberId = this.NewMember("km1");
