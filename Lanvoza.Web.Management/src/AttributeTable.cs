@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -163,7 +164,7 @@ namespace Lanvoza.Web.Management
 					string[] s = AttributesTemp[i].Split(',');
 					AttributeInfo att = new AttributeInfo();
 					att.AttributeId = int.Parse(s[0]);
-					att.AttributeName = s[1];
+					att.AttributeName = HttpUtility.UrlDecode(s[1]);
 					att.UsageMode = (AttributeUseageMode)int.Parse(s[2]);
 					if (!string.IsNullOrEmpty(valueTemp[i]) && valueTemp[i].Length > 0)
 					{
@@ -173,7 +174,7 @@ namespace Lanvoza.Web.Management
 						{
 							v = new Lanvoza.Commodities.Components.AttributeValueInfo();
 							v.AttributeId = att.AttributeId;
-							v.ValueStr = temp;
+							v.ValueStr = HttpUtility.UrlDecode(temp);
 							att.AttributeValues.Add(v);
 						}
 					}
@@ -338,10 +339,11 @@ namespace Lanvoza.Web.Management
 
 			StringBuilder attrNames = new StringBuilder();
 			StringBuilder attrValues = new StringBuilder();
+			//属性名称和每个可用值经 UrlEncode 写入，其中的 ',' 和 '^' 不会打乱分隔（LoadState 中解码）
 			foreach (var a in attributes)
 			{
-				attrNames.AppendFormat("{0},{1},{2}^", a.AttributeId.ToString(CultureInfo.InvariantCulture), a.AttributeName, (int)a.UsageMode);
-				attrValues.AppendFormat("{0}^", a.ValuesString);
+				attrNames.AppendFormat("{0},{1},{2}^", a.AttributeId.ToString(CultureInfo.InvariantCulture), HttpUtility.UrlEncode(a.AttributeName), (int)a.UsageMode);
+				attrValues.AppendFormat("{0}^", string.Join(",", a.AttributeValues.Select(v => HttpUtility.UrlEncode(v.ValueStr)).ToArray()));
 			}
 			if (attrNames.Length > 0)
 			{

@@ -284,6 +284,26 @@ namespace Lanvoza.Tests
             Assert.Contains("<td>新手机</td><td>NEW-1</td><td>999.00</td>", this.shop.Send(this.cookies, "admin/product/ProductOnSales.aspx", null));
         }
 
+        // An attribute and a value named with a comma: the product form, given the type's attributes by its callback as
+        // the type is picked, posts back and shows them again and the product keeps the value.
+        [Fact]
+        public void ProductFormWithAnAttributeNamedWithACommaPostsBack()
+        {
+            this.Post("admin/product/ProductTypes.aspx", "txtTypeName", "服装", "btnAddProductType", "添加");
+            string type = this.Scalar("SELECT TypeId FROM Lanvoza_ProductTypes WHERE TypeName = @P", "服装").ToString();
+            this.Post("admin/product/Attributes.aspx", "txtName", "尺码,规格", "dropProductType", type, "radAttributeUseageMode", "1", "txtValues", "大,中\n小", "btnCreate", "添加");
+            string html = this.shop.Send(this.cookies, "admin/product/AddProduct.aspx", null);
+            string table = this.shop.Send(this.cookies, "admin/product/AddProduct.aspx", html, "__ASPNETCALLBACKID", Regex.Match(html, "ASPNET_CallBack\\('[^']*', '([^']*cbAttributes)'").Groups[1].Value, "__ASPNETCALLBACKPARAM", type);
+            html = this.shop.Send(this.cookies, "admin/product/AddProduct.aspx", html, AdminTests.Field(html, "dropCategories"), "2", AdminTests.Field(html, "dropProductTypes"), type,
+                AdminTests.Field(html, "txtProductName"), "规格商品", AdminTests.Field(html, "txtSKU"), "ATTR-1", AdminTests.Field(html, "radlPublishOptions"), "False",
+                AdminTests.Field(html, "txtSalePrice"), "10", AdminTests.Field(html, "btnAdd"), "发布",
+                "tblAttributes_Attributes", HttpUtility.HtmlDecode(Regex.Match(table, "name=\"tblAttributes_Attributes\" value=\"([^\"]*)\"").Groups[1].Value),
+                "tblAttributes_Values", HttpUtility.HtmlDecode(Regex.Match(table, "name=\"tblAttributes_Values\" value=\"([^\"]*)\"").Groups[1].Value),
+                "tblAttributes_id_0", Regex.Match(table, "name=\"tblAttributes_id_0\" value=\"(\\d+)\"").Groups[1].Value, "tblAttributes_value_0", "大,中");
+            Assert.Contains("尺码,规格：", html);
+            Assert.Equal("大,中", this.Scalar("SELECT pa.ValueStr FROM Lanvoza_ProductAttributes pa INNER JOIN Lanvoza_Products p ON p.ProductId = pa.ProductId WHERE p.SKU = @P", "ATTR-1"));
+        }
+
         [Fact]
         public void AdministratorEditsAProduct()
         {
