@@ -178,27 +178,54 @@ namespace Lanvoza.Backstage.Controls
                 }
             }
 
-            // A blank field leaves the property as the constructor set it. Non-numeric text makes
-            // Convert throw a FormatException before validation runs.
+            // A blank field leaves the property as the constructor set it. Text that is no number
+            // shows a message and nothing is saved (an image uploaded above stays).
+            int number;
+            decimal price;
             if (!string.IsNullOrEmpty(txtWeight.Text.Trim().ToString()))
             {
-                CLItem.Weight = Convert.ToInt32(txtWeight.Text.Trim().ToString(), CultureInfo.InvariantCulture);
+                if (!int.TryParse(txtWeight.Text.Trim().ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+                {
+                    ShowMsg((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_Validation_CustomerLookupItem_Weight_Range"), false);
+                    return;
+                }
+                CLItem.Weight = number;
             }
             if (!string.IsNullOrEmpty(txtStock.Text.Trim().ToString()))
             {
-                CLItem.Stock = Convert.ToInt32(txtStock.Text.Trim().ToString(), CultureInfo.InvariantCulture);
+                if (!int.TryParse(txtStock.Text.Trim().ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+                {
+                    ShowMsg((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_Validation_CustomerLookupItem_Stock_Range"), false);
+                    return;
+                }
+                CLItem.Stock = number;
             }
             if (!string.IsNullOrEmpty(txtCostPrice.Text.Trim().ToString()))
             {
-                CLItem.CostPrice = Convert.ToDecimal(txtCostPrice.Text.Trim().ToString(), CultureInfo.InvariantCulture);
+                if (!decimal.TryParse(txtCostPrice.Text.Trim().ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out price))
+                {
+                    ShowMsg("价格格式不正确", false);
+                    return;
+                }
+                CLItem.CostPrice = price;
             }
             if (!string.IsNullOrEmpty(txtMarketPrice.Text.Trim().ToString()))
             {
-                CLItem.MarketPrice = Convert.ToDecimal(txtMarketPrice.Text.Trim().ToString(), CultureInfo.InvariantCulture);
+                if (!decimal.TryParse(txtMarketPrice.Text.Trim().ToString(), NumberStyles.Number, CultureInfo.InvariantCulture, out price))
+                {
+                    ShowMsg("价格格式不正确", false);
+                    return;
+                }
+                CLItem.MarketPrice = price;
             }
             if (!string.IsNullOrEmpty(txtSalePrice.Text.Trim()))
             {
-                CLItem.SalePrice = decimal.Parse(txtSalePrice.Text.Trim());
+                if (!decimal.TryParse(txtSalePrice.Text.Trim(), out price))
+                {
+                    ShowMsg("价格格式不正确", false);
+                    return;
+                }
+                CLItem.SalePrice = price;
             }
 
             // Validation runs only after every field has been copied onto the item. All failure
@@ -234,8 +261,8 @@ namespace Lanvoza.Backstage.Controls
 
             //清空文本框
             txtItemValue.Text = string.Empty;
-            // The inputs are cleared on every path except a failed image upload, which returns
-            // earlier. The file input is not reset here.
+            // The inputs are cleared on every path except a failed image upload or a field that is
+            // no number, which return earlier. The file input is not reset here.
             txtStock.Text = string.Empty;
             txtWeight.Text = string.Empty;
             txtCostPrice.Text = string.Empty;
@@ -285,25 +312,59 @@ namespace Lanvoza.Backstage.Controls
                 }
             }
 
+            // Text that is no number shows a message and the row stays in edit mode, as a refused
+            // validation does.
+            int number;
+            decimal price;
             if (!string.IsNullOrEmpty(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditWeight")).Text.Trim()))
             {
-                CLItem.Weight = Convert.ToInt32(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditWeight")).Text.Trim(), CultureInfo.InvariantCulture);
+                if (!int.TryParse(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditWeight")).Text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+                {
+                    ShowMsg((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_Validation_CustomerLookupItem_Weight_Range"), false);
+                    HiUploader.DeleteImage(newImageUrl);
+                    return;
+                }
+                CLItem.Weight = number;
             }
             if (!string.IsNullOrEmpty(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditStock")).Text.Trim()))
             {
-                CLItem.Stock = Convert.ToInt32(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditStock")).Text.Trim(), CultureInfo.InvariantCulture);
+                if (!int.TryParse(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditStock")).Text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+                {
+                    ShowMsg((string)HttpContext.GetGlobalResourceObject("Resources", "IDS_Validation_CustomerLookupItem_Stock_Range"), false);
+                    HiUploader.DeleteImage(newImageUrl);
+                    return;
+                }
+                CLItem.Stock = number;
             }
             if (!string.IsNullOrEmpty(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditCostPrice")).Text.Trim()))
             {
-                CLItem.CostPrice = Convert.ToDecimal(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditCostPrice")).Text.Trim(), CultureInfo.InvariantCulture);
+                if (!decimal.TryParse(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditCostPrice")).Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out price))
+                {
+                    ShowMsg("价格格式不正确", false);
+                    HiUploader.DeleteImage(newImageUrl);
+                    return;
+                }
+                CLItem.CostPrice = price;
             }
             if (!string.IsNullOrEmpty(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditMarketPrice")).Text.Trim()))
             {
-                CLItem.MarketPrice = Convert.ToDecimal(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditMarketPrice")).Text.Trim(), CultureInfo.InvariantCulture);
+                if (!decimal.TryParse(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditMarketPrice")).Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out price))
+                {
+                    ShowMsg("价格格式不正确", false);
+                    HiUploader.DeleteImage(newImageUrl);
+                    return;
+                }
+                CLItem.MarketPrice = price;
             }
             if (!string.IsNullOrEmpty(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditSalePrice")).Text.Trim()))
             {
-                CLItem.SalePrice = Convert.ToDecimal(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditSalePrice")).Text.Trim(), CultureInfo.InvariantCulture);
+                if (!decimal.TryParse(((TextBox)grdCustomerLookupItem.Rows[e.RowIndex].FindControl("txtEditSalePrice")).Text.Trim(), NumberStyles.Number, CultureInfo.InvariantCulture, out price))
+                {
+                    ShowMsg("价格格式不正确", false);
+                    HiUploader.DeleteImage(newImageUrl);
+                    return;
+                }
+                CLItem.SalePrice = price;
             }
             ValidationResults validationResults = Microsoft.Practices.EnterpriseLibrary.Validation.Validation.Validate<CustomerLookupItemInfo>(CLItem);
 

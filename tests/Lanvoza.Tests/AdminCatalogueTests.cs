@@ -340,8 +340,9 @@ namespace Lanvoza.Tests
             Assert.Contains("颜色选项", this.shop.Send(this.cookies, path, null));
         }
 
-        // An option value with a picture, edited with a new picture and a weight below 0: the page refuses the edit, and
-        // the value keeps its picture file, with no new file left beside it.
+        // An option value with a picture, edited with a new picture and a weight below 0 or a stock that is no whole number:
+        // the page refuses the edit with the field's message, and the value keeps its picture file, with no new file left
+        // beside it. A new value whose price is no number is refused with a message too, and not stored.
         [Fact]
         public void RefusedEditOfAnOptionValueKeepsItsPicture()
         {
@@ -350,12 +351,20 @@ namespace Lanvoza.Tests
             string file = Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), image.TrimStart('/'));
             string[] files = Directory.GetFiles(Path.GetDirectoryName(file));
 
-            string html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
-            this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""), AdminTests.Field(html, "flImageUrl"), "b.png", "image/png", File.ReadAllBytes(file),
-                AdminTests.Field(html, "txtEditItemValue"), "值", AdminTests.Field(html, "txtEditWeight"), "-1");
-            Assert.Equal(image, this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项"));
-            Assert.True(File.Exists(file));
-            Assert.Equal(files, Directory.GetFiles(Path.GetDirectoryName(file)));
+            foreach (string[] refused in new[] { new[] { "txtEditWeight", "-1", "重量必须是不小于0的整数" }, new[] { "txtEditStock", "1.5", "库存必须是不小于0的整数" } })
+            {
+                string html = this.shop.Send(this.cookies, path, Click(this.shop.Send(this.cookies, path, null), "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Edit$0\""));
+                Assert.Contains(refused[2], Encoding.UTF8.GetString(this.Upload(path, Click(html, "grdCustomerLookupItem").Replace("id=\"__EVENTARGUMENT\" value=\"\"", "id=\"__EVENTARGUMENT\" value=\"Update$0\""),
+                    AdminTests.Field(html, "flImageUrl"), "b.png", "image/png", File.ReadAllBytes(file), AdminTests.Field(html, "txtEditItemValue"), "值", AdminTests.Field(html, refused[0]), refused[1])));
+                Assert.Equal(image, this.Scalar("SELECT i.ImageUrl FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项"));
+                Assert.True(File.Exists(file));
+                Assert.Equal(files, Directory.GetFiles(Path.GetDirectoryName(file)));
+            }
+
+            string page = this.shop.Send(this.cookies, path, null);
+            Assert.Contains("价格格式不正确", Encoding.UTF8.GetString(this.Upload(path, page, AdminTests.Field(page, "fileUpload"), "", "application/octet-stream", new byte[0],
+                AdminTests.Field(page, "txtItemValue"), "新值", AdminTests.Field(page, "txtSalePrice"), "abc", AdminTests.Field(page, "btnAddCustomerLookupItem"), "添加")));
+            Assert.Equal(1L, Convert.ToInt64(this.Scalar("SELECT COUNT(*) FROM Lanvoza_OptionItems i INNER JOIN Lanvoza_Options o ON o.CLListId = i.CLListId WHERE o.Name = @P", "图片选项")));
         }
 
         // An option value with a picture, edited to a new weight with no new picture chosen, keeps its picture.
