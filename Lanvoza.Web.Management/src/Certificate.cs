@@ -66,12 +66,8 @@ namespace Lanvoza.Web.Management
             // and the page renders normally.
             if (File.Exists(HiContext.Current.Context.Request.MapPath("~/Storage/Certificates.cer")))
             {
-                string sAll = string.Empty;
-                // The file is read as text and written back out in the response's GB2312 encoding.
-                using (StreamReader sr = new StreamReader(System.Web.HttpContext.Current.Request.MapPath("~/Storage/Certificates.cer")))
-                {
-                    sAll = sr.ReadToEnd();
-                }
+                // The file's bytes are sent as they are stored.
+                byte[] bytes = File.ReadAllBytes(System.Web.HttpContext.Current.Request.MapPath("~/Storage/Certificates.cer"));
                 // Clearing first drops any page output already buffered, so the download holds
                 // only the file.
                 Page.Response.Clear();
@@ -81,7 +77,7 @@ namespace Lanvoza.Web.Management
                 Page.Response.ContentEncoding = System.Text.Encoding.GetEncoding("GB2312");
                 Page.Response.ContentType = "application/octet-stream";
                 Page.EnableViewState = false;
-                Page.Response.Write(sAll);
+                Page.Response.BinaryWrite(bytes);
                 // Ends the request so no page markup follows the file. This throws
                 // ThreadAbortException internally.
                 Page.Response.End();

@@ -755,7 +755,20 @@ namespace Lanvoza.Tests
             backup = this.PostFile("admin/store/BackUpKey.aspx", html, null, null, null, AdminTests.Field(html, "txtBackupPassWord"), "again", AdminTests.Field(html, "btnBackupOK"), "备份");
             Assert.Equal(archived, KeyManager.RestoreKey(new MemoryStream(backup), "again", DataProtectionScope.CurrentUser).DecryptedKey);
 
-            Assert.Contains("当前网店还没有证书", this.shop.Send(this.cookies, "admin/store/Certificate.aspx", null));
+            Assert.Contains("当前网店还没有证书", html = this.shop.Send(this.cookies, "admin/store/Certificate.aspx", null));
+
+            // A certificate restored through the upload is backed up byte for byte, bytes that are no text included.
+            byte[] certificate = { 0x30, 0x82, 0xFF, 0xFE, 0x80, 0x00, 0xC3, 0x28 };
+            try
+            {
+                html = Encoding.UTF8.GetString(this.PostFile("admin/store/Certificate.aspx", html, AdminTests.Field(html, "cerFileUpLoad"), "shop.cer", certificate,
+                    AdminTests.Field(html, "btnRestore"), "恢复证书"));
+                Assert.Equal(certificate, this.PostFile("admin/store/Certificate.aspx", html, null, null, null, AdminTests.Field(html, "btnBackup"), "备份证书"));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(Path.GetDirectoryName(this.shop.WebConfig), "Storage", "Certificates.cer"));
+            }
         }
 
         [Fact]
