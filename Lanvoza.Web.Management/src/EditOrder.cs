@@ -402,6 +402,11 @@ namespace Lanvoza.Web.Management
                         {
                             deletedCount++;
                         }
+                        else
+                        {
+                            // An item that is still stored counts in the order's amount again.
+                            orderInfo.LineItems.Add(lineItem);
+                        }
                     }
                     // The success message is shown when at least one delete was stored, even if
                     // others failed.
@@ -453,9 +458,14 @@ namespace Lanvoza.Web.Management
                         return;
                     }
                 }
-                // Convert.ToInt32 throws on empty or non-numeric quantity text. There is no
-                // friendly message for that case.
-                itemInfo = Lanvoza.SalesManagement.Components.Orders.GetLineItemInfoBySku(orderId, rankId, this.txtSKU.Text.Trim(), Convert.ToInt32(this.txtQuantity.Text.Trim()));
+                // Empty or non-numeric quantity text gets the same message as the row quantity update.
+                int addQuantity;
+                if (!int.TryParse(this.txtQuantity.Text.Trim(), out addQuantity))
+                {
+                    this.ShowMsg("购买数量只能为大于0的正整数", false);
+                    return;
+                }
+                itemInfo = Lanvoza.SalesManagement.Components.Orders.GetLineItemInfoBySku(orderId, rankId, this.txtSKU.Text.Trim(), addQuantity);
                 if (itemInfo == null)
                 {
                     this.ShowMsg("该SKU货号商品不存在添加失败", false);

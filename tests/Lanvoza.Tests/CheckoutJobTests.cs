@@ -310,6 +310,9 @@ namespace Lanvoza.Tests
             string html;
             CookieContainer admin = AdminTests.SignIn(this.shop, out html);
             html = this.Send(admin, "admin/sales/EditOrder.aspx?OrderId=" + orderId, null);
+            // A quantity that is no number is refused with the page's message.
+            Assert.Contains("购买数量只能为大于0的正整数", this.Send(admin, "admin/sales/EditOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtSKU"), "DEMO-A",
+                AdminTests.Field(html, "txtQuantity"), "两件", AdminTests.Field(html, "btnSubmit"), "添加商品"));
             html = this.Send(admin, "admin/sales/EditOrder.aspx?OrderId=" + orderId, html, AdminTests.Field(html, "txtSKU"), "DEMO-A", AdminTests.Field(html, "txtQuantity"), "1",
                 AdminTests.Field(html, "btnSubmit"), "添加商品");
             Assert.Contains("添加该商品的成功", html);
